@@ -1,0 +1,16 @@
+namespace Intuit.Tax.Canada.T12011.EFile
+{
+    using System.Xml.XPath;
+    using Intuit.Tax.ProfileSupport.Error;
+    using Intuit.Tax.ProfileSupport.Extension;
+    using Intuit.Tax.ProfileSupport.Misc;
+    using Intuit.Tax.ProfileSupport.Tuple;
+    using System.Xml.Serialization;
+
+    /// <summary>
+    /// Holds no members yet; its imports point to XML serialization and XPath use for e-file data.
+    /// </summary>
+    public class EFileXMLBinding
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using Intuit.Tax.Engine.EFile;
+using Intuit.Tax.Canada.Generic.Resources;
+
+namespace Intuit.Tax.Canada.T12011.EFile.XML.T1
+{
+    /// <summary>
+    /// Declares no members of its own; everything comes from TXmlNode.
+    /// </summary>
+    public class TXmlSpouseGivenName : TXmlNode, IXMLSpouseGivenName
+    {
+        public TXmlSpouseGivenName()
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Intuit.Tax.Canada.T12012.EFile.XML.T1
+{
+  /// <summary>
+  /// Cap of 50 characters.
+  /// </summary>
+  public class TXmlAddressMunicipalityName : TXmlNode, IXMLAddressMunicipalityName
+  {
+    public TXmlAddressMunicipalityName()
+      : base(50)
+    {
+    }
+  }
+}

@@ -1,0 +1,13 @@
+namespace Intuit.Tax.Canada.T12012.EFile.XML.T1
+{
+  /// <summary>
+  /// Cap of 60 characters.
+  /// </summary>
+  public class TXmlAddressStreetText : TXmlNode, IXMLAddressStreetText
+  {
+    public TXmlAddressStreetText()
+      : base(60)
+    {
+    }
+  }
+}
