@@ -1,15 +1,9 @@
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Shared;
 
 using ProFileTL.Group;
-using ProFileTL.Element;
-using ProFileTL.Enums;
 using ProFileTL.Client;
 
-using Microsoft.ProFileSupport;
-using Microsoft.ProFileSupport.Descriptor;
-using Microsoft.ProFileSupport.Descriptors;
 
 using Intuit.Tax.Canada.T12011.Client;
 namespace Intuit.Tax.Canada.T12011.CarryForward

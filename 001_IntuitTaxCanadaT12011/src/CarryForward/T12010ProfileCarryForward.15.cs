@@ -1,11 +1,9 @@
 using System;
-using ProFileTL.Core;
 using ProFileTL.Field;
 using ProFileTL.Group;
 using ProFileTL.File;
 using ProFileTL.Client;
 using ProFileTL.Misc;
-using ProFileTL.Static;
 using ProFileTL.Support;
 using ProFileTL.Snapshot;
 
@@ -13,12 +11,10 @@ using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Util;
 
 using Intuit.Tax.Engine;
-using Intuit.Tax.Engine.DiskIO;
 using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Message;
 using Intuit.Tax.Engine.Support;
 
 using Intuit.Tax.Canada.T1.Util;

@@ -5,7 +5,6 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
 	using Intuit.Tax.Canada.T1.Util;
 	using Intuit.Tax.Canada.T12011.Client;
 	using Intuit.Tax.Engine.Client;
-	using Intuit.Tax.Engine.Common;
 	using Intuit.Tax.Engine.Group;
 
 	using ProFileTL;

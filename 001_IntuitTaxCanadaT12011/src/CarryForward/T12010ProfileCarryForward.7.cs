@@ -6,11 +6,9 @@ using ProFileTL.Snapshot;
 using ProFileTL.Client;
 using E = Intuit.Tax.Engine.Client;
 using ProFileTL.Group;
-using Intuit.Tax.Engine.Fields;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T12011.Client;
-using Intuit.Tax.Canada.T1.CarryForward;
 
 namespace Intuit.Tax.Canada.T12011.CarryForward
 {

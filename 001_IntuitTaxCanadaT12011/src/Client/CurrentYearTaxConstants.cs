@@ -1,7 +1,5 @@
 using System;
 using Intuit.Tax.Engine;
-using Intuit.Tax.Shared;
-using Intuit.Tax.Global.Constants;
 using Intuit.Tax.Engine.Misc;
 
 namespace Intuit.Tax.Canada.T12011.Client

@@ -7,7 +7,6 @@ using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Base;
-using Intuit.Tax.Engine.Doc;
 using Intuit.Tax.Engine.Util;
 
 namespace Intuit.Tax.Canada.T12011.Client

@@ -7,22 +7,12 @@ using Intuit.Tax.Engine.Form;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Canada;
-using Intuit.Tax.Canada.Engine.Form;
-using Intuit.Tax.Canada.Engine.Group;
-using Intuit.Tax.Canada.Engine.Misc;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.ProfileSupport.Crypto;
 using Intuit.Tax.ProfileSupport.Group;
-using Intuit.Tax.ProfileSupport.Parser;
-using Intuit.Tax.ProfileSupport.Setup;
 using Intuit.Tax.ProfileSupport.Util;
 
-using ProFile;
-using ProFile.Tax;
-using ProFile.Tax.SupportingTypes;
-using ProFileTL.Arch.Const;
 
 
 namespace Intuit.Tax.Canada.T12011.Client

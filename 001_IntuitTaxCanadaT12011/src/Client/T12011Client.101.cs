@@ -1,17 +1,13 @@
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.Engine.Existing;
 using Intuit.Tax.Engine.Util;
 using ProFileTL;
 using ProFileTL.Client;
-using ProFileTL.Extend;
 using ProFileTL.Field;
 using ProFileTL.Form;
-using ProFileTL.GroupUtils;
 using ProFileTL.Util;
 using ProFileTL.File;
-using ProFileTL.Link;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

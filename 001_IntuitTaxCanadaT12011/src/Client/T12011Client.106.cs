@@ -1,19 +1,12 @@
 using System; using System.Collections; using System.Text; using System.IO; 
 using ProFileTL.Client;
-using ProFileTL.Client.ProSupport;
-using ProFileTL.Client.Query;
-using ProFileTL.XDoc;
 using ProFileTL.Form;
-using ProFileTL.Message;
 using ProFileTL.Field;
 using ProFileTL.Group;
-using ProFileTL.Task;
-using ProFileTL.Storage;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.Engine.Query;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1;
 

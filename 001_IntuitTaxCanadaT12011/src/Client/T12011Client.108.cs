@@ -7,7 +7,6 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using System;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProFileTL.ProFileSupportTL.Val;
 using Val=Intuit.Tax.Engine.Val;
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -2,11 +2,8 @@ using System;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
-using ProFileTL.Client.Microsoft;
 
-using Intuit.Tax.Canada.T12011.Calculator;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Calculator;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -4,15 +4,10 @@ using ProFileTL;
 using ProFileTL.Group;
 using ProFileTL.Client;
 using ProFileTL.Field;
-using ProFileTL.Parse;
-using ProFileTL.Laser;
-using ProFileTL.Preview;
-using ProFileTL.Statement;
 
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Dir;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T12011;
 using Intuit.Tax.Canada.T12011.Client;

@@ -10,13 +10,9 @@ using System.Linq;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Canada.Definitions;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Mem;
 using Intuit.Tax.Engine.Form;
 using ProFileTL.Util;
-using Intuit.Tax.ProfileSupport.Serialization;
-using TaxEngine.Constants;
 using ProFileTL;
 
 namespace Intuit.Tax.Canada.T12011.Client

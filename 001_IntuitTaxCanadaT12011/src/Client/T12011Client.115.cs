@@ -5,8 +5,6 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Engine;
-using Intuit.Tax.Canada.T1.Super;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Util;

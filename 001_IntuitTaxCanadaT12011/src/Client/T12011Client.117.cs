@@ -1,29 +1,17 @@
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.TXEngine;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Misc;
-using Intuit.Tax.ProfileSupport.LanguageSupport;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Province;
-using Intuit.Tax.ProfileSupport.Scenario;
-using Intuit.Tax.ProfileSupport.StatusSupport;
-using Intuit.Tax.ProfileSupport.StatusSupport.Messages;
 using Intuit.Tax.ProfileSupport.Util;
-using ProFileTL.Assembler;
 using ProFileTL.Collection;
 using ProFileTL.Constant;
-using ProFileTL.Constant.Data;
-using ProFileTL.Constant.Logic;
-using ProFileTL.Constant.Service;
-using ProFileTL.Extension;
 using ProFileTL.Group;
 using ProFileTL.Interface;
-using ProFileTL.Miscellaneous;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using T1.TXEngine;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

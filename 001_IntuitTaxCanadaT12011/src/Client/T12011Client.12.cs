@@ -4,9 +4,7 @@ using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Xml.Xsl;
 
-using Intuit.ProFile.Xchange.T12011;
 using Intuit.Tax.Canada.T12011.T1;
-using Intuit.Tax.Canada.T12011.Resources;
 
 using Intuit.Tax.Canada.T1.Client;
 
@@ -14,15 +12,11 @@ using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Group;
-using ProFileTL.Runtime;
 
-using Intuit.Tax.Communication;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Common;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.ProfileSupport.Info;
-using Profile.TaxMessages;
 
 using TaxConstants = Intuit.Tax.Canada.T12011.Includes.GlobalTaxConstants;
 

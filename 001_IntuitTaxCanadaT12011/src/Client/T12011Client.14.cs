@@ -2,13 +2,11 @@ using ProFileTL;
 using ProFileTL.Group;
 using ProFileTL.Field;
 
-using Intuit.Tax.Canada.Instance;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Util;
-using ProFileLog;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Misc;
 

@@ -10,8 +10,6 @@ namespace Intuit.Tax.Canada.T12011.Client
     using ProFileTL.Client;
     using ProFileTL.Field;
     using ProFileTL.Group;
-    using ProFileTL.Info;
-    using ProFileTL.Source;
     using System;
     using System.Runtime.CompilerServices;
 

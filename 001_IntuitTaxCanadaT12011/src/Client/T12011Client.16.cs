@@ -10,7 +10,6 @@ using Intuit.Tax.Canada.T1.Client;
 using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Group;
-using ProFileTL.Information;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -9,7 +9,6 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Common;
 using Intuit.Tax.ProfileSupport.Group;
-using Intuit.Tax.ProfileSupport.Interface;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL;
 using ProFileTL.Client;

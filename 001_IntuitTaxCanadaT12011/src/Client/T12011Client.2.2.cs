@@ -5,8 +5,6 @@ using Intuit.Tax.ProfileSupport.Misc;
 using ProFileTL.Client;
 using ProFileTL.Group;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.Database;
-using ProFileTL.Universal;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

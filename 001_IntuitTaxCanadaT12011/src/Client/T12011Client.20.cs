@@ -1,19 +1,13 @@
 using System;
 using ProFileTL.Client;
-using ProFileTL.Debug;
 using ProFileTL.Group;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Data;
-using Intuit.Tax.Canada.T1.Data.Constants;
-using Intuit.Tax.Canada.T1.Report;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Engine.Struct;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Const;
 using Intuit.Tax.Engine.Form;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
-using Taxes;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -8,7 +8,6 @@ using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.ProfileSupport.Location;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;

@@ -1,12 +1,8 @@
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Schedule;
 using Intuit.Tax.Engine.Field;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport;
-using Intuit.Tax.ProfileSupport.Domain;
-using Intuit.Tax.ProfileSupport.Enum;
-using Intuit.Tax.ProfileSupport.Form.Name;
 using Intuit.Tax.ProfileSupport.Group;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;

@@ -1,12 +1,10 @@
 using System;
 using System.Xml.Serialization;
-using Intuit.Tax.Canada.TaxEngine;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Field;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Group;
-using Intuit.Tax.ProfileSupport.Field;
 using Intuit.Tax.ProfileSupport.Enumeration;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;

@@ -3,16 +3,9 @@ using System.Reflection.Emit;
 using Intuit.Tax.ProfileSupport;
 using ProFileTL.Client;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Server.Autofile;
-using Intuit.Tax.Engine.Server.Marshall;
-using Intuit.Tax.Engine.Native;
 using Intuit.Tax.Engine.Form;
-using Intuit.Tax.Engine.Operation;
-using Intuit.Tax.Engine.Variable;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T12011.Client.ROE;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProFileCommon.Database;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

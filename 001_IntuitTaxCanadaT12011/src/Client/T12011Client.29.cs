@@ -1,7 +1,6 @@
 using System;
 
 using ProFileTL;
-using ProFileTL.Server;
 using ProFileTL.Collection;
 using ProFileTL.Group;
 using ProFileTL.Misc;
@@ -11,14 +10,10 @@ using ProFileTL.Client;
 
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.OFD;
-using Intuit.Tax.Engine.Server;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Engine.Collections;
-using Intuit.Tax.Engine.License;
 
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.Audit;
 
 using Intuit.Tax.Canada.T1.Client;
 

@@ -7,21 +7,10 @@ using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T12011.EFile;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Client;
-using Intuit.Tax.Engine.ClientUtil;
 using Intuit.Tax.Engine.EFile;
-using Intuit.Tax.Engine.Fields;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.GroupUtil;
-using Intuit.Tax.Engine.T1.T1XML;
-using Intuit.Tax.EnginePropertyInfra;
-using Intuit.Tax.PrintProfileUtil.Util;
-using Intuit.Tax.ProfileSupport.FormSet;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProFileTL;
-using Intuit.Tax.ProFileTL.Client;
-using Intuit.Tax.ProFileTL.EFILE;
-using Intuit.Tax.ProFileTL.Field;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -8,28 +8,16 @@ namespace Intuit.Tax.Canada.T12011.Client
     using System.Resources;
     using Intuit.Tax.Canada.T1;
     using Intuit.Tax.Canada.T1.Client;
-    using Intuit.Tax.Canada.T1.Collections;
-    using Intuit.Tax.Canada.T1GP;
     using Intuit.Tax.Canada.T1.Util;
     using Intuit.Tax.Common;
-    using Intuit.Tax.Database;
-    using Intuit.Tax.Database.Sql;
-    using Intuit.Tax.Checkpoint;
     using Intuit.Tax.Engine;
     using Intuit.Tax.Engine.Collections;
     using Intuit.Tax.Engine.Group;
-    using Intuit.Tax.Engine.Import.Gateway;
     using Intuit.Tax.Engine.Misc;
     using Intuit.Tax.Engine.Util;
     using Intuit.Tax.ProfileSupport;
     using Intuit.Tax.ProfileSupport.Province;
     using Intuit.Tax.ProfileSupport.Util;
-    using Intuit.Tax.Parsing;
-    using Intuit.Tax.ProFileTL.Utility;
-    using Intuit.Tax.TaxForms;
-    using Intuit.Tax.Utility;
-    using Intuit.Tax.Web;
-    using Intuit.Tax.Web.Group;
     using global::ProFileTL.Client;
     using Group = global::ProFileTL.Group;
 

@@ -57,7 +57,6 @@ namespace Intuit.Tax.Canada.T12011.Client
 	using ProFileSupport = ProFileTL.ProfileSupport;
 	using TaxEngine = Intuit.Tax.Engine;
 	using ProFileTL.OFD;
-    using ProFile_v8.Service.TaxEngine;
     using EFormInfo = Intuit.Tax.Canada.Client.EFormInfo;
 
 	public partial class T12011Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder

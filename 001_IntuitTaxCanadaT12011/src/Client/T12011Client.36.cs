@@ -1,16 +1,12 @@
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Intuit.Tax.Engine.ClientBase;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport;
-using Intuit.Tax.ProfileSupport.Constant;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Canada.T1.Constant;
 
-using Intuit.Tax.Canada.TaxSupport;
 using ProFileTL.Client;
 using ProFileTL.Support;
 namespace Intuit.Tax.Canada.T12011.Client

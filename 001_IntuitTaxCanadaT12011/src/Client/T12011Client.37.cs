@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Group;
-using ProFileTL.QEngine;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T12011;
 using Intuit.Tax.Engine.Group;

@@ -1,15 +1,11 @@
 using System;
 using System.Collections;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.UI;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Canada.T12011.T1Print;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
-using ProFileTL.Model.Print;
-using ProFileTL.Shared;
 using Intuit.Tax.Canada.T1;
 
 namespace Intuit.Tax.Canada.T12011.Client

@@ -4,13 +4,10 @@ namespace Intuit.Tax.Canada.T12011.Client
     using Intuit.Tax.Canada.T1.Client;
     using Intuit.Tax.Canada.T1.Util;
     using Intuit.Tax.Engine.Group;
-    using Intuit.Tax.Engine.Line;
-    using Intuit.Tax.ProfileSupport.Database;
     using ProFileTL.Client;
     using ProFileTL.Group;
     using Intuit.Tax.ProfileSupport.Util;
     using Intuit.Tax.ProfileSupport.Province;
-    using ProFileTL.Line;
 
     public partial class T12011Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder
     {

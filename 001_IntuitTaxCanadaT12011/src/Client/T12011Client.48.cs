@@ -5,7 +5,6 @@ using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 
 using ProFileTL.Client;
-using ProFileTL.Common.Exceptions;
 using ProFileTL.Group;
 
 using Intuit.Tax.Engine.Util;

@@ -5,9 +5,6 @@ using System.Linq;
 using ProFileTL.Error;
 using ProFileTL.Client;
 using ProFileTL.Field;
-using ProFileTL.TaxService;
-using ProFileTL.XMLIO;
-using Intuit.Tax.Service.Validation;
 using Intuit.Tax.Client;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Engine.Group;
@@ -20,8 +17,6 @@ using Intuit.Tax.Canada.T1.Constants;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T1.Client;
 
-using Intuit.Tax.Canada.T1.Form.T12011;
-using Intuit.Tax.Canada.T1.Form.T12011.ProvTerr;
 using Util = Intuit.Tax.ProfileSupport.Util;
 
 

@@ -1,17 +1,9 @@
-using Intuit.Tax.Canada.Common.Util;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Form;
-using Intuit.Tax.Canada.T1.Package;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Canada.T12011.Common.Constants;
-using Intuit.Tax.Canada.T12011.Common.ENUM;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.ProfileSupport.Address;
-using Intuit.Tax.ProfileSupport.Constants;
-using Intuit.Tax.ProfileSupport.Option;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
-using ProFileTL.Batch;
 using ProFileTL.Client;
 
 namespace Intuit.Tax.Canada.T12011.Client

@@ -1,31 +1,20 @@
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Intuit.Tax.Engine.Vault.Interface;
-using Intuit.Tax.Engine.Vault;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Constants;
-using Intuit.Tax.Canada.T1.Resource;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Canada.T2203;
 using Intuit.Tax.ProfileSupport;
-using Intuit.Tax.ProfileSupport.Geography;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.T4;
 using Intuit.Tax.ProfileSupport.Province;
-using Intuit.Tax.ProfileSupport.GovTalk;
-using Intuit.Tax.ProfileSupport.XmlStreamUtil;
 using Intuit.Tax.Engine.Interface;
 using Intuit.Tax.Engine.Base;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Field;
-using Intuit.Tax.Rules.Constants;
 using ProFileTL.Client;
 using ProFileTL.Constants;
 using ProFileTL.Field;
-using ProFileTL.Flags;
 using ProFileTL.Group;
-using Intuit.Tax.Canada.T1.Util.T1Subs;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -2,24 +2,15 @@ using System;
 using Intuit.Tax.Canada.T1.Client;
 
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Struct;
 using Intuit.Tax.Engine.Util;
 using ProFileTL.Client;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.ProfileSupport.RuleEngine;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.Engine.Client;
 using ProfileSupport;
 using ProFileTL;
-using Intuit.Tax.Canada.T1.Validation;
-using Intuit.Tax.Engine.BatchEvents;
-using Intuit.Tax.Common.Data;
-using Intuit.Tax.Canada.FormSet1Final.Client;
-using Intuit.Tax.Common.Data.Data.dbTaxInformationTableAdapters;
 using Res = Intuit.Tax.Canada.T12011.Resource.Properties.Resources;
-using ProFileTL.Backends;
-using Intuit.Tax.Canada.T12011.Calculation;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

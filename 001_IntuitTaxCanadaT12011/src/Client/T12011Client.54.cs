@@ -9,8 +9,6 @@ using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
-using ProFileTL.Client.TPF1Y.Core;
-using TaxEngine.Core;
 //----------------------
 
 namespace Intuit.Tax.Canada.T12011.Client {

@@ -1,17 +1,12 @@
 using ProFileTL.Client;
 using Intuit.Tax.Engine;
-using Intuit.Tax.Engine.C4.C401.Net.WPF.Forms;
-using Intuit.Tax.Engine.C4.C401.Net.WPF.Forms.T2;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Process;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProFileTL.Common;
-using Intuit.Tax.Canada.TaxEngine.T1_2011;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Utility;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

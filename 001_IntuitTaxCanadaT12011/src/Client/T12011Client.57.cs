@@ -8,7 +8,6 @@ using Intuit.Tax.Engine.Group;
 using ProFileTL.Field;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
-using ProFileTL.Enumeration;
 using ProFileTL.File;
 using ProFileTL.Group;
 using ProFileTL.Client;

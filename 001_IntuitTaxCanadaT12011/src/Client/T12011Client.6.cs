@@ -1,16 +1,10 @@
 using System;
-using Intuit.Tax.CalcEngine;
-using Intuit.Tax.Canada.DataDictionary;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T12011.File;
-using Intuit.Tax.Canada.T12011.Jacket;
-using Intuit.Tax.Canada.T12011.Jacket.Solver;
 using Intuit.Tax.Engine.Form;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Main;
 using Intuit.Tax.Engine.Module;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.ProfileSupport.Action;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
 using ProFileTL.Field;

@@ -1,9 +1,6 @@
 using System;
-using Intuit.Tax.Engine.ApplicationInfo;
-using Intuit.Tax.Engine.Config;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.XMLData;
 using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Data;

@@ -2,16 +2,11 @@ using System;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Engine.Group;
 using ProFileTL.Client;
-using Intuit.Tax.ProfileSupport.Tax.Canada.T1;
-using Intuit.Tax.Engine.Helper;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine.Form;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.ProfileSupport.Tax.Canada;
 using Intuit.Tax.ProfileSupport;
 using System.Linq;
-using Intuit.Tax.ProfileSupport.Model.Canada;
-using Intuit.Tax.ProfileSupport.Util.CanadaFormMap;
 using Intuit.Tax.Canada.T1.Util;
 
 namespace Intuit.Tax.Canada.T12011.Client

@@ -1,16 +1,12 @@
 using System.Linq;
 
 using ProFileTL.Client;
-using ProFileTL.Dictionary;
 
 using Intuit.Tax.Engine;
-using Intuit.Tax.Outputs;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Info;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Engine.TaxReturn;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

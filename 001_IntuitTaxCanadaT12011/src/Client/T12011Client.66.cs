@@ -1,7 +1,6 @@
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Test;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
@@ -9,7 +8,6 @@ using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Group;
-using ProFileTL.Parms;
 using System;
 using System.Collections;
 using System.Linq;

@@ -2,9 +2,6 @@ using ProFileTL.Client;
 using System;
 using ProFileTL;
 using Intuit.Tax.ProfileSupport.Misc;
-using Intuit.Tax.ProfileSupport.Logic;
-using Intuit.Tax.ProfileSupport.TaxForms;
-using Intuit.Tax.ProfileSupport.Audit;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Engine.Group;
@@ -13,15 +10,8 @@ using ProFileTL.Field;
 using ProFileTL.Audit;
 using ProFileTL.Evaluator;
 using Intuit.Tax.Canada.T1;
-using Intuit.Tax.Canada.T1.IdentificationInfo;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Engine.Evaluator;
 using Intuit.Tax.Engine.Audit;
-using Intuit.Tax.ProfileSupport.Logic.Form;
-using Intuit.Tax.ProfileSupport.Logic.Procs ;
-using Intuit.Tax.ProfileSupport.EF;
-using ProFileTL.IO;
-using ProFileTL.IO.Form;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -3,13 +3,10 @@ using System.Collections;
 using System.Linq;
 using Intuit.Tax.Canada.T1.Client;
 using ProFileTL.Client;
-using TaxEngine.T1.Client.Profile.Forms.T1;
 using ProFileTL;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport;
-using Intuit.Tax.ProfileSupport.Sys;
-using Intuit.Tax.CommonHelper.T1common;
 namespace Intuit.Tax.Canada.T12011.Client
 {
   public partial class T12011Client : Intuit.Tax.Canada.T1.Client.T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder

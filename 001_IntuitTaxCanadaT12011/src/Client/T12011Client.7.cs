@@ -14,27 +14,16 @@ using Intuit.Tax.Canada.T12011.Module;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T12011.Util;
 using ProFileTL;
-using ProFileTL.Upd;
-using ProFileTL.Date;
 using ProFileTL.Group;
 using ProFileTL.Field;
-using ProFileTL.Table.Group;
-using ProFileTL.Base;
 using ProFileTL.Audit;
 using ProFileTL.Options;
 using ProFileTL.Form;
 using ProFileTL.Module;
-using ProFileTL.Rule;
 using ProFileTL.Client;
 using ProFileTL.Collection;
-using ProFileTL.Stat;
-using ProFileTL.Sum;
 using ProFileTL.Language;
-using ProFileTL.Comp;
-using ProFile.Forms;
 using Intuit.Tax.Canada.T12011;
-using Intuit.Tax.Canada.T1.Client.P2P;
-using ProFileTL.Client.P2P;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -1,7 +1,6 @@
 using System;
 using ProFileTL.Client;
 using ProFileTL.Common;
-using ProFileTL.ErrorSystem;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.Canada.T1.Client;

@@ -2,23 +2,17 @@ using System;
 using System.Collections.Generic;
 
 using ProFileTL;
-using ProFileTL.XmlUtils;
 using ProFileTL.Client;
-using ProFileTL.Info;
 using ProFileTL.Field;
 using ProFileTL.Group;
-using ProFileTL.Topic;
 
 using Intuit.Tax.Engine;
 using Intuit.Tax.Common;
 using Intuit.Tax.Engine.Base;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.Engine.Func;
 using Intuit.Tax.Engine.Field;
-using Intuit.Tax.Engine.Edit;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Field;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -3,7 +3,6 @@ using System;
 using Intuit.Tax.Canada.T1.Client;
 
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Primative;
 using Intuit.Tax.Engine.Util;
 
 using Intuit.Tax.ProfileSupport.Util;

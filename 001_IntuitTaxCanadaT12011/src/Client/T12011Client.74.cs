@@ -5,7 +5,6 @@ using ProFileTL.Client;
 using ProFileTL.Group;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Client;
-using Intuit.Tax.Engine.Checks;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -4,21 +4,13 @@ using System.Xml.Schema;
 using System.Xml.XPath;
 
 using ProFileTL.Client;
-using ProFileTL.Server;
 using ProFileTL.Module;
 using ProFileTL.Group;
 using ProFileTL.Options;
-using Intuit.Tax.Engine.OptionParser;
-using Intuit.Tax.Engine.Server;
-using Intuit.Tax.Engine.StaticData;
 using Intuit.Tax.ProfileSupport.Error;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.Expression;
-using Intuit.Tax.ProfileSupport.XMLUtil;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Server;
-using Intuit.Tax.Canada.T12011.Server;
 using Intuit.Tax.Canada.T12011.Module;
 using Intuit.Tax.Engine.Group;
 

@@ -12,17 +12,14 @@ using Intuit.Tax.Canada.T1.Client;
 
 using Intuit.Tax.Canada.T1.Util;
 
-using Intuit.Tax.Canada.T1.Client.Interface;
 
 using Intuit.Tax.Engine.Util;
 
 
 
-using Intuit.Tax.ProfileSupport.DB;
 
 using Intuit.Tax.ProfileSupport.Util;
 
-using Intuit.Tax.ProfileSupport.Shared;
 
 
 
@@ -32,11 +29,9 @@ using ProFileTL.Client;
 
 
 
-using Access.DBAccess.Interface;
 
 
 
-using Profile.Integration.XMLCanada;
 
 
 

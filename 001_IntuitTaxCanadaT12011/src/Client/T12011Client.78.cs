@@ -1,27 +1,13 @@
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.Base.Util;
-using ProFileTL.CommonLib.Client;
 using ProFileTL.Client;
-using Intuit.Tax.Engine.Base.Exceptions;
-using Intuit.Tax.Engine.Shared.Intuit.Tax.Engine.Base.Exceptions;
 using ProFileTL.Group;
-using ProFileTL.CommonLib.file;
-using ProFileTL.Struct;
-using Intuit.Sbtlx.SbtlxType.Common;
-using Intuit.Sbtlx.SbtlxApplicationUtil;
-using Intuit.Tax.Engine.Base.Data;
 using Intuit.Tax.Engine.Group;
 using xl = Intuit.Sbtlx.SbtlxInterfaces.SbtlxExport;
 using Intuit.Tax.Engine.Interface;
-using Intuit.Tax.Engine.Shared.TaxEngine;
 using T1C = Intuit.Tax.Canada.T1;
-using Intuit.Tax.ProfileSupport.Co.Shared;
 using ProFileTL.Forms;
-using Intuit.Tax.ProfileSupport.Communication.Manager;
-using Intuit.Tax.Engine.Shared.Intuit.Tax.Engine.EFile;
 using Intuit.Tax.Canada.T1.Client;
-using ProFileTL.CommonLib.Infrastructure;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

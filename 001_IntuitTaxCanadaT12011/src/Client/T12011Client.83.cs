@@ -11,8 +11,6 @@ namespace Intuit.Tax.Canada.T12011.Client
   using Intuit.Tax.Engine.Audit;
   using Intuit.Tax.Engine.Field;
   using Intuit.Tax.Engine.Group;
-  using Intuit.Tax.ProfileSupport.FieldTL;
-  using Intuit.Tax.ProfileSupport.ProFileTLBind;
   using Intuit.Tax.Canada.T12011;
   using System.Collections;
   using Intuit.Tax.Canada.T1;

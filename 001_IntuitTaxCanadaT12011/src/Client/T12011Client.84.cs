@@ -11,14 +11,10 @@ namespace Intuit.Tax.Canada.T12011.Client
     using Intuit.Tax.Engine.Client;
     using Intuit.Tax.Engine.EFile;
     using Intuit.Tax.Engine.File;
-    using Intuit.Tax.Engine.Properties;
     using Intuit.Tax.ProfileSupport;
-    using Intuit.Tax.ProfileSupport.Log;
     using Intuit.Tax.ProfileSupport.Util;
     using Intuit.Tax.Engine.Group;
-    using Intuit.Tax.Engine.Properties.Resources;
     using Intuit.Tax.ProfileSupport.Province;
-    using Intuit.Tax.ProfileSupport.Util.Io;
 
     /// <summary>
     /// The T12011 Client class. It stores all the values of the client.

@@ -1,19 +1,15 @@
 using System;
 using Intuit.Tax.Canada.T1.Client;
 using ProFileTL.Client;
-using ProFileTL.Enum;
 using ProFileTL.Group;
 using Intuit.Tax.Engine.Group;
 using ProFileTL.Constants;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine;
-using ProFileTL.Form.T1;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T1.Constants;
 using ProFileTL.Field;
-using Intuit.Tax.Engine.Input;
-using Intuit.Tax.Canada.T1.T1013GIFI;
 namespace Intuit.Tax.Canada.T12011.Client
 {
     [Serializable]

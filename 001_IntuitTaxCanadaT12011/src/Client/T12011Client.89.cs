@@ -1,14 +1,11 @@
 using ProFileTL;
-using ProFileTL.ProFileBridge;
 using ProFileTL.Group;
 using ProFileTL.Client;
-using ProFileTL.Account;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.AccountController;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

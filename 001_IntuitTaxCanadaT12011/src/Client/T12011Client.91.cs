@@ -1,6 +1,5 @@
 using System;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Shell;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;

@@ -7,7 +7,6 @@ using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
 using ProFileTL.Group;
-using ProFileTL.Parser;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

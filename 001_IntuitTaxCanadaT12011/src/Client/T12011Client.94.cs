@@ -13,7 +13,6 @@ namespace Intuit.Tax.Canada.T12011.Client {
   using Intuit.Tax.ProfileSupport.Util;
   using Intuit.Tax.Engine;
   using Intuit.Tax.Engine.Group;
-  using Intuit.Tax.Engine.Run;
   using Intuit.Tax.Engine.Util;
 
   [Serializable()]

@@ -1,14 +1,10 @@
 using System;
 using System.Linq;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Engine;
 using Intuit.Tax.Engine.Data;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.Version;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileTL;
-using ProFileTL.Engine;
 using ProFileTL.Client;
 
 namespace Intuit.Tax.Canada.T12011.Client

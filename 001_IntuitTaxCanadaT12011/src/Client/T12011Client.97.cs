@@ -3,19 +3,15 @@ using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Support;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.Validate;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL;
-using ProFileTL.Accessor;
 using ProFileTL.Client;
-using ProFileTL.Entity;
 using ProFileTL.Field;
 using ProFileTL.Forms;
 using System;
 using System.Data.OleDb;
 using System.IO;
 using System.Resources;
-using Intuit.Tax.Engine.XmlExt;
 using System.Linq;
 
 namespace Intuit.Tax.Canada.T12011.Client

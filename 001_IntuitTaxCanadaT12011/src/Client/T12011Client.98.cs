@@ -1,16 +1,10 @@
 using System;
 using System.Linq;
 using Intuit.Tax.Engine.Group;
-using ProFileTL.Attachment;
 using ProFileTL.Client;
-using ProFileTL.Collections;
-using ProFileTL.Doc;
-using ProFileTL.Doc.Base;
 using ProFileTL.Field;
-using ProFileTL.ProForm;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.Lang;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1;

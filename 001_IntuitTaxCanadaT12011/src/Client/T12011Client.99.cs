@@ -5,22 +5,17 @@ namespace Intuit.Tax.Canada.T12011.Client
 	using System;
 
 	using ProFileTL.Client;
-	using ProFileTL.Control;
 	using ProFileTL.Field;
 	using ProFileTL.Group;
-	using ProFileTL.Program;
-	using ProFileTL.Resource;
 
 	using Intuit.Tax.Engine.Field;
 	using Intuit.Tax.Engine.Group;
 	using Intuit.Tax.Engine.Util;
-	using Intuit.Tax.Engine.Resource;
 
 	using Intuit.Tax.Canada.T1;
     using Intuit.Tax.Canada.T1.Util;
 
 	using Intuit.Tax.ProfileSupport.Util;
-	using Intuit.Tax.ProfileSupport.T;
     using Intuit.Tax.ProfileSupport.Resource;
 
 	#endregion

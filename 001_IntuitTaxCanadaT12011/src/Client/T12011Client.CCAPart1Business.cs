@@ -2,10 +2,8 @@ using System;
 using System.Runtime.CompilerServices;
 using ProFileTL;
 using ProFileTL.Form;
-using ProFileTL.Control;
 using ProFileTL.Field;
 using ProFileTL.FormSet;
-using ProFileTL.Enumerate;
 using ProFileTL.Group;
 using ProFileTL.Client;
 using Intuit.Tax.Engine.Form;
@@ -13,12 +11,10 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.T4;
 
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Util;
 using TypeCreditsCode = System.Int32;
-using Intuit.Tax.Canada.T2038;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -5,7 +5,6 @@ using ProFileTL.Collection;
 using ProFileTL.FormSet;
 using ProFileTL.Group;
 using ProFileTL.Module;
-using Intuit.Tax.Canada.T12011.Form;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
 using Intuit.Tax.Canada.T1.Group;

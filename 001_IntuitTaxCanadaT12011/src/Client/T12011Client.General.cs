@@ -9,7 +9,6 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Logic;
 using Intuit.Tax.Engine.Process;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Forms;
 using ProFileTL.Support;
 using System.Timers;
 using System.Runtime.Remoting;

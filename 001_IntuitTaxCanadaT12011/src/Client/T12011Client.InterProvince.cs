@@ -1,15 +1,11 @@
 using ProFileTL.Client;
 
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.CMD;
 using Intuit.Tax.ProfileSupport.Language;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Province;
-using Intuit.Tax.ProfileSupport.Environment;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.XMLBuild;
-using Intuit.Tax.Engine.DataDefinition;
 using Intuit.Tax.Engine;
 
 namespace Intuit.Tax.Canada.T12011.Client

@@ -2,16 +2,8 @@ using System;
 
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.Engine.Default;
-using Intuit.Tax.ProfileSupport.Util.Group;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.ProfileSupport.Util.File;
-using ProFileTL.Domain.Diagnostics;
-using Intuit.Tax.Profile;
 using Intuit.Tax.Canada.T1.Client;
-using ProFileTL.Group.Support;
-using ProFileTL.Domain.Engine;
-using ProFileTL.Domain.Abstract;
 using ProFileTL.Field;
 using Intuit.Tax.Canada.T1.Util;
 namespace Intuit.Tax.Canada.T12011.Client

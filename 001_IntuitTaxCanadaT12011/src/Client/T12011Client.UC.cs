@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using ProFileTL.Client;
-using ProFileTL.Connect.GroupXml;
 using ProFileTL.Field;
 using ProFileTL.Group;
 using Intuit.Tax.Canada.T1;

@@ -2,19 +2,13 @@ using System;
 
 using ProFileTL;
 using ProFileTL.Client;
-using ProFileTL.DataModel;
 using ProFileTL.Field;
 using ProFileTL.FormSet;
 using ProFileTL.Group;
-using ProFileTL.Runtime;
 
 using Intuit.Tax.Engine.Client;
-using Intuit.Tax.Engine.Runtime;
-using Intuit.Tax.Engine.State;
-using Intuit.Tax.Engine.DataModel;
 using Intuit.Tax.Engine.Util;
 
-using Intuit.Tax.Canada.Engine;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T1.Client;
 

@@ -2,20 +2,14 @@ using System;
 
 using Intuit.Tax.Engine.Group;
 using ProFileTL.Group;
-using ProFileTL.FieldValue;
 using ProFileTL.Field;
 using ProFileTL.Client;
 
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Storage.Client;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.CanadaCCA;
-using Intuit.Tax.Repository;
 using Intuit.Tax.Engine.Interface;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.Bridge;
-using ProFileTL.FormProcess;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

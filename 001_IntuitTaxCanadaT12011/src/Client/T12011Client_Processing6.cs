@@ -1,9 +1,6 @@
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Client.Util;
 using Intuit.Tax.Canada.T1.Util;
 using ProFileTL.Client;
-using ProFileTL.Client.Util;
-using ProFileTL.Epass;
 using ProFileTL.Forms;
 using ProFileTL.Group;
 using Intuit.Tax.Engine.Attribute;
@@ -11,8 +8,6 @@ using Intuit.Tax.Engine.Base;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.Tag.Group;
-using Intuit.Tax.Tag.Util;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -5,7 +5,6 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
-using ProFileTL.Debug;
 using ProFileTL.Field;
 
 namespace Intuit.Tax.Canada.T12011.Client

@@ -2,17 +2,14 @@ using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Collections;
 using Intuit.Tax.Engine.Misc;
-using Intuit.Tax.Engine.More;
 using ProFileTL.Client;
 using ProFileTL.Collection;
 using ProFileTL.FormSet;
 using ProFileTL.Snapshot;
-using ProFileTL.Utility.Unmanaged;
 using Intuit.Tax.Engine.Field;
 using ProFileTL.Field;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Forms;
-using Intuit.Tax.Engine.Client.FormHandler;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -1,6 +1,5 @@
 using Intuit.Tax.Canada;
 using Intuit.Tax.Canada.T1;
-using Intuit.Tax.Engine.FormSet;
 using ProFileTL.Collection;
 using ProFileTL.Field;
 using ProFileTL.FormSet;

@@ -8,9 +8,7 @@ using ProFileTL.Field;
 using ProFileTL.Client;
 using ProFileTL.FormSet;
 using ProFileTL.Collection;
-using ProFileTL.Engine;
 
-using Intuit.Tax.Engine.UIForms;
 using Intuit.Tax.Engine.Field;
 using Intuit.Tax.Engine.Misc;
 

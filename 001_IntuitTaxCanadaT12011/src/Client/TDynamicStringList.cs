@@ -14,17 +14,7 @@ using Intuit.Tax.Engine.Field;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Util;
-using ProFileTL.Packaging.Client;
-using ProFileTL.Client.Log;
-using ProFileTL.Collection.SortedList;
-using ProFileTL.Field.Attachments;
-using ProFileTL.FormSet.Printing;
 using ProFileTL.Group;
-using ProFileTL.Text;
-using ProFileTL.Utils.ErrorManagement;
-using Intuit.Tax.Engine.Const;
-using Intuit.Tax.Engine.Profile;
-using Intuit.Tax.Engine.Misc.Components;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -4,10 +4,8 @@ using ProFileTL;
 using ProFileTL.Field;
 using ProFileTL.FormSet;
 using ProFileTL.Client;
-using ProFileTL.FormSet.Root;
 
 using Intuit.Tax.Engine.Misc;
-using Intuit.Tax.Engine.UIForms;
 using Intuit.Tax.Engine.Field;
 
 namespace Intuit.Tax.Canada.T12011.Client

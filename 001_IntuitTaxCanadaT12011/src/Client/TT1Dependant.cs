@@ -6,7 +6,6 @@ using ProFileTL.Constant;
 using ProFileTL.Field;
 using ProFileTL.Services;
 using Intuit.Tax.Engine.Field;
-using Intuit.Tax.Engine.Messages;
 using Intuit.Tax.Engine.Misc;
 
 namespace Intuit.Tax.Canada.T12011.Client;

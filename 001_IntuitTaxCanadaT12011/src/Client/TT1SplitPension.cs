@@ -6,11 +6,9 @@ namespace Intuit.Tax.Canada.T12011.Client {
     using Intuit.Tax.Engine.Field;
     using Intuit.Tax.Engine.Client;
     using Intuit.Tax.Engine.Util;
-    using Intuit.Tax.Engine.SystemTable;
     using ProFileTL.Collection;
     using Intuit.Tax.ProfileSupport.Util;
     using ProFileTL.Client;
-    using Intuit.Tax.ProfileSupport.Collection;
     using ProFileTL.Field;
 
     public class TT1SplitPension : Intuit.Tax.Engine.Field.FieldPlugIn {

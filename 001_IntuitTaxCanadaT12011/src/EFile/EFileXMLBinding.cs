@@ -2,9 +2,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
 {
     using System.Xml.XPath;
     using Intuit.Tax.ProfileSupport.Error;
-    using Intuit.Tax.ProfileSupport.Extension;
     using Intuit.Tax.ProfileSupport.Misc;
-    using Intuit.Tax.ProfileSupport.Tuple;
     using System.Xml.Serialization;
 
     /// <summary>

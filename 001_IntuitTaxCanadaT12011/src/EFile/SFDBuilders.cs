@@ -6,7 +6,6 @@ using ProFileTL.EFILE;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Audit;
 using Intuit.Tax.Engine.Collections;
-using Intuit.Tax.Engine.DataObjects;
 using Intuit.Tax.Engine.Field;
 using Intuit.Tax.Engine.Form;
 using Intuit.Tax.Engine.Group;

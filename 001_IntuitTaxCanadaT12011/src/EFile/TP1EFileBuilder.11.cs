@@ -2,10 +2,8 @@ using System;
 using System.Xml.Linq;
 using Intuit.Tax.Canada.T12011.Client;
 using Intuit.Tax.Engine;
-using Intuit.Tax.Engine.Report;
 using Intuit.Tax.Engine.EFile;
 using Intuit.Tax.Engine.Form;
-using Intuit.Tax.Engine.Language;
 
 
 namespace Intuit.Tax.Canada.T12011.EFile

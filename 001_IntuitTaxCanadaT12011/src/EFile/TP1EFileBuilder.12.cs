@@ -2,7 +2,6 @@ using System.Xml.Linq;
 using Intuit.Tax.Canada.T12011.Client;
 using Intuit.Tax.Engine.EFile;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Helper;
 using Intuit.Tax.ProfileSupport.Util;
 namespace Intuit.Tax.Canada.T12011.EFile
 {

@@ -1,8 +1,6 @@
-using Intuit.Dalvevik.Canada.T1T2;
 using Intuit.Tax.Canada.T12011.Client;
 using Intuit.Tax.Canada.T12011.T1;
 using Intuit.Tax.Client;
-using Intuit.Tax.Core;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.EFile;
 using Intuit.Tax.ProfileSupport.Util;

@@ -1,5 +1,4 @@
 using Intuit.Tax.Canada.T12011.Client;
-using Intuit.Tax.Canada.T12011.ProSystemIndividual.EFile;
 using Intuit.Tax.Engine.EFile;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport;

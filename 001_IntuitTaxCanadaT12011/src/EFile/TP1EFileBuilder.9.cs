@@ -1,6 +1,5 @@
 using System.Xml.Linq;
 using Intuit.Tax.Canada.T12011.Client;
-using Intuit.Tax.Canada.T12011.TLName;
 using Intuit.Tax.Engine.EFile;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Interface;

@@ -5,7 +5,6 @@ using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.EFILE;
-using ProFileTL.Shared.Common;
 
 namespace Intuit.Tax.Canada.T12011.EFile
 {

@@ -6,11 +6,9 @@ using System.IO;
 using ProFileTL.Client;
 
 using ProFileTL.FormSet;
-using ProFileTL.IO;
 
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.File;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T12011.CarryForward;
 using Intuit.Tax.Canada.T12011.Client;

@@ -3,37 +3,18 @@ using System.Linq;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL;
 using ProFileTL.Field;
-using ProFileTL.Provence;
 
-using Intuit.Tax.Canada.T1.Base;
 using Intuit.Tax.Canada.T1.Forms;
 using Intuit.Tax.Canada.T1.Module;
-using Intuit.Tax.Canada.T1.Plugins.TaxEngine;
-using Intuit.Tax.Canada.T1.Reporting;
-using Intuit.Tax.Canada.T1.Support;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T12011.Client;
-using Intuit.Tax.Canada.T12011.Option;
-using Intuit.Tax.Canada.T1.Year;
-using Intuit.Tax.Canada.T1.Year.Parameters;
 using Intuit.Tax.Engine.Forms;
 using Intuit.Tax.Engine.Client;
-using Intuit.Tax.Engine.Factory;
-using Intuit.Tax.Engine.Forms.Base;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Plugin.TaxEngine;
 using Intuit.Tax.Engine.Support;
 using Intuit.Tax.ProfileSupport.Misc;
-using Intuit.Tax.Engine.Forms.Parameters;
-using Intuit.Tax.CommonArt.Rom;
-using Intuit.Tax.CommonArt.Xml;
-using Intuit.Tax.CommonArt.Support;
-using Intuit.Tax.CommonArt.Module;
-using Intuit.Tax.CommonArt.Plugin;
-using Intuit.Tax.CommonArt.Support.CommandProcessor;
 using DebugUtil = Intuit.Tax.ProfileSupport.Util.DebugUtil;
 using StrUtil = Intuit.Tax.ProfileSupport.Util.StrUtil;
-using Intuit.Tax.CommonArt.Rom.FlatFile;
 
 
 namespace Intuit.Tax.Canada.T12011.Module

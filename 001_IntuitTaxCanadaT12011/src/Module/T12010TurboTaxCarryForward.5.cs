@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Module.GPResponse;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T12011.CarryForward.TurboTax;
 using Intuit.Tax.Canada.T12011.Client;

@@ -1,12 +1,8 @@
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Module;
-using Intuit.Tax.Canada.T1.Universe.GroupModels.FedForms;
-using Intuit.Tax.Canada.T12011.Carryforward.Client;
 using Intuit.Tax.Canada.T12011.CarryForward.TurboTax;
 using Intuit.Tax.Canada.T12011.CarryForward;
 using Intuit.Tax.Canada.T12011.Client;
-using Intuit.Tax.Canada.T12011.Data.Universe;
-using Intuit.Tax.Canada.T12011.Universe.Universe.DataBlockExtended;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Group;

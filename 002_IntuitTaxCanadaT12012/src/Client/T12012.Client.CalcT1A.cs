@@ -1,23 +1,15 @@
 using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Field;
-using ProFileTL.NumGroup;
-using ProFileTL.StrGroup;
 using System;
 using System.Resources;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Printing;
-using Intuit.Tax.Canada.T1.TaxForm;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Group.Num;
-using Intuit.Tax.Engine.Group.Str;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Group;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.Resources;
-using Profile;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -7,7 +7,6 @@ using ProFileTL.Util;
 using ProFileTL.Group;
 using ProFileTL.Field;
 using ProFileTL.Exceptions;
-using ProFileTL.XMLBuilder;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
@@ -16,8 +15,6 @@ using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Misc;
-using Intuit.Tax.ProfileSupport.XMLBuilder;
-using Intuit.Tax.ProfileSupport.XMLClient;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

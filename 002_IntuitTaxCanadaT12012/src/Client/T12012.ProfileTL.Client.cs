@@ -7,25 +7,18 @@ using ProFileTL.Error;
 using ProFileTL.FormSet;
 using ProFileTL.Utility;
 using ProFileTL.Field;
-using Intuit.Tax.ProfileSupport.Types;
 using Intuit.Tax.ProfileSupport.Util;
 
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.EFile;
-using Intuit.Tax.Canada.T1.ErrorMessage;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.EFile;
-using Intuit.Tax.Engine.EFile.Processor;
-using Intuit.Tax.Engine.EFile.Validator;
-using Intuit.Tax.Engine.Error;
 using Intuit.Tax.Engine.Form;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Canada.T12012.EFile;
 using System.Xml.Linq;
-using Intuit.Tax.ProfileSupport.DateParser;
 using Intuit.Tax.ProfileSupport.Province;
-using Intuit.Tax.Canada.T12012.ErrorMessage;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -4,9 +4,6 @@ using ProFileTL;
 using ProFileTL.Client;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T12012.Forms;
-using Intuit.Tax.TaxEngine.Support;
-using Intuit.Tax.TaxEngine.T1013;
-using Intuit.Tax.Canada.T12012.FormFolder;
 using T1Province = Intuit.Tax.ProfileSupport.Province.T1Province;
 
 namespace Intuit.Tax.Canada.T12012.Client

@@ -7,11 +7,7 @@ namespace Intuit.Tax.Canada.T12012.Client
     using Intuit.Tax.ProfileSupport.Util;
     using ProFileTL.Client;
     using ProFileTL.Field;
-    using ProFileTL.Forms.XLib;
-    using ProFileTL.UnitOfWork;
     using Intuit.Tax.Canada.T1.Client;
-    using ProFileTL.XmlTransform;
-    using ProFileTL.Utilities;
 
     /// <summary>
     /// Summary description for T12012Client.

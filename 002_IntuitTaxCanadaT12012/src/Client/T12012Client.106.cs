@@ -1,5 +1,3 @@
-using ProFileCommonLibTL;
-using ProFileSupportTL;
 using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Field;

@@ -1,4 +1,3 @@
-using ProFileTL.XmlGenerator;
 using System;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
@@ -9,7 +8,6 @@ using ProFileTL.Form;
 using ProFileTL.Group;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T12012;
-using Intuit.Tax.Canada.T12012.Data;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -3,12 +3,8 @@ using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Common;
 using System;
 using System.Collections;
-using ProFileSupport.XML;
 using ProFileTL.Client;
-using ProFileTL.Client.Field;
-using ProFileTL.XML;
 using Intuit.Tax.ProfileSupport.Util;
-using ProFileTL.XML.Builder;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
 

@@ -4,12 +4,9 @@ using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.Validation;
 using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Field;
-using ProFileTL.Tax;
-using ProFileTL.Value;
 using System;
 
 namespace Intuit.Tax.Canada.T12012.Client

@@ -1,31 +1,19 @@
-using Intuit.Tax.Canada.T12000.Client;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T2012.Client;
-using Intuit.Tax.Canada.T1.SDExt;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Licensing.Loader;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.Validation.Util;
 using Intuit.Tax.ProfileSupport.Client;
-using Intuit.Tax.ProfileSupport.Field;
 using Intuit.Tax.ProfileSupport.Group;
 using Intuit.Tax.ProfileSupport.Misc;
-using Intuit.Tax.ProfileSupport.Online;
-using Intuit.Tax.ProfileSupport.Plugin;
 using Intuit.Tax.ProfileSupport.Util;
-using ProFileTL.Canada.VersioningFeatures.Selector;
 using Generated = Intuit.Tax.Canada.T12012.Client;
-using Intuit.Tax.ProfileSupport.Client.Xml;
 using Intuit.Tax.ProfileSupport.Error;
 using System;
 
 using ProFileTL.Client;
 using ProFileTL.Group;
 using ProFileTL.Field;
-using ProFileTL.Pack.Print;
-using ProFileTL.Items.Schedules.Literals;
 using System.Linq;
 namespace Intuit.Tax.Canada.T12012.Client {
 	/// <summary>

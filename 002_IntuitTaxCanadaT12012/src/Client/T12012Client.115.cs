@@ -3,18 +3,13 @@ using System.Linq;
 #pragma warning disable 612,618
 
 using ProFileTL.Client;
-using ProFileTL.Codebook;
 using ProFileTL.Field;
 
-using Intuit.Tax.Engine.Context;
 using Intuit.Tax.Engine.Forms;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.TaxForm;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.Identifier;
 
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.Session;
 
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T1.Client;

@@ -1,20 +1,12 @@
 using System;
 using System.Collections.Generic;
 
-using Intuit.Tax.ProfileSupport.Employer;
-using Intuit.Tax.ProfileSupport.FileIO;
-using Intuit.Tax.ProfileSupport.Misc.HandleExtentions;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.T2.Client;
-using Intuit.Tax.T1.Client;
-using Intuit.Tax.T1;
-using Intuit.Tax.Canada.T12012.Constants;
 
 using ProFileTL.Collection;
 using ProFileTL.Client;
-using ProFileTL.EFileValidation;
 using ProFileTL.FormSet;
 using ProFileTL.Group;
 using System.IO;

@@ -7,7 +7,6 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Util;
 using ProFileTL.Client;
-using ProFileTL.OF;
 using ProFileTL.Field;
 using ProFileTL;
 namespace Intuit.Tax.Canada.T12012.Client

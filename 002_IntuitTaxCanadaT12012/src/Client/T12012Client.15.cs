@@ -1,6 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using Intuit.Tax.Canada.ProfileForm;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Engine.Form;
 using Intuit.Tax.Engine.Group;

@@ -3,14 +3,11 @@ namespace Intuit.Tax.Canada.T12012.Client;
 using System;
 using System.Linq;
 using ProFileTL;
-using ProFileTL.Band;
 using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Group;
-using Engine.Data;
 using Engine.Group;
 using Engine.Util;
-using ProfileSupport.Support;
 using ProfileSupport.Util;
 using T1.Client;
 

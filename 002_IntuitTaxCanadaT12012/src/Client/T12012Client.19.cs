@@ -2,15 +2,12 @@ namespace Intuit.Tax.Canada.T12012.Client
 {
     using System;
     using Intuit.Tax.Canada.T1.Client;
-    using Intuit.Tax.Engine.Chart;
     using Intuit.Tax.Engine.Group;
     using Intuit.Tax.Engine.Util;
     using Intuit.Tax.ProfileSupport.Util;
-    using ProFileTL.Chart;
     using ProFileTL.Client;
     using ProFileTL.Data;
     using ProFileTL.Group;
-    using ProFileTL.Scr;
 
     /// <summary class="internal">
     /// 2012 T12012Client

@@ -8,13 +8,11 @@ using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.XMLIO;
 
 using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Form;
 using ProFileTL.Group;
-using ProFileTL.util;
 
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Province;

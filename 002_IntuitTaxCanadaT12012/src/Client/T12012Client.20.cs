@@ -3,7 +3,6 @@
 using System;
 
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Engine.Define;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Canada.T1.Util;
 using ProFileTL.Client;

@@ -4,16 +4,10 @@ using Intuit.Tax;
 using Intuit.Tax.Canada;
 using Intuit.Tax.Canada.Client;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.Controls;
-using Intuit.Tax.Canada.T12012.Controls;
 using Intuit.Tax.Canada.T12012;
 
 using Intuit.Tax.Engine;
-using Intuit.Tax.Engine.Document;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Document.Group;
-using Intuit.Tax.Engine.Tables;
-using Intuit.Tax.Engine.Formatting;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;

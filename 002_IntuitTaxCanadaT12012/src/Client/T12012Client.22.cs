@@ -1,22 +1,15 @@
 using System;
-using Intuit.Tax.ProfileSupport.General;
-using Intuit.Tax.Engine.General;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine.Util;
 using ProFileTL;
 using Intuit.Tax.Canada.T1.Client;
-using ProFileTL.Base;
 using ProFileTL.Client;
-using Intuit.Tax.Canada.T1.Common;
 using ProFileTL.Field;
 using ProFileTL.Group;
-using ProFileTL.TC;
 using Intuit.Tax.Canada.T1;
 using ProFileTL.Form;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Canada.T1.Field;
 using Intuit.Tax.Canada.T1.Group;
-using ProFileTL.Record;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -1,20 +1,14 @@
 using System;
-using Intuit.Ctg.Tax;
-using Intuit.Tax.Util;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Canada.T1.View;
 using ProFileTL;
 using ProFileTL.Common;
 using ProFileTL.Client;
 using ProFileTL.Field;
-using ProFileTL.Dict;
 using ProFileTL.Group;
-using ProFileTL.Account;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Forms;
-using ProFileTL.Backlog;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -1,17 +1,11 @@
 using System.Linq;
 using ProFileTL;
 using ProFileTL.Client;
-using ProFileTL.Access;
 
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.ProfileSupport.Perf;
-using Intuit.Tax.ProfileSupport.FormLib;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.Support;
-using Intuit.Tax.ProfileSupport.Workflow;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Right;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -1,18 +1,14 @@
 using System;
 using ProFileTL;
-using ProFileTL.Types;
 using ProFileTL.Collection;
 using ProFileTL.Group;
 using ProFileTL.Client;
-using ProFileTL.Exception;
 using ProFileTL.Misc;
 
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Misc;
-using Intuit.Tax.Engine.Interface.T1CommonEngine;
 using Intuit.Tax.Engine.Exception;
-using Intuit.Tax.Engine.Query;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T1;

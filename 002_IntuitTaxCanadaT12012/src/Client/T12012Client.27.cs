@@ -8,16 +8,12 @@ namespace Intuit.Tax.Canada.T12012.Client
   using Intuit.Tax.Canada.T1.Client;
 
   using ProFileTL.Client;
-  using ProFileTL.Core;
-  using ProFileTL.Table;
-  using ProFileTL.Print;
   using ProFileTL.Field;
   using ProFileTL.Group;
   using ProFileTL.Util;
 
   using Intuit.Tax.Engine.Group;
   using Intuit.Tax.ProfileSupport.Util;
-  using Intuit.Tax.Canada.T1.Xml;
   using Intuit.Tax.Canada.T1.Util;
 
   public partial class T12012Client : T1Client, ProFileTL.Client.IGPClient, ProFileTL.Client.IGPClientTaxConstants, ProFileTL.Client.IGPClient4, ProFileTL.Client.IGPClient2, ProFileTL.Client.IClientT1013Batch, ProFileTL.Client.IGPClientTP1XMLBuilder, ProFileTL.Client.IOnlineChanges

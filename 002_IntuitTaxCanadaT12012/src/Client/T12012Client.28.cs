@@ -4,10 +4,8 @@ namespace Intuit.Tax.Canada.T12012.Client
   using System.Collections;
   using System.Collections.Generic;
   using System.Linq;
-  using Intuit.Tax.Canada.T1.Calc;
   using Intuit.Tax.Canada.T1.Client;
   using Intuit.Tax.Canada.T1.Util;
-  using Intuit.Tax.Canada.T5013.Group;
   using Intuit.Tax.Engine.Calc;
   using Intuit.Tax.Engine.Group;
   using Intuit.Tax.Engine.Util;

@@ -1,15 +1,8 @@
 using System.Xml.Schema;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Codes;
-using Intuit.Tax.Canada.T1.Enums;
-using Intuit.Tax.Canada.T1.T1Support;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport;
-using Intuit.Tax.ProfileSupport.Codes;
-using Intuit.Tax.ProfileSupport.Forms;
-using Intuit.Tax.ProfileSupport.Schedules;
-using Intuit.Tax.ProfileSupport.Scripts;
 using Intuit.Tax.ProfileSupport.Util;
 using IGPTaxConstant = ProFileTL.Client.IGPClientTaxConstants;
 

@@ -1,5 +1,4 @@
 using System;
-using Intuit.Tax.ProfileSupport.Account;
 using Intuit.Tax.ProfileSupport.Client;
 using Intuit.Tax.ProfileSupport.Group;
 using Intuit.Tax.ProfileSupport.Util;

@@ -3,13 +3,11 @@ using System.Linq;
 
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Types;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.ProfileSupport.Util;
 
-using ProFile;
 using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Common;

@@ -1,5 +1,4 @@
 using System.Linq;
-using XMLParser.XMLTagFile;
 
 using ProFileTL.Client;
 using ProFileTL.Field;
@@ -8,20 +7,13 @@ using Intuit.Tax.ProfileSupport.Util;
 
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Field;
-using Intuit.Tax.Engine.Info;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Link;
 using Intuit.Tax.Engine.Util;
 
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Project;
-using Intuit.Tax.Canada.T1.Validate;
-using Intuit.Tax.Canada.T1.Misc;
-using Intuit.Tax.Canada.T1.Enums;
 
 using Intuit.Tax.Canada.T12012.Misc;
 
-using proTaxes;
 
 
 namespace Intuit.Tax.Canada.T12012.Client

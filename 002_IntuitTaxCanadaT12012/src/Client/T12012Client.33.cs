@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using ProFileTL.Properties;
 using ProFileTL.Client;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T1.Client;

@@ -1,5 +1,4 @@
 using System;
-using ProFileTL.Client.FrameworkElements;
 using ProFileTL.Client;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
@@ -7,11 +6,9 @@ using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.Canada.Core.Client;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T12012.Misc;
 using Intuit.Tax.Canada.T12012.Group;
-using Intuit.Tax.Canada.T12012.Util;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -3,19 +3,13 @@ namespace Intuit.Tax.Canada.T12012.Client {
 	using System;
 	using T1.Client;
 	using Intuit.Tax.Engine.Misc;
-	using ProFileTL.Client.Base;
 	using ProFileTL.Common;
-	using ProFileTL.Client.Options;
 	using ProFileTL.Client;
 	using Intuit.Tax.ProfileSupport.Misc;
 	using Intuit.Tax.ProfileSupport.Util;
-	using ProfileSupport.Tax;
-	using Form;
-	using Intuit.Tax.Engine.Misc.Types;
 	using Engine.Group;
 	using Intuit.Tax.Engine;
 	using Intuit.Tax.Engine.Util;
-	using ProFileTL.Client.Base.Interface;
 
 	public partial class T12012Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder, IOnlineChanges {
         /// <summary>

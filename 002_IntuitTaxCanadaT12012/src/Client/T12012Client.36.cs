@@ -5,20 +5,14 @@ using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Calc;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Import;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport;
-using Intuit.Tax.ProfileSupport.Log;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Group;
-using ProFileTL.Query;
-using ProFileTL.UI;
-using StaxHelper;
 using TaxEngine;
-using TaxEngine.Tax;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

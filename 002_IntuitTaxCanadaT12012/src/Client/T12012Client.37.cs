@@ -1,22 +1,17 @@
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T12012.Client.OLT;
 using Intuit.Tax.Canada.T12012.Misc;
 
 using Intuit.Tax.Engine;
-using Intuit.Tax.Engine.Foundation;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 
-using ProFileTL.Association;
 using ProFileTL.Client;
 using ProFileTL.Error;
 using ProFileTL.Field;
 using ProFileTL.Group;
-using ProFileTL.Linking;
-using ProFileTL.Statement;
 
 using System;
 using System.Collections.Generic;

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using ProFileTL.Client;
-using ProFileTL.Context;
 using ProFileTL.Field;
-using ProFileTL.Fields;
 using ProFileTL.Group;
-using ProFileTL.Sec;
 using ProFileTL.Services;
 using Intuit.Tax.Engine.Group;
 using static Intuit.Tax.Engine.Util.TaxInfoUtil;
@@ -17,7 +14,6 @@ using static Intuit.Tax.ProfileSupport.Util.ArrayUtil;
 using static Intuit.Tax.ProfileSupport.Util.MathUtil;
 using static Intuit.Tax.ProfileSupport.Util.StringUtil;
 using Intuit.Tax.Canada.T1.Group;
-using Intuit.Tax.Canada.T1.Util.TY2012;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -8,7 +8,6 @@ namespace Intuit.Tax.Canada.T12012.Client
     using ProFileTL.Client;
     using ProFileTL.Group;
     using System;
-    using T1.Util;
 
     #endregion
 

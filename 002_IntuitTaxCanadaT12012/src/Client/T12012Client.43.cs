@@ -1,24 +1,16 @@
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Group;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.ProfileSupport.GP.Item;
 using Intuit.Tax.ProfileSupport.Group;
-using Intuit.Tax.ProfileSupport.InstanceChain;
-using Intuit.Tax.ProfileSupport.MetaData.Client;
-using Intuit.Tax.ProfileSupport.OnlineChange;
-using Intuit.Tax.ProfileSupport.Profile;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
 using ProFileTL.Group;
 using ProFileTL.Util;
-using Intuit.Tax.ProfileSupport.Recap;
 using MetaData=Intuit.Tax.ProfileSupport.MetaData;
 using Data = Intuit.Tax.Engine.Data;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.Recap;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.ProfileSupport.RecapDoc;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

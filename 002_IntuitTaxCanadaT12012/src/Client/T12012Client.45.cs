@@ -2,28 +2,17 @@ using System;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Query;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.ProfileSupport.Finance;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.ProfileSupport.Const.Error;
 using ProFileTL.Util;
 using StringStructElement = System.Collections.Generic.KeyValuePair<string, Intuit.Tax.Engine.Attribute.TAttributeAttribute>;
 using System.Collections;
 using System.Collections.Generic;
 using ProFileTL.Client;
 using System.Xml.Serialization;
-using Intuit.Tax.Engine.Assist;
-using ProFileTL.Const;
-using Intuit.Tax.Canada.T1.Const;
-using Intuit.Tax.Canada.T1.Client.T99;
-using Intuit.Tax.ProfileSupport.Const;
-using Intuit.Tax.ProfileSupport.Base.View;
 using ProFileTL.Group;
-using Intuit.Tax.ProfileSupport.Const.Security;
 using System.CodeDom;
-using Intuit.Tax.ProfileSupport.Const.Utility;
 using Intuit.Tax.ProfileSupport.Province;
 
 namespace Intuit.Tax.Canada.T12012.Client

@@ -1,5 +1,4 @@
 using System;
-using ProFileTL.Collections;
 using ProFileTL.Group;
 using ProFileTL.Util;
 
@@ -8,11 +7,9 @@ using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Collections;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Misc;
-using Intuit.Tax.Engine.Misc.Util;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Province;
-using Intuit.Tax.ProfileSupport.Rounding;
 using Intuit.Tax.ProfileSupport.Util;
 
 namespace Intuit.Tax.Canada.T12012.Client {

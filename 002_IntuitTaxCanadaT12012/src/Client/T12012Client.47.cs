@@ -1,6 +1,5 @@
 using System;
 using ProFileTL.Client;
-using Intuit.Tax.Engine.Xml;
 using Intuit.Tax.Canada.T1.Client;
 using ProFileTL.Group;
 using ProFileTL;
@@ -9,7 +8,6 @@ using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine.Calc;
-using Intuit.Tax.Engine.EtaxF.XsdTypes;
 using Intuit.Tax.Engine.Util;
 using System.Xml.Serialization;
 using System.Data.Odbc;

@@ -1,20 +1,15 @@
 using System;
-using Intuit.Tax.General;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1;
-using Intuit.Tax.Canada.T1.Printing;
-using Intuit.Tax.Canada.T1.XmlExchange;
 using Intuit.Tax.Engine.Field;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Data;
 using Intuit.Tax.ProfileSupport.Enumeration;
-using Intuit.Tax.ProfileSupport.Types;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Field;
 using ProFileTL.Data;
 using ProFileTL.Group;
-using ProFileTL.Compare;
 using ProFileTL.Client;
 using Province = Intuit.Tax.ProfileSupport.Province;
 

@@ -9,8 +9,6 @@ using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T12012.File;
 using ProFileTL;
 using ProFileTL.Client;
-using ProFileTL.Client.Data;
-using ProFileTL.Client.Util;
 using ProFileTL.Field;
 using ProFileTL.Group;
 using ProFileTL.File;

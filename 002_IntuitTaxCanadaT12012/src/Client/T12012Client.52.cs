@@ -2,7 +2,6 @@ namespace Intuit.Tax.Canada.T12012.Client
 {
     using Intuit.Tax.Canada.T1;
     using Intuit.Tax.Canada.T1.Client;
-    using Intuit.Tax.Canada.T1.Lib;
     using Intuit.Tax.Canada.T1.Util;
     using Intuit.Tax.Engine.Group;
     using Intuit.Tax.Engine.Util;
@@ -10,12 +9,6 @@ namespace Intuit.Tax.Canada.T12012.Client
     using Intuit.Tax.ProfileSupport.Util;
 
     using ProFileTL.Client;
-    using ProFileTL.Struct;
-    using ProFileTL.Tax.Canada.Lib;
-    using ProFileTL.Tax.Shared.Lib.TaxInfo;
-    using ProFileTL.Tax.Shared.Util;
-    using ProFileTL.Util.File;
-    using ProFileTL.VirtualFiles;
 
 	public partial class T12012Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder, IOnlineChanges
 	{

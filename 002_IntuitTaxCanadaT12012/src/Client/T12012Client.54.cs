@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
-using Intuit.Tax.ProfileSupport.IO;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine;
@@ -17,7 +16,6 @@ using ProFileTL.Field;
 using ProFileTL.File;
 using ProFileTL.Group;
 using ProFileTL.Language;
-using ProFileTL.OFDItem;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -1,14 +1,12 @@
 using System;
 using System.Collections;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Engine.Common;
 using Intuit.Tax.Engine.Group;
 using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Field;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.ProfileSupport;
-using Intuit.Tax.ProfileSupport.Handler;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Resource;
 using Intuit.Tax.ProfileSupport.Util;

@@ -1,15 +1,11 @@
 using System;
 using System.Linq;
-using Intuit.Tax.Canada.Constants;
-using Intuit.Tax.Canada.Utils;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Summary;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
 using TaxUtil = Intuit.Tax.Canada.T1.Util.T1TaxUtil;
 using MathUtil= Intuit.Tax.ProfileSupport.Util.MathUtil;
 using ProFileTL.Client;
-using ProFileTL.Serialization;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

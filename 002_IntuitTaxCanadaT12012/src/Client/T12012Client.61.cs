@@ -1,17 +1,11 @@
 using System;
 
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.Exception;
 using Intuit.Tax.Engine.Exception;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.Parsing;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Validation.Mapping;
-using Intuit.Tax.Canada.T1.Validation.Data;
-using Intuit.Tax.Canada.T1.Validation.Process;
-using Intuit.Tax.Canada.T1.Validation.Message;
 using ProFileTL.Client;
 
 namespace Intuit.Tax.Canada.T12012.Client

@@ -1,33 +1,15 @@
 using System;
 using ProFileTL.Client;
-using ProFileTL.Element;
 using ProFileTL.Group;
 using Intuit.Tax.ProfileSupport;
-using Intuit.Tax.ProfileSupport.Schedule;
-using Intuit.Tax.ProfileSupport.Dependant;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.Export;
-using Intuit.Tax.ProfileSupport.CourseOfAction;
-using Intuit.Tax.ProfileSupport.Calc;
-using Intuit.Tax.ProfileSupport.Referral;
-using Intuit.Tax.ProfileSupport.WhatIf;
-using Intuit.Tax.ProfileSupport.Refund;
-using Intuit.Tax.ProfileSupport.T1013;
-using Intuit.Tax.ProfileSupport.Lookup;
-using Intuit.Tax.ProfileSupport.TaxParameters;
-using Intuit.Tax.ProfileSupport.Engine;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Tag;
-using ProFileTL.Xsd;
-using ProFileTL.Xsl;
 using System.Xml.Xsl;
 using System.Xml.Schema;
-using ProfileTL;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Engine.Calc;
 using Intuit.Tax.Canada.T12012;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T12012.Lookup;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -3,11 +3,9 @@ namespace Intuit.Tax.Canada.T12012.Client
     using System;
     using Intuit.Tax.Canada.T1;
     using Intuit.Tax.Canada.T1.Client;
-    using Intuit.Tax.Canada.T1.Database;
     using Intuit.Tax.Engine;
     using Intuit.Tax.Engine.Group;
     using Intuit.Tax.ProfileSupport.Util;
-    using Intuit.Tax.Utilities;
     using ProFileTL;
     using ProFileTL.Client;
     public partial class T12012Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder, IOnlineChanges

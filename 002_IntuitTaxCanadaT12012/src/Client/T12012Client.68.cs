@@ -11,7 +11,6 @@ namespace Intuit.Tax.Canada.T12012.Client{
 	using Parameters= Intuit.Tax.Engine.Engine.Parameters;
 	using FormsSet= Intuit.Tax.Engine.Engine.TTaxFormSet;
 
-    using ProFileTL.Client.Context;
     using IGPClient = ProFileTL.Client.IGPClient;
 
 	public partial class T12012Client: T1Client {

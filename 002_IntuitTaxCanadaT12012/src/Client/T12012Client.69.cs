@@ -8,21 +8,12 @@ using ProFileTL.Client;
 using ProFileTL.Forms;
 using ProFileTL.Module;
 using ProFileTL.Support;
-using ProFileTL.Trace;
-using ProFileTL.Connections;
 
-using Intuit.Tax.ProfileSupport.Bookmark;
-using Intuit.Tax.ProfileSupport.File;
-using Intuit.Tax.ProfileSupport.License;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.XML;
 
 using Intuit.Tax.Canada.T12012;
 using Intuit.Tax.Canada.T12012.Module;
-using Intuit.Tax.Support;
-using Intuit.Tax.Support.FileCaching;
-using Intuit.Tax.Support.Option;
 
 using Intuit.Tax.Canada.T1.Client;
 

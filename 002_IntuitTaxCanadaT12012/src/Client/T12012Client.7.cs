@@ -4,7 +4,6 @@ using Intuit.Tax.Canada.T1.Constants;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using ProFileTL.Field;
-using ProFileTL.UI.Logic;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -4,7 +4,6 @@ using System.Linq;
 
 using ProFileTL.Client;
 using ProFileTL.Group;
-using ProFileTL.Value;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;

@@ -1,17 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using ProFileTL.Client;
-using ProFileTL.Core.Domain;
-using ProFileTL.Core.Domain.Validation;
-using ProFileTL.Core.Extensions;
-using Intuit.Tax.Canada.CalcSupport;
-using Intuit.Tax.Canada.Entities;
-using Intuit.Tax.Canada.Interfaces;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Engine.Core;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Polymorphic;
-using Intuit.Tax.Utilities;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

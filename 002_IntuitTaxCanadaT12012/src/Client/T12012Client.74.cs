@@ -4,8 +4,6 @@ using System.Linq;
 using Intuit.Tax.Engine;
 using ProFileTL.Data;
 using ProFileTL.Services;
-using ProFileTL.Utilities;
-using ProFileTL.Parsers;
 using ProFileTL.Client;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Engine.Group;

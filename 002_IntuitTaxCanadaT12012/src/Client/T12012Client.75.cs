@@ -13,7 +13,6 @@ using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T12012.EFile;
 using Intuit.Tax.Canada.T12012.EFile.XML;
-using Intuit.Tax.Canada.T12012.EFileCommon;
 using Intuit.Tax.Canada.T12012.Module;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.EDI;

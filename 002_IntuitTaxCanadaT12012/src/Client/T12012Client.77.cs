@@ -17,33 +17,22 @@ using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.Canada.T12012.Module;
 using TP1Client = Intuit.Tax.Canada.TP1.Client.TP1Client;
 using T12009ClientModule = Intuit.Tax.Canada.T1.Module.T1ClientModuleBase;
-using Intuit.Tax.ProfileSupport.Version;
 
 using ProFileTL.Snapshot;
 using ProFileTL.FormSet;
 using ProFileTL.Field;
-using ProFileTL.Menu;
 using ProFileTL.File;
 using ProFileTL.Client;
 using ProFileTL.Group;
 using ProFileTL.Misc;
 using MiscClasses = ProFileTL.Misc;
 using Variants = ProFileTL.Variant;
-using ProFileTL.Trace;
-using eFileVerifyCommunications;
 
 using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.OnePay;
 using Intuit.Tax.Engine.Client;
-using Intuit.Tax.Engine.FormSet;
-using Intuit.Tax.Engine.Interfaces;
-using Intuit.Tax.Engine.MultiCalculator;
-using Intuit.Tax.Engine.ObjectPool;
-using Intuit.Tax.Engine.Soap;
 using Intuit.Tax.ProfileSupport.Form;
 using ProFileTL.Collection;
-using ProFileTL.Client.Cache;
-using Intuit.Tax.Canada.T12012.Client.TBDF;
 using System.Linq;
 #endregion
 

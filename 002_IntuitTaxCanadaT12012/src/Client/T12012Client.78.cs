@@ -4,18 +4,14 @@ using System.Collections;
 using System.Xml.XPath;
 using ProFileTL;
 using ProFileTL.Client;
-using ProFileTL.Errors;
 using ProFileTL.Audit;
 using ProFileTL.Field;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.Person;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Field;
-using Intuit.Tax.Engine.Return.Label;
 using Intuit.Tax.Engine.Audit;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1;
-using Intuit.Tax.Braze.Client;
 using Intuit.Tax.ProfileSupport.Util;
 
 namespace Intuit.Tax.Canada.T12012.Client

@@ -4,18 +4,14 @@ using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Engine.EFile;
 using ProFileTL;
 using ProFileTL.Client;
-using ProFileTL.Communications;
-using ProFileTL.Communications.MessageHandlers;
 using Intuit.Tax.Engine.Audit;
 using Intuit.Tax.Engine.File;
 using System.Xml.Linq;
 using Intuit.Tax.Canada.T12012.EFile;
 using Intuit.Tax.Engine.Client;
 using ProFileTL.Exceptions;
-using Intuit.Tax.Engine.Print;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.FormIdentifiers;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -1,7 +1,6 @@
 using Intuit.Tax.Canada.T1.Client;
 
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Group.GroupData;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Client;
 

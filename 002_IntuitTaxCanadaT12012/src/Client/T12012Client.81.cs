@@ -11,7 +11,6 @@ using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
 
 using ProFileTL.Group;
-using ProFileTL.Calculate;
 using ProFileTL.Field;
 using ProFileTL.File;
 using ProFileTL.Client;

@@ -2,17 +2,13 @@ using System;
 using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Group;
-using ProFileTL.Return;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Form;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Canada.T1.Slip;
-using Intuit.Tax.Engine.Constants;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Engine.Client;
-using Intuit.Tax.Canada.T1.Form.ReturnSummary;
 
 // This defines the code that is needed to input a client into our tax program
 namespace Intuit.Tax.Canada.T12012.Client

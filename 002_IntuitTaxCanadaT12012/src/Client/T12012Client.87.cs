@@ -3,12 +3,8 @@ using System.Security.Permissions;
 
 using Intuit.Tax.Engine.Group;
 using ProFileTL.Client;
-using ProFileTL.Create;
 using ProFileTL.Constants;
 using Intuit.Tax.Canada.T1;
-using Intuit.Tax.Client.Group;
-using Intuit.Tax.Engine.Errors;
-using Intuit.Tax.Engine.Documents;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Engine.Client;
 

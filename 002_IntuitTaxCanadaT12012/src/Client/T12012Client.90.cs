@@ -4,12 +4,10 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
-using ProFileTL.Diagnostics;
 using ProFileTL.Field;
 using ProFileTL.File;
 using ProFileTL.Group;
 using ProFileTL.Interface;
-using ProFileTL.Record;
 using ProFileTL.Util;
 
 namespace Intuit.Tax.Canada.T12012.Client

@@ -1,9 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using ProFileTL.Group;
-using ProFileTL.Variable;
-using ProFileTL.Message;
-using ProFileTL.PF;
 using ProFileTL.Client;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;

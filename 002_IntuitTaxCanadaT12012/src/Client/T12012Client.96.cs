@@ -2,17 +2,12 @@ using System;
 using System.Xml.XPath;
 
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Common.CommonTypes.Trace;
 using Intuit.Tax.Canada.T1.Client;
 
-using ProFileTL.Task;
-using ProFileTL.Report;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Form;
 using Intuit.Tax.Engine.Data;
 using Intuit.Tax.Engine.Field;
-using Intuit.Tax.Engine.FieldProxy;
-using Intuit.Tax.Engine.T1Rules;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Engine.Forms;
 using ProFileTL.Form;

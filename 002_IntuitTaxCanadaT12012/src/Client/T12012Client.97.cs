@@ -5,7 +5,6 @@ using ProFileTL;
 using ProFileTL.Field;
 using ProFileTL.Group;
 using ProFileTL.Client;
-using ProFileTL.Form.Client;
 
 using Intuit.Tax.ProfileSupport.Util;
 
@@ -14,9 +13,7 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Client.STUB;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Canada.T1.Struct;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

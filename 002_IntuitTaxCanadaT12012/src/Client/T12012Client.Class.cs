@@ -8,30 +8,22 @@ using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Form;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Canada.T1.DataAccess;
 
-using Intuit.Tax.Utilities.MiscApp;
 
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Util;
 
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Collections;
-using Intuit.Tax.Engine.Dependencies;
 using Intuit.Tax.Engine.Support;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.Util.Provinces;
-using Intuit.Tax.WebServices.DataAccess;
 
 using ProFileTL;
 using ProFileTL.Client;
-using ProFileTL.Rule;
 using ProFileTL.Group;
 using ProFileTL.Form;
-using ProFileTL.Rule.Search;
 using ProFileTL.Util;
-using ProFileTL.Tax;
 
 namespace Intuit.Tax.Canada.T12012.Client  
 {   

@@ -6,19 +6,12 @@ using  Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group ;
-using Intuit.Tax.Engine.MultiForm ;
-using Intuit.Tax.Engine.MultiInstance ;
 using Intuit.Tax.Engine.Util;
 
-using ProfileSupport.Tax ;
-using Intuit.Tax.Canada.T1.Supertax ;
 using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Group;
-using ProFileTL.Lib;
-using ProfileSupport.Tax.CfgTaxLib.Data;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.Tax.Supertax;
 using static Intuit.Tax.ProfileSupport.Util.MathUtil;
 
 namespace Intuit.Tax.Canada.T12012.Client 

@@ -4,19 +4,11 @@ using System.Diagnostics;
 using System.Linq;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Engine;
-using Intuit.Tax.Engine.ABE;
-using Intuit.Tax.Engine.Contract;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Structure;
 using Intuit.Tax.Engine.Util;
-using ProFileSupport.Widgets;
 using ProFileTL.Common;
 using ProFileTL.Field;
 using ProFileTL.Group;
-using ProFileTL.Group.Collections;
-using ProFileTL.Output;
-using XmlTL.XmlTaxDocument;
-using Intuit.Tax.Engine.Versioning;
 
 using Intuit.Tax.ProfileSupport.Util;
 

@@ -18,9 +18,7 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Collections;
 
-using Intuit.Tax.ProfileSupport.Attachments;
 using Intuit.Tax.ProfileSupport.Client;
-using Intuit.Tax.ProfileSupport.Dom;
 using Intuit.Tax.ProfileSupport.Language;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;

@@ -18,7 +18,6 @@ using ProFileTL.Client;
 using Intuit.Tax.ProfileSupport.Client;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Province;
-using Intuit.Tax.Canada.T1.XmlMessaging;
 
 #endregion
 

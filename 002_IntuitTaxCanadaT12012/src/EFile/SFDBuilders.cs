@@ -6,7 +6,6 @@ using ProFileTL;
 using ProFileTL.EFILE;
 using ProFileTL.Field;
 using ProFileTL.Group;
-using ProFileTL.Province;
 using Intuit.Tax.Canada.T12012.Client;
 using Intuit.Tax.Engine.Audit;
 using Intuit.Tax.Engine.Client;
@@ -14,13 +13,10 @@ using Intuit.Tax.Engine.Collections;
 using Intuit.Tax.Engine.Field;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.Validator;
 using Intuit.Tax.Engine.Form;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.XmlUtility;
-using Intuit.Tax.Resources;
 
 namespace Intuit.Tax.Canada.T12012.EFile
 {

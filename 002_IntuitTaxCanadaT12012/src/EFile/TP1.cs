@@ -1,14 +1,9 @@
 using System;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
-using Intuit.Tax.Banking;
 using Intuit.Tax.Canada.T12012.Client;
 using Intuit.Tax.Engine.EFile;
-using Intuit.Tax.Engine.Validation;
-using Intuit.Tax.ProfileSupport.DataManager;
-using Intuit.Tax.ProfileSupport.Model;
 using Intuit.Tax.ProfileSupport.Util;
-using ProFileTL.Configuration;
 
 namespace Intuit.Tax.Canada.T12012.EFile
 {

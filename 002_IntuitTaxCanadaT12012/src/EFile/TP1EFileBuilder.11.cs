@@ -1,9 +1,7 @@
 using Intuit.Tax.Canada.T12012.Client;
-using Intuit.Tax.Canada.T12012.Common;
 using Intuit.Tax.Engine.EFile;
 using System;
 using System.Xml.Linq;
-using Intuit.Tax.Engine.Core.Constants;
 using Intuit.Tax.ProfileSupport.Util;
 
 namespace Intuit.Tax.Canada.T12012.EFile

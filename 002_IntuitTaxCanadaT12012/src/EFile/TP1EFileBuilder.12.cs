@@ -1,12 +1,8 @@
 #pragma warning disable
 
-using Intuit.Tax.Engine.Date;
 using System.Xml.Linq;
-using Intuit.Tax.Engine.Variable;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Canada.Common.Validation;
 using Intuit.Tax.Engine.EFile;
-using Intuit.Ifx.Authenticate;
 using Intuit.Tax.Canada.T12012.Client;
 using Intuit.Tax.Engine.Form;
 

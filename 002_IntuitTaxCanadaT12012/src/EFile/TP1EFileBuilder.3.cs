@@ -1,22 +1,14 @@
 using System.Xml.Linq;
 
-using Intuit.Tax.ProfileSupport.Detail;
 using Intuit.Tax.ProfileSupport.Util;
 
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T12012.Client;
-using Intuit.Tax.Canada.T12012.Constants;
-using Intuit.Tax.Canada.T12012.Detail;
-using Intuit.Tax.Canada.T12012.Forms.Constants;
-using Intuit.Tax.Canada.T12012.Forms.Detail;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Canada.T1.Calculation;
 using Intuit.Tax.Engine;
-using Intuit.Tax.Engine.Detail;
 using Intuit.Tax.Engine.EFile;
 using Intuit.Tax.Engine.Group;
 
-using TaxValidator;
 
 namespace Intuit.Tax.Canada.T12012.EFile
 {

@@ -1,13 +1,9 @@
 using Intuit.Tax.Canada.T12012.Client;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.ProfileSupport.Util.NamedConstantsFramework;
 using Intuit.Tax.Engine.EFile;
-using Intuit.Tax.Engine.Fileslices;
-using Intuit.Tax.Engine.Custom;
 using Intuit.Tax.ProfileSupport.Util;
 using System;
 using System.Xml.Linq;
-using Intuit.Tax.ProfileSupport.Util.Reflection;
 
 namespace Intuit.Tax.Canada.T12012.EFile
 {

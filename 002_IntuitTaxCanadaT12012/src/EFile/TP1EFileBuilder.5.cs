@@ -3,7 +3,6 @@ using System.Xml.Linq;
 using Intuit.Tax.Canada.T12012.Client;
 using Intuit.Tax.Engine.EFile;
 using Intuit.Tax.Engine;
-using Intuit.Tax.Canada.Xml.ProTaxTL;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Misc;

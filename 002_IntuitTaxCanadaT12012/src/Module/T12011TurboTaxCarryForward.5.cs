@@ -7,9 +7,7 @@ using System;
 using System.Data;
 using System.Reflection;
 using ProFileTL;
-using ProFileTL.Business;
 using ProFileTL.Field;
-using ProFileTL.UI;
 using ProFileTL.Util;
 using Intuit.Tax.Canada.T1.Module;
 using Intuit.Tax.Canada.T12012.Client;
@@ -18,7 +16,6 @@ using Intuit.Tax.Canada.T12012.Module;
 using TaxAppState = Intuit.Tax.Canada.T12012.Module.TaxAppState;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.State;
 using Intuit.Tax.Canada.T12012.CarryForward.TurboTax;
 
 namespace Intuit.Tax.Canada.T12012.Module

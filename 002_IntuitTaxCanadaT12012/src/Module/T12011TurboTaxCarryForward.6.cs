@@ -9,7 +9,6 @@ namespace Intuit.Tax.Canada.T12012.Module
     using Intuit.Tax.Canada.T1.Module;
     using Intuit.Tax.ProfileSupport.Util;
     using Intuit.Tax.Engine.Group;
-    using Intuit.Tax.Engine.Cache;
     using Intuit.Tax.Canada.T12012.CarryForward.TurboTax;
 
     /// <summary>

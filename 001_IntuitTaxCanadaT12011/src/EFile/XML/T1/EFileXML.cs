@@ -4,10 +4,6 @@ namespace Intuit.Tax.Canada.T12011.EFile.XML.T1
     using System.Xml.Linq;
     
     using Intuit.Tax.EFile;
-    using Intuit.Tax.EFile.Util;
-    using Intuit.Tax.Common.Persistence;
-    using Intuit.Tax.Util;
-    using Intuit.Tax.Validation;
     using Intuit.Tax.Engine.Util;
     using Intuit.Tax.Engine.EFile;
     using Intuit.Tax.Canada.T12011.Misc;

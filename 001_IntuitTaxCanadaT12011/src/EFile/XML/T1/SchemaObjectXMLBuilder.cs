@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Intuit.Tax.Canada.Support.TaxableObjects;
 using Intuit.Tax.Engine.EFile;
 
 namespace Intuit.Tax.Canada.T12011.EFile.XML.T1

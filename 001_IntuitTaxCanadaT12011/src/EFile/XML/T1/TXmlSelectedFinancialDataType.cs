@@ -1,9 +1,7 @@
 using System.Data;
 using Intuit.Tax.Canada.Generic.Resources;
-using Intuit.Tax.Canada.T12011.EFile.Info;
 using Intuit.Tax.Engine.EFile;
 using System.Xml.Linq;
-using Intuit.Tax.Canada.T12011.Data.Document;
 
 namespace Intuit.Tax.Canada.T12011.EFile.XML.T1
 {

@@ -1,4 +1,3 @@
-using Intuit.Tax.Canada.T12011.EFile.Info;
 using Intuit.Tax.Engine.EFile;
 using System.Xml.Linq;
 

@@ -1,0 +1,7 @@
+// Stand-in for the host tax engine: Intuit.Tax.Engine.Group.TMultiForm, only what the modules call.
+namespace Intuit.Tax.Engine.Group
+{
+    public partial class TMultiForm
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the host tax engine: ProFileTL.Client.COPAction, only what the modules call.
+namespace ProFileTL.Client
+{
+    public enum COPAction
+    {
+    }
+}

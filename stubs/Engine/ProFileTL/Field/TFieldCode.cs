@@ -1,0 +1,7 @@
+// Stand-in for the host tax engine: ProFileTL.Field.TFieldCode, only what the modules call.
+namespace ProFileTL.Field
+{
+    public partial class TFieldCode
+    {
+    }
+}

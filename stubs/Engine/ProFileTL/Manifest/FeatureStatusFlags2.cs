@@ -1,0 +1,7 @@
+// Stand-in for the host tax engine: ProFileTL.Manifest.FeatureStatusFlags2, only what the modules call.
+namespace ProFileTL.Manifest
+{
+    public enum FeatureStatusFlags2
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the host tax engine: ProFileTL.Manifest.FeatureStatusFlags3, only what the modules call.
+namespace ProFileTL.Manifest
+{
+    public enum FeatureStatusFlags3
+    {
+    }
+}

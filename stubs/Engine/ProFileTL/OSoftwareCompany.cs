@@ -1,0 +1,7 @@
+// Stand-in for the host tax engine: ProFileTL.OSoftwareCompany, only what the modules call.
+namespace ProFileTL
+{
+    public enum OSoftwareCompany
+    {
+    }
+}
