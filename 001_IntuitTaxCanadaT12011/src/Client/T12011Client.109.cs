@@ -7,7 +7,6 @@ using Intuit.Tax.Canada.T1.Client;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {
-    [System.Serializable()]
     public partial class T12011Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder
     {
         public TSingleGroup Bankrupt;

@@ -691,30 +691,6 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
 
-        public struct TFormInvoice
-        {
-            public int invoiceNumber;
-            public int formId;
-
-            public TFormInvoice(int invoiceNumber, int formId)
-            {
-                this.invoiceNumber = invoiceNumber;
-                this.formId = formId;
-            }
-        }
-
-        public struct TSlipInvoice
-        {
-            public int invoiceNumber;
-            public string formId;
-
-            public TSlipInvoice(int invoiceNumber, string formId)
-            {
-                this.invoiceNumber = invoiceNumber;
-                this.formId = formId;
-            }
-
-        }
         private class Utf8StringWriter : StringWriter
         {
             public override System.Text.Encoding Encoding { get { return System.Text.Encoding.UTF8; } }

@@ -16,7 +16,6 @@ using ProFileTL.OFD;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {
-    [Serializable]
     public partial class T12011Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder
     {
         /// <summary>

@@ -11,6 +11,11 @@ using Intuit.Tax.Engine.EFile;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
+using ProFileTL.Client;
+using ProFileTL.Group;
+using ProFileTL.Field;
+using ProFileTL.Util;
+using Intuit.Tax.Engine.Util;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {
@@ -452,5 +457,15 @@ namespace Intuit.Tax.Canada.T12011.Client
 			xmlDocument = new XDocument(new XDeclaration("1.0", "iso-8859-1", "yes"), new object[] { xElement });
 			return tT1ReturnRecord;
 		}
+        /// <summary>
+        /// Does the Schedule 11 Calcs.
+        /// Calculations for Schedule 11 are placed here, as is any simple summarization of more complex equations (for Schedule 11).
+        /// </summary>
+        public static void FinishS11TuitionCarryforwardAmount(T12011Client client)
+        {
+            // The carryforward is the part of line 9 not used on lines 17 and 18, floored at zero.
+            client.Schedule11[15] = client.Schedule11.Sum(17, 18);
+            client.Schedule11[16] = MathUtil.CFindPos(client.Schedule11[9] - client.Schedule11[15]);
+        }
 	}
 }

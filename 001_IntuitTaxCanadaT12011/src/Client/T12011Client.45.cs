@@ -10,7 +10,6 @@ using Intuit.Tax.Canada.T1.Util;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {
-    [Serializable]
     public partial class T12011Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder
     {
         //T12011-3021 Alberta 428

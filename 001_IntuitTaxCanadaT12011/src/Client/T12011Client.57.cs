@@ -18,7 +18,6 @@ namespace Intuit.Tax.Canada.T12011.Client
     /// <summary>
     /// T12011Client
     /// </summary>
-    [Serializable]
     public partial class T12011Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder
     {
         /// <summary>

@@ -12,7 +12,6 @@ using Intuit.Tax.Canada.T1.Constants;
 using ProFileTL.Field;
 namespace Intuit.Tax.Canada.T12011.Client
 {
-    [Serializable]
     public partial class T12011Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder
     {
         #region T1-General Section - tax calculation functions

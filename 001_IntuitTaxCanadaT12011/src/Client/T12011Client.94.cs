@@ -15,8 +15,7 @@ namespace Intuit.Tax.Canada.T12011.Client {
   using Intuit.Tax.Engine.Group;
   using Intuit.Tax.Engine.Util;
 
-  [Serializable()]
-  public class T12011Client : T1Client, ProFileTL.Client.IGPClient, ProFileTL.Client.IGPClientTaxConstants, ProFileTL.Client.IGPClient4, ProFileTL.Client.IGPClient2, ProFileTL.Client.IClientT1013Batch, ProFileTL.Client.IGPClientTP1XMLBuilder {
+  public partial class T12011Client : T1Client, ProFileTL.Client.IGPClient, ProFileTL.Client.IGPClientTaxConstants, ProFileTL.Client.IGPClient4, ProFileTL.Client.IGPClient2, ProFileTL.Client.IClientT1013Batch, ProFileTL.Client.IGPClientTP1XMLBuilder {
 
     #region T1Client
     /// <summary>

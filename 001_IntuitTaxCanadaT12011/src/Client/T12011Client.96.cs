@@ -9,11 +9,8 @@ using ProFileTL.Client;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {
-    [Serializable]
-    public class T12011Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder
+    public partial class T12011Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder
     {
-        public TSingleGroup Bankrupt;
-        public TSingleGroup T1Info;
         public TSingleGroup T1License;
         public TMultiSingle TP_80;
         public TMultiExpanding TP_805Year;
@@ -21,11 +18,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         public TMultiSingle TP_80Comparative;
         public TMultiExpanding TP_80Owners;
         public TMultiSingle TP80;
-        public static TaxConstantsBase TaxConstants;
-
         private const int TPF1YStringLengthMax = 26;
-
-        public override int YearEnd => TaxConstants.T1YearEnd;
 
         public static void CalcTP1Business_CalcCEC(TSingleGroup ChangedCEC, TSingleGroup ChangedCECClient, TSingleGroup UnChangedCEC, TSingleGroup UnChangedCECClient, TSingleGroup ChangedT2125CEC, TSingleGroup ChangedT2125CECClient, TSingleGroup UnChangedT2125CEC, TSingleGroup UnChangedT2125CECClient, decimal ChangedOwnership, decimal UnChangedOwnership, decimal YearEnd, bool LastYear, double ProRate, ref decimal CECRecapture, bool FarmingOrFishing)
         {

@@ -11,7 +11,6 @@ namespace Intuit.Tax.Canada.T12011.Client
 	/// <summary>
 	/// T12011Client TP1 EFILE logic (2011 integration)
 	/// </summary>
-	[Serializable()]
     public partial class T12011Client
 	{		
 		#region CalcTP1EFile

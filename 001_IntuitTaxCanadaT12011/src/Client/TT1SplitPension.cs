@@ -11,13 +11,13 @@ namespace Intuit.Tax.Canada.T12011.Client {
     using ProFileTL.Client;
     using ProFileTL.Field;
 
-    public class TT1SplitPension : Intuit.Tax.Engine.Field.FieldPlugIn {
+    public struct TSplitInfo
+    {
+        public decimal LowestTotalPayable;
+        public decimal Transfer;
+    }
 
-        public struct TSplitInfo
-        {
-            public decimal LowestTotalPayable;
-            public decimal Transfer;
-        }
+    public class TT1SplitPension : Intuit.Tax.Engine.Field.FieldPlugIn {
 
         /// <summary>
         /// Runs one refinement pass. It scans LoopCnt + 1 transfer amounts in a narrower window

@@ -15,12 +15,6 @@ namespace Intuit.Tax.Canada.T12011.Client
   public class TTP1SplitPension : FieldPlugIn
   {
 
-    public struct TSplitInfo
-    {
-      public decimal LowestTotalPayable;
-      public decimal Transfer;
-    }
-
     /// <summary>
     /// Narrows the search around OptimalTransfer, in place: fills SplitTable with LoopCnt + 1
     /// transfer amounts, recalculates the return at each one, and updates the ref results only
