@@ -10,23 +10,15 @@ using Intuit.Tax.Canada;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.ProfileSupport.Group;
 using Intuit.Tax.ProfileSupport.Util;
 
 
 
 namespace Intuit.Tax.Canada.T12011.Client
 {
-	using Field = ProFileTL.Field.Field;
 	using FieldFlags = ProFileTL.Field.FieldFlags;
-	using IGroup = ProFileTL.Group.IGroup;
-	using FormFlags = ProFileTL.Form.FormFlags;
 	using IPrimativeGroup = ProFileTL.Group.IPrimativeGroup;
-	using TaxForms = ProFileTL.Form.TaxForms;
 	using ISingleGroup = ProFileTL.Group.ISingleGroup;
-	using TFormSet = ProFileTL.Form.TFormSet;
-	using TKType = ProFileTL.FormKey.TKType;
-	using TKeyError = ProFileTL.FormKey.TKeyError;
 
 	public partial class T12011Client : 
 		  T1Client

@@ -7,11 +7,9 @@ using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport;
-using Intuit.Tax.ProfileSupport.Common;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL;
 using ProFileTL.Client;
-using TaxEngine;
 
 #endregion
 

@@ -7,7 +7,6 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using System;
 using Intuit.Tax.ProfileSupport.Util;
-using Val=Intuit.Tax.Engine.Val;
 namespace Intuit.Tax.Canada.T12011.Client
 {
 	public partial class T12011Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Xml.Xsl;
 
-using Intuit.Tax.Canada.T12011.T1;
 
 using Intuit.Tax.Canada.T1.Client;
 
@@ -15,10 +14,8 @@ using ProFileTL.Group;
 
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.Common;
 using Intuit.Tax.Engine.Util;
 
-using TaxConstants = Intuit.Tax.Canada.T12011.Includes.GlobalTaxConstants;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -12,7 +12,6 @@ using Intuit.Tax.ProfileSupport.Misc;
 
 using TBLUtil = Intuit.Tax.ProfileSupport.Util.TableUtil;
 using TMATHUtil = Intuit.Tax.ProfileSupport.Util.MathUtil;
-using T1_Log = Intuit.Tax.Canada.T1.Client.T1_Log;
 
 
 

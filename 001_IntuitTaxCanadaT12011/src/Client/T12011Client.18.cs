@@ -7,15 +7,10 @@ using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.ProfileSupport.Common;
-using Intuit.Tax.ProfileSupport.Group;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL;
 using ProFileTL.Client;
-using ProFileTL.Common;
-using ProFileTL.Exceptions;
 using ProFileTL.Field;
-using ProFileTL.Forms;
 using ProFileTL.Group;
 using System.Xml.XPath;
 

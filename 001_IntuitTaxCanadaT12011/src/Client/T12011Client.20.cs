@@ -2,7 +2,6 @@ using System;
 using ProFileTL.Client;
 using ProFileTL.Group;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Data;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Form;

@@ -12,7 +12,6 @@ using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
 using ProFileTL.Group;
-using ProFileTL.OFD;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -3,7 +3,6 @@ using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Engine.Field;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport;
-using Intuit.Tax.ProfileSupport.Group;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;

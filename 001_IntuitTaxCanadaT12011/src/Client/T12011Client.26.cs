@@ -4,8 +4,6 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Field;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.Group;
-using Intuit.Tax.ProfileSupport.Enumeration;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 using FieldFlags = ProFileTL.Field.FieldFlags;

@@ -4,7 +4,6 @@ using ProFileTL;
 using ProFileTL.Collection;
 using ProFileTL.Group;
 using ProFileTL.Misc;
-using ProFileTL.OFD;
 using ProFileTL.Form;
 using ProFileTL.Client;
 

@@ -9,7 +9,6 @@ namespace Intuit.Tax.Canada.T12011.Client
     using Intuit.Tax.Canada.T1;
     using Intuit.Tax.Canada.T1.Client;
     using Intuit.Tax.Canada.T1.Util;
-    using Intuit.Tax.Common;
     using Intuit.Tax.Engine;
     using Intuit.Tax.Engine.Collections;
     using Intuit.Tax.Engine.Group;

@@ -1,6 +1,4 @@
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Data;
-using Intuit.Tax.Canada.T1.Domain;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
@@ -11,7 +9,6 @@ using ProFileTL.Group;
 using ProFileTL.Util;
 using System.Linq;
 using static Intuit.Tax.Canada.T1.Client.T1Client;
-using static Intuit.Tax.Canada.T1.Domain.Address;
 using static Intuit.Tax.Canada.T1.Util.T1TaxUtil;
 using static Intuit.Tax.Canada.T12011.Client.T12011Client;
 using static ProFileTL.Util.CompilerDirective;

@@ -10,7 +10,6 @@ using ProFileTL.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Engine.Group;
 
-using Intuit.Tax.ProfileSupport.Form;
 using Intuit.Tax.ProfileSupport.Util;
 namespace Intuit.Tax.Canada.T12011.Client
 {

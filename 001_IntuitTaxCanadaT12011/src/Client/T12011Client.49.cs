@@ -1,7 +1,5 @@
 using Intuit.Tax.Engine.Misc;
 using ProFileTL.Client;
-using ProfileSupport.Util;
-using ProfileSupport;
 using ProFileTL;
 using ProFileTL.Group;
 using ProFileTL.Misc;
@@ -14,7 +12,6 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.Engine;
-using Intuit.Tax.Common;
 using System.Xml.Schema;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;

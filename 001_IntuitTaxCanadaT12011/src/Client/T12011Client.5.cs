@@ -12,9 +12,7 @@ using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
-using ProFileTL.Constants;
 using ProFileTL.EFILE;
-using ProFileTL.Utility;
 using ProFileTL.Group;
 using ProFileTL.Field;
 using Intuit.Tax.Engine.Client;
@@ -24,7 +22,6 @@ namespace Intuit.Tax.Canada.T12011.Client
 {
     using Intuit.Tax.Canada.T12011.EFile;
 
-    using IV = Intuit.Tax.Engine.Forms.IV;
 
     public partial class T12011Client : T1Client,
                                             IGPClient,

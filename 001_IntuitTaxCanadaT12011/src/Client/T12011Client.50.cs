@@ -2,18 +2,14 @@ using System;
 
 using System.Xml.Serialization;
 using System.Linq;
-using ProFileTL.Error;
 using ProFileTL.Client;
 using ProFileTL.Field;
-using Intuit.Tax.Client;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Forms;
 using Intuit.Tax.Engine;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.Canada.T1.Constants;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T1.Client;
 

@@ -1,5 +1,4 @@
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Form;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Province;

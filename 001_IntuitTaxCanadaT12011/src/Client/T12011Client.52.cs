@@ -2,17 +2,13 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Constants;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Province;
-using Intuit.Tax.Engine.Interface;
-using Intuit.Tax.Engine.Base;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Field;
 using ProFileTL.Client;
-using ProFileTL.Constants;
 using ProFileTL.Field;
 using ProFileTL.Group;
 

@@ -8,9 +8,7 @@ using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.Engine.Client;
-using ProfileSupport;
 using ProFileTL;
-using Res = Intuit.Tax.Canada.T12011.Resource.Properties.Resources;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

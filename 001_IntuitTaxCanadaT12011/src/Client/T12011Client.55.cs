@@ -1,7 +1,6 @@
 using ProFileTL.Client;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Process;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;

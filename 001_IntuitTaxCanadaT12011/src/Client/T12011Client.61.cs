@@ -3,7 +3,6 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using ProFileTL;
 using ProFileTL.Client;
-using ProFileTL.Data;
 using ProFileTL.Group;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T1;

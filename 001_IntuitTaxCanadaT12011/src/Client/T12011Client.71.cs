@@ -1,6 +1,5 @@
 using System;
 using ProFileTL.Client;
-using ProFileTL.Common;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.Canada.T1.Client;

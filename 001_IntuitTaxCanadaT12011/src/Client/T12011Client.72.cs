@@ -7,8 +7,6 @@ using ProFileTL.Field;
 using ProFileTL.Group;
 
 using Intuit.Tax.Engine;
-using Intuit.Tax.Common;
-using Intuit.Tax.Engine.Base;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine.Field;

@@ -3,10 +3,7 @@ using Intuit.Tax.Engine.Util;
 using ProFileTL.Client;
 using ProFileTL.Group;
 using Intuit.Tax.Engine.Group;
-using xl = Intuit.Sbtlx.SbtlxInterfaces.SbtlxExport;
-using Intuit.Tax.Engine.Interface;
 using T1C = Intuit.Tax.Canada.T1;
-using ProFileTL.Forms;
 using Intuit.Tax.Canada.T1.Client;
 
 namespace Intuit.Tax.Canada.T12011.Client

@@ -5,7 +5,6 @@ using Intuit.Tax.Engine.EDI;
 using Intuit.Tax.Engine.EFile;
 using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.OnePay;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine.Util;
 using System;
@@ -22,7 +21,6 @@ using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Manifest;
 using ProFileTL.Module;
-using ProFileTL.Services;
 using ProFileTL.Variant;
 
 namespace Intuit.Tax.Canada.T12011.Client

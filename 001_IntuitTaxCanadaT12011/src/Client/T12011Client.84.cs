@@ -7,7 +7,6 @@ namespace Intuit.Tax.Canada.T12011.Client
 
     using Intuit.Tax.Canada.T12011.EFile;
     using Intuit.Tax.Canada.T1.Client;
-    using Intuit.Tax.Canada.T1.EFile;
     using Intuit.Tax.Engine.Client;
     using Intuit.Tax.Engine.EFile;
     using Intuit.Tax.Engine.File;

@@ -23,7 +23,6 @@ using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Evaluator;
 using ProFileTL.Snapshot;
-using T12011 = Intuit.Tax.Canada.T12011.Common;
 using Intuit.Tax.Canada.T12011.Client;
 
 namespace Intuit.Tax.Canada.T12011.Client

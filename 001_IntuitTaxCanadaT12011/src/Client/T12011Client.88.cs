@@ -3,12 +3,10 @@ using Intuit.Tax.Canada.T1.Client;
 using ProFileTL.Client;
 using ProFileTL.Group;
 using Intuit.Tax.Engine.Group;
-using ProFileTL.Constants;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Canada.T1.Constants;
 using ProFileTL.Field;
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -1,9 +1,4 @@
 using System.Xml.Serialization;
-using TChildProgram = ProFileTL.TaxProgram.TChildProgram;
-using TChildProgramRegistered = ProFileTL.Registry.TChildProgramRegistered;
-using TGroupMemberInfo = ProFileTL.Registry.TGroupMemberInfo;
-using TConversionResultAlert = ProFileTL.Registry.TConversionResultAlert;
-using TXMLServiceNotification = ProFileTL.Registry.TXMLServiceNotification;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.ProfileSupport.Util;

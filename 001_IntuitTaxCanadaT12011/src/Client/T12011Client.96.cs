@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Engine.Data;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;

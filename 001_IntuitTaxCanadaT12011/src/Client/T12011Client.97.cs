@@ -1,13 +1,11 @@
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Support;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Field;
-using ProFileTL.Forms;
 using System;
 using System.Data.OleDb;
 using System.IO;

@@ -8,7 +8,6 @@ using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1;
-using Intuit.Tax.Canada.T1.Forms;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -16,7 +16,6 @@ namespace Intuit.Tax.Canada.T12011.Client
     using Intuit.Tax.Canada.T1.Util;
 
 	using Intuit.Tax.ProfileSupport.Util;
-    using Intuit.Tax.ProfileSupport.Resource;
 
 	#endregion
 

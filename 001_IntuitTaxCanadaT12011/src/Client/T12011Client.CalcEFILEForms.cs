@@ -1,5 +1,4 @@
 using Intuit.Tax.Canada.T1;
-using Intuit.Tax.Canada.T1.Form;
 using ProFileTL;
 using ProFileTL.Collection;
 using ProFileTL.FormSet;
@@ -7,7 +6,6 @@ using ProFileTL.Group;
 using ProFileTL.Module;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
-using Intuit.Tax.Canada.T1.Group;
 using ProFileTL.Field;
 using Intuit.Tax.Canada.T1.Util;
 using System;

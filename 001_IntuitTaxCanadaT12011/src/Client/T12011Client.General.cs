@@ -1,19 +1,13 @@
 using System;
 using ProFileTL.Client;
-using ProFileTL.Data;
 using ProFileTL.Field;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Form;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Logic;
-using Intuit.Tax.Engine.Process;
 using Intuit.Tax.Engine.Util;
-using ProFileTL.Support;
 using System.Timers;
 using System.Runtime.Remoting;
-using StructInfo = Intuit.Tax.Engine.Util.StructInfo;
-using StructField = Intuit.Tax.Engine.Util.StructField;
 namespace Intuit.Tax.Canada.T12011.Client {
 	public partial class T12011Client {
         #region DoSelfEmployed

@@ -1,7 +1,6 @@
 using ProFileTL.Client;
 
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.ProfileSupport.Language;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.Engine.Group;

@@ -8,7 +8,6 @@ using ProFileTL.Client;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.Interface;
 using Intuit.Tax.ProfileSupport.Util;
 
 namespace Intuit.Tax.Canada.T12011.Client

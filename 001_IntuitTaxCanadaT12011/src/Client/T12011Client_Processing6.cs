@@ -1,10 +1,7 @@
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 using ProFileTL.Client;
-using ProFileTL.Forms;
 using ProFileTL.Group;
-using Intuit.Tax.Engine.Attribute;
-using Intuit.Tax.Engine.Base;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;

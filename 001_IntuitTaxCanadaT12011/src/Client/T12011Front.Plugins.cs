@@ -9,7 +9,6 @@ using ProFileTL.Snapshot;
 using Intuit.Tax.Engine.Field;
 using ProFileTL.Field;
 using Intuit.Tax.ProfileSupport.Util;
-using ProFileTL.Forms;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -2,9 +2,7 @@ using ProFileTL.Evaluator;
 using Intuit.Tax.Engine.Client;
 using ProFileTL.Client;
 using ProFileTL.Collection;
-using ProFileTL.Constant;
 using ProFileTL.Field;
-using ProFileTL.Services;
 using Intuit.Tax.Engine.Field;
 using Intuit.Tax.Engine.Misc;
 
