@@ -6,6 +6,7 @@ using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Client;
+using Intuit.Tax.Engine.Base;
 using Intuit.Tax.Engine.Util;
 
 namespace Intuit.Tax.Canada.T12011.Client

@@ -6,6 +6,7 @@ using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Province;
+using Intuit.Tax.Engine.Base;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Field;
 using ProFileTL.Client;

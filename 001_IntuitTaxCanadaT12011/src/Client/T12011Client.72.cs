@@ -7,6 +7,7 @@ using ProFileTL.Field;
 using ProFileTL.Group;
 
 using Intuit.Tax.Engine;
+using Intuit.Tax.Engine.Base;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine.Field;

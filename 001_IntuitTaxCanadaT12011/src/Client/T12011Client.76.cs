@@ -6,6 +6,7 @@ using System.Xml.XPath;
 using ProFileTL.Client;
 using ProFileTL.Module;
 using ProFileTL.Group;
+using ProFileTL.Options;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T1.Client;

@@ -21,6 +21,7 @@ using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Manifest;
 using ProFileTL.Module;
+using ProFileTL.Services;
 using ProFileTL.Variant;
 
 namespace Intuit.Tax.Canada.T12011.Client

@@ -3,6 +3,7 @@ using Intuit.Tax.Engine.Client;
 using ProFileTL.Client;
 using ProFileTL.Collection;
 using ProFileTL.Field;
+using ProFileTL.Services;
 using Intuit.Tax.Engine.Field;
 using Intuit.Tax.Engine.Misc;
 
