@@ -1,0 +1,1603 @@
+namespace Intuit.Tax.Canada.T12011.Client
+{
+    // The generated indexes of the groups' fields (R, B and S arrays) that the e-file records and
+    // calculations name, numbered in order within each array (r* reals, s* strings, i*/b* bytes).
+    public static class _R
+    {
+        public const int CCA_ClassList_ACB = 0;
+        public const int CCA_ClassList_ClassNo = 1;
+        public const int CCA_ClassList_NetProceeds = 2;
+        public const int CCA_ClassList_Proceeds = 3;
+        public const int CCA_ClassList_UCC = 4;
+        public const int CCA_ClassOfAsset = 5;
+        public const int CCA_Class_TP1_125B_ClassNo = 6;
+        public const int IN_100 = 7;
+        public const int IN_33 = 8;
+        public const int IV_A4 = 9;
+        public const int T1C_9 = 10;
+        public const int TP1029836CR_Calculated = 11;
+        public const int TP1029836CR_MandatoryCommuterCredit = 12;
+        public const int TP1029836_CreditApplied = 13;
+        public const int TP1029836_MandatoryBPRate = 14;
+        public const int TP1029836_MaxCredit = 15;
+        public const int TP1029836_Percentage = 16;
+        public const int TP1029836_Total = 17;
+        public const int TP1029836_V_AcquiredDate = 18;
+        public const int TP1029836_V_DisposedDate = 19;
+        public const int TP1029836_V_ServicePerformed = 20;
+    }
+    public static class _S
+    {
+        public const int TP1029836_OwnerOperatorName = 0;
+        public const int TP1029836_UnusedTaxCreditAgency = 1;
+        public const int TP1_IV_BusinessNumber = 2;
+        public const int TP1_IV_FirstName = 3;
+        public const int TP1_IV_LastName = 4;
+    }
+    public static class AdvFlg
+    {
+        public const int Calc = 0;
+    }
+    public static class BusinessNumberType
+    {
+        public const int bn2BusinessNumber = 0;
+    }
+    public static class CapCostAllowanceClient
+    {
+        public const int LegacyClosing_CostBeforeDEC = 0;
+    }
+    public static class CapGainDecBlockEnum
+    {
+        public const int LosIncLifetime = 0;
+        public const int UnusedLosIncLifetime = 1;
+    }
+    public static class CPPContributionType
+    {
+        public const int ctCPPorQPP = 0;
+    }
+    public static class DesignatedEducationalInstitution
+    {
+        public const int American = 0;
+    }
+    public static class EBool
+    {
+        public const int True = 0;
+    }
+    public static class FormInstance
+    {
+        public const int Left = 0;
+        public const int Right = 1;
+    }
+    public static class IDVersion
+    {
+        public const int Web = 0;
+    }
+    public static class Jurisdiction
+    {
+        public const int jsManitoba = 0;
+        public const int jsNewBrunswick = 1;
+    }
+    public static class MaritalStatusType
+    {
+        public const int married = 0;
+    }
+    public static class MemberClassType
+    {
+        public const int Class11 = 0;
+    }
+    public static class NameChange
+    {
+        public const int OtherChanges = 0;
+        public const int VitalStatisticsChanged = 1;
+    }
+    public static class RL16Slip
+    {
+        public const int TaxableDiv10IneligibleOverride = 0;
+        public const int TaxableDiv13EligibleOverride = 1;
+    }
+    public static class RL18Slip
+    {
+        public const int Income = 0;
+    }
+    public static class RL1Entry
+    {
+        public const int Div_CanCorp = 0;
+        public const int InvestmentInc = 1;
+    }
+    public static class RL25Slip
+    {
+        public const int TaxableNonPatronageDividend = 0;
+        public const int TaxablePatronageDividend = 1;
+    }
+    public static class RL7Entry
+    {
+        public const int RL7Line2_Area = 0;
+        public const int RL7Line3_Area = 1;
+        public const int RL7Part1 = 2;
+        public const int RL7Part2 = 3;
+    }
+    public static class Sch4CarryingCharges
+    {
+        public const int TP1CarryingChargesValue = 0;
+    }
+    public static class Sch4PartnershipIncome
+    {
+        public const int TP1NetPartnershipIncValue = 0;
+    }
+    public static class T1013Info
+    {
+        public const int Sch4CapitalGainsLine = 0;
+    }
+    public static class T1202LineType
+    {
+        public const int pxLineGM = 0;
+    }
+    public static class T1CalcFlag
+    {
+        public const int TriggerType = 0;
+    }
+    public static class T1DependantBFields
+    {
+        public const int Type = 0;
+    }
+    public static class T1DependantRFields
+    {
+        public const int DURING = 0;
+        public const int INCOME = 1;
+        public const int PERCENTAGE = 2;
+    }
+    public static class T1DependantSFields
+    {
+        public const int FirstName = 0;
+        public const int LastName = 1;
+        public const int MiddleName = 2;
+    }
+    public static class T1Entry
+    {
+        public const int CityClient = 0;
+        public const int FirstNameClient = 1;
+        public const int FirstNameSpouse = 2;
+        public const int LastNameClient = 3;
+        public const int LastNameSpouse = 4;
+        public const int POBoxClient = 5;
+        public const int PostalCodeClient = 6;
+        public const int ProvinceClient = 7;
+        public const int RRClient = 8;
+        public const int SocialInsuranceNumberClient = 9;
+        public const int SocialInsuranceNumberSpouse = 10;
+        public const int StreetClient = 11;
+        public const int UnitNumberClient = 12;
+    }
+    public static class T1OtherAmounts
+    {
+        public const int No1OtherAmountDescription = 0;
+        public const int No2NoTax = 1;
+        public const int No3GSTHST = 2;
+        public const int No4GSTHST = 3;
+    }
+    public static class T1TP1ProvIndex
+    {
+        public const int fsProvince = 0;
+    }
+    public static class T2031A
+    {
+        public const int No55Netincomelossofpartnershipbeforeadjustments = 0;
+    }
+    public static class T2124Allocation
+    {
+        public const int No10PartnerCCATerminalLoss = 0;
+        public const int No1PartnerSharePercent = 1;
+        public const int No7PartnerCCAAmount = 2;
+        public const int No8PartnerCCARecaptured = 3;
+    }
+    public static class T2124B
+    {
+        public const int No1_IschangeinuseofAutoOption2to3 = 0;
+    }
+    public static class T2124CCA
+    {
+        public const int CCA3_FractionofS100 = 0;
+    }
+    public static class T2205Entry
+    {
+        public const int ControlSoftContingency = 0;
+        public const int EmployeeSharesUnlnlimtedCostAdjustment = 1;
+        public const int FixedMoneyPurchasePenContOfTotPensionAdj = 2;
+        public const int ForeignLivingCost = 3;
+        public const int MaxPSPPlusRSPDed = 4;
+        public const int MaxPSPPlusRSPDed1 = 5;
+        public const int OldAge = 6;
+        public const int PSPContributions = 7;
+        public const int PSPSa = 8;
+        public const int PSPWithdrawals = 9;
+        public const int PreviousService = 10;
+        public const int T1013RetireSavPlusPSPDed = 11;
+    }
+    public static class T657Map
+    {
+        public const int NetFR = 0;
+        public const int TFSACapitalGainsLosses = 1;
+        public const int YearsTo1985 = 2;
+        public const int YearsTo1988 = 3;
+        public const int YearsTo1991 = 4;
+        public const int YearsTo1993 = 5;
+        public const int YearsTo1994 = 6;
+        public const int YearsTo1996 = 7;
+        public const int YearsTo1997 = 8;
+        public const int YearsTo2000 = 9;
+        public const int YearsTo2001 = 10;
+        public const int YearsTo2008 = 11;
+    }
+    public static class TaxCopy
+    {
+        public const int tcDetail = 0;
+        public const int tcDummy2 = 1;
+        public const int tcSummary = 2;
+    }
+    public static class TBankrupt
+    {
+        public const int NetIncome = 0;
+        public const int Status = 1;
+        public const int TotalTax = 2;
+    }
+    public static class TCalc
+    {
+        public const int CalcLevel = 0;
+        public const int ECHUMCC1_10_Link = 1;
+    }
+    public static class TDependantBFields
+    {
+        public const int Relation = 0;
+    }
+    public static class TDependantRFields
+    {
+        public const int ECA = 0;
+        public const int Interest = 1;
+    }
+    public static class TDependantSFields
+    {
+        public const int Initials = 0;
+        public const int LastName = 1;
+        public const int Name = 2;
+        public const int Relation = 3;
+    }
+    public static class TFormType
+    {
+        public const int ftLinkToT2125 = 0;
+    }
+    public static class TFT4Page
+    {
+        public static class PageSingle
+        {
+            public const int PageSingleExcluded = 0;
+            public const int PageSingleSlipCode = 1;
+        }
+        public static class T4SlipCodeOption
+        {
+            public const int Category45Second = 0;
+        }
+    }
+    public static class TP1CalcByteType
+    {
+        public const int Rl1Exists = 0;
+    }
+    public static class TP1CarryingCharges
+    {
+        public const int Total = 0;
+    }
+    public static class TP1Foreign
+    {
+        public const int ForeignIncome = 0;
+        public const int OtherProperty = 1;
+    }
+    public static class TP1InvestInc
+    {
+        public const int CanadianCorporationDiv = 0;
+        public const int InvestIncome = 1;
+        public const int InvestmentInc = 2;
+        public const int Line10111_Interest = 3;
+        public const int Line10113_EligibleDividends = 4;
+        public const int Line10114_IneligibleDividends = 5;
+        public const int Line10121_CapitalGains = 6;
+        public const int Line10127_Carrying = 7;
+        public const int Line10129_OtherSourceInvest = 8;
+        public const int Line10130_OtherSources = 9;
+        public const int Line10131_Eligible = 10;
+        public const int Line10132_Ineligible = 11;
+        public const int Line101398_TotalOtherElgDivs = 12;
+        public const int Line101399_SubTotal = 13;
+        public const int Line10141_Share = 14;
+        public const int TotalIneligibleSum = 15;
+        public const int TotalInvestmentIncome = 16;
+        public const int TotalNetIncome = 17;
+        public const int TotalTDivEligibleSum = 18;
+    }
+    public static class TP1NetPartnershipInc
+    {
+        public const int Total = 0;
+    }
+    public static class TProvince
+    {
+        public const int QC = 0;
+    }
+    public static class TRF
+    {
+        public const int rfUserEntered = 0;
+    }
+    public static class TRL1Group
+    {
+        public static class MultiBox
+        {
+            public const int m_RL1FL14Box = 0;
+            public const int m_RL1FL14Box2 = 1;
+            public const int m_RL1FL14Codes62and64 = 2;
+            public const int m_RL1FYnonMember = 3;
+        }
+    }
+    public static class TRL1Summary
+    {
+        public const int ChildCare = 0;
+    }
+    public static class TRL5Summary
+    {
+        public const int AmountPaid = 0;
+    }
+    public static class TRL8Summary
+    {
+        public const int TotalPostSecondaryTuitionFees = 0;
+    }
+    public static class TT1Info
+    {
+        public const int AlbererInternet = 0;
+        public const int DOB = 1;
+        public const int ECBalance = 2;
+        public const int ECNetIncome = 3;
+        public const int ECPartner = 4;
+        public const int EE = 5;
+        public const int EESE = 6;
+        public const int ProvinceCode = 7;
+    }
+    public static class TT2202ASummary
+    {
+        public const int EligibleForBasicAmount = 0;
+        public const int TuitionAmountEligibleUndergraduate = 1;
+    }
+    public static class TT2203Income
+    {
+        public const int AmountC = 0;
+    }
+    public static class TT4APSummary
+    {
+        public const int TaxableAmount = 0;
+    }
+    public static class TT4Page
+    {
+        public static class PageSlip
+        {
+            public const int EmployeeCotribPensionPlan = 0;
+            public const int PensionPlanContributions = 1;
+        }
+    }
+    public static class TT778
+    {
+        public const int CalcMethodIndicator = 0;
+    }
+    public static class TTaxProgram
+    {
+        public static class TaxProgram
+        {
+            public const int QC = 0;
+        }
+    }
+    public static class TTI1
+    {
+        public const int iApplyGST = 0;
+        public const int iExtendedDate = 1;
+        public const int iLanguage = 2;
+        public const int iNEREnrolment = 3;
+        public const int iProvince = 4;
+        public const int iRegisterPermission = 5;
+        public const int iRegisteredNU = 6;
+        public const int iRegisteredNWT = 7;
+        public const int iRegisteredYT = 8;
+        public const int iRemote = 9;
+        public const int iaResidentsOfChile = 0;
+        public const int r146TotalPaidOnPrescribedFormSpgSup = 0;
+        public const int r150AdjustedNetIncome = 1;
+        public const int r164TotPersnTaxCr = 2;
+        public const int r195Totp2RevTransitionalProvTaxCredit = 3;
+        public const int r255HomeBuyerPlanWater = 4;
+        public const int r256LifelongLearningPlanWtr = 5;
+        public const int r260YukonTerritoryIndianResidence = 6;
+        public const int r262DepletionAllowanceWater = 7;
+        public const int r263NonArableFarmLandWater = 8;
+        public const int r264EmploymentExpensesNL = 9;
+        public const int r275PartialUseOfYourHomeWater = 10;
+        public const int r459ADevelopingIndustriesAmount_RepTax = 11;
+        public const int rASPP_NA = 12;
+        public const int rAmount_1_RC213 = 13;
+        public const int rAmount_2_RC215 = 14;
+        public const int rBirth = 15;
+        public const int rDeceased = 16;
+        public const int rDeductionsFromIncomeTotal = 17;
+        public const int rMarinePractAmt = 18;
+        public const int rMedicalExpenseSupplement = 19;
+        public const int rNL_BioUnivTel_Amount = 20;
+        public const int rOtherExpTotal_RC88 = 21;
+        public const int rPartage = 22;
+        public const int rPartageSpouse = 23;
+        public const int rPensionIncomeForWater = 24;
+        public const int rPrincipleResidenceDesignation = 25;
+        public const int rRepaySocialBenefitIfMoreThanNetIncomeWater = 26;
+        public const int rSplitPensionInc = 27;
+        public const int rSpousal_RRSPContributions = 28;
+        public const int rSpouseEarnedIncome = 29;
+        public const int rSpouseGrossPensionSuperIncome = 30;
+        public const int rSpouseGrossRoyaltyInc = 31;
+        public const int rSpouseNetIncome = 32;
+        public const int rSpouseOtherIncome = 33;
+        public const int rSup_CRAtoRepay = 34;
+        public const int rTradespersonAmt = 35;
+        public const int rTransitNA = 36;
+        public const int r_119DevelopmentalDisabilityAmount = 37;
+        public const int r_120LimitedWorkingIncome = 38;
+        public const int r_121OtherIncome = 39;
+        public const int r_122EIAndOtherAccountsDeduction = 40;
+        public const int r_123PenaltyOnAccountWithdrawal = 41;
+        public const int r_131CaregiverAmount = 42;
+        public const int r_147OtherPaymentCredit = 43;
+        public const int r_22CapitalGainsMinusDeduction = 44;
+        public const int r_23GrossPatronageDividends = 45;
+        public const int r_24EligibleDividend = 46;
+        public const int r_26ATaxableCapGains = 47;
+        public const int r_26BRecoveryFarmFishingProperty = 48;
+        public const int r_26CDividendTax = 49;
+        public const int r_26CDividendTaxCreditSpouse = 50;
+        public const int r_26DTotalPaidOnPrescribedForm = 51;
+        public const int r_27AForeignIncome = 52;
+        public const int r_27BProvTaxUnusedInvestTaxCr = 53;
+        public const int r_27EOtherPension = 54;
+        public const int r_27GOtherWithRefTaxOwing = 55;
+        public const int r_27GOtherWithRefTaxOwingSpouse = 56;
+        public const int r_27HUnused_IncTaxCrAbatmnt = 57;
+        public const int r_28OtherIncome = 58;
+        public const int r_33TotalForeignTax = 59;
+        public const int r_38TotalOtherCredits = 60;
+        public const int r_401RRSPPaid = 61;
+        public const int r_40GAmateurSportPurchases = 62;
+        public const int r_40IEventExpenses = 63;
+        public const int r_40LPPAndRITOption = 64;
+        public const int r_42PrescribedZoneRes = 65;
+        public const int r_435_Newf_Lab_Farm_Housing = 66;
+        public const int r_43AShelterCosts = 67;
+        public const int r_44UnionDues = 68;
+        public const int r_45EmplOnlyEIPremiumsPaid = 69;
+        public const int r_460CIT_OR_TIT_Trust_Owed = 70;
+        public const int r_460CIT_OR_TIT_Trust_Owed_NL = 71;
+        public const int r_46DeductFromIncCert = 72;
+        public const int r_48AddtlDeductionInclNetIncLossRes = 73;
+        public const int r_48ClergyResDeduction = 74;
+        public const int r_49LoanInterestInvestOrg = 75;
+        public const int r_50AOtherVehicleAllowance = 76;
+        public const int r_AlbertaRoyaltyTaxCredit = 77;
+        public const int r_ChildrensArtAndCultureCreditExpenses = 78;
+        public const int r_CreditsToBeTransferred = 79;
+        public const int r_DesignatedEducationalInstitutionAmt = 80;
+        public const int r_DisabilitySuppOptWater = 81;
+        public const int r_HousingLossesCarryForAmt = 82;
+        public const int r_MineralFutureAddBonusNA = 83;
+        public const int r_MineralFutureAddBudgetNA = 84;
+        public const int r_NL_ANNUITY_FUNDING_AMOUNT = 85;
+        public const int r_NL_HOME_BUYERS = 86;
+        public const int r_NL_HOME_CHILD_CARE = 87;
+        public const int r_NL_MEDICAL_EXTRA_EXPENSES = 88;
+        public const int r_NL_Pooled_Contribution_Amount = 89;
+        public const int r_NL_RESOURCE_SELF_EMPLOYMENT = 90;
+        public const int r_NL_SANDBOX_AMOUNT = 91;
+        public const int r_RC32OtherDeductions = 92;
+        public const int r_RESP_IncTaxCr = 93;
+        public const int r_TotalDeductions = 94;
+        public const int r_TotalImmigrantInvestorsAmount = 95;
+        public const int sAddress = 0;
+        public const int sAddressCareOf = 1;
+        public const int sApt = 2;
+        public const int sCity = 3;
+        public const int sFirstNameAndInitial = 4;
+        public const int sInstCode = 5;
+        public const int sInstName = 6;
+        public const int sLastName = 7;
+        public const int sPOBox = 8;
+        public const int sPostalCode = 9;
+        public const int sProvCode = 10;
+        public const int sProvinceResidence = 11;
+        public const int sSIN = 12;
+        public const int s_RC150NunavutFRS = 13;
+    }
+    public static class TTI1014
+    {
+        public const int rLineBC12011_217_CorporateIncomeTaxRate = 0;
+        public const int rPhoneBillCreditBCS1Line48 = 1;
+        public const int rPhoneBillCreditFederalS1Line47 = 2;
+        public const int rTreeplantingf50Activeb51NotElsewhere1_OrOr = 3;
+    }
+    public static class TTI10141
+    {
+        public const int rGreenTechEquip10141_406A = 0;
+        public const int rGreenTechEquip10141_406B = 1;
+        public const int rGreenTechEquip10141_406C = 2;
+    }
+    public static class TTI1032
+    {
+        public const int r24_DoctorNurseAMinning = 0;
+        public const int r84_NonResident10_4_Salary1Q1 = 1;
+        public const int r85_NonResident10_4_Salary2Q2 = 2;
+        public const int rWorkingMonths1_9_Q1 = 3;
+        public const int rWorkingMonths2_10_Q2 = 4;
+    }
+    public static class TTI1170
+    {
+        public const int rGISNetRepaymentRefund = 0;
+        public const int rOldAgeSecurNetRepaymentRefund = 1;
+        public const int rOtherMisclTravelExpenses = 2;
+        public const int rPensionIncome = 3;
+    }
+    public static class TTI1172
+    {
+        public const int rMileage = 0;
+        public const int rTotalPayments = 1;
+    }
+    public static class TTI1206
+    {
+        public const int iaNonresident = 0;
+        public const int iaProvinceOrTerritory = 1;
+        public const int rForeignNonBusinessTaxPaidForDeduction = 0;
+        public const int rNetAbatement = 1;
+        public const int rNetProportionTaxCreditAmount = 2;
+    }
+    public static class TTI1212
+    {
+        public const int r1_InterestAmount = 0;
+        public const int r2_InterestOnTaxExemptIncomeAmount = 1;
+    }
+    public static class TTI1231
+    {
+        public const int r10_11Shrths_QETypAndBlockA = 0;
+        public const int r11_11Shrths_QETyBandSAcc526 = 1;
+        public const int r12_11Shrths_QETypeSr525 = 2;
+        public const int r2_1IndianTaxExemptIncomeAmt = 3;
+        public const int r6_1BandorCouncilDistribution = 4;
+    }
+    public static class TTI1256
+    {
+        public const int r11_28UsedItemsForRecipient = 0;
+        public const int r6_1CharitableDonateDonDetFedCr = 1;
+        public const int r7_1CharityDonaDeteAmoNL = 2;
+        public const int r8_1CharityDonaDetePE = 3;
+    }
+    public static class TTI1_OtherDed
+    {
+        public const int rNW_TerritorySalaryCredit = 0;
+        public const int rR164BalanceInvestCredit = 1;
+    }
+    public static class TTI1A
+    {
+        public const int r101_canadianExploratoryExpenditure = 0;
+        public const int r102_CanadianDevelopmentalExpenditure = 1;
+        public const int r103_CanadianTeminalExpenditure = 2;
+        public const int r121_ForeignExplorationExpenditure = 3;
+        public const int r122_ForeignDevelopmentalExpenditure = 4;
+        public const int r123_ForeignTerminalExpenditure = 5;
+        public const int r141_ForeignExplorationExpenditure = 6;
+        public const int r142_ForeignDevelopmentalExpenditure = 7;
+        public const int r143_ForeignTerminalExpenditure = 8;
+        public const int r49_CanadianOliandGas_ExplorationExpenditure = 9;
+        public const int r50_CanadianOliandGasDevelopmentalExpenditure = 10;
+        public const int r51_CanadianOilAndGasIntangibleExpenditure = 11;
+        public const int r78_AccComDivCanadianOlianGasExplorExpendit = 12;
+        public const int r79_AccComDivCanadianOiliandGasDeveleopmental = 13;
+        public const int r80_AccomdivCanadianOliandGasIntanExpenditure = 14;
+    }
+    public static class TTI1Bankrupt
+    {
+        public const int iaIncome = 0;
+        public const int iaIncome29 = 1;
+        public const int iaIncome31 = 2;
+        public const int rBankruptNetIncome = 0;
+    }
+    public static class TTI1DD
+    {
+        public const int iaMemberClassType = 0;
+        public const int icOwnershipType = 1;
+        public const int sBenInstInfo = 0;
+        public const int sBenInstName = 1;
+        public const int sBenProvCode = 2;
+        public const int sFISInstId = 3;
+        public const int sIDESInstitutionNo = 4;
+        public const int sProvStateAcronym_RevTrans = 5;
+    }
+    public static class TTI1EFILE
+    {
+        public const int ENDOW_r_1025WDS_CrDue = 0;
+        public const int iaEFILEOnTheWebHasAccountNumberError = 1;
+        public const int iaEFILEOnTheWebHasDuplicateError = 2;
+        public const int iaEFILEOnTheWebHasMissingError = 3;
+        public const int iaExemptPrevious = 4;
+        public const int iaT1026T1138Return = 5;
+        public const int iaT1135T1134 = 6;
+        public const int r102003FTTUn = 0;
+        public const int r1Moving_Un = 1;
+        public const int r21MineSustainDevelopmentCrUn = 2;
+        public const int r52ReasonTransmitting = 3;
+        public const int r53ProvForeign_Un = 4;
+        public const int r70_1163PartnershipLossesFromCurrentYear = 5;
+        public const int r72_1164PartnershipLossesAtRiskAdj = 6;
+        public const int r79QtyOxygWSubInhalerReserve = 7;
+        public const int r80MinedOutSiteRes = 8;
+        public const int r81MedicalSuppliesReserveCr = 9;
+        public const int r904ReturnNot = 10;
+        public const int r90OilAndGasContribution = 11;
+        public const int r94WithdrawalsFromQPP_Un = 12;
+        public const int r95CapitalCostOnTaxableBenefits = 13;
+        public const int r98Ref = 14;
+        public const int r9972_T1082T1087ReturnNotToCba = 15;
+        public const int rAselDispTimes10 = 16;
+        public const int rC_W_CreditCollegiate = 17;
+        public const int rCaseNumber = 18;
+        public const int rDiscounter = 19;
+        public const int rENDOW_r_1025WDS_CrUn = 20;
+        public const int rENDOW_r_EngSkilledTrdCrUn = 21;
+        public const int rEclatAmt = 22;
+        public const int rFO11FishingLoss = 23;
+        public const int rFldTaxWthCottageTax = 24;
+        public const int rForeign_May1st_RC9 = 25;
+        public const int rForeign_Oct31st_RC10 = 26;
+        public const int rHousHoldFulAmt_GreenEnegery = 27;
+        public const int rHousingUn = 28;
+        public const int rIndNonProfLibCorp = 29;
+        public const int rIndustryNum = 30;
+        public const int rMonthsVideoResidence = 31;
+        public const int rNuacaArcticAccel_Un = 32;
+        public const int rPageAdded = 33;
+        public const int rProRate = 34;
+        public const int rProvForestUn = 35;
+        public const int rProvGSTOnExIncome = 36;
+        public const int rPubKey_MultSlip = 37;
+        public const int rQCSummaryPage = 38;
+        public const int rTaxExemptedIncome = 39;
+        public const int rZSEP_rZSEPCertif_Un = 40;
+        public const int r_1013P32_or_mulSlipsMulTransSlips = 41;
+        public const int r_1160_1161ResidualUnusedPartnershipLosses = 42;
+        public const int r_1207ContribFrShrsOrInvest = 43;
+        public const int r_1208_CG_CrUn = 44;
+        public const int r_1253MineralFuturesAllowAvailAmt = 45;
+        public const int r_1253MineralFuturesAllowanceAmount = 46;
+        public const int r_1253MineralFuturesAllwDue = 47;
+        public const int r_1254MineralFuturesBonusAvailAmt = 48;
+        public const int r_1254MineralFuturesBonusDue = 49;
+        public const int r_206PartnershipLossesFromPreviousYear = 50;
+        public const int r_AllowanceFarmFishingProperty = 51;
+        public const int r_Approval52e = 52;
+        public const int r_CharityTreatment = 53;
+        public const int r_CompFuelTaxPaid = 54;
+        public const int r_DesignatedPlanOrFundPayment = 55;
+        public const int r_DiesFuelUse_RevtransitionalPropTax = 56;
+        public const int r_EmployerSourceDeductions = 57;
+        public const int r_EnergyUtilitySystemsCr = 58;
+        public const int r_Exception52d = 59;
+        public const int r_Health52c = 60;
+        public const int r_INBCINCDCH = 61;
+        public const int r_InstalmentOption = 62;
+        public const int r_InsurCrunchiness52c = 63;
+        public const int r_IntClaimTaxablePortion = 64;
+        public const int r_InternetF = 65;
+        public const int r_NEW_DELTAIC_GROUND_SOURCE_HEAT_PUMP = 66;
+        public const int r_NEW_DIESEL_ELEC_PRODUCTION_EQUIP = 67;
+        public const int r_NoExam52d = 68;
+        public const int r_OtherIncome_NonTaxableIncome = 69;
+        public const int r_PhysicalFitnessUn = 70;
+        public const int r_RESPContribution = 71;
+        public const int r_ReturnInstall = 72;
+        public const int r_SR_NER_FTT_Un = 73;
+        public const int r_SmallBusinessDeduction = 74;
+        public const int r_SpecialExpenses52c = 75;
+        public const int r_SpecialInterest52b = 76;
+        public const int r_StandbyChargeRealParkPrsnlCarElectQuesti = 77;
+        public const int r_T1036XPAmount = 78;
+        public const int r_TDEnroll_Joint_Combined = 79;
+        public const int r_WindPoweredGenerationEquipProdCost = 80;
+        public const int r_WindPoweredGenerationEquipProdCost2022 = 81;
+    }
+    public static class TTI2017
+    {
+        public const int _1_6 = 0;
+        public const int r11_Corp1Employment = 0;
+        public const int r13_Corp1_1_CostOfProperty = 1;
+        public const int r16_Corp1_2_Proceeds = 2;
+        public const int r18_Corp1_3_NetOvedr = 3;
+        public const int r1_CorpName = 4;
+        public const int r22_Corp1_4_NetOvedr = 5;
+        public const int r25_Corp1_5_LowrVlu = 6;
+        public const int r28_Corp3OtherValue = 7;
+        public const int r5_Control = 8;
+        public const int r66_Corp1StateOrProv = 9;
+        public const int r70_Corp1Address = 10;
+        public const int r71_Corp13_1CostOfAdvisory = 11;
+        public const int r73_Corp13_2OtherCost = 12;
+        public const int r7_Corp1TIN = 13;
+    }
+    public static class TTI2038
+    {
+        public const int iAUSimplifiedMethodPensionAmount = 0;
+        public const int iaApprovalAuthDeferralHalfAmts = 0;
+        public const int iaK7_SpousalRRSPIncomeLimit = 1;
+        public const int iaK8_CurrentYearAndPriorIncome = 2;
+        public const int rApprovalAuthDeferralCroatia = 0;
+        public const int rLine2005_Contribution2005SpousalPDSPPRPP = 1;
+        public const int rNetIncomeBalanceattheendofcurrenttaxyear = 2;
+        public const int rTP1_203_RRSP_Spousal_Unused_Contributions = 3;
+        public const int rTP1_401_RRSP_Spousal_Contribution = 4;
+        public const int rTP1_Line2007_NumberOfDays = 5;
+        public const int r_CarryOverTaxAndNodes = 6;
+        public const int r_NewNSITandCarryOver = 7;
+        public const int r_NumberOfEmployees = 8;
+        public const int r_ShareInCIT_TIT = 9;
+    }
+    public static class TTI2209MF
+    {
+        public const int rBBAmounts = 0;
+        public const int rRemittance = 1;
+        public const int rStringsManufacturingPool = 2;
+    }
+    public static class TTI2209S
+    {
+        public const int rRemittanceToFDR = 0;
+        public const int rRemittanceToNAT = 1;
+    }
+    public static class TTI2222
+    {
+        public const int r20_Intangibles = 0;
+        public const int r21_Intangibles = 1;
+        public const int r3_Intangibles = 2;
+        public const int r43_TradeUpgradeAllowance = 3;
+        public const int r45_AssetCosts = 4;
+        public const int r4_Intangibles = 5;
+    }
+    public static class TTI370GST
+    {
+        public const int rB73INFClaimed = 0;
+        public const int rISP = 1;
+        public const int rPeriodsClaimPooledRegPenPlan = 2;
+    }
+    public static class TTI5004
+    {
+        public const int rAmendedAmount = 0;
+    }
+    public static class TTI691
+    {
+        public const int iAbsoluteValue = 0;
+        public const int r36BrassFoldUp = 0;
+        public const int r9WIPReductionPPIPSalariedEmployee = 1;
+        public const int rA_Base = 2;
+        public const int rA_NWTaxCredit = 3;
+        public const int rA_QCTaxCredit = 4;
+        public const int rB_Factor = 5;
+        public const int rB_ManitobaTaxCredit = 6;
+        public const int rB_QuebecTaxCredit = 7;
+        public const int rC1MBShelterAmt = 8;
+        public const int rC2MBShelterAmount = 9;
+        public const int rC_MunicipalRealPropertyTax = 10;
+        public const int rC_Number = 11;
+        public const int rClassicAbsolute = 12;
+        public const int rClassicValue = 13;
+        public const int rD_NWTaxCredit = 14;
+        public const int rD_QuebecTaxCredit = 15;
+        public const int rEstLifeInsFactorBasicAmt = 16;
+        public const int rEstLifeInsFactorNumDependantAmt_Num = 17;
+        public const int rQCAbated = 18;
+        public const int rQCAbsolute = 19;
+    }
+    public static class TTI71
+    {
+        public const int rRebateCheckDate = 0;
+        public const int rRefundDiscounterFee = 1;
+        public const int rRefundDiscounterFeeTax = 2;
+    }
+    public static class TTI778
+    {
+        public const int r_Base = 0;
+        public const int r_Mileage = 1;
+        public const int r_T2WLD_Allowance_Eligible = 2;
+        public const int start_of_range = 0;
+    }
+    public static class TTI936
+    {
+        public const int rATLEmployment = 0;
+        public const int rATLInvestmentNewInvestment = 1;
+        public const int rATLInvestment_TotAmt_on_S2 = 2;
+        public const int rCleanEnergyPropertyExpenditureLimit_65_Percent = 3;
+        public const int rTotalEligibleProgressivePaymnts_65_Percent = 4;
+    }
+    public static class TTIAB428
+    {
+        public const int r14_2Dividends = 0;
+        public const int r16_2SeniorTaxCredit = 1;
+        public const int r18_87TuitionOptPay = 2;
+        public const int r25_88NonRefundTaxOnIncFacTrust = 3;
+        public const int r28_89NB_Credit = 4;
+        public const int r30_89Years2005_2009NB_Credit = 5;
+        public const int r8_50TaxableEmployee = 6;
+    }
+    public static class TTIAB428NRTC
+    {
+        public const int iaTaxYear = 0;
+    }
+    public static class TTIBC428
+    {
+        public const int r81_1BHomeownerGrantEligible = 0;
+        public const int r86_13AdoptionExpenses = 1;
+        public const int r87_16ForResInterortiTrdSB = 2;
+        public const int r88_14TrdFtTrdBkTlAmt = 3;
+        public const int r89_17TotCPPEIManualTrdandBkTr = 4;
+        public const int r92_18NBCreditAmt = 5;
+        public const int r95_19NBCreditAmt = 6;
+    }
+    public static class TTIBC428NRTC
+    {
+        public const int iaTaxYear = 0;
+    }
+    public static class TTIBC479
+    {
+        public const int r86_1BHomeownerGrantEligible = 0;
+        public const int rB_16_MiningFuture = 1;
+        public const int rB_17_MiningAllowanceBonus = 2;
+        public const int rB_19_MiningSalary = 3;
+        public const int rB_26_MiningConsult = 4;
+        public const int rQualificationInSV_OrMV = 5;
+    }
+    public static class TTIInfo
+    {
+        public const int iaDiscounter = 0;
+        public const int iaMarital = 1;
+        public const int iaMarriageBrkUp = 2;
+        public const int iaName_QC = 3;
+        public const int iaNextYear = 4;
+        public const int iaPostAssessmentContactPermission = 5;
+        public const int iaPreAssessmentContactPermission = 6;
+        public const int iaSignedCount = 7;
+        public const int iaVersion = 8;
+        public const int iaWhatIfFile = 9;
+        public const int isPhoneNo = 10;
+        public const int isSpousesName = 11;
+        public const int isSpousesSIN = 12;
+    }
+    public static class TTIMB1241
+    {
+        public const int r130_1_TotalTax = 0;
+    }
+    public static class TTIMB1256
+    {
+        public const int rTotalDonation = 0;
+    }
+    public static class TTIMB428
+    {
+        public const int iSchoolTaxOwing = 0;
+        public const int r102_6_12SchoolTaxOwing = 0;
+        public const int r106_6_16NetSchoolTaxOwing = 1;
+        public const int r110_6_20Ownershare = 2;
+        public const int r114_6_24School = 3;
+        public const int r116_7SpecRetiredCorpControl = 4;
+        public const int r121_7SpecRetiredCorpControl = 5;
+        public const int r124_7SpecRetiredCorpControl = 6;
+        public const int r127_7SpecRetiredCorpControl = 7;
+        public const int r128_18NaturalResTax = 8;
+        public const int r136_19ChildCareCredit = 9;
+        public const int r156_6SchoolTaxCredit = 10;
+        public const int r199CreditBal = 11;
+        public const int r94TtlSalaryA = 12;
+        public const int r94_6IndTransitSalAW = 13;
+        public const int r99_6_8PropTaxDebitOwing = 14;
+    }
+    public static class TTIMB428NRTC
+    {
+        public const int iTaxYear = 0;
+        public const int r55_4MBPstsecndInsceNum = 0;
+        public const int r81_11TermbNinty2 = 1;
+        public const int r89_20KeyManAveSalary = 2;
+    }
+    public static class TTIMB479
+    {
+        public const int r137EdShare = 0;
+        public const int r151AssessPriorOffsetTaxes = 1;
+        public const int r152OffsetTaxes = 2;
+        public const int r153CreditForOffsetTax = 3;
+        public const int r157LimbiAmt = 4;
+        public const int r158MaxCrLimi = 5;
+        public const int r159SchoolTaxWithEdShare = 6;
+        public const int r161EnterA = 7;
+        public const int r162NetAmtPayable = 8;
+        public const int r164PropTaxRefund = 9;
+        public const int r171SchoolPropTax = 10;
+        public const int r174BalancedDue = 11;
+        public const int r182_Minus_181MinusCreditDeduction = 12;
+        public const int r185CreditRestrictandPrivCloseCorp = 13;
+        public const int r192HealthEduTaxCredit = 14;
+        public const int r193DividendTaxCredit115x = 15;
+        public const int r200OtherTaxCredit = 16;
+        public const int r202Aprime = 17;
+        public const int r204MBTermCorp = 18;
+        public const int r209None = 19;
+        public const int r30_168NetPropTaxRefAfterRevUDC = 20;
+        public const int rBalance164aTwoMinus163 = 21;
+        public const int rTerminationCareerTier = 22;
+        public const int rTotalAdm = 23;
+    }
+    public static class TTIMBT1005
+    {
+        public const int iMiningQuestion = 0;
+        public const int rTotalQualifyingEmpConstBeforeSpecialClaims = 0;
+        public const int sEmployAreaCode = 0;
+    }
+    public static class TTIMBT4164
+    {
+        public const int iCondition1 = 0;
+        public const int iCondition2 = 1;
+        public const int iCondition3 = 2;
+        public const int iCondition4 = 3;
+        public const int rMBCentRevPUTDiff = 0;
+        public const int r_MBPayrollTaxGAWField_175 = 1;
+        public const int r_PayrollTaxPaidAmt = 2;
+        public const int r_PayrollTaxWithinInc = 3;
+    }
+    public static class TTINB1258
+    {
+        public const int r11_19612Bnobusnsge = 0;
+        public const int r6_1NovScotTaxCrd = 1;
+        public const int r7_1NewfldTaxCredit = 2;
+        public const int r8_1PrinceEdwdIslTaxCridt = 3;
+    }
+    public static class TTINB428
+    {
+        public const int r109_NB_Credit = 0;
+        public const int r119_8SP = 1;
+        public const int r124_87NB_Credit = 2;
+        public const int r127_88NB_Credit = 3;
+        public const int r130_89NB_Credit = 4;
+        public const int r140_28NonrfbCrs = 5;
+        public const int r143_1119NB = 6;
+        public const int r146_1120NB = 7;
+        public const int r149_1121NB = 8;
+        public const int r157_1123NB = 9;
+    }
+    public static class TTINF1272
+    {
+        public const int r3_FirstTimeHomeBuyerCred = 0;
+        public const int r4_PhysFitness = 1;
+        public const int r5_ResStudentLoan = 2;
+        public const int rNetNLTaxCred = 3;
+    }
+    public static class TTINF1297
+    {
+        public const int r1_HomeOwnersInvestIncrsCond1 = 0;
+        public const int r2_HomeOwnersInvestIncrsCond2 = 1;
+        public const int r3_HomeOwnersInvestIncrsCond3 = 2;
+        public const int r4_HomeOwnersInvestIncrsCond4 = 3;
+    }
+    public static class TTINF428
+    {
+        public const int r100_IISCTaxCred = 0;
+        public const int r105_QualCapTaxCred = 1;
+        public const int r117_ORC_SeesFactor = 2;
+        public const int r118_ORC_SeesFactor = 3;
+        public const int r119_ORC_SeesFactor = 4;
+        public const int r82_NLTaxCredits = 5;
+        public const int r87_QualCapitTaxPaid = 6;
+        public const int r90_TrusteeTaxCredit = 7;
+        public const int r93_HomTaxCredit = 8;
+    }
+    public static class TTINF428NRTC
+    {
+        public const int iTaxYear = 0;
+        public const int r5830 = 0;
+        public const int r5831 = 1;
+    }
+    public static class TTINS428
+    {
+        public const int icShortYear = 0;
+        public const int r10_28mvTrd = 0;
+        public const int r110_14NSInternTaxCredAmt = 1;
+        public const int r123_13SalariedHeros = 2;
+        public const int r126_15NSTaxBorrowingAmt = 3;
+        public const int r138_19FirefighterAmt = 4;
+        public const int r141_12EnergyHomeAmt = 5;
+        public const int r153_4FreeburAmt = 6;
+        public const int r171_4_1_11Proross = 7;
+        public const int r2_1Nomeeq = 8;
+        public const int r4_16NetNSTaxCredit = 9;
+        public const int r69_7_1AmtAfterRestoration = 10;
+        public const int r7_27PersonalInformation = 11;
+        public const int r87_4NonRefundableTaxCredits = 12;
+        public const int r93_5SealBasicCalcDAmt = 13;
+        public const int r96_6TrusteeNSTaxCredit = 14;
+        public const int r99_7NSTaxCredit = 15;
+    }
+    public static class TTINS428NRTC
+    {
+        public const int iTerminationYear_NS4B = 0;
+        public const int rTaxYearBeginning = 0;
+    }
+    public static class TTINT428
+    {
+        public const int r218_4TotTaxCredits = 0;
+        public const int r219TotNonrefundTaxCrdts = 1;
+        public const int r227_5SealBasicTaxAmt = 2;
+        public const int r230_6DistrBeyondFSMAqs = 3;
+        public const int r233_7ResTaxCredit = 4;
+    }
+    public static class TTINT479
+    {
+        public const int r253MinsTotLoss = 0;
+        public const int r259DivExp = 1;
+        public const int r261NWTRoyals = 2;
+        public const int r265NWTCapGain = 3;
+        public const int r267TrdRef = 4;
+        public const int rNorthernResidentDeduction = 5;
+    }
+    public static class TTINU428
+    {
+        public const int r285_30AggregateNonRefTaxCredits = 0;
+        public const int r291_31SealBasicTaxDetermAmt = 1;
+        public const int r294_32TrusteeNunavutTaxCredit = 2;
+        public const int r299_33NunavutBudgetTaxCredit = 3;
+        public const int r304_34QualEnerEffReno = 4;
+    }
+    public static class TTINU428NRTC
+    {
+        public const int iTerminate_5B = 0;
+    }
+    public static class TTINU479
+    {
+        public const int r361 = 0;
+        public const int r375_1MinInc = 1;
+        public const int rR361_6CmpChrdR3369 = 2;
+        public const int rR3_6OthDday = 3;
+        public const int rTermAmt = 4;
+    }
+    public static class TTINUS2
+    {
+        public const int r63_6Weeks = 0;
+        public const int r64_9Weeks = 1;
+    }
+    public static class TTION428
+    {
+        public const int r100_10OntarEduPropTaxCredit = 0;
+        public const int r130_27MarketIncomeEstate = 1;
+        public const int r132_28OntarMaterialIncComp = 2;
+        public const int r66_1QualMedExpenses = 3;
+        public const int r88_7OntarForChildTaxCredit = 4;
+        public const int r89_19OntarLicenseInvestMedCorp = 5;
+        public const int r94_8OntarEmploymentTaxCredit = 6;
+        public const int r97_9TotalTaxOwingtrustee = 7;
+    }
+    public static class TTION428NRTC
+    {
+        public const int iaTaxYear = 0;
+    }
+    public static class TTION479
+    {
+        public const int iMiningAllowance = 0;
+        public const int r155FarmPropTax = 0;
+        public const int r1610SectionEOntarioOperatingProfit = 1;
+        public const int r210MiningProfit = 2;
+        public const int r40LoggingTimberProcCorp = 3;
+        public const int r925MiningOrMiningAndMill = 4;
+        public const int rOverlineIndin = 5;
+        public const int rOverlineMining = 6;
+        public const int rQRE_IndianMiningExploration = 7;
+        public const int rQRE_MiningExplorationCost = 8;
+        public const int r_BusinessNumber = 9;
+    }
+    public static class TTIONBEN
+    {
+        public const int iProduceMetalMine = 0;
+        public const int r12OperatingProfit = 0;
+        public const int r13NetGross = 1;
+    }
+    public static class TTIONEnergyCredit
+    {
+        public const int iIndustrialQuestion = 0;
+        public const int iLargeIndustrialQuestion = 1;
+    }
+    public static class TTIPE428
+    {
+        public const int iR19_BenefsIndCorpMinEmploymentThres = 0;
+        public const int iR20_BenefsIndCorpThres = 1;
+        public const int iR21_NumTaxDaysIfNotEntireYear = 2;
+        public const int iR4_PEITaxableAmt = 3;
+        public const int r11_9PlanBenefAmt = 0;
+        public const int r31_2YTotalProvTaxCr = 1;
+        public const int r34_2ZProvAmWriteOffFromXCr = 2;
+        public const int r46_4TaxCredits = 3;
+        public const int r51_5PrelBasicPEITax = 4;
+        public const int r54_6BasicPEITax = 5;
+        public const int r57_7TaxCred = 6;
+        public const int rR4_6PrCBenefThre = 7;
+    }
+    public static class TTIPE428NRTC
+    {
+        public const int iTermNS5b = 0;
+        public const int r5850 = 0;
+    }
+    public static class TTIRC267
+    {
+        public const int iaAccelDepDispQuestion = 0;
+        public const int rARCTax = 0;
+        public const int rERCTax = 1;
+    }
+    public static class TTIRC268
+    {
+        public const int iaOptMineralExplor = 0;
+        public const int r8MiningLossForYear = 0;
+        public const int rARCTax = 1;
+    }
+    public static class TTIRC269
+    {
+        public const int iaGameQuestion = 0;
+        public const int iaIndianResReserve = 1;
+        public const int iaLotSaleQuestion = 2;
+        public const int rBalanceGameWinningsTax = 0;
+        public const int rTaxOnGameWinningsTot = 1;
+        public const int rTaxOnLessRestrictedGame = 2;
+    }
+    public static class TTIRC310
+    {
+        public const int rCADProvBasedExpenditureOnScientificResearch = 0;
+        public const int rCADQualifiedExpenditureOnScientificResearch = 1;
+        public const int rHealthSolutionsPlatform = 2;
+    }
+    public static class TTISched1
+    {
+        public const int iNeedsTable = 0;
+        public const int r1895ReducePensionSplitWorksheet = 0;
+        public const int r1DonationsAndGiftsResidual = 1;
+        public const int r31EDisabilityAmt = 2;
+        public const int r3230_1895_25 = 3;
+        public const int r35CPPAndEIEarnedNotElsewhere = 4;
+        public const int r40PensionIncomeAmt = 5;
+        public const int r42PensionIncomeAmt = 6;
+        public const int r42PensionIncomeAmt_16 = 7;
+        public const int r42PensionIncomeAmt_2016 = 8;
+        public const int r42PensionIncomeAmt_51 = 9;
+        public const int r45BasicPersonalAmtGST = 10;
+        public const int r621_801_NL_MINERAL_EXPNDTRS = 11;
+        public const int rAgeAmount = 12;
+        public const int rAllow_EmploymentDeduction = 13;
+        public const int rAmtDuesProfOrgan = 14;
+        public const int rAmtPhysicalFitness = 15;
+        public const int rAmt_434_AdoptionExpenses = 16;
+        public const int rBasicPersonalAmt = 17;
+        public const int rBasicPersonalAmt_49 = 18;
+        public const int rBurstPipe = 19;
+        public const int rC333FederalTrulPaid = 20;
+        public const int rCPPQPPDueIfSelfEmpl = 21;
+        public const int rCorpInvestSpecialGrant = 22;
+        public const int rCrAmtHighValHomeYT = 23;
+        public const int rEligibDependant = 24;
+        public const int rF_TOTAL_CPP_QPPDue = 25;
+        public const int rMedExpense = 26;
+        public const int rNL_ACCESSIBILITY = 27;
+        public const int rNL_CARE_GIVERS = 28;
+        public const int rNL_CHARITY_FOREST = 29;
+        public const int rNL_COMMERCIAL_FARM_PROD = 30;
+        public const int rNL_ENTERTAINERS = 31;
+        public const int rNL_FIRST_TIME_DONORS = 32;
+        public const int rNL_MUSICAL_INSTRUMENT_ACQUISITION = 33;
+        public const int rNL_MUSICAL_INSTRUMENT_DONATE = 34;
+        public const int rNL_VETERANS = 35;
+        public const int rNetFederalTaxCredits = 36;
+        public const int rNondeductible = 37;
+        public const int rReductionForeignIncome = 38;
+        public const int rSR_NER_FTT = 39;
+        public const int rSpousalAmount = 40;
+        public const int rSpousalEligibDependantReduction = 41;
+        public const int rTOTAL_CPP_QPPDue = 42;
+        public const int rTaxPaidForeignResidents = 43;
+        public const int rTotalDonationsFed = 44;
+        public const int rYouthFitness = 45;
+        public const int r_AmtForDiscoveryActivities = 46;
+    }
+    public static class TTISched10
+    {
+        public const int rHSTFITaxPayable = 0;
+        public const int rPreOMaritimeProvinceFlag = 1;
+        public const int rREEmploymentIncome = 2;
+    }
+    public static class TTISched11
+    {
+        public const int rPartAQPPExlTotal = 0;
+        public const int rQPPExmptAmt = 1;
+        public const int rR1_QPP_EmplovirCnt = 2;
+        public const int rR3_Employee_Cnt = 3;
+    }
+    public static class TTISched13
+    {
+        public const int rOilAndGasContributions = 0;
+        public const int rQualifiesFiftyToSeventyPercentIncome = 1;
+    }
+    public static class TTISched2
+    {
+        public const int r30_6_13_ManufacturingEquity_Nature = 0;
+        public const int r438YTD_ExpensesPaidToNonResidents = 1;
+        public const int r6_2005Unused_Cr_SBDReduct = 2;
+        public const int rNBasedSBDActiveBusinessLimit = 3;
+        public const int rNBasedSBDApprovedGrossInc = 4;
+        public const int rQtrOfYearOperating = 5;
+        public const int rReducedActivityLevel = 6;
+    }
+    public static class TTISched3
+    {
+        public const int rSpouseSocialAssistancePymts = 0;
+        public const int rSpouseWorkersCompensBen = 1;
+        public const int r_41TuitionEducationAmount = 2;
+        public const int r_46SchoolSupplies = 3;
+        public const int r_47CaregiverAmount = 4;
+        public const int r_AUAgeBasedCreditAmount = 5;
+        public const int r_AUOverrideLineTotal = 6;
+        public const int r_AUWorkingIncomeTaxBenefit = 7;
+        public const int r_AboriginalAmt = 8;
+        public const int r_CIT_TIT_TaxSchedule = 9;
+        public const int r_CPP_CNTResidentsOfChile = 10;
+        public const int r_DisabilityPensionCPP = 11;
+        public const int r_DisabilityPensionQPP = 12;
+        public const int r_FederalTaxWithheld = 13;
+        public const int r_FirstHomeSuperWithdrawalAmount = 14;
+        public const int r_OldAgeSecurity = 15;
+        public const int r_PartAOncCosts = 16;
+        public const int r_PensionAdjustment = 17;
+        public const int r_PensionAdjustmentSpousalPlan = 18;
+        public const int r_PensionIncome = 19;
+        public const int r_SocialAssistancePayment = 20;
+        public const int r_WorkersCompenationBenefit = 21;
+    }
+    public static class TTISched6
+    {
+        public const int iaNaturalizationCLIRExempt_2008_09 = 0;
+        public const int iaNaturalizationCLIRExempt_2010_12 = 1;
+        public const int iaNaturalizationCLIR_FromCanada_Exempt = 2;
+        public const int iaNaturalizationCLSpouseExempt = 3;
+        public const int iaNaturalizationCLSpouseExempt2013AndLater = 4;
+        public const int r13a_ForeignSourceBusincEarnedInS2O = 0;
+        public const int r13c_SpouseFSourceBusIncomeEarnedInS2O = 1;
+        public const int r14a_ForeignDividends = 2;
+        public const int r15_Total_Foreign_Non_Business_Income = 3;
+        public const int r16_T1Sched2_3_Can_Deduct_For_S6_13 = 4;
+        public const int rCanadaSourceBusinessIncome = 5;
+        public const int rForeignSourceBusinessIncome = 6;
+        public const int rSpouseCanadaSourceBusinessIncome = 7;
+        public const int rSpouseForeignSourceBusinessIncome = 8;
+        public const int rSpouseLesser_15_14_Amt = 9;
+    }
+    public static class TTISched7
+    {
+        public const int iaGainWaterOnly = 0;
+        public const int iaNonArableFarmLand = 1;
+        public const int r247CapGainWaterOnly = 0;
+        public const int r280UndepClassOne = 1;
+        public const int r289UndepClassThree = 2;
+        public const int r_252CapGainWaterOnly = 3;
+        public const int r_254CapGainWaterOnly = 4;
+        public const int r_NonCapitalLossesWaterOnly = 5;
+    }
+    public static class TTISched8
+    {
+        public const int b413ProvAmount = 0;
+        public const int b414ProvNonRefundableCredits = 1;
+    }
+    public static class TTISched9
+    {
+        public const int rBalanceOwing = 0;
+        public const int rDividendTaxCredit = 1;
+        public const int rDividendTaxCredit2 = 2;
+        public const int rNonrefundableTaxCredits = 3;
+        public const int rOtherCredits = 4;
+        public const int rTaxDeducted = 5;
+    }
+    public static class TTISK428
+    {
+        public const int r143SI_54_4_2_5 = 0;
+        public const int r145SI_54_4_2_5 = 1;
+        public const int r150_35Giveback = 2;
+        public const int r156_36Payroll = 3;
+        public const int r159_37NonRefundable = 4;
+        public const int r162_38PropTaxCred = 5;
+        public const int r166_4_39SI_AmntOfDistributFromSI = 6;
+        public const int r179_45_N_SI_15sl = 7;
+        public const int r184_46ProvLimitedPartnerInc = 8;
+        public const int r189_47ProvLimitedPartnerInv = 9;
+        public const int r192_48ResThreeCarb = 10;
+        public const int r204_53SKTaxRate = 11;
+        public const int r209MultiOwnerProp = 12;
+    }
+    public static class TTISK428NRTC
+    {
+        public const int iTerminate_SK_5b = 0;
+        public const int r5879 = 0;
+    }
+    public static class TTISK479
+    {
+        public const int iaSubmittal55c = 0;
+        public const int iaSubmittal56c = 1;
+        public const int iaSubmittal57c = 2;
+        public const int r201ReinvestCoat = 0;
+        public const int r201aAddCptlWtr = 1;
+        public const int r201aEnergyEqpt = 2;
+        public const int r202newEnergyEqpt = 3;
+        public const int r204newReinvestCoat = 4;
+        public const int r206newAddCap = 5;
+        public const int r209prdEnergyEqpt = 6;
+        public const int r211prdReinvestCoat = 7;
+        public const int r213NonTableAmt = 8;
+        public const int r213prdAddCap = 9;
+        public const int r216BokkenDevilLake = 10;
+    }
+    public static class TTISKS2
+    {
+        public const int r51a_6NumberOfWeeks = 0;
+        public const int r51b_7WeekOrDays = 1;
+    }
+    public static class TTIT626
+    {
+        public const int CODE60 = 0;
+        public const int iaT626_5PreYap1ContractorPayer = 1;
+        public const int r11YAP1Employer = 0;
+        public const int r_TotalEi_PriorYap1Amt = 1;
+    }
+    public static class TTITP1SchedL
+    {
+        public const int rQPPDueOnSelf = 0;
+    }
+    public static class TTIYT428
+    {
+        public const int r51_2IndustDiversProj = 0;
+        public const int r76_4NonrefTaxCr = 1;
+        public const int r82_5TrdTaxLess4b = 2;
+        public const int r85_6PerTaxCredit = 3;
+        public const int r88_7YukonTaxCr = 4;
+    }
+    public static class TTIYT428NRTC
+    {
+        public const int iTaxYear = 0;
+        public const int iTerminate_5B = 1;
+        public const int r5834 = 0;
+        public const int r5835 = 1;
+        public const int r5838 = 2;
+    }
+    public static class TTIYT479
+    {
+        public const int r103_A1CnsttMll = 0;
+        public const int r106_A2SlrAlwncs = 1;
+        public const int r115_A3OilGasSub = 2;
+        public const int r128_NonRfndblCrd = 3;
+        public const int r131_B1SlrAlwnc = 4;
+        public const int r140_B2OilGasSlrAlwnc = 5;
+        public const int r146_B3CrBckAlwnc = 6;
+        public const int r241_4MiningPostings = 7;
+        public const int r250_D1MineralExpl = 8;
+        public const int r262_5BalAfterCr = 9;
+        public const int r286_6R3Less5_D2 = 10;
+    }
+    public static class TTP1
+    {
+        public const int CapitalGainsStatus = 0;
+        public const int DividendTaxCredit = 1;
+        public const int HealthContribution = 2;
+        public const int IncomeORLOSSOrProfessions = 3;
+        public const int InterestAndOtherInvestmentExpenses = 4;
+        public const int LineBalancePayable = 5;
+        public const int LineEmploymentIncome = 6;
+        public const int LineNetIncomeFromLine236 = 7;
+        public const int LineOtherEmploymentIncome = 8;
+        public const int MinisterHousingExpensesClaimed = 9;
+        public const int MinisterResidenceAmount = 10;
+        public const int NetBusinessOrProfessionalLosses = 11;
+        public const int OtherDeductions = 12;
+        public const int ProvincialOrTerritorialCode = 13;
+        public const int ProvincialTerritorialAmount = 14;
+        public const int QPPWorksheetUsedIndicator = 15;
+        public const int Quebec760 = 16;
+        public const int Quebec761 = 17;
+        public const int SLNumber = 18;
+        public const int StudentLoanIntPaid = 19;
+        public const int TotalOtherFederalTaxes = 20;
+        public const int TypeOfReturn = 21;
+        public static class PageSingle
+        {
+            public const int AdjCaregiveLine20400 = 0;
+            public const int ChildCare = 1;
+            public const int ChildCareDisability = 2;
+            public const int ContribSchoolPlan = 3;
+            public const int ContribUnemployFund = 4;
+            public const int DisabilityProvinceAmount = 5;
+            public const int EligibleSavingsFunds = 6;
+            public const int EligibleSavingsPensionPlan = 7;
+            public const int EmployeeHomeRelHelpAmount = 8;
+            public const int LabourAdjQCAmount = 9;
+            public const int MaintPaymentAllow = 10;
+            public const int NewBrunswickAdoption = 11;
+            public const int QuebecResident = 12;
+            public const int RepaymentSocSecurityRepayment = 13;
+            public const int RepaymentUCBenefits = 14;
+        }
+    }
+    public static class TTP1C
+    {
+        public const int AmountPaidforlastChildUnder8 = 0;
+        public const int CalcMethodIndicator = 1;
+        public const int CareExpensesClaimed = 2;
+        public const int Check1 = 3;
+        public const int Check2 = 4;
+        public const int Check3 = 5;
+        public const int Check4 = 6;
+        public const int Check6 = 7;
+        public const int Check7 = 8;
+        public const int Check8 = 9;
+        public const int CheckBox = 10;
+        public const int CheckBoxAchkbox10 = 11;
+        public const int CheckBoxAchkbox11 = 12;
+        public const int CheckBoxAchkbox14_2 = 13;
+        public const int CheckBoxAchkbox7_2 = 14;
+        public const int CheckBoxAchkbox8 = 15;
+        public const int CheckBoxlblCQCT778Neg12 = 16;
+        public const int ChildCarePaymentSubTotal = 17;
+        public const int ChildrenUnderSevenMaximum = 18;
+        public const int ChildrenUnderSevenNumberOfChildren = 19;
+        public const int Code = 20;
+        public const int Description = 21;
+        public const int DisabledChildrenMaximum = 22;
+        public const int FirstName = 23;
+        public const int LastName = 24;
+        public const int MaximumAllowed = 25;
+        public const int NetIncome = 26;
+        public const int NetIncomeSubTotal = 27;
+        public const int NetNonNonRefundableAmount = 28;
+        public const int NetNonRefundableAmount = 29;
+        public const int NumberOfDisabledChildren = 30;
+        public const int OtherChildrenOver6Maximum = 31;
+        public const int OtherChildrenOver6NumberOfChildren = 32;
+        public const int PooledSharingIndicator = 33;
+        public const int Producing760Amount = 34;
+        public const int ReductionPercent = 35;
+        public const int ReportNetIncome = 36;
+        public const int SpouseNetIncome = 37;
+        public const int Subtotal = 38;
+        public const int TaxableBenefitAmount = 39;
+        public const int TotalEligible = 40;
+    }
+    public static class TTP1D
+    {
+        public const int BaseFamilyIncome = 0;
+        public const int BaseFamilyIncomeFirstHalf = 1;
+        public const int PercentReduction = 2;
+        public const int PercentReductionFirstHalf = 3;
+        public const int TP1DAfterDec31Alternative = 4;
+        public const int TP1DBeforeJan01Alternative = 5;
+    }
+    public static class TTP1EndingCF
+    {
+        public const int EmployeeDeductionClaimed = 0;
+        public const int T4FHSAIndicator = 1;
+    }
+    public static class TTP1IncTax
+    {
+        public const int ScheduleLTotal = 0;
+    }
+    public static class TTP1K
+    {
+        public const int ProvinceSchedule428Amount = 0;
+    }
+    public static class TTP1L
+    {
+        public const int L11 = 0;
+        public const int L31 = 1;
+        public const int L32 = 2;
+    }
+    public static class TTP1OtherDed
+    {
+        public static class PageMulti
+        {
+            public const int AdopexpAll = 0;
+            public const int AllowAmount = 1;
+            public const int ApprenticeshipEmpl = 2;
+            public const int CanadApprentice = 3;
+            public const int Canada4994 = 4;
+            public const int Canada49942151 = 5;
+            public const int ChildAmount = 6;
+            public const int ChildAmountBusFarm = 7;
+            public const int ChildAmountSecond = 8;
+            public const int ChildDependantNoDisab = 9;
+            public const int CholarshipExempt = 10;
+            public const int CumMinDistance = 11;
+            public const int DepByBirthBusFarm = 12;
+            public const int DisabilitySupports = 13;
+            public const int EducationalExBook = 14;
+            public const int EstateExpenses = 15;
+            public const int HousingLoan = 16;
+            public const int ManitobaTuitionCredit = 17;
+            public const int OctroiVoted = 18;
+            public const int OldAgeSecurity = 19;
+            public const int OtherSkilledTrade = 20;
+            public const int PetrochemTaxCredit = 21;
+            public const int PreOper = 22;
+            public const int PreOperNon = 23;
+            public const int RealEstateRepay = 24;
+            public const int ReserveAmount = 25;
+            public const int SocioEconomic = 26;
+            public const int VolFireFighter = 27;
+            public const int YouthAmountBusFarm = 28;
+        }
+    }
+    public static class TTP1OtherDedOther
+    {
+        public static class SlipOtherDed
+        {
+            public const int Amount = 0;
+        }
+    }
+    public static class TTP1OtherInccome
+    {
+        public const int OtherIncomeT5007Amount = 0;
+    }
+    public static class TTP1QPP
+    {
+        public const int QPPContributionsWhileEmployed = 0;
+        public const int ShareExemptionPensionPlan = 1;
+    }
+    public static class TTP1SCChildCare
+    {
+        public const int AmountPaid = 0;
+        public const int DependantName = 1;
+        public const int DependantNameForGapFill = 2;
+        public const int DependantsNetIncomeForCalculation = 3;
+        public const int NameOfChildCarepProvider = 4;
+        public const int NameOfDependant = 5;
+        public const int NetAmount = 6;
+        public const int PooledSharingPercent = 7;
+        public const int ReimburseAmount = 8;
+        public const int SINOrBN = 9;
+        public const int SocialInsuranceNumber = 10;
+    }
+    public static class TTP1SCChildCareSmall
+    {
+        public const int ChildNetAmount = 0;
+        public const int DependantBN = 1;
+        public const int DependantName = 2;
+        public const int DependantNetAmount = 3;
+        public const int DependantSIN = 4;
+        public const int Description = 5;
+    }
+    public static class TTP22
+    {
+        public const int PercentageOfCapitalGainsEligibleForQPP = 0;
+    }
+    // The answers of the seniors and Schedule J choices (0 is no answer).
+    public static class TScheduleJMonthlyExpensesToggleValues
+    {
+        public const int DivideExpenses = 1;
+        public const int DoNotDivideExpenses = 2;
+        public const int NoOption = 3;
+    }
+    public static class TSeniorCombinedIncSel
+    {
+        public const int Combined = 1;
+        public const int Seperate = 2;
+    }
+    public static class TSeniorSelect
+    {
+        public const int HouseholdWithOneSenior = 1;
+        public const int HouseholdWithTwoSeniors = 2;
+        public const int Individual = 3;
+    }
+    public static class TSeniorsToggleValues
+    {
+        public const int Checkbox1 = 1;
+    }
+}
