@@ -2201,4 +2201,51 @@ namespace Intuit.Tax.Canada.T12011.Client
         // Signature of the French language set resource.
         public const int signature_2011T1_French = 2190;
     }
+
+    /// <summary>
+    /// The generated string ids of the fixed T1 line descriptions (msl + line number).
+    /// </summary>
+    public static class FixedLines
+    {
+        public const int msl101 = 2191;
+        public const int msl104 = 2192;
+        public const int msl119 = 2193;
+        public const int msl120 = 2194;
+        public const int msl121 = 2195;
+        public const int msl122 = 2196;
+        public const int msl125 = 2197;
+        public const int msl126 = 2198;
+        public const int msl127 = 2199;
+        public const int msl128 = 2200;
+        public const int msl129 = 2201;
+        public const int msl130 = 2202;
+        public const int msl135 = 2203;
+        public const int msl137 = 2204;
+        public const int msl139 = 2205;
+        public const int msl141 = 2206;
+        public const int msl143 = 2207;
+        public const int msl207 = 2208;
+        public const int msl208 = 2209;
+        public const int msl209 = 2210;
+        public const int msl212 = 2211;
+        public const int msl215 = 2212;
+        public const int msl217 = 2213;
+        public const int msl219 = 2214;
+        public const int msl220 = 2215;
+        public const int msl221 = 2216;
+        public const int msl222 = 2217;
+        public const int msl223 = 2218;
+        public const int msl224 = 2219;
+        public const int msl229 = 2220;
+        public const int msl231 = 2221;
+        public const int msl244 = 2222;
+        public const int msl248 = 2223;
+        public const int msl249 = 2224;
+        public const int msl251 = 2225;
+        public const int msl252 = 2226;
+        public const int msl253 = 2227;
+        public const int msl254 = 2228;
+        public const int msl255 = 2229;
+        public const int msl256 = 2230;
+    }
 }
