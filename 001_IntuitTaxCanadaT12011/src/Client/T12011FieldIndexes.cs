@@ -1,7 +1,7 @@
 namespace Intuit.Tax.Canada.T12011.Client
 {
     // The generated indexes of the groups' fields (R, B and S arrays) that the e-file records and
-    // calculations name, numbered in order within each array (r* reals, s* strings, i*/b* bytes).
+    // calculations name, numbered in order within the array (R, S or B) each is read from.
     public static class _R
     {
         public const int CCA_ClassList_ACB = 0;
@@ -171,9 +171,9 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class T1OtherAmounts
     {
         public const int No1OtherAmountDescription = 0;
-        public const int No2NoTax = 1;
-        public const int No3GSTHST = 2;
-        public const int No4GSTHST = 3;
+        public const int No2NoTax = 0;
+        public const int No3GSTHST = 1;
+        public const int No4GSTHST = 2;
     }
     public static class T1TP1ProvIndex
     {
@@ -232,13 +232,13 @@ namespace Intuit.Tax.Canada.T12011.Client
     {
         public const int tcDetail = 0;
         public const int tcDummy2 = 1;
-        public const int tcSummary = 2;
+        public const int tcSummary = 0;
     }
     public static class TBankrupt
     {
         public const int NetIncome = 0;
-        public const int Status = 1;
-        public const int TotalTax = 2;
+        public const int Status = 0;
+        public const int TotalTax = 1;
     }
     public static class TCalc
     {
@@ -331,7 +331,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             public const int m_RL1FL14Box = 0;
             public const int m_RL1FL14Box2 = 1;
             public const int m_RL1FL14Codes62and64 = 2;
-            public const int m_RL1FYnonMember = 3;
+            public const int m_RL1FYnonMember = 0;
         }
     }
     public static class TRL1Summary
@@ -349,13 +349,13 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class TT1Info
     {
         public const int AlbererInternet = 0;
-        public const int DOB = 1;
-        public const int ECBalance = 2;
-        public const int ECNetIncome = 3;
-        public const int ECPartner = 4;
-        public const int EE = 5;
-        public const int EESE = 6;
-        public const int ProvinceCode = 7;
+        public const int DOB = 0;
+        public const int ECBalance = 1;
+        public const int ECNetIncome = 2;
+        public const int ECPartner = 3;
+        public const int EE = 4;
+        public const int EESE = 5;
+        public const int ProvinceCode = 1;
     }
     public static class TT2202ASummary
     {
@@ -401,7 +401,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int iRegisteredNWT = 7;
         public const int iRegisteredYT = 8;
         public const int iRemote = 9;
-        public const int iaResidentsOfChile = 0;
+        public const int iaResidentsOfChile = 10;
         public const int r146TotalPaidOnPrescribedFormSpgSup = 0;
         public const int r150AdjustedNetIncome = 1;
         public const int r164TotPersnTaxCr = 2;
@@ -550,9 +550,9 @@ namespace Intuit.Tax.Canada.T12011.Client
     {
         public const int iaNonresident = 0;
         public const int iaProvinceOrTerritory = 1;
-        public const int rForeignNonBusinessTaxPaidForDeduction = 0;
-        public const int rNetAbatement = 1;
-        public const int rNetProportionTaxCreditAmount = 2;
+        public const int rForeignNonBusinessTaxPaidForDeduction = 2;
+        public const int rNetAbatement = 3;
+        public const int rNetProportionTaxCreditAmount = 4;
     }
     public static class TTI1212
     {
@@ -600,9 +600,9 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class TTI1Bankrupt
     {
         public const int iaIncome = 0;
-        public const int iaIncome29 = 1;
-        public const int iaIncome31 = 2;
-        public const int rBankruptNetIncome = 0;
+        public const int iaIncome29 = 0;
+        public const int iaIncome31 = 1;
+        public const int rBankruptNetIncome = 2;
     }
     public static class TTI1DD
     {
@@ -618,129 +618,129 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class TTI1EFILE
     {
         public const int ENDOW_r_1025WDS_CrDue = 0;
-        public const int iaEFILEOnTheWebHasAccountNumberError = 1;
-        public const int iaEFILEOnTheWebHasDuplicateError = 2;
-        public const int iaEFILEOnTheWebHasMissingError = 3;
-        public const int iaExemptPrevious = 4;
-        public const int iaT1026T1138Return = 5;
-        public const int iaT1135T1134 = 6;
-        public const int r102003FTTUn = 0;
-        public const int r1Moving_Un = 1;
-        public const int r21MineSustainDevelopmentCrUn = 2;
-        public const int r52ReasonTransmitting = 3;
-        public const int r53ProvForeign_Un = 4;
-        public const int r70_1163PartnershipLossesFromCurrentYear = 5;
-        public const int r72_1164PartnershipLossesAtRiskAdj = 6;
-        public const int r79QtyOxygWSubInhalerReserve = 7;
-        public const int r80MinedOutSiteRes = 8;
-        public const int r81MedicalSuppliesReserveCr = 9;
-        public const int r904ReturnNot = 10;
-        public const int r90OilAndGasContribution = 11;
-        public const int r94WithdrawalsFromQPP_Un = 12;
-        public const int r95CapitalCostOnTaxableBenefits = 13;
-        public const int r98Ref = 14;
-        public const int r9972_T1082T1087ReturnNotToCba = 15;
-        public const int rAselDispTimes10 = 16;
-        public const int rC_W_CreditCollegiate = 17;
-        public const int rCaseNumber = 18;
-        public const int rDiscounter = 19;
-        public const int rENDOW_r_1025WDS_CrUn = 20;
-        public const int rENDOW_r_EngSkilledTrdCrUn = 21;
-        public const int rEclatAmt = 22;
-        public const int rFO11FishingLoss = 23;
-        public const int rFldTaxWthCottageTax = 24;
-        public const int rForeign_May1st_RC9 = 25;
-        public const int rForeign_Oct31st_RC10 = 26;
-        public const int rHousHoldFulAmt_GreenEnegery = 27;
-        public const int rHousingUn = 28;
-        public const int rIndNonProfLibCorp = 29;
-        public const int rIndustryNum = 30;
-        public const int rMonthsVideoResidence = 31;
-        public const int rNuacaArcticAccel_Un = 32;
-        public const int rPageAdded = 33;
-        public const int rProRate = 34;
-        public const int rProvForestUn = 35;
-        public const int rProvGSTOnExIncome = 36;
-        public const int rPubKey_MultSlip = 37;
-        public const int rQCSummaryPage = 38;
-        public const int rTaxExemptedIncome = 39;
-        public const int rZSEP_rZSEPCertif_Un = 40;
-        public const int r_1013P32_or_mulSlipsMulTransSlips = 41;
-        public const int r_1160_1161ResidualUnusedPartnershipLosses = 42;
-        public const int r_1207ContribFrShrsOrInvest = 43;
-        public const int r_1208_CG_CrUn = 44;
-        public const int r_1253MineralFuturesAllowAvailAmt = 45;
-        public const int r_1253MineralFuturesAllowanceAmount = 46;
-        public const int r_1253MineralFuturesAllwDue = 47;
-        public const int r_1254MineralFuturesBonusAvailAmt = 48;
-        public const int r_1254MineralFuturesBonusDue = 49;
-        public const int r_206PartnershipLossesFromPreviousYear = 50;
-        public const int r_AllowanceFarmFishingProperty = 51;
-        public const int r_Approval52e = 52;
-        public const int r_CharityTreatment = 53;
-        public const int r_CompFuelTaxPaid = 54;
-        public const int r_DesignatedPlanOrFundPayment = 55;
-        public const int r_DiesFuelUse_RevtransitionalPropTax = 56;
-        public const int r_EmployerSourceDeductions = 57;
-        public const int r_EnergyUtilitySystemsCr = 58;
-        public const int r_Exception52d = 59;
-        public const int r_Health52c = 60;
-        public const int r_INBCINCDCH = 61;
-        public const int r_InstalmentOption = 62;
-        public const int r_InsurCrunchiness52c = 63;
-        public const int r_IntClaimTaxablePortion = 64;
-        public const int r_InternetF = 65;
-        public const int r_NEW_DELTAIC_GROUND_SOURCE_HEAT_PUMP = 66;
-        public const int r_NEW_DIESEL_ELEC_PRODUCTION_EQUIP = 67;
-        public const int r_NoExam52d = 68;
-        public const int r_OtherIncome_NonTaxableIncome = 69;
-        public const int r_PhysicalFitnessUn = 70;
-        public const int r_RESPContribution = 71;
-        public const int r_ReturnInstall = 72;
-        public const int r_SR_NER_FTT_Un = 73;
-        public const int r_SmallBusinessDeduction = 74;
-        public const int r_SpecialExpenses52c = 75;
-        public const int r_SpecialInterest52b = 76;
-        public const int r_StandbyChargeRealParkPrsnlCarElectQuesti = 77;
-        public const int r_T1036XPAmount = 78;
-        public const int r_TDEnroll_Joint_Combined = 79;
-        public const int r_WindPoweredGenerationEquipProdCost = 80;
-        public const int r_WindPoweredGenerationEquipProdCost2022 = 81;
+        public const int iaEFILEOnTheWebHasAccountNumberError = 0;
+        public const int iaEFILEOnTheWebHasDuplicateError = 1;
+        public const int iaEFILEOnTheWebHasMissingError = 2;
+        public const int iaExemptPrevious = 3;
+        public const int iaT1026T1138Return = 1;
+        public const int iaT1135T1134 = 4;
+        public const int r102003FTTUn = 2;
+        public const int r1Moving_Un = 3;
+        public const int r21MineSustainDevelopmentCrUn = 4;
+        public const int r52ReasonTransmitting = 5;
+        public const int r53ProvForeign_Un = 6;
+        public const int r70_1163PartnershipLossesFromCurrentYear = 7;
+        public const int r72_1164PartnershipLossesAtRiskAdj = 8;
+        public const int r79QtyOxygWSubInhalerReserve = 9;
+        public const int r80MinedOutSiteRes = 10;
+        public const int r81MedicalSuppliesReserveCr = 11;
+        public const int r904ReturnNot = 12;
+        public const int r90OilAndGasContribution = 13;
+        public const int r94WithdrawalsFromQPP_Un = 14;
+        public const int r95CapitalCostOnTaxableBenefits = 15;
+        public const int r98Ref = 16;
+        public const int r9972_T1082T1087ReturnNotToCba = 17;
+        public const int rAselDispTimes10 = 18;
+        public const int rC_W_CreditCollegiate = 19;
+        public const int rCaseNumber = 20;
+        public const int rDiscounter = 21;
+        public const int rENDOW_r_1025WDS_CrUn = 22;
+        public const int rENDOW_r_EngSkilledTrdCrUn = 23;
+        public const int rEclatAmt = 24;
+        public const int rFO11FishingLoss = 25;
+        public const int rFldTaxWthCottageTax = 26;
+        public const int rForeign_May1st_RC9 = 27;
+        public const int rForeign_Oct31st_RC10 = 28;
+        public const int rHousHoldFulAmt_GreenEnegery = 29;
+        public const int rHousingUn = 30;
+        public const int rIndNonProfLibCorp = 31;
+        public const int rIndustryNum = 32;
+        public const int rMonthsVideoResidence = 33;
+        public const int rNuacaArcticAccel_Un = 34;
+        public const int rPageAdded = 35;
+        public const int rProRate = 36;
+        public const int rProvForestUn = 37;
+        public const int rProvGSTOnExIncome = 38;
+        public const int rPubKey_MultSlip = 39;
+        public const int rQCSummaryPage = 40;
+        public const int rTaxExemptedIncome = 41;
+        public const int rZSEP_rZSEPCertif_Un = 42;
+        public const int r_1013P32_or_mulSlipsMulTransSlips = 43;
+        public const int r_1160_1161ResidualUnusedPartnershipLosses = 44;
+        public const int r_1207ContribFrShrsOrInvest = 45;
+        public const int r_1208_CG_CrUn = 46;
+        public const int r_1253MineralFuturesAllowAvailAmt = 47;
+        public const int r_1253MineralFuturesAllowanceAmount = 48;
+        public const int r_1253MineralFuturesAllwDue = 49;
+        public const int r_1254MineralFuturesBonusAvailAmt = 50;
+        public const int r_1254MineralFuturesBonusDue = 51;
+        public const int r_206PartnershipLossesFromPreviousYear = 52;
+        public const int r_AllowanceFarmFishingProperty = 53;
+        public const int r_Approval52e = 54;
+        public const int r_CharityTreatment = 55;
+        public const int r_CompFuelTaxPaid = 56;
+        public const int r_DesignatedPlanOrFundPayment = 57;
+        public const int r_DiesFuelUse_RevtransitionalPropTax = 58;
+        public const int r_EmployerSourceDeductions = 59;
+        public const int r_EnergyUtilitySystemsCr = 60;
+        public const int r_Exception52d = 61;
+        public const int r_Health52c = 62;
+        public const int r_INBCINCDCH = 63;
+        public const int r_InstalmentOption = 64;
+        public const int r_InsurCrunchiness52c = 65;
+        public const int r_IntClaimTaxablePortion = 66;
+        public const int r_InternetF = 67;
+        public const int r_NEW_DELTAIC_GROUND_SOURCE_HEAT_PUMP = 68;
+        public const int r_NEW_DIESEL_ELEC_PRODUCTION_EQUIP = 69;
+        public const int r_NoExam52d = 70;
+        public const int r_OtherIncome_NonTaxableIncome = 71;
+        public const int r_PhysicalFitnessUn = 72;
+        public const int r_RESPContribution = 73;
+        public const int r_ReturnInstall = 74;
+        public const int r_SR_NER_FTT_Un = 75;
+        public const int r_SmallBusinessDeduction = 76;
+        public const int r_SpecialExpenses52c = 77;
+        public const int r_SpecialInterest52b = 78;
+        public const int r_StandbyChargeRealParkPrsnlCarElectQuesti = 79;
+        public const int r_T1036XPAmount = 80;
+        public const int r_TDEnroll_Joint_Combined = 81;
+        public const int r_WindPoweredGenerationEquipProdCost = 82;
+        public const int r_WindPoweredGenerationEquipProdCost2022 = 83;
     }
     public static class TTI2017
     {
         public const int _1_6 = 0;
-        public const int r11_Corp1Employment = 0;
-        public const int r13_Corp1_1_CostOfProperty = 1;
-        public const int r16_Corp1_2_Proceeds = 2;
-        public const int r18_Corp1_3_NetOvedr = 3;
-        public const int r1_CorpName = 4;
-        public const int r22_Corp1_4_NetOvedr = 5;
-        public const int r25_Corp1_5_LowrVlu = 6;
-        public const int r28_Corp3OtherValue = 7;
-        public const int r5_Control = 8;
-        public const int r66_Corp1StateOrProv = 9;
-        public const int r70_Corp1Address = 10;
-        public const int r71_Corp13_1CostOfAdvisory = 11;
-        public const int r73_Corp13_2OtherCost = 12;
-        public const int r7_Corp1TIN = 13;
+        public const int r11_Corp1Employment = 1;
+        public const int r13_Corp1_1_CostOfProperty = 2;
+        public const int r16_Corp1_2_Proceeds = 3;
+        public const int r18_Corp1_3_NetOvedr = 4;
+        public const int r1_CorpName = 5;
+        public const int r22_Corp1_4_NetOvedr = 6;
+        public const int r25_Corp1_5_LowrVlu = 7;
+        public const int r28_Corp3OtherValue = 8;
+        public const int r5_Control = 9;
+        public const int r66_Corp1StateOrProv = 10;
+        public const int r70_Corp1Address = 11;
+        public const int r71_Corp13_1CostOfAdvisory = 12;
+        public const int r73_Corp13_2OtherCost = 13;
+        public const int r7_Corp1TIN = 14;
     }
     public static class TTI2038
     {
         public const int iAUSimplifiedMethodPensionAmount = 0;
-        public const int iaApprovalAuthDeferralHalfAmts = 0;
-        public const int iaK7_SpousalRRSPIncomeLimit = 1;
-        public const int iaK8_CurrentYearAndPriorIncome = 2;
-        public const int rApprovalAuthDeferralCroatia = 0;
-        public const int rLine2005_Contribution2005SpousalPDSPPRPP = 1;
-        public const int rNetIncomeBalanceattheendofcurrenttaxyear = 2;
-        public const int rTP1_203_RRSP_Spousal_Unused_Contributions = 3;
-        public const int rTP1_401_RRSP_Spousal_Contribution = 4;
-        public const int rTP1_Line2007_NumberOfDays = 5;
-        public const int r_CarryOverTaxAndNodes = 6;
-        public const int r_NewNSITandCarryOver = 7;
-        public const int r_NumberOfEmployees = 8;
-        public const int r_ShareInCIT_TIT = 9;
+        public const int iaApprovalAuthDeferralHalfAmts = 1;
+        public const int iaK7_SpousalRRSPIncomeLimit = 2;
+        public const int iaK8_CurrentYearAndPriorIncome = 3;
+        public const int rApprovalAuthDeferralCroatia = 4;
+        public const int rLine2005_Contribution2005SpousalPDSPPRPP = 5;
+        public const int rNetIncomeBalanceattheendofcurrenttaxyear = 6;
+        public const int rTP1_203_RRSP_Spousal_Unused_Contributions = 7;
+        public const int rTP1_401_RRSP_Spousal_Contribution = 8;
+        public const int rTP1_Line2007_NumberOfDays = 9;
+        public const int r_CarryOverTaxAndNodes = 10;
+        public const int r_NewNSITandCarryOver = 11;
+        public const int r_NumberOfEmployees = 12;
+        public const int r_ShareInCIT_TIT = 13;
     }
     public static class TTI2209MF
     {
@@ -775,26 +775,26 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class TTI691
     {
         public const int iAbsoluteValue = 0;
-        public const int r36BrassFoldUp = 0;
-        public const int r9WIPReductionPPIPSalariedEmployee = 1;
-        public const int rA_Base = 2;
-        public const int rA_NWTaxCredit = 3;
-        public const int rA_QCTaxCredit = 4;
-        public const int rB_Factor = 5;
-        public const int rB_ManitobaTaxCredit = 6;
-        public const int rB_QuebecTaxCredit = 7;
-        public const int rC1MBShelterAmt = 8;
-        public const int rC2MBShelterAmount = 9;
-        public const int rC_MunicipalRealPropertyTax = 10;
-        public const int rC_Number = 11;
-        public const int rClassicAbsolute = 12;
-        public const int rClassicValue = 13;
-        public const int rD_NWTaxCredit = 14;
-        public const int rD_QuebecTaxCredit = 15;
-        public const int rEstLifeInsFactorBasicAmt = 16;
-        public const int rEstLifeInsFactorNumDependantAmt_Num = 17;
-        public const int rQCAbated = 18;
-        public const int rQCAbsolute = 19;
+        public const int r36BrassFoldUp = 1;
+        public const int r9WIPReductionPPIPSalariedEmployee = 2;
+        public const int rA_Base = 3;
+        public const int rA_NWTaxCredit = 4;
+        public const int rA_QCTaxCredit = 5;
+        public const int rB_Factor = 6;
+        public const int rB_ManitobaTaxCredit = 7;
+        public const int rB_QuebecTaxCredit = 8;
+        public const int rC1MBShelterAmt = 9;
+        public const int rC2MBShelterAmount = 10;
+        public const int rC_MunicipalRealPropertyTax = 11;
+        public const int rC_Number = 12;
+        public const int rClassicAbsolute = 13;
+        public const int rClassicValue = 14;
+        public const int rD_NWTaxCredit = 15;
+        public const int rD_QuebecTaxCredit = 16;
+        public const int rEstLifeInsFactorBasicAmt = 17;
+        public const int rEstLifeInsFactorNumDependantAmt_Num = 18;
+        public const int rQCAbated = 19;
+        public const int rQCAbsolute = 20;
     }
     public static class TTI71
     {
@@ -807,7 +807,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int r_Base = 0;
         public const int r_Mileage = 1;
         public const int r_T2WLD_Allowance_Eligible = 2;
-        public const int start_of_range = 0;
+        public const int start_of_range = 3;
     }
     public static class TTI936
     {
@@ -866,9 +866,9 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int iaSignedCount = 7;
         public const int iaVersion = 8;
         public const int iaWhatIfFile = 9;
-        public const int isPhoneNo = 10;
-        public const int isSpousesName = 11;
-        public const int isSpousesSIN = 12;
+        public const int isPhoneNo = 0;
+        public const int isSpousesName = 1;
+        public const int isSpousesSIN = 2;
     }
     public static class TTIMB1241
     {
@@ -881,28 +881,28 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class TTIMB428
     {
         public const int iSchoolTaxOwing = 0;
-        public const int r102_6_12SchoolTaxOwing = 0;
-        public const int r106_6_16NetSchoolTaxOwing = 1;
-        public const int r110_6_20Ownershare = 2;
-        public const int r114_6_24School = 3;
-        public const int r116_7SpecRetiredCorpControl = 4;
-        public const int r121_7SpecRetiredCorpControl = 5;
-        public const int r124_7SpecRetiredCorpControl = 6;
-        public const int r127_7SpecRetiredCorpControl = 7;
-        public const int r128_18NaturalResTax = 8;
-        public const int r136_19ChildCareCredit = 9;
-        public const int r156_6SchoolTaxCredit = 10;
-        public const int r199CreditBal = 11;
-        public const int r94TtlSalaryA = 12;
-        public const int r94_6IndTransitSalAW = 13;
-        public const int r99_6_8PropTaxDebitOwing = 14;
+        public const int r102_6_12SchoolTaxOwing = 1;
+        public const int r106_6_16NetSchoolTaxOwing = 2;
+        public const int r110_6_20Ownershare = 3;
+        public const int r114_6_24School = 4;
+        public const int r116_7SpecRetiredCorpControl = 5;
+        public const int r121_7SpecRetiredCorpControl = 6;
+        public const int r124_7SpecRetiredCorpControl = 7;
+        public const int r127_7SpecRetiredCorpControl = 8;
+        public const int r128_18NaturalResTax = 9;
+        public const int r136_19ChildCareCredit = 10;
+        public const int r156_6SchoolTaxCredit = 11;
+        public const int r199CreditBal = 12;
+        public const int r94TtlSalaryA = 13;
+        public const int r94_6IndTransitSalAW = 14;
+        public const int r99_6_8PropTaxDebitOwing = 15;
     }
     public static class TTIMB428NRTC
     {
         public const int iTaxYear = 0;
-        public const int r55_4MBPstsecndInsceNum = 0;
-        public const int r81_11TermbNinty2 = 1;
-        public const int r89_20KeyManAveSalary = 2;
+        public const int r55_4MBPstsecndInsceNum = 1;
+        public const int r81_11TermbNinty2 = 2;
+        public const int r89_20KeyManAveSalary = 3;
     }
     public static class TTIMB479
     {
@@ -943,10 +943,10 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int iCondition2 = 1;
         public const int iCondition3 = 2;
         public const int iCondition4 = 3;
-        public const int rMBCentRevPUTDiff = 0;
-        public const int r_MBPayrollTaxGAWField_175 = 1;
-        public const int r_PayrollTaxPaidAmt = 2;
-        public const int r_PayrollTaxWithinInc = 3;
+        public const int rMBCentRevPUTDiff = 4;
+        public const int r_MBPayrollTaxGAWField_175 = 5;
+        public const int r_PayrollTaxPaidAmt = 6;
+        public const int r_PayrollTaxWithinInc = 7;
     }
     public static class TTINB1258
     {
@@ -997,8 +997,8 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class TTINF428NRTC
     {
         public const int iTaxYear = 0;
-        public const int r5830 = 0;
-        public const int r5831 = 1;
+        public const int r5830 = 1;
+        public const int r5831 = 2;
     }
     public static class TTINS428
     {
@@ -1023,7 +1023,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class TTINS428NRTC
     {
         public const int iTerminationYear_NS4B = 0;
-        public const int rTaxYearBeginning = 0;
+        public const int rTaxYearBeginning = 1;
     }
     public static class TTINT428
     {
@@ -1094,7 +1094,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int rOverlineMining = 6;
         public const int rQRE_IndianMiningExploration = 7;
         public const int rQRE_MiningExplorationCost = 8;
-        public const int r_BusinessNumber = 9;
+        public const int r_BusinessNumber = 0;
     }
     public static class TTIONBEN
     {
@@ -1113,40 +1113,40 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int iR20_BenefsIndCorpThres = 1;
         public const int iR21_NumTaxDaysIfNotEntireYear = 2;
         public const int iR4_PEITaxableAmt = 3;
-        public const int r11_9PlanBenefAmt = 0;
-        public const int r31_2YTotalProvTaxCr = 1;
-        public const int r34_2ZProvAmWriteOffFromXCr = 2;
-        public const int r46_4TaxCredits = 3;
-        public const int r51_5PrelBasicPEITax = 4;
-        public const int r54_6BasicPEITax = 5;
-        public const int r57_7TaxCred = 6;
-        public const int rR4_6PrCBenefThre = 7;
+        public const int r11_9PlanBenefAmt = 4;
+        public const int r31_2YTotalProvTaxCr = 5;
+        public const int r34_2ZProvAmWriteOffFromXCr = 6;
+        public const int r46_4TaxCredits = 7;
+        public const int r51_5PrelBasicPEITax = 8;
+        public const int r54_6BasicPEITax = 9;
+        public const int r57_7TaxCred = 10;
+        public const int rR4_6PrCBenefThre = 11;
     }
     public static class TTIPE428NRTC
     {
         public const int iTermNS5b = 0;
-        public const int r5850 = 0;
+        public const int r5850 = 1;
     }
     public static class TTIRC267
     {
         public const int iaAccelDepDispQuestion = 0;
-        public const int rARCTax = 0;
-        public const int rERCTax = 1;
+        public const int rARCTax = 1;
+        public const int rERCTax = 2;
     }
     public static class TTIRC268
     {
         public const int iaOptMineralExplor = 0;
-        public const int r8MiningLossForYear = 0;
-        public const int rARCTax = 1;
+        public const int r8MiningLossForYear = 1;
+        public const int rARCTax = 2;
     }
     public static class TTIRC269
     {
         public const int iaGameQuestion = 0;
         public const int iaIndianResReserve = 1;
         public const int iaLotSaleQuestion = 2;
-        public const int rBalanceGameWinningsTax = 0;
-        public const int rTaxOnGameWinningsTot = 1;
-        public const int rTaxOnLessRestrictedGame = 2;
+        public const int rBalanceGameWinningsTax = 3;
+        public const int rTaxOnGameWinningsTot = 4;
+        public const int rTaxOnLessRestrictedGame = 5;
     }
     public static class TTIRC310
     {
@@ -1157,53 +1157,53 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class TTISched1
     {
         public const int iNeedsTable = 0;
-        public const int r1895ReducePensionSplitWorksheet = 0;
-        public const int r1DonationsAndGiftsResidual = 1;
-        public const int r31EDisabilityAmt = 2;
-        public const int r3230_1895_25 = 3;
-        public const int r35CPPAndEIEarnedNotElsewhere = 4;
-        public const int r40PensionIncomeAmt = 5;
-        public const int r42PensionIncomeAmt = 6;
-        public const int r42PensionIncomeAmt_16 = 7;
-        public const int r42PensionIncomeAmt_2016 = 8;
-        public const int r42PensionIncomeAmt_51 = 9;
-        public const int r45BasicPersonalAmtGST = 10;
-        public const int r621_801_NL_MINERAL_EXPNDTRS = 11;
-        public const int rAgeAmount = 12;
-        public const int rAllow_EmploymentDeduction = 13;
-        public const int rAmtDuesProfOrgan = 14;
-        public const int rAmtPhysicalFitness = 15;
-        public const int rAmt_434_AdoptionExpenses = 16;
-        public const int rBasicPersonalAmt = 17;
-        public const int rBasicPersonalAmt_49 = 18;
-        public const int rBurstPipe = 19;
-        public const int rC333FederalTrulPaid = 20;
-        public const int rCPPQPPDueIfSelfEmpl = 21;
-        public const int rCorpInvestSpecialGrant = 22;
-        public const int rCrAmtHighValHomeYT = 23;
-        public const int rEligibDependant = 24;
-        public const int rF_TOTAL_CPP_QPPDue = 25;
-        public const int rMedExpense = 26;
-        public const int rNL_ACCESSIBILITY = 27;
-        public const int rNL_CARE_GIVERS = 28;
-        public const int rNL_CHARITY_FOREST = 29;
-        public const int rNL_COMMERCIAL_FARM_PROD = 30;
-        public const int rNL_ENTERTAINERS = 31;
-        public const int rNL_FIRST_TIME_DONORS = 32;
-        public const int rNL_MUSICAL_INSTRUMENT_ACQUISITION = 33;
-        public const int rNL_MUSICAL_INSTRUMENT_DONATE = 34;
-        public const int rNL_VETERANS = 35;
-        public const int rNetFederalTaxCredits = 36;
-        public const int rNondeductible = 37;
-        public const int rReductionForeignIncome = 38;
-        public const int rSR_NER_FTT = 39;
-        public const int rSpousalAmount = 40;
-        public const int rSpousalEligibDependantReduction = 41;
-        public const int rTOTAL_CPP_QPPDue = 42;
-        public const int rTaxPaidForeignResidents = 43;
-        public const int rTotalDonationsFed = 44;
-        public const int rYouthFitness = 45;
-        public const int r_AmtForDiscoveryActivities = 46;
+        public const int r1895ReducePensionSplitWorksheet = 1;
+        public const int r1DonationsAndGiftsResidual = 2;
+        public const int r31EDisabilityAmt = 3;
+        public const int r3230_1895_25 = 4;
+        public const int r35CPPAndEIEarnedNotElsewhere = 5;
+        public const int r40PensionIncomeAmt = 6;
+        public const int r42PensionIncomeAmt = 7;
+        public const int r42PensionIncomeAmt_16 = 8;
+        public const int r42PensionIncomeAmt_2016 = 9;
+        public const int r42PensionIncomeAmt_51 = 10;
+        public const int r45BasicPersonalAmtGST = 11;
+        public const int r621_801_NL_MINERAL_EXPNDTRS = 12;
+        public const int rAgeAmount = 13;
+        public const int rAllow_EmploymentDeduction = 14;
+        public const int rAmtDuesProfOrgan = 15;
+        public const int rAmtPhysicalFitness = 16;
+        public const int rAmt_434_AdoptionExpenses = 17;
+        public const int rBasicPersonalAmt = 18;
+        public const int rBasicPersonalAmt_49 = 19;
+        public const int rBurstPipe = 20;
+        public const int rC333FederalTrulPaid = 21;
+        public const int rCPPQPPDueIfSelfEmpl = 22;
+        public const int rCorpInvestSpecialGrant = 23;
+        public const int rCrAmtHighValHomeYT = 24;
+        public const int rEligibDependant = 25;
+        public const int rF_TOTAL_CPP_QPPDue = 26;
+        public const int rMedExpense = 27;
+        public const int rNL_ACCESSIBILITY = 28;
+        public const int rNL_CARE_GIVERS = 29;
+        public const int rNL_CHARITY_FOREST = 30;
+        public const int rNL_COMMERCIAL_FARM_PROD = 31;
+        public const int rNL_ENTERTAINERS = 32;
+        public const int rNL_FIRST_TIME_DONORS = 33;
+        public const int rNL_MUSICAL_INSTRUMENT_ACQUISITION = 34;
+        public const int rNL_MUSICAL_INSTRUMENT_DONATE = 35;
+        public const int rNL_VETERANS = 36;
+        public const int rNetFederalTaxCredits = 37;
+        public const int rNondeductible = 38;
+        public const int rReductionForeignIncome = 39;
+        public const int rSR_NER_FTT = 40;
+        public const int rSpousalAmount = 41;
+        public const int rSpousalEligibDependantReduction = 42;
+        public const int rTOTAL_CPP_QPPDue = 43;
+        public const int rTaxPaidForeignResidents = 44;
+        public const int rTotalDonationsFed = 45;
+        public const int rYouthFitness = 46;
+        public const int r_AmtForDiscoveryActivities = 47;
     }
     public static class TTISched10
     {
@@ -1320,7 +1320,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class TTISK428NRTC
     {
         public const int iTerminate_SK_5b = 0;
-        public const int r5879 = 0;
+        public const int r5879 = 1;
     }
     public static class TTISK479
     {
@@ -1348,8 +1348,8 @@ namespace Intuit.Tax.Canada.T12011.Client
     {
         public const int CODE60 = 0;
         public const int iaT626_5PreYap1ContractorPayer = 1;
-        public const int r11YAP1Employer = 0;
-        public const int r_TotalEi_PriorYap1Amt = 1;
+        public const int r11YAP1Employer = 2;
+        public const int r_TotalEi_PriorYap1Amt = 3;
     }
     public static class TTITP1SchedL
     {
@@ -1367,9 +1367,9 @@ namespace Intuit.Tax.Canada.T12011.Client
     {
         public const int iTaxYear = 0;
         public const int iTerminate_5B = 1;
-        public const int r5834 = 0;
-        public const int r5835 = 1;
-        public const int r5838 = 2;
+        public const int r5834 = 2;
+        public const int r5835 = 3;
+        public const int r5838 = 4;
     }
     public static class TTIYT479
     {
@@ -1388,27 +1388,27 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class TTP1
     {
         public const int CapitalGainsStatus = 0;
-        public const int DividendTaxCredit = 1;
-        public const int HealthContribution = 2;
-        public const int IncomeORLOSSOrProfessions = 3;
-        public const int InterestAndOtherInvestmentExpenses = 4;
-        public const int LineBalancePayable = 5;
-        public const int LineEmploymentIncome = 6;
-        public const int LineNetIncomeFromLine236 = 7;
-        public const int LineOtherEmploymentIncome = 8;
-        public const int MinisterHousingExpensesClaimed = 9;
-        public const int MinisterResidenceAmount = 10;
-        public const int NetBusinessOrProfessionalLosses = 11;
-        public const int OtherDeductions = 12;
-        public const int ProvincialOrTerritorialCode = 13;
-        public const int ProvincialTerritorialAmount = 14;
-        public const int QPPWorksheetUsedIndicator = 15;
-        public const int Quebec760 = 16;
-        public const int Quebec761 = 17;
-        public const int SLNumber = 18;
-        public const int StudentLoanIntPaid = 19;
-        public const int TotalOtherFederalTaxes = 20;
-        public const int TypeOfReturn = 21;
+        public const int DividendTaxCredit = 0;
+        public const int HealthContribution = 1;
+        public const int IncomeORLOSSOrProfessions = 2;
+        public const int InterestAndOtherInvestmentExpenses = 3;
+        public const int LineBalancePayable = 4;
+        public const int LineEmploymentIncome = 5;
+        public const int LineNetIncomeFromLine236 = 6;
+        public const int LineOtherEmploymentIncome = 7;
+        public const int MinisterHousingExpensesClaimed = 8;
+        public const int MinisterResidenceAmount = 0;
+        public const int NetBusinessOrProfessionalLosses = 9;
+        public const int OtherDeductions = 10;
+        public const int ProvincialOrTerritorialCode = 11;
+        public const int ProvincialTerritorialAmount = 12;
+        public const int QPPWorksheetUsedIndicator = 1;
+        public const int Quebec760 = 13;
+        public const int Quebec761 = 14;
+        public const int SLNumber = 15;
+        public const int StudentLoanIntPaid = 16;
+        public const int TotalOtherFederalTaxes = 17;
+        public const int TypeOfReturn = 2;
         public static class PageSingle
         {
             public const int AdjCaregiveLine20400 = 0;
@@ -1423,54 +1423,54 @@ namespace Intuit.Tax.Canada.T12011.Client
             public const int LabourAdjQCAmount = 9;
             public const int MaintPaymentAllow = 10;
             public const int NewBrunswickAdoption = 11;
-            public const int QuebecResident = 12;
-            public const int RepaymentSocSecurityRepayment = 13;
-            public const int RepaymentUCBenefits = 14;
+            public const int QuebecResident = 0;
+            public const int RepaymentSocSecurityRepayment = 12;
+            public const int RepaymentUCBenefits = 13;
         }
     }
     public static class TTP1C
     {
         public const int AmountPaidforlastChildUnder8 = 0;
-        public const int CalcMethodIndicator = 1;
-        public const int CareExpensesClaimed = 2;
-        public const int Check1 = 3;
-        public const int Check2 = 4;
-        public const int Check3 = 5;
-        public const int Check4 = 6;
-        public const int Check6 = 7;
-        public const int Check7 = 8;
-        public const int Check8 = 9;
-        public const int CheckBox = 10;
-        public const int CheckBoxAchkbox10 = 11;
-        public const int CheckBoxAchkbox11 = 12;
-        public const int CheckBoxAchkbox14_2 = 13;
-        public const int CheckBoxAchkbox7_2 = 14;
-        public const int CheckBoxAchkbox8 = 15;
-        public const int CheckBoxlblCQCT778Neg12 = 16;
-        public const int ChildCarePaymentSubTotal = 17;
-        public const int ChildrenUnderSevenMaximum = 18;
-        public const int ChildrenUnderSevenNumberOfChildren = 19;
-        public const int Code = 20;
-        public const int Description = 21;
-        public const int DisabledChildrenMaximum = 22;
-        public const int FirstName = 23;
-        public const int LastName = 24;
-        public const int MaximumAllowed = 25;
-        public const int NetIncome = 26;
-        public const int NetIncomeSubTotal = 27;
-        public const int NetNonNonRefundableAmount = 28;
-        public const int NetNonRefundableAmount = 29;
-        public const int NumberOfDisabledChildren = 30;
-        public const int OtherChildrenOver6Maximum = 31;
-        public const int OtherChildrenOver6NumberOfChildren = 32;
-        public const int PooledSharingIndicator = 33;
-        public const int Producing760Amount = 34;
-        public const int ReductionPercent = 35;
-        public const int ReportNetIncome = 36;
-        public const int SpouseNetIncome = 37;
-        public const int Subtotal = 38;
-        public const int TaxableBenefitAmount = 39;
-        public const int TotalEligible = 40;
+        public const int CalcMethodIndicator = 0;
+        public const int CareExpensesClaimed = 1;
+        public const int Check1 = 1;
+        public const int Check2 = 2;
+        public const int Check3 = 3;
+        public const int Check4 = 4;
+        public const int Check6 = 5;
+        public const int Check7 = 6;
+        public const int Check8 = 7;
+        public const int CheckBox = 2;
+        public const int CheckBoxAchkbox10 = 3;
+        public const int CheckBoxAchkbox11 = 4;
+        public const int CheckBoxAchkbox14_2 = 5;
+        public const int CheckBoxAchkbox7_2 = 6;
+        public const int CheckBoxAchkbox8 = 7;
+        public const int CheckBoxlblCQCT778Neg12 = 8;
+        public const int ChildCarePaymentSubTotal = 9;
+        public const int ChildrenUnderSevenMaximum = 10;
+        public const int ChildrenUnderSevenNumberOfChildren = 11;
+        public const int Code = 8;
+        public const int Description = 0;
+        public const int DisabledChildrenMaximum = 12;
+        public const int FirstName = 1;
+        public const int LastName = 2;
+        public const int MaximumAllowed = 13;
+        public const int NetIncome = 14;
+        public const int NetIncomeSubTotal = 15;
+        public const int NetNonNonRefundableAmount = 16;
+        public const int NetNonRefundableAmount = 17;
+        public const int NumberOfDisabledChildren = 18;
+        public const int OtherChildrenOver6Maximum = 19;
+        public const int OtherChildrenOver6NumberOfChildren = 20;
+        public const int PooledSharingIndicator = 21;
+        public const int Producing760Amount = 22;
+        public const int ReductionPercent = 23;
+        public const int ReportNetIncome = 24;
+        public const int SpouseNetIncome = 25;
+        public const int Subtotal = 26;
+        public const int TaxableBenefitAmount = 27;
+        public const int TotalEligible = 28;
     }
     public static class TTP1D
     {
@@ -1484,7 +1484,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class TTP1EndingCF
     {
         public const int EmployeeDeductionClaimed = 0;
-        public const int T4FHSAIndicator = 1;
+        public const int T4FHSAIndicator = 0;
     }
     public static class TTP1IncTax
     {
@@ -1497,8 +1497,8 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class TTP1L
     {
         public const int L11 = 0;
-        public const int L31 = 1;
-        public const int L32 = 2;
+        public const int L31 = 0;
+        public const int L32 = 1;
     }
     public static class TTP1OtherDed
     {
@@ -1554,25 +1554,25 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class TTP1SCChildCare
     {
         public const int AmountPaid = 0;
-        public const int DependantName = 1;
-        public const int DependantNameForGapFill = 2;
-        public const int DependantsNetIncomeForCalculation = 3;
-        public const int NameOfChildCarepProvider = 4;
-        public const int NameOfDependant = 5;
-        public const int NetAmount = 6;
-        public const int PooledSharingPercent = 7;
-        public const int ReimburseAmount = 8;
-        public const int SINOrBN = 9;
-        public const int SocialInsuranceNumber = 10;
+        public const int DependantName = 0;
+        public const int DependantNameForGapFill = 1;
+        public const int DependantsNetIncomeForCalculation = 1;
+        public const int NameOfChildCarepProvider = 2;
+        public const int NameOfDependant = 3;
+        public const int NetAmount = 2;
+        public const int PooledSharingPercent = 3;
+        public const int ReimburseAmount = 4;
+        public const int SINOrBN = 4;
+        public const int SocialInsuranceNumber = 5;
     }
     public static class TTP1SCChildCareSmall
     {
         public const int ChildNetAmount = 0;
-        public const int DependantBN = 1;
-        public const int DependantName = 2;
-        public const int DependantNetAmount = 3;
-        public const int DependantSIN = 4;
-        public const int Description = 5;
+        public const int DependantBN = 0;
+        public const int DependantName = 1;
+        public const int DependantNetAmount = 1;
+        public const int DependantSIN = 2;
+        public const int Description = 3;
     }
     public static class TTP22
     {
