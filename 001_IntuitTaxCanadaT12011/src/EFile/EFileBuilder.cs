@@ -113,8 +113,8 @@ namespace Intuit.Tax.Canada.T12011.EFile
 
         /// <summary>
         /// Pass a value to the class.  The main values passed are:
-        ///  Key = EFileKey.EFile_ReturnRecord, Value = TT1ReturnRecord
-        ///  Key = EFileKey.EFile_ClientFilingType, Value = T1FilingType converted from GPFilingType [Local, Remote, Simulated or NetFile]        
+        ///  Key = EFileKey.T1ReturnRecord, Value = TT1ReturnRecord
+        ///  Key = EFileKey.T1FilingType, Value = T1FilingType converted from GPFilingType [Local, Remote, Simulated or NetFile]        
         /// </summary>
         public void SetValue(EFileKey key, object value)
         {
@@ -122,13 +122,54 @@ namespace Intuit.Tax.Canada.T12011.EFile
             // the cast throws.
             switch (key)
             {
-                case EFileKey.EFile_ReturnRecord:
+                case EFileKey.T1ReturnRecord:
                     _returnRecord = value as TT1ReturnRecord;
                     break;
-                case EFileKey.EFile_ClientFilingType:
+                case EFileKey.T1FilingType:
                     _filingType = (T1FilingType)value;
                     break;
             }
+        }
+
+        /// <summary>
+        /// Builds the nodes of the transaction: for NETFILE the return alone, otherwise the EFILE envelope of the
+        /// preparer's EFILE data and the return.
+        /// </summary>
+        private static TXmlNode BuildXMLTransaction(T12011Client client, TT1ReturnRecord returnRecord, T1FilingType filingType)
+        {
+            TXmlNode transaction;
+            IXMLT1ReturnType t1ReturnNode;
+            if (filingType == T1FilingType.Netfile)
+            {
+                TXmlT1NetfileType netfile = new TXmlT1NetfileType();
+                t1ReturnNode = netfile.T1Return;
+                transaction = netfile;
+            }
+            else
+            {
+                TXMLEfileType efile = new TXMLEfileType();
+                TXmlT1EFileType taxReturn = new TXmlT1EFileType();
+                efile.TaxReturns.Add(taxReturn);
+                DoEFILEData(returnRecord, client.GPFormSet?.EFILEOptions, taxReturn);
+                t1ReturnNode = taxReturn.T1Return;
+                transaction = efile;
+            }
+
+            DoTaxReturnData(returnRecord, t1ReturnNode);
+            DoTaxPayerBasicData(returnRecord, t1ReturnNode);
+            DoTaxPayerResidenceData(returnRecord, t1ReturnNode);
+            // Without a spouse (nine zeros) or with an invalid spouse SIN (none) the spouse data is left out.
+            if (string.IsNullOrEmpty(returnRecord.SpousesSIN) || returnRecord.SpousesSIN == "000000000")
+                t1ReturnNode.TaxpayerData.TaxpayerSpouseData = null;
+            else
+                DoTaxPayerSpouseData(returnRecord, t1ReturnNode);
+            DoTaxPayerContactData(returnRecord, t1ReturnNode);
+            DoRelatedProgramData(returnRecord, t1ReturnNode);
+            DoDeceasedData(returnRecord, t1ReturnNode);
+            DoBankruptcyData(returnRecord, t1ReturnNode);
+            DoFreeFormData(returnRecord.FreeFormColl, t1ReturnNode.ReturnLine);
+            DoSelectedFinancialStatements(returnRecord, t1ReturnNode);
+            return transaction;
         }
 
         #region Doing EFILE Data

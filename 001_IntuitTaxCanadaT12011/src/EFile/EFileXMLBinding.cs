@@ -1,7 +1,6 @@
 namespace Intuit.Tax.Canada.T12011.EFile
 {
     using System.Xml.XPath;
-    using Intuit.Tax.ProfileSupport.Error;
     using Intuit.Tax.ProfileSupport.Misc;
     using System.Xml.Serialization;
 

@@ -14,6 +14,7 @@ using ProFileTL.Field;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport;
+using Province = Intuit.Tax.ProfileSupport.Province;
 
 namespace Intuit.Tax.Canada.T12011.EFile
 {

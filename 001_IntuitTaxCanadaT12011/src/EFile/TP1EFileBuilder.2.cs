@@ -1,6 +1,4 @@
 using Intuit.Tax.Canada.T12011.Client;
-using Intuit.Tax.Canada.T12011.T1;
-using Intuit.Tax.Client;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.EFile;
 using Intuit.Tax.ProfileSupport.Util;

@@ -2,14 +2,13 @@ using System.Xml.Linq;
 using Intuit.Tax.Canada.T12011.Client;
 using Intuit.Tax.Engine.EFile;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Interface;
 
 namespace Intuit.Tax.Canada.T12011.EFile
 {
     /// <summary>
     /// TP1EFileBuilder class to perform EFile specific method calls
     /// </summary>
-    public class TP1EFileBuilder : IEFileBuilder
+    public partial class TP1EFileBuilder : IEFileBuilder
     {
         #region private methods
 

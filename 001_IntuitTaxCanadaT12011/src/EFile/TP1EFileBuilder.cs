@@ -28,19 +28,19 @@ namespace Intuit.Tax.Canada.T12011.EFile
         {
             switch (key)
             {
-                case EFileKey.PreparerNo:
+                case EFileKey.PreparerNumber:
                     _preparerNumber = value as string;
                     break;
-                case EFileKey.ReperCode:
+                case EFileKey.Representative:
                     _reperNumber = value as string;
                     break;
-                case EFileKey.RSNumber:
+                case EFileKey.SoftwareCertificationNumber:
                     _softwareNumber = value as string;
                     break;
-                case EFileKey.RSSerialNumber:
+                case EFileKey.SoftwareSerialNumber:
                     _softwareVersionNumber = value as string;
                     break;
-                case EFileKey.AutoSoftwareNumber:
+                case EFileKey.SoftwareAuthorizationNumber:
                     _autoSoftwareNumber = value as string;
                     break;
             }

@@ -1948,7 +1948,6 @@ namespace Intuit.Tax.Canada.T12011.EFile
         {
             get
             {
-                // This field also backs IsTL2, so both properties always return the same value.
                 return _fIs5013;
             }
             set
@@ -1964,14 +1963,11 @@ namespace Intuit.Tax.Canada.T12011.EFile
         { 
             get 
             { 
-                // IsTL2 reads and writes the same backing field as Is5013. Setting either one
-                // changes what both return. The separate _fisTl2 field is not used by this
-                // property.
-                return _fIs5013; 
+                return _fisTl2; 
             }
             set 
             { 
-                _fIs5013 = value; 
+                _fisTl2 = value; 
             } 
         }
         /// <summary>

@@ -1,7 +1,10 @@
-// Stand-in for the host tax engine: ProFileTL.EFILE.ICAISDeferredIncome, only what the modules call.
+// Stand-in for the host tax engine: ProFileTL.EFILE.ICAISDeferredIncome, one deferred income row of an AgriStability statement; only the members the modules call.
 namespace ProFileTL.EFILE
 {
-    public partial interface ICAISDeferredIncome
+    public interface ICAISDeferredIncome
     {
+        string DeferredCode { get; set; }
+        string DeferredEnd { get; set; }
+        string DeferredStart { get; set; }
     }
 }

@@ -1,7 +1,9 @@
-// Stand-in for the host tax engine: ProFileTL.EFILE.ICAISLivestockOther, only what the modules call.
+// Stand-in for the host tax engine: ProFileTL.EFILE.ICAISLivestockOther, one other-livestock row of an AgriStability statement; only the members the modules call.
 namespace ProFileTL.EFILE
 {
-    public partial interface ICAISLivestockOther
+    public interface ICAISLivestockOther
     {
+        string LivestockOtherAmount { get; set; }
+        string LivestockOtherCode { get; set; }
     }
 }

@@ -1,7 +1,9 @@
-// Stand-in for the host tax engine: ProFileTL.EFILE.IFreeFormCollectionItem, only what the modules call.
+// Stand-in for the host tax engine: ProFileTL.EFILE.IFreeFormCollectionItem, one free-form line (line number and value) of an e-file record; only the members the modules call.
 namespace ProFileTL.EFILE
 {
-    public partial interface IFreeFormCollectionItem
+    public interface IFreeFormCollectionItem
     {
+        string Value { get; }
+        string linenum { get; }
     }
 }

@@ -1,7 +1,9 @@
-// Stand-in for the host tax engine: ProFileTL.EFILE.IGPEFILEOptions, only what the modules call.
+// Stand-in for the host tax engine: ProFileTL.EFILE.IGPEFILEOptions, the preparer's EFILE options of the form set;
+// only what the modules call.
 namespace ProFileTL.EFILE
 {
-    public partial interface IGPEFILEOptions
+    public interface IGPEFILEOptions
     {
+        TEFILEOption Option(OEFILEOptions option);
     }
 }

@@ -1,7 +1,47 @@
-// Stand-in for the host tax engine: ProFileTL.EFILE.IT1ReturnRecord, only what the modules call.
+// Stand-in for the host tax engine: ProFileTL.EFILE.IT1ReturnRecord, the T1 return record of an e-file; only the members the modules call.
+using System.Collections.Generic;
+using Intuit.Tax.ProfileSupport.Misc;
 namespace ProFileTL.EFILE
 {
-    public partial interface IT1ReturnRecord
+    public interface IT1ReturnRecord
     {
+        string AddressCareOf { get; }
+        char ApplyingForGSTCreditAsChar { get; }
+        string AreaCode { get; }
+        TDateTime BirthDate { get; }
+        string City { get; }
+        byte DeceasedDate { get; }
+        short DeveloperCode { get; }
+        string DiscounterNumber { get; }
+        char ElectionsCanadaCanadianCitizenIdentifierAsChar { get; }
+        char FilingDeadlineSelfEmplSpouseAsChar { get; }
+        string FirstNameAndInitial { get; }
+        byte FirstNationsClient { get; }
+        int FirstNationsID { get; }
+        List<IFreeFormCollectionItem> FreeFormColl { get; }
+        char LanguageAsChar { get; }
+        string LastName { get; }
+        char MaritalStatusAsChar { get; }
+        string NationalElectorRegistryAsString { get; }
+        byte NumberOfSFDs { get; }
+        string PhoneNumber { get; }
+        decimal PostBankruptAdjustedNetIncome { get; }
+        decimal PostBankruptNetIncome { get; }
+        string PostalCode { get; }
+        byte PreBankrupt { get; }
+        string PresentAddress { get; }
+        string ProvOfResidenceAsString { get; }
+        string ProvOfResidenceIfDifferentFromMailingAddressAsString { get; }
+        string ProvinceAsString { get; }
+        List<ISFDRecord> SFDRecordArray { get; }
+        string SIN { get; }
+        string SoftwareCodeExtension { get; }
+        TDateTime SoftwareReleaseDate { get; }
+        string SpousesName { get; }
+        decimal SpousesNetIncome { get; }
+        string SpousesSIN { get; }
+        string TaxingProvinceAsString { get; }
+        decimal UniversalChildCareBenefit { get; }
+        decimal UniversalChildCareBenefitRepayment { get; }
     }
 }

@@ -1,7 +1,18 @@
-// Stand-in for the host tax engine: ProFileTL.EFILE.T1FilingType, only what the modules call.
+// Stand-in for the host tax engine: ProFileTL.EFILE.T1FilingType, how a T1 return is filed electronically;
+// only the values the modules use.
 namespace ProFileTL.EFILE
 {
     public enum T1FilingType
     {
+        /// <summary>EFILE, transmitted by the preparer's own software.</summary>
+        Local,
+        /// <summary>EFILE test transmission.</summary>
+        Simulated,
+        /// <summary>NETFILE by the taxpayer.</summary>
+        Netfile,
+        /// <summary>EFILE of a batch of returns.</summary>
+        Batch,
+        /// <summary>EFILE of one return online.</summary>
+        Online
     }
 }

@@ -8,6 +8,401 @@ namespace Intuit.Tax.Canada.T12011.EFile.XML.T1
     using Intuit.Tax.Engine.EFile;
     using Intuit.Tax.Canada.T12011.Misc;
     
+    public interface IXMLAccountsPayableDataType : IXMLNode
+    {
+        string AccountsPayableTypeCode { get; set; }
+
+        string AccountsPayableYearEndAmount { get; set; }
+    }
+
+    public interface IXMLAddressCareOfLineText : IXMLNode
+    {
+    }
+
+    public interface IXMLAddressMunicipalityName : IXMLNode
+    {
+    }
+
+    public interface IXMLAddressStreetText : IXMLNode
+    {
+    }
+
+    public interface IXMLAgriStabilityAgriInvestProgramFarmingDataType : IXMLNode
+    {
+        List<IXMLPartnerCoOwnerDataType> PartnerCoOwnerData { get; }
+
+        List<IXMLCommodityTotalReturnLineType> CommodityTotalReturnLine { get; }
+
+        List<IXMLGenericReturnLineType> ReturnLine { get; }
+
+        bool Is1273 { get; set; }
+
+        string MainFarmsteadProvinceCode { get; set; }
+
+        string AccountingMethodCode { get; set; }
+
+        string NAICSCode { get; set; }
+
+        IXMLFarmName FarmName { get; }
+
+        string PartnershipNumber { get; set; }
+
+        IXMLBusinessAddressType FarmAddress { get; }
+
+        IXMLNorthAmericanTelephoneNumberType ClientEveningTelephoneNumber { get; }
+
+        IXMLNorthAmericanTelephoneNumberType ClientFaxNumber { get; }
+
+        int FeederAssociationMemberIndicator { get; set; }
+
+        int LandlordCropShareIndicator { get; set; }
+
+        int TenantCropShareIndicator { get; set; }
+
+        string FiscalPeriodStartDate { get; set; }
+
+        string FiscalPeriodEndDate { get; set; }
+
+        string AgriStabilityAgriInvestProgramBusinessTypeCode { get; set; }
+
+        string BusinessOwnershipPercent { get; set; }
+
+        string FinalBusinessYearIndicator { get; set; }
+
+        IXMLContactDataType ContactData { get; set; }
+
+        string FarmedYearCount { get; set; }
+
+        string AgriStabilityAgriInvestProgramParticipantIDNumber { get; set; }
+
+        string PublicOfficeAAFCEmployeeIndicator { get; set; }
+
+        IXMLDistrictCountyMunicipalityName DistrictCountyMunicipalityName { get; }
+
+        string DistrictCountyMunicipalityNumber { get; set; }
+
+        IXMLLegalLandDescriptionType LegalLandDescription { get; }
+
+        string CanadianWheatBoardAdjustmentWorksheetIndicator { get; set; }
+
+        string ReceiptsIndicator { get; set; }
+
+        string OtherCorrespondenceIndicator { get; set; }
+
+        IXMLOtherCorrespondenceText OtherCorrespondenceText { get; }
+
+        IXMLCombinedFarmOperationDataType CombinedFarmOperationData { get; }
+
+        string ProductionCycleCompletionIndicator { get; set; }
+
+        string ProductionCycleDisasterIndicator { get; set; }
+    }
+
+    public interface IXMLAgriStabilityAgriInvestProgramHarmonizedDataType : IXMLNode
+    {
+        IXMLFarmingOperationDataType FarmingOperationData { get; }
+    }
+
+    public interface IXMLBankruptcyDataType : IXMLNode
+    {
+        string BankruptcyIndicator { get; set; }
+
+        string PostBankruptcyNetIncomeAmount { get; set; }
+
+        string PostBankruptcyAdjustedNetIncomeAmount { get; set; }
+    }
+
+    public interface IXMLBoatName : IXMLNode
+    {
+    }
+
+    public interface IXMLBusinessActivityDataType : IXMLNode
+    {
+        List<IXMLPartnerCoOwnerDataType> PartnerCoOwnerData { get; }
+
+        List<IXMLGenericReturnLineType> ReturnLine { get; }
+
+        string BusinessNumber { get; set; }
+
+        string NAICSCode { get; set; }
+
+        IXMLBusinessName BusinessName { get; }
+
+        string PartnershipNumber { get; set; }
+
+        string TaxShelterNumber { get; set; }
+
+        IXMLBusinessAddressType BusinessAddress { get; }
+
+        string FiscalPeriodStartDate { get; set; }
+
+        string FiscalPeriodEndDate { get; set; }
+
+        string BusinessOwnershipPercent { get; set; }
+
+        string FinalBusinessYearIndicator { get; set; }
+    }
+
+    public interface IXMLBusinessAddressStreetText : IXMLNode
+    {
+    }
+
+    public interface IXMLBusinessAddressType : IXMLNode
+    {
+        IXMLBusinessAddressStreetText BusinessAddressStreetText { get; }
+
+        string AddressPostalCode { get; set; }
+    }
+
+    public interface IXMLBusinessName : IXMLNode
+    {
+    }
+
+    public interface IXMLCanadianMailingAddressType : IXMLNode
+    {
+        IXMLAddressStreetText AddressStreetText { get; }
+
+        IXMLAddressMunicipalityName AddressMunicipalityName { get; }
+
+        string AddressProvinceCode { get; set; }
+
+        string AddressPostalCode { get; set; }
+    }
+
+    public interface IXMLCombinedFarmOperationChangeType : IXMLNode
+    {
+        string CombinedFarmOperationPIN { get; set; }
+
+        string CombinedFarmOperationChangeCode { get; set; }
+    }
+
+    public interface IXMLCombinedFarmOperationDataType : IXMLNode
+    {
+        List<IXMLCombinedFarmOperationChangeType> CombinedFarmOperationChange { get; }
+
+        string CombinedFarmOperationIndicator { get; set; }
+    }
+
+    public interface IXMLCommodityTotalReturnLineType : IXMLNode
+    {
+        List<IXMLCommodityType> Commodity { get; }
+
+        string CommodityTotalFieldCode { get; set; }
+
+        string FieldAmount { get; set; }
+    }
+
+    public interface IXMLCommodityType : IXMLNode
+    {
+        string CommodityCode { get; set; }
+
+        string CommodityAmount { get; set; }
+    }
+
+    public interface IXMLCompleteIndividualNameType : IXMLNode
+    {
+        IXMLGivenName GivenName { get; }
+
+        IXMLFamilyName FamilyName { get; }
+    }
+
+    public interface IXMLContactAddressType : IXMLNode
+    {
+        IXMLBusinessAddressStreetText BusinessAddressStreetText { get; }
+
+        IXMLAddressMunicipalityName AddressMunicipalityName { get; }
+
+        string AddressProvinceCode { get; set; }
+
+        string AddressPostalCode { get; set; }
+    }
+
+    public interface IXMLContactBusinessName : IXMLNode
+    {
+    }
+
+    public interface IXMLContactDataType : IXMLNode
+    {
+        string ContactPersonIndicator { get; set; }
+
+        IXMLIndividualNameType ContactName { get; }
+
+        IXMLContactBusinessName ContactBusinessName { get; }
+
+        IXMLContactAddressType ContactAddress { get; }
+
+        IXMLNorthAmericanTelephoneNumberType ContactTelephoneNumber { get; }
+
+        IXMLNorthAmericanTelephoneNumberType ContactFaxNumber { get; }
+
+        string CalculationOfBenefitsContactCopyIndicator { get; set; }
+    }
+
+    public interface IXMLCropFixedDataType : IXMLNode
+    {
+        string CropTypeCode { get; set; }
+
+        string CropAcreQuantity { get; set; }
+    }
+
+    public interface IXMLCropInventoryValuationDataType : IXMLNode
+    {
+        string CropTypeCode { get; set; }
+
+        string CropMeasurementUnitCode { get; set; }
+
+        string CropAcreQuantity { get; set; }
+
+        string CropProducedQuantity { get; set; }
+
+        string CropYearEndQuantity { get; set; }
+
+        string CropYearEndPriceAmount { get; set; }
+    }
+
+    public interface IXMLDeceasedDataType : IXMLNode
+    {
+        int DeceasedIndicator { get; set; }
+
+        string DeathDate { get; set; }
+    }
+
+    public interface IXMLDeferredIncomeReceivableDataType : IXMLNode
+    {
+        string DeferredIncomeReceivableTypeCode { get; set; }
+
+        string DeferredIncomeReceivableYearEndAmount { get; set; }
+    }
+
+    public interface IXMLDistrictCountyMunicipalityName : IXMLNode
+    {
+    }
+
+    public interface IXMLDocumentControlNumberType : IXMLNode
+    {
+        string TaxPreparerEFileNumber { get; set; }
+
+        string TaxPreparerReturnControlNumber { get; set; }
+    }
+
+    public interface IXMLEFileDataType : IXMLNode
+    {
+        string PasswordID { get; set; }
+
+        IXMLDocumentControlNumberType DocumentControlNumber { get; }
+
+        string DiscounterRegistrationNumber { get; set; }
+
+        int TaxPreparerAuthorizationIndicator { get; set; }
+
+        string TaxPreparerAuthorizationExpiryDate { get; set; }
+
+        string TaxPreparerPreAssessmentReviewContactCode { get; set; }
+
+        string TaxPreparerPostAssessmentReviewContactCode { get; set; }
+    }
+
+    public interface IXMLEmploymentExpenseDataType : IXMLNode
+    {
+        List<IXMLGenericReturnLineType> ReturnLine { get; }
+    }
+
+    public interface IXMLFamilyName : IXMLNode
+    {
+    }
+
+    public interface IXMLFarmName : IXMLNode
+    {
+    }
+
+    public interface IXMLFarmingActivityDataType : IXMLNode
+    {
+        List<IXMLPartnerCoOwnerDataType> PartnerCoOwnerData { get; }
+
+        List<IXMLGenericReturnLineType> ReturnLine { get; }
+
+        string AccountingMethodCode { get; set; }
+
+        string BusinessNumber { get; set; }
+
+        string NAICSCode { get; set; }
+
+        IXMLFarmName FarmName { get; }
+
+        string PartnershipNumber { get; set; }
+
+        string TaxShelterNumber { get; set; }
+
+        IXMLBusinessAddressType FarmAddress { get; }
+
+        string FiscalPeriodStartDate { get; set; }
+
+        string FiscalPeriodEndDate { get; set; }
+
+        string BusinessOwnershipPercent { get; set; }
+
+        string FinalBusinessYearIndicator { get; set; }
+    }
+
+    public interface IXMLFarmingOperationDataType : IXMLNode
+    {
+        List<IXMLCropInventoryValuationDataType> CropInventoryValuationData { get; }
+
+        List<IXMLCropFixedDataType> CropFixedData { get; }
+
+        List<IXMLLivestockInventoryValuationDataType> LivestockInventoryValuationData { get; }
+
+        List<IXMLLivestockProductiveCapacityDataType> LivestockProductiveCapacityData { get; }
+
+        List<IXMLPurchasedInputDataType> PurchasedInputData { get; }
+
+        List<IXMLDeferredIncomeReceivableDataType> DeferredIncomeReceivableData { get; }
+
+        List<IXMLAccountsPayableDataType> AccountsPayableData { get; }
+
+        string CropDisasterIndicator { get; set; }
+
+        string LivestockDisasterIndicator { get; set; }
+
+        IXMLProductionInsuranceContractNumberList ProductionInsuranceContractNumber { get; }
+    }
+
+    public interface IXMLFishingActivityDataType : IXMLNode
+    {
+        List<IXMLPartnerCoOwnerDataType> PartnerCoOwnerData { get; }
+
+        List<IXMLGenericReturnLineType> ReturnLine { get; }
+
+        string BusinessNumber { get; set; }
+
+        string NAICSCode { get; set; }
+
+        IXMLBoatName BoatName { get; }
+
+        string PartnershipNumber { get; set; }
+
+        string TaxShelterNumber { get; set; }
+
+        string FiscalPeriodStartDate { get; set; }
+
+        string FiscalPeriodEndDate { get; set; }
+
+        string BusinessOwnershipPercent { get; set; }
+
+        string FinalBusinessYearIndicator { get; set; }
+    }
+
+    public interface IXMLGenericReturnLineType : IXMLNode
+    {
+        string FieldCode { get; set; }
+
+        string FieldValue { get; set; }
+    }
+
+    public interface IXMLGivenName : IXMLNode
+    {
+    }
+
     public interface IXMLIndividualBasicDataType : IXMLNode
     {
         string TaxpayerSocialInsuranceNumber { get; set; }
@@ -176,6 +571,10 @@ namespace Intuit.Tax.Canada.T12011.EFile.XML.T1
         string TelephoneLocalNumber { get; set; }
     }
     
+    public interface IXMLOtherCorrespondenceText : IXMLNode
+    {
+    }
+
     public interface IXMLPartnerCoOwnerDataType : IXMLNode
     {
         IXMLIndividualNameType PartnerName { get; }
@@ -343,6 +742,10 @@ namespace Intuit.Tax.Canada.T12011.EFile.XML.T1
         void Delete(IXMLSelectedFinancialDataType item);
     }
     
+    public interface IXMLSpouseGivenName : IXMLNode
+    {
+    }
+
     /// <summary>
     /// An EFile envelope pairs the filer's EFileData with a single T1 return.
     /// </summary>

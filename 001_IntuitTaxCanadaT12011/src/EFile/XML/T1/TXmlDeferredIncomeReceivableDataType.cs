@@ -1,6 +1,5 @@
 using System.Xml.Linq;
 using Intuit.Tax.Engine.EFile;
-using Intuit.Tax.Engine.EFile.Abstractions;
 
 namespace Intuit.Tax.Canada.T12011.EFile.XML.T1
 {

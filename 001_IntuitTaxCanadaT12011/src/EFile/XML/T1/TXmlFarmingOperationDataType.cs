@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using Intuit.Tax.Engine.EFile;
-using Intuit.Tax.Engine.EFile.Abstractions;
 
 namespace Intuit.Tax.Canada.T12011.EFile.XML.T1
 {

@@ -1,5 +1,4 @@
 using System.Data;
-using Intuit.Tax.Canada.Generic.Resources;
 using Intuit.Tax.Engine.EFile;
 using System.Xml.Linq;
 

@@ -1,5 +1,4 @@
 using Intuit.Tax.Engine.EFile;
-using Intuit.Tax.Canada.Generic.Resources;
 
 namespace Intuit.Tax.Canada.T12011.EFile.XML.T1
 {

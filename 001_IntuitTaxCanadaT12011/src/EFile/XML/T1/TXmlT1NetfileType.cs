@@ -1,4 +1,3 @@
-using Intuit.Tax.Canada.Generic.Resources;
 using Intuit.Tax.Engine.EFile;
 using System.Xml.Linq;
 

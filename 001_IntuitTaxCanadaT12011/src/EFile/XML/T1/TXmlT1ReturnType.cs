@@ -1,7 +1,6 @@
 using Intuit.Tax.Engine.EFile;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Intuit.Tax.Canada.Generic.Resources;
 
 namespace Intuit.Tax.Canada.T12011.EFile.XML.T1
 {

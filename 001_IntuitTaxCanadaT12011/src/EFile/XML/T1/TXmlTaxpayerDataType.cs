@@ -1,6 +1,5 @@
 using Intuit.Tax.Engine.EFile;
 using System.Xml.Linq;
-using Intuit.Tax.Canada.Generic.Resources;
 
 namespace Intuit.Tax.Canada.T12011.EFile.XML.T1
 {

@@ -1,7 +1,0 @@
-// Stand-in for the host tax engine: Intuit.Tax.Engine.EFile.IXMLAddressStreetText, only what the modules call.
-namespace Intuit.Tax.Engine.EFile
-{
-    public partial interface IXMLAddressStreetText
-    {
-    }
-}
