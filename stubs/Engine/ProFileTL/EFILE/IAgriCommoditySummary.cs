@@ -1,5 +1,7 @@
-// Stand-in for the host tax engine: ProFileTL.EFILE.IAgriCommoditySummary, the commodity lines and total of an AgriStability statement; only the members the modules call.
+// Stand-in for the host tax engine: ProFileTL.EFILE.IAgriCommoditySummary, the commodity lines and total of an AgriStability statement;
+// only the members the modules call.
 using System.Collections.Generic;
+
 namespace ProFileTL.EFILE
 {
     public interface IAgriCommoditySummary

@@ -1,4 +1,5 @@
-// Stand-in for the host tax engine: ProFileTL.EFILE.ISFDPartnerInformation, one partner of a statement record; only the members the modules call.
+// Stand-in for the host tax engine: ProFileTL.EFILE.ISFDPartnerInformation, one partner of a statement record;
+// only the members the modules call.
 namespace ProFileTL.EFILE
 {
     public interface ISFDPartnerInformation

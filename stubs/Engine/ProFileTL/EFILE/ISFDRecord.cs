@@ -1,6 +1,8 @@
-// Stand-in for the host tax engine: ProFileTL.EFILE.ISFDRecord, one business, farming, fishing or rental statement record of a T1 e-file; only the members the modules call.
+// Stand-in for the host tax engine: ProFileTL.EFILE.ISFDRecord, one business, farming, fishing or rental statement record of a T1 e-file;
+// only the members the modules call.
 using System.Collections.Generic;
 using Intuit.Tax.ProfileSupport.Misc;
+
 namespace ProFileTL.EFILE
 {
     public interface ISFDRecord

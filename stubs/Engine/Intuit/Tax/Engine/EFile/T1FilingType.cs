@@ -1,6 +1,6 @@
-// Stand-in for the host tax engine: ProFileTL.EFILE.T1FilingType, how a T1 return is filed electronically;
+// Stand-in for the host tax engine: Intuit.Tax.Engine.EFile.T1FilingType, how a T1 return is filed electronically;
 // only the values the modules use.
-namespace ProFileTL.EFILE
+namespace Intuit.Tax.Engine.EFile
 {
     public enum T1FilingType
     {

@@ -1,7 +1,10 @@
-// Stand-in for the host tax engine: ProFileTL.EFILE.IT1ReturnRecord, the T1 return record of an e-file; only the members the modules call.
+// Stand-in for the host tax engine: Intuit.Tax.Canada.IT1ReturnRecord, the T1 return record of an e-file; only the members the
+// modules call.
 using System.Collections.Generic;
 using Intuit.Tax.ProfileSupport.Misc;
-namespace ProFileTL.EFILE
+using ProFileTL.EFILE;
+
+namespace Intuit.Tax.Canada
 {
     public interface IT1ReturnRecord
     {
