@@ -1,0 +1,16 @@
+// Stand-in for the host tax engine: Intuit.Tax.Engine.Client.TGPClient, the forms (name, copy) whose statement (SFD)
+// records the client's last e-file build sent.
+using System.Collections.Generic;
+
+namespace Intuit.Tax.Engine.Client
+{
+    public partial class TGPClient
+    {
+        public List<KeyValuePair<string, byte>> SFDFormList { get; } = new List<KeyValuePair<string, byte>>();
+
+        public void AddSFDForm(string formName, byte copyNo = 0)
+        {
+            SFDFormList.Add(new KeyValuePair<string, byte>(formName, copyNo));
+        }
+    }
+}
