@@ -6,11 +6,11 @@ namespace Intuit.Tax.Engine.Client
 {
     public partial class TGPClient
     {
-        public List<KeyValuePair<string, byte>> SFDFormList { get; } = new List<KeyValuePair<string, byte>>();
+        public List<KeyValuePair<string, short>> SFDFormList { get; } = new List<KeyValuePair<string, short>>();
 
-        public void AddSFDForm(string formName, byte copyNo = 0)
+        public void AddSFDForm(string formName, short copyNo = 0)
         {
-            SFDFormList.Add(new KeyValuePair<string, byte>(formName, copyNo));
+            SFDFormList.Add(new KeyValuePair<string, short>(formName, copyNo));
         }
     }
 }
