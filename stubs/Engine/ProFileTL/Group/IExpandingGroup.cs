@@ -1,7 +1,12 @@
-// Stand-in for the host tax engine: ProFileTL.Group.IExpandingGroup, only what the modules call.
+// Stand-in for the host tax engine: ProFileTL.Group.IExpandingGroup, a table of rows of the same layout.
 namespace ProFileTL.Group
 {
-    public partial interface IExpandingGroup
+    public partial interface IExpandingGroup : IPrimativeGroup
     {
+        int GroupCount { get; set; }
+        ISingleGroup Group(int row);
+        decimal R(int row, int index);
+        void CheckGroup(int row);
+        void DeleteGroup(int row);
     }
 }

@@ -1,7 +1,9 @@
-// Stand-in for the host tax engine: ProFileTL.Group.IMultiExpanding, only what the modules call.
+// Stand-in for the host tax engine: ProFileTL.Group.IMultiExpanding, a form with several copies of one table.
 namespace ProFileTL.Group
 {
-    public partial interface IMultiExpanding
+    public partial interface IMultiExpanding : IPrimativeGroup
     {
+        int CopyCount { get; }
+        IExpandingGroup this[int copy] { get; }
     }
 }

@@ -1,7 +1,26 @@
-// Stand-in for the host tax engine: ProFileTL.Group.ISingleGroup, only what the modules call.
+// Stand-in for the host tax engine: ProFileTL.Group.ISingleGroup, a group of values (R amounts, S strings,
+// B bytes) with their field flags.
+using ProFileTL.Field;
+
 namespace ProFileTL.Group
 {
-    public partial interface ISingleGroup
+    public partial interface ISingleGroup : IPrimativeGroup
     {
+        decimal[] R { get; }
+        string[] S { get; }
+        byte[] B { get; }
+        byte[] Bytes { get; }
+        FieldFlags[] RF { get; }
+        FieldFlags[] SF { get; }
+        FieldFlags[] BF { get; }
+        int RealCount { get; }
+        int StringCount { get; }
+        int ByteCount { get; }
+        decimal this[int index] { get; set; }
+        decimal Sum(int first, int last);
+        decimal Sum(int[] indexes);
+        decimal NCSum(params int[] indexes);
+        bool IsEmptyIncludes(int[] reals, int[] strings, int[] bytes = null);
+        void CopyGroup(ISingleGroup source);
     }
 }

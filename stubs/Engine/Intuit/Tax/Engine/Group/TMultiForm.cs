@@ -1,7 +1,121 @@
-// Stand-in for the host tax engine: Intuit.Tax.Engine.Group.TMultiForm, only what the modules call.
+// Stand-in for the host tax engine: Intuit.Tax.Engine.Group.TMultiForm, a form with several copies. The
+// multi-copy forms of a client that share a CombinationID make one combination: a copy is added, inserted or
+// deleted in all of them at once.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Intuit.Tax.Engine.Client;
+using ProFileTL.Field;
+
 namespace Intuit.Tax.Engine.Group
 {
-    public partial class TMultiForm
+    public abstract partial class TMultiForm : TPrimativeGroup, IEnumerable
     {
+        protected TMultiForm(TGPClient client, string name, int realCount, int stringCount, int byteCount)
+            : base(client, name)
+        {
+            RealCount = realCount;
+            StringCount = stringCount;
+            ByteCount = byteCount;
+            CombinationID = GroupID;
+        }
+
+        /// <summary>The layout of a copy.</summary>
+        public int RealCount { get; }
+        public int StringCount { get; }
+        public int ByteCount { get; }
+
+        /// <summary>The forms with the same CombinationID on a client are copied together.</summary>
+        public int CombinationID { get; set; }
+
+        protected readonly List<TPrimativeGroup> copies = new List<TPrimativeGroup>();
+
+        public int CopyCount => copies.Count;
+
+        public TPrimativeGroup Copy(int copy)
+        {
+            while (copies.Count <= copy) AddCopy(copies.Count);
+            return copies[copy];
+        }
+
+        protected abstract TPrimativeGroup NewCopy(int copyNo);
+
+        private void AddCopy(int copyNo)
+        {
+            copies.Insert(copyNo, NewCopy(copyNo));
+            Renumber();
+        }
+
+        private void Renumber()
+        {
+            for (var i = 0; i < copies.Count; i++)
+            {
+                copies[i].CopyNo = i;
+                if (copies[i] is TExpandingGroup table) table.ResetSlipNumbers();
+            }
+        }
+
+        /// <summary>The forms of this combination on the client (this form alone when it has no client).</summary>
+        public IEnumerable<TMultiForm> Combination =>
+            Client == null ? new[] { this } : Client.Groups.OfType<TMultiForm>().Where(f => f.CombinationID == CombinationID);
+
+        /// <summary>Adds a copy to every form of the combination and returns its number.</summary>
+        public int AddCombination(FieldFlags flags)
+        {
+            var copyNo = CopyCount;
+            InsertCombination(copyNo, flags, false);
+            return copyNo;
+        }
+
+        public void InsertCombination(int copyNo, FieldFlags flags, bool copyData)
+        {
+            foreach (var form in Combination)
+            {
+                if (form.copies.Count < copyNo) form.Copy(copyNo - 1);
+                form.AddCopy(copyNo);
+                form.copies[copyNo].Changes |= flags;
+                if (copyData && copyNo > 0 && form.copies[copyNo] is TSingleGroup g) g.CopyGroup((TSingleGroup)form.copies[copyNo - 1]);
+            }
+            MarkChanged(FieldFlags.Changed);
+        }
+
+        public void DeleteCombination(int copyNo)
+        {
+            foreach (var form in Combination)
+            {
+                if (copyNo >= form.copies.Count) continue;
+                var copy = form.copies[copyNo];
+                if (copy is TExpandingGroup table) table.Clear();
+                else copy.RemoveAllLinks();
+                form.copies.RemoveAt(copyNo);
+                form.Renumber();
+            }
+            MarkChanged(FieldFlags.Changed);
+        }
+
+        /// <summary>The number of copies of the combination.</summary>
+        public int CountCombination() => Combination.Max(f => f.CopyCount);
+
+        /// <summary>The changes made to a copy of the combination.</summary>
+        public FieldFlags CombinationChanges(int copyNo)
+        {
+            var changes = FieldFlags.None;
+            foreach (var form in Combination)
+                if (copyNo < form.copies.Count) changes |= form.copies[copyNo].Changes;
+            return changes;
+        }
+
+        public void FlagCombination(int copyNo, FieldFlags flags)
+        {
+            foreach (var form in Combination)
+                if (copyNo < form.copies.Count) form.copies[copyNo].Changes |= flags;
+        }
+
+        public override void Clear()
+        {
+            while (copies.Count > 0) DeleteCombination(copies.Count - 1);
+        }
+
+        public IEnumerator GetEnumerator() => copies.GetEnumerator();
     }
 }

@@ -1,7 +1,143 @@
-// Stand-in for the host tax engine: Intuit.Tax.Engine.Group.TPrimativeGroup, only what the modules call.
+// Stand-in for the host tax engine: Intuit.Tax.Engine.Group.TPrimativeGroup, the base of a client's data groups:
+// its name and id in the client's group list, its copy and row numbers, change modes and links to other groups.
+using System.Collections.Generic;
+using Intuit.Tax.Engine.Client;
+using Intuit.Tax.Engine.Links;
+using Intuit.Tax.Engine.Misc;
+using ProFileTL.Field;
+using ProFileTL.Group;
+using ProFileTL.Links;
+
 namespace Intuit.Tax.Engine.Group
 {
-    public partial class TPrimativeGroup
+    public abstract partial class TPrimativeGroup : IPrimativeGroup
     {
+        public static class ModeType
+        {
+            public const FieldFlags FullEdit = FieldFlags.Permitted;
+        }
+
+        /// <summary>A group of the client (registered in its group list under its name), or a free one when
+        /// client is null.</summary>
+        protected TPrimativeGroup(TGPClient client, string name)
+        {
+            Client = client;
+            Name = name;
+            if (client != null)
+            {
+                GroupID = client.Groups.Count;
+                client.Groups.Add(this);
+            }
+        }
+
+        /// <summary>A copy of a multi-copy form or a row of a table: it shares its owner's client, name and id.</summary>
+        protected TPrimativeGroup(TPrimativeGroup owner)
+        {
+            Owner = owner;
+            Client = owner.Client;
+            Name = owner.Name;
+            GroupID = owner.GroupID;
+            ClientNumber = owner.ClientNumber;
+            CopyNo = owner.CopyNo;
+            ChangeMode = owner.ChangeMode;
+        }
+
+        public TGPClient Client { get; }
+        public string Name { get; }
+        public int GroupID { get; }
+        /// <summary>The multi-copy form or table this group is a copy or row of.</summary>
+        public TPrimativeGroup Owner { get; }
+        public int ClientNumber { get; set; }
+        public int CopyNo { get; set; }
+        public int SlipNo { get; set; }
+        public abstract GroupType GroupType { get; }
+
+        /// <summary>Flags given to the fields that are set through Set*, and gathered in Changes.</summary>
+        public FieldFlags ChangeMode { get; set; }
+        public FieldFlags Changes { get; set; }
+
+        public void SetChangeMode(FieldFlags andMask, FieldFlags orMask)
+        {
+            ChangeMode = (ChangeMode & andMask) | orMask;
+        }
+
+        protected void Changed(ref FieldFlags flags)
+        {
+            flags |= ChangeMode;
+            MarkChanged(ChangeMode | FieldFlags.Changed);
+        }
+
+        internal void MarkChanged(FieldFlags flags)
+        {
+            for (var g = this; g != null; g = g.Owner)
+                g.Changes |= flags;
+        }
+
+        public abstract void Clear();
+
+        // Links
+        public TLinkCollection FLinks;
+        public List<TLinkID> LinkFixUps;
+        public ILinkCollection Links => FLinks;
+        public int LinkCount => FLinks == null ? 0 : FLinks.Count;
+
+        public TLinkID LinkID => new TLinkID { ClientNumber = ClientNumber, GroupID = GroupID, CopyNo = CopyNo, SlipNo = SlipNo };
+
+        /// <summary>Links this group with another, both ways.</summary>
+        public void AddLink(IPrimativeGroup other)
+        {
+            var g = (TPrimativeGroup)other;
+            if (g == null || g == this) return;
+            if (FLinks == null) FLinks = new TLinkCollection();
+            if (!FLinks.Contains(g)) FLinks.Add(g);
+            if (g.FLinks == null) g.FLinks = new TLinkCollection();
+            if (!g.FLinks.Contains(this)) g.FLinks.Add(this);
+        }
+
+        /// <summary>Removes the link with the given group, or with the group linked from the given table or form.</summary>
+        public void RemoveLink(IPrimativeGroup other)
+        {
+            var g = FindLink(other);
+            if (g == null) return;
+            FLinks.Remove(g);
+            g.FLinks?.Remove(this);
+        }
+
+        public void RemoveAllLinks()
+        {
+            while (LinkCount > 0) RemoveLink(FLinks[FLinks.Count - 1]);
+        }
+
+        /// <summary>The linked group that is target itself or belongs to target (a table, a form or a form of tables).</summary>
+        protected TPrimativeGroup FindLink(IPrimativeGroup target)
+        {
+            if (FLinks == null || target == null) return null;
+            foreach (TPrimativeGroup g in FLinks)
+                for (var o = g; o != null; o = o.Owner)
+                    if (o == target) return g;
+            return null;
+        }
+
+        public TSingleGroup FindLinkSingle(IPrimativeGroup target) => FindLink(target) as TSingleGroup;
+
+        public ISingleGroup FindLinkISingle(IPrimativeGroup target) => FindLink(target) as ISingleGroup;
+
+        /// <summary>Links that were read by id are joined again to the groups they name.</summary>
+        public void FixUpLinks()
+        {
+            if (LinkFixUps == null || Client == null) return;
+            foreach (var id in LinkFixUps)
+            {
+                var g = id.GroupID < Client.Groups.Count ? Client.Groups[id.GroupID] : null;
+                if (g is TMultiForm form) g = id.CopyNo < form.CopyCount ? form.Copy(id.CopyNo) : null;
+                if (g is TExpandingGroup table) g = id.SlipNo < table.GroupCount ? table[id.SlipNo] : null;
+                if (g != null) AddLink(g);
+            }
+            LinkFixUps = null;
+        }
+
+        public virtual void WriteData(GPBinaryWriter writer) { }
+
+        public virtual void ReadData(GPBinaryReader reader, int version) { }
     }
 }
