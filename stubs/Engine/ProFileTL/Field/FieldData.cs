@@ -1,7 +1,14 @@
-// Stand-in for the host tax engine: ProFileTL.Field.FieldData, only what the modules call.
+// Stand-in for the host tax engine: ProFileTL.Field.FieldData, the kind of value a field code names.
 namespace ProFileTL.Field
 {
-    public partial class FieldData
+    public enum FieldData
     {
+        Undefined = 0,
+        /// <summary>An amount (R).</summary>
+        Numeric = 1, fdtReal = Numeric, ftValue = Numeric, gfdPrimative = Numeric,
+        /// <summary>A byte chosen from a list (B).</summary>
+        Enumerated = 2,
+        /// <summary>A string (S).</summary>
+        Alpha = 3,
     }
 }

@@ -11,7 +11,7 @@ namespace ProFileTL.Field
 
         // bit 0: the value was entered over the calculation (override) / there is data
         HasOverride = 0x1, Overridden = HasOverride, tOverride = HasOverride, HasStringOverride = HasOverride,
-        AllowOver = HasOverride, HasUserEntry = HasOverride, Entered = HasOverride, Input = HasOverride,
+        HasUserEntry = HasOverride, Entered = HasOverride, Input = HasOverride,
         ffManual = HasOverride, Manual = HasOverride, SetManual = HasOverride, User1 = HasOverride,
         // bit 1: field used / present
         Used = 0x2, fwtFIELDPRESENT = Used, FoundOnForm = Used, FlagSet = Used, Checked = Used, Stored = Used,
@@ -81,6 +81,8 @@ namespace ProFileTL.Field
         CHECK = 0x8000000, bfActive = CHECK, bfFancyActiveCheck = CHECK, cArraySort = CHECK,
         // bit 28: the auto clear mask
         ffAutoClearMask = 0x10000000,
+        // bit 29: the user may enter over the calculated value
+        AllowOver = 0x20000000,
 
         SpouseMask = Inherited | ffLinkedExactShare,
         Mask = 0x7FFFFFFF, FULL = Mask,

@@ -1,7 +1,13 @@
-// Stand-in for the host tax engine: ProFileTL.Field.IFieldCode, only what the modules call.
+// Stand-in for the host tax engine: ProFileTL.Field.IFieldCode, the address of a field: group, copy, row (slip),
+// index and kind of value.
 namespace ProFileTL.Field
 {
     public partial interface IFieldCode
     {
+        int GroupID { get; }
+        int CopyNo { get; }
+        int SlipNo { get; }
+        int Index { get; }
+        FieldData FDType { get; }
     }
 }

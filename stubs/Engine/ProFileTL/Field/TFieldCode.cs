@@ -1,7 +1,29 @@
-// Stand-in for the host tax engine: ProFileTL.Field.TFieldCode, only what the modules call.
+// Stand-in for the host tax engine: ProFileTL.Field.TFieldCode, the address of a field.
 namespace ProFileTL.Field
 {
-    public partial class TFieldCode
+    public partial class TFieldCode : IFieldCode
     {
+        public TFieldCode(int groupId, int copyNo, int slipNo, int index, FieldData fdType)
+        {
+            GroupID = groupId;
+            CopyNo = copyNo;
+            SlipNo = slipNo;
+            Index = index;
+            FDType = fdType;
+        }
+
+        public int GroupID { get; }
+        public int CopyNo { get; }
+        public int SlipNo { get; }
+        public int Index { get; }
+        public FieldData FDType { get; }
+
+        public static IFieldCode GetFieldCode(int groupId, int copyNo, int slipNo, int index, FieldData fdType) =>
+            new TFieldCode(groupId, copyNo, slipNo, index, fdType);
+
+        public override bool Equals(object obj) => obj is IFieldCode c && c.GroupID == GroupID && c.CopyNo == CopyNo
+            && c.SlipNo == SlipNo && c.Index == Index && c.FDType == FDType;
+
+        public override int GetHashCode() => ((GroupID * 31 + CopyNo) * 31 + SlipNo) * 31 + Index;
     }
 }

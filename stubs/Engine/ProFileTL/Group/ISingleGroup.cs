@@ -10,9 +10,9 @@ namespace ProFileTL.Group
         string[] S { get; }
         byte[] B { get; }
         byte[] Bytes { get; }
-        FieldFlags[] RF { get; }
-        FieldFlags[] SF { get; }
-        FieldFlags[] BF { get; }
+        TFieldFlagValue[] RF { get; }
+        TFieldFlagValue[] SF { get; }
+        TFieldFlagValue[] BF { get; }
         int RealCount { get; }
         int StringCount { get; }
         int ByteCount { get; }

@@ -1,7 +1,14 @@
-// Stand-in for the host tax engine: ProFileTL.Snapshot.ISnapShot, only what the modules call.
+// Stand-in for the host tax engine: ProFileTL.Snapshot.ISnapShot, the values of a return kept at a point in time
+// (to show what changed since).
+using ProFileTL.Audit;
+using ProFileTL.Field;
+
 namespace ProFileTL.Snapshot
 {
     public partial interface ISnapShot
     {
+        ISnapShotItem FindFieldCode(IFieldCode fieldCode);
+        ISnapShotItem FindLineNumber(ILineNumber lineNumber);
+        void DeleteCombination(int combinationId, short copyNo);
     }
 }

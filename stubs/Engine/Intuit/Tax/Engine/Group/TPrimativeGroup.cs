@@ -61,9 +61,9 @@ namespace Intuit.Tax.Engine.Group
             ChangeMode = (ChangeMode & andMask) | orMask;
         }
 
-        protected void Changed(ref FieldFlags flags)
+        protected void Changed(ref TFieldFlagValue flags)
         {
-            flags |= ChangeMode;
+            flags = (FieldFlags)flags | ChangeMode;
             MarkChanged(ChangeMode | FieldFlags.Changed);
         }
 

@@ -29,9 +29,9 @@ namespace Intuit.Tax.Engine.Group
             R = new decimal[realCount];
             S = Enumerable.Repeat(string.Empty, stringCount).ToArray();
             B = new byte[byteCount];
-            RF = new FieldFlags[realCount];
-            SF = new FieldFlags[stringCount];
-            BF = new FieldFlags[byteCount];
+            RF = new TFieldFlagValue[realCount];
+            SF = new TFieldFlagValue[stringCount];
+            BF = new TFieldFlagValue[byteCount];
         }
 
         public override GroupType GroupType => GroupType.gtSingle;
@@ -40,9 +40,9 @@ namespace Intuit.Tax.Engine.Group
         public string[] S { get; private set; }
         public byte[] B { get; private set; }
         public byte[] Bytes => B;
-        public FieldFlags[] RF { get; private set; }
-        public FieldFlags[] SF { get; private set; }
-        public FieldFlags[] BF { get; private set; }
+        public TFieldFlagValue[] RF { get; private set; }
+        public TFieldFlagValue[] SF { get; private set; }
+        public TFieldFlagValue[] BF { get; private set; }
         public int RealCount => R.Length;
         public int StringCount => S.Length;
         public int ByteCount => B.Length;
