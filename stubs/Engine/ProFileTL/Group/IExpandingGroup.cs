@@ -5,6 +5,8 @@ namespace ProFileTL.Group
     {
         int GroupCount { get; set; }
         ISingleGroup Group(int row);
+        ISingleGroup this[int row] { get; }
+        decimal SumSlips(int index = 0);
         decimal R(int row, int index);
         void CheckGroup(int row);
         void DeleteGroup(int row);

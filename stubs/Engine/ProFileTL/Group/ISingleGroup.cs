@@ -22,5 +22,8 @@ namespace ProFileTL.Group
         decimal NCSum(params int[] indexes);
         bool IsEmptyIncludes(int[] reals, int[] strings, int[] bytes = null);
         void CopyGroup(ISingleGroup source);
+        void AndOrRF(int index, FieldFlags andMask, FieldFlags orMask);
+        void AndOrSF(int index, FieldFlags andMask, FieldFlags orMask);
+        void AndOrBF(int index, FieldFlags andMask, FieldFlags orMask);
     }
 }

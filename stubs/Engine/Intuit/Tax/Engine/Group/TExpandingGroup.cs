@@ -66,6 +66,8 @@ namespace Intuit.Tax.Engine.Group
 
         ISingleGroup IExpandingGroup.Group(int row) => this[row];
 
+        ISingleGroup IExpandingGroup.this[int row] => this[row];
+
         public decimal R(int row, int index) => this[row].R[index];
 
         /// <summary>Makes sure the table has the row at index.</summary>

@@ -16,7 +16,7 @@ namespace Intuit.Tax.Engine.Group
         protected override TPrimativeGroup NewCopy(int copyNo) => new TExpandingGroup(this, copyNo);
 
         /// <summary>The copy's table; copies up to it are added when the form has fewer.</summary>
-        public TExpandingGroup this[int copy] => (TExpandingGroup)Copy(copy);
+        public new TExpandingGroup this[int copy] => (TExpandingGroup)Copy(copy);
 
         IExpandingGroup IMultiExpanding.this[int copy] => this[copy];
     }

@@ -38,6 +38,8 @@ namespace Intuit.Tax.Engine.Group
             return copies[copy];
         }
 
+        public TPrimativeGroup this[int copy] => Copy(copy);
+
         protected abstract TPrimativeGroup NewCopy(int copyNo);
 
         private void AddCopy(int copyNo)

@@ -19,7 +19,7 @@ namespace Intuit.Tax.Engine.Group
             new TSingleGroup(this, RealCount, StringCount, ByteCount) { CopyNo = copyNo };
 
         /// <summary>The copy; copies up to it are added when the form has fewer.</summary>
-        public TSingleGroup this[int copy] => (TSingleGroup)Copy(copy);
+        public new TSingleGroup this[int copy] => (TSingleGroup)Copy(copy);
 
         ISingleGroup IMultiSingle.this[int copy] => this[copy];
 

@@ -75,6 +75,8 @@ namespace Intuit.Tax.Engine.Group
 
         public abstract void Clear();
 
+        public virtual bool IsEmptyDefault(bool withLinks) => false;
+
         // Links
         public TLinkCollection FLinks;
         public List<TLinkID> LinkFixUps;
@@ -121,6 +123,16 @@ namespace Intuit.Tax.Engine.Group
         public TSingleGroup FindLinkSingle(IPrimativeGroup target) => FindLink(target) as TSingleGroup;
 
         public ISingleGroup FindLinkISingle(IPrimativeGroup target) => FindLink(target) as ISingleGroup;
+
+        /// <summary>Sum of the given amounts over the groups of table (a table or form) that are linked with this group.</summary>
+        public decimal SumLinks(IPrimativeGroup table, params int[] indexes)
+        {
+            decimal sum = 0m;
+            if (FLinks != null)
+                foreach (var g in FLinks)
+                    if (g is TSingleGroup row && (row.Owner == table || row == table)) sum += row.NCSum(indexes);
+            return sum;
+        }
 
         /// <summary>Links that were read by id are joined again to the groups they name.</summary>
         public void FixUpLinks()

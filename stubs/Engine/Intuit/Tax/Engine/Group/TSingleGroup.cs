@@ -170,6 +170,9 @@ namespace Intuit.Tax.Engine.Group
 
         public bool IsEmpty() => IsEmptyExcludes(null, null, null);
 
+        /// <summary>True when every field holds its default (empty) value, and, when asked, the group has no links.</summary>
+        public override bool IsEmptyDefault(bool withLinks) => IsEmpty() && (!withLinks || LinkCount == 0);
+
         /// <summary>True when the given amounts, strings and bytes are all empty.</summary>
         public bool IsEmptyIncludes(int[] reals, int[] strings, int[] bytes = null)
         {
@@ -195,16 +198,6 @@ namespace Intuit.Tax.Engine.Group
             Array.Copy(source.RF, RF, Math.Min(RealCount, source.RealCount));
             Array.Copy(source.SF, SF, Math.Min(StringCount, source.StringCount));
             Array.Copy(source.BF, BF, Math.Min(ByteCount, source.ByteCount));
-        }
-
-        /// <summary>Sum of the given amounts over the rows of table that are linked with this group.</summary>
-        public decimal SumLinks(TExpandingGroup table, int[] indexes)
-        {
-            decimal sum = 0m;
-            if (FLinks != null)
-                foreach (var g in FLinks)
-                    if (g is TSingleGroup row && row.Owner == table) sum += row.NCSum(indexes);
-            return sum;
         }
 
         /// <summary>Memos attached to fields: (field index, text).</summary>

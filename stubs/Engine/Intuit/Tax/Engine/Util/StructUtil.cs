@@ -89,6 +89,7 @@ namespace Intuit.Tax.Engine.Util
             foreach (var r in refs) r.Group.R[r.Index] = value;
         }
 
+        public static void AssignValues(TValueRef ref1, decimal value) => AssignValues(new[] { ref1 }, value);
         public static void AssignValues(TValueRef ref1, TValueRef ref2, decimal value) => AssignValues(new[] { ref1, ref2 }, value);
         public static void AssignValues(TValueRef ref1, TValueRef ref2, TValueRef ref3, decimal value) => AssignValues(new[] { ref1, ref2, ref3 }, value);
         public static void AssignValues(TValueRef ref1, TValueRef ref2, TValueRef ref3, TValueRef ref4, decimal value) => AssignValues(new[] { ref1, ref2, ref3, ref4 }, value);
