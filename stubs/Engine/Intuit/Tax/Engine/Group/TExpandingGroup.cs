@@ -110,6 +110,9 @@ namespace Intuit.Tax.Engine.Group
             if (rows.Count == 0 || !rows[rows.Count - 1].IsEmptyIncludes(reals, strings, bytes)) AddGroup();
         }
 
+        /// <summary>True when no row holds anything.</summary>
+        public override bool IsEmptyDefault(bool withLinks) => rows.All(r => r.IsEmptyDefault(withLinks));
+
         public override void Clear()
         {
             while (rows.Count > 0) DeleteGroup(rows.Count - 1);

@@ -98,14 +98,23 @@ namespace Intuit.Tax.Engine.Group
         /// <summary>The number of copies of the combination.</summary>
         public int CountCombination() => Combination.Max(f => f.CopyCount);
 
-        /// <summary>The changes made to a copy of the combination.</summary>
-        public FieldFlags CombinationChanges(int copyNo)
+        /// <summary>The changes made to a copy of the combination (to any copy when copyNo is -1).</summary>
+        public TFieldFlagValue CombinationChanges(int copyNo)
         {
             var changes = FieldFlags.None;
             foreach (var form in Combination)
-                if (copyNo < form.copies.Count) changes |= form.copies[copyNo].Changes;
+                for (var i = 0; i < form.copies.Count; i++)
+                    if (i == copyNo || copyNo < 0) changes |= form.copies[i].Changes;
             return changes;
         }
+
+        /// <summary>Sum of an amount over the copies (over their rows for a form of tables).</summary>
+        public decimal SumForms(int index) =>
+            copies.Sum(c => c is TExpandingGroup table ? table.SumSlips(index) : ((TSingleGroup)c).R[index]);
+
+        /// <summary>The copies (rows, for a form of tables) that hold anything.</summary>
+        public int UsedSlipCount() =>
+            copies.Sum(c => c is TExpandingGroup table ? table.UsedSlipCount : ((TSingleGroup)c).IsEmpty() ? 0 : 1);
 
         public void FlagCombination(int copyNo, FieldFlags flags)
         {

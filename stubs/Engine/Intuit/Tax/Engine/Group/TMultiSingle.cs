@@ -24,8 +24,5 @@ namespace Intuit.Tax.Engine.Group
         ISingleGroup IMultiSingle.this[int copy] => this[copy];
 
         public List<TSingleGroup> Groups => copies.Cast<TSingleGroup>().ToList();
-
-        /// <summary>Sum of an amount over the copies.</summary>
-        public decimal SumForms(int index) => copies.Sum(c => ((TSingleGroup)c).R[index]);
     }
 }

@@ -77,6 +77,8 @@ namespace Intuit.Tax.Engine.Group
 
         public virtual bool IsEmptyDefault(bool withLinks) => false;
 
+        public bool IsEmpty() => IsEmptyDefault(false);
+
         // Links
         public TLinkCollection FLinks;
         public List<TLinkID> LinkFixUps;

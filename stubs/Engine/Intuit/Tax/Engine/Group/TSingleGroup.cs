@@ -90,6 +90,13 @@ namespace Intuit.Tax.Engine.Group
             SetR(index, source.R[sourceIndex] * factor);
         }
 
+        /// <summary>Writes the value here and in another group.</summary>
+        public void Assign2Values(int index, ISingleGroup other, int otherIndex, decimal value)
+        {
+            R[index] = value;
+            if (other != null) other.R[otherIndex] = value;
+        }
+
         public void AssignS(int index, ISingleGroup source, int sourceIndex) => SetS(index, source.S[sourceIndex]);
 
         public void AndOrRF(int index, FieldFlags andMask, FieldFlags orMask) => RF[index] = (RF[index] & andMask) | orMask;
@@ -168,10 +175,8 @@ namespace Intuit.Tax.Engine.Group
 
         public decimal NCFindMin(params int[] indexes) => indexes.Min(i => R[i]);
 
-        public bool IsEmpty() => IsEmptyExcludes(null, null, null);
-
         /// <summary>True when every field holds its default (empty) value, and, when asked, the group has no links.</summary>
-        public override bool IsEmptyDefault(bool withLinks) => IsEmpty() && (!withLinks || LinkCount == 0);
+        public override bool IsEmptyDefault(bool withLinks) => IsEmptyExcludes(null, null, null) && (!withLinks || LinkCount == 0);
 
         /// <summary>True when the given amounts, strings and bytes are all empty.</summary>
         public bool IsEmptyIncludes(int[] reals, int[] strings, int[] bytes = null)
