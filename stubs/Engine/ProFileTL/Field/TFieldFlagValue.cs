@@ -19,6 +19,8 @@ namespace ProFileTL.Field
         public static explicit operator uint(TFieldFlagValue f) => (uint)f.value;
         public static explicit operator SFs(TFieldFlagValue f) => (SFs)f.value;
 
+        public static TFieldFlagValue operator |(TFieldFlagValue a, TFieldFlagValue b) => a.value | b.value;
+
         public bool HasFlag(FieldFlags flags) => (value & flags) == flags;
 
         /// <summary>True when any of the given flags is set.</summary>
