@@ -3,5 +3,12 @@ namespace ProFileTL
 {
     public enum OEFILEOptions
     {
+        DOCUMENT_TO_CANADA = 0,
+        OEFILE_Opt_PIN = 1,
+        OEFILE_Opt_TaxPreparerType = 2,
+        efileSerialNumber = 3,
+        efileSoftwareID = 4,
+        eoEFILETransTypeDCNSuffix = 5,
+        eoTransmitterPassword = 6,
     }
 }

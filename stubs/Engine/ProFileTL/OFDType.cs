@@ -3,5 +3,42 @@ namespace ProFileTL
 {
     public enum OFDType
     {
+        /// <summary>A real (amount) field; the other names the modules use for it follow.</summary>
+        ofdReal = 0,
+        ofdAmount = ofdReal,
+        Decimal = ofdReal,
+        Default = ofdReal,
+        None = ofdReal,
+        Automatic = ofdReal,
+        _Original = ofdReal,
+        odOriginalField = ofdReal,
+        odNonOriginalField = ofdReal,
+        Comparison = ofdReal,
+        CA = ofdReal,
+        dtAFR = ofdReal,
+        fc_Error = ofdReal,
+        Recoverable = ofdReal,
+        Red = ofdReal,
+        Warning = ofdReal,
+        Title = ofdReal,
+        Field = ofdReal,
+        OFD_Information = ofdReal,
+        otParam = ofdReal,
+        mstNone = ofdReal,
+        FieldCode = ofdReal,
+        SingleLine = ofdReal,
+        Send = ofdReal,
+        Memo = ofdReal,
+        OFDMemo = ofdReal,
+        Source = ofdReal,
+        CreateUserDefinedField = ofdReal,
+        dtLangResource1 = ofdReal,
+        /// <summary>A byte (check box, set or code) field.</summary>
+        ofdByte = 1,
+        ofdSet = ofdByte,
+        /// <summary>A string (text) field.</summary>
+        ofdString = 2,
+        ofString = ofdString,
+        ofdtText = ofdString,
     }
 }

@@ -1,7 +1,16 @@
 // Stand-in for the host tax engine: ProFileTL.OGlobalOptions, only what the modules call.
 namespace ProFileTL
 {
-    public partial class OGlobalOptions
+    public enum OGlobalOptions
     {
+        NUMBER = 0,
+        CALCBUSPH = 1,
+        LAWTELEPH = 2,
+        InvoiceSurchargePercent = 3,
+        InvoiceTaxOnSurcharge = 4,
+        InvoiceTaxPercent = 5,
+        ogInsuranceCompany = 6,
+        ogInvestmentCompany = 7,
+        ogPlanSponsor = 8,
     }
 }

@@ -3,5 +3,12 @@ namespace ProFileTL
 {
     public enum OModuleType
     {
+        mtNone = 0,
+        mtT1 = 1,
+        mtT2 = 2,
+        mtT3 = 3,
+        mtFX = 4,
+        /// <summary>A module that reads another vendor's return (a carry-forward source).</summary>
+        TaxReturn = 5,
     }
 }

@@ -3,5 +3,8 @@ namespace ProFileTL
 {
     public enum OSoftwareCompany
     {
+        Profile = 0,
+        TurboTax = 1,
+        TaxEasy = 2,
     }
 }

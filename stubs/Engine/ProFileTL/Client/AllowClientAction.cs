@@ -3,5 +3,8 @@ namespace ProFileTL.Client
 {
     public enum AllowClientAction
     {
+        actionNone = 0,
+        actionEFILE = 1,
+        actionReRunCalculations = 2,
     }
 }

@@ -3,5 +3,8 @@ namespace ProFileTL.Client
 {
     public enum COPAction
     {
+        Copy = 0,
+        Paste = 1,
+        Compare = 2,
     }
 }

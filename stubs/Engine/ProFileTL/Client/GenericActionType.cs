@@ -3,5 +3,9 @@ namespace ProFileTL.Client
 {
     public enum GenericActionType
     {
+        gatNone = 0,
+        Anonymize = 1,
+        gatFormContextMenuCount = 2,
+        gatFormContextMenuItem = 3,
     }
 }

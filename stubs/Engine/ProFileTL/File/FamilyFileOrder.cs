@@ -3,5 +3,9 @@ namespace ProFileTL.File
 {
     public enum FamilyFileOrder
     {
+        /// <summary>The primary (top) file first, then its dependants.</summary>
+        foPrimaryFirst = 0,
+        ffoAscending = 0,
+        ffoDescending = 1,
     }
 }

@@ -3,5 +3,7 @@ namespace ProFileTL.File
 {
     public enum FileRelationship
     {
+        Parent = 0,
+        frDependant = 1,
     }
 }

@@ -3,5 +3,7 @@ namespace ProFileTL.File
 {
     public enum TSynchronizeSpouseMode
     {
+        Synchronize = 0,
+        Couple = 1,
     }
 }

@@ -3,5 +3,17 @@ namespace ProFileTL.FormSet
 {
     public enum LanguageType
     {
+        /// <summary>The language the form set shows now (English unless French was chosen).</summary>
+        Current = -1,
+        Default = Current,
+        ttFormSetLanguage = Current,
+        glFinal = Current,
+        English = 0,
+        lstEnglish = English,
+        ltEnglish = English,
+        lgEnglish = English,
+        French = 1,
+        Francais = French,
+        ltFrench = French,
     }
 }
