@@ -1,7 +1,10 @@
 // Stand-in for the host tax engine: ProFileTL.Collection.IStringList, only what the modules call.
 namespace ProFileTL.Collection
 {
+    /// <summary>A list of texts a field offers (each may carry a number).</summary>
     public partial interface IStringList
     {
+        int Count { get; }
+        string this[int index] { get; }
     }
 }
