@@ -29,7 +29,7 @@ namespace Intuit.Tax.ProfileSupport.Util
         public static decimal DelphiStrToFloatDef(string s, decimal defaultValue) =>
             decimal.TryParse((s ?? string.Empty).Trim(), NumberStyles.Float, CultureInfo.CurrentCulture, out decimal v) ? v : defaultValue;
 
-        public static bool IsTrimmedNullOrEmpty(string s) => string.IsNullOrEmpty(s?.Trim());
+        public static bool IsTrimmedNullOrEmpty(this string s) => string.IsNullOrEmpty(s?.Trim());
 
         public static string StripSpaces(string s) => Strip(s, c => c == ' ');
         public static string StripSpacesAndHyphens(string s) => Strip(s, c => c == ' ' || c == '-');

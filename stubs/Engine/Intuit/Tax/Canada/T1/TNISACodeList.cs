@@ -1,7 +1,0 @@
-// Stand-in for the host tax engine: Intuit.Tax.Canada.T1.TNISACodeList, only what the modules call.
-namespace Intuit.Tax.Canada.T1
-{
-    public partial class TNISACodeList
-    {
-    }
-}
