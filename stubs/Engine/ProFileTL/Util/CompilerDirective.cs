@@ -1,7 +1,8 @@
-// Stand-in for the host tax engine: ProFileTL.Util.CompilerDirective, only what the modules call.
+// Stand-in for the host tax engine: ProFileTL.Util.CompilerDirective (imported with using static; the
+// module reads nothing from it).
 namespace ProFileTL.Util
 {
-    public partial class CompilerDirective
+    public static partial class CompilerDirective
     {
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for the host tax engine: Intuit.Tax.ProfileSupport.Util.TClientUtil, only what the modules call.
+// Stand-in for the host tax engine: Intuit.Tax.ProfileSupport.Util.TClientUtil (imported with using static;
+// the module calls nothing on it).
 namespace Intuit.Tax.ProfileSupport.Util
 {
-    public partial class TClientUtil
+    public static partial class TClientUtil
     {
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for the host tax engine: Intuit.Tax.ProfileSupport.Util.TableUtil, only what the modules call.
+// Stand-in for the host tax engine: Intuit.Tax.ProfileSupport.Util.TableUtil (the module names it but
+// calls nothing on it).
 namespace Intuit.Tax.ProfileSupport.Util
 {
-    public partial class TableUtil
+    public static partial class TableUtil
     {
     }
 }

@@ -1,0 +1,37 @@
+// Stand-in for the host tax engine: Intuit.Tax.Engine.Util.Validate, only what the modules call.
+// Checks of entered identity and address text, by the published formats.
+using System.Linq;
+using System.Text.RegularExpressions;
+
+namespace Intuit.Tax.Engine.Util
+{
+    public static class Validate
+    {
+        /// <summary>Nine digits (spaces and hyphens allowed between) passing the SIN check digit (Luhn).</summary>
+        public static bool ValidSIN(string sin)
+        {
+            string digits = (sin ?? string.Empty).Replace(" ", string.Empty).Replace("-", string.Empty);
+            if (digits.Length != 9 || !digits.All(char.IsDigit) || digits == "000000000")
+                return false;
+            int sum = 0;
+            for (int i = 0; i < 9; i++)
+            {
+                int d = (digits[i] - '0') * (i % 2 == 1 ? 2 : 1);
+                sum += d > 9 ? d - 9 : d;
+            }
+            return sum % 10 == 0;
+        }
+
+        /// <summary>A Canadian postal code: A9A9A9, with or without the middle space.</summary>
+        public static bool ValidPostalCode(string code) =>
+            Regex.IsMatch((code ?? string.Empty).Trim().ToUpperInvariant(), @"^[ABCEGHJ-NPRSTVXY]\d[ABCEGHJ-NPR-TV-Z] ?\d[ABCEGHJ-NPR-TV-Z]\d$");
+
+        /// <summary>A name: letters with spaces, hyphens, apostrophes and periods, starting with a letter.</summary>
+        public static bool ValidName(string name) => Regex.IsMatch(name ?? string.Empty, @"^\p{L}[\p{L} '\-.]*$");
+
+        /// <summary>An address line: letters, digits and common address punctuation.</summary>
+        public static bool ValidAddress(string address) => Regex.IsMatch(address ?? string.Empty, @"^[\p{L}\d][\p{L}\d '\-.,#/&]*$");
+
+        public static bool ValidCity(string city) => Regex.IsMatch(city ?? string.Empty, @"^\p{L}[\p{L} '\-.]*$");
+    }
+}
