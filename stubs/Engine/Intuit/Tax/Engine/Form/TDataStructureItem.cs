@@ -1,7 +1,10 @@
-// Stand-in for the host tax engine: Intuit.Tax.Engine.Form.TDataStructureItem, only what the modules call.
+// Stand-in for the host tax engine: Intuit.Tax.Engine.Form.TDataStructureItem, one group of the form set's data
+// structure and the combination it belongs to.
 namespace Intuit.Tax.Engine.Form
 {
     public partial class TDataStructureItem
     {
+        public int GroupID { get; set; }
+        public int CombinationID { get; set; }
     }
 }
