@@ -8,7 +8,7 @@ using ProFileTL.Form;
 using ProFileTL.Interface;
 using ProFileTL.Snapshot;
 using ProFileTL.Util;
-using ProFileTL.OFDType;
+using ProFileTL;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.Engine.Client;

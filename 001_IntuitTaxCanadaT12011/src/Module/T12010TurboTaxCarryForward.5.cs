@@ -21,8 +21,7 @@ namespace Intuit.Tax.Canada.T12011.Module
     /// _adapter, into a new T12011Client return. Each target field is set from one source field, or
     /// from a sum, difference or clamp of several.
     /// </summary>
-    [Serializable]
-    public class T12010TurboTaxCarryForward : TT1CarryForwardModule
+    public partial class T12010TurboTaxCarryForward : TT1CarryForwardModule
     {
         /// <summary>
         /// Fills curRet in a fixed order. Several later steps read values that earlier steps wrote
