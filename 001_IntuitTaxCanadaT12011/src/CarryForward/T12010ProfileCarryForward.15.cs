@@ -4,7 +4,6 @@ using ProFileTL.Group;
 using ProFileTL.File;
 using ProFileTL.Client;
 using ProFileTL.Misc;
-using ProFileTL.Support;
 using ProFileTL.Snapshot;
 
 using Intuit.Tax.ProfileSupport;
@@ -15,7 +14,6 @@ using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Support;
 
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T12011.Client;

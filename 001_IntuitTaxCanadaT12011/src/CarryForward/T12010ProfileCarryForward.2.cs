@@ -1,4 +1,3 @@
-using ProFileTL.Exceptions;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T12011.Client;
 using ProFileTL.Client;

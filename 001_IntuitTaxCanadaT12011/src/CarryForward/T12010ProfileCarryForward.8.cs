@@ -5,7 +5,6 @@ using ProFileTL.Client;
 using ProFileTL.FormSet;
 using ProFileTL.Group;
 using ProFileTL.Form;
-using ProFileTL.Interface;
 using ProFileTL.Snapshot;
 using ProFileTL.Util;
 using ProFileTL;

@@ -4,14 +4,11 @@ using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL;
 using ProFileTL.Field;
 
-using Intuit.Tax.Canada.T1.Forms;
 using Intuit.Tax.Canada.T1.Module;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T12011.Client;
-using Intuit.Tax.Engine.Forms;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Support;
 using Intuit.Tax.ProfileSupport.Misc;
 using DebugUtil = Intuit.Tax.ProfileSupport.Util.DebugUtil;
 using StrUtil = Intuit.Tax.ProfileSupport.Util.StrUtil;

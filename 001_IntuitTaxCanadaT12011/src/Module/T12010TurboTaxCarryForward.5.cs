@@ -6,7 +6,6 @@ using Intuit.Tax.Canada.T12011.CarryForward.TurboTax;
 using Intuit.Tax.Canada.T12011.Client;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Canada.T12011.Util;
 using Intuit.Tax.Canada.T1.Module;
 using Intuit.Tax.Engine;
 using Intuit.Tax.ProfileSupport.Misc;

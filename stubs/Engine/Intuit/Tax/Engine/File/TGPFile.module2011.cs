@@ -1,0 +1,159 @@
+// Stand-in for the host tax engine: Intuit.Tax.Engine.File.TGPFile, a return file of a module: its client, the
+// optional spouse, coupling/uncoupling, calculation through the module, carry-forward and the file header.
+// Members that the module's file class (T12011File) and module classes use or override.
+using System;
+using System.Collections.Generic;
+using Intuit.Tax.Engine.Client;
+using ProFileTL.Client;
+using ProFileTL.File;
+using ProFileTL.FormSet;
+using ProFileTL.Module;
+
+namespace Intuit.Tax.Engine.File
+{
+    public partial class TGPFile : IGPFile, IGPFileHeader
+    {
+        protected IGPFormSet FGPFormSet;
+        protected string FFileName = string.Empty;
+        protected string FFileIdentificationNumber = string.Empty;
+        private readonly TGPFileHeader _header;
+
+        public TGPFile(IGPModule module, bool skipLicenseCheck)
+        {
+            FGPFormSet = (IGPFormSet)module;
+            _header = new TGPFileHeader(module as Intuit.Tax.Engine.Module.TGPModule);
+            GPClient = NewGPClient(0, new TClientInformation());
+            Initialize();
+        }
+
+        public TGPClient GPClient { get; private set; }
+        public TGPClient GPSpouse { get; private set; }
+        public TGPClient Spouse => GPSpouse;
+        public IGPClient ClientInterface => GPClient as IGPClient;
+        public IGPClient SpouseInterface => GPSpouse as IGPClient;
+        public IGPFormSet GPFormSet => FGPFormSet;
+        public Intuit.Tax.Engine.Module.TGPModule GPModule => FGPFormSet as Intuit.Tax.Engine.Module.TGPModule;
+        public bool AllowFormBroadcast { get; set; } = true;
+        public bool Calculating { get; private set; }
+        public int FileVersion { get; set; }
+        public int CalculationVersion { get; set; }
+        public TGPFileDirectory GPFileDirectory { get; set; }
+        public string FileName { get => FFileName; set => FFileName = value ?? string.Empty; }
+        public string FileExtension => GPModule?.FileExtension ?? string.Empty;
+
+        protected virtual string CorrectFileID => string.Empty;
+        protected virtual int CorrectCalculationVersion => 0;
+        public virtual string FileIdentificationNumber { get => FFileIdentificationNumber; set => FFileIdentificationNumber = value; }
+        public virtual string FriendlyNames => string.Empty;
+        public virtual string ClientNames => string.Empty;
+        public virtual string SuggestFileName => FileName;
+        public virtual int MaxReturns => 1;
+
+        protected virtual TGPClient NewGPClient(int clientNumber, TClientInformation clientInformation) => null;
+        protected virtual Intuit.Tax.Engine.Calculator.ICalculator CreateNewCalculator() => null;
+        protected virtual void DoCouple() { }
+        protected virtual void DoUnCouple() { }
+        protected virtual void DoCarryForward(IGPFile carryForwardFile) { }
+        protected virtual void ConvertFileVersion() { }
+        protected virtual void SynchronizeSpouse(TSynchronizeSpouseMode synchronizeSpouseMode) { }
+        public virtual void Initialize() { }
+        public virtual void DoCalculate(uint phases, IFamilyFileList familyFileList) { }
+        public virtual bool IsFamilyMember(IGPFile file, FileRelationship fileRelationship, ref int position)
+        {
+            position = -1;
+            return false;
+        }
+        public virtual void UpdateHeader(IFamilyFileList familyFileList) { }
+        public virtual object GenericAction(GenericActionType genericActionType, object parameters) => null;
+        public virtual void ReadFromTCS() { }
+        public virtual void WriteToTCS() { }
+
+        /// <summary>Adds an empty spouse return to the file (no coupling of data: see Couple).</summary>
+        public void AddSpouse()
+        {
+            if (GPSpouse == null && MaxReturns > 1)
+                GPSpouse = NewGPClient(1, new TClientInformation());
+        }
+
+        /// <summary>Couples a spouse to the client: adds the spouse return and shares the family's data.</summary>
+        public void Couple()
+        {
+            AddSpouse();
+            if (GPSpouse != null)
+                DoCouple();
+        }
+
+        /// <summary>Uncouples the spouse: the client keeps only its own data and the spouse return leaves the file.</summary>
+        public void UnCouple()
+        {
+            if (GPSpouse == null)
+                return;
+            DoUnCouple();
+            GPSpouse = null;
+        }
+
+        /// <summary>Reads a return file in the plain form the stand-in host keeps files in: one field a line,
+        /// "who&lt;TAB&gt;path&lt;TAB&gt;value" (who: 0 the client, 1 the spouse; path as TGPClient.set_Field reads it);
+        /// '#' lines and blank lines are ignored.</summary>
+        public void ReadFromFile(string fileName, bool readClients, bool convert, bool template)
+        {
+            FileName = fileName;
+            int lineNumber = 0;
+            foreach (string line in System.IO.File.ReadAllLines(fileName))
+            {
+                lineNumber++;
+                if (line.Trim().Length == 0 || line.StartsWith("#"))
+                    continue;
+                string[] parts = line.Split(new[] { '\t' }, 3);
+                if (parts.Length < 3 || (parts[0] != "0" && parts[0] != "1"))
+                    throw new System.IO.InvalidDataException(fileName + " line " + lineNumber + " is not who<TAB>field<TAB>value");
+                if (parts[0] == "1")
+                    AddSpouse();
+                TGPClient client = parts[0] == "0" ? GPClient : GPSpouse;
+                client?.set_Field(parts[1], parts[2]);
+            }
+            if (convert)
+                ConvertFileVersion();
+        }
+
+        public void PreCalculate() => Calculating = true;
+        public void PostCalculate() => Calculating = false;
+
+        /// <summary>Calculates the file (and its family) through its module.</summary>
+        public void Calculate() => GPModule.Calculate(this);
+
+        /// <summary>Fills this new file from last year's file.</summary>
+        public void CarryForward(IGPFile previousYearFile) => DoCarryForward(previousYearFile);
+
+        public IGPFileHeader Header => _header;
+        public ProFileTL.OSoftwareCompany SoftwareCreator { get => _header.SoftwareCreator; set => _header.SoftwareCreator = value; }
+        public DateTime YearEnd { get => _header.YearEnd; set => _header.YearEnd = value; }
+        public TClientInfoItem ClientInfoItem(int client, int tag) => _header.ClientInfoItem(client, tag);
+        void IGPFileHeader.AddSpouse() => AddSpouse();
+        public virtual void ReadHeader(ProFileTL.File.IGPBinaryReader binaryReader, IGPFormSet formSet, string correctFileID, bool template)
+        {
+            _header.ReadHeader(binaryReader, formSet, correctFileID, template);
+            FileVersion = _header.FileVersion;
+            CalculationVersion = _header.CalculationVersion;
+        }
+
+        /// <summary>True when the id has the form "name.ext" with this extension.</summary>
+        public static bool IsExpectedFileId(string fileId, string extension)
+        {
+            return !string.IsNullOrEmpty(fileId) && fileId.EndsWith(extension, StringComparison.OrdinalIgnoreCase) && fileId.Length > extension.Length;
+        }
+
+        /// <summary>A file id made of the names and the SIN (digits and letters only) with the extension; the id
+        /// given is kept when it already has that form.</summary>
+        public static string CalculateFileIdentificationNumber(string fileId, string firstName, string lastName, string sin, string extension)
+        {
+            if (IsExpectedFileId(fileId, extension))
+                return fileId;
+            var id = new System.Text.StringBuilder();
+            foreach (char c in (lastName ?? string.Empty) + (firstName ?? string.Empty) + (sin ?? string.Empty))
+                if (char.IsLetterOrDigit(c))
+                    id.Append(char.ToUpperInvariant(c));
+            return id.ToString() + extension;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the host tax engine: ProFileTL.Module.IGPServices, the host's services to a module.
+namespace ProFileTL.Module
+{
+    public partial interface IGPServices
+    {
+        void QuickBooksInvoice();
+        /// <summary>Adds the host's open files to the list.</summary>
+        void OpenFileList(ProFileTL.File.IFamilyFileList fileList);
+    }
+}
