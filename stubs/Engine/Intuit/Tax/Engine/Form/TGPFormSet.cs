@@ -5,10 +5,11 @@
 // (UTF-8, one entry a line; blank lines and lines that start with '#' are skipped):
 //
 //     <string id><TAB><text>                 the text of a string id (the mst*, ad*, mt*, fm* ids of the module)
+//     signature<TAB><signature>              the set's signature (the French set's is the module's signature id)
 //     @form<TAB><form id><TAB><unique name>   a form that GetFormIDFromUniqueName finds by its unique name
 //
 // In a text, \t \n \r \0 and \\ stand for a tab, line feed, carriage return, NUL and backslash.
-// A language set opened with a signature id must hold a text for that id, or it is refused.
+// A language set opened with a signature id must have that signature (or a text for that id), or it is refused.
 using System;
 using System.Collections.Generic;
 using System.Reflection;

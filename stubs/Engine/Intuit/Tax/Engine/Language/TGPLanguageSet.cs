@@ -1,6 +1,7 @@
 // Stand-in for the host tax engine: Intuit.Tax.Engine.Language.TGPLanguageSet, one language of a form set: its texts
 // (read from the module's embedded resource, in the plain text form described in TGPFormSet.cs) and its
-// number/date formats. The first set added to a form set is English, the second French.
+// number/date formats. The first set added to a form set is English, the second French; a text the French set
+// lacks is taken from the English one.
 using System;
 using System.IO;
 using System.Reflection;
@@ -14,11 +15,12 @@ namespace Intuit.Tax.Engine.Language
     public partial class TGPLanguageSet : IGPLanguageSet
     {
         private readonly Form.TGPFormSet FFormSet;
-        private readonly TSparseStrings FStrings = new TSparseStrings();
+        private readonly TLanguageStrings FStrings;
 
         public TGPLanguageSet(Form.TGPFormSet formSet)
         {
             FFormSet = formSet;
+            FStrings = new TLanguageStrings(formSet.GetLanguageSet(ProFileTL.FormSet.LanguageType.English)?.Strings);
             formSet.AddLanguageSet(this);
             LanguageID = formSet.GetLanguageSet(ProFileTL.FormSet.LanguageType.French) == this ? Form.TGPFormSet.FrenchLanguageID : Form.TGPFormSet.EnglishLanguageID;
             for (int i = 0; i < MapMask.Length; i++)
@@ -26,6 +28,8 @@ namespace Intuit.Tax.Engine.Language
         }
 
         public ISparseStrings Strings => FStrings;
+        /// <summary>The signature line of the resource (empty when it has none).</summary>
+        public string Signature { get; private set; } = string.Empty;
         public ushort LanguageID { get; }
         public string FormatDecimalSeparator { get; set; } = ".";
         public string FormatThousandSeparator { get; set; } = ",";
@@ -53,7 +57,9 @@ namespace Intuit.Tax.Engine.Language
                         if (line.Length == 0 || line[0] == '#')
                             continue;
                         string[] parts = line.Split(new[] { '\t' }, 3);
-                        if (parts[0] == "@form" && parts.Length == 3 && int.TryParse(parts[1], out int formID))
+                        if (parts[0] == "signature" && parts.Length == 2)
+                            Signature = parts[1];
+                        else if (parts[0] == "@form" && parts.Length == 3 && int.TryParse(parts[1], out int formID))
                             FFormSet.AddForm(formID, parts[2]);
                         else if (parts.Length >= 2 && int.TryParse(parts[0], out int id))
                             FStrings[id] = Unescape(line.Substring(parts[0].Length + 1));
@@ -62,8 +68,24 @@ namespace Intuit.Tax.Engine.Language
                     }
                 }
             }
-            if (signature != -1 && string.IsNullOrEmpty(FStrings[signature]))
+            if (signature != -1 && Signature != signature.ToString(System.Globalization.CultureInfo.InvariantCulture) && !FStrings.Contains(signature))
                 throw new InvalidDataException(string.Format("{0} is not the {1} language resource (no signature {2}).", resourcePath, prefix, signature));
+        }
+
+        private sealed class TLanguageStrings : ISparseStrings
+        {
+            private readonly System.Collections.Generic.Dictionary<int, string> FTexts = new System.Collections.Generic.Dictionary<int, string>();
+            private readonly ISparseStrings FFallback;
+
+            public TLanguageStrings(ISparseStrings fallback) => FFallback = fallback;
+
+            public string this[int id]
+            {
+                get => FTexts.TryGetValue(id, out string text) ? text : FFallback?[id] ?? string.Empty;
+                set => FTexts[id] = value;
+            }
+
+            public bool Contains(int id) => FTexts.ContainsKey(id);
         }
 
         private static string Unescape(string text)
