@@ -17,7 +17,7 @@ namespace ProFileTL.FormSet
         int GetFormIDFromUniqueName(string uniqueName);
         bool Get_GeneralOptionCheckBox(string key);
         int Get_GeneralOptionRadio(string key);
-        IGPEFILEOptions EFILEOptions { get; }
+        ProFileTL.EFILE.IGPEFILEOptions EFILEOptions { get; }
         IGPGlobalOptions GlobalOptions { get; }
         Intuit.Tax.Engine.Form.TDataStructure DataStructure { get; }
         IEnumerable<IFieldDictionaryItem> FieldDictionary { get; }

@@ -1,5 +1,5 @@
-// Stand-in for the host tax engine: ProFileTL.Options.IGPOptionValue / IGPEFILEOptions / IGPGlobalOptions and their
-// plain lists, the office options the host keeps (e-file numbers, invoice rates, preparer and company details).
+// Stand-in for the host tax engine: ProFileTL.Options.IGPOptionValue / IGPGlobalOptions and their plain lists, the
+// office options the host keeps (e-file numbers, invoice rates, preparer and company details).
 // Nothing is set until someone sets it: an option never set reads as empty, zero or false.
 using System;
 using System.Collections.Generic;
@@ -13,11 +13,6 @@ namespace ProFileTL.Options
         int AsInteger { get; set; }
         decimal AsCurrency { get; set; }
         bool AsBoolean { get; set; }
-    }
-
-    public interface IGPEFILEOptions
-    {
-        IGPOptionValue Option(OEFILEOptions option);
     }
 
     public interface IGPGlobalOptions
@@ -52,8 +47,9 @@ namespace ProFileTL.Options
         }
     }
 
-    public class TGPOptionList : IGPEFILEOptions
+    public class TGPOptionList : ProFileTL.EFILE.IGPEFILEOptions
     {
+        private readonly Dictionary<OEFILEOptions, ProFileTL.EFILE.TEFILEOption> FEFILEValues = new Dictionary<OEFILEOptions, ProFileTL.EFILE.TEFILEOption>();
         private readonly Dictionary<int, TGPOptionValue> FValues = new Dictionary<int, TGPOptionValue>();
 
         protected IGPOptionValue Value(int key)
@@ -66,14 +62,22 @@ namespace ProFileTL.Options
             return value;
         }
 
-        public IGPOptionValue Option(OEFILEOptions option) => Value((int)option);
+        public ProFileTL.EFILE.TEFILEOption Option(OEFILEOptions option)
+        {
+            if (!FEFILEValues.TryGetValue(option, out ProFileTL.EFILE.TEFILEOption value))
+            {
+                value = new ProFileTL.EFILE.TEFILEOption();
+                FEFILEValues.Add(option, value);
+            }
+            return value;
+        }
     }
 
     public class TGPGlobalOptions : TGPOptionList, IGPGlobalOptions
     {
         private readonly Dictionary<int, string> FPreparerInfo = new Dictionary<int, string>();
 
-        public IGPOptionValue Option(OGlobalOptions option) => Value(10000 + (int)option);
+        public IGPOptionValue Option(OGlobalOptions option) => Value((int)option);
 
         public string PreparerInfo(int index) => FPreparerInfo.TryGetValue(index, out string value) ? value : string.Empty;
 

@@ -40,7 +40,7 @@ namespace Intuit.Tax.Engine.Form
         /// <summary>The texts of the module's resources in the language shown.</summary>
         public ISparseStrings ResourceStrings => Strings;
 
-        public IGPEFILEOptions EFILEOptions { get; } = new TGPOptionList();
+        public ProFileTL.EFILE.IGPEFILEOptions EFILEOptions { get; } = new TGPOptionList();
         public IGPGlobalOptions GlobalOptions { get; } = new TGPGlobalOptions();
         public TDataStructure DataStructure { get; } = new TDataStructure();
 
