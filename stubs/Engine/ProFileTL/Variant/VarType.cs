@@ -1,7 +1,10 @@
-// Stand-in for the host tax engine: ProFileTL.Variant.VarType, only what the modules call.
+// Stand-in for the host tax engine: ProFileTL.Variant.VarType, the kind of value an IGPVariant holds.
 namespace ProFileTL.Variant
 {
     public enum VarType
     {
+        varEmpty,
+        varInteger,
+        varString,
     }
 }
