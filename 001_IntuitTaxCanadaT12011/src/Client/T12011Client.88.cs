@@ -3,16 +3,13 @@ using Intuit.Tax.Canada.T1.Client;
 using ProFileTL.Client;
 using ProFileTL.Group;
 using Intuit.Tax.Engine.Group;
-using ProFileTL.Constants;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Canada.T1.Constants;
 using ProFileTL.Field;
 namespace Intuit.Tax.Canada.T12011.Client
 {
-    [Serializable]
     public partial class T12011Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder
     {
         #region T1-General Section - tax calculation functions
