@@ -1,7 +1,0 @@
-// Stand-in for the host tax engine: Intuit.Tax.Engine.Collections.TCountryInformation, only what the modules call.
-namespace Intuit.Tax.Engine.Collections
-{
-    public partial class TCountryInformation
-    {
-    }
-}
