@@ -1,6 +1,7 @@
 // Stand-in for the host tax engine: Intuit.Tax.Engine.Misc.GPBinaryReader, only what the modules call.
 using System.IO;
 using System.Text;
+using ProFileTL.File;
 using ProFileTL.Misc;
 
 namespace Intuit.Tax.Engine.Misc
