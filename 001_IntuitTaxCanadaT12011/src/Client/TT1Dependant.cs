@@ -2,7 +2,6 @@ using ProFileTL.Evaluator;
 using Intuit.Tax.Engine.Client;
 using ProFileTL.Client;
 using ProFileTL.Collection;
-using ProFileTL.Constant;
 using ProFileTL.Field;
 using ProFileTL.Services;
 using Intuit.Tax.Engine.Field;
