@@ -4,6 +4,7 @@ using ProFileTL.Group;
 using ProFileTL.File;
 using ProFileTL.Client;
 using ProFileTL.Misc;
+using ProFileTL.Support;
 using ProFileTL.Snapshot;
 
 using Intuit.Tax.ProfileSupport;

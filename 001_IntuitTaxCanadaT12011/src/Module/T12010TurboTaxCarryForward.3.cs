@@ -8,6 +8,7 @@ using Intuit.Tax.Canada.T12011.CarryForward.TurboTax;
 using Intuit.Tax.Canada.T12011.Client;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Group;
+using Intuit.Tax.ProfileSupport.Client;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
 

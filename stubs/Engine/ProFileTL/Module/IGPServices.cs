@@ -6,5 +6,6 @@ namespace ProFileTL.Module
         void QuickBooksInvoice();
         /// <summary>Adds the host's open files to the list.</summary>
         void OpenFileList(ProFileTL.File.IFamilyFileList fileList);
+        System.Guid GetCurrentYearModuleGuid(ProFileTL.OModuleType moduleType);
     }
 }
