@@ -9,9 +9,9 @@ namespace Intuit.Tax.Canada.T12011.CarryForward.TurboTax
     {
         /// <summary>Reads the file; 0 when it was read, otherwise an error number.</summary>
         int Load(string fileName);
-        decimal GetFieldValue(int retType, string formName, string fieldName);
-        string GetFieldText(int retType, string formName, string fieldName);
-        /// <summary>Value of an item as a number, its text in rdata.</summary>
+        double GetFieldValue(int sp1, string sectName, string fieldName);
+        string GetFieldText(int sp1, string sectName, string fieldName);
+        /// <summary>Value of an item as a number (a date item: its date number), its text in rdata.</summary>
         decimal GetGeneralTurboTaxItem(int sp1, string sectName, string fieldName, out string rdata);
         /// <summary>A date item as a date number (days since 30 Dec 1899), 0 when empty.</summary>
         decimal GetTurboTaxDate(int sp1, string sectName, string fieldName);

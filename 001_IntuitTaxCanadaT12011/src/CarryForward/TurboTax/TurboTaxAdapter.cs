@@ -70,24 +70,25 @@ namespace Intuit.Tax.Canada.T12011.CarryForward.TurboTax
             return 0;
         }
 
-        public string GetFieldText(int retType, string formName, string fieldName)
+        public string GetFieldText(int sp1, string sectName, string fieldName)
         {
-            var items = (retType == 0 || retType == 1) ? _returns[retType] : null;
-            if (items != null && formName != null && fieldName != null && items.TryGetValue(formName, out var form) && form.TryGetValue(fieldName, out var value))
+            var items = (sp1 == 0 || sp1 == 1) ? _returns[sp1] : null;
+            if (items != null && sectName != null && fieldName != null && items.TryGetValue(sectName, out var form) && form.TryGetValue(fieldName, out var value))
                 return value;
             return string.Empty;
         }
 
-        public decimal GetFieldValue(int retType, string formName, string fieldName)
+        public double GetFieldValue(int sp1, string sectName, string fieldName)
         {
-            decimal.TryParse(GetFieldText(retType, formName, fieldName).Trim(), NumberStyles.Number, CultureInfo.InvariantCulture, out decimal value);
+            double.TryParse(GetFieldText(sp1, sectName, fieldName).Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out double value);
             return value;
         }
 
         public decimal GetGeneralTurboTaxItem(int sp1, string sectName, string fieldName, out string rdata)
         {
             rdata = GetFieldText(sp1, sectName, fieldName);
-            return GetFieldValue(sp1, sectName, fieldName);
+            decimal date = StringToDateConverter(rdata);
+            return date != 0 ? date : (decimal)GetFieldValue(sp1, sectName, fieldName);
         }
 
         public decimal GetTurboTaxDate(int sp1, string sectName, string fieldName)
