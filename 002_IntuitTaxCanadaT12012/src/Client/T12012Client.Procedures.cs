@@ -16,7 +16,6 @@ using Intuit.Tax.Canada.T1.Util;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {
-    using T12012Main = Intuit.Tax.Canada.T12012.Main.TMain;
 
     public partial class T12012Client
     {
