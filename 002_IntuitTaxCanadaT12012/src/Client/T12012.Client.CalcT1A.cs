@@ -8,7 +8,6 @@ using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.ProfileSupport.Group;
 using Intuit.Tax.ProfileSupport.Util;
 
 namespace Intuit.Tax.Canada.T12012.Client

@@ -6,7 +6,6 @@ using ProFileTL.Client;
 using ProFileTL.Util;
 using ProFileTL.Group;
 using ProFileTL.Field;
-using ProFileTL.Exceptions;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;

@@ -3,14 +3,11 @@ using System.Linq;
 using System;
 using ProFileTL.Client;
 using ProFileTL.EFILE;
-using ProFileTL.Error;
 using ProFileTL.FormSet;
-using ProFileTL.Utility;
 using ProFileTL.Field;
 using Intuit.Tax.ProfileSupport.Util;
 
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.EFile;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.EFile;

@@ -3,7 +3,6 @@ using Intuit.Tax.ProfileSupport;
 using ProFileTL;
 using ProFileTL.Client;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T12012.Forms;
 using T1Province = Intuit.Tax.ProfileSupport.Province.T1Province;
 
 namespace Intuit.Tax.Canada.T12012.Client

@@ -1,7 +1,6 @@
 using System;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.ProfileSupport.Resource;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -1,6 +1,5 @@
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Common;
 using System;
 using System.Collections;
 using ProFileTL.Client;

@@ -3,12 +3,9 @@ using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.ProfileSupport.Client;
-using Intuit.Tax.ProfileSupport.Group;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
 using Generated = Intuit.Tax.Canada.T12012.Client;
-using Intuit.Tax.ProfileSupport.Error;
 using System;
 
 using ProFileTL.Client;

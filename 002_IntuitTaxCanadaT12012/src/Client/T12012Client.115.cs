@@ -5,7 +5,6 @@ using System.Linq;
 using ProFileTL.Client;
 using ProFileTL.Field;
 
-using Intuit.Tax.Engine.Forms;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 

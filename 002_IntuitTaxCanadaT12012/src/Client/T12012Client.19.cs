@@ -6,7 +6,6 @@ namespace Intuit.Tax.Canada.T12012.Client
     using Intuit.Tax.Engine.Util;
     using Intuit.Tax.ProfileSupport.Util;
     using ProFileTL.Client;
-    using ProFileTL.Data;
     using ProFileTL.Group;
 
     /// <summary class="internal">

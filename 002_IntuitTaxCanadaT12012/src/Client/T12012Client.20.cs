@@ -6,7 +6,6 @@ using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Canada.T1.Util;
 using ProFileTL.Client;
-using ProFileTL.Forms;
 
 
 using Intuit.Tax.ProfileSupport.Util;

@@ -2,7 +2,6 @@ using ProFileTL.Client;
 using ProFileTL.Field;
 using Intuit.Tax;
 using Intuit.Tax.Canada;
-using Intuit.Tax.Canada.Client;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T12012;
 

@@ -9,7 +9,6 @@ using ProFileTL.Group;
 using Intuit.Tax.Canada.T1;
 using ProFileTL.Form;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Canada.T1.Group;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

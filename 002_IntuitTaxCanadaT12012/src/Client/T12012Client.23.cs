@@ -2,13 +2,11 @@ using System;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 using ProFileTL;
-using ProFileTL.Common;
 using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Group;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;
-using ProFileTL.Forms;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -8,7 +8,6 @@ using ProFileTL.Misc;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Misc;
-using Intuit.Tax.Engine.Exception;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T1;

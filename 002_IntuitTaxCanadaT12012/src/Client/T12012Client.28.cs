@@ -6,14 +6,12 @@ namespace Intuit.Tax.Canada.T12012.Client
   using System.Linq;
   using Intuit.Tax.Canada.T1.Client;
   using Intuit.Tax.Canada.T1.Util;
-  using Intuit.Tax.Engine.Calc;
   using Intuit.Tax.Engine.Group;
   using Intuit.Tax.Engine.Util;
   using Intuit.Tax.ProfileSupport.Util;
   using ProFileTL;
   using ProFileTL.Client;
   using ProFileTL.Group;
-  using TaxEngine;
 
   public partial class T12012Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder, IOnlineChanges
   {

@@ -1,6 +1,5 @@
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T12012.EFile;
-using Intuit.Tax.ProfileSupport.Enumeration;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;

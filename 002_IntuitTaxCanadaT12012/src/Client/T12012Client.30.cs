@@ -1,6 +1,4 @@
 using System;
-using Intuit.Tax.ProfileSupport.Client;
-using Intuit.Tax.ProfileSupport.Group;
 using Intuit.Tax.ProfileSupport.Util;
 
 namespace Intuit.Tax.Canada.T12012.Client

@@ -10,7 +10,6 @@ using Intuit.Tax.ProfileSupport.Util;
 
 using ProFileTL;
 using ProFileTL.Client;
-using ProFileTL.Common;
 using ProFileTL.Form;
 using ProFileTL.Group;
 using ProFileTL.Util;

@@ -12,7 +12,6 @@ using Intuit.Tax.Engine.Util;
 
 using Intuit.Tax.Canada.T1.Client;
 
-using Intuit.Tax.Canada.T12012.Misc;
 
 
 

@@ -7,8 +7,6 @@ using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Canada.T12012.Misc;
-using Intuit.Tax.Canada.T12012.Group;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -3,7 +3,6 @@ namespace Intuit.Tax.Canada.T12012.Client {
 	using System;
 	using T1.Client;
 	using Intuit.Tax.Engine.Misc;
-	using ProFileTL.Common;
 	using ProFileTL.Client;
 	using Intuit.Tax.ProfileSupport.Misc;
 	using Intuit.Tax.ProfileSupport.Util;

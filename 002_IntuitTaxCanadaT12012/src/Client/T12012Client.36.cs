@@ -3,7 +3,6 @@ using Intuit.Tax.Canada.T12012;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Engine.Calc;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport;
@@ -12,7 +11,6 @@ using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Group;
-using TaxEngine;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

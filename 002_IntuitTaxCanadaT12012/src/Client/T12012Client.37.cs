@@ -1,5 +1,4 @@
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T12012.Misc;
 
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
@@ -9,7 +8,6 @@ using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 
 using ProFileTL.Client;
-using ProFileTL.Error;
 using ProFileTL.Field;
 using ProFileTL.Group;
 

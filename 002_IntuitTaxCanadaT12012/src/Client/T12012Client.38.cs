@@ -3,17 +3,12 @@ using System.Collections.Generic;
 using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Group;
-using ProFileTL.Services;
 using Intuit.Tax.Engine.Group;
-using static Intuit.Tax.Engine.Util.TaxInfoUtil;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
-using static Intuit.Tax.ProfileSupport.Util.ArrayUtil;
 using static Intuit.Tax.ProfileSupport.Util.MathUtil;
-using static Intuit.Tax.ProfileSupport.Util.StringUtil;
-using Intuit.Tax.Canada.T1.Group;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

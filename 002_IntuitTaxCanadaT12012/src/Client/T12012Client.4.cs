@@ -3,9 +3,7 @@ using System.Collections;
 using System.Linq;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Forms;
 using Intuit.Tax.Canada.T12012.EFile;
-using Intuit.Tax.Canada.T12012.Forms;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Collections;
 using Intuit.Tax.Engine.EFile;
@@ -16,18 +14,15 @@ using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Module;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Province;
-using ClientQCProfile = Intuit.Tax.Canada.T1.Client.QCProfile;
 using EFILE = ProFileTL.EFILE;
 using ISingleGroup = ProFileTL.Group.ISingleGroup;
 using StrUtil = Intuit.Tax.ProfileSupport.Util.StrUtil;
 using Validate = Intuit.Tax.Engine.Util.Validate;
-using GroupData = Intuit.Tax.Canada.T12012.Client.PropertyCache.GroupData;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Language;
-using THelp = Intuit.Tax.Canada.T12012.Forms.THelp;
 using Intuit.Tax.ProfileSupport;
 
 namespace Intuit.Tax.Canada.T12012.Client

@@ -8,7 +8,6 @@ using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
 using ProFileTL.Group;
-using ProFileTL.Utility;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -1,14 +1,10 @@
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Group;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.ProfileSupport.Group;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
 using ProFileTL.Group;
 using ProFileTL.Util;
-using MetaData=Intuit.Tax.ProfileSupport.MetaData;
-using Data = Intuit.Tax.Engine.Data;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Engine.Group;
 

@@ -6,7 +6,6 @@ using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using ProFileTL.Util;
-using StringStructElement = System.Collections.Generic.KeyValuePair<string, Intuit.Tax.Engine.Attribute.TAttributeAttribute>;
 using System.Collections;
 using System.Collections.Generic;
 using ProFileTL.Client;

@@ -7,7 +7,6 @@ using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.Engine.Calc;
 using Intuit.Tax.Engine.Util;
 using System.Xml.Serialization;
 using System.Data.Odbc;

@@ -8,7 +8,6 @@ using ProFileTL.Field;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Province;
-using Intuit.Tax.ProfileSupport.Resource;
 using Intuit.Tax.ProfileSupport.Util;
 
 namespace Intuit.Tax.Canada.T12012.Client

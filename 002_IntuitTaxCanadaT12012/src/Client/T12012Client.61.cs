@@ -1,7 +1,6 @@
 using System;
 
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.Engine.Exception;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;

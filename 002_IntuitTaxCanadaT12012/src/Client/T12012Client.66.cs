@@ -7,7 +7,6 @@ using Intuit.Tax.Engine.Group;
 using System.Xml.Xsl;
 using System.Xml.Schema;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.Calc;
 using Intuit.Tax.Canada.T12012;
 using Intuit.Tax.Canada.T1.Client;
 

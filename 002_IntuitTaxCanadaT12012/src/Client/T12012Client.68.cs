@@ -8,8 +8,6 @@ namespace Intuit.Tax.Canada.T12012.Client{
 	using Intuit.Tax.ProfileSupport;
 	using Intuit.Tax.ProfileSupport.Util;
 
-	using Parameters= Intuit.Tax.Engine.Engine.Parameters;
-	using FormsSet= Intuit.Tax.Engine.Engine.TTaxFormSet;
 
     using IGPClient = ProFileTL.Client.IGPClient;
 

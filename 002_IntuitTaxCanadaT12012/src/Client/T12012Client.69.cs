@@ -5,9 +5,7 @@ using ProFileTL;
 using ProFileTL.Group;
 using ProFileTL.Options;
 using ProFileTL.Client;
-using ProFileTL.Forms;
 using ProFileTL.Module;
-using ProFileTL.Support;
 
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;

@@ -1,6 +1,5 @@
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Constants;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using ProFileTL.Field;

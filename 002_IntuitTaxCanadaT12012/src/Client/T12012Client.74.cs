@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Intuit.Tax.Engine;
-using ProFileTL.Data;
-using ProFileTL.Services;
 using ProFileTL.Client;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Engine.Group;

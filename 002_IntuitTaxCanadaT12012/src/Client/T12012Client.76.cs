@@ -13,7 +13,6 @@ using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Group;
 
-using ProFileTL.Support;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

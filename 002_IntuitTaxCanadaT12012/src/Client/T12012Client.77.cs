@@ -7,7 +7,6 @@ using System.Xml.Linq;
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Support;
 using Intuit.Tax.Engine.Calculator;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
@@ -15,8 +14,6 @@ using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.Canada.T12012.Module;
-using TP1Client = Intuit.Tax.Canada.TP1.Client.TP1Client;
-using T12009ClientModule = Intuit.Tax.Canada.T1.Module.T1ClientModuleBase;
 
 using ProFileTL.Snapshot;
 using ProFileTL.FormSet;
@@ -29,9 +26,7 @@ using MiscClasses = ProFileTL.Misc;
 using Variants = ProFileTL.Variant;
 
 using Intuit.Tax.Engine.File;
-using Intuit.Tax.Engine.OnePay;
 using Intuit.Tax.Engine.Client;
-using Intuit.Tax.ProfileSupport.Form;
 using ProFileTL.Collection;
 using System.Linq;
 #endregion

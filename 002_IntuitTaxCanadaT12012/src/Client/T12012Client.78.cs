@@ -4,7 +4,6 @@ using System.Collections;
 using System.Xml.XPath;
 using ProFileTL;
 using ProFileTL.Client;
-using ProFileTL.Audit;
 using ProFileTL.Field;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Engine.Group;

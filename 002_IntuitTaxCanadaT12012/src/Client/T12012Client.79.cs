@@ -9,7 +9,6 @@ using Intuit.Tax.Engine.File;
 using System.Xml.Linq;
 using Intuit.Tax.Canada.T12012.EFile;
 using Intuit.Tax.Engine.Client;
-using ProFileTL.Exceptions;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 

@@ -2,7 +2,6 @@ using Intuit.Tax.Canada.T1.Client;
 
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.ProfileSupport.Client;
 
 using ProFileTL.Group;
 using ProFileTL.Util;

@@ -4,7 +4,6 @@ using ProFileTL.Field;
 using ProFileTL.Group;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T1.Client;
-using Intuit.Tax.Canada.T1.Form;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;

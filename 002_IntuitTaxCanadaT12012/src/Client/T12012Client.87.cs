@@ -3,7 +3,6 @@ using System.Security.Permissions;
 
 using Intuit.Tax.Engine.Group;
 using ProFileTL.Client;
-using ProFileTL.Constants;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Engine.Client;

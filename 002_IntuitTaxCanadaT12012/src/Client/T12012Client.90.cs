@@ -7,7 +7,6 @@ using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.File;
 using ProFileTL.Group;
-using ProFileTL.Interface;
 using ProFileTL.Util;
 
 namespace Intuit.Tax.Canada.T12012.Client

@@ -6,10 +6,8 @@ using Intuit.Tax.Canada.T1.Client;
 
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Form;
-using Intuit.Tax.Engine.Data;
 using Intuit.Tax.Engine.Field;
 using Intuit.Tax.Engine.Util;
-using Intuit.Tax.Engine.Forms;
 using ProFileTL.Form;
 using ProFileTL.Util;
 

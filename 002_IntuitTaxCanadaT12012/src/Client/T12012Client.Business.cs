@@ -2,7 +2,6 @@ using System;
 using ProFileTL;
 using ProFileTL.Field;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.Engine.Calc;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Canada.T1;

@@ -5,8 +5,6 @@ namespace Intuit.Tax.Canada.T12012.Client
   using Intuit.Tax.Canada.T1.Util;
   using Intuit.Tax.Engine.Form;
   using Intuit.Tax.Engine.Group;
-  using Intuit.Tax.Engine.Interface;
-  using Intuit.Tax.Engine.Logic;
   using Intuit.Tax.Engine.Util;
   using Intuit.Tax.ProfileSupport.Util;
   using ProFileTL;

@@ -1,11 +1,9 @@
 using System;
-using System.Web.UI;
 using System.Xml.XPath;
 using System.Data.SqlClient;
 using System.Data.Common;
 
 using Intuit.Tax.Canada.T1;
-using Intuit.Tax.Canada.T1.Form;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 
@@ -15,7 +13,6 @@ using Intuit.Tax.ProfileSupport.Util;
 
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Collections;
-using Intuit.Tax.Engine.Support;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 

@@ -6,7 +6,6 @@ using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using ProFileTL.Common;
 using ProFileTL.Field;
 using ProFileTL.Group;
 

@@ -17,7 +17,6 @@ using ProFileTL.Language;
 using ProFileTL.Client;
 using ProFileTL.Module;
 
-using Intuit.Tax.ProfileSupport.Client;
 using Intuit.Tax.ProfileSupport.Util;
 
 #endregion

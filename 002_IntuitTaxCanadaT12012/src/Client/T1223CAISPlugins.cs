@@ -18,8 +18,6 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Collections;
 
-using Intuit.Tax.ProfileSupport.Client;
-using Intuit.Tax.ProfileSupport.Language;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 

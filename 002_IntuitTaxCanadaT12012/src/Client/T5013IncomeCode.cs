@@ -10,7 +10,6 @@ using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Collections;
 using ProFileTL.Language;
 using Intuit.Tax.Canada.T12012.Client;
-using Intuit.Tax.Client;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

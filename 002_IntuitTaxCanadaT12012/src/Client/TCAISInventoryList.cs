@@ -13,7 +13,6 @@ using ProFileTL.FormSet;
 using ProFileTL.Collection;
 using ProFileTL.Language;
 using ProFileTL.Client;
-using Intuit.Tax.ProfileSupport.Client;
 
 #endregion
 

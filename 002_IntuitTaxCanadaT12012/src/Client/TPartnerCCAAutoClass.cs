@@ -15,7 +15,6 @@ using ProFileTL.Module;
 using ProFileTL.Collection;
 using ProFileTL.Client;
 
-using Intuit.Tax.ProfileSupport.Client;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Province;
 

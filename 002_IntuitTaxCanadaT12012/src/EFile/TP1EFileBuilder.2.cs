@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Linq;
 using Intuit.Tax.Canada.T12012.Client;
-using Intuit.Tax.Canada.T12012.Forms;
 using Intuit.Tax.Engine.EFile;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;

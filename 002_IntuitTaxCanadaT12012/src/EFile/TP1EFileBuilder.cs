@@ -5,7 +5,6 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T12012.Client;
 using Intuit.Tax.Engine.Client;
-using Intuit.Tax.Canada.T1.EFile;
 using Intuit.Tax.Canada.T1.Util;
 
 namespace Intuit.Tax.Canada.T12012.EFile

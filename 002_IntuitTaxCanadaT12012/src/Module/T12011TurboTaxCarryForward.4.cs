@@ -1,7 +1,7 @@
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T12012.Client;
-using Intuit.Tax.Canada.T12012.CarryForward.TurboTax;
+using Intuit.Tax.Canada.T12011.CarryForward.TurboTax;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Group;

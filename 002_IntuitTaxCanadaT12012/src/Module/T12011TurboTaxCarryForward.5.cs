@@ -11,12 +11,10 @@ using ProFileTL.Field;
 using ProFileTL.Util;
 using Intuit.Tax.Canada.T1.Module;
 using Intuit.Tax.Canada.T12012.Client;
-using Intuit.Tax.Canada.T12012.Group;
 using Intuit.Tax.Canada.T12012.Module;
-using TaxAppState = Intuit.Tax.Canada.T12012.Module.TaxAppState;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Canada.T12012.CarryForward.TurboTax;
+using Intuit.Tax.Canada.T12011.CarryForward.TurboTax;
 
 namespace Intuit.Tax.Canada.T12012.Module
 {

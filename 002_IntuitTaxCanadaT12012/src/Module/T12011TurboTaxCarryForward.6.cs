@@ -9,7 +9,7 @@ namespace Intuit.Tax.Canada.T12012.Module
     using Intuit.Tax.Canada.T1.Module;
     using Intuit.Tax.ProfileSupport.Util;
     using Intuit.Tax.Engine.Group;
-    using Intuit.Tax.Canada.T12012.CarryForward.TurboTax;
+    using Intuit.Tax.Canada.T12011.CarryForward.TurboTax;
 
     /// <summary>
     /// Turbotax Carry forward module

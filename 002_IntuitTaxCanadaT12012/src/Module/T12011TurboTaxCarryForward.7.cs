@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Runtime.InteropServices;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T12012;
-using Intuit.Tax.Canada.T12012.CarryForward.TurboTax;
+using Intuit.Tax.Canada.T12011.CarryForward.TurboTax;
 using Intuit.Tax.Canada.T12012.Client;
 using Intuit.Tax.Canada.T12012.File;
 using Intuit.Tax.Canada.T1.Client;
@@ -19,7 +19,6 @@ using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.File;
-using ProFileTL.Interface;
 using ProFileTL.Manifest;
 using ProFileTL.Module;
 

@@ -3,11 +3,9 @@ using System.Linq;
 using System.Reflection;
 using System.IO;
 using ProFileTL;
-using ProFileTL.Constant;
 using ProFileTL.Field;
 using ProFileTL.File;
 
-using Intuit.Tax.ProfileSupport.Client;
 using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Client;
@@ -15,12 +13,10 @@ using Intuit.Tax.Engine.Module;
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.ProfileSupport.Resource;
 using Intuit.Tax.ProfileSupport.Province;
-using Intuit.Tax.ProfileSupport.Language;
 using Intuit.Tax.Canada.T12012.Client;
 using Intuit.Tax.Canada.T12012.File;
-using Intuit.Tax.Canada.T12012.CarryForward.TurboTax;
+using Intuit.Tax.Canada.T12011.CarryForward.TurboTax;
 using Intuit.Tax.Canada.T1.Module;
 using Intuit.Tax.Canada.T1.Util;
 

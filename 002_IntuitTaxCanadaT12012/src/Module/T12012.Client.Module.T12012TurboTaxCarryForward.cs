@@ -9,7 +9,7 @@ using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Group;
 
 using Intuit.Tax.Canada.T12012.Client;
-using Intuit.Tax.Canada.T12012.CarryForward.TurboTax;
+using Intuit.Tax.Canada.T12011.CarryForward.TurboTax;
 using Intuit.Tax.Canada.T1.Module;
 using Intuit.Tax.Canada.T1.Util;
 
