@@ -16,7 +16,6 @@ namespace Intuit.Tax.Canada.T12012.Client {
 	/// <summary>
 	/// T12012Client Class
 	/// </summary>
-	[Serializable()]
 	public partial class T12012Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder, IOnlineChanges {
 		public static void CalcTP1TaxableIncomePart2(T12012Client T1Client, T12012Client T1Spouse) {
 			if (T1Client.TP1Calc.B[2] > 0) {

@@ -14,7 +14,6 @@ using ProFileTL.Group;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {
-	[Serializable]
 	public partial class T12012Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder, IOnlineChanges
 	{
 		/// <summary>

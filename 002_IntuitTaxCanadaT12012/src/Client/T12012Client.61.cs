@@ -9,7 +9,6 @@ using ProFileTL.Client;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {
-	[Serializable]
 	public partial class T12012Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch,
 	   IGPClientTP1XMLBuilder, IOnlineChanges
 	{

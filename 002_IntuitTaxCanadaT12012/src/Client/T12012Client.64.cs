@@ -12,15 +12,8 @@ namespace Intuit.Tax.Canada.T12012.Client
 {
     public partial class T12012Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder, IOnlineChanges
     {
-        /// <summary>
-        /// Static and shared by every client instance. It must be assigned before CalcTPF1W runs,
-        /// because the tax-year tests read TaxYear from it.
-        /// </summary>
-        public static TaxConstantsBase TaxConstants;
-
         public TSingleGroup LMU3D;
         public TSingleGroup MR69;
-        public TSingleGroup T1Info;
         public TExpandingGroup T2203Income;
         public TSingleGroup TP1;
         public TSingleGroup TP1Calc;

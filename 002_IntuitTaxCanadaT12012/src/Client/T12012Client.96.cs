@@ -21,7 +21,6 @@ namespace Intuit.Tax.Canada.T12012.Client
     {
         #region PUBLIC_FIELDS
 
-        public TSingleGroup T1 = null;
 
         #endregion
         #region PUBLIC_METHODS

@@ -19,8 +19,7 @@ namespace Intuit.Tax.Canada.T12012.Module
     /// _adapter by form name and field name, and the Quebec parts run only when the return's
     /// TP1License is set.
     /// </summary>
-    [global::System.Serializable]
-    public class T12011TurboTaxCarryForward : T1.Module.TT1CarryForwardModule
+    public partial class T12011TurboTaxCarryForward : T1.Module.TT1CarryForwardModule
     {
         /// <summary>
         /// Every read passes retType through unchanged. Numeric reads go through Convert.ToDecimal,
