@@ -79,9 +79,9 @@ namespace Intuit.Tax.Canada.T12012.Client
         {
             TSingleGroup T1013 = client.T1013;
 
-            int accessValue = client.GPFormSet.Get_GeneralOptionRadio((int)Intuit.Tax.Canada.T12012.Module.T12012Module.T1013AuthorizationTypeKey);
-            int representativeTypeValue = client.GPFormSet.Get_GeneralOptionRadio((int)Intuit.Tax.Canada.T12012.Module.T12012Module.T1013RepresentativeKey);
-            byte IsLevel2Dictated = Convert.ToByte(client.GPFormSet.Get_GeneralOptionCheckBox((int)Intuit.Tax.Canada.T12012.Module.T12012Module.T1013Level2AuthorizationKey));
+            int accessValue = client.GPFormSet.Get_GeneralOptionRadio(Intuit.Tax.Canada.T12012.Module.T12012Module.T1013AuthorizationTypeKey);
+            int representativeTypeValue = client.GPFormSet.Get_GeneralOptionRadio(Intuit.Tax.Canada.T12012.Module.T12012Module.T1013RepresentativeKey);
+            byte IsLevel2Dictated = Convert.ToByte(client.GPFormSet.Get_GeneralOptionCheckBox(Intuit.Tax.Canada.T12012.Module.T12012Module.T1013Level2AuthorizationKey));
 
             //business logic
             CalcT1013_SetUpParts(T1013, accessValue, representativeTypeValue);
@@ -375,7 +375,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         {
             TSingleGroup T1013 = client.T1013;
 
-            int representative = client.GPFormSet.Get_GeneralOptionRadio((int)Intuit.Tax.Canada.T12012.Module.T12012Module.T1013RepresentativeKey);
+            int representative = client.GPFormSet.Get_GeneralOptionRadio(Intuit.Tax.Canada.T12012.Module.T12012Module.T1013RepresentativeKey);
 
             // Only the first of fields 12, 13 and 1 whose flags carry fvBlank is reconciled. Each
             // branch zeroes whichever of 12 and 13 it did not choose, so afterwards at most one
