@@ -1,4 +1,5 @@
 using Intuit.Tax.Engine.Misc;
+using Intuit.Tax.Canada.T12011.Client;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -1,4 +1,5 @@
 using System;
+using Intuit.Tax.Canada.T12011.Client;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

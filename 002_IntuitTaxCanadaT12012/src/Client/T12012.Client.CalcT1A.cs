@@ -9,6 +9,7 @@ using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
+using Intuit.Tax.Canada.T12011.Client;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -14,6 +14,7 @@ using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Misc;
+using Intuit.Tax.Canada.T12011.Client;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -8,6 +8,7 @@ namespace Intuit.Tax.Canada.T12012.Client
     using ProFileTL.Client;
     using ProFileTL.Field;
     using Intuit.Tax.Canada.T1.Client;
+    using Intuit.Tax.Canada.T12011.Client;
 
     /// <summary>
     /// Summary description for T12012Client.

@@ -7,6 +7,7 @@ using ProFileTL.Client;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
+using Intuit.Tax.Canada.T12011.Client;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -11,6 +11,7 @@ using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Util;
 using ProFileTL.Group;
 using ProFileTL.Field;
+using Intuit.Tax.Canada.T12011.Client;
 
 
 namespace Intuit.Tax.Canada.T12012.Client {

@@ -8,6 +8,7 @@ namespace Intuit.Tax.Canada.T12012.Client
     using ProFileTL.Client;
     using ProFileTL.Group;
     using System;
+    using Intuit.Tax.Canada.T12011.Client;
 
     #endregion
 

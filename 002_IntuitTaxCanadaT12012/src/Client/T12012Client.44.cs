@@ -6,6 +6,7 @@ namespace Intuit.Tax.Canada.T12012.Client
    using ProfileSupport.Province;
    using T1.Client;
    using System.Collections.Generic;
+   using Intuit.Tax.Canada.T12011.Client;
 
    public partial class T12012Client : T1Client, ProFileTL.Client.IGPClient, ProFileTL.Client.IGPClientTaxConstants, ProFileTL.Client.IGPClient4, ProFileTL.Client.IGPClient2, ProFileTL.Client.IClientT1013Batch, ProFileTL.Client.IGPClientTP1XMLBuilder, ProFileTL.Client.IOnlineChanges
    {

@@ -8,6 +8,7 @@ using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Field;
 using ProFileTL.Group;
 using ProFileTL.Client;
+using Intuit.Tax.Canada.T12011.Client;
 using Province = Intuit.Tax.ProfileSupport.Province;
 
 namespace Intuit.Tax.Canada.T12012.Client

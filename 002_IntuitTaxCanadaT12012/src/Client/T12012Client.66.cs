@@ -9,6 +9,7 @@ using System.Xml.Schema;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Canada.T12012;
 using Intuit.Tax.Canada.T1.Client;
+using Intuit.Tax.Canada.T12011.Client;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -11,6 +11,7 @@ using Intuit.Tax.Canada.T12012.EFile;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
+using Intuit.Tax.Canada.T12011.Client;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -12,6 +12,7 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
+using Intuit.Tax.Canada.T12011.Client;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

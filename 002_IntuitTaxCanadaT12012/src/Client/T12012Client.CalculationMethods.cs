@@ -1,4 +1,5 @@
 using System;
+using Intuit.Tax.Canada.T12011.Client;
 using Util = Intuit.Tax.ProfileSupport.Util;
 
 namespace Intuit.Tax.Canada.T12012.Client
