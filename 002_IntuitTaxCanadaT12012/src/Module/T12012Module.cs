@@ -158,6 +158,11 @@ public class T12012Module : T1Module
         return newFile;
     }
 
+    public override void RegisterPlugIns()
+    {
+        T12012Attachments.RegisterPlugIns(this);
+    }
+
     public override ProFileTL.Client.ITaxConstants GetCurrentYearTaxConstants()
     {
         return TaxYearConstants.CurrentYearTaxConstants;
