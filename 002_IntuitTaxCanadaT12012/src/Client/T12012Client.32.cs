@@ -11,6 +11,7 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 
 using Intuit.Tax.Canada.T1.Client;
+using Intuit.Tax.Canada.T12012.Misc;
 
 
 

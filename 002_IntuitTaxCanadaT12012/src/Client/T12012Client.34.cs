@@ -7,6 +7,7 @@ using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T1.Util;
+using Intuit.Tax.Canada.T12012.Misc;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

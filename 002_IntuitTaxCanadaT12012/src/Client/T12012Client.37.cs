@@ -1,4 +1,5 @@
 using Intuit.Tax.Canada.T1.Client;
+using Intuit.Tax.Canada.T12012.Misc;
 
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;

@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Linq;
 using Intuit.Tax.ProfileSupport.Util;
+using Intuit.Tax.Canada.T12012.Misc;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {
