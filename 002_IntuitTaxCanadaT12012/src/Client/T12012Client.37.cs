@@ -9,7 +9,6 @@ using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 
 using ProFileTL.Client;
-using ProFileTL.Error;
 using ProFileTL.Field;
 using ProFileTL.Group;
 
