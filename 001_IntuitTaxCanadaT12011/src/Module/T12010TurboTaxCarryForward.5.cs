@@ -6,7 +6,6 @@ using Intuit.Tax.Canada.T12011.CarryForward.TurboTax;
 using Intuit.Tax.Canada.T12011.Client;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Canada.T12011.Util;
 using Intuit.Tax.Canada.T1.Module;
 using Intuit.Tax.Engine;
 using Intuit.Tax.ProfileSupport.Misc;
@@ -21,8 +20,7 @@ namespace Intuit.Tax.Canada.T12011.Module
     /// _adapter, into a new T12011Client return. Each target field is set from one source field, or
     /// from a sum, difference or clamp of several.
     /// </summary>
-    [Serializable]
-    public class T12010TurboTaxCarryForward : TT1CarryForwardModule
+    public partial class T12010TurboTaxCarryForward : TT1CarryForwardModule
     {
         /// <summary>
         /// Fills curRet in a fixed order. Several later steps read values that earlier steps wrote

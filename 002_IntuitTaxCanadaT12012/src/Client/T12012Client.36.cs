@@ -3,7 +3,6 @@ using Intuit.Tax.Canada.T12012;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
-using Intuit.Tax.Engine.Calc;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport;
@@ -12,11 +11,9 @@ using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Group;
-using TaxEngine;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {
-	[Serializable]
 	public partial class T12012Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder, IOnlineChanges
 	{
 		/// <summary>
