@@ -15,7 +15,6 @@ using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Support;
 
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T12011.Client;

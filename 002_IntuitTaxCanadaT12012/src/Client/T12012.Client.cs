@@ -6,7 +6,6 @@ using ProFileTL.Client;
 using ProFileTL.Util;
 using ProFileTL.Group;
 using ProFileTL.Field;
-using ProFileTL.Exceptions;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
@@ -15,6 +14,7 @@ using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Misc;
+using Intuit.Tax.Canada.T12011.Client;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

@@ -8,7 +8,6 @@ using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T12012.Misc;
-using Intuit.Tax.Canada.T12012.Group;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {
