@@ -682,7 +682,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         {
             public List<TBusinessIncomeType> incomes;
 
-            public TBusinessIncomeSet(TBusinessIncomeType[] businessIncomeList)
+            public TBusinessIncomeSet(params TBusinessIncomeType[] businessIncomeList)
             {
                 this.incomes = new List<TBusinessIncomeType>(businessIncomeList);
             }

@@ -34,8 +34,8 @@ namespace Intuit.Tax.Canada.T12011.Client
         {
             // Both the description list and the code list are chosen by the province held in byte
             // 1, so a province change switches the lookup tables.
-            TLineList List = T12011.T12011CAISAttachments.GetCAISDistrictDescriptionList(T1Client.GPFormSet, (T1Province)aT1163.B[01]);
-            TCAISDistrictCodeList DistrictCodes = T12011.T12011CAISAttachments.GetCAISDistrictCodeList((T1Province)aT1163.B[01]);
+            TLineList List = T12011CAISAttachments.GetCAISDistrictDescriptionList(T1Client.GPFormSet, (T1Province)aT1163.B[01]);
+            TCAISDistrictCodeList DistrictCodes = T12011CAISAttachments.GetCAISDistrictCodeList((T1Province)aT1163.B[01]);
             global::ProFileTL.Collection.ISparseStrings res = T1Client.ResourceStrings; int Index = 0;
             bool Descriptive = false;
             if ((aT1163.SF[20] & STS.INP) != 0)

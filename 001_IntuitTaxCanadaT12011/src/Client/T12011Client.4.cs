@@ -77,8 +77,8 @@ namespace Intuit.Tax.Canada.T12011.Client
                 if (TaxConstants == null)
                 {
                     TaxConstants = client.T1Info.B[(int)TTIInfo.iaNextYear] != 0
-                        ? (TaxYearConstants) TaxYearConstants.NextYearTaxConstants
-                        : (TaxYearConstants) TaxYearConstants.CurrentYearTaxConstants;
+                        ? (TaxConstantsBase) TaxYearConstants.NextYearTaxConstants
+                        : (TaxConstantsBase) TaxYearConstants.CurrentYearTaxConstants;
                 }
 
                 // Item 105 is cleared and the suffix is copied into item 104 before CreateDCN
