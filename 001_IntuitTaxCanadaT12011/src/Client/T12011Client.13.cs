@@ -9,6 +9,7 @@ using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Group;
+using ProFileTL.Support;
 using ProFileTL.Util;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;

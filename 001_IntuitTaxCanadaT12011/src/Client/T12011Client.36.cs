@@ -8,6 +8,7 @@ using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1.Util;
 
 using ProFileTL.Client;
+using ProFileTL.Support;
 namespace Intuit.Tax.Canada.T12011.Client
 {
   public partial class T12011Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder

@@ -5,6 +5,7 @@ using ProFileTL;
 using ProFileTL.Field;
 using ProFileTL.Group;
 using ProFileTL.Client;
+using ProFileTL.Support;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;

@@ -6,6 +6,7 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL;
+using ProFileTL.Audit;
 using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Language;

@@ -6,6 +6,7 @@ using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Engine.Group;
 using ProFileTL.Field;
+using ProFileTL.Audit;
 using ProFileTL.Evaluator;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Util;

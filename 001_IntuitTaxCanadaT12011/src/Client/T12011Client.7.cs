@@ -14,6 +14,7 @@ using Intuit.Tax.Canada.T1.Util;
 using ProFileTL;
 using ProFileTL.Group;
 using ProFileTL.Field;
+using ProFileTL.Audit;
 using ProFileTL.Options;
 using ProFileTL.Form;
 using ProFileTL.Module;

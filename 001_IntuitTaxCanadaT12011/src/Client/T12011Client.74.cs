@@ -4,6 +4,7 @@ using Intuit.Tax.Engine.Group;
 using ProFileTL.Client;
 using ProFileTL.Group;
 using Intuit.Tax.ProfileSupport.Util;
+using Intuit.Tax.ProfileSupport.Client;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

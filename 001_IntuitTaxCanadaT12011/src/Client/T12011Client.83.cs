@@ -3,6 +3,7 @@ namespace Intuit.Tax.Canada.T12011.Client
   using System;
 
   using ProFileTL;
+  using ProFileTL.Audit;
   using ProFileTL.Field;
   using ProFileTL.Module;
 

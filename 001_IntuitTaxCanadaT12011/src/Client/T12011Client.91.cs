@@ -4,6 +4,7 @@ using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine;
+using Intuit.Tax.ProfileSupport.Client;
 using ProFileTL.Client;
 
 namespace Intuit.Tax.Canada.T12011.Client

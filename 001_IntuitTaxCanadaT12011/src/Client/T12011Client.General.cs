@@ -6,6 +6,7 @@ using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Form;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
+using ProFileTL.Support;
 using System.Timers;
 using System.Runtime.Remoting;
 namespace Intuit.Tax.Canada.T12011.Client {

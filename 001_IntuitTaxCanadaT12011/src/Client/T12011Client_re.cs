@@ -10,6 +10,7 @@ using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Util;
+using Intuit.Tax.ProfileSupport.Client;
 namespace Intuit.Tax.Canada.T12011.Client
 {
     public partial class T12011Client : Intuit.Tax.Canada.T1.Client.T1Client, ProFileTL.Client.IGPClient, ProFileTL.Client.IGPClientTaxConstants, ProFileTL.Client.IGPClient4, ProFileTL.Client.IGPClient2, ProFileTL.Client.IClientT1013Batch, ProFileTL.Client.IGPClientTP1XMLBuilder
