@@ -200,6 +200,11 @@ namespace Intuit.Tax.Canada.T12011.Client
 			return 7;
 		}
 
+		/// <summary>
+		/// The province abbreviations by province number, as the e-file records write them.
+		/// </summary>
+		public static readonly string[] ProvinceAbbreviations = EFileUtils.T1Post2001ProvinceAbbreviations;
+
 		public T1Province CalcProvince(T12011Client clientReturn)
 		{
 			IFieldDictionaryItem fieldDictionaryItem = GPFormSet.FindFieldDictionaryItem(TGPClient.GetFieldCode(T1EFILE.GroupID, 0, 0, 20, FieldData.Enumerated));
