@@ -344,7 +344,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             TSingleGroup limit = T1Client.T1RRSPLimit;
             limit[1] = MathUtil.CFindPos(T1Client.T1RRSPDeduction[0] - T1Client.T1[104]);
             limit[2] = T1Client.T1.NCSum(20, 22, 30, 31, 38, 40, 42, 44, 46) + T1Client.T1[34] - T1Client.T1[112] - T1Client.T1[115];
-            limit[3] = MathUtil.CFindMin(MathUtil.CDollar(MathUtil.CFindPos(limit[2]) * 0.18M), TaxConstants.RC269PurchaseLimit);
+            limit[3] = MathUtil.CFindMin(MathUtil.CDollar(MathUtil.CFindPos(limit[2]) * 0.18M), TaxConstants.RRSPDeductionLimitNextYear);
             limit[4] = T1Client.T1[102];
             limit[48] = MathUtil.CFindPos(limit[1] + limit[3] - limit[4]);
         }
@@ -428,20 +428,22 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
         /// <summary>
-        /// A spouse who files separately: the spouse's net income (T1Info 2) as entered is used.
+        /// A spouse who files separately: Schedule 2 takes the spouse's net income as entered
+        /// (T1Info 2), with no deductions of the spouse's own on this return.
         /// </summary>
         public static void UncoupledSpouseNetBeforeCC(T12011Client T1Client)
         {
-            T1Client.T1Info[8] = MathUtil.CFindPos(T1Client.T1Info[2] - T1Client.Schedule2[52]);
+            T1Client.Schedule2[8] = T1Client.T1Info[2];
+            T1Client.Schedule2[12] = T1Client.Schedule2[8];
         }
 
         /// <summary>
-        /// A spouse who files separately: Schedule 2 takes this return's net income and the spouse's.
+        /// A spouse who files separately: the spouse's net income (13, 15) and birth date (30).
         /// </summary>
         public static void UnCoupledSpouseNetAfterCC(T12011Client T1Client)
         {
-            T1Client.Schedule2[9] = T1Client.T1[119];
-            T1Client.Schedule2[30] = T1Client.T1[5];
+            StructUtil.Assign2Values(T1Client.Schedule2, 13, T1Client.Schedule2, 15, MathUtil.CFindPos(T1Client.Schedule2[8]));
+            T1Client.Schedule2[30] = T1Client.T1Info[1];
         }
 
         #endregion
@@ -565,9 +567,9 @@ namespace Intuit.Tax.Canada.T12011.Client
             s1[126] = s1.NCSum(122, 123, 27, 125);
             s1[127] = MathUtil.CFindPos(s1[32] - s1[126]);
 
-            // Minimum tax: the rate on taxable income above the basic exemption, less the
-            // credits; any excess over basic federal tax is added.
-            decimal minimumTax = MathUtil.CFindPos(MathUtil.CDollar(MathUtil.CFindPos(T1Client.T1[133] - TaxConstants.T691AMTBasicExemption) * TaxConstants.NonRefundableTaxCreditPercentage) - s1[120]);
+            // Minimum tax: the lowest federal rate on taxable income above the basic exemption,
+            // less the credits; any excess over basic federal tax is added.
+            decimal minimumTax = MathUtil.CFindPos(MathUtil.CDollar(MathUtil.CMulDiv(MathUtil.CFindPos(T1Client.T1[133] - TaxConstants.T691AMTBasicExemption), rates[0], 100)) - s1[120]);
             T1Client.T691[122] = MathUtil.CFindPos(minimumTax - s1[15]);
 
             s1[129] = s1[127] + s1[141] + s1[128] + T1Client.T691[122];
@@ -698,14 +700,12 @@ namespace Intuit.Tax.Canada.T12011.Client
         #region E-file and audit
 
         /// <summary>
-        /// The e-file exclusions that follow from the return: a return without a SIN or a birth
-        /// date (1010), a non-resident (1011) and a deceased person (1012).
+        /// The e-file exclusion that follows from the return itself: a non-resident's return
+        /// (code 1011) cannot be filed electronically.
         /// </summary>
         public static void CalcEFILEFields(T12011Client T1Client, bool Recurse)
         {
-            T1Client.T1EFILE.B[0] = Convert.ToByte(string.IsNullOrEmpty(T1Client.T1Info.S[1]) || T1Client.T1Info[3] == 0);
             T1Client.T1EFILE.B[1] = Convert.ToByte(!IsResidentInCdnProvince(T1Client));
-            T1Client.T1EFILE.B[2] = Convert.ToByte(T1Client.T1Info[4] != 0);
         }
 
         /// <summary>
