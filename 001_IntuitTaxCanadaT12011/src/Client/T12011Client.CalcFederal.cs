@@ -540,7 +540,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
         /// <summary>
-        /// Schedule 1: the credit amounts (335), the credits (338, 349, 350), federal tax on
+        /// Schedule 1: the credit amounts (335), the credits (338, 349 from Schedule 9, 350), federal tax on
         /// taxable income (7), basic federal tax (429), federal tax (406), net federal tax (420,
         /// T1 line 420), the minimum tax (T691 122) and, for Quebec residents, the abatement (440).
         /// T1Calc 7 and 8 keep the previous pass's 426 + 427 and 440 for the loop's settle test.
@@ -554,6 +554,12 @@ namespace Intuit.Tax.Canada.T12011.Client
             s1[117] = s1.NCSum(94, 95, 98, 99, 136, 100, 101, 102, 103, 25, 133, 134, 135, 148, 131, 132, 137, 149, 146, 130, 104, 105, 106, 107, 108, 109, 110, 111, 116);
             s1[118] = MathUtil.CDollar(s1[117] * TaxConstants.NonRefundableTaxCreditPercentage);
             decimal[] rates = TaxConstants.FederalTaxRates;
+            // Donations (Schedule 9): the total (1) is claimed up to 75 percent of net income (10);
+            // the first 200 dollars (12) get the lowest rate and the rest (14) the highest.
+            TSingleGroup s9 = T1Client.Schedule9;
+            s9[10] = MathUtil.CFindMin(s9[1], MathUtil.CDollar(T1Client.T1[120] * 0.75M));
+            s9[12] = MathUtil.CFindMin(s9[10], 200M);
+            s9[14] = MathUtil.CFindPos(s9[10] - s9[12]);
             s1[119] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.Schedule9[12], rates[0], 100) + MathUtil.CMulDiv(T1Client.Schedule9[14], rates[rates.GetUpperBound(0)], 100));
             s1[120] = s1[118] + s1[119];
 
@@ -608,11 +614,12 @@ namespace Intuit.Tax.Canada.T12011.Client
             t1[314] = t1.NCSum(310, 311, 312, 8, 313, 331);
             // Tax deducted (437) less the tax transferred to Quebec (438).
             t1[317] = MathUtil.CFindPos(t1[315] - t1[316]);
-            // Refundable medical expense supplement (452): a share of the allowable medical
-            // expenses, reduced above the family net income threshold.
+            // Refundable medical expense supplement (452): a quarter of the allowable medical
+            // expenses and disability supports, up to the maximum, reduced above the family net
+            // income threshold; for adults with employment income of at least the minimum.
             decimal familyNet = t1[120] + (T1Spouse != null ? T1Spouse.T1[120] : T1Client.T1Info[2]);
-            t1[330] = T1Client.Schedule10.B[0] == 0 && t1.NCSum(20, 22) >= TaxConstants.Schedule10MinimumIncome && T1Client.T1Calc[0] >= 18
-                ? MathUtil.CFindPos(MathUtil.CFindMin(TaxConstants.Schedule10MaximumAllowableMedicalExpenses, MathUtil.CDollar(T1Client.Schedule1[116] * 0.25M))
+            t1[330] = t1.NCSum(20, 22) >= TaxConstants.Schedule10MinimumIncome && T1Client.T1Calc[0] >= 18
+                ? MathUtil.CFindPos(MathUtil.CFindMin(TaxConstants.Schedule10MaximumAllowableMedicalExpenses, MathUtil.CDollar((T1Client.Schedule1[116] + t1[108]) * 0.25M))
                     - MathUtil.CDollar(MathUtil.CFindPos(familyNet - TaxConstants.Schedule10MedicalExpenseSupplementBaseAmount) * 0.05M))
                 : 0;
             t1[329] = t1[320];
