@@ -91,13 +91,14 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
         /// <summary>
-        /// Under the 90 percent rule, a non-resident whose Canadian net income is under 90 percent
-        /// of world income gets no personal credits.
+        /// Under the 90 percent rule, a non-resident (residency 1, share of world income in
+        /// NonResident 3) or a residency-4 filer (share in NonResident 6) with less than 90
+        /// percent of world income in Canada gets no personal credits; 90 itself is enough.
         /// </summary>
         public static bool IsSubjectTo90PercentRule(T12011Client T1Client)
         {
-            return (T1Client.T1Info.B[28] == (byte)TResidencyStatus.ResidentSubjectToOASClawback || T1Client.T1Info.B[28] == (byte)TResidencyStatus.OptionalResidency)
-                && MathUtil.CSafeDivide(T1Client.T1.PeekR(120), T1Client.WorldIncome.PeekR(18)) < 0.9M;
+            byte residency = T1Client.T1Info.B[28];
+            return residency == (byte)TResidencyStatus.NonResident && T1Client.NonResident[3] < 90M || residency == 4 && T1Client.NonResident[6] < 90M;
         }
 
         #endregion
