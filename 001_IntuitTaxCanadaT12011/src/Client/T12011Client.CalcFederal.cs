@@ -191,7 +191,8 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
         /// <summary>
-        /// Summarizes the T5013 slips, each amount taken at the client's share (field 71).
+        /// Summarizes the T5013 slips, each amount taken at the client's share (field 72); the two
+        /// share columns (71, 72) are not summed.
         /// </summary>
         public static void CalcSlipIncome_T5013Slips(T12011Client T1Client, T12011Client T1Spouse, string aPtcOfName)
         {
