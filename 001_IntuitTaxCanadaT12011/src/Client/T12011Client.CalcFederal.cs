@@ -636,7 +636,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         #region Benefits
 
         /// <summary>
-        /// The GST/HST credit estimate: the base credit for each adult and each dependant child,
+        /// The GST/HST credit estimate: the base credit for each adult and each child under 19,
         /// reduced at 5 percent on family net income (17) above the threshold; then the Nova Scotia
         /// affordable living and Ontario northern energy credits that rest on it.
         /// </summary>
@@ -646,7 +646,8 @@ namespace Intuit.Tax.Canada.T12011.Client
             int children = 0;
             for (int i = 0; i < T1Client.T1DependantTable.GroupCount; i++)
             {
-                if (IsDependantChild(T1Client.T1DependantTable[i]))
+                TSingleGroup child = T1Client.T1DependantTable[i];
+                if (IsDependantChild(child) && child[1] != 0 && MathUtil.FindAge(TaxConstants.EndOfTaxYear, child[1], 0) < 19)
                     children++;
             }
             bool couple = T1Spouse != null || T1Client.T1Info[2] > 0;
