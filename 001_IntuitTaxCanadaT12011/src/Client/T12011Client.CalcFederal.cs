@@ -448,6 +448,17 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.Schedule2[30] = T1Client.T1Info[1];
         }
 
+        /// <summary>
+        /// Public transit amount (364): this person's own passes (T1OtherCredits 86) and their
+        /// share (87, percent) of the passes the spouses share (84, 85); without a spouse, all
+        /// of the shared passes. None under the 90 percent rule.
+        /// </summary>
+        public static void ShareTransitPasses_CalcTransit(T12011Client T1Client, T12011Client T1Spouse)
+        {
+            decimal share = T1Spouse == null ? 100M : T1Client.T1OtherCredits[87];
+            T1Client.Schedule1[132] = IsSubjectTo90PercentRule(T1Client) ? 0 : T1Client.T1OtherCredits[86] + MathUtil.CDollar(T1Client.T1OtherCredits.NCSum(84, 85) * share / 100M);
+        }
+
         #endregion
 
         #region Jacket
