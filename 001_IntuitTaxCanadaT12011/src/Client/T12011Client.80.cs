@@ -5,6 +5,7 @@ using Intuit.Tax.Engine.EDI;
 using Intuit.Tax.Engine.EFile;
 using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Group;
+using Intuit.Tax.Engine.OnePay;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine.Util;
 using System;

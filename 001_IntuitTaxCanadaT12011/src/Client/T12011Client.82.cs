@@ -23,6 +23,7 @@ using Intuit.Tax.Engine.Field;
 using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Misc;
+using Intuit.Tax.Engine.OnePay;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport;
