@@ -10,9 +10,9 @@ namespace ProFileTL.Group
         string[] S { get; }
         byte[] B { get; }
         byte[] Bytes { get; }
-        FieldFlags[] RF { get; }
-        FieldFlags[] SF { get; }
-        FieldFlags[] BF { get; }
+        TFieldFlagValue[] RF { get; }
+        TFieldFlagValue[] SF { get; }
+        TFieldFlagValue[] BF { get; }
         int RealCount { get; }
         int StringCount { get; }
         int ByteCount { get; }
@@ -22,5 +22,8 @@ namespace ProFileTL.Group
         decimal NCSum(params int[] indexes);
         bool IsEmptyIncludes(int[] reals, int[] strings, int[] bytes = null);
         void CopyGroup(ISingleGroup source);
+        void AndOrRF(int index, FieldFlags andMask, FieldFlags orMask);
+        void AndOrSF(int index, FieldFlags andMask, FieldFlags orMask);
+        void AndOrBF(int index, FieldFlags andMask, FieldFlags orMask);
     }
 }

@@ -66,6 +66,8 @@ namespace Intuit.Tax.Engine.Group
 
         ISingleGroup IExpandingGroup.Group(int row) => this[row];
 
+        ISingleGroup IExpandingGroup.this[int row] => this[row];
+
         public decimal R(int row, int index) => this[row].R[index];
 
         /// <summary>Makes sure the table has the row at index.</summary>
@@ -107,6 +109,9 @@ namespace Intuit.Tax.Engine.Group
         {
             if (rows.Count == 0 || !rows[rows.Count - 1].IsEmptyIncludes(reals, strings, bytes)) AddGroup();
         }
+
+        /// <summary>True when no row holds anything.</summary>
+        public override bool IsEmptyDefault(bool withLinks) => rows.All(r => r.IsEmptyDefault(withLinks));
 
         public override void Clear()
         {

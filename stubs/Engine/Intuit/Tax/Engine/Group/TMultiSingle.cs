@@ -19,13 +19,10 @@ namespace Intuit.Tax.Engine.Group
             new TSingleGroup(this, RealCount, StringCount, ByteCount) { CopyNo = copyNo };
 
         /// <summary>The copy; copies up to it are added when the form has fewer.</summary>
-        public TSingleGroup this[int copy] => (TSingleGroup)Copy(copy);
+        public new TSingleGroup this[int copy] => (TSingleGroup)Copy(copy);
 
         ISingleGroup IMultiSingle.this[int copy] => this[copy];
 
         public List<TSingleGroup> Groups => copies.Cast<TSingleGroup>().ToList();
-
-        /// <summary>Sum of an amount over the copies.</summary>
-        public decimal SumForms(int index) => copies.Sum(c => ((TSingleGroup)c).R[index]);
     }
 }

@@ -29,9 +29,9 @@ namespace Intuit.Tax.Engine.Group
             R = new decimal[realCount];
             S = Enumerable.Repeat(string.Empty, stringCount).ToArray();
             B = new byte[byteCount];
-            RF = new FieldFlags[realCount];
-            SF = new FieldFlags[stringCount];
-            BF = new FieldFlags[byteCount];
+            RF = new TFieldFlagValue[realCount];
+            SF = new TFieldFlagValue[stringCount];
+            BF = new TFieldFlagValue[byteCount];
         }
 
         public override GroupType GroupType => GroupType.gtSingle;
@@ -40,9 +40,9 @@ namespace Intuit.Tax.Engine.Group
         public string[] S { get; private set; }
         public byte[] B { get; private set; }
         public byte[] Bytes => B;
-        public FieldFlags[] RF { get; private set; }
-        public FieldFlags[] SF { get; private set; }
-        public FieldFlags[] BF { get; private set; }
+        public TFieldFlagValue[] RF { get; private set; }
+        public TFieldFlagValue[] SF { get; private set; }
+        public TFieldFlagValue[] BF { get; private set; }
         public int RealCount => R.Length;
         public int StringCount => S.Length;
         public int ByteCount => B.Length;
@@ -88,6 +88,13 @@ namespace Intuit.Tax.Engine.Group
         public void AssignR(int index, ISingleGroup source, int sourceIndex, decimal factor = 1m)
         {
             SetR(index, source.R[sourceIndex] * factor);
+        }
+
+        /// <summary>Writes the value here and in another group.</summary>
+        public void Assign2Values(int index, ISingleGroup other, int otherIndex, decimal value)
+        {
+            R[index] = value;
+            if (other != null) other.R[otherIndex] = value;
         }
 
         public void AssignS(int index, ISingleGroup source, int sourceIndex) => SetS(index, source.S[sourceIndex]);
@@ -168,7 +175,8 @@ namespace Intuit.Tax.Engine.Group
 
         public decimal NCFindMin(params int[] indexes) => indexes.Min(i => R[i]);
 
-        public bool IsEmpty() => IsEmptyExcludes(null, null, null);
+        /// <summary>True when every field holds its default (empty) value, and, when asked, the group has no links.</summary>
+        public override bool IsEmptyDefault(bool withLinks) => IsEmptyExcludes(null, null, null) && (!withLinks || LinkCount == 0);
 
         /// <summary>True when the given amounts, strings and bytes are all empty.</summary>
         public bool IsEmptyIncludes(int[] reals, int[] strings, int[] bytes = null)
@@ -195,16 +203,6 @@ namespace Intuit.Tax.Engine.Group
             Array.Copy(source.RF, RF, Math.Min(RealCount, source.RealCount));
             Array.Copy(source.SF, SF, Math.Min(StringCount, source.StringCount));
             Array.Copy(source.BF, BF, Math.Min(ByteCount, source.ByteCount));
-        }
-
-        /// <summary>Sum of the given amounts over the rows of table that are linked with this group.</summary>
-        public decimal SumLinks(TExpandingGroup table, int[] indexes)
-        {
-            decimal sum = 0m;
-            if (FLinks != null)
-                foreach (var g in FLinks)
-                    if (g is TSingleGroup row && row.Owner == table) sum += row.NCSum(indexes);
-            return sum;
         }
 
         /// <summary>Memos attached to fields: (field index, text).</summary>
