@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using ProFileTL.Collection;
 using ProFileTL.Field;
+using ProFileTL.Audit;
 using ProFileTL.Language;
 using ProFileTL.Options;
 

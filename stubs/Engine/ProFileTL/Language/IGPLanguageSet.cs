@@ -1,5 +1,6 @@
 // Stand-in for the host tax engine: ProFileTL.Language.IGPLanguageSet, one language of a form set.
 using ProFileTL.Collection;
+using ProFileTL.Audit;
 using ProFileTL.Field;
 
 namespace ProFileTL.Language

@@ -1,6 +1,7 @@
-// Stand-in for the host tax engine: Intuit.Tax.Engine.Audit.TLineNumberHelper, makes and tests line numbers.
+// Stand-in for the host tax engine: Intuit.Tax.Engine.Audit.TLineNumberHelper, makes and tests line numbers
+// (a form's number, e.g. 1001 for the T1, and the line, e.g. "101" or "12.5").
 using System.Globalization;
-using ProFileTL.Language;
+using ProFileTL.Audit;
 
 namespace Intuit.Tax.Engine.Audit
 {
@@ -16,8 +17,10 @@ namespace Intuit.Tax.Engine.Audit
 
             public short FormNumber { get; }
             public string Line { get; }
+            /// <summary>The whole number of the line (0 when the line is not a number).</summary>
+            public int RSI => decimal.TryParse(Line, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal line) ? (int)line : 0;
 
-            public override bool Equals(object obj) => obj is ILineNumber other && other.FormNumber == FormNumber && other.Line == Line;
+            public override bool Equals(object obj) => obj is TLineNumber other && other.FormNumber == FormNumber && other.Line == Line;
             public override int GetHashCode() => FormNumber ^ Line.GetHashCode();
             public override string ToString() => Line;
         }

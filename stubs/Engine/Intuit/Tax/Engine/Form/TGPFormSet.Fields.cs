@@ -2,6 +2,7 @@
 // The plainest form set (see TGPFormSet.cs) describes no fields: nothing is found and the lists are empty.
 using System.Collections.Generic;
 using ProFileTL.Field;
+using ProFileTL.Audit;
 using ProFileTL.Language;
 
 namespace Intuit.Tax.Engine.Form

@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Text;
 using ProFileTL.Collection;
 using ProFileTL.Field;
+using ProFileTL.Audit;
 using ProFileTL.Language;
 
 namespace Intuit.Tax.Engine.Language
