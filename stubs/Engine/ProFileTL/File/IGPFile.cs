@@ -3,5 +3,8 @@ namespace ProFileTL.File
 {
     public partial interface IGPFile
     {
+        string FileName { get; set; }
+        /// <summary>Brings the file up to date after a change (calculating it again when asked).</summary>
+        void Update(bool calculate);
     }
 }

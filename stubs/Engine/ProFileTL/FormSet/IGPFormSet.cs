@@ -26,5 +26,14 @@ namespace ProFileTL.FormSet
         IFieldDictionaryItem FindFieldDictionaryItem(IFieldCode fieldCode);
         IFieldDictionaryItem FindLineInformation(ILineNumber lineNumber, bool exact);
         void RegisterPlugIn(System.Type plugInType);
+        ProFileTL.Module.IGPServices GPServices { get; }
+        Intuit.Tax.Engine.Module.TModuleLicense ModuleLicense { get; }
+        ProFileTL.Client.IGPClient FindClientFromList(ProFileTL.File.IFamilyFileList familyFileList, string sin, string firstName, decimal birthDate);
+        /// <summary>The office's prices of forms and slips, for the invoice.</summary>
+        ProFileTL.Group.ISingleGroup PricingSchedule { get; }
+        decimal VarianceThresholdDollar { get; }
+        decimal VarianceThresholdPercent { get; }
+        int VarianceThresholdAndOrOption { get; }
+        bool SuggestDataLock(OClientStatus clientStatus, OEFILEStatus eFileStatus);
     }
 }

@@ -16,5 +16,6 @@ namespace ProFileTL.Language
         char[] MapMask { get; }
         IFieldDictionaryItem FindIFieldDictionaryItem(IFieldCode fieldCode);
         IFieldDictionaryItem FindLineInformation(ILineNumber lineNumber, bool exact);
+        void OpenResource(System.Reflection.Assembly assembly, string resourcePath, string prefix, int signature);
     }
 }

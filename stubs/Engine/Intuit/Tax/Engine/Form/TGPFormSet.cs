@@ -13,6 +13,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using ProFileTL;
 using ProFileTL.Collection;
 using ProFileTL.FormSet;
 using ProFileTL.Language;
@@ -94,6 +95,29 @@ namespace Intuit.Tax.Engine.Form
         }
 
         public IEnumerable<Type> PlugIns => FPlugIns.Keys;
+
+        // What the form set answers from the module it is (a form set read on its own has no module).
+        ProFileTL.Module.IGPServices IGPFormSet.GPServices => (this as ProFileTL.Module.IGPModule)?.GPServices;
+
+        private static readonly Module.TModuleLicense NoModuleLicense = new Module.TModuleLicense();
+
+        Module.TModuleLicense IGPFormSet.ModuleLicense => (this as Module.TGPModule)?.ModuleLicense ?? NoModuleLicense;
+
+        ProFileTL.Client.IGPClient IGPFormSet.FindClientFromList(ProFileTL.File.IFamilyFileList familyFileList, string sin, string firstName, decimal birthDate) =>
+            (this as Module.TGPModule)?.FindClientFromList(familyFileList, sin, firstName, birthDate);
+
+        // The office's settings: prices for the invoice, review thresholds and data locks. None is set until the
+        // office sets it.
+        public ProFileTL.Group.ISingleGroup PricingSchedule { get; } = new Group.TSingleGroup(null, "PricingSchedule", 1000, 0, 1000);
+        public decimal VarianceThresholdDollar { get; set; }
+        public decimal VarianceThresholdPercent { get; set; }
+        /// <summary>0: a change passes either threshold; 1: it passes both.</summary>
+        public int VarianceThresholdAndOrOption { get; set; }
+        /// <summary>Whether the office locks a return's data once it is filed.</summary>
+        public bool LockDataWhenFiled { get; set; }
+
+        /// <summary>Suggests locking the return's data: when the office asks for it and the return was e-filed.</summary>
+        public bool SuggestDataLock(OClientStatus clientStatus, OEFILEStatus eFileStatus) => LockDataWhenFiled && eFileStatus != 0;
     }
 
     /// <summary>The form set's data structure: for each group id, the combination (set of forms copied together)

@@ -34,11 +34,6 @@ namespace Intuit.Tax.Canada.T1.Client
         {
         }
 
-        /// <summary>Rebuilds the adjustment request of that copy from the snapshot of that index.</summary>
-        public virtual void BuildT1Adj(short copyNo, int snapShotIndex)
-        {
-        }
-
         public virtual void AddSENDMessagesAsMemos(string codes, string messages)
         {
         }
