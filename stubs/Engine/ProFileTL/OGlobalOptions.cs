@@ -12,5 +12,7 @@ namespace ProFileTL
         ogInsuranceCompany = 6,
         ogInvestmentCompany = 7,
         ogPlanSponsor = 8,
+        SocialInsuranceNoFileProtection = 9,
+        SINSpouseFileProtection = 10,
     }
 }

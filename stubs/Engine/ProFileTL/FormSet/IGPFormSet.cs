@@ -14,6 +14,9 @@ namespace ProFileTL.FormSet
         ISparseStrings Strings { get; }
         ISparseStrings ResourceStrings { get; }
         IGPLanguageSet GetLanguageSet(LanguageType languageType);
+        IGPLanguageSet GetLanguageSet(LanguageType languageType, bool create);
+        /// <summary>Adds the names of the family's returns (each with its return) to the list.</summary>
+        void OpenReturns(ProFileTL.File.IGPFile file, Intuit.Tax.Engine.Misc.TLineList list);
         ushort GetLanguageID(LanguageType languageType);
         int GetFormIDFromUniqueName(string uniqueName);
         bool Get_GeneralOptionCheckBox(string key);

@@ -65,6 +65,22 @@ namespace Intuit.Tax.Engine.Form
             return index < FLanguageSets.Count ? FLanguageSets[index] : null;
         }
 
+        /// <summary>The language set of that language; when it is missing, a new (empty) one if create is set.</summary>
+        public IGPLanguageSet GetLanguageSet(LanguageType languageType, bool create) =>
+            GetLanguageSet(languageType) ?? (create ? new Language.TGPLanguageSet(this) : null);
+
+        public void OpenReturns(ProFileTL.File.IGPFile file, Misc.TLineList list)
+        {
+            foreach (ProFileTL.File.IGPFile member in file.FamilyFileList(ProFileTL.File.FamilyFileOrder.foPrimaryFirst))
+            {
+                foreach (ProFileTL.Client.IGPClient client in new[] { member.ClientInterface, member.SpouseInterface })
+                {
+                    if (client != null)
+                        list.AddObject(((Client.TGPClient)client.ObjectPointer).ClientName, client);
+                }
+            }
+        }
+
         public ushort GetLanguageID(LanguageType languageType)
         {
             if (languageType == LanguageType.Current)
