@@ -1,6 +1,5 @@
 using System;
 using Intuit.Tax.Canada.T12011.CarryForward.TurboTax;
-using Intuit.Tax.Canada.T12011.T1;
 using Intuit.Tax.Canada.T12011.Client;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Module;
