@@ -12,8 +12,6 @@ namespace Intuit.Tax.Engine.Module
 {
     public partial class TGPModule : Intuit.Tax.Engine.Form.TGPFormSet, ProFileTL.Module.IGPModule
     {
-        private readonly TModuleLicense _moduleLicense = new TModuleLicense();
-
         public bool SkipLicenseChecks { get; set; }
         public bool DisplayCents { get; set; }
         public ProFileTL.Options.FilePrintOptions PrintOptions { get; set; }
@@ -23,8 +21,6 @@ namespace Intuit.Tax.Engine.Module
         public ProFileTL.Evaluator.TSyntaxEvaluator SyntaxEvaluator { get; } = new ProFileTL.Evaluator.TSyntaxEvaluator();
         /// <summary>The host's services; null when no host runs the module.</summary>
         public ProFileTL.Module.IGPServices GPServices { get; set; }
-        /// <summary>The licence stand-in: never valid.</summary>
-        public TModuleLicense ModuleLicense => _moduleLicense;
         public ProFileTL.FileDirectory.IDirectory DirectoryOpen { get; set; }
         public ProFileTL.FileDirectory.IDirectory DirectoryCarryForward { get; set; }
         public ProFileTL.FileDirectory.IDirectory DirectoryOther { get; set; }
@@ -111,15 +107,5 @@ namespace Intuit.Tax.Engine.Module
         /// <summary>The host's registry of installed modules is absent here, so no module is found by GUID.</summary>
         public IGPManifest CreateGPModule(Guid guid) => null;
         public int GetBaseIcon() => 0;
-    }
-
-    /// <summary>The module's licence, as the host reports it. The stand-in is never valid: not premier, not
-    /// upgraded, not Quebec, a trial.</summary>
-    public class TModuleLicense
-    {
-        public bool IsValid => false;
-        public bool IsPremier => false;
-        public bool IsQuebec => false;
-        public bool IsTrial => true;
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the host tax engine: Intuit.Tax.Engine.Util.StructUtil (members only the module, file and
-// carry-forward classes use): the module GUID lookup.
+// Stand-in for the host tax engine: Intuit.Tax.Engine.Util.StructUtil (a member only the module class uses): the
+// module GUID lookup.
 namespace Intuit.Tax.Engine.Util
 {
     public partial class StructUtil
