@@ -911,6 +911,7 @@ public class T12011Module : T1Module
     public static readonly string SlipDescriptionsKey = "SlipDescriptions";
     public static readonly string DonationDescriptionsKey = "DonationDescriptions";
     public static readonly string FreeFormNotesKey = "FreeFormNotes";
+    public static readonly string UniqueNameNotes = "Notes";
     public static readonly string AuthorizationKey = "Authorization";
     public static readonly string ElectionsCanadaKey = "ElectionsCanada";
     public static readonly string ForeignPropertyKey = "ForeignProperty";
