@@ -7,5 +7,7 @@ namespace ProFileTL.Module
         /// <summary>Adds the host's open files to the list.</summary>
         void OpenFileList(ProFileTL.File.IFamilyFileList fileList);
         System.Guid GetCurrentYearModuleGuid(ProFileTL.OModuleType moduleType);
+        /// <summary>A copy of an attached document.</summary>
+        object CopyDocument(object document);
     }
 }

@@ -1,6 +1,8 @@
 // Stand-in for the host tax engine: Intuit.Tax.Engine.Client.TGPClient (members the module's file class uses):
 // a field read or written by its path, "Group.s[3]", "Group.r[0]", "Group.b[1]" (string, amount, byte), or with a
-// copy / row, "Group[2].r[0]"; the group is the client's group property of that name. And the header items.
+// copy / row, "Group[2].r[0]" ("Group[4]" alone: amount 4); the group is the client's group property of that name.
+// And the header items, the snapshot of last year's lines, and the documents side (attachments, check marks),
+// which the stand-in host does not keep: those calls do nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -11,7 +13,8 @@ namespace Intuit.Tax.Engine.Client
 {
     public partial class TGPClient
     {
-        private static readonly Regex FieldPath = new Regex(@"^(\w+)(?:\[(\d+)\])?\.([srbSRB])\[(\d+)\]$");
+        private static readonly Regex FieldPath = new Regex(@"^(\w+)(?:\[(\d+)\])?(?:\.([srbSRB])\[(\d+)\])?$");
+        private readonly ProFileTL.Snapshot.TSnapShot _snapShot = new ProFileTL.Snapshot.TSnapShot();
         private readonly Dictionary<int, Intuit.Tax.Engine.File.TClientInfoItem> _clientInfoItems = new Dictionary<int, Intuit.Tax.Engine.File.TClientInfoItem>();
 
         public Intuit.Tax.Engine.File.TClientInfoItem ClientInfoItem(int tag)
@@ -45,6 +48,14 @@ namespace Intuit.Tax.Engine.Client
                 throw new ArgumentException("Not a field path: " + path);
             object group = GetType().GetProperty(match.Groups[1].Value, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase)?.GetValue(this)
                 ?? throw new ArgumentException("No group " + match.Groups[1].Value);
+            if (!match.Groups[3].Success)
+            {
+                if (!match.Groups[2].Success)
+                    throw new ArgumentException("Not a field path: " + path);
+                values = group.GetType().GetProperty("R", BindingFlags.Public | BindingFlags.Instance).GetValue(group);
+                index = int.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture);
+                return;
+            }
             if (match.Groups[2].Success)
             {
                 int copy = int.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture);
@@ -54,5 +65,27 @@ namespace Intuit.Tax.Engine.Client
             values = group.GetType().GetProperty(match.Groups[3].Value.ToUpperInvariant(), BindingFlags.Public | BindingFlags.Instance).GetValue(group);
             index = int.Parse(match.Groups[4].Value, CultureInfo.InvariantCulture);
         }
+
+        public decimal Get_RealField(string path) => Convert.ToDecimal(get_Field(path), CultureInfo.InvariantCulture);
+
+        /// <summary>This return's snapshot of last year's lines.</summary>
+        public ProFileTL.Snapshot.ISnapShot GetSnapShot() => _snapShot;
+
+        public void AddSnapShotItem(int line, decimal amount) => _snapShot.Add(Intuit.Tax.Engine.Audit.TLineNumberHelper.LineNumber(0, line), amount);
+
+        public void BuildSnapShot(ProFileTL.Snapshot.ISnapShot snapShot, byte snapShotType, ProFileTL.Client.IGPClient target)
+        {
+            if (snapShot is ProFileTL.Snapshot.TSnapShot into && into != _snapShot)
+                foreach (var item in _snapShot.Items)
+                    into.Add(item.LineNumber, item.R);
+        }
+
+        /// <summary>No explorer record: the stand-in host keeps no documents.</summary>
+        public Intuit.Tax.Engine.File.IFileFormRecord GetExplorerSelectionRecord(Intuit.Tax.Engine.Field.TFieldRef fieldRef, bool create) => null;
+        public void DeleteCombinationAttachments(int combinationId, int copyNo) { }
+        public void DeleteCombinationCheckList(int combinationId, short copyNo) { }
+        public void TransferCheckMarks(ProFileTL.Client.IGPClient lastYear) { }
+        public void TransferAttachments(ProFileTL.Client.IGPClient lastYear) { }
+        public void ScanForAttachments() { }
     }
 }
