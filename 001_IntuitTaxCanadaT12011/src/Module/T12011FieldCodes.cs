@@ -84,10 +84,4 @@ namespace Intuit.Tax.Canada.T12011.Client
         FirstName = 0, LastName = 1, CorporationName = 4, PartnerIdentificationNumber = 5, // S
         Share = 0,                                                                        // R
     }
-
-    /// <summary>The year-end choice of a T776 statement.</summary>
-    public enum eT776YearEnd
-    {
-        Undefined = 0, YearEnd = 1,
-    }
 }

@@ -1,5 +1,4 @@
-// Stand-in for the host tax engine: Intuit.Tax.Canada.T1.SparseCCA / SCA, the fields of the T1 library's CCA class
-// and asset table rows.
+// Stand-in for the host tax engine: the field indexes of the CCA class and asset rows (Intuit.Tax.Canada.T1).
 namespace Intuit.Tax.Canada.T1
 {
     /// <summary>Fields of a CCA class row.</summary>
