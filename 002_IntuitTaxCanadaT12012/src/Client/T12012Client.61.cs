@@ -1,7 +1,6 @@
 using System;
 
 using Intuit.Tax.ProfileSupport.Util;
-using Intuit.Tax.Engine.Exception;
 using Intuit.Tax.Engine;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
@@ -10,7 +9,6 @@ using ProFileTL.Client;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {
-	[Serializable]
 	public partial class T12012Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch,
 	   IGPClientTP1XMLBuilder, IOnlineChanges
 	{
