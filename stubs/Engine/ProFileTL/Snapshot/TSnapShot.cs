@@ -1,7 +1,7 @@
 // Stand-in for the host tax engine: ProFileTL.Snapshot.TSnapShot / TSnapShotItem, a return's snapshot of last
 // year's line amounts (the variance report compares this year's lines with them).
 using System.Collections.Generic;
-using ProFileTL.Audit;
+using ProFileTL.Language;
 using ProFileTL.Field;
 
 namespace ProFileTL.Snapshot
