@@ -3,14 +3,12 @@ using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Engine.Field;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Data;
-using Intuit.Tax.ProfileSupport.Enumeration;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Field;
-using ProFileTL.Data;
 using ProFileTL.Group;
 using ProFileTL.Client;
+using Intuit.Tax.Canada.T12011.Client;
 using Province = Intuit.Tax.ProfileSupport.Province;
 
 namespace Intuit.Tax.Canada.T12012.Client

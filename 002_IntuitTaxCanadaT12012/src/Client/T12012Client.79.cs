@@ -9,9 +9,9 @@ using Intuit.Tax.Engine.File;
 using System.Xml.Linq;
 using Intuit.Tax.Canada.T12012.EFile;
 using Intuit.Tax.Engine.Client;
-using ProFileTL.Exceptions;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
+using Intuit.Tax.Canada.T12011.Client;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {
