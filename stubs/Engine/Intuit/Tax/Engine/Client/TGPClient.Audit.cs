@@ -1,13 +1,13 @@
 // Stand-in for the host tax engine: Intuit.Tax.Engine.Client.TGPClient, what a calculation records on a return:
-// its audits, the forms used (and how many, for the invoice), the forms of the special filing (SFD), and the
-// field plug-ins the module registered.
+// its audits, the forms used (and how many, for the invoice) and the field
+// plug-ins the module registered.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Intuit.Tax.Engine.Audit;
 using Intuit.Tax.Engine.Group;
 using ProFileTL;
-using ProFileTL.Field;
+using Intuit.Tax.Engine.Field;
 using ProFileTL.Form;
 using ProFileTL.FormSet;
 using ProFileTL.Group;
@@ -71,11 +71,6 @@ namespace Intuit.Tax.Engine.Client
             string title = formSet?.GetLanguageSet(languageID == Form.TGPFormSet.FrenchLanguageID ? LanguageType.French : LanguageType.English)?.Strings[formID] ?? string.Empty;
             return string.Format("{0}:{1}", title, copyNo + 1);
         }
-
-        /// <summary>The forms of the return's special filing (SFD), with their copy.</summary>
-        public List<KeyValuePair<string, short>> SFDFormList { get; } = new List<KeyValuePair<string, short>>();
-
-        public void AddSFDForm(string formName, short copyNo) => SFDFormList.Add(new KeyValuePair<string, short>(formName, copyNo));
 
         /// <summary>A new field plug-in of the class of that name that the module registered, or null.</summary>
         public Field.FieldPlugIn GetFieldPlugIn(string plugInName)

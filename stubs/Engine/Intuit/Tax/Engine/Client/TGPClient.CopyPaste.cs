@@ -5,7 +5,7 @@ using System.IO;
 using System.Linq;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Misc;
-using ProFileTL.Field;
+using Intuit.Tax.Engine.Field;
 using ProFileTL.Form;
 
 namespace Intuit.Tax.Engine.Client

@@ -3,7 +3,6 @@
 // together) and the flags of a field.
 using System;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Intuit.Tax.Engine.Group;
 using ProFileTL.Field;
 using ProFileTL.Group;
@@ -111,16 +110,6 @@ namespace Intuit.Tax.Engine.Client
 
         public void TransferCheckMarks(ProFileTL.Client.IGPClient lastYear)
         {
-        }
-
-        private static readonly Regex RealFieldPath = new Regex(@"^(\w+(?:\[\d+\])?)\[(\d+)\]$");
-
-        /// <summary>The amount of a field given by its path ("T1Info.R[4]", or "T1Info[4]" for the amount 4).</summary>
-        public decimal Get_RealField(string path)
-        {
-            Match match = RealFieldPath.Match(path ?? string.Empty);
-            object value = get_Field(match.Success && !path.Contains(".") ? match.Groups[1].Value + ".r[" + match.Groups[2].Value + "]" : path);
-            return Convert.ToDecimal(value, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         private TFieldFlagValue[] FlagsOf(IFieldCode fieldCode)

@@ -29,13 +29,16 @@ namespace Intuit.Tax.Engine.Client
             snapShot.Add(Audit.TLineNumberHelper.LineNumber(0, lineNumber), value);
         }
 
-        /// <summary>Keeps every amount of this return in the snapshot, by field code.</summary>
+        /// <summary>Keeps every amount of this return in the snapshot, by field code, with the lines of its own
+        /// last snapshot (e.g. last year's lines read with it).</summary>
         public void BuildSnapShot(ISnapShot snapShot, byte snapShotType, ProFileTL.Client.IGPClient forClient)
         {
             if (!(snapShot is TSnapShot target))
                 return;
             foreach (TPrimativeGroup group in Groups)
                 AddToSnapShot(target, group, 0);
+            if (SnapShotList.Count > 0 && SnapShotList[SnapShotList.Count - 1] != target)
+                target.AddLines(SnapShotList[SnapShotList.Count - 1]);
         }
 
         private static void AddToSnapShot(TSnapShot snapShot, TPrimativeGroup group, int copyNo)

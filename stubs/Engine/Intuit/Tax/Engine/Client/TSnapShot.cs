@@ -36,6 +36,9 @@ namespace Intuit.Tax.Engine.Client
 
         public void Add(ILineNumber lineNumber, decimal value) => FItems.Add(new TSnapShotItem { LineNumber = lineNumber, R = value });
 
+        /// <summary>Adds the line amounts of another snapshot.</summary>
+        public void AddLines(TSnapShot other) => FItems.AddRange(other.FItems.Where(i => i.LineNumber != null).Select(i => new TSnapShotItem { LineNumber = i.LineNumber, R = i.R }));
+
         public ISnapShotItem FindFieldCode(IFieldCode fieldCode) => FItems.FirstOrDefault(i => i.FieldCode != null && i.FieldCode.Equals(fieldCode));
 
         public ISnapShotItem FindLineNumber(ILineNumber lineNumber) =>
