@@ -38,5 +38,13 @@ namespace ProFileTL.FormSet
         decimal VarianceThresholdPercent { get; }
         int VarianceThresholdAndOrOption { get; }
         bool SuggestDataLock(OClientStatus clientStatus, OEFILEStatus eFileStatus);
+        /// <summary>The form set's record of that e-file error, or null.</summary>
+        Intuit.Tax.Engine.Audit.TAuditRecord EFILEError(int errorID);
+        /// <summary>The form set's record of that EDI (Quebec) error, or null.</summary>
+        Intuit.Tax.Engine.Audit.TAuditRecord GetEDIError(string errorCode);
+        Intuit.Tax.Engine.Module.TLicenseManager Lima { get; }
+        /// <summary>The field code of a field written as "Group.R[4]", "Group[2].S[0]" or "Group[4]" (an amount), the
+        /// group found by the evaluator (the return); index is set past the text read.</summary>
+        IFieldCode ParseFieldCode(Intuit.Tax.Engine.Client.TGPClient evaluator, string code, ref int index, ref IFieldDictionaryItem info);
     }
 }

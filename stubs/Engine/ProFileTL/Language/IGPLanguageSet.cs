@@ -16,6 +16,7 @@ namespace ProFileTL.Language
         char[] MapMask { get; }
         IFieldDictionaryItem FindIFieldDictionaryItem(IFieldCode fieldCode);
         IFieldDictionaryItem FindLineInformation(ILineNumber lineNumber, bool exact);
+        string GetFieldDescription(ProFileTL.Client.IGPClient client, IFieldDictionaryItem item, FieldPrefix prefix, string suffix);
         void OpenResource(System.Reflection.Assembly assembly, string resourcePath, string prefix, int signature);
     }
 }

@@ -20,6 +20,9 @@ namespace Intuit.Tax.Engine.Client
         /// <summary>The audits raised on the return, in the order they were raised.</summary>
         public List<TAuditItem> Audits { get; } = new List<TAuditItem>();
 
+        /// <summary>The entries of the return that refer to the form set's e-file and EDI error records.</summary>
+        public readonly List<TAuditRef> auditList = new List<TAuditRef>();
+
         public void AddAudit(int auditID) => Audits.Add(new TAuditItem { AuditID = auditID });
 
         public void AddAudit(int auditID, int param1, int param2) =>

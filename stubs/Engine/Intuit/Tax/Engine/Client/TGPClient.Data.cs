@@ -11,6 +11,9 @@ namespace Intuit.Tax.Engine.Client
 {
     public abstract partial class TGPClient
     {
+        /// <summary>What reads the return's field codes: the return itself (its groups by name).</summary>
+        public TGPClient Evaluator => this;
+
         public static IFieldCode GetFieldCode(int groupID, int copyNo, int slipNo, int index, FieldData fdType) =>
             TFieldCode.GetFieldCode(groupID, copyNo, slipNo, index, fdType);
 

@@ -1,5 +1,6 @@
 // Stand-in for the host tax engine: Intuit.Tax.Engine.Form.TGPFormSet, its field dictionary and line information.
-// The plainest form set (see TGPFormSet.cs) describes no fields: nothing is found and the lists are empty.
+// The plainest form set (see TGPFormSet.cs) describes no fields and no error records: nothing is found and the
+// lists are empty.
 using System.Collections.Generic;
 using ProFileTL.Field;
 using ProFileTL.Audit;
@@ -18,5 +19,30 @@ namespace Intuit.Tax.Engine.Form
         public IFieldDictionaryItem FindFieldDictionaryItem(IFieldCode fieldCode) => null;
 
         public IFieldDictionaryItem FindLineInformation(ILineNumber lineNumber, bool exact) => null;
+
+        /// <summary>The plainest form set holds no e-file or EDI error records.</summary>
+        public Audit.TAuditRecord EFILEError(int errorID) => null;
+
+        public Audit.TAuditRecord GetEDIError(string errorCode) => null;
+
+        public Module.TLicenseManager Lima { get; } = new Module.TLicenseManager();
+
+        private static readonly System.Text.RegularExpressions.Regex FieldCodeText =
+            new System.Text.RegularExpressions.Regex(@"^(\w+)(?:\[(\d+)\])?(?:\.([RSBrsb])\[(\d+)\])?");
+
+        public IFieldCode ParseFieldCode(Client.TGPClient evaluator, string code, ref int index, ref IFieldDictionaryItem info)
+        {
+            var match = FieldCodeText.Match(code ?? string.Empty);
+            Group.TPrimativeGroup group = match.Success ? evaluator?.GroupByName(match.Groups[1].Value) : null;
+            if (group == null)
+                throw new System.ArgumentException("Not a field of the return: " + code);
+            int number = match.Groups[2].Success ? int.Parse(match.Groups[2].Value) : 0;
+            index = match.Length;
+            if (!match.Groups[3].Success)
+                return TFieldCode.GetFieldCode(group.GroupID, 0, 0, number, FieldData.Numeric);
+            char kind = char.ToUpperInvariant(match.Groups[3].Value[0]);
+            FieldData fdType = kind == 'S' ? FieldData.Alpha : kind == 'B' ? FieldData.Enumerated : FieldData.Numeric;
+            return TFieldCode.GetFieldCode(group.GroupID, number, 0, int.Parse(match.Groups[4].Value), fdType);
+        }
     }
 }

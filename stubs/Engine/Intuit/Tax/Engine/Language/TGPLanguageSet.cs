@@ -118,5 +118,14 @@ namespace Intuit.Tax.Engine.Language
         public IFieldDictionaryItem FindIFieldDictionaryItem(IFieldCode fieldCode) => null;
 
         public IFieldDictionaryItem FindLineInformation(ILineNumber lineNumber, bool exact) => FFormSet.FindLineInformation(lineNumber, exact);
+
+        /// <summary>The description of a field, after its line number when asked, then the suffix.</summary>
+        public string GetFieldDescription(ProFileTL.Client.IGPClient client, IFieldDictionaryItem item, FieldPrefix prefix, string suffix)
+        {
+            string description = item?.Description ?? string.Empty;
+            if (prefix == FieldPrefix.Number && item?.LineNumber != null && item.LineNumber.Line.Length > 0)
+                description = item.LineNumber.Line + " " + description;
+            return description + (suffix ?? string.Empty);
+        }
     }
 }
