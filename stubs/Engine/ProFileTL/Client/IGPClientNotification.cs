@@ -7,6 +7,8 @@ namespace ProFileTL.Client
         Diagnostics,
         PensionSplitting,
         PensionSplitting2,
+        tSplitPensionOptimalTransfer,
+        tSplitPensionApplyOptimalTransfer,
     }
 
     public interface IGPClientNotification

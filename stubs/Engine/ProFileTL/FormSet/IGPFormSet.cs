@@ -19,6 +19,8 @@ namespace ProFileTL.FormSet
         void OpenReturns(ProFileTL.File.IGPFile file, Intuit.Tax.Engine.Misc.TLineList list);
         ushort GetLanguageID(LanguageType languageType);
         int GetFormIDFromUniqueName(string uniqueName);
+        /// <summary>The form id of a form named in the form set, looked up in that language (-1: any language).</summary>
+        int GetFormIDFromUniqueName(string uniqueName, int language);
         bool Get_GeneralOptionCheckBox(string key);
         int Get_GeneralOptionRadio(string key);
         ProFileTL.EFILE.IGPEFILEOptions EFILEOptions { get; }

@@ -89,6 +89,8 @@ namespace Intuit.Tax.Engine.Form
         }
 
         /// <summary>The form id of a form named in the form set, or -1.</summary>
+        public int GetFormIDFromUniqueName(string uniqueName, int language) => GetFormIDFromUniqueName(uniqueName);
+
         public int GetFormIDFromUniqueName(string uniqueName) => uniqueName != null && FFormsByUniqueName.TryGetValue(uniqueName, out int id) ? id : -1;
 
         /// <summary>A general option: the value the user set, else the option's default.</summary>
