@@ -25,9 +25,9 @@ namespace Intuit.Tax.ProfileSupport.Misc
         public string ToStringFormat(string format) => Date.ToString(format);
         public override string ToString() => Date.ToShortDateString();
 
-        public static void DecodeDate(TDateTime date, ref int year, ref int month, ref int day)
+        public static void DecodeDate(decimal date, ref int year, ref int month, ref int day)
         {
-            DateTime d = date.Date;
+            DateTime d = new TDateTime(date).Date;
             year = d.Year;
             month = d.Month;
             day = d.Day;
@@ -39,8 +39,9 @@ namespace Intuit.Tax.ProfileSupport.Misc
 
         public static implicit operator TDateTime(decimal serial) => new TDateTime(serial);
         public static implicit operator TDateTime(DateTime date) => new TDateTime(date);
-        public static explicit operator decimal(TDateTime date) => date.Value;
-        public static explicit operator double(TDateTime date) => (double)date.Value;
+        /// <summary>Stored in an R field (and counted in days) as the serial number.</summary>
+        public static implicit operator decimal(TDateTime date) => date.Value;
+        public static explicit operator int(TDateTime date) => (int)date.Value;
         public static explicit operator DateTime(TDateTime date) => date.Date;
 
         public static bool operator ==(TDateTime a, TDateTime b) => a.Value == b.Value;

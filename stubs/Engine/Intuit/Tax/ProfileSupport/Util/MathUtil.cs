@@ -13,20 +13,20 @@ namespace Intuit.Tax.ProfileSupport.Util
         public enum TPaymentTime { AtEndOfPeriod, AtStartOfPeriod }
 
         /// <summary>Rounds to whole dollars, halves away from zero.</summary>
-        public static decimal CDollar(decimal value) => Math.Round(value, 0, MidpointRounding.AwayFromZero);
+        public static decimal CDollar(this decimal value) => Math.Round(value, 0, MidpointRounding.AwayFromZero);
 
         /// <summary>Rounds to cents, halves away from zero.</summary>
-        public static decimal CRound(decimal value) => Math.Round(value, 2, MidpointRounding.AwayFromZero);
+        public static decimal CRound(this decimal value) => Math.Round(value, 2, MidpointRounding.AwayFromZero);
 
-        public static decimal CFindPos(decimal value) => value > 0m ? value : 0m;
+        public static decimal CFindPos(this decimal value) => value > 0m ? value : 0m;
         public static decimal FindPos(decimal value) => CFindPos(value);
         public static int IFindPos(int value) => value > 0 ? value : 0;
-        public static decimal CFindNeg(decimal value) => value < 0m ? value : 0m;
+        public static decimal CFindNeg(this decimal value) => value < 0m ? value : 0m;
 
-        public static decimal CFindMin(decimal a, decimal b) => a < b ? a : b;
-        public static decimal CFindMax(decimal a, decimal b) => a > b ? a : b;
-        public static decimal FindMin(decimal a, decimal b) => CFindMin(a, b);
-        public static decimal FindMax(decimal a, decimal b) => CFindMax(a, b);
+        public static decimal CFindMin(this decimal a, decimal b) => a < b ? a : b;
+        public static decimal CFindMax(this decimal a, decimal b) => a > b ? a : b;
+        public static decimal FindMin(this decimal a, decimal b) => CFindMin(a, b);
+        public static decimal FindMax(this decimal a, decimal b) => CFindMax(a, b);
         public static int IFindMin(int a, int b) => a < b ? a : b;
         public static int IFindMax(int a, int b) => a > b ? a : b;
         public static decimal CFindMinList(params decimal[] values) => values.Min();
@@ -37,22 +37,24 @@ namespace Intuit.Tax.ProfileSupport.Util
         public static double EFindMinMax(double value, double min, double max) => Math.Min(Math.Max(value, min), max);
 
         /// <summary>Divides; a zero divisor gives 0.</summary>
-        public static decimal CSafeDivide(decimal dividend, decimal divisor) => divisor == 0m ? 0m : dividend / divisor;
+        public static decimal CSafeDivide(this decimal dividend, decimal divisor) => divisor == 0m ? 0m : dividend / divisor;
         public static double ESafeDivide(decimal dividend, decimal divisor) => divisor == 0m ? 0d : (double)dividend / (double)divisor;
         public static double ESafeDivide(double dividend, double divisor) => divisor == 0d ? 0d : dividend / divisor;
         public static decimal CSDDollar(decimal dividend, decimal divisor) => CDollar(CSafeDivide(dividend, divisor));
         public static decimal CSDInt(decimal dividend, decimal divisor) => Math.Truncate(CSafeDivide(dividend, divisor));
 
         /// <summary>a * b / c, multiplying first; a zero divisor gives 0.</summary>
-        public static decimal CMulDiv(decimal a, decimal b, decimal c) => c == 0m ? 0m : a * b / c;
+        public static decimal CMulDiv(this decimal a, decimal b, decimal c) => c == 0m ? 0m : a * b / c;
         public static decimal EMulDiv(decimal a, decimal b, decimal c) => CMulDiv(a, b, c);
 
         /// <summary>Whole years from the birth date to the given date; a blank birth date gives the default age.</summary>
-        public static int FindAge(TDateTime asOf, decimal birthDate, int defaultAge = 0)
+        public static int FindAge(decimal asOf, decimal birthDate, int defaultAge = 0) => FindAge(new TDateTime(asOf).Date, birthDate, defaultAge);
+
+        public static int FindAge(DateTime on, decimal birthDate, int defaultAge = 0)
         {
             if (birthDate <= 0m)
                 return defaultAge;
-            DateTime on = asOf.Date, born = new TDateTime(birthDate).Date;
+            DateTime born = new TDateTime(birthDate).Date;
             int age = on.Year - born.Year;
             if (on.Month < born.Month || (on.Month == born.Month && on.Day < born.Day))
                 age--;
@@ -60,7 +62,7 @@ namespace Intuit.Tax.ProfileSupport.Util
         }
 
         /// <summary>True when a birth date is given and the person is younger than the age on the date.</summary>
-        public static bool UnderAge(TDateTime asOf, decimal birthDate, int age) => birthDate > 0m && FindAge(asOf, birthDate) < age;
+        public static bool UnderAge(decimal asOf, decimal birthDate, int age) => birthDate > 0m && FindAge(asOf, birthDate) < age;
 
         public static int FindMonth(decimal date) => new TDateTime(date).Date.Month;
         public static int FindYear(decimal date) => new TDateTime(date).Date.Year;

@@ -31,8 +31,8 @@ namespace Intuit.Tax.ProfileSupport.Util
 
         public static bool IsTrimmedNullOrEmpty(this string s) => string.IsNullOrEmpty(s?.Trim());
 
-        public static string StripSpaces(string s) => Strip(s, c => c == ' ');
-        public static string StripSpacesAndHyphens(string s) => Strip(s, c => c == ' ' || c == '-');
+        public static string StripSpaces(this string s) => Strip(s, c => c == ' ');
+        public static string StripSpacesAndHyphens(this string s) => Strip(s, c => c == ' ' || c == '-');
         public static string StripPunctuation(string s) => Strip(s, c => char.IsPunctuation(c) || char.IsWhiteSpace(c) || char.IsSymbol(c));
         private static string Strip(string s, Func<char, bool> drop) => new string((s ?? string.Empty).Where(c => !drop(c)).ToArray());
 

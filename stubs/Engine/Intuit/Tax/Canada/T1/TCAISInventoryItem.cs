@@ -1,9 +1,9 @@
-// Stand-in for the host tax engine: ProFileTL.Collection CAIS items and code lists (TCAISInventoryItem,
+// Stand-in for the host tax engine: Intuit.Tax.Canada.T1 CAIS items and code lists (TCAISInventoryItem,
 // TCAISDistrictItem, TCAISInventoryCodeList, TCAISDistrictCodeList), only what the modules call.
 using Intuit.Tax.Engine.Collections;
 using Intuit.Tax.ProfileSupport.Province;
 
-namespace ProFileTL.Collection
+namespace Intuit.Tax.Canada.T1
 {
     public partial class TCAISInventoryItem
     {
