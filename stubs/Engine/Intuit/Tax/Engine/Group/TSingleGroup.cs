@@ -56,6 +56,21 @@ namespace Intuit.Tax.Engine.Group
         /// <summary>The value of the given kind (an amount, or a byte read as a number).</summary>
         public decimal this[TPQ kind, int index] => kind == TPQ.B ? B[index] : R[index];
 
+        /// <summary>The strings as shown: trimmed.</summary>
+        public TFormattedStrings FormatS => new TFormattedStrings(this);
+
+        public struct TFormattedStrings
+        {
+            private readonly TSingleGroup group;
+
+            public TFormattedStrings(TSingleGroup group)
+            {
+                this.group = group;
+            }
+
+            public string this[int index] => group.S[index].Trim();
+        }
+
         public decimal PeekR(int index) => R[index];
         public string PeekS(int index) => S[index];
         public byte PeekB(int index) => B[index];
@@ -102,6 +117,10 @@ namespace Intuit.Tax.Engine.Group
         public void AndOrRF(int index, FieldFlags andMask, FieldFlags orMask) => RF[index] = (RF[index] & andMask) | orMask;
         public void AndOrSF(int index, FieldFlags andMask, FieldFlags orMask) => SF[index] = (SF[index] & andMask) | orMask;
         public void AndOrBF(int index, FieldFlags andMask, FieldFlags orMask) => BF[index] = (BF[index] & andMask) | orMask;
+
+        /// <summary>Adds the flags to the given amounts' (strings') flags.</summary>
+        public void SetRealFlags(int[] indexes, FieldFlags flags) => AndOrRFList(indexes, FieldFlags.All, flags);
+        public void SetStringFlags(int[] indexes, FieldFlags flags) => AndOrSFList(indexes, FieldFlags.All, flags);
 
         public void AndOrRFList(int[] indexes, FieldFlags andMask, FieldFlags orMask)
         {
