@@ -1,5 +1,5 @@
 // Stand-in for the host tax engine: ProFileTL.Field.IFieldDictionaryItem, what the form set says of a field.
-using ProFileTL.Audit;
+using ProFileTL.Language;
 using ProFileTL.Evaluator;
 
 namespace ProFileTL.Field

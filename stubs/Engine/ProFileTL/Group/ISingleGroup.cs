@@ -17,13 +17,13 @@ namespace ProFileTL.Group
         int StringCount { get; }
         int ByteCount { get; }
         decimal this[int index] { get; set; }
-        decimal Sum(int first, int last);
+        decimal Sum(int first, int last, int step = 1);
         decimal Sum(int[] indexes);
         decimal NCSum(params int[] indexes);
-        bool IsEmptyIncludes(int[] reals, int[] strings, int[] bytes = null);
+        bool IsEmptyIncludes(int[] reals, int[] strings = null, int[] bytes = null);
         void CopyGroup(ISingleGroup source);
-        void AndOrRF(int index, FieldFlags andMask, FieldFlags orMask);
-        void AndOrSF(int index, FieldFlags andMask, FieldFlags orMask);
-        void AndOrBF(int index, FieldFlags andMask, FieldFlags orMask);
+        void AndOrRF(int index, FieldFlags flagval1 = FieldFlags.All, FieldFlags flagval2 = FieldFlags.None);
+        void AndOrSF(int index, FieldFlags flagval1 = FieldFlags.All, FieldFlags flagval2 = FieldFlags.None);
+        void AndOrBF(int index, FieldFlags flagval1 = FieldFlags.All, FieldFlags flagval2 = FieldFlags.None);
     }
 }

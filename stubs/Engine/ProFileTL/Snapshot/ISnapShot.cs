@@ -1,6 +1,6 @@
 // Stand-in for the host tax engine: ProFileTL.Snapshot.ISnapShot, the values of a return kept at a point in time
 // (to show what changed since).
-using ProFileTL.Audit;
+using ProFileTL.Language;
 using ProFileTL.Field;
 
 namespace ProFileTL.Snapshot

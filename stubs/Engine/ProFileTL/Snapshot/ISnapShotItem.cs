@@ -1,5 +1,5 @@
 // Stand-in for the host tax engine: ProFileTL.Snapshot.ISnapShotItem, one kept value of a snapshot.
-using ProFileTL.Audit;
+using ProFileTL.Language;
 using ProFileTL.Field;
 
 namespace ProFileTL.Snapshot

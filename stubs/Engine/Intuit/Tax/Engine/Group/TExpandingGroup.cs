@@ -105,7 +105,7 @@ namespace Intuit.Tax.Engine.Group
         }
 
         /// <summary>Keeps a blank line at the end: adds a row unless the last one is empty in the given fields.</summary>
-        public void AddBlankLine(int[] reals, int[] strings, int[] bytes)
+        public void AddBlankLine(int[] reals, int[] strings, int[] bytes = null)
         {
             if (rows.Count == 0 || !rows[rows.Count - 1].IsEmptyIncludes(reals, strings, bytes)) AddGroup();
         }

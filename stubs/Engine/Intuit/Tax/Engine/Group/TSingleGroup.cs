@@ -114,9 +114,12 @@ namespace Intuit.Tax.Engine.Group
 
         public void AssignS(int index, ISingleGroup source, int sourceIndex) => SetS(index, source.S[sourceIndex]);
 
-        public void AndOrRF(int index, FieldFlags andMask, FieldFlags orMask) => RF[index] = (RF[index] & andMask) | orMask;
-        public void AndOrSF(int index, FieldFlags andMask, FieldFlags orMask) => SF[index] = (SF[index] & andMask) | orMask;
-        public void AndOrBF(int index, FieldFlags andMask, FieldFlags orMask) => BF[index] = (BF[index] & andMask) | orMask;
+        public void AndOrRF(int index, FieldFlags flagval1 = FieldFlags.All, FieldFlags flagval2 = FieldFlags.None) =>
+            RF[index] = (RF[index] & flagval1) | flagval2;
+        public void AndOrSF(int index, FieldFlags flagval1 = FieldFlags.All, FieldFlags flagval2 = FieldFlags.None) =>
+            SF[index] = (SF[index] & flagval1) | flagval2;
+        public void AndOrBF(int index, FieldFlags flagval1 = FieldFlags.All, FieldFlags flagval2 = FieldFlags.None) =>
+            BF[index] = (BF[index] & flagval1) | flagval2;
 
         /// <summary>Adds the flags to the given amounts' (strings') flags.</summary>
         public void SetRealFlags(int[] indexes, FieldFlags flags) => AndOrRFList(indexes, FieldFlags.All, flags);
@@ -152,6 +155,8 @@ namespace Intuit.Tax.Engine.Group
             foreach (var i in All(indexes, RealCount)) { R[i] = 0m; RF[i] = FieldFlags.None; }
         }
 
+        public void ClearReals(byte[] indexes) => ClearReals(indexes.Select(i => (int)i).ToArray());
+
         public void ClearStrings(params int[] indexes)
         {
             foreach (var i in All(indexes, StringCount)) { S[i] = string.Empty; SF[i] = FieldFlags.None; }
@@ -169,11 +174,11 @@ namespace Intuit.Tax.Engine.Group
             ClearBytes();
         }
 
-        /// <summary>Sum of the amounts first..last.</summary>
-        public decimal Sum(int first, int last)
+        /// <summary>Sum of the amounts first..last (every step-th one).</summary>
+        public decimal Sum(int first, int last, int step = 1)
         {
             decimal sum = 0m;
-            for (var i = first; i <= last; i++) sum += R[i];
+            for (var i = first; i <= last; i += step) sum += R[i];
             return sum;
         }
 
@@ -181,6 +186,7 @@ namespace Intuit.Tax.Engine.Group
 
         /// <summary>Sum of the amounts at the given (non-contiguous) indexes.</summary>
         public decimal NCSum(params int[] indexes) => indexes.Sum(i => R[i]);
+        public decimal NCSum(byte[] indexes) => indexes.Sum(i => R[i]);
 
         /// <summary>Number of non-zero amounts first..last.</summary>
         public int Count(int first, int last)
@@ -198,7 +204,7 @@ namespace Intuit.Tax.Engine.Group
         public override bool IsEmptyDefault(bool withLinks) => IsEmptyExcludes(null, null, null) && (!withLinks || LinkCount == 0);
 
         /// <summary>True when the given amounts, strings and bytes are all empty.</summary>
-        public bool IsEmptyIncludes(int[] reals, int[] strings, int[] bytes = null)
+        public bool IsEmptyIncludes(int[] reals, int[] strings = null, int[] bytes = null)
         {
             return (reals ?? new int[0]).All(i => R[i] == 0m)
                 && (strings ?? new int[0]).All(i => string.IsNullOrEmpty(S[i]))
