@@ -17,7 +17,6 @@ namespace Intuit.Tax.Engine.Group
             RealCount = realCount;
             StringCount = stringCount;
             ByteCount = byteCount;
-            CombinationID = GroupID;
         }
 
         /// <summary>The layout of a copy.</summary>
@@ -25,8 +24,15 @@ namespace Intuit.Tax.Engine.Group
         public int StringCount { get; }
         public int ByteCount { get; }
 
-        /// <summary>The forms with the same CombinationID on a client are copied together.</summary>
-        public int CombinationID { get; set; }
+        private int? FCombinationID;
+
+        /// <summary>The forms with the same CombinationID on a client are copied together (the form set's data
+        /// structure tells the combination of each group).</summary>
+        public int CombinationID
+        {
+            get { return FCombinationID ?? Client?.GPFormSet?.DataStructure[GroupID].CombinationID ?? GroupID; }
+            set { FCombinationID = value; }
+        }
 
         protected readonly List<TPrimativeGroup> copies = new List<TPrimativeGroup>();
 

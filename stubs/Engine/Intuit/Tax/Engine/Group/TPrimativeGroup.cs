@@ -37,7 +37,6 @@ namespace Intuit.Tax.Engine.Group
             Client = owner.Client;
             Name = owner.Name;
             GroupID = owner.GroupID;
-            ClientNumber = owner.ClientNumber;
             CopyNo = owner.CopyNo;
             ChangeMode = owner.ChangeMode;
         }
@@ -47,7 +46,7 @@ namespace Intuit.Tax.Engine.Group
         public int GroupID { get; }
         /// <summary>The multi-copy form or table this group is a copy or row of.</summary>
         public TPrimativeGroup Owner { get; }
-        public int ClientNumber { get; set; }
+        public int ClientNumber => Client?.ClientNumber ?? 0;
         public int CopyNo { get; set; }
         public int SlipNo { get; set; }
         public abstract GroupType GroupType { get; }
