@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Intuit.Tax.Engine.Client;
+using Intuit.Tax.Engine.Misc;
 using ProFileTL.Group;
 
 namespace Intuit.Tax.Engine.Group
@@ -116,6 +117,27 @@ namespace Intuit.Tax.Engine.Group
         public override void Clear()
         {
             while (rows.Count > 0) DeleteGroup(rows.Count - 1);
+        }
+
+        public override void WriteData(GPBinaryWriter writer)
+        {
+            base.WriteData(writer);
+            writer.Write(rows.Count);
+            foreach (var row in rows) row.WriteData(writer);
+        }
+
+        public override void ReadData(GPBinaryReader reader, int version)
+        {
+            base.ReadData(reader, version);
+            GroupCount = reader.ReadInt32();
+            foreach (var row in rows) row.ReadData(reader, version);
+        }
+
+        /// <summary>Rows join the links they were read with.</summary>
+        public override void FixUpLinks()
+        {
+            base.FixUpLinks();
+            foreach (var row in rows) row.FixUpLinks();
         }
 
         public void ResetSlipNumbers()

@@ -136,7 +136,7 @@ namespace Intuit.Tax.Engine.Group
         }
 
         /// <summary>Links that were read by id are joined again to the groups they name.</summary>
-        public void FixUpLinks()
+        public virtual void FixUpLinks()
         {
             if (LinkFixUps == null || Client == null) return;
             foreach (var id in LinkFixUps)
@@ -149,8 +149,28 @@ namespace Intuit.Tax.Engine.Group
             LinkFixUps = null;
         }
 
-        public virtual void WriteData(GPBinaryWriter writer) { }
+        /// <summary>Writes the group's data and its links (the writer chooses the links that go with it).</summary>
+        public virtual void WriteData(GPBinaryWriter writer)
+        {
+            ILinkCollection links = writer is IGPGroupWriter groupWriter ? groupWriter.PersistLinks(FLinks) : FLinks;
+            writer.Write(links?.Count ?? 0);
+            for (var i = 0; i < (links?.Count ?? 0); i++)
+            {
+                var id = links[i].LinkID;
+                writer.Write(id.ClientNumber);
+                writer.Write(id.GroupID);
+                writer.Write(id.CopyNo);
+                writer.Write(id.SlipNo);
+            }
+        }
 
-        public virtual void ReadData(GPBinaryReader reader, int version) { }
+        /// <summary>Reads what WriteData wrote; the links read are joined by FixUpLinks.</summary>
+        public virtual void ReadData(GPBinaryReader reader, int version)
+        {
+            var count = reader.ReadInt32();
+            LinkFixUps = count == 0 ? null : new List<TLinkID>();
+            for (var i = 0; i < count; i++)
+                LinkFixUps.Add(new TLinkID { ClientNumber = reader.ReadInt32(), GroupID = reader.ReadInt32(), CopyNo = reader.ReadInt32(), SlipNo = reader.ReadInt32() });
+        }
     }
 }

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Intuit.Tax.Engine.Client;
+using Intuit.Tax.Engine.Misc;
 using ProFileTL.Field;
 using ProFileTL.Group;
 
@@ -228,6 +229,40 @@ namespace Intuit.Tax.Engine.Group
             Array.Copy(source.RF, RF, Math.Min(RealCount, source.RealCount));
             Array.Copy(source.SF, SF, Math.Min(StringCount, source.StringCount));
             Array.Copy(source.BF, BF, Math.Min(ByteCount, source.ByteCount));
+        }
+
+        public override void WriteData(GPBinaryWriter writer)
+        {
+            base.WriteData(writer);
+            writer.Write(RealCount);
+            for (var i = 0; i < RealCount; i++) { writer.Write(R[i]); writer.Write((int)RF[i]); }
+            writer.Write(StringCount);
+            for (var i = 0; i < StringCount; i++) { writer.WriteDelphiString(S[i]); writer.Write((int)SF[i]); }
+            writer.Write(ByteCount);
+            for (var i = 0; i < ByteCount; i++) { writer.Write(B[i]); writer.Write((int)BF[i]); }
+        }
+
+        public override void ReadData(GPBinaryReader reader, int version)
+        {
+            base.ReadData(reader, version);
+            for (int i = 0, n = reader.ReadInt32(); i < n; i++)
+            {
+                var value = reader.ReadDecimal();
+                TFieldFlagValue flags = reader.ReadInt32();
+                if (i < RealCount) { R[i] = value; RF[i] = flags; }
+            }
+            for (int i = 0, n = reader.ReadInt32(); i < n; i++)
+            {
+                var value = reader.ReadDelphiString();
+                TFieldFlagValue flags = reader.ReadInt32();
+                if (i < StringCount) { S[i] = value; SF[i] = flags; }
+            }
+            for (int i = 0, n = reader.ReadInt32(); i < n; i++)
+            {
+                var value = reader.ReadByte();
+                TFieldFlagValue flags = reader.ReadInt32();
+                if (i < ByteCount) { B[i] = value; BF[i] = flags; }
+            }
         }
 
         /// <summary>Memos attached to fields: (field index, text).</summary>
