@@ -37,10 +37,6 @@ namespace Intuit.Tax.Engine.Util
         public const string ModuleOptionsKey_DefaultPreparer = "DefaultPreparer";
         public const string ModuleOptionsKey_UpdatePreparerInfo = "UpdatePreparerInfo";
 
-        /// <summary>The module of that type for the current year that the host has installed: the host's services
-        /// know of none here.</summary>
-        public static Guid GetCurrentYearModuleGuid(ProFileTL.OModuleType moduleType, ProFileTL.Module.IGPServices services) => Guid.Empty;
-
         public static TValueRef ValueRef(ISingleGroup group, int index) => new TValueRef(group, index);
 
         // Writing the same value in two groups
