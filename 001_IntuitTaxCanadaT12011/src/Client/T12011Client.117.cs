@@ -5,9 +5,7 @@ using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Collection;
-using ProFileTL.Constant;
 using ProFileTL.Group;
-using ProFileTL.Interface;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -691,30 +689,6 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
 
-        public struct TFormInvoice
-        {
-            public int invoiceNumber;
-            public int formId;
-
-            public TFormInvoice(int invoiceNumber, int formId)
-            {
-                this.invoiceNumber = invoiceNumber;
-                this.formId = formId;
-            }
-        }
-
-        public struct TSlipInvoice
-        {
-            public int invoiceNumber;
-            public string formId;
-
-            public TSlipInvoice(int invoiceNumber, string formId)
-            {
-                this.invoiceNumber = invoiceNumber;
-                this.formId = formId;
-            }
-
-        }
         private class Utf8StringWriter : StringWriter
         {
             public override System.Text.Encoding Encoding { get { return System.Text.Encoding.UTF8; } }

@@ -7,7 +7,6 @@ using ProFileTL.Client;
 using ProFileTL.Module;
 using ProFileTL.Group;
 using ProFileTL.Options;
-using Intuit.Tax.ProfileSupport.Error;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T1.Client;
