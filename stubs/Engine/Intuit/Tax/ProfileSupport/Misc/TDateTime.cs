@@ -10,7 +10,6 @@ namespace Intuit.Tax.ProfileSupport.Misc
         private static readonly DateTime Epoch = new DateTime(1899, 12, 30);
 
         public TDateTime(decimal serial) { Value = serial; }
-        public TDateTime(double serial) { Value = (decimal)serial; }
         public TDateTime(DateTime date) { Value = (decimal)(date - Epoch).TotalDays; }
         public TDateTime(int year, int month, int day) : this(new DateTime(year, month, day)) { }
 
