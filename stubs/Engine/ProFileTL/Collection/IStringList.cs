@@ -6,5 +6,9 @@ namespace ProFileTL.Collection
     {
         int Count { get; }
         string this[int index] { get; }
+        /// <summary>Finds the text; index is where it stands.</summary>
+        bool Find(string text, ref int index);
+        /// <summary>The number carried by the entry.</summary>
+        int GetNumber(int index);
     }
 }

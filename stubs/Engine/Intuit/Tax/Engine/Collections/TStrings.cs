@@ -15,6 +15,7 @@ namespace Intuit.Tax.Engine.Collections
         public string this[int index] => FItems[index].Key;
         /// <summary>The object stored with the text (null when added without one).</summary>
         public object Objects(int index) => FItems[index].Value;
+        public int GetNumber(int index) => Convert.ToInt32(FItems[index].Value ?? 0);
 
         /// <summary>When set, the list is kept in text order.</summary>
         public bool Sorted
