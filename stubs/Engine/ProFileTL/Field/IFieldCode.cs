@@ -5,8 +5,8 @@ namespace ProFileTL.Field
     public partial interface IFieldCode
     {
         int GroupID { get; }
-        int CopyNo { get; }
-        int SlipNo { get; }
+        short CopyNo { get; }
+        short SlipNo { get; }
         int Index { get; }
         FieldData FDType { get; }
     }

@@ -6,15 +6,15 @@ namespace ProFileTL.Field
         public TFieldCode(int groupId, int copyNo, int slipNo, int index, FieldData fdType)
         {
             GroupID = groupId;
-            CopyNo = copyNo;
-            SlipNo = slipNo;
+            CopyNo = (short)copyNo;
+            SlipNo = (short)slipNo;
             Index = index;
             FDType = fdType;
         }
 
         public int GroupID { get; }
-        public int CopyNo { get; }
-        public int SlipNo { get; }
+        public short CopyNo { get; }
+        public short SlipNo { get; }
         public int Index { get; }
         public FieldData FDType { get; }
 

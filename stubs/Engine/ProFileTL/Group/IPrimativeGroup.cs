@@ -6,7 +6,7 @@ namespace ProFileTL.Group
     public partial interface IPrimativeGroup : IGroup
     {
         GroupType GroupType { get; }
-        int CopyNo { get; }
+        short CopyNo { get; }
         TLinkID LinkID { get; }
         ISingleGroup FindLinkISingle(IPrimativeGroup target);
     }

@@ -25,7 +25,7 @@ namespace Intuit.Tax.Engine.Group
         protected internal TExpandingGroup(TMultiExpanding owner, int copyNo)
             : base(owner)
         {
-            CopyNo = copyNo;
+            CopyNo = (short)copyNo;
             RealCount = owner.RealCount;
             StringCount = owner.StringCount;
             ByteCount = owner.ByteCount;
@@ -144,7 +144,7 @@ namespace Intuit.Tax.Engine.Group
         {
             for (var i = 0; i < rows.Count; i++)
             {
-                rows[i].SlipNo = i;
+                rows[i].SlipNo = (short)i;
                 rows[i].CopyNo = CopyNo;
             }
         }

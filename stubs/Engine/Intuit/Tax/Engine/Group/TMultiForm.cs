@@ -24,13 +24,13 @@ namespace Intuit.Tax.Engine.Group
         public int StringCount { get; }
         public int ByteCount { get; }
 
-        private int? FCombinationID;
+        private short? FCombinationID;
 
         /// <summary>The forms with the same CombinationID on a client are copied together (the form set's data
         /// structure tells the combination of each group).</summary>
-        public int CombinationID
+        public short CombinationID
         {
-            get { return FCombinationID ?? Client?.GPFormSet?.DataStructure[GroupID].CombinationID ?? GroupID; }
+            get { return FCombinationID ?? (short)(Client?.GPFormSet?.DataStructure[GroupID].CombinationID ?? GroupID); }
             set { FCombinationID = value; }
         }
 
@@ -58,7 +58,7 @@ namespace Intuit.Tax.Engine.Group
         {
             for (var i = 0; i < copies.Count; i++)
             {
-                copies[i].CopyNo = i;
+                copies[i].CopyNo = (short)i;
                 if (copies[i] is TExpandingGroup table) table.ResetSlipNumbers();
             }
         }

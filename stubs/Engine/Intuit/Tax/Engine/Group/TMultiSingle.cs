@@ -16,7 +16,7 @@ namespace Intuit.Tax.Engine.Group
         public override GroupType GroupType => GroupType.gtMultiSingle;
 
         protected override TPrimativeGroup NewCopy(int copyNo) =>
-            new TSingleGroup(this, RealCount, StringCount, ByteCount) { CopyNo = copyNo };
+            new TSingleGroup(this, RealCount, StringCount, ByteCount) { CopyNo = (short)copyNo };
 
         /// <summary>The copy; copies up to it are added when the form has fewer.</summary>
         public new TSingleGroup this[int copy] => (TSingleGroup)Copy(copy);

@@ -47,8 +47,8 @@ namespace Intuit.Tax.Engine.Group
         /// <summary>The multi-copy form or table this group is a copy or row of.</summary>
         public TPrimativeGroup Owner { get; }
         public int ClientNumber => Client?.ClientNumber ?? 0;
-        public int CopyNo { get; set; }
-        public int SlipNo { get; set; }
+        public short CopyNo { get; set; }
+        public short SlipNo { get; set; }
         public abstract GroupType GroupType { get; }
 
         /// <summary>Flags given to the fields that are set through Set*, and gathered in Changes.</summary>
