@@ -3,6 +3,8 @@ namespace ProFileTL.Field
 {
     public partial interface IFieldRef
     {
+        short FormID { get; set; }
+        /// <summary>The form id, as a number.</summary>
         int FieldID { get; set; }
         short CopyNo { get; set; }
     }

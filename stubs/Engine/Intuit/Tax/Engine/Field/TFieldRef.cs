@@ -5,7 +5,14 @@ namespace Intuit.Tax.Engine.Field
 {
     public partial class TFieldRef : IFieldRef
     {
-        public int FieldID { get; set; }
+        public short FormID { get; set; }
+        public int FieldID { get => FormID; set => FormID = (short)value; }
         public short CopyNo { get; set; }
+
+        public void Clear()
+        {
+            FormID = 0;
+            CopyNo = 0;
+        }
     }
 }
