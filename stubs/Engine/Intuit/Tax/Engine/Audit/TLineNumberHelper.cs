@@ -1,7 +1,7 @@
 // Stand-in for the host tax engine: Intuit.Tax.Engine.Audit.TLineNumberHelper, makes and tests line numbers
 // (a form's number, e.g. 1001 for the T1, and the line, e.g. "101" or "12.5").
 using System.Globalization;
-using ProFileTL.Audit;
+using ProFileTL.Language;
 
 namespace Intuit.Tax.Engine.Audit
 {

@@ -8,6 +8,7 @@ using Intuit.Tax.Engine.Audit;
 using Intuit.Tax.Engine.Group;
 using ProFileTL;
 using Intuit.Tax.Engine.Field;
+using ProFileTL.Field;
 using ProFileTL.Form;
 using ProFileTL.FormSet;
 using ProFileTL.Group;

@@ -6,6 +6,7 @@ using System.Linq;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Field;
+using ProFileTL.Field;
 using ProFileTL.Form;
 
 namespace Intuit.Tax.Engine.Client

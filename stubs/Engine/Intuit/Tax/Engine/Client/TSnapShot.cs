@@ -4,7 +4,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Intuit.Tax.Engine.Group;
-using ProFileTL.Audit;
+using ProFileTL.Language;
 using ProFileTL.Field;
 using ProFileTL.Snapshot;
 

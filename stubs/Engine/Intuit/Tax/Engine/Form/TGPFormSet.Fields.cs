@@ -3,7 +3,6 @@
 // lists are empty.
 using System.Collections.Generic;
 using ProFileTL.Field;
-using ProFileTL.Audit;
 using ProFileTL.Language;
 
 namespace Intuit.Tax.Engine.Form

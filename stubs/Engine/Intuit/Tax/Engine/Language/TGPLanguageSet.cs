@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Text;
 using ProFileTL.Collection;
 using ProFileTL.Field;
-using ProFileTL.Audit;
 using ProFileTL.Language;
 
 namespace Intuit.Tax.Engine.Language
