@@ -1,8 +1,7 @@
 // Stand-in for the host tax engine: Intuit.Tax.Engine.Client.TGPClient (members the module's file class uses):
 // a field read or written by its path, "Group.s[3]", "Group.r[0]", "Group.b[1]" (string, amount, byte), or with a
 // copy / row, "Group[2].r[0]" ("Group[4]" alone: amount 4); the group is the client's group property of that name.
-// And the header items, the snapshot of last year's lines, and the documents side (attachments, check marks),
-// which the stand-in host does not keep: those calls do nothing.
+// And the header items, and the explorer's documents, which the stand-in host does not keep.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,7 +13,6 @@ namespace Intuit.Tax.Engine.Client
     public partial class TGPClient
     {
         private static readonly Regex FieldPath = new Regex(@"^(\w+)(?:\[(\d+)\])?(?:\.([srbSRB])\[(\d+)\])?$");
-        private readonly ProFileTL.Snapshot.TSnapShot _snapShot = new ProFileTL.Snapshot.TSnapShot();
         private readonly Dictionary<int, Intuit.Tax.Engine.File.TClientInfoItem> _clientInfoItems = new Dictionary<int, Intuit.Tax.Engine.File.TClientInfoItem>();
 
         public Intuit.Tax.Engine.File.TClientInfoItem ClientInfoItem(int tag)
@@ -68,24 +66,7 @@ namespace Intuit.Tax.Engine.Client
 
         public decimal Get_RealField(string path) => Convert.ToDecimal(get_Field(path), CultureInfo.InvariantCulture);
 
-        /// <summary>This return's snapshot of last year's lines.</summary>
-        public ProFileTL.Snapshot.ISnapShot GetSnapShot() => _snapShot;
-
-        public void AddSnapShotItem(int line, decimal amount) => _snapShot.Add(Intuit.Tax.Engine.Audit.TLineNumberHelper.LineNumber(0, line), amount);
-
-        public void BuildSnapShot(ProFileTL.Snapshot.ISnapShot snapShot, byte snapShotType, ProFileTL.Client.IGPClient target)
-        {
-            if (snapShot is ProFileTL.Snapshot.TSnapShot into && into != _snapShot)
-                foreach (var item in _snapShot.Items)
-                    into.Add(item.LineNumber, item.R);
-        }
-
         /// <summary>No explorer record: the stand-in host keeps no documents.</summary>
         public Intuit.Tax.Engine.File.IFileFormRecord GetExplorerSelectionRecord(Intuit.Tax.Engine.Field.TFieldRef fieldRef, bool create) => null;
-        public void DeleteCombinationAttachments(int combinationId, int copyNo) { }
-        public void DeleteCombinationCheckList(int combinationId, short copyNo) { }
-        public void TransferCheckMarks(ProFileTL.Client.IGPClient lastYear) { }
-        public void TransferAttachments(ProFileTL.Client.IGPClient lastYear) { }
-        public void ScanForAttachments() { }
     }
 }
