@@ -40,9 +40,9 @@ namespace ProFileTL.FormSet
         int VarianceThresholdAndOrOption { get; }
         bool SuggestDataLock(OClientStatus clientStatus, OEFILEStatus eFileStatus);
         /// <summary>The form set's record of that e-file error, or null.</summary>
-        Intuit.Tax.Engine.Audit.TAuditRecord EFILEError(int errorID);
+        ProFileTL.Audit.TAuditRecord EFILEError(int errorID);
         /// <summary>The form set's record of that EDI (Quebec) error, or null.</summary>
-        Intuit.Tax.Engine.Audit.TAuditRecord GetEDIError(string errorCode);
+        ProFileTL.Audit.TAuditRecord GetEDIError(string errorCode);
         Intuit.Tax.Engine.Module.TLicenseManager Lima { get; }
         /// <summary>The field code of a field written as "Group.R[4]", "Group[2].S[0]" or "Group[4]" (an amount), the
         /// group found by the evaluator (the return); index is set past the text read.</summary>

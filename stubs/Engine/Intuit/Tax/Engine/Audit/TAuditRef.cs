@@ -1,40 +1,10 @@
-// Stand-in for the host tax engine: Intuit.Tax.Engine.Audit.TAuditRef / TAuditRecord / AuditReferenceType, an audit
-// entry of a return that refers to a record of the form set (an e-file or EDI error: its text's source, the fields
-// it flags and the forms it links to). The plainest form set holds no such records.
-using System.Collections.Generic;
+// Stand-in for the host tax engine: Intuit.Tax.Engine.Audit.TAuditRef, an audit entry of a return that refers to a
+// record of the form set (ProFileTL.Audit.TAuditRecord: an e-file or EDI error).
+using ProFileTL.Audit;
 using ProFileTL.Field;
 
 namespace Intuit.Tax.Engine.Audit
 {
-    public enum AuditReferenceType
-    {
-        ecAudit,
-        ecEFILEError,
-        ecEDIError,
-    }
-
-    /// <summary>A link of an audit record to a resource (a form) of the form set.</summary>
-    public class TAuditLink
-    {
-        public TAuditLinkRef Ref { get; } = new TAuditLinkRef();
-    }
-
-    public class TAuditLinkRef
-    {
-        public int ResourceID { get; set; }
-    }
-
-    /// <summary>An audit record of the form set: the source of its text, the fields it flags and its links.</summary>
-    public class TAuditRecord
-    {
-        public AuditCategory AuditCategory { get; set; }
-        public ushort Source { get; set; }
-        public List<IFieldCode> Fields { get; } = new List<IFieldCode>();
-        public int FieldCount => Fields.Count;
-        public List<TAuditLink> HREFLinks { get; } = new List<TAuditLink>();
-        public int HREFCount => HREFLinks.Count;
-    }
-
     public class TAuditRef
     {
         public AuditCategory AuditCategory { get; set; }

@@ -20,9 +20,9 @@ namespace Intuit.Tax.Engine.Form
         public IFieldDictionaryItem FindLineInformation(ILineNumber lineNumber, bool exact) => null;
 
         /// <summary>The plainest form set holds no e-file or EDI error records.</summary>
-        public Audit.TAuditRecord EFILEError(int errorID) => null;
+        public ProFileTL.Audit.TAuditRecord EFILEError(int errorID) => null;
 
-        public Audit.TAuditRecord GetEDIError(string errorCode) => null;
+        public ProFileTL.Audit.TAuditRecord GetEDIError(string errorCode) => null;
 
         public Module.TLicenseManager Lima { get; } = new Module.TLicenseManager();
 
