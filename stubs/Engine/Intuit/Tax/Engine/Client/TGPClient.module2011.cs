@@ -44,7 +44,8 @@ namespace Intuit.Tax.Engine.Client
             Match match = FieldPath.Match(path ?? string.Empty);
             if (!match.Success)
                 throw new ArgumentException("Not a field path: " + path);
-            object group = GetType().GetProperty(match.Groups[1].Value, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase)?.GetValue(this)
+            object group = (object)GroupByName(match.Groups[1].Value)
+                ?? GetType().GetProperty(match.Groups[1].Value, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase)?.GetValue(this)
                 ?? throw new ArgumentException("No group " + match.Groups[1].Value);
             if (!match.Groups[3].Success)
             {

@@ -116,7 +116,13 @@ namespace Intuit.Tax.Engine.File
                 ConvertFileVersion();
         }
 
-        public void PreCalculate() => Calculating = true;
+        /// <summary>Starts a calculation: each return of the file gets ready for it (e.g. picks its year's constants).</summary>
+        public void PreCalculate()
+        {
+            Calculating = true;
+            GPClient?.PreCalculate();
+            GPSpouse?.PreCalculate();
+        }
         public void PostCalculate() => Calculating = false;
 
         /// <summary>Calculates the file (and its family) through its module.</summary>
