@@ -14,8 +14,8 @@ namespace Intuit.Tax.Engine.Client
         /// <summary>What reads the return's field codes: the return itself (its groups by name).</summary>
         public TGPClient Evaluator => this;
 
-        public static IFieldCode GetFieldCode(int groupID, int copyNo, int slipNo, int index, FieldData fdType) =>
-            TFieldCode.GetFieldCode(groupID, copyNo, slipNo, index, fdType);
+        public static TFieldCode GetFieldCode(int groupID, int copyNo, int slipNo, int index, FieldData fdType) =>
+            new TFieldCode(groupID, copyNo, slipNo, index, fdType);
 
         /// <summary>The single group (the form copy, or the table row) a field code points at. A copy or row that
         /// does not exist yet is made when create is set; otherwise null is returned for it.</summary>
