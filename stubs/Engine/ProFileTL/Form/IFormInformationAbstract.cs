@@ -6,6 +6,6 @@ namespace ProFileTL.Form
     {
         int CombinationID { get; }
         int DivisionMask { get; }
-        int FormStatus { get; }
+        TaxFile.OFSTypes FormStatus { get; }
     }
 }

@@ -40,7 +40,8 @@ namespace Intuit.Tax.Engine.Client
         public void AddAuditForm(int auditID, int formID, int copyNo) =>
             Audits.Add(new TAuditItem { AuditID = auditID, FormID = formID, CopyNo = copyNo });
 
-        private readonly HashSet<(int FormID, int CopyNo)> FFormsUsed = new HashSet<(int FormID, int CopyNo)>();
+        /// <summary>The forms the return uses, as its explorer lists them.</summary>
+        public File.TExplorerSelectionList ExplorerSelectionList { get; } = new File.TExplorerSelectionList();
 
         /// <summary>The layout of a form; the plainest form set describes none.</summary>
         public IFormInformationAbstract GetFormInformation(int formID) => null;
@@ -49,12 +50,22 @@ namespace Intuit.Tax.Engine.Client
         public IFieldRef GetFieldRef(string fieldName, string formUniqueName) =>
             new TFieldRef { FormID = (short)(GPFormSet?.GetFormIDFromUniqueName(formUniqueName) ?? -1) };
 
-        public void MarkFormUsed(IFieldRef fieldRef) => FFormsUsed.Add((fieldRef.FormID, fieldRef.CopyNo));
+        public void MarkFormUsed(IFieldRef fieldRef) => ExplorerSelectionList.Record(fieldRef.FormID, fieldRef.CopyNo, true);
 
-        public bool IsFormUsed(IFormInformationAbstract formInformation, int formID, int copyNo) => FFormsUsed.Contains((formID, copyNo));
+        public bool IsFormUsed(IFormInformationAbstract formInformation, int formID, int copyNo) =>
+            ExplorerSelectionList.Record((short)formID, (short)copyNo, false) != null;
 
         /// <summary>The copies of the form that are used.</summary>
-        public int UsedFormCount(int formID) => FFormsUsed.Count(f => f.FormID == formID);
+        public int UsedFormCount(int formID)
+        {
+            int count = 0;
+            for (int i = 0; i < ExplorerSelectionList.Count; i++)
+            {
+                if (ExplorerSelectionList[i].FieldRef.FormID == formID)
+                    count++;
+            }
+            return count;
+        }
 
         /// <summary>The used rows of the tables, over all their copies.</summary>
         public int UsedSlipCount(int formID, TMultiExpanding[] tables)

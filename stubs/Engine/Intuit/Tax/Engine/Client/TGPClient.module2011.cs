@@ -1,7 +1,7 @@
 // Stand-in for the host tax engine: Intuit.Tax.Engine.Client.TGPClient (members the module's file class uses):
 // a field read or written by its path, "Group.s[3]", "Group.r[0]", "Group.b[1]" (string, amount, byte), or with a
 // copy / row, "Group[2].r[0]" ("Group[4]" alone: amount 4); the group is the client's group property of that name.
-// And the header items, and the explorer's documents, which the stand-in host does not keep.
+// And the header items, and the explorer's record of a form copy.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -67,7 +67,8 @@ namespace Intuit.Tax.Engine.Client
 
         public decimal Get_RealField(string path) => Convert.ToDecimal(get_Field(path), CultureInfo.InvariantCulture);
 
-        /// <summary>No explorer record: the stand-in host keeps no documents.</summary>
-        public Intuit.Tax.Engine.File.IFileFormRecord GetExplorerSelectionRecord(Intuit.Tax.Engine.Field.TFieldRef fieldRef, bool create) => null;
+        /// <summary>The explorer's record of the form copy (added when create is set).</summary>
+        public Intuit.Tax.Engine.File.IFileFormRecord GetExplorerSelectionRecord(Intuit.Tax.Engine.Field.TFieldRef fieldRef, bool create) =>
+            ExplorerSelectionList.Record(fieldRef.FormID, fieldRef.CopyNo, create);
     }
 }
