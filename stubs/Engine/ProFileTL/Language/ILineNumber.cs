@@ -5,5 +5,7 @@ namespace ProFileTL.Language
     {
         short FormNumber { get; }
         string Line { get; }
+        /// <summary>The whole number of the line (0 when the line is not a number).</summary>
+        int RSI { get; }
     }
 }
