@@ -48,13 +48,15 @@ namespace Intuit.Tax.ProfileSupport.Util
         /// <summary>The number left-padded with zeros to the given width.</summary>
         public static string IPadZero(this int value, int width) => value.ToString(CultureInfo.InvariantCulture).PadLeft(width, '0');
 
+        /// <summary>The value as fixed, grouped or currency text; the callers give the decimal places in either count.</summary>
         public static string FloatToStrF(decimal value, TFloatFormat format, int precision, int digits)
         {
+            int decimals = Math.Max(precision, digits);
             switch (format)
             {
-                case TFloatFormat.ffFixed: return value.ToString("F" + digits, CultureInfo.CurrentCulture);
-                case TFloatFormat.ffNumber: return value.ToString("N" + digits, CultureInfo.CurrentCulture);
-                case TFloatFormat.ffCurrency: return value.ToString("C" + digits, CultureInfo.CurrentCulture);
+                case TFloatFormat.ffFixed: return value.ToString("F" + decimals, CultureInfo.CurrentCulture);
+                case TFloatFormat.ffNumber: return value.ToString("N" + decimals, CultureInfo.CurrentCulture);
+                case TFloatFormat.ffCurrency: return value.ToString("C" + decimals, CultureInfo.CurrentCulture);
                 default: return value.ToString("G" + precision, CultureInfo.CurrentCulture);
             }
         }
