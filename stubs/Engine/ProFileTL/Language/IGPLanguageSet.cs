@@ -1,5 +1,6 @@
 // Stand-in for the host tax engine: ProFileTL.Language.IGPLanguageSet, one language of a form set.
 using ProFileTL.Collection;
+using ProFileTL.Language;
 using ProFileTL.Field;
 
 namespace ProFileTL.Language
@@ -15,5 +16,7 @@ namespace ProFileTL.Language
         char[] MapMask { get; }
         IFieldDictionaryItem FindIFieldDictionaryItem(IFieldCode fieldCode);
         IFieldDictionaryItem FindLineInformation(ILineNumber lineNumber, bool exact);
+        string GetFieldDescription(ProFileTL.Client.IGPClient client, IFieldDictionaryItem item, FieldPrefix prefix, string suffix);
+        void OpenResource(System.Reflection.Assembly assembly, string resourcePath, string prefix, int signature);
     }
 }

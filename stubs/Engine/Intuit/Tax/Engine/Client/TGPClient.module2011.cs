@@ -1,6 +1,7 @@
 // Stand-in for the host tax engine: Intuit.Tax.Engine.Client.TGPClient (members the module's file class uses):
 // a field read or written by its path, "Group.s[3]", "Group.r[0]", "Group.b[1]" (string, amount, byte), or with a
-// copy / row, "Group[2].r[0]"; the group is the client's group property of that name. And the header items.
+// copy / row, "Group[2].r[0]" ("Group[4]" alone: amount 4); the group is the client's group property of that name.
+// And the header items, and the explorer's record of a form copy.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -11,7 +12,7 @@ namespace Intuit.Tax.Engine.Client
 {
     public partial class TGPClient
     {
-        private static readonly Regex FieldPath = new Regex(@"^(\w+)(?:\[(\d+)\])?\.([srbSRB])\[(\d+)\]$");
+        private static readonly Regex FieldPath = new Regex(@"^(\w+)(?:\[(\d+)\])?(?:\.([srbSRB])\[(\d+)\])?$");
         private readonly Dictionary<int, Intuit.Tax.Engine.File.TClientInfoItem> _clientInfoItems = new Dictionary<int, Intuit.Tax.Engine.File.TClientInfoItem>();
 
         public Intuit.Tax.Engine.File.TClientInfoItem ClientInfoItem(int tag)
@@ -43,8 +44,17 @@ namespace Intuit.Tax.Engine.Client
             Match match = FieldPath.Match(path ?? string.Empty);
             if (!match.Success)
                 throw new ArgumentException("Not a field path: " + path);
-            object group = GetType().GetProperty(match.Groups[1].Value, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase)?.GetValue(this)
+            object group = (object)GroupByName(match.Groups[1].Value)
+                ?? GetType().GetProperty(match.Groups[1].Value, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase)?.GetValue(this)
                 ?? throw new ArgumentException("No group " + match.Groups[1].Value);
+            if (!match.Groups[3].Success)
+            {
+                if (!match.Groups[2].Success)
+                    throw new ArgumentException("Not a field path: " + path);
+                values = group.GetType().GetProperty("R", BindingFlags.Public | BindingFlags.Instance).GetValue(group);
+                index = int.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture);
+                return;
+            }
             if (match.Groups[2].Success)
             {
                 int copy = int.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture);
@@ -54,5 +64,11 @@ namespace Intuit.Tax.Engine.Client
             values = group.GetType().GetProperty(match.Groups[3].Value.ToUpperInvariant(), BindingFlags.Public | BindingFlags.Instance).GetValue(group);
             index = int.Parse(match.Groups[4].Value, CultureInfo.InvariantCulture);
         }
+
+        public decimal Get_RealField(string path) => Convert.ToDecimal(get_Field(path), CultureInfo.InvariantCulture);
+
+        /// <summary>The explorer's record of the form copy (added when create is set).</summary>
+        public Intuit.Tax.Engine.File.IFileFormRecord GetExplorerSelectionRecord(Intuit.Tax.Engine.Field.TFieldRef fieldRef, bool create) =>
+            ExplorerSelectionList.Record(fieldRef.FormID, fieldRef.CopyNo, create);
     }
 }
