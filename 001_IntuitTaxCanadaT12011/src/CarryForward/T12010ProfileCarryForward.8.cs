@@ -2,6 +2,7 @@ using System;
 using Intuit.Tax.Engine.Field;
 using Intuit.Tax.Engine.File;
 using ProFileTL.Client;
+using ProFileTL.Field;
 using ProFileTL.FormSet;
 using ProFileTL.Group;
 using ProFileTL.Form;

@@ -610,7 +610,7 @@ internal static partial class T12010ProfileCarryForward
         }
     }
 
-    public static void DoBusinessComparative(TExpandingGroup a5Year, IExpandingGroup LastYear5Year, bool LinkedToT5013, int[] TotalsToOverride)
+    public static void DoBusinessComparative(TExpandingGroup a5Year, IExpandingGroup LastYear5Year, bool LinkedToT5013, params int[] TotalsToOverride)
     {
         // Four years of rows are copied. Each copy is limited to the smaller field count of the
         // two years, so forms with different sizes copy safely.
