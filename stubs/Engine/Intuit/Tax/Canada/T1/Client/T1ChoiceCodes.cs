@@ -52,3 +52,13 @@ namespace Intuit.Tax.Canada.T1.Client
         public const byte Error = 10;
     }
 }
+
+namespace Intuit.Tax.Canada.T1.Client
+{
+    /// <summary>The T1 province numbers by their two-letter codes.</summary>
+    public enum ProvinceCode
+    {
+        NA = 0, BC = 1, AB = 2, SK = 3, MB = 4, ON = 5, QC = 6, NB = 7, NS = 8, PE = 9, NL = 10, YT = 11, NT = 12,
+        NR = 13, DR = 14, NR1 = 15, NR2 = 16, NU = 17,
+    }
+}
