@@ -1,7 +1,7 @@
 // Stand-in for the host tax engine: Intuit.Tax.Engine.Client.TGPClient (members the module's file class uses):
 // a field read or written by its path, "Group.s[3]", "Group.r[0]", "Group.b[1]" (string, amount, byte), or with a
-// copy / row, "Group[2].r[0]" ("Group[4]" alone: amount 4); the group is the client's group property of that name.
-// And the header items, and the explorer's documents, which the stand-in host does not keep.
+// copy / row, "Group[2].r[0]" ("Group[4]" alone: amount 4); the group is the client's group of that name.
+// And the header items, and the form explorer's list of form copies.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -44,7 +44,7 @@ namespace Intuit.Tax.Engine.Client
             Match match = FieldPath.Match(path ?? string.Empty);
             if (!match.Success)
                 throw new ArgumentException("Not a field path: " + path);
-            object group = GetType().GetProperty(match.Groups[1].Value, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase)?.GetValue(this)
+            object group = GroupByName(match.Groups[1].Value)
                 ?? throw new ArgumentException("No group " + match.Groups[1].Value);
             if (!match.Groups[3].Success)
             {
@@ -66,7 +66,21 @@ namespace Intuit.Tax.Engine.Client
 
         public decimal Get_RealField(string path) => Convert.ToDecimal(get_Field(path), CultureInfo.InvariantCulture);
 
-        /// <summary>No explorer record: the stand-in host keeps no documents.</summary>
-        public Intuit.Tax.Engine.File.IFileFormRecord GetExplorerSelectionRecord(Intuit.Tax.Engine.Field.TFieldRef fieldRef, bool create) => null;
+        /// <summary>The form copies listed in the return's form explorer.</summary>
+        public Intuit.Tax.Engine.File.TExplorerSelectionList ExplorerSelectionList { get; } = new Intuit.Tax.Engine.File.TExplorerSelectionList();
+
+        /// <summary>The explorer's record of that form copy (added when asked to create it), or null.</summary>
+        public Intuit.Tax.Engine.File.IFileFormRecord GetExplorerSelectionRecord(Intuit.Tax.Engine.Field.TFieldRef fieldRef, bool create)
+        {
+            var key = new Intuit.Tax.Engine.Field.TFieldRef { FormID = fieldRef.FormID, CopyNo = fieldRef.CopyNo, FieldID = fieldRef.FieldID };
+            var record = new Intuit.Tax.Engine.File.TFileFormRecord { FieldRef = key };
+            int index = -1;
+            if (create)
+            {
+                ExplorerSelectionList.Find(record, ref index);
+                return ExplorerSelectionList[index];
+            }
+            return ExplorerSelectionList.Find(r => r.FieldRef.FormID == key.FormID && r.FieldRef.CopyNo == key.CopyNo && r.FieldRef.FieldID == key.FieldID);
+        }
     }
 }
