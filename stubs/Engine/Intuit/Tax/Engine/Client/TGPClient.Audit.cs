@@ -40,9 +40,6 @@ namespace Intuit.Tax.Engine.Client
         public void AddAuditForm(int auditID, int formID, int copyNo) =>
             Audits.Add(new TAuditItem { AuditID = auditID, FormID = formID, CopyNo = copyNo });
 
-        /// <summary>The forms the return uses, as its explorer lists them.</summary>
-        public File.TExplorerSelectionList ExplorerSelectionList { get; } = new File.TExplorerSelectionList();
-
         /// <summary>The layout of a form; the plainest form set describes none.</summary>
         public IFormInformationAbstract GetFormInformation(int formID) => null;
 
@@ -50,22 +47,18 @@ namespace Intuit.Tax.Engine.Client
         public IFieldRef GetFieldRef(string fieldName, string formUniqueName) =>
             new TFieldRef { FormID = (short)(GPFormSet?.GetFormIDFromUniqueName(formUniqueName) ?? -1) };
 
-        public void MarkFormUsed(IFieldRef fieldRef) => ExplorerSelectionList.Record(fieldRef.FormID, fieldRef.CopyNo, true);
+        /// <summary>Lists the form copy in the return's form explorer (the forms the return uses).</summary>
+        public void MarkFormUsed(IFieldRef fieldRef)
+        {
+            int index = -1;
+            ExplorerSelectionList.Find(new File.TFileFormRecord { FieldRef = new TFieldRef { FormID = fieldRef.FormID, CopyNo = fieldRef.CopyNo } }, ref index);
+        }
 
         public bool IsFormUsed(IFormInformationAbstract formInformation, int formID, int copyNo) =>
-            ExplorerSelectionList.Record((short)formID, (short)copyNo, false) != null;
+            ExplorerSelectionList.Exists(r => r.FieldRef.FormID == formID && r.FieldRef.CopyNo == copyNo);
 
         /// <summary>The copies of the form that are used.</summary>
-        public int UsedFormCount(int formID)
-        {
-            int count = 0;
-            for (int i = 0; i < ExplorerSelectionList.Count; i++)
-            {
-                if (ExplorerSelectionList[i].FieldRef.FormID == formID)
-                    count++;
-            }
-            return count;
-        }
+        public int UsedFormCount(int formID) => ExplorerSelectionList.Count(r => r.FieldRef.FormID == formID);
 
         /// <summary>The used rows of the tables, over all their copies.</summary>
         public int UsedSlipCount(int formID, TMultiExpanding[] tables)

@@ -1,5 +1,5 @@
-// Stand-in for the host tax engine: Intuit.Tax.Engine.File.TFileFormRecord / TExplorerSelectionList, the forms a
-// return uses, as its explorer lists them (each form copy once, with the document or stream attached to it).
+// Stand-in for the host tax engine: Intuit.Tax.Engine.File.TFileFormRecord / TExplorerSelectionList, a return's list
+// of the form copies shown in its form explorer, each with its attached document or stream, kept in form/copy order.
 using System.Collections.Generic;
 using Intuit.Tax.Engine.Field;
 
@@ -12,36 +12,25 @@ namespace Intuit.Tax.Engine.File
         public System.IO.Stream Stream { get; set; }
     }
 
-    public class TExplorerSelectionList
+    public class TExplorerSelectionList : List<TFileFormRecord>
     {
-        private readonly List<TFileFormRecord> FRecords = new List<TFileFormRecord>();
+        private static int Compare(TFieldRef a, TFieldRef b) =>
+            a.FormID != b.FormID ? a.FormID.CompareTo(b.FormID) : a.CopyNo != b.CopyNo ? a.CopyNo.CompareTo(b.CopyNo) : a.FieldID.CompareTo(b.FieldID);
 
-        public int Count => FRecords.Count;
-
-        /// <summary>The record at that index; null past the end.</summary>
-        public TFileFormRecord this[int index] => index >= 0 && index < FRecords.Count ? FRecords[index] : null;
-
-        /// <summary>Finds the record of the same form copy; index is its place, or the end of the list when it is not there.</summary>
+        /// <summary>Finds the record of that form copy; a form copy not yet listed is added in its place. Index is
+        /// the record's position; true when it was listed already.</summary>
         public bool Find(TFileFormRecord record, ref int index)
         {
-            index = FRecords.FindIndex(r => r.FieldRef.FormID == record.FieldRef.FormID && r.FieldRef.CopyNo == record.FieldRef.CopyNo);
-            if (index >= 0)
-                return true;
-            index = FRecords.Count;
+            for (index = 0; index < Count; index++)
+            {
+                int order = Compare(this[index].FieldRef, record.FieldRef);
+                if (order == 0)
+                    return true;
+                if (order > 0)
+                    break;
+            }
+            Insert(index, record);
             return false;
-        }
-
-        /// <summary>The record of the form copy, added when it is not listed yet and create is set.</summary>
-        public TFileFormRecord Record(short formID, short copyNo, bool create)
-        {
-            var record = new TFileFormRecord { FieldRef = new TFieldRef { FormID = formID, CopyNo = copyNo } };
-            int index = -1;
-            if (Find(record, ref index))
-                return FRecords[index];
-            if (!create)
-                return null;
-            FRecords.Add(record);
-            return record;
         }
     }
 }

@@ -59,6 +59,6 @@ namespace Intuit.Tax.Canada.T1.Client
     public enum ProvinceCode
     {
         NA = 0, BC = 1, AB = 2, SK = 3, MB = 4, ON = 5, QC = 6, NB = 7, NS = 8, PE = 9, NL = 10, YT = 11, NT = 12,
-        NR = 13, DR = 14, NU = 17,
+        NR = 13, DR = 14, NR1 = 15, NR2 = 16, NU = 17,
     }
 }
