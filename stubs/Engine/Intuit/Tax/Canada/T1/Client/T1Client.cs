@@ -18,6 +18,21 @@ namespace Intuit.Tax.Canada.T1.Client
         {
         }
 
+        // The byte codes the calculations compare fields with (province codes of T1 field 6, residency codes of
+        // T1Info field 28, flags): F<n> is the code n.
+        public byte F1 => 1;
+        public byte F2 => 2;
+        public byte F3 => 3;
+        public byte F4 => 4;
+        public byte F5 => 5;
+        public byte F8 => 8;
+        public byte F9 => 9;
+        public byte F10 => 10;
+        public byte F11 => 11;
+        public byte F13 => 13;
+        public byte F15 => 15;
+        public byte F17 => 17;
+
         /// <summary>Notes the calculation step being run (a debugging aid of the host; nothing is kept here).</summary>
         public static void LogProcedure(string procedure)
         {
