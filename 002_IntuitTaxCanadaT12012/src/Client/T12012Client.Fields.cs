@@ -1,0 +1,172 @@
+namespace Intuit.Tax.Canada.T12012.Client
+{
+    public partial class T12012Client
+    {
+        // Field numbers of the groups the Quebec schedule A and 1029.8.ND code names. A name ends in S for a
+        // string, B for a byte and D or P (or nothing) for an amount; each kind is numbered on its own.
+        public enum BankruptFields // Bankrupt
+        {
+            StatusB = 1
+        }
+        public enum T1CalcFields // T1Calc
+        {
+            PeriodNonBankruptDays = 3,
+            MonthsInBenefitPeriod = 4
+        }
+        public enum T1DependantFields // T1DependantTable rows
+        {
+            SINS = 0,
+            FirstNameS = 1,
+            LastNameS = 2,
+            BirthDateD = 1,
+            IncomeP = 10,
+            CBSupportPercentage = 23,
+            CostsP = 24,
+            SPSchoolMinorP = 25,
+            NPEarnedAfterSecondarySchooling = 45,
+            CBTransferAmount = 49,
+            GrandparentAmountP = 51,
+            LivedWithYouB = 0,
+            Relationship = 1
+        }
+        public enum T1InfoFields // T1Info
+        {
+            SINS = 1,
+            Name1S = 3,
+            SurnameS = 4,
+            PostalCodeS = 10,
+            SpouseOrCommonLawSINS = 21,
+            DrugPremiumPaidBySpouseB = 21,
+            PaysSpouseDrugPremiumB = 22
+        }
+        public enum T778Fields // T778
+        {
+            HockeyB = 2,
+            FigureSkatingB = 3,
+            LanguageCampB = 4,
+            ArtsCampB = 5,
+            PerformingArtsB = 6,
+            ActiveSportCampB = 7,
+            ActorsB = 8
+        }
+        public enum TP10298NDFields // TP10298ND
+        {
+            FirstNameS = 0,
+            LastNameS = 1,
+            SINS = 2,
+            Address = 3,
+            PostalCode = 4,
+            NonResidence = 0,
+            TaxYear = 0,
+            SchedIncomeThresholdAmt = 4,
+            Percentage1 = 5,
+            CalculatedIncomeThresholdAmount = 6,
+            PreRESIncomeThresholdAmt = 8,
+            CFederalIncomeAmount = 9,
+            ResidencyIncomeThresholdAmount = 10,
+            AbalebleCreditPreRes = 11,
+            ExcessFederalFoodAmount = 13,
+            ExcessAlbertaEnergySolutionAmount = 14,
+            PreResEnergyDividentAdj = 15,
+            RemainingCreditAmount = 16,
+            MaxCeiling = 17,
+            LowerAmount = 18,
+            CalculatedIncomeThresholdAmount2 = 19,
+            Percentage2 = 20,
+            Line52SchedIncomeThresholdAmt = 21,
+            Less = 22,
+            LesserAmount = 23,
+            ProvIncome = 24,
+            CProvIncome = 25,
+            CalculatedIncome = 26,
+            ResidencyIncome = 27,
+            PreResNetIncome = 28
+        }
+        public enum TP1CalcFields // TP1Calc
+        {
+            TP1LicenceB = 2
+        }
+        public enum TP1Fields // TP1
+        {
+            AdjCntrToPublLPPGross = 107,
+            ExcessFederalFoodAmountP = 150,
+            FedLowIncomeTaxRebate = 208
+        }
+        public enum TP1SAOtherTableFields // TP1SAOtherTable rows
+        {
+            SINS = 0,
+            FirstNameS = 1,
+            LastNameS = 2,
+            Recipient = 0,
+            OtherTypeB = 1,
+            ModifiedFlagB = 2,
+            DateOfBirthD = 1,
+            Number47P = 2,
+            SchoolFeesP = 5,
+            Number413P = 7,
+            Number422P = 10,
+            ScheduleAPartCRateP = 11,
+            AmountEarnedP = 12,
+            AmountEarned2P = 13,
+            CostsLessP = 14,
+            NetEarnedP = 15,
+            GiftedAmountP = 16
+        }
+        public enum TP1SAPrintingFields // TP1SAPrinting
+        {
+            DependantFormNeededB = 0,
+            SchedAMinorDepFormNeededB = 1,
+            SchedAPartBFormNeededB = 2,
+            SchedAPartCFormNeededB = 3,
+            SchedAPartDFormNeededB = 4
+        }
+        public enum TP1SASectionDTableFields // TP1SASectionDTable rows
+        {
+            LastNameS = 0,
+            FirstNameS = 1,
+            SINS = 2,
+            OtherTypeB = 0,
+            Recipient = 1,
+            DateOfBirthD = 0,
+            AmountTransferredP = 1
+        }
+        public enum TP1SATransferTableFields // TP1SATransferTable rows
+        {
+            LastNameS = 0,
+            FirstNameS = 1,
+            SINS = 2,
+            OtherTypeB = 0,
+            Recipient = 1,
+            ModifiedFlagB = 2,
+            DateOfBirthD = 0,
+            NamountTransferredP = 1
+        }
+        public enum TP1ScheduleAFields // TP1ScheduleA
+        {
+            Number0 = 0,
+            Number1 = 1,
+            Number2 = 2,
+            ChildCareProviderSINS = 5,
+            SchoolSINS = 6,
+            ScheduleAPartDTotalTuition = 34
+        }
+        public enum TPASAMinorDepenFields // TP1SAMinorDepenTable rows
+        {
+            LastNameS = 0,
+            FirstNameS = 1,
+            SINS = 2,
+            OtherTypeB = 0,
+            Recipient = 1,
+            ModifiedFlagB = 2,
+            DateOfBirthD = 0,
+            ElibibleTuitionAmountP = 1,
+            ExceptionalCarePaymentP = 2,
+            AmountDiffP = 3,
+            AmountEarnedP = 4,
+            AmountEarned2P = 5,
+            ChildCarePaymentP = 6,
+            Number45P = 7,
+            Number46P = 8
+        }
+    }
+}
