@@ -2,6 +2,12 @@ namespace Intuit.Tax.Canada.T12012.Client
 {
     public partial class T12012Client
     {
+        // A business statement's B[0]: ty12, 0, when the fiscal period begins in the tax year.
+        public enum TTaxYear
+        {
+            ty12 = 0
+        }
+
         // Field numbers of the groups the Quebec schedule A and 1029.8.ND code names. A name ends in S for a
         // string, B for a byte and D or P (or nothing) for an amount; each kind is numbered on its own.
         public enum BankruptFields // Bankrupt
