@@ -7,10 +7,13 @@ using Intuit.Tax.Canada.T12012.Module;
 
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Engine.Client;
+using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Calculator;
 using Intuit.Tax.Engine.Group;
 
+using ProFileTL.Client;
 using ProFileTL.Module;
+using ProFileTL.Group;
 using ProFileTL.Field;
 using ProFileTL.File;
 
