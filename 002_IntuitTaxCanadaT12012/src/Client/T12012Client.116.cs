@@ -12,6 +12,7 @@ using ProFileTL.Group;
 using System.IO;
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Group;
+using Intuit.Tax.Engine.Links;
 using ProFileTL.Links;
 using Intuit.Tax.Canada.T1.Client;
 using System.Linq;

@@ -19,6 +19,7 @@ using Intuit.Tax.Engine.EDI;
 using Intuit.Tax.Engine.EFile;
 using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Group;
+using Intuit.Tax.Engine.OnePay;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 
@@ -26,6 +27,7 @@ using ProFileTL.Client;
 using ProFileTL.Field;
 using ProFileTL.Manifest;
 using ProFileTL.Module;
+using ProFileTL.Services;
 using ProFileTL.Variant;
 
 namespace Intuit.Tax.Canada.T12012.Client

@@ -26,6 +26,7 @@ using MiscClasses = ProFileTL.Misc;
 using Variants = ProFileTL.Variant;
 
 using Intuit.Tax.Engine.File;
+using Intuit.Tax.Engine.OnePay;
 using Intuit.Tax.Engine.Client;
 using ProFileTL.Collection;
 using System.Linq;
