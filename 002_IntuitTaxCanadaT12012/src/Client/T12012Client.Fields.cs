@@ -8,6 +8,39 @@ namespace Intuit.Tax.Canada.T12012.Client
             ty12 = 0
         }
 
+        // T1Info's fields the return's identification, preparer and option code names (S strings,
+        // R amounts, B bytes), as 001 numbers them.
+        public const int T1InfoClientID = 1; // S
+        public const int T1InfoTaxClientFirstName = 3; // S
+        public const int T1InfoTaxClientLastName = 4; // S
+        public const int T1InfoClientNumber = 5; // S
+        public const int T1InfoReturnShipInstructions = 7; // S
+        public const int T1InfoClientTitle = 8; // S
+        public const int T1InfoTaxClientEMAIL = 10; // S
+        public const int T1InfoForm1_PreparerName = 13; // S
+        public const int T1InfoForm3_PreparerName = 14; // S
+        public const int T1InfoClientEMAIL = 37; // S
+        public const int T1InfoSINNumber = 49; // S
+        public const int T1InfoSPTelephoneAC = 109; // S
+        public const int T1InfoSPTelephone = 110; // S
+        public const int T1InfoFilePhoneAC = 113; // S
+        public const int T1InfoFilePhone = 115; // S
+        public const int T1InfoFaxAC = 116; // S
+        public const int T1InfoFax = 117; // S
+        public const int T1InfoSpousalSupport = 3; // R
+        public const int T1InfoDeceased = 4; // R
+        public const int T1InfoPrintReturn = 0; // B
+        public const int T1InfoClientDiscounted = 2; // B
+        public const int T1InfoReturnProvince = 11; // B
+        public const int T1InfoClientLanguage = 24; // B
+        public const int T1InfoPreAssessmentReview = 25; // B
+        public const int T1InfoPostAssessmentReview = 36; // B
+
+        // The preparer information items whose two parts GetPreparerInfo joins.
+        public const int RScheduledPayment = 5;
+        public const int RFilePhone = 25;
+        public const int RFaxPhone = 45;
+
         // Field numbers of the groups the Quebec schedule A and 1029.8.ND code names. A name ends in S for a
         // string, B for a byte and D or P (or nothing) for an amount; each kind is numbered on its own.
         public enum BankruptFields // Bankrupt
