@@ -12,11 +12,9 @@ using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
 using ProFileTL.Group;
-using ProFileTL.OFD;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {
-    [Serializable]
     public partial class T12011Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder
     {
         /// <summary>
