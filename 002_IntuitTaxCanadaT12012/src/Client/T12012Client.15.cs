@@ -4,6 +4,7 @@ using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Engine.Form;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
+using Intuit.Tax.Engine.Collections;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL;

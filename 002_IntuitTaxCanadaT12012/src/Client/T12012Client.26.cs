@@ -12,6 +12,7 @@ using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Util;
+using Intuit.Tax.Canada.T1.Client;
 
 
 namespace Intuit.Tax.Canada.T12012.Client

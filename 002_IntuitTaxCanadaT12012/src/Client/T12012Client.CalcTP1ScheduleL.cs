@@ -7,11 +7,8 @@ using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
 using ProFileTL.Group;
-using ProFileTL.Search;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
-using TSearchStruct = ProFileTL.Search.TSearchStruct;
-using TSearchStructArgCol = ProFileTL.Search.TSearchStructArgCol;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {
