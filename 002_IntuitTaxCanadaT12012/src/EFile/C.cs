@@ -6,6 +6,12 @@ namespace Intuit.Tax.Canada.T12012.EFile
     /// </summary>
     public static class C
     {
+        public const int IS_TRUE = 1;
+        public const int TP1029836_EC_S000 = 0;
+        public const int TP1_R013 = 13;
+        public const int TP1_R015 = 15;
+        public const decimal ZERO_DOLLARS = 0m;
+        public const decimal TWO_THOUSAND_DOLLARS = 2000m;
         public const int SHLD1_R124 = 124;
         public const int T1EFILE_R036 = 36;
         public const int T1EFILE_R079 = 79;

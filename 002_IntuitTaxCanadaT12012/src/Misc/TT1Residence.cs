@@ -36,6 +36,14 @@ namespace Intuit.Tax.Canada.T12012.Misc
         /// <summary>
         /// Taxpayer is a non resident of Canada and s.217 rules apply.
         /// </summary>
-        rsT1NonResidentS217
+        rsT1NonResidentS217,
+
+        /// <summary>
+        /// The 2012 calculations' names for two codes of T1Info.B[28], with the values 001's same
+        /// calculations compare it with: 3 for a deceased taxpayer, 0 for the status that keeps the
+        /// provincial adoption remainder.
+        /// </summary>
+        rsT1Deceased = 3,
+        Non_resident_entire_year = 0
     }
 }
