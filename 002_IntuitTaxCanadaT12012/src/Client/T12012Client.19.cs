@@ -345,7 +345,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                         SpouseT776AssetList1, SpouseT776CCAClass1, null,
                         null, SpouseT1.T2038STable,
                         ClientT776.S[0], TaxConstants.StartOfTaxYear,
-                        TaxConstants.EndOfTaxYear, Recurse: Recurse);
+                        TaxConstants.EndOfTaxYear, 1, Recurse: Recurse);
                 }
                 else
                 {
@@ -355,7 +355,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                         ClientT1.T2038STable, null, decimal.Zero, null,
                         null, null, null, null, null,
                         ClientT776.S[0], TaxConstants.StartOfTaxYear,
-                        TaxConstants.EndOfTaxYear, Recurse: Recurse);
+                        TaxConstants.EndOfTaxYear, 1, Recurse: Recurse);
                 }
 
                 CalcDebug.SetDebug(ClientT1, SpouseT1);
@@ -393,7 +393,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     T1Client.T776CCAClass[ACopyNo],
                     T1Client.T776CCATable[ACopyNo], null, null, null, null, 18,
                     TaxConstants.StartOfTaxYear, TaxConstants.EndOfTaxYear,
-                    ref MaximumCCA, Recurse: Recurse);
+                    ref MaximumCCA, 1, Recurse: Recurse);
             }
 
             FinishAssetList(T1Client, T1Client.T776CCAAsset[ACopyNo], T1Client.T776AssetList[ACopyNo],
