@@ -11,6 +11,7 @@ using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
+using Intuit.Tax.Canada.T12011.Client;
 
 namespace Intuit.Tax.Canada.T12012.Client {
 	/// <summary>
@@ -192,8 +193,8 @@ namespace Intuit.Tax.Canada.T12012.Client {
 			decimal ProAdjustment;
 			decimal ProAdjustment1;
 			decimal ProAdjustment2;
-			TProvAmounts ProvAmounts;
-			TProvTaxRates ProvTaxRates;
+			TProvincialAmounts ProvAmounts;
+			decimal[] ProvTaxRates;
 
 			ProvTaxRates = TaxConstants.NSTaxRates;
 			ProvAmounts = TaxConstants.NSAmounts;
