@@ -320,7 +320,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			unchangedTable = null;
 		}
 		// The table is filled and pruned before SumTP80CCA reads it for fields 108 and 9.
-		CalcTP1Business_AddCCAToTable(changedTable, Changed.T2042CCAClass[ACopyNo], ANewCCAOnly: false);
+		CalcTP1Business_AddCCAToTable(changedTable, Changed.T2042CCAClass[ACopyNo], false);
 		if (UnChanged != null)
 		{
 			T1TaxUtil.RemoveUnlinkedGroupsAndFormsNew(new TExpandingGroup[1]
@@ -344,7 +344,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 		}
 		if (UnChanged != null)
 		{
-			CalcTP1Business_AddCCAToTable(unchangedTable, UnChanged.T2042CCAClass[ACopyNo], ANewCCAOnly: false);
+			CalcTP1Business_AddCCAToTable(unchangedTable, UnChanged.T2042CCAClass[ACopyNo], false);
 			T1TaxUtil.RemoveUnlinkedGroupsAndFormsNew(new TExpandingGroup[1]
 			{
 				UnChanged.T2042CCAClass[ACopyNo]

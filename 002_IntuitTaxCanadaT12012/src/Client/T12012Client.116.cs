@@ -810,7 +810,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         {
             public List<TBusinessIncomeType> incomes;
 
-            public TBusinessIncomeSet(TBusinessIncomeType[] businessIncomeList)
+            public TBusinessIncomeSet(params TBusinessIncomeType[] businessIncomeList)
             {
                 // The list is a copy, so later changes to the passed array do not reach incomes. A
                 // default-constructed struct leaves incomes null.

@@ -188,7 +188,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 CalcProvincialNRTCPart1((T12012Client)Client, null, Client.MB428NRTC, Client.MBCredits, TaxConstants.MBAmounts);
                 CalcProvincialNRTCPart2((T12012Client)Client, null, Client.MB428NRTC, Client.MBCredits, null, Client.MBCreditsTable, Client.MBCreditsTable2, Client.MBCreditsAllowableAmount, null, null, null, null, AReduceClientTransfer: false, AReduceSpouseTransfer: false, ref nRTCLimit, TaxConstants.MBAmounts, TaxConstants.MBTaxRates, AReverse: false, T1Province.MB, Client.T1Info.B[11] == 4);
                 CalcDependantDisabilityTransfer((T12012Client)Client, null, Client.MB428NRTC, Client.MBCreditsDisabilityTransferTable, Client.MBCreditsTuitionEducationTable, null, mBTaxCons.MBAmounts, ref nRTCLimit, AReverse: true, T1Province.MB);
-                CalcDependantTuitionTransfer((T12012Client)Client, null, Client.MB428NRTC, Client.MBCreditsTuitionEducationTable, null, mBTaxCons.MBAmounts, ref nRTCLimit, AReverse: true);
+                CalcDependantTuitionTransfer((T12012Client)Client, null, Client.MB428NRTC, Client.MBCreditsTuitionEducationTable, null, mBTaxCons.MBAmounts, ref nRTCLimit, true);
                 CalcProvincialTuitionEducation(Client, Client.MB428NRTC, Client.MBS11, ref nRTCLimit, mBTaxCons.MBAmounts, T1Province.MB);
                 decimal num = CalcProvincialSpouseTransferAmounts(Client, Client.MB428NRTC, Client.MBS2, Client.MBS2A, Client.MBCredits, null, null, mBTaxCons.MBAmounts, ref nRTCLimit, T1Province.MB);
                 // The transfer is prorated by T1Calc[3] over DaysInYear and written to both
@@ -213,13 +213,13 @@ namespace Intuit.Tax.Canada.T12012.Client
                 // client goes first.
                 if (nRTCLimit >= nRTCLimit2)
                 {
-                    CalcDependantTuitionTransfer(Client, T1Spouse, Client.MB428NRTC, Client.MBCreditsTuitionEducationTable, T1Spouse.BCCreditsTuitionEducationTable, mBTaxCons.MBAmounts, ref nRTCLimit, AReverse: false);
-                    CalcDependantTuitionTransfer(T1Spouse, Client, T1Spouse.MB428NRTC, T1Spouse.MBCreditsTuitionEducationTable, Client.BCCreditsTuitionEducationTable, mBTaxCons.MBAmounts, ref nRTCLimit2, AReverse: true);
+                    CalcDependantTuitionTransfer(Client, T1Spouse, Client.MB428NRTC, Client.MBCreditsTuitionEducationTable, T1Spouse.BCCreditsTuitionEducationTable, mBTaxCons.MBAmounts, ref nRTCLimit, false);
+                    CalcDependantTuitionTransfer(T1Spouse, Client, T1Spouse.MB428NRTC, T1Spouse.MBCreditsTuitionEducationTable, Client.BCCreditsTuitionEducationTable, mBTaxCons.MBAmounts, ref nRTCLimit2, true);
                 }
                 else
                 {
-                    CalcDependantTuitionTransfer(T1Spouse, Client, T1Spouse.MB428NRTC, T1Spouse.MBCreditsTuitionEducationTable, Client.BCCreditsTuitionEducationTable, mBTaxCons.MBAmounts, ref nRTCLimit2, AReverse: false);
-                    CalcDependantTuitionTransfer(Client, T1Spouse, Client.MB428NRTC, Client.MBCreditsTuitionEducationTable, T1Spouse.BCCreditsTuitionEducationTable, mBTaxCons.MBAmounts, ref nRTCLimit, AReverse: true);
+                    CalcDependantTuitionTransfer(T1Spouse, Client, T1Spouse.MB428NRTC, T1Spouse.MBCreditsTuitionEducationTable, Client.BCCreditsTuitionEducationTable, mBTaxCons.MBAmounts, ref nRTCLimit2, false);
+                    CalcDependantTuitionTransfer(Client, T1Spouse, Client.MB428NRTC, Client.MBCreditsTuitionEducationTable, T1Spouse.BCCreditsTuitionEducationTable, mBTaxCons.MBAmounts, ref nRTCLimit, true);
                 }
                 CalcProvincialTuitionEducation(Client, Client.MB428NRTC, Client.MBS11, ref nRTCLimit, mBTaxCons.MBAmounts, T1Province.MB);
                 CalcProvincialTuitionEducation(T1Spouse, T1Spouse.MB428NRTC, T1Spouse.MBS11, ref nRTCLimit2, mBTaxCons.MBAmounts, T1Province.MB);
