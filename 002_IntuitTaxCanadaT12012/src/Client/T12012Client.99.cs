@@ -253,7 +253,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             TSingleGroup LTP128;
             TSingleGroup LTP128Client;
             TExpandingGroup LTP128Owners;
-            TExpandingGroup LRental;
+            TSingleGroup LRental;
             int lCount;
             for (lCount = 0; (lCount <= (T1Client.TP1RentalAddress.GroupCount - 1)); lCount++) {
                 LRental = T1Client.TP1RentalAddress[lCount];
