@@ -58,7 +58,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         /// <param name="T1Client">Current running prepareEfile client</param>
         /// <param name="Box">Box number on T5013</param>
         /// <returns>Resulting sum with ownership percent applied</returns>
-        public static decimal SumT5013Table(T12012Client T1Client, int[] Box)
+        public static decimal SumT5013Table(T12012Client T1Client, params int[] Box)
         {
             decimal sum = 0;
 

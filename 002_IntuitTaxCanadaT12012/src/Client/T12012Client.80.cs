@@ -387,7 +387,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             return false;
         }
 
-        public static bool IsIntInArray(int myInt, int[] iArray)
+        public static bool IsIntInArray(int myInt, params int[] iArray)
         {
             if (iArray == null)
             {

@@ -533,7 +533,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			{
 				// Code 13 combines TP1OtherDed[8], the employment slip total and TP1OtherDed[138],
 				// so the codes together match the total in TP1OtherDed[10].
-				StructUtil.Assign2Values( T1Client.TP1OtherDed, 47, T1Client.TP1, 13, NewTP1Code( T1Client, // TP1[47] := TP1Code(13)
+				StructUtil.Assign2Values( T1Client.TP1OtherDed, 47, T1Client.TP1, 13, NewTP1Code( T1Client, new TTP1Code[] { // TP1[47] := TP1Code(13)
 					TP1Code( 1, T1Client.TP1OtherDed[ 5 ] ),
 					TP1Code( 2, T1Client.TP1OtherDed[ 2 ] ),
 					TP1Code( 3, T1Client.TP1OtherDed[ 61 ] ),
@@ -544,7 +544,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 					TP1Code( 8, T1Client.TP1OtherDed[ 4 ] ),
 					TP1Code( 9, T1Client.TP1OtherDed[ 3 ] ),
 					TP1Code( 12, T1Client.TP1OtherDed[ 80 ] ),
-					TP1Code( 13, T1Client.TP1OtherDed[ 8 ] + T1Client.TP1OtherDedEmployment.SumSlips( 0 ) + T1Client.TP1OtherDed[ 138 ] ) ), 13, 22, T1Client.TP1OtherDedEmployment, T1Client.TP1OtherDed[ 10 ], StructUtil.ValueRef( T1Client.TP1EFILE, 0 ), T12012Main.adTP1EfileLine1031, string.Empty, "" );
+					TP1Code( 13, T1Client.TP1OtherDed[ 8 ] + T1Client.TP1OtherDedEmployment.SumSlips( 0 ) + T1Client.TP1OtherDed[ 138 ] ) }, 13, 22, T1Client.TP1OtherDedEmployment, T1Client.TP1OtherDed[ 10 ], StructUtil.ValueRef( T1Client.TP1EFILE, 0 ), T12012Main.adTP1EfileLine1031, string.Empty, "" ) );
 			}
 			else
 			{
