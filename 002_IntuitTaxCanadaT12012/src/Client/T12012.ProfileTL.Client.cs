@@ -276,6 +276,12 @@ namespace Intuit.Tax.Canada.T12012.Client
         #endregion
 
         #region Public methods
+        /// <summary>
+        /// The province abbreviations by province number, as the e-file records write them (the same
+        /// list 001 holds).
+        /// </summary>
+        public static readonly string[] ProvinceAbbreviations = Intuit.Tax.Canada.T12011.EFile.EFileUtils.T1Post2001ProvinceAbbreviations;
+
         public T1Province CalcProvince(T12012Client clientReturn)
         {
             var provinceResiadenceFieldDictItem = GPFormSet.FindFieldDictionaryItem(TGPClient.GetFieldCode(T1EFILE.GroupID, 0, 0, 20, FieldData.ENUM));
