@@ -2,6 +2,7 @@ using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T12012.EFile;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Province;
+using static Intuit.Tax.ProfileSupport.Province.T1Province;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Group;

@@ -1,6 +1,7 @@
 using System;
 using Intuit.Tax.Canada.T1.Module;
 using Intuit.Tax.Canada.T12012.Client;
+using ProFileTL.Options;
 
 namespace Intuit.Tax.Canada.T12012.Module;
 
