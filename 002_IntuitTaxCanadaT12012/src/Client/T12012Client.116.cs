@@ -12,6 +12,7 @@ using ProFileTL.Group;
 using System.IO;
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Group;
+using Intuit.Tax.Engine.Links;
 using ProFileTL.Links;
 using Intuit.Tax.Canada.T1.Client;
 using System.Linq;
@@ -809,7 +810,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         {
             public List<TBusinessIncomeType> incomes;
 
-            public TBusinessIncomeSet(TBusinessIncomeType[] businessIncomeList)
+            public TBusinessIncomeSet(params TBusinessIncomeType[] businessIncomeList)
             {
                 // The list is a copy, so later changes to the passed array do not reach incomes. A
                 // default-constructed struct leaves incomes null.
