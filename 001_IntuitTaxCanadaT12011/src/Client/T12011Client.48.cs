@@ -10,6 +10,7 @@ using ProFileTL.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Engine.Group;
 
+using Province = Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
 namespace Intuit.Tax.Canada.T12011.Client
 {
@@ -22,11 +23,11 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.ON428[111] = T1Client.ON428NRTC[47]; // NON-REFUNDABLE TAX CREDITS
 
 
-            T1Client.ON428[40] = Intuit.Tax.Canada.T1.Util.T1TaxUtil.CalculateProvincialDividends(T1Client,
+            T1Client.ON428[40] = CalculateProvincialDividends(T1Client,
                                                                                                             T1Client.ONCredits, Province.T1Province.Ontario, TaxConstants.ONDividendTaxCreditRate,
                                                                                                             TaxConstants.ONDividendTaxCreditRate2, new decimal(0.1));
 
-            T1Client.ON428[41] = Intuit.Tax.Canada.T1.Util.T1TaxUtil.CalcOverseasTaxCredit(T1Client, Intuit.Tax.ProfileSupport.Province.T1Province.Ontario);
+            T1Client.ON428[41] = CalcOverseasTaxCredit(T1Client, Intuit.Tax.ProfileSupport.Province.T1Province.Ontario);
 
             T1Client.ON428[42] = TaxConstants.ONOverseasEmploymentTaxCreditRate;
             // Line 42 holds a percentage, so it is divided by 100 before multiplying. For example,
@@ -215,7 +216,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             // byte 28 is set.
             if (T1Client.T1.B[6] == (byte)Province.T1Province.Ontario &&
                 T1Client.T1Info.B[28] == 0)
-                T1Client.ON428[61] = CalcFT.ProvincialFTC(T1Client, ((TSingleGroup)T1Client.T2203Income[4])[4], MathUtil.CFindPos(T1Client.ON428.NCSum(new int[] { 76, 40, 43 })), AMultipleJurisdictions);
+                T1Client.ON428[61] = ProvincialFTC(T1Client, ((TSingleGroup)T1Client.T2203Income[4])[4], MathUtil.CFindPos(T1Client.ON428.NCSum(new int[] { 76, 40, 43 })), AMultipleJurisdictions);
             else
                 T1Client.ON428[61] = 0;
             T1Client.ON428[62] = MathUtil.CFindPos(T1Client.ON428[76] - T1Client.ON428[61]);
@@ -349,7 +350,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 else
                     T1Client.ON428[82] = 0;
                 T1Client.ON428[83] = MathUtil.CFindPos(T1Client.ON428[62] - T1Client.ON428[82]);
-                CalcProvHealthPremiums.ProvHealthPremiumCalc(T1Client.ON428, T1Client.Bankrupt, TaxConstants.ONHealthPremiums,
+                ProvHealthPremiumCalc(T1Client.ON428, T1Client.Bankrupt, TaxConstants.ONHealthPremiums,
                                        T1Client.T1.B[6] == (byte)Province.T1Province.Ontario && T1Client.T1Info.B[28] == 0);
 
             }
@@ -360,7 +361,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             // rate table.
             if (!AMultipleJurisdictions)
             {
-                decimal x = Intuit.Tax.Canada.T1.Util.T1TaxUtil.ProvincialSplitLine428(T1Client, (Intuit.Tax.ProfileSupport.Province.T1Province)5, T1Client.ON428[34], ((TSingleGroup)T1Client.T1206RateTable[5]).R[1], T1Client.ON428[61], T1Client.ON428[83], 100);
+                decimal x = ProvincialSplitLine428(T1Client, (Intuit.Tax.ProfileSupport.Province.T1Province)5, T1Client.ON428[34], ((TSingleGroup)T1Client.T1206RateTable[5]).R[1], T1Client.ON428[61], T1Client.ON428[83], 100);
 
 
 
