@@ -38,6 +38,12 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// entries the ResourceCode is the Code plus 40000 (10000 gives 50000), but 20201 maps to
         /// 52001 and 56000 to 56400.
         /// </summary>
+        /// <summary>
+        /// CAIS expense codes, listed after the NISA codes in the CAIS tables (all but type "B")
+        /// and the purchase lists. Like NISAArray, its items come with the module's form set.
+        /// </summary>
+        public static TCAISInventoryItem[] CAISExpenseCodeArray;
+
         public static readonly TCAISInventoryItem[] CAISInventoryArray = {
             new TCAISInventoryItem(10000, 50000),
             new TCAISInventoryItem(10014, 50014),
