@@ -91,7 +91,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 		{
 			rtPartnership,
 			rtCoOwnership,
-			rtNotRental
+			rtNotRental,
+			rtRental
 		}
 
 		public enum TExpenseType
@@ -135,7 +136,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 			btT2121,
 			btT2042,
 			btT1164,
-			btT776
+			btT776,
+			btGeneral
 		}
 
 		public enum TNISATableType
