@@ -150,7 +150,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // In this branch the threshold is taken from T1[120] alone, with no Bankrupt
                 // amounts and no rounding to dollars. It is rounded later, when it is stored in
                 // field 31.
-                if (IsByteInArray(T1Client.T1Info.B[10], 1, 2) || (T1Client.T1Info.B[10] == T1Client.F3 && T1Client.T1Info[0] > 0))
+                if (IsByteInArray(T1Client.T1Info.B[10], new byte[] { 1, 2 }) || (T1Client.T1Info.B[10] == T1Client.F3 && T1Client.T1Info[0] > 0))
                 {
                     ProvMedicalExpenseThreshold = MathUtil.CFindMin(T1Client.T1[120] * TaxConstants.MedicalExpensePercentageOfNetIncome, AProvincialAmounts.MedicalExpenseThreshold);
                 }

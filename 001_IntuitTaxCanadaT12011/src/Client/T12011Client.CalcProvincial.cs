@@ -442,6 +442,33 @@ namespace Intuit.Tax.Canada.T12011.Client
             NRTC += T2203NRTC[66];
         }
 
+        // The credit lines of the summary, in the layout of the comparative credit table (0 to 19),
+        // with the provincial form's line and the federal Schedule 1 line for each.
+        private static readonly int[] SummaryProvLines = { 1, 2, 5, 8, 11, 16, 17, 18, 62, 19, 20, 21, 22, 23, 24, 25, 26, 34, 46, 49 };
+        private static readonly int[] SummaryFedLines = { 94, 95, 98, 100, 105, 101, 102, 103, 25, 130, 0, 106, 0, 109, 107, 110, 116, 117, 119, 0 };
+
+        /// <summary>
+        /// The non-refundable credits for summary printing: the federal amounts in FedSummary and the
+        /// province's in row 1 of ProvSummary (row 3 holds the previous year's, when given), line by
+        /// line; row totals go to field 20.
+        /// </summary>
+        public static void CalcNRTCSummary(TSingleGroup FedSummary, TSingleGroup aSchedule1, TSingleGroup aProvNRTC, TExpandingGroup ProvSummary, int Province, TSingleGroup aPreviousProvNRTC)
+        {
+            ProvSummary.CheckGroup(3);
+            TSingleGroup current = ProvSummary[1], previous = ProvSummary[3];
+            current.S[0] = GetProvinceString(Province);
+            for (int i = 0; i < SummaryProvLines.Length; i++)
+            {
+                FedSummary[i] = SummaryFedLines[i] > 0 ? aSchedule1[SummaryFedLines[i]] : 0;
+                current[i] = aProvNRTC[SummaryProvLines[i]];
+                if (aPreviousProvNRTC != null)
+                    previous[i] = aPreviousProvNRTC[SummaryProvLines[i]];
+            }
+            FedSummary[20] = FedSummary.Sum(0, 19);
+            current[20] = current.Sum(0, 19);
+            previous[20] = previous.Sum(0, 19);
+        }
+
         /// <summary>
         /// Manitoba family tax benefit (MB428 line 88): the basic amount plus the spouse or eligible
         /// dependant amount and the dependants' amounts, at the benefit rate, less the reduction
