@@ -40,7 +40,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class BusinessNumberType
     {
-        public const int bn2BusinessNumber = 0;
+        public const int bn2BusinessNumber = 2;
     }
     public static class CapCostAllowanceClient
     {
@@ -236,13 +236,13 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TBankrupt
     {
-        public const int NetIncome = 0;
-        public const int Status = 0;
-        public const int TotalTax = 1;
+        public const int NetIncome = 30;
+        public const int Status = 1;
+        public const int TotalTax = 30;
     }
     public static class TCalc
     {
-        public const int CalcLevel = 0;
+        public const int CalcLevel = 2;
         public const int ECHUMCC1_10_Link = 1;
     }
     public static class TDependantBFields
@@ -279,7 +279,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TP1CalcByteType
     {
-        public const int Rl1Exists = 0;
+        public const int Rl1Exists = 2;
     }
     public static class TP1CarryingCharges
     {
@@ -346,16 +346,21 @@ namespace Intuit.Tax.Canada.T12011.Client
     {
         public const int TotalPostSecondaryTuitionFees = 0;
     }
+    public static class TT1
+    {
+        public const int ProvinceOrTerritoryOfResidence = 6;
+        public const int ResidentOfProvinceOrTerritory = 6;
+    }
     public static class TT1Info
     {
-        public const int AlbererInternet = 0;
-        public const int DOB = 0;
-        public const int ECBalance = 1;
-        public const int ECNetIncome = 2;
-        public const int ECPartner = 3;
-        public const int EE = 4;
-        public const int EESE = 5;
-        public const int ProvinceCode = 1;
+        public const int AlbererInternet = 22;
+        public const int DOB = 3;
+        public const int ECBalance = 8;
+        public const int ECNetIncome = 8;
+        public const int ECPartner = 4;
+        public const int EE = 5;
+        public const int EESE = 6;
+        public const int ProvinceCode = 11;
     }
     public static class TT2202ASummary
     {
@@ -1387,28 +1392,28 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TTP1
     {
-        public const int CapitalGainsStatus = 0;
-        public const int DividendTaxCredit = 0;
-        public const int HealthContribution = 1;
-        public const int IncomeORLOSSOrProfessions = 2;
-        public const int InterestAndOtherInvestmentExpenses = 3;
-        public const int LineBalancePayable = 4;
-        public const int LineEmploymentIncome = 5;
-        public const int LineNetIncomeFromLine236 = 6;
-        public const int LineOtherEmploymentIncome = 7;
-        public const int MinisterHousingExpensesClaimed = 8;
-        public const int MinisterResidenceAmount = 0;
-        public const int NetBusinessOrProfessionalLosses = 9;
-        public const int OtherDeductions = 10;
-        public const int ProvincialOrTerritorialCode = 11;
-        public const int ProvincialTerritorialAmount = 12;
-        public const int QPPWorksheetUsedIndicator = 1;
-        public const int Quebec760 = 13;
-        public const int Quebec761 = 14;
-        public const int SLNumber = 15;
-        public const int StudentLoanIntPaid = 16;
-        public const int TotalOtherFederalTaxes = 17;
-        public const int TypeOfReturn = 2;
+        public const int CapitalGainsStatus = 17;
+        public const int DividendTaxCredit = 161;
+        public const int HealthContribution = 73;
+        public const int IncomeORLOSSOrProfessions = 32;
+        public const int InterestAndOtherInvestmentExpenses = 14;
+        public const int LineBalancePayable = 68;
+        public const int LineEmploymentIncome = 10;
+        public const int LineNetIncomeFromLine236 = 68;
+        public const int LineOtherEmploymentIncome = 16;
+        public const int MinisterHousingExpensesClaimed = 54;
+        public const int MinisterResidenceAmount = 14;
+        public const int NetBusinessOrProfessionalLosses = 160;
+        public const int OtherDeductions = 214;
+        public const int ProvincialOrTerritorialCode = 166;
+        public const int ProvincialTerritorialAmount = 167;
+        public const int QPPWorksheetUsedIndicator = 10;
+        public const int Quebec760 = 164;
+        public const int Quebec761 = 165;
+        public const int SLNumber = 72;
+        public const int StudentLoanIntPaid = 55;
+        public const int TotalOtherFederalTaxes = 168;
+        public const int TypeOfReturn = 4;
         public static class PageSingle
         {
             public const int AdjCaregiveLine20400 = 0;
@@ -1474,25 +1479,25 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TTP1D
     {
-        public const int BaseFamilyIncome = 0;
-        public const int BaseFamilyIncomeFirstHalf = 1;
-        public const int PercentReduction = 2;
-        public const int PercentReductionFirstHalf = 3;
-        public const int TP1DAfterDec31Alternative = 4;
-        public const int TP1DBeforeJan01Alternative = 5;
+        public const int BaseFamilyIncome = 13;
+        public const int BaseFamilyIncomeFirstHalf = 14;
+        public const int PercentReduction = 17;
+        public const int PercentReductionFirstHalf = 18;
+        public const int TP1DAfterDec31Alternative = 24;
+        public const int TP1DBeforeJan01Alternative = 23;
     }
     public static class TTP1EndingCF
     {
-        public const int EmployeeDeductionClaimed = 0;
+        public const int EmployeeDeductionClaimed = 1;
         public const int T4FHSAIndicator = 0;
     }
     public static class TTP1IncTax
     {
-        public const int ScheduleLTotal = 0;
+        public const int ScheduleLTotal = 48;
     }
     public static class TTP1K
     {
-        public const int ProvinceSchedule428Amount = 0;
+        public const int ProvinceSchedule428Amount = 102;
     }
     public static class TTP1L
     {
@@ -1548,8 +1553,8 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TTP1QPP
     {
-        public const int QPPContributionsWhileEmployed = 0;
-        public const int ShareExemptionPensionPlan = 1;
+        public const int QPPContributionsWhileEmployed = 16;
+        public const int ShareExemptionPensionPlan = 16;
     }
     public static class TTP1SCChildCare
     {
@@ -1576,7 +1581,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TTP22
     {
-        public const int PercentageOfCapitalGainsEligibleForQPP = 0;
+        public const int PercentageOfCapitalGainsEligibleForQPP = 38;
     }
     // The answers of the seniors and Schedule J choices (0 is no answer).
     public static class TScheduleJMonthlyExpensesToggleValues
