@@ -134,7 +134,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class T1CalcFlag
     {
-        public const int TriggerType = 0;
+        public const int TriggerType = 2;
     }
     public static class T1DependantBFields
     {
@@ -243,7 +243,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class TCalc
     {
         public const int CalcLevel = 2;
-        public const int ECHUMCC1_10_Link = 1;
+        public const int ECHUMCC1_10_Link = 25;
     }
     public static class TDependantBFields
     {
@@ -328,8 +328,8 @@ namespace Intuit.Tax.Canada.T12011.Client
     {
         public static class MultiBox
         {
-            public const int m_RL1FL14Box = 0;
-            public const int m_RL1FL14Box2 = 1;
+            public const int m_RL1FL14Box = 1;
+            public const int m_RL1FL14Box2 = 0;
             public const int m_RL1FL14Codes62and64 = 2;
             public const int m_RL1FYnonMember = 0;
         }
