@@ -138,7 +138,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class T1DependantBFields
     {
-        public const int Type = 0;
+        public const int Type = 1;
     }
     public static class T1DependantRFields
     {
@@ -336,15 +336,15 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TRL1Summary
     {
-        public const int ChildCare = 0;
+        public const int ChildCare = 39;
     }
     public static class TRL5Summary
     {
-        public const int AmountPaid = 0;
+        public const int AmountPaid = 5;
     }
     public static class TRL8Summary
     {
-        public const int TotalPostSecondaryTuitionFees = 0;
+        public const int TotalPostSecondaryTuitionFees = 1;
     }
     public static class TT1
     {
@@ -358,22 +358,22 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int ECBalance = 8;
         public const int ECNetIncome = 8;
         public const int ECPartner = 4;
-        public const int EE = 5;
-        public const int EESE = 6;
+        public const int EE = 4;
+        public const int EESE = 12;
         public const int ProvinceCode = 11;
     }
     public static class TT2202ASummary
     {
-        public const int EligibleForBasicAmount = 0;
+        public const int EligibleForBasicAmount = 2;
         public const int TuitionAmountEligibleUndergraduate = 1;
     }
     public static class TT2203Income
     {
-        public const int AmountC = 0;
+        public const int AmountC = 4;
     }
     public static class TT4APSummary
     {
-        public const int TaxableAmount = 0;
+        public const int TaxableAmount = 1;
     }
     public static class TT4Page
     {
@@ -1435,47 +1435,47 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TTP1C
     {
-        public const int AmountPaidforlastChildUnder8 = 0;
+        public const int AmountPaidforlastChildUnder8 = 11;
         public const int CalcMethodIndicator = 0;
-        public const int CareExpensesClaimed = 1;
-        public const int Check1 = 1;
-        public const int Check2 = 2;
-        public const int Check3 = 3;
-        public const int Check4 = 4;
-        public const int Check6 = 5;
-        public const int Check7 = 6;
-        public const int Check8 = 7;
-        public const int CheckBox = 2;
-        public const int CheckBoxAchkbox10 = 3;
-        public const int CheckBoxAchkbox11 = 4;
-        public const int CheckBoxAchkbox14_2 = 5;
-        public const int CheckBoxAchkbox7_2 = 6;
-        public const int CheckBoxAchkbox8 = 7;
-        public const int CheckBoxlblCQCT778Neg12 = 8;
-        public const int ChildCarePaymentSubTotal = 9;
-        public const int ChildrenUnderSevenMaximum = 10;
-        public const int ChildrenUnderSevenNumberOfChildren = 11;
-        public const int Code = 8;
-        public const int Description = 0;
-        public const int DisabledChildrenMaximum = 12;
+        public const int CareExpensesClaimed = 20;
+        public const int Check1 = 7;
+        public const int Check2 = 8;
+        public const int Check3 = 9;
+        public const int Check4 = 10;
+        public const int Check6 = 12;
+        public const int Check7 = 13;
+        public const int Check8 = 14;
+        public const int CheckBox = 7;
+        public const int CheckBoxAchkbox10 = 9;
+        public const int CheckBoxAchkbox11 = 10;
+        public const int CheckBoxAchkbox14_2 = 12;
+        public const int CheckBoxAchkbox7_2 = 11;
+        public const int CheckBoxAchkbox8 = 8;
+        public const int CheckBoxlblCQCT778Neg12 = 13;
+        public const int ChildCarePaymentSubTotal = 1;
+        public const int ChildrenUnderSevenMaximum = 18;
+        public const int ChildrenUnderSevenNumberOfChildren = 17;
+        public const int Code = 0;
+        public const int Description = 2;
+        public const int DisabledChildrenMaximum = 16;
         public const int FirstName = 1;
         public const int LastName = 2;
-        public const int MaximumAllowed = 13;
-        public const int NetIncome = 14;
-        public const int NetIncomeSubTotal = 15;
-        public const int NetNonNonRefundableAmount = 16;
-        public const int NetNonRefundableAmount = 17;
-        public const int NumberOfDisabledChildren = 18;
-        public const int OtherChildrenOver6Maximum = 19;
-        public const int OtherChildrenOver6NumberOfChildren = 20;
-        public const int PooledSharingIndicator = 21;
-        public const int Producing760Amount = 22;
-        public const int ReductionPercent = 23;
-        public const int ReportNetIncome = 24;
-        public const int SpouseNetIncome = 25;
-        public const int Subtotal = 26;
-        public const int TaxableBenefitAmount = 27;
-        public const int TotalEligible = 28;
+        public const int MaximumAllowed = 19;
+        public const int NetIncome = 0;
+        public const int NetIncomeSubTotal = 41;
+        public const int NetNonNonRefundableAmount = 20;
+        public const int NetNonRefundableAmount = 21;
+        public const int NumberOfDisabledChildren = 15;
+        public const int OtherChildrenOver6Maximum = 77;
+        public const int OtherChildrenOver6NumberOfChildren = 76;
+        public const int PooledSharingIndicator = 14;
+        public const int Producing760Amount = 13;
+        public const int ReductionPercent = 48;
+        public const int ReportNetIncome = 39;
+        public const int SpouseNetIncome = 40;
+        public const int Subtotal = 49;
+        public const int TaxableBenefitAmount = 12;
+        public const int TotalEligible = 25;
     }
     public static class TTP1D
     {
@@ -1502,8 +1502,8 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class TTP1L
     {
         public const int L11 = 0;
-        public const int L31 = 0;
-        public const int L32 = 1;
+        public const int L31 = 5;
+        public const int L32 = 6;
     }
     public static class TTP1OtherDed
     {
@@ -1549,7 +1549,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TTP1OtherInccome
     {
-        public const int OtherIncomeT5007Amount = 0;
+        public const int OtherIncomeT5007Amount = 16;
     }
     public static class TTP1QPP
     {
@@ -1558,26 +1558,26 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TTP1SCChildCare
     {
-        public const int AmountPaid = 0;
-        public const int DependantName = 0;
-        public const int DependantNameForGapFill = 1;
-        public const int DependantsNetIncomeForCalculation = 1;
-        public const int NameOfChildCarepProvider = 2;
-        public const int NameOfDependant = 3;
-        public const int NetAmount = 2;
-        public const int PooledSharingPercent = 3;
-        public const int ReimburseAmount = 4;
-        public const int SINOrBN = 4;
-        public const int SocialInsuranceNumber = 5;
+        public const int AmountPaid = 2;
+        public const int DependantName = 5;
+        public const int DependantNameForGapFill = 6;
+        public const int DependantsNetIncomeForCalculation = 3;
+        public const int NameOfChildCarepProvider = 4;
+        public const int NameOfDependant = 2;
+        public const int NetAmount = 4;
+        public const int PooledSharingPercent = 5;
+        public const int ReimburseAmount = 6;
+        public const int SINOrBN = 3;
+        public const int SocialInsuranceNumber = 1;
     }
     public static class TTP1SCChildCareSmall
     {
         public const int ChildNetAmount = 0;
-        public const int DependantBN = 0;
-        public const int DependantName = 1;
+        public const int DependantBN = 4;
+        public const int DependantName = 2;
         public const int DependantNetAmount = 1;
-        public const int DependantSIN = 2;
-        public const int Description = 3;
+        public const int DependantSIN = 3;
+        public const int Description = 0;
     }
     public static class TTP22
     {

@@ -11,9 +11,9 @@ namespace Intuit.Tax.Canada.T12011.Client;
 
 public class TT1Dependant : FieldPlugIn {
   // The generated indexes of the dependant fields the Quebec calculations name.
-  public const int Allowance = 0, DependantNetIncomeAmount = 1, DwellingCareExpenses = 2, GrantsSupplement = 3;
-  public const int BlindDependant = 0, DependantType = 1, InfirmDependant = 2;
-  public const int FirstName = 0, Last_Name = 1;
+  public const int Allowance = 0, DependantNetIncomeAmount = 24, DwellingCareExpenses = 3, GrantsSupplement = 4;
+  public const int BlindDependant = 4, DependantType = 1, InfirmDependant = 3;
+  public const int FirstName = 1, Last_Name = 2;
   // IGPArgumentGetStringList
   public override bool HasStringList(IGPClient AGPClient, IFieldCode AFieldCode) {
     // Only the combo box at index 0 gets a list; other display types and indexes get none.
