@@ -90,23 +90,36 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int OtherChanges = 0;
         public const int VitalStatisticsChanged = 1;
     }
+    public static class RL15Slip
+    {
+        public const int Dividends = 7;
+        public const int Eligible = 47;
+        public const int Eligible99PercentGain = 18;
+        public const int Eligible_Spouse = 46;
+        public const int ForeignNonBusinessIncome = 8;
+        public const int Gain = 14;
+        // A business code (byte 1) value: the limited partnership code.
+        public const int OtherEligibleDivsFromAmericanExpress = 6;
+        public const int TaxableNonPatronageDividend = 43;
+        public const int TaxablePatronageDividend = 41;
+    }
     public static class RL16Slip
     {
-        public const int TaxableDiv10IneligibleOverride = 0;
-        public const int TaxableDiv13EligibleOverride = 1;
+        public const int TaxableDiv10IneligibleOverride = 26;
+        public const int TaxableDiv13EligibleOverride = 10;
     }
     public static class RL18Slip
     {
-        public const int Income = 0;
+        public const int Income = 6;
     }
     public static class RL1Entry
     {
-        public const int Div_CanCorp = 0;
-        public const int InvestmentInc = 1;
+        public const int Div_CanCorp = 52;
+        public const int InvestmentInc = 45;
     }
     public static class RL25Slip
     {
-        public const int TaxableNonPatronageDividend = 0;
+        public const int TaxableNonPatronageDividend = 14;
         public const int TaxablePatronageDividend = 1;
     }
     public static class RL7Entry
@@ -126,7 +139,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class T1013Info
     {
-        public const int Sch4CapitalGainsLine = 0;
+        public const int Sch4CapitalGainsLine = 34;
     }
     public static class T1202LineType
     {
@@ -287,30 +300,30 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TP1Foreign
     {
-        public const int ForeignIncome = 0;
-        public const int OtherProperty = 1;
+        public const int ForeignIncome = 6;
+        public const int OtherProperty = 12;
     }
     public static class TP1InvestInc
     {
-        public const int CanadianCorporationDiv = 0;
-        public const int InvestIncome = 1;
-        public const int InvestmentInc = 2;
-        public const int Line10111_Interest = 3;
-        public const int Line10113_EligibleDividends = 4;
-        public const int Line10114_IneligibleDividends = 5;
-        public const int Line10121_CapitalGains = 6;
-        public const int Line10127_Carrying = 7;
-        public const int Line10129_OtherSourceInvest = 8;
-        public const int Line10130_OtherSources = 9;
-        public const int Line10131_Eligible = 10;
-        public const int Line10132_Ineligible = 11;
+        public const int CanadianCorporationDiv = 20;
+        public const int InvestIncome = 3;
+        public const int InvestmentInc = 19;
+        public const int Line10111_Interest = 1;
+        public const int Line10113_EligibleDividends = 2;
+        public const int Line10114_IneligibleDividends = 4;
+        public const int Line10121_CapitalGains = 5;
+        public const int Line10127_Carrying = 6;
+        public const int Line10129_OtherSourceInvest = 13;
+        public const int Line10130_OtherSources = 7;
+        public const int Line10131_Eligible = 8;
+        public const int Line10132_Ineligible = 9;
         public const int Line101398_TotalOtherElgDivs = 12;
-        public const int Line101399_SubTotal = 13;
+        public const int Line101399_SubTotal = 10;
         public const int Line10141_Share = 14;
-        public const int TotalIneligibleSum = 15;
-        public const int TotalInvestmentIncome = 16;
-        public const int TotalNetIncome = 17;
-        public const int TotalTDivEligibleSum = 18;
+        public const int TotalIneligibleSum = 18;
+        public const int TotalInvestmentIncome = 11;
+        public const int TotalNetIncome = 15;
+        public const int TotalTDivEligibleSum = 17;
     }
     public static class TP1NetPartnershipInc
     {
