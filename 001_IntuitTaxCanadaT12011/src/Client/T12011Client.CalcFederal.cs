@@ -682,19 +682,6 @@ namespace Intuit.Tax.Canada.T12011.Client
             ctb[4] = children > 0 ? MathUtil.CFindPos(ctb[1] - ctb[3]) : 0;
         }
 
-        /// <summary>
-        /// The provincial amount for young children: the amount for each child, claimed by the
-        /// client unless the client has none or is bankrupt, then by the spouse (field 49 of the
-        /// provincial credits).
-        /// </summary>
-        public static void CalcAmountForYoungChildren(T12011Client T1Client, T12011Client T1Spouse, TSingleGroup ClientNRTC, TSingleGroup SpouseNRTC, int ClientChildren, int SpouseChildren, decimal Amount, bool ClientBankrupt, bool SpouseBankrupt)
-        {
-            bool clientClaims = ClientChildren > 0 && !ClientBankrupt;
-            ClientNRTC[49] = clientClaims ? ClientChildren * Amount : 0;
-            if (SpouseNRTC != null)
-                SpouseNRTC[49] = !clientClaims && SpouseChildren > 0 && !SpouseBankrupt ? SpouseChildren * Amount : 0;
-        }
-
         #endregion
 
         #region E-file and audit
