@@ -40,7 +40,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class BusinessNumberType
     {
-        public const int bn2BusinessNumber = 0;
+        public const int bn2BusinessNumber = 2;
     }
     public static class CapCostAllowanceClient
     {
@@ -90,23 +90,36 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int OtherChanges = 0;
         public const int VitalStatisticsChanged = 1;
     }
+    public static class RL15Slip
+    {
+        public const int Dividends = 7;
+        public const int Eligible = 47;
+        public const int Eligible99PercentGain = 18;
+        public const int Eligible_Spouse = 46;
+        public const int ForeignNonBusinessIncome = 8;
+        public const int Gain = 14;
+        // A business code (byte 1) value: the limited partnership code.
+        public const int OtherEligibleDivsFromAmericanExpress = 6;
+        public const int TaxableNonPatronageDividend = 43;
+        public const int TaxablePatronageDividend = 41;
+    }
     public static class RL16Slip
     {
-        public const int TaxableDiv10IneligibleOverride = 0;
-        public const int TaxableDiv13EligibleOverride = 1;
+        public const int TaxableDiv10IneligibleOverride = 26;
+        public const int TaxableDiv13EligibleOverride = 10;
     }
     public static class RL18Slip
     {
-        public const int Income = 0;
+        public const int Income = 6;
     }
     public static class RL1Entry
     {
-        public const int Div_CanCorp = 0;
-        public const int InvestmentInc = 1;
+        public const int Div_CanCorp = 52;
+        public const int InvestmentInc = 45;
     }
     public static class RL25Slip
     {
-        public const int TaxableNonPatronageDividend = 0;
+        public const int TaxableNonPatronageDividend = 14;
         public const int TaxablePatronageDividend = 1;
     }
     public static class RL7Entry
@@ -126,7 +139,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class T1013Info
     {
-        public const int Sch4CapitalGainsLine = 0;
+        public const int Sch4CapitalGainsLine = 34;
     }
     public static class T1202LineType
     {
@@ -134,11 +147,11 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class T1CalcFlag
     {
-        public const int TriggerType = 0;
+        public const int TriggerType = 2;
     }
     public static class T1DependantBFields
     {
-        public const int Type = 0;
+        public const int Type = 1;
     }
     public static class T1DependantRFields
     {
@@ -236,14 +249,14 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TBankrupt
     {
-        public const int NetIncome = 0;
-        public const int Status = 0;
-        public const int TotalTax = 1;
+        public const int NetIncome = 30;
+        public const int Status = 1;
+        public const int TotalTax = 30;
     }
     public static class TCalc
     {
-        public const int CalcLevel = 0;
-        public const int ECHUMCC1_10_Link = 1;
+        public const int CalcLevel = 2;
+        public const int ECHUMCC1_10_Link = 25;
     }
     public static class TDependantBFields
     {
@@ -279,7 +292,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TP1CalcByteType
     {
-        public const int Rl1Exists = 0;
+        public const int Rl1Exists = 2;
     }
     public static class TP1CarryingCharges
     {
@@ -287,30 +300,30 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TP1Foreign
     {
-        public const int ForeignIncome = 0;
-        public const int OtherProperty = 1;
+        public const int ForeignIncome = 6;
+        public const int OtherProperty = 12;
     }
     public static class TP1InvestInc
     {
-        public const int CanadianCorporationDiv = 0;
-        public const int InvestIncome = 1;
-        public const int InvestmentInc = 2;
-        public const int Line10111_Interest = 3;
-        public const int Line10113_EligibleDividends = 4;
-        public const int Line10114_IneligibleDividends = 5;
-        public const int Line10121_CapitalGains = 6;
-        public const int Line10127_Carrying = 7;
-        public const int Line10129_OtherSourceInvest = 8;
-        public const int Line10130_OtherSources = 9;
-        public const int Line10131_Eligible = 10;
-        public const int Line10132_Ineligible = 11;
+        public const int CanadianCorporationDiv = 20;
+        public const int InvestIncome = 3;
+        public const int InvestmentInc = 19;
+        public const int Line10111_Interest = 1;
+        public const int Line10113_EligibleDividends = 2;
+        public const int Line10114_IneligibleDividends = 4;
+        public const int Line10121_CapitalGains = 5;
+        public const int Line10127_Carrying = 6;
+        public const int Line10129_OtherSourceInvest = 13;
+        public const int Line10130_OtherSources = 7;
+        public const int Line10131_Eligible = 8;
+        public const int Line10132_Ineligible = 9;
         public const int Line101398_TotalOtherElgDivs = 12;
-        public const int Line101399_SubTotal = 13;
+        public const int Line101399_SubTotal = 10;
         public const int Line10141_Share = 14;
-        public const int TotalIneligibleSum = 15;
-        public const int TotalInvestmentIncome = 16;
-        public const int TotalNetIncome = 17;
-        public const int TotalTDivEligibleSum = 18;
+        public const int TotalIneligibleSum = 18;
+        public const int TotalInvestmentIncome = 11;
+        public const int TotalNetIncome = 15;
+        public const int TotalTDivEligibleSum = 17;
     }
     public static class TP1NetPartnershipInc
     {
@@ -328,47 +341,52 @@ namespace Intuit.Tax.Canada.T12011.Client
     {
         public static class MultiBox
         {
-            public const int m_RL1FL14Box = 0;
-            public const int m_RL1FL14Box2 = 1;
+            public const int m_RL1FL14Box = 1;
+            public const int m_RL1FL14Box2 = 0;
             public const int m_RL1FL14Codes62and64 = 2;
             public const int m_RL1FYnonMember = 0;
         }
     }
     public static class TRL1Summary
     {
-        public const int ChildCare = 0;
+        public const int ChildCare = 39;
     }
     public static class TRL5Summary
     {
-        public const int AmountPaid = 0;
+        public const int AmountPaid = 5;
     }
     public static class TRL8Summary
     {
-        public const int TotalPostSecondaryTuitionFees = 0;
+        public const int TotalPostSecondaryTuitionFees = 1;
+    }
+    public static class TT1
+    {
+        public const int ProvinceOrTerritoryOfResidence = 6;
+        public const int ResidentOfProvinceOrTerritory = 6;
     }
     public static class TT1Info
     {
-        public const int AlbererInternet = 0;
-        public const int DOB = 0;
-        public const int ECBalance = 1;
-        public const int ECNetIncome = 2;
-        public const int ECPartner = 3;
+        public const int AlbererInternet = 22;
+        public const int DOB = 3;
+        public const int ECBalance = 8;
+        public const int ECNetIncome = 8;
+        public const int ECPartner = 4;
         public const int EE = 4;
-        public const int EESE = 5;
-        public const int ProvinceCode = 1;
+        public const int EESE = 12;
+        public const int ProvinceCode = 11;
     }
     public static class TT2202ASummary
     {
-        public const int EligibleForBasicAmount = 0;
+        public const int EligibleForBasicAmount = 2;
         public const int TuitionAmountEligibleUndergraduate = 1;
     }
     public static class TT2203Income
     {
-        public const int AmountC = 0;
+        public const int AmountC = 4;
     }
     public static class TT4APSummary
     {
-        public const int TaxableAmount = 0;
+        public const int TaxableAmount = 1;
     }
     public static class TT4Page
     {
@@ -1387,28 +1405,28 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TTP1
     {
-        public const int CapitalGainsStatus = 0;
-        public const int DividendTaxCredit = 0;
-        public const int HealthContribution = 1;
-        public const int IncomeORLOSSOrProfessions = 2;
-        public const int InterestAndOtherInvestmentExpenses = 3;
-        public const int LineBalancePayable = 4;
-        public const int LineEmploymentIncome = 5;
-        public const int LineNetIncomeFromLine236 = 6;
-        public const int LineOtherEmploymentIncome = 7;
-        public const int MinisterHousingExpensesClaimed = 8;
-        public const int MinisterResidenceAmount = 0;
-        public const int NetBusinessOrProfessionalLosses = 9;
-        public const int OtherDeductions = 10;
-        public const int ProvincialOrTerritorialCode = 11;
-        public const int ProvincialTerritorialAmount = 12;
-        public const int QPPWorksheetUsedIndicator = 1;
-        public const int Quebec760 = 13;
-        public const int Quebec761 = 14;
-        public const int SLNumber = 15;
-        public const int StudentLoanIntPaid = 16;
-        public const int TotalOtherFederalTaxes = 17;
-        public const int TypeOfReturn = 2;
+        public const int CapitalGainsStatus = 17;
+        public const int DividendTaxCredit = 161;
+        public const int HealthContribution = 73;
+        public const int IncomeORLOSSOrProfessions = 32;
+        public const int InterestAndOtherInvestmentExpenses = 14;
+        public const int LineBalancePayable = 68;
+        public const int LineEmploymentIncome = 10;
+        public const int LineNetIncomeFromLine236 = 68;
+        public const int LineOtherEmploymentIncome = 16;
+        public const int MinisterHousingExpensesClaimed = 54;
+        public const int MinisterResidenceAmount = 14;
+        public const int NetBusinessOrProfessionalLosses = 160;
+        public const int OtherDeductions = 214;
+        public const int ProvincialOrTerritorialCode = 166;
+        public const int ProvincialTerritorialAmount = 167;
+        public const int QPPWorksheetUsedIndicator = 10;
+        public const int Quebec760 = 164;
+        public const int Quebec761 = 165;
+        public const int SLNumber = 72;
+        public const int StudentLoanIntPaid = 55;
+        public const int TotalOtherFederalTaxes = 168;
+        public const int TypeOfReturn = 4;
         public static class PageSingle
         {
             public const int AdjCaregiveLine20400 = 0;
@@ -1430,75 +1448,75 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TTP1C
     {
-        public const int AmountPaidforlastChildUnder8 = 0;
+        public const int AmountPaidforlastChildUnder8 = 11;
         public const int CalcMethodIndicator = 0;
-        public const int CareExpensesClaimed = 1;
-        public const int Check1 = 1;
-        public const int Check2 = 2;
-        public const int Check3 = 3;
-        public const int Check4 = 4;
-        public const int Check6 = 5;
-        public const int Check7 = 6;
-        public const int Check8 = 7;
-        public const int CheckBox = 2;
-        public const int CheckBoxAchkbox10 = 3;
-        public const int CheckBoxAchkbox11 = 4;
-        public const int CheckBoxAchkbox14_2 = 5;
-        public const int CheckBoxAchkbox7_2 = 6;
-        public const int CheckBoxAchkbox8 = 7;
-        public const int CheckBoxlblCQCT778Neg12 = 8;
-        public const int ChildCarePaymentSubTotal = 9;
-        public const int ChildrenUnderSevenMaximum = 10;
-        public const int ChildrenUnderSevenNumberOfChildren = 11;
-        public const int Code = 8;
-        public const int Description = 0;
-        public const int DisabledChildrenMaximum = 12;
+        public const int CareExpensesClaimed = 20;
+        public const int Check1 = 7;
+        public const int Check2 = 8;
+        public const int Check3 = 9;
+        public const int Check4 = 10;
+        public const int Check6 = 12;
+        public const int Check7 = 13;
+        public const int Check8 = 14;
+        public const int CheckBox = 7;
+        public const int CheckBoxAchkbox10 = 9;
+        public const int CheckBoxAchkbox11 = 10;
+        public const int CheckBoxAchkbox14_2 = 12;
+        public const int CheckBoxAchkbox7_2 = 11;
+        public const int CheckBoxAchkbox8 = 8;
+        public const int CheckBoxlblCQCT778Neg12 = 13;
+        public const int ChildCarePaymentSubTotal = 1;
+        public const int ChildrenUnderSevenMaximum = 18;
+        public const int ChildrenUnderSevenNumberOfChildren = 17;
+        public const int Code = 0;
+        public const int Description = 2;
+        public const int DisabledChildrenMaximum = 16;
         public const int FirstName = 1;
         public const int LastName = 2;
-        public const int MaximumAllowed = 13;
-        public const int NetIncome = 14;
-        public const int NetIncomeSubTotal = 15;
-        public const int NetNonNonRefundableAmount = 16;
-        public const int NetNonRefundableAmount = 17;
-        public const int NumberOfDisabledChildren = 18;
-        public const int OtherChildrenOver6Maximum = 19;
-        public const int OtherChildrenOver6NumberOfChildren = 20;
-        public const int PooledSharingIndicator = 21;
-        public const int Producing760Amount = 22;
-        public const int ReductionPercent = 23;
-        public const int ReportNetIncome = 24;
-        public const int SpouseNetIncome = 25;
-        public const int Subtotal = 26;
-        public const int TaxableBenefitAmount = 27;
-        public const int TotalEligible = 28;
+        public const int MaximumAllowed = 19;
+        public const int NetIncome = 0;
+        public const int NetIncomeSubTotal = 41;
+        public const int NetNonNonRefundableAmount = 20;
+        public const int NetNonRefundableAmount = 21;
+        public const int NumberOfDisabledChildren = 15;
+        public const int OtherChildrenOver6Maximum = 77;
+        public const int OtherChildrenOver6NumberOfChildren = 76;
+        public const int PooledSharingIndicator = 14;
+        public const int Producing760Amount = 13;
+        public const int ReductionPercent = 48;
+        public const int ReportNetIncome = 39;
+        public const int SpouseNetIncome = 40;
+        public const int Subtotal = 49;
+        public const int TaxableBenefitAmount = 12;
+        public const int TotalEligible = 25;
     }
     public static class TTP1D
     {
-        public const int BaseFamilyIncome = 0;
-        public const int BaseFamilyIncomeFirstHalf = 1;
-        public const int PercentReduction = 2;
-        public const int PercentReductionFirstHalf = 3;
-        public const int TP1DAfterDec31Alternative = 4;
-        public const int TP1DBeforeJan01Alternative = 5;
+        public const int BaseFamilyIncome = 13;
+        public const int BaseFamilyIncomeFirstHalf = 14;
+        public const int PercentReduction = 17;
+        public const int PercentReductionFirstHalf = 18;
+        public const int TP1DAfterDec31Alternative = 24;
+        public const int TP1DBeforeJan01Alternative = 23;
     }
     public static class TTP1EndingCF
     {
-        public const int EmployeeDeductionClaimed = 0;
+        public const int EmployeeDeductionClaimed = 1;
         public const int T4FHSAIndicator = 0;
     }
     public static class TTP1IncTax
     {
-        public const int ScheduleLTotal = 0;
+        public const int ScheduleLTotal = 48;
     }
     public static class TTP1K
     {
-        public const int ProvinceSchedule428Amount = 0;
+        public const int ProvinceSchedule428Amount = 102;
     }
     public static class TTP1L
     {
         public const int L11 = 0;
-        public const int L31 = 0;
-        public const int L32 = 1;
+        public const int L31 = 5;
+        public const int L32 = 6;
     }
     public static class TTP1OtherDed
     {
@@ -1544,39 +1562,39 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TTP1OtherInccome
     {
-        public const int OtherIncomeT5007Amount = 0;
+        public const int OtherIncomeT5007Amount = 16;
     }
     public static class TTP1QPP
     {
-        public const int QPPContributionsWhileEmployed = 0;
-        public const int ShareExemptionPensionPlan = 1;
+        public const int QPPContributionsWhileEmployed = 16;
+        public const int ShareExemptionPensionPlan = 16;
     }
     public static class TTP1SCChildCare
     {
-        public const int AmountPaid = 0;
-        public const int DependantName = 0;
-        public const int DependantNameForGapFill = 1;
-        public const int DependantsNetIncomeForCalculation = 1;
-        public const int NameOfChildCarepProvider = 2;
-        public const int NameOfDependant = 3;
-        public const int NetAmount = 2;
-        public const int PooledSharingPercent = 3;
-        public const int ReimburseAmount = 4;
-        public const int SINOrBN = 4;
-        public const int SocialInsuranceNumber = 5;
+        public const int AmountPaid = 2;
+        public const int DependantName = 5;
+        public const int DependantNameForGapFill = 6;
+        public const int DependantsNetIncomeForCalculation = 3;
+        public const int NameOfChildCarepProvider = 4;
+        public const int NameOfDependant = 2;
+        public const int NetAmount = 4;
+        public const int PooledSharingPercent = 5;
+        public const int ReimburseAmount = 6;
+        public const int SINOrBN = 3;
+        public const int SocialInsuranceNumber = 1;
     }
     public static class TTP1SCChildCareSmall
     {
         public const int ChildNetAmount = 0;
-        public const int DependantBN = 0;
-        public const int DependantName = 1;
+        public const int DependantBN = 4;
+        public const int DependantName = 2;
         public const int DependantNetAmount = 1;
-        public const int DependantSIN = 2;
-        public const int Description = 3;
+        public const int DependantSIN = 3;
+        public const int Description = 0;
     }
     public static class TTP22
     {
-        public const int PercentageOfCapitalGainsEligibleForQPP = 0;
+        public const int PercentageOfCapitalGainsEligibleForQPP = 38;
     }
     // The answers of the seniors and Schedule J choices (0 is no answer).
     public static class TScheduleJMonthlyExpensesToggleValues

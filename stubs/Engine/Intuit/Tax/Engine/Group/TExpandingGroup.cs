@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Intuit.Tax.Engine.Client;
+using Intuit.Tax.Engine.Misc;
 using ProFileTL.Group;
 
 namespace Intuit.Tax.Engine.Group
@@ -24,7 +25,7 @@ namespace Intuit.Tax.Engine.Group
         protected internal TExpandingGroup(TMultiExpanding owner, int copyNo)
             : base(owner)
         {
-            CopyNo = copyNo;
+            CopyNo = (short)copyNo;
             RealCount = owner.RealCount;
             StringCount = owner.StringCount;
             ByteCount = owner.ByteCount;
@@ -105,7 +106,7 @@ namespace Intuit.Tax.Engine.Group
         }
 
         /// <summary>Keeps a blank line at the end: adds a row unless the last one is empty in the given fields.</summary>
-        public void AddBlankLine(int[] reals, int[] strings, int[] bytes)
+        public void AddBlankLine(int[] reals, int[] strings, int[] bytes = null)
         {
             if (rows.Count == 0 || !rows[rows.Count - 1].IsEmptyIncludes(reals, strings, bytes)) AddGroup();
         }
@@ -118,11 +119,32 @@ namespace Intuit.Tax.Engine.Group
             while (rows.Count > 0) DeleteGroup(rows.Count - 1);
         }
 
+        public override void WriteData(GPBinaryWriter writer)
+        {
+            base.WriteData(writer);
+            writer.Write(rows.Count);
+            foreach (var row in rows) row.WriteData(writer);
+        }
+
+        public override void ReadData(GPBinaryReader reader, int version)
+        {
+            base.ReadData(reader, version);
+            GroupCount = reader.ReadInt32();
+            foreach (var row in rows) row.ReadData(reader, version);
+        }
+
+        /// <summary>Rows join the links they were read with.</summary>
+        public override void FixUpLinks()
+        {
+            base.FixUpLinks();
+            foreach (var row in rows) row.FixUpLinks();
+        }
+
         public void ResetSlipNumbers()
         {
             for (var i = 0; i < rows.Count; i++)
             {
-                rows[i].SlipNo = i;
+                rows[i].SlipNo = (short)i;
                 rows[i].CopyNo = CopyNo;
             }
         }
