@@ -169,17 +169,11 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
         /// <summary>
-        /// Summarizes the T5 slips; each slip with interest (field 3) counts toward Canadian
-        /// interest.
+        /// Summarizes the T5 slips.
         /// </summary>
         public static void CalcSlipIncome_T5Slips(T12011Client T1Client, T12011Client T1Spouse, ref TCounter AClientCount, ref TCounter ASpouseCount, string aPtcOfName)
         {
             SumSlipTable(T1Client.T5Table, T1Client.T5Summary);
-            for (int i = 0; i < T1Client.T5Table.GroupCount; i++)
-            {
-                if (T1Client.T5Table[i][3] != 0)
-                    AClientCount.CdnInterest++;
-            }
         }
 
         /// <summary>
