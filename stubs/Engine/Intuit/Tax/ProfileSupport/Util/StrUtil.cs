@@ -46,7 +46,8 @@ namespace Intuit.Tax.ProfileSupport.Util
         }
 
         /// <summary>The number left-padded with zeros to the given width.</summary>
-        public static string IPadZero(this int value, int width) => value.ToString(CultureInfo.InvariantCulture).PadLeft(width, '0');
+        public static string IPadZero(this int value, int width) => IPadZero((long)value, width);
+        public static string IPadZero(this long value, int width) => value.ToString(CultureInfo.InvariantCulture).PadLeft(width, '0');
 
         /// <summary>The value as fixed, grouped or currency text; the callers give the decimal places in either count.</summary>
         public static string FloatToStrF(decimal value, TFloatFormat format, int precision, int digits)
