@@ -126,21 +126,9 @@ namespace Intuit.Tax.Canada.T1.Util
         public static void RemoveDualTableUnlinkedGroups(uint flag, TExpandingGroup[] sources, TExpandingGroup dest) =>
             RemoveRows(dest, row => !LinkedInto(row, sources) && HasFlag(row, (FieldFlags)flag));
 
-        /// <summary>Deletes the copies of the form that no group of the sources feeds.</summary>
-        public static void RemoveUnlinkedMultiForms(TMultiExpanding[] tableForms, TMultiSingle[] forms, TMultiForm dest)
-        {
-            var sources = tableForms.Concat<TPrimativeGroup>(forms).ToList();
-            for (int copy = dest.CopyCount - 1; copy >= 0; copy--)
-            {
-                TPrimativeGroup group = dest.Copy(copy);
-                IEnumerable<TPrimativeGroup> own = group is TExpandingGroup table ? table.Groups.Cast<TPrimativeGroup>().Prepend(group) : new[] { group };
-                if (!own.Any(g => LinkedInto(g, sources)))
-                {
-                    foreach (TPrimativeGroup g in own) g.RemoveAllLinks();
-                    dest.DeleteCombination(copy);
-                }
-            }
-        }
+        /// <summary>Removes the rows of dest that no copy of the forms feeds.</summary>
+        public static void RemoveUnlinkedMultiForms(TMultiExpanding[] tableForms, TMultiSingle[] forms, TExpandingGroup dest) =>
+            RemoveRows(dest, row => !LinkedInto(row, tableForms.Concat<TPrimativeGroup>(forms)));
 
         /// <summary>
         /// Links each source row to a row of dest and copies the listed fields into it. Unless appending, rows of
