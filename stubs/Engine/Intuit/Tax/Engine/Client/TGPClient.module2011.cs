@@ -58,10 +58,20 @@ namespace Intuit.Tax.Engine.Client
             {
                 int copy = int.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture);
                 group.GetType().GetMethod("CheckGroup", new[] { typeof(int) })?.Invoke(group, new object[] { copy });
-                group = group.GetType().GetProperty("Item", new[] { typeof(int) }).GetValue(group, new object[] { copy });
+                group = IntIndexer(group.GetType()).GetValue(group, new object[] { copy });
             }
             values = group.GetType().GetProperty(match.Groups[3].Value.ToUpperInvariant(), BindingFlags.Public | BindingFlags.Instance).GetValue(group);
             index = int.Parse(match.Groups[4].Value, CultureInfo.InvariantCulture);
+        }
+
+        // The int indexer the group's own class declares (a copy or row), not one it hides.
+        private static PropertyInfo IntIndexer(Type type)
+        {
+            for (; type != null; type = type.BaseType)
+                foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                    if (property.Name == "Item" && property.GetIndexParameters().Length == 1 && property.GetIndexParameters()[0].ParameterType == typeof(int))
+                        return property;
+            throw new ArgumentException("The group has no copies or rows");
         }
 
         public decimal Get_RealField(string path) => Convert.ToDecimal(get_Field(path), CultureInfo.InvariantCulture);
