@@ -79,7 +79,20 @@ namespace Intuit.Tax.Engine.Module
             return file;
         }
         public virtual void LoadTemplate(IGPFile file) { }
-        public virtual void Calculate(IGPFile file) => file.Calculate();
+        /// <summary>Calculates a file (all passes) with its family; a module class gives its own pass order.</summary>
+        public virtual void Calculate(IGPFile file)
+        {
+            IFamilyFileList family = GetFamilyFileList(file, 0);
+            file.PreCalculate();
+            try
+            {
+                file.DoCalculate(uint.MaxValue, family);
+            }
+            finally
+            {
+                file.PostCalculate();
+            }
+        }
         public virtual IGPFileHeader ReadFileHeader(string fileName) => null;
         public virtual IGPClient FindClientFromList(IFamilyFileList familyFileList, string sin, string firstName, decimal birthDate) => null;
         public virtual object GenericAction(GenericActionType genericActionType, object parameters) => null;
