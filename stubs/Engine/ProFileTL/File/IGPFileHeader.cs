@@ -3,5 +3,7 @@ namespace ProFileTL.File
 {
     public partial interface IGPFileHeader
     {
+        /// <summary>The returns in the file (1, or 2 with a spouse).</summary>
+        int ClientCount { get; }
     }
 }

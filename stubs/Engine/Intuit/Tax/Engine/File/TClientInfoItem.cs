@@ -14,6 +14,12 @@ namespace Intuit.Tax.Engine.File
             set => AsString = value.ToString(CultureInfo.InvariantCulture);
         }
 
+        public bool AsBoolean
+        {
+            get => AsInteger != 0;
+            set => AsInteger = value ? 1 : 0;
+        }
+
         /// <summary>A date number (days since 30 Dec 1899).</summary>
         public decimal AsTDateTime
         {

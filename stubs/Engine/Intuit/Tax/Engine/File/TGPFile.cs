@@ -5,6 +5,8 @@ namespace Intuit.Tax.Engine.File
 {
     public partial class TGPFile
     {
+        public int ClientCount => GPSpouse == null ? 1 : 2;
+
         public IFamilyFileList FamilyFileList(FamilyFileOrder order) => GPModule.GetFamilyFileList(this, order);
 
         public void FormBroadCast(ProFileTL.Form.TBroadCastData data)

@@ -6,7 +6,7 @@ using ProFileTL.File;
 
 namespace Intuit.Tax.Engine.File
 {
-    public class TGPFileHeader : IGPFileHeader
+    public partial class TGPFileHeader : IGPFileHeader
     {
         private readonly List<Dictionary<int, TClientInfoItem>> _clients = new List<Dictionary<int, TClientInfoItem>> { new Dictionary<int, TClientInfoItem>() };
 
