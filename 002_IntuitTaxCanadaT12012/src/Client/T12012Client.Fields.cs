@@ -41,6 +41,14 @@ namespace Intuit.Tax.Canada.T12012.Client
         public const int RFilePhone = 25;
         public const int RFaxPhone = 45;
 
+        // The positions of the module's option radios' choices the returns read.
+        public const int GeneralOptions_Form_English = 0;
+        public const int GeneralOptions_Form_French = 1;
+        public const int GeneralOptions_Form_English_and_French = 2;
+        public const int MR69ClearAll = 0;
+        public const int MR69ReviewAll = 1;
+        public const int MR69DoNotSend = 2;
+
         // Field numbers of the groups the Quebec schedule A and 1029.8.ND code names. A name ends in S for a
         // string, B for a byte and D or P (or nothing) for an amount; each kind is numbered on its own.
         public enum BankruptFields // Bankrupt

@@ -31,6 +31,53 @@ namespace Intuit.Tax.Canada.T12012.Client
         public const int PaperFilingClient = 6;
         public const int SocialInsuranceNumber = 10;
     }
+    public static class BDFGST
+    {
+        public const int GSTNTax = 0;
+    }
+    public static class MBTax
+    {
+        public const int ReturnType = 1;
+        public const int LumpSumPayment = 139;
+    }
+    public static class Sch11
+    {
+        public const int CurrYearClergyReceipt = 10;
+    }
+    public static class MR69Tax
+    {
+        public const int AuthorizationCode = 0;
+        public const int ConsentCode = 13;
+    }
+    public static class MR69Child
+    {
+        public const int HelpAccessCode = 16;
+    }
+    public static class T1013Tax
+    {
+        public const int ApproveRep = 1;
+    }
+    public static class BankruptTax
+    {
+        public const int BankruptType = 1;
+    }
+    public static class BDFInvoiceSet
+    {
+        public const int InvoiceNo = 0;
+        public const int ElectronicStateRate = 2;
+    }
+    // The client's correspondence language codes (T1Info B) and the T1013 authorization values.
+    public static class BDFCommon
+    {
+        public const int lngFrench = 0;
+        public const int lngEnglishandFrench = 1;
+        public const int lngEnglish = 2;
+        public const int TAT = 2;
+        public static class T1013AuthType
+        {
+            public const int TaxpayerForm = 0;
+        }
+    }
     public enum IndT1164Owners
     {
         SharePrincipal = 0
