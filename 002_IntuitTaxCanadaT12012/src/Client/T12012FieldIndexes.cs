@@ -31,6 +31,51 @@ namespace Intuit.Tax.Canada.T12012.Client
         public const int PaperFilingClient = 6;
         public const int SocialInsuranceNumber = 10;
     }
+    public static class t1infoIndex
+    {
+        public const int cl_sin = 1;
+        public const int cl_firstName = 3;
+        public const int cl_lastName = 4;
+        public const int taxYearsCompleted = 6;
+        public const int bankrupt = 11;
+        public const int clientProvOfRes = 11;
+        public const int nbResident = 28;
+        public const int sakSchoolOrSummerJob = 38;
+    }
+    public static class t1Index
+    {
+        public const int province = 6;
+    }
+    public static class optionsIndex
+    {
+        public const int status = 1;
+    }
+    public static class dependantIndex
+    {
+        public const int type = 0;
+        public const int birthDate = 1;
+    }
+    public static class t10141Index
+    {
+        public const int level3Credits = 3;
+        public const int level4Credits = 10;
+        public const int additionalCredits = 19;
+    }
+    public static class t2203Index
+    {
+        public const int AltaSharedPeriod = 5;
+        public const int NBPeriod = 6;
+    }
+    public enum YesNo
+    {
+        No = 0,
+        Yes = 1
+    }
+    public enum ProvAbbreviation
+    {
+        NL = 10,
+        NT = 12
+    }
     public static class BDFGST
     {
         public const int GSTNTax = 0;
