@@ -31,6 +31,74 @@ namespace Intuit.Tax.Canada.T12012.Client
         public const int PaperFilingClient = 6;
         public const int SocialInsuranceNumber = 10;
     }
+    // Codes the 2012 calculations compare fields with, as 001's same calculations do.
+    public static class ConstShared
+    {
+        public const decimal zero = 0m;
+    }
+    public static class RangeIndex
+    {
+        public const int First = 0;
+        public const int Second = 1;
+    }
+    public static class FilingStatus
+    {
+        public enum SplitStatus
+        {
+            SplitClaimedForPersonalTaxPayer = 2
+        }
+    }
+    public enum TT1Version
+    {
+        Quebec = 6
+    }
+    public enum TTax
+    {
+        etQNetive = 6
+    }
+    public enum ResidenceValue
+    {
+        BirthResidence = 3
+    }
+    public enum DependantDisabilityValues
+    {
+        Neither = 0,
+        Minor = 1
+    }
+    public enum SoftwareCode
+    {
+        INTUIT_EXTENDER = 1020,
+        INTUIT_FORM_988 = 1022,
+        INTUIT_DRAFT = 1025,
+        INTUIT_FORM_12002 = 1033
+    }
+    public enum QCLeaseRatePeriod
+    {
+        gte2006QuebecRates = 0,
+        lt2006QuebecRates = 1
+    }
+    public enum eQuebecBankruptcy
+    {
+        TP1_GRUPOTHERDEDUCTINCOME_BANKRUPT_BAIL = 2
+    }
+    public enum TSICT
+    {
+        TSTna = 2
+    }
+    public enum Schedule
+    {
+        T1164_OR_T2042_FARMING = 6,
+        T2125_OR_T2042_PROFESSIONAL_OTHER = 8
+    }
+    public enum TP1J_EligibleForHomeSupportCredit
+    {
+        IsNotApplicable = 0,
+        Autonomous = 1,
+        NonAutonomous = 2,
+        BothSpousesAutonomous = 3,
+        BothSpousesOneNonAutonomous = 4,
+        BothSpousesNonAutonomous = 5
+    }
     public static class t1infoIndex
     {
         public const int cl_sin = 1;
