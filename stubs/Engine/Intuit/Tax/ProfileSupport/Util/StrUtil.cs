@@ -31,8 +31,8 @@ namespace Intuit.Tax.ProfileSupport.Util
 
         public static bool IsTrimmedNullOrEmpty(this string s) => string.IsNullOrEmpty(s?.Trim());
 
-        public static string StripSpaces(string s) => Strip(s, c => c == ' ');
-        public static string StripSpacesAndHyphens(string s) => Strip(s, c => c == ' ' || c == '-');
+        public static string StripSpaces(this string s) => Strip(s, c => c == ' ');
+        public static string StripSpacesAndHyphens(this string s) => Strip(s, c => c == ' ' || c == '-');
         public static string StripPunctuation(string s) => Strip(s, c => char.IsPunctuation(c) || char.IsWhiteSpace(c) || char.IsSymbol(c));
         private static string Strip(string s, Func<char, bool> drop) => new string((s ?? string.Empty).Where(c => !drop(c)).ToArray());
 
@@ -48,13 +48,15 @@ namespace Intuit.Tax.ProfileSupport.Util
         /// <summary>The number left-padded with zeros to the given width.</summary>
         public static string IPadZero(this int value, int width) => value.ToString(CultureInfo.InvariantCulture).PadLeft(width, '0');
 
+        /// <summary>The value as fixed, grouped or currency text; the callers give the decimal places in either count.</summary>
         public static string FloatToStrF(decimal value, TFloatFormat format, int precision, int digits)
         {
+            int decimals = Math.Max(precision, digits);
             switch (format)
             {
-                case TFloatFormat.ffFixed: return value.ToString("F" + digits, CultureInfo.CurrentCulture);
-                case TFloatFormat.ffNumber: return value.ToString("N" + digits, CultureInfo.CurrentCulture);
-                case TFloatFormat.ffCurrency: return value.ToString("C" + digits, CultureInfo.CurrentCulture);
+                case TFloatFormat.ffFixed: return value.ToString("F" + decimals, CultureInfo.CurrentCulture);
+                case TFloatFormat.ffNumber: return value.ToString("N" + decimals, CultureInfo.CurrentCulture);
+                case TFloatFormat.ffCurrency: return value.ToString("C" + decimals, CultureInfo.CurrentCulture);
                 default: return value.ToString("G" + precision, CultureInfo.CurrentCulture);
             }
         }
