@@ -8,6 +8,7 @@ using Intuit.Tax.Engine.Collections;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL;
+using Field = ProFileTL.Field;
 using Intuit.Tax.Canada.T12011.Client;
 
 namespace Intuit.Tax.Canada.T12012.Client

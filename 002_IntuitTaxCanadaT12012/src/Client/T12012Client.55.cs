@@ -1,5 +1,6 @@
 using System;
 using ProFileTL;
+using Field = ProFileTL.Field;
 using ProFileTL.Client;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Util;
