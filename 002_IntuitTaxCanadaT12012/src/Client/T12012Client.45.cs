@@ -6,6 +6,7 @@ using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using ProFileTL.Util;
+using Province = Intuit.Tax.ProfileSupport.Province;
 using System.Collections;
 using System.Collections.Generic;
 using ProFileTL.Client;

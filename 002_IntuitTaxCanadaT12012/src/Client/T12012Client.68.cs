@@ -10,6 +10,7 @@ namespace Intuit.Tax.Canada.T12012.Client{
 
 
     using IGPClient = ProFileTL.Client.IGPClient;
+    using Province = Intuit.Tax.ProfileSupport.Province;
 
 	public partial class T12012Client: T1Client {
 
