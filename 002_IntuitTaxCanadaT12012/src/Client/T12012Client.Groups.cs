@@ -8,6 +8,11 @@ namespace Intuit.Tax.Canada.T12012.Client
     /// </summary>
     public partial class T12012Client
     {
+        /// <summary>
+        /// The spouse's return, as the 2012 code reads its groups.
+        /// </summary>
+        public new T12012Client Spouse => base.Spouse as T12012Client;
+
         public TSingleGroup AB428;
         public TSingleGroup AB428MJ;
         public TSingleGroup AB428NRTC;
