@@ -1,0 +1,41 @@
+#!/usr/bin/env python3
+"""Writes the module's plain form set (2012T1.GRS, English) and French language set (2012T1.frc_res) from the
+generated ids in src/Client/T12012Main.cs. Run it again whenever T12012Main changes.
+
+Format (read by the engine stand-in's TGPLanguageSet.OpenResource): one "<id><TAB><text>" line per string id,
+"signature<TAB><id>" for the French set. The plainest texts: each id's name in words (mstCarryForward ->
+"Carry forward"); the French set carries the French texts below and takes the others from the English set."""
+import os, re
+
+HERE = os.path.dirname(os.path.abspath(__file__))
+MAIN = os.path.join(HERE, '..', 'src', 'Client', 'T12012Main.cs')
+FRENCH = {  # the texts the module start shows (audit and form tabs)
+    'mstSummary': 'Sommaire', 'mstWarnings': 'Avertissements', 'mstNotices': 'Avis', 'mstSignOffs': 'Approbations',
+    'mstIssues': 'Questions', 'mstOverrides': 'Substitutions', 'mstMemos': 'Notes', 'mstEFILE': 'TED',
+    'mstEDI': 'EDI', 'mstCarryForwards': 'Reports', 'mstTapes': 'Bandes', 'mstVariance': 'Écarts',
+    'mstPersonalInfo': 'Renseignements personnels', 'mstT1Jacket': 'Formulaire T1', 'mstT1Schedules': 'Annexes T1',
+    'mstInvoice': 'Facture', 'mstAnd': ' et ',
+}
+
+
+def words(name):
+    name = re.sub(r'^(mst|mt|ad|fm)', '', name)
+    parts = re.findall(r'[A-Z0-9]+(?=[A-Z][a-z]|$|_)|[A-Z]?[a-z]+|[A-Z0-9]+|[0-9]+', name.replace('_', ' _ '))
+    text = ' '.join(p if p.isupper() or p[0].isdigit() else p.lower() for p in parts if p != '_')
+    return text[:1].upper() + text[1:]
+
+
+ids = re.findall(r'public const int (\w+) = (\d+);', open(MAIN, encoding='utf-8').read())
+signature = dict(ids)['signature_2012T1_French']
+texts = {'mstAnd': ' and '}
+with open(os.path.join(HERE, '2012T1.GRS'), 'w', encoding='utf-8', newline='\n') as grs:
+    grs.write('# 2012 T1 form set (English): <id><TAB><text>, ids from T12012Main; written by make-formset.py\n')
+    for name, value in ids:
+        if not name.startswith(('fm', 'signature')):
+            grs.write('%s\t%s\n' % (value, texts.get(name, words(name))))
+with open(os.path.join(HERE, '2012T1.frc_res'), 'w', encoding='utf-8', newline='\n') as frc:
+    frc.write('# 2012 T1 French language set: <id><TAB><text>; written by make-formset.py\n')
+    frc.write('signature\t%s\n' % signature)
+    for name, value in ids:
+        if name in FRENCH:
+            frc.write('%s\t%s\n' % (value, FRENCH[name]))
