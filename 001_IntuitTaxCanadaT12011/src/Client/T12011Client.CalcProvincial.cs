@@ -79,16 +79,17 @@ namespace Intuit.Tax.Canada.T12011.Client
                     CalcProvincialTax_Run(C, S, CalcONTax1, (x, y) => CalcONNRTC(x, y, MJ, y != null && y.T2203[6] > 0), (x, y) => CalcONTax2(x, y, MJ));
                     break;
                 case T1Province.NB:
-                    CalcProvincialTax_Run(C, S, x => CalcNBTax1(x, MJ), CalcNBNRTC, (x, y) => { CalcNBTax3(x, y, MJ); CalcNBTax4(x, y, MJ); });
+                    CalcProvincialTax_Run(C, S, x => CalcNBTax1(x, MJ), (x, y) => { CalcNBNRTC(x, y); CalcNBTax2(x, y, MJ); },
+                        (x, y) => { CalcNBTax3(x, y, MJ); CalcNewBrunswickT1258(x, MJ); CalcNBTax4(x, y, MJ); });
                     break;
                 case T1Province.NS:
-                    CalcProvincialTax_Run(C, S, CalcNSTax1, CalcNSNRTC, (x, y) => { CalcT1285(x, MJ); CalcNSTax4(x, MJ); });
+                    CalcProvincialTax_Run(C, S, CalcNSTax1, (x, y) => { CalcNSNRTC(x, y); CalcNSTax2(x, y, MJ); }, (x, y) => { CalcT1285(x, MJ); CalcNSTax4(x, MJ); });
                     break;
                 case T1Province.PE:
-                    CalcProvincialTax_Run(C, S, CalcPETax1, CalcPENRTC, (x, y) => CalcPETax4(x, y, MJ));
+                    CalcProvincialTax_Run(C, S, CalcPETax1, (x, y) => { CalcPENRTC(x, y); CalcPETax2(x, y, MJ); }, (x, y) => { CalcPETax3(x); CalcPETax4(x, y, MJ); });
                     break;
                 case T1Province.NL:
-                    CalcProvincialTax_Run(C, S, CalcNFTax1, CalcNFNRTC, (x, y) => CalcNFTax3(x, MJ));
+                    CalcProvincialTax_Run(C, S, CalcNFTax1, (x, y) => { CalcNFNRTC(x, y); CalcNFTax2(x, y, MJ); }, (x, y) => CalcNFTax3(x, MJ));
                     break;
                 case T1Province.YT:
                     CalcProvincialTax_Run(C, S, x => CalcYTTax1(x, MJ), CalcYTNRTC, (x, y) => CalcYTTax2(x, MJ));
