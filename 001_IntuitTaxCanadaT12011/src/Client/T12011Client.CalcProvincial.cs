@@ -263,21 +263,18 @@ namespace Intuit.Tax.Canada.T12011.Client
                 ProvCredits.ClearReals(new int[] { 1, 2, 3 });
                 ProvNRTC[2] = 0;
             }
-            // Spouse amount, or eligible dependant when there is no spouse amount: the base less the
-            // person's net income, up to the maximum. Federal lines 303 and 305 say who is claimed.
+            // Spouse amount and eligible dependant (claimed when federal lines 303 and 305 are): the
+            // base less that person's net income, up to the maximum.
             ProvCredits[5] = T1Spouse != null ? T1Spouse.T1[120] : T1Client.T1Info[2];
             ProvNRTC[5] = T1Client.Schedule1[98] > 0 ? MathUtil.CFindMinMax(AProvincialAmounts.SpouseAmountBase - ProvCredits[5], 0, AProvincialAmounts.SpouseAmountMaximum) : 0;
-            ProvNRTC[8] = T1Client.Schedule1[100] > 0 && ProvNRTC[5] == 0
-                ? MathUtil.CFindMinMax(AProvincialAmounts.EligibleDependantBase - MathUtil.CFindPos(AProvincialAmounts.EligibleDependantBase - T1Client.Schedule1[100] - (tc.SpousalAmountMaximum - AProvincialAmounts.EligibleDependantMaximum) - (AProvincialAmounts.EligibleDependantBase - AProvincialAmounts.EligibleDependantMaximum)), 0, AProvincialAmounts.EligibleDependantMaximum)
-                : 0;
+            ProvNRTC[8] = T1Client.Schedule1[99] > 0 ? MathUtil.CFindMinMax(AProvincialAmounts.EligibleDependantBase - T1Client.Schedule5[20], 0, AProvincialAmounts.EligibleDependantMaximum) : 0;
             CPPandEI(ProvNRTC, T1Client.Schedule1);
             AmountForChildren(ProvNRTC, T1Client.Schedule1);
             ChildrensFitnessAmount(ProvNRTC, T1Client.Schedule1);
             CanadaEmploymentAmount(ProvNRTC, T1Client.Schedule1, (byte)AProvincialAmounts.Province);
             PublicTransitAmount(ProvNRTC, T1Client.Schedule1);
-            // Pension income amount: the eligible pension income of federal line 314, up to the
-            // province's maximum.
-            ProvNRTC[19] = MathUtil.CFindMin(T1Client.Schedule1[130], AProvincialAmounts.PensionIncomeAmount);
+            // Pension income amount: federal line 314, up to the province's maximum.
+            ProvNRTC[19] = MathUtil.CFindMin(T1Client.Schedule1[104], AProvincialAmounts.PensionIncomeAmount);
             ProvNRTC[23] = T1Client.Schedule1[109];
         }
 
@@ -446,7 +443,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         // The credit lines of the summary, in the layout of the comparative credit table (0 to 19),
         // with the provincial form's line and the federal Schedule 1 line for each.
         private static readonly int[] SummaryProvLines = { 1, 2, 5, 8, 11, 16, 17, 18, 62, 19, 20, 21, 22, 23, 24, 25, 26, 34, 46, 49 };
-        private static readonly int[] SummaryFedLines = { 94, 95, 98, 100, 105, 101, 102, 103, 25, 130, 0, 106, 0, 109, 107, 110, 116, 117, 119, 0 };
+        private static readonly int[] SummaryFedLines = { 94, 95, 98, 99, 100, 101, 102, 103, 25, 104, 105, 106, 0, 109, 107, 110, 111, 116, 119, 0 };
 
         /// <summary>
         /// The non-refundable credits for summary printing: the federal amounts in FedSummary and the
