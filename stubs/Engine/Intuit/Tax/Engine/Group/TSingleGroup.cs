@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Intuit.Tax.Engine.Client;
+using Intuit.Tax.Engine.Misc;
 using ProFileTL.Field;
 using ProFileTL.Group;
 
@@ -56,6 +57,21 @@ namespace Intuit.Tax.Engine.Group
         /// <summary>The value of the given kind (an amount, or a byte read as a number).</summary>
         public decimal this[TPQ kind, int index] => kind == TPQ.B ? B[index] : R[index];
 
+        /// <summary>The strings as shown: trimmed.</summary>
+        public TFormattedStrings FormatS => new TFormattedStrings(this);
+
+        public struct TFormattedStrings
+        {
+            private readonly TSingleGroup group;
+
+            public TFormattedStrings(TSingleGroup group)
+            {
+                this.group = group;
+            }
+
+            public string this[int index] => group.S[index].Trim();
+        }
+
         public decimal PeekR(int index) => R[index];
         public string PeekS(int index) => S[index];
         public byte PeekB(int index) => B[index];
@@ -99,9 +115,16 @@ namespace Intuit.Tax.Engine.Group
 
         public void AssignS(int index, ISingleGroup source, int sourceIndex) => SetS(index, source.S[sourceIndex]);
 
-        public void AndOrRF(int index, FieldFlags andMask, FieldFlags orMask) => RF[index] = (RF[index] & andMask) | orMask;
-        public void AndOrSF(int index, FieldFlags andMask, FieldFlags orMask) => SF[index] = (SF[index] & andMask) | orMask;
-        public void AndOrBF(int index, FieldFlags andMask, FieldFlags orMask) => BF[index] = (BF[index] & andMask) | orMask;
+        public void AndOrRF(int index, FieldFlags flagval1 = FieldFlags.All, FieldFlags flagval2 = FieldFlags.None) =>
+            RF[index] = (RF[index] & flagval1) | flagval2;
+        public void AndOrSF(int index, FieldFlags flagval1 = FieldFlags.All, FieldFlags flagval2 = FieldFlags.None) =>
+            SF[index] = (SF[index] & flagval1) | flagval2;
+        public void AndOrBF(int index, FieldFlags flagval1 = FieldFlags.All, FieldFlags flagval2 = FieldFlags.None) =>
+            BF[index] = (BF[index] & flagval1) | flagval2;
+
+        /// <summary>Adds the flags to the given amounts' (strings') flags.</summary>
+        public void SetRealFlags(int[] indexes, FieldFlags flags) => AndOrRFList(indexes, FieldFlags.All, flags);
+        public void SetStringFlags(int[] indexes, FieldFlags flags) => AndOrSFList(indexes, FieldFlags.All, flags);
 
         public void AndOrRFList(int[] indexes, FieldFlags andMask, FieldFlags orMask)
         {
@@ -133,6 +156,8 @@ namespace Intuit.Tax.Engine.Group
             foreach (var i in All(indexes, RealCount)) { R[i] = 0m; RF[i] = FieldFlags.None; }
         }
 
+        public void ClearReals(byte[] indexes) => ClearReals(indexes.Select(i => (int)i).ToArray());
+
         public void ClearStrings(params int[] indexes)
         {
             foreach (var i in All(indexes, StringCount)) { S[i] = string.Empty; SF[i] = FieldFlags.None; }
@@ -150,11 +175,11 @@ namespace Intuit.Tax.Engine.Group
             ClearBytes();
         }
 
-        /// <summary>Sum of the amounts first..last.</summary>
-        public decimal Sum(int first, int last)
+        /// <summary>Sum of the amounts first..last (every step-th one).</summary>
+        public decimal Sum(int first, int last, int step = 1)
         {
             decimal sum = 0m;
-            for (var i = first; i <= last; i++) sum += R[i];
+            for (var i = first; i <= last; i += step) sum += R[i];
             return sum;
         }
 
@@ -162,6 +187,7 @@ namespace Intuit.Tax.Engine.Group
 
         /// <summary>Sum of the amounts at the given (non-contiguous) indexes.</summary>
         public decimal NCSum(params int[] indexes) => indexes.Sum(i => R[i]);
+        public decimal NCSum(byte[] indexes) => indexes.Sum(i => R[i]);
 
         /// <summary>Number of non-zero amounts first..last.</summary>
         public int Count(int first, int last)
@@ -179,7 +205,7 @@ namespace Intuit.Tax.Engine.Group
         public override bool IsEmptyDefault(bool withLinks) => IsEmptyExcludes(null, null, null) && (!withLinks || LinkCount == 0);
 
         /// <summary>True when the given amounts, strings and bytes are all empty.</summary>
-        public bool IsEmptyIncludes(int[] reals, int[] strings, int[] bytes = null)
+        public bool IsEmptyIncludes(int[] reals, int[] strings = null, int[] bytes = null)
         {
             return (reals ?? new int[0]).All(i => R[i] == 0m)
                 && (strings ?? new int[0]).All(i => string.IsNullOrEmpty(S[i]))
@@ -203,6 +229,40 @@ namespace Intuit.Tax.Engine.Group
             Array.Copy(source.RF, RF, Math.Min(RealCount, source.RealCount));
             Array.Copy(source.SF, SF, Math.Min(StringCount, source.StringCount));
             Array.Copy(source.BF, BF, Math.Min(ByteCount, source.ByteCount));
+        }
+
+        public override void WriteData(GPBinaryWriter writer)
+        {
+            base.WriteData(writer);
+            writer.Write(RealCount);
+            for (var i = 0; i < RealCount; i++) { writer.Write(R[i]); writer.Write((int)RF[i]); }
+            writer.Write(StringCount);
+            for (var i = 0; i < StringCount; i++) { writer.WriteDelphiString(S[i]); writer.Write((int)SF[i]); }
+            writer.Write(ByteCount);
+            for (var i = 0; i < ByteCount; i++) { writer.Write(B[i]); writer.Write((int)BF[i]); }
+        }
+
+        public override void ReadData(GPBinaryReader reader, int version)
+        {
+            base.ReadData(reader, version);
+            for (int i = 0, n = reader.ReadInt32(); i < n; i++)
+            {
+                var value = reader.ReadDecimal();
+                TFieldFlagValue flags = reader.ReadInt32();
+                if (i < RealCount) { R[i] = value; RF[i] = flags; }
+            }
+            for (int i = 0, n = reader.ReadInt32(); i < n; i++)
+            {
+                var value = reader.ReadDelphiString();
+                TFieldFlagValue flags = reader.ReadInt32();
+                if (i < StringCount) { S[i] = value; SF[i] = flags; }
+            }
+            for (int i = 0, n = reader.ReadInt32(); i < n; i++)
+            {
+                var value = reader.ReadByte();
+                TFieldFlagValue flags = reader.ReadInt32();
+                if (i < ByteCount) { B[i] = value; BF[i] = flags; }
+            }
         }
 
         /// <summary>Memos attached to fields: (field index, text).</summary>
