@@ -291,18 +291,33 @@ namespace Intuit.Tax.Canada.T12011.Client
             bool LowerNet, T1Province Province, bool ProvinceOfResidence)
         {
             TaxConstantsBase tc = TaxConstants;
-            // Caregiver amount per dependant (table 2): the base less the dependant's net income, up
-            // to the maximum, for a dependant 18 or older living with the person.
+            // Caregiver amount per dependant (table 2): for a dependant living with the person who
+            // is a parent or grandparent 65 or older, or infirm and 18 or older, the base less the
+            // dependant's net income, up to the maximum; not when the spouse already claims it.
             for (int i = 0; i < T1Client.T1DependantTable.GroupCount; i++)
             {
                 TSingleGroup dependant = T1Client.T1DependantTable[i];
+                decimal age = MathUtil.FindAge(tc.EndOfTaxYear, dependant[1], 0);
+                bool parent = Array.IndexOf(new[] { TDependantType.dtFather, TDependantType.dtMother, TDependantType.dtGrandparent, TDependantType.dtGrandFather, TDependantType.dtGrandMother },
+                    (TDependantType)dependant.B[1]) >= 0;
                 TSingleGroup caregiver = dependant.FindLinkSingle(ProvCreditsTable2);
-                if (caregiver == null)
+                if (!(Convert.ToBoolean(T1Client.T1Calc.B[1]) && dependant.B[0] == 1 && (parent && age >= 65 && dependant.B[4] == 0 || dependant.B[4] == 1 && age >= 18)))
+                {
+                    if (caregiver != null)
+                        ProvCreditsTable2.DeleteGroup(caregiver.SlipNo);
                     continue;
+                }
+                if (caregiver == null)
+                {
+                    caregiver = ProvCreditsTable2[ProvCreditsTable2.AddGroup()];
+                    dependant.AddLink(caregiver);
+                }
+                TSingleGroup spouseCaregiver = T1Spouse != null && SpouseProvCreditsTable2 != null && i < T1Spouse.T1DependantTable.GroupCount
+                    ? T1Spouse.T1DependantTable[i].FindLinkSingle(SpouseProvCreditsTable2) : null;
                 caregiver[1] = dependant[2];
-                caregiver[2] = MathUtil.FindAge(tc.EndOfTaxYear, dependant[1], 0) >= 18 ? MathUtil.CFindMinMax(AProvincialAmounts.CaregiverAmountBase - caregiver[1], 0, AProvincialAmounts.CaregiverAmountMaximum) : 0;
+                caregiver[2] = MathUtil.CFindMin(MathUtil.CFindPos(AProvincialAmounts.CaregiverAmountBase - caregiver[1]), AProvincialAmounts.CaregiverAmountMaximum);
                 if (((int)caregiver.RF[3] & 1) == 0)
-                    caregiver[3] = caregiver[2];
+                    caregiver[3] = spouseCaregiver != null && spouseCaregiver[3] > 0 && (LowerNet || ((int)spouseCaregiver.RF[3] & 1) != 0) ? 0 : caregiver[2];
             }
             ProvNRTC[20] = MathUtil.CDollar(ProvCreditsTable2.SumSlips(3));
             AmountForInfirmDependants(CreditsToApply, T1Client, T1Spouse, ProvNRTC, ProvCredits, T1Client.T1Calc, SpouseProvCredits, T1Client.T1DependantTable, ProvCreditsTable,
