@@ -408,7 +408,9 @@ namespace Intuit.Tax.Canada.T12011.Client
             ProvS2[7] = SpouseProvNRTC.NCSum(1, 5, 8, 11, 16, 17, 18, 20, 22, 23, 25, 34, 62);
             ProvS2[1] = MathUtil.CFindPos(ProvS2[4] - ProvS2[7]);
             ProvS2[5] = MathUtil.CFindPos(ProvS2[0] - ProvS2[1]);
-            decimal transfer = ProvS2[5];
+            // Schedule 2A: what can be transferred (25), and the amount designated (15) when one is.
+            ProvS2A[25] = ProvS2[5];
+            decimal transfer = ProvS2A[15] > 0 ? MathUtil.CFindMin(ProvS2A[15], ProvS2[5]) : ProvS2[5];
             CreditsToApply = MathUtil.CFindPos(CreditsToApply - transfer);
             return transfer;
         }
