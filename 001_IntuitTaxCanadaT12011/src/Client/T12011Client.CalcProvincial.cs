@@ -17,9 +17,14 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         public static void CalcProvincialTax(T12011Client T1Client, T12011Client T1Spouse)
         {
+            // The jurisdictions' shares of line 428 are worked again by MultipleJurisdictionsPartII.
+            ClearMultipleJurisdictions(T1Client);
             SetUpT1206(T1Client);
             if (T1Spouse != null)
+            {
+                ClearMultipleJurisdictions(T1Spouse);
                 SetUpT1206(T1Spouse);
+            }
             if (T1Spouse != null && T1Spouse.T1.B[6] == T1Client.T1.B[6])
                 CalcProvincialTax_Province((T1Province)T1Client.T1.B[6], T1Client, T1Spouse, T1Client.T2203[6] > 0);
             else
