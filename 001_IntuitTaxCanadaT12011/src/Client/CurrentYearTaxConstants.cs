@@ -1153,6 +1153,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 			NSSurtaxRate=(decimal)10.0E+000;
 			NSLowIncomeCredit=(decimal)3.0E+002;
 			NSDependantCredit=(decimal)1.65E+002;
+			NSLowIncomeBaseAmount=(decimal)1.5E+004;
+			NSLowIncomeRate=(decimal)5E+000;
 			NSEquityTaxCreditLimit=(decimal)1.75E+004;
 			NSGraduateTaxCredit=(decimal)2.0E+003;
 			NSFirefighterTaxCredit=(decimal)5.0E+002;

@@ -110,7 +110,8 @@ namespace Intuit.Tax.Canada.T12011.Client
                 P[61] = c.NS428NRTC[8] > 0 ? TaxConstants.NSLowIncomeCredit : 0;
                 P[62] = DependantsUnder19(c);
                 P[63] = P.NCSum(59, 60, 61) + P[62] * TaxConstants.NSDependantCredit;
-                // Lines 68 and 70 hold the income threshold and the rate of the reduction's phase-out.
+                P[68] = TaxConstants.NSLowIncomeBaseAmount;
+                P[70] = TaxConstants.NSLowIncomeRate;
                 P[64] = MathUtil.CFindPos(P[161] - P[68]);
                 P[65] = MathUtil.CDollar(P[64] * P[70] / 100);
                 P[66] = c == T1Client ? MathUtil.CFindPos(P[63] - P[65]) : 0;

@@ -499,6 +499,8 @@ namespace Intuit.Tax.Canada.T12011.Client
     public decimal NSSurtaxRate { get; protected set; }
     public decimal NSLowIncomeCredit { get; protected set; }
     public decimal NSDependantCredit { get; protected set; }
+    public decimal NSLowIncomeBaseAmount { get; protected set; }
+    public decimal NSLowIncomeRate { get; protected set; }
     public decimal NSEquityTaxCreditLimit { get; protected set; }
     public decimal NSGraduateTaxCredit { get; protected set; }
     public decimal NSFirefighterTaxCredit { get; protected set; }
