@@ -122,13 +122,6 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         public static void CalcProvincialCredits(T12011Client T1Client, T12011Client T1Spouse)
         {
-            ProvincialFinishS11(T1Client);
-            UnusedTuitonAmountMJ(T1Client);
-            if (T1Spouse != null)
-            {
-                ProvincialFinishS11(T1Spouse);
-                UnusedTuitonAmountMJ(T1Spouse);
-            }
             CalcProvincialCredits_One(T1Client, T1Spouse);
             if (T1Spouse != null)
                 CalcProvincialCredits_One(T1Spouse, T1Client);
