@@ -249,7 +249,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             BasicPersonalAmount(ProvNRTC, T1Client.T1Calc, AProvincialAmounts, tc);
             // Age amount (65 or older): the maximum less the clawback rate on net income above the
             // clawback minimum.
-            if (T1Client.T1Calc[0] >= 65)
+            if (Convert.ToBoolean(T1Client.T1Calc.B[1]) && T1Client.T1Calc[0] >= 65)
             {
                 ProvCredits[1] = AProvincialAmounts.AgeAmountMaximum;
                 ProvCredits[2] = T1Client.T1[120];
