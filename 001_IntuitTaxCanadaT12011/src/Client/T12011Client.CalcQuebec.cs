@@ -35,8 +35,10 @@ namespace Intuit.Tax.Canada.T12011.Client
         SetupTP1Calc_PopulateAddress(client, client.T1Info, client.TP1Calc);
         client.TP1.B[4] = (byte) (IsByteInArray(client.T1.B[3], new byte[] { 1, 2 }) ? 2 : 1);
         T12011Client other = client == T1Client ? T1Spouse : T1Client;
-        client.TP1.S[10] = other != null ? other.T1Info.S[1] : string.Empty;
-        client.TP1.S[11] = other != null ? (other.T1Info.S[4] + " " + other.T1Info.S[3]).Trim() : string.Empty;
+        if (other == null)
+          continue;
+        client.TP1.S[10] = other.T1Info.S[1];
+        client.TP1.S[11] = (other.T1Info.S[4] + " " + other.T1Info.S[3]).Trim();
       }
     }
 
@@ -130,8 +132,8 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
 
     /// <summary>
-    /// The UCCB is not taxable in Quebec: the amount included on the T1 is deducted on the TP1
-    /// (other deductions) of the spouse who reports it.
+    /// The UCCB repayment (UCCB[1], shared crosswise between spouses by the slip import) as a TP1
+    /// deduction of each spouse in Quebec mode.
     /// </summary>
     public static void CalcTP1UCCB(T12011Client T1Client, T12011Client T1Spouse)
     {
@@ -158,7 +160,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         exempt = exempt || k.B[TP1KArray[i, 0]] == 1;
       int children = CalcTP1SchedulePPartB(T1Client, T1Spouse);
       k[3] = T1Client.TP1[68];
-      k[4] = couple ? (T1Spouse != null ? T1Spouse.TP1[68] : T1Client.T1Info[8]) : 0M;
+      k[4] = couple ? T1Client.T1Info[8] : 0M;
       k[5] = k[3] + k[4];
       k[6] = couple ? TaxConstants.TP1KCondition34Amount : TaxConstants.TP1KCondition32Amount;
       if (children > 0)
@@ -215,7 +217,7 @@ namespace Intuit.Tax.Canada.T12011.Client
       T1Client.TP1[49] = MathUtil.CFindPos(T1Client.TP1[100] - T1Client.TP1[48]);
       T1Client.TP1[101] = T1Client.TP1ScheduleB[15];
       T1Client.TP1[113] = T1Client.T1Info.B[0] == 1 ? MathUtil.CDollar(TaxConstants.TP1DisabilityAmount * T1Client.T1Calc[3] / (decimal) TaxConstants.DaysInYear) : 0M;
-      decimal familyIncome = T1Client.TP1[68] + (T1Client.TP1.B[4] == 2 ? (T1Spouse != null ? T1Spouse.TP1[68] : T1Client.T1Info[8]) : 0M);
+      decimal familyIncome = T1Client.TP1[68] + (T1Client.TP1.B[4] == 2 ? T1Client.T1Info[8] : 0M);
       T1Client.TP1[116] = MathUtil.CFindPos(T1Client.TP1Medical[20] - MathUtil.CDollar(familyIncome * TaxConstants.TP1ScheduleBMedicalPercentageofFamilyIncome));
     }
 
@@ -274,8 +276,9 @@ namespace Intuit.Tax.Canada.T12011.Client
       if (T1Client == null || T1Client.TP1Calc.B[2] == 0)
         return;
       TSingleGroup assist = T1Client.TP1ChildAssist;
-      var children = T1Spouse == null || T1Client.T1ChildTaxBenefit.B[0] == 1 ? CalcTP1Children(T1Client) : new System.Collections.Generic.List<TSingleGroup>();
-      if (children.Count == 0 && T1Spouse != null && T1Client.T1ChildTaxBenefit.B[0] == 1)
+      bool recipient = T1Spouse == null || T1Client.T1ChildTaxBenefit.B[0] > 0;
+      var children = recipient ? CalcTP1Children(T1Client) : new System.Collections.Generic.List<TSingleGroup>();
+      if (children.Count == 0 && recipient && T1Spouse != null)
         children = CalcTP1Children(T1Spouse);
       bool couple = T1Client.TP1.B[4] == 2;
       decimal maximum = 0M, minimum = 0M;
@@ -303,7 +306,7 @@ namespace Intuit.Tax.Canada.T12011.Client
       assist[0] = children.Count;
       assist[1] = maximum;
       assist[2] = minimum;
-      assist[3] = T1Client.TP1[68] + (couple ? (T1Spouse != null ? T1Spouse.TP1[68] : T1Client.T1Info[8]) : 0M);
+      assist[3] = T1Client.TP1[68] + (couple ? T1Client.T1Info[8] : 0M);
       assist[4] = couple ? TaxConstants.TP1ChildAssistanceMarriedBaseAmount : TaxConstants.TP1ChildAssistanceSingleBaseAmount;
       assist[5] = MathUtil.CDollar(MathUtil.CFindPos(assist[3] - assist[4]) * TaxConstants.TP1ChildAssistanceRate);
       assist[6] = children.Count == 0 ? 0M : MathUtil.CFindMax(minimum, maximum - assist[5]) + T1Client.TP1ChildAssistEligibleDep.SumSlips(3);
