@@ -370,19 +370,4 @@ namespace Intuit.Tax.Canada.T12011.Client
         CalcTP1EDIAudit_EDIError(T1Return, EDIErrors, count++, T12011Main.adTP1EfileLine2491);
     }
   }
-
-  static public partial class T12011CalcTaxPlan
-  {
-    /// <summary>
-    /// Whether the flat Quebec health contribution applies: the family income must exceed the
-    /// exemption threshold for the household, chosen by the spouse (TP1.B[4] = 2) and the number
-    /// of dependent children (counted up to two, given back in DependantCount).
-    /// </summary>
-    public static bool CalculateHealthCredit(T12011Client T1Client, ref decimal FamilyIncome, ref int DependantCount, TaxConstantsBase Constants)
-    {
-      DependantCount = Math.Min(2, T12011Client.CalcTP1SchedulePPartB(T1Client, T1Client.Spouse as T12011Client));
-      int household = Math.Min(Constants.TP1IncomeThresholds.Length - 1, (T1Client.TP1.B[4] == 2 ? 1 : 0) + DependantCount);
-      return FamilyIncome > Constants.TP1IncomeThresholds[household];
-    }
-  }
 }
