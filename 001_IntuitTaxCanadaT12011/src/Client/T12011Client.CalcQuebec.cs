@@ -22,6 +22,13 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static readonly int[,] TP1KArray = { { 30, 10 }, { 31, 11 }, { 32, 12 }, { 33, 13 }, { 34, 14 }, { 35, 15 }, { 36, 16 }, { 37, 17 }, { 38, 18 }, { 39, 19 } };
 
     /// <summary>
+    /// The relationship the Quebec schedules (A, C, H, O) record for each TDependantType, by
+    /// degree: 1 child, 2 grandchild, 3 brother or sister, 4 aunt or uncle, 5 nephew or niece,
+    /// 6 father or mother, 7 grandparent, 8 great-aunt or great-uncle, 9 child-in-law; 0 none.
+    /// </summary>
+    public static readonly byte[] EDIRelation = { 0, 1, 1, 0, 7, 2, 3, 3, 4, 4, 5, 5, 0, 6, 6, 7, 7, 8, 8, 9, 9 };
+
+    /// <summary>
     /// Address lines and the return type: TP1.B[4] is 2 for a return with a spouse (married or
     /// common-law, T1.B[3] 1 or 2) and 1 otherwise. Spouses are set up together only when both
     /// are in Quebec mode; the spouse's SIN and name then go on the client's TP1.
