@@ -26,6 +26,8 @@ namespace Intuit.Tax.Canada.T12011.Client
     public int TaxYear { get; protected set; }
     public int PreviousTaxYear { get; protected set; }
     public int DaysInYear { get; protected set; }
+    public decimal MonthsInYear => 12M;
+    public decimal Percent100 => 100M;
     public int StartOfTaxYear { get; protected set; }
     public int StartofNextTaxYear { get; protected set; }
     public int EndOfTaxYear { get; protected set; }
