@@ -28,6 +28,9 @@ namespace Intuit.Tax.Canada.T12011.Client
     /// </summary>
     public static readonly byte[] EDIRelation = { 0, 1, 1, 0, 7, 2, 3, 3, 4, 4, 5, 5, 0, 6, 6, 7, 7, 8, 8, 9, 9 };
 
+    /// <summary>The province names (English, French, abbreviation) by province code: the child benefit's list.</summary>
+    public static readonly BilingualProvList[] BilingualProvListArray = T12011CalcCTB.CTBProvList;
+
     /// <summary>
     /// Address lines and the return type: TP1.B[4] is 2 for a return with a spouse (married or
     /// common-law, T1.B[3] 1 or 2) and 1 otherwise. Spouses are set up together only when both

@@ -1596,6 +1596,26 @@ namespace Intuit.Tax.Canada.T12011.Client
     {
         public const int PercentageOfCapitalGainsEligibleForQPP = 38;
     }
+    // The field and group flags the Schedule J, seniors, TP-128 and TP1 medical calculations test:
+    // an answer entered (so it is not reset), a box forced on, a copy or table changed this pass.
+    public static class TScheduleJMonthlyExpensesCheckBoxes
+    {
+        public const ProFileTL.Field.FieldFlags ExpensesDividedChecked = ProFileTL.Field.FieldFlags.HasOverride;
+    }
+    public static class TSeniorescheckbox1flag
+    {
+        public const ProFileTL.Field.FieldFlags MedicalChecked = ProFileTL.Field.FieldFlags.Checked;
+    }
+    public static class TP128CombinationChangesConstants
+    {
+        public const ProFileTL.Field.FieldFlags None = ProFileTL.Field.FieldFlags.None;
+        public const ProFileTL.Field.FieldFlags IsOwner = ProFileTL.Field.FieldFlags.Changed;
+    }
+    public static class TGroupStateFlags
+    {
+        public const ProFileTL.Field.FieldFlags None = ProFileTL.Field.FieldFlags.None;
+        public const ProFileTL.Field.FieldFlags Calc = ProFileTL.Field.FieldFlags.Changed;
+    }
     // The answers of the seniors and Schedule J choices (0 is no answer).
     public static class TScheduleJMonthlyExpensesToggleValues
     {
