@@ -1408,12 +1408,12 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int CapitalGainsStatus = 17;
         public const int DividendTaxCredit = 161;
         public const int HealthContribution = 73;
-        public const int IncomeORLOSSOrProfessions = 32;
+        public const int IncomeORLOSSOrProfessions = 16;
         public const int InterestAndOtherInvestmentExpenses = 14;
         public const int LineBalancePayable = 68;
         public const int LineEmploymentIncome = 10;
         public const int LineNetIncomeFromLine236 = 68;
-        public const int LineOtherEmploymentIncome = 16;
+        public const int LineOtherEmploymentIncome = 18;
         public const int MinisterHousingExpensesClaimed = 54;
         public const int MinisterResidenceAmount = 14;
         public const int NetBusinessOrProfessionalLosses = 160;
