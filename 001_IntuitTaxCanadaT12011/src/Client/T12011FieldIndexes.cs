@@ -155,9 +155,9 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class T1DependantRFields
     {
-        public const int DURING = 0;
-        public const int INCOME = 1;
-        public const int PERCENTAGE = 2;
+        public const int DURING = 1;
+        public const int INCOME = 24;
+        public const int PERCENTAGE = 38;
     }
     public static class T1DependantSFields
     {
