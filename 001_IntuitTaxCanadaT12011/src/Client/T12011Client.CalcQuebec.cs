@@ -105,9 +105,9 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
 
     /// <summary>
-    /// The TP-59 vehicles follow the T777 vehicles: each federal vehicle has its Quebec copy,
-    /// linked to it and marked as coming from the T777 (B[1] = 1), with the federal amounts
-    /// carried over.
+    /// The TP-59 vehicles follow the T777 vehicles: each federal vehicle has its linked Quebec
+    /// copy (added when missing), marked as coming from the T777 (B[1] = 1), with the federal
+    /// amounts carried over. Vehicles entered on the TP-59 alone are left as they are.
     /// </summary>
     public static void CalcTP1Auto(T12011Client T1Client)
     {
@@ -115,12 +115,13 @@ namespace Intuit.Tax.Canada.T12011.Client
         return;
       for (int i = 0; i < T1Client.T777Auto.CopyCount; i++)
       {
-        if (i >= T1Client.TP59Auto.CopyCount)
-          T1Client.TP59Auto.AddCombination(FieldFlags.f_auto);
         TSingleGroup federal = T1Client.T777Auto[i];
-        TSingleGroup quebec = T1Client.TP59Auto[i];
-        if (quebec.FindLinkSingle(T1Client.T777Auto) == null)
-          quebec.AddLink(federal);
+        TSingleGroup quebec = federal.FindLinkSingle(T1Client.TP59Auto);
+        if (quebec == null)
+        {
+          quebec = T1Client.TP59Auto[T1Client.TP59Auto.AddCombination(FieldFlags.f_auto)];
+          federal.AddLink(quebec);
+        }
         quebec.B[1] = 1;
         for (int j = 0; j < federal.RealCount && j < quebec.RealCount; j++)
           quebec.R[j] = federal.R[j];
