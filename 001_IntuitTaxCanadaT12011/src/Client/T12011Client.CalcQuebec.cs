@@ -132,7 +132,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 
     /// <summary>
     /// Other employment income (line 107) from T1 line 104 plus the TP1 other employment income
-    /// table, and the other pensions (line 122) from T1 line 115 plus the TP1 pensions table.
+    /// table, the other pensions (line 122) from T1 line 115 plus the TP1 pensions table, and the
+    /// pension income eligible for the retirement amounts (Schedules B and Q) from the slips'.
     /// </summary>
     public static void CalcTP1OtherIncome(T12011Client T1Client, T12011Client T1Spouse)
     {
@@ -140,6 +141,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         return;
       T1Client.TP1[18] = T1Client.T1[22] + T1Client.TP1OtherIncEMPIncome.SumSlips(0);
       T1Client.TP1[21] = T1Client.T1[26] + T1Client.TP1OtherIncPensions.SumSlips(0);
+      T1Client.TP1OtherIncome[9] = T1Client.T1OtherIncome[29];
     }
 
     /// <summary>
