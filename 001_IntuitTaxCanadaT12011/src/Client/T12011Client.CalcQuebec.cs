@@ -22,6 +22,16 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static readonly int[,] TP1KArray = { { 30, 10 }, { 31, 11 }, { 32, 12 }, { 33, 13 }, { 34, 14 }, { 35, 15 }, { 36, 16 }, { 37, 17 }, { 38, 18 }, { 39, 19 } };
 
     /// <summary>
+    /// The relationship the Quebec schedules (A, C, H, O) record for each TDependantType, by
+    /// degree: 1 child, 2 grandchild, 3 brother or sister, 4 aunt or uncle, 5 nephew or niece,
+    /// 6 father or mother, 7 grandparent, 8 great-aunt or great-uncle, 9 child-in-law; 0 none.
+    /// </summary>
+    public static readonly byte[] EDIRelation = { 0, 1, 1, 0, 7, 2, 3, 3, 4, 4, 5, 5, 0, 6, 6, 7, 7, 8, 8, 9, 9 };
+
+    /// <summary>The province names (English, French, abbreviation) by province code: the child benefit's list.</summary>
+    public static readonly BilingualProvList[] BilingualProvListArray = T12011CalcCTB.CTBProvList;
+
+    /// <summary>
     /// Address lines and the return type: TP1.B[4] is 2 for a return with a spouse (married or
     /// common-law, T1.B[3] 1 or 2) and 1 otherwise. Spouses are set up together only when both
     /// are in Quebec mode; the spouse's SIN and name then go on the client's TP1.
@@ -35,8 +45,10 @@ namespace Intuit.Tax.Canada.T12011.Client
         SetupTP1Calc_PopulateAddress(client, client.T1Info, client.TP1Calc);
         client.TP1.B[4] = (byte) (IsByteInArray(client.T1.B[3], new byte[] { 1, 2 }) ? 2 : 1);
         T12011Client other = client == T1Client ? T1Spouse : T1Client;
-        client.TP1.S[10] = other != null ? other.T1Info.S[1] : string.Empty;
-        client.TP1.S[11] = other != null ? (other.T1Info.S[4] + " " + other.T1Info.S[3]).Trim() : string.Empty;
+        if (other == null)
+          continue;
+        client.TP1.S[10] = other.T1Info.S[1];
+        client.TP1.S[11] = (other.T1Info.S[4] + " " + other.T1Info.S[3]).Trim();
       }
     }
 
@@ -93,9 +105,9 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
 
     /// <summary>
-    /// The TP-59 vehicles follow the T777 vehicles: each federal vehicle has its Quebec copy,
-    /// linked to it and marked as coming from the T777 (B[1] = 1), with the federal amounts
-    /// carried over.
+    /// The TP-59 vehicles follow the T777 vehicles: each federal vehicle has its linked Quebec
+    /// copy (added when missing), marked as coming from the T777 (B[1] = 1), with the federal
+    /// amounts carried over. Vehicles entered on the TP-59 alone are left as they are.
     /// </summary>
     public static void CalcTP1Auto(T12011Client T1Client)
     {
@@ -103,12 +115,13 @@ namespace Intuit.Tax.Canada.T12011.Client
         return;
       for (int i = 0; i < T1Client.T777Auto.CopyCount; i++)
       {
-        if (i >= T1Client.TP59Auto.CopyCount)
-          T1Client.TP59Auto.AddCombination(FieldFlags.f_auto);
         TSingleGroup federal = T1Client.T777Auto[i];
-        TSingleGroup quebec = T1Client.TP59Auto[i];
-        if (quebec.FindLinkSingle(T1Client.T777Auto) == null)
-          quebec.AddLink(federal);
+        TSingleGroup quebec = federal.FindLinkSingle(T1Client.TP59Auto);
+        if (quebec == null)
+        {
+          quebec = T1Client.TP59Auto[T1Client.TP59Auto.AddCombination(FieldFlags.f_auto)];
+          federal.AddLink(quebec);
+        }
         quebec.B[1] = 1;
         for (int j = 0; j < federal.RealCount && j < quebec.RealCount; j++)
           quebec.R[j] = federal.R[j];
@@ -119,7 +132,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 
     /// <summary>
     /// Other employment income (line 107) from T1 line 104 plus the TP1 other employment income
-    /// table, and the other pensions (line 122) from T1 line 115 plus the TP1 pensions table.
+    /// table, the other pensions (line 122) from T1 line 115 plus the TP1 pensions table, and the
+    /// pension income eligible for the retirement amounts (Schedules B and Q) from the slips'.
     /// </summary>
     public static void CalcTP1OtherIncome(T12011Client T1Client, T12011Client T1Spouse)
     {
@@ -127,11 +141,12 @@ namespace Intuit.Tax.Canada.T12011.Client
         return;
       T1Client.TP1[18] = T1Client.T1[22] + T1Client.TP1OtherIncEMPIncome.SumSlips(0);
       T1Client.TP1[21] = T1Client.T1[26] + T1Client.TP1OtherIncPensions.SumSlips(0);
+      T1Client.TP1OtherIncome[9] = T1Client.T1OtherIncome[29];
     }
 
     /// <summary>
-    /// The UCCB is not taxable in Quebec: the amount included on the T1 is deducted on the TP1
-    /// (other deductions) of the spouse who reports it.
+    /// The UCCB repayment (UCCB[1], shared crosswise between spouses by the slip import) as a TP1
+    /// deduction of each spouse in Quebec mode.
     /// </summary>
     public static void CalcTP1UCCB(T12011Client T1Client, T12011Client T1Spouse)
     {
@@ -158,7 +173,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         exempt = exempt || k.B[TP1KArray[i, 0]] == 1;
       int children = CalcTP1SchedulePPartB(T1Client, T1Spouse);
       k[3] = T1Client.TP1[68];
-      k[4] = couple ? (T1Spouse != null ? T1Spouse.TP1[68] : T1Client.T1Info[8]) : 0M;
+      k[4] = couple ? T1Client.T1Info[8] : 0M;
       k[5] = k[3] + k[4];
       k[6] = couple ? TaxConstants.TP1KCondition34Amount : TaxConstants.TP1KCondition32Amount;
       if (children > 0)
@@ -215,7 +230,7 @@ namespace Intuit.Tax.Canada.T12011.Client
       T1Client.TP1[49] = MathUtil.CFindPos(T1Client.TP1[100] - T1Client.TP1[48]);
       T1Client.TP1[101] = T1Client.TP1ScheduleB[15];
       T1Client.TP1[113] = T1Client.T1Info.B[0] == 1 ? MathUtil.CDollar(TaxConstants.TP1DisabilityAmount * T1Client.T1Calc[3] / (decimal) TaxConstants.DaysInYear) : 0M;
-      decimal familyIncome = T1Client.TP1[68] + (T1Client.TP1.B[4] == 2 ? (T1Spouse != null ? T1Spouse.TP1[68] : T1Client.T1Info[8]) : 0M);
+      decimal familyIncome = T1Client.TP1[68] + (T1Client.TP1.B[4] == 2 ? T1Client.T1Info[8] : 0M);
       T1Client.TP1[116] = MathUtil.CFindPos(T1Client.TP1Medical[20] - MathUtil.CDollar(familyIncome * TaxConstants.TP1ScheduleBMedicalPercentageofFamilyIncome));
     }
 
@@ -274,8 +289,9 @@ namespace Intuit.Tax.Canada.T12011.Client
       if (T1Client == null || T1Client.TP1Calc.B[2] == 0)
         return;
       TSingleGroup assist = T1Client.TP1ChildAssist;
-      var children = T1Spouse == null || T1Client.T1ChildTaxBenefit.B[0] == 1 ? CalcTP1Children(T1Client) : new System.Collections.Generic.List<TSingleGroup>();
-      if (children.Count == 0 && T1Spouse != null && T1Client.T1ChildTaxBenefit.B[0] == 1)
+      bool recipient = T1Spouse == null || T1Client.T1ChildTaxBenefit.B[0] > 0;
+      var children = recipient ? CalcTP1Children(T1Client) : new System.Collections.Generic.List<TSingleGroup>();
+      if (children.Count == 0 && recipient && T1Spouse != null)
         children = CalcTP1Children(T1Spouse);
       bool couple = T1Client.TP1.B[4] == 2;
       decimal maximum = 0M, minimum = 0M;
@@ -303,7 +319,7 @@ namespace Intuit.Tax.Canada.T12011.Client
       assist[0] = children.Count;
       assist[1] = maximum;
       assist[2] = minimum;
-      assist[3] = T1Client.TP1[68] + (couple ? (T1Spouse != null ? T1Spouse.TP1[68] : T1Client.T1Info[8]) : 0M);
+      assist[3] = T1Client.TP1[68] + (couple ? T1Client.T1Info[8] : 0M);
       assist[4] = couple ? TaxConstants.TP1ChildAssistanceMarriedBaseAmount : TaxConstants.TP1ChildAssistanceSingleBaseAmount;
       assist[5] = MathUtil.CDollar(MathUtil.CFindPos(assist[3] - assist[4]) * TaxConstants.TP1ChildAssistanceRate);
       assist[6] = children.Count == 0 ? 0M : MathUtil.CFindMax(minimum, maximum - assist[5]) + T1Client.TP1ChildAssistEligibleDep.SumSlips(3);

@@ -155,9 +155,9 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class T1DependantRFields
     {
-        public const int DURING = 0;
-        public const int INCOME = 1;
-        public const int PERCENTAGE = 2;
+        public const int DURING = 1;
+        public const int INCOME = 24;
+        public const int PERCENTAGE = 38;
     }
     public static class T1DependantSFields
     {
@@ -1408,12 +1408,12 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int CapitalGainsStatus = 17;
         public const int DividendTaxCredit = 161;
         public const int HealthContribution = 73;
-        public const int IncomeORLOSSOrProfessions = 32;
+        public const int IncomeORLOSSOrProfessions = 16;
         public const int InterestAndOtherInvestmentExpenses = 14;
         public const int LineBalancePayable = 68;
         public const int LineEmploymentIncome = 10;
         public const int LineNetIncomeFromLine236 = 68;
-        public const int LineOtherEmploymentIncome = 16;
+        public const int LineOtherEmploymentIncome = 18;
         public const int MinisterHousingExpensesClaimed = 54;
         public const int MinisterResidenceAmount = 14;
         public const int NetBusinessOrProfessionalLosses = 160;
@@ -1595,6 +1595,26 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class TTP22
     {
         public const int PercentageOfCapitalGainsEligibleForQPP = 38;
+    }
+    // The field and group flags the Schedule J, seniors, TP-128 and TP1 medical calculations test:
+    // an answer entered (so it is not reset), a box forced on, a copy or table changed this pass.
+    public static class TScheduleJMonthlyExpensesCheckBoxes
+    {
+        public const ProFileTL.Field.FieldFlags ExpensesDividedChecked = ProFileTL.Field.FieldFlags.HasOverride;
+    }
+    public static class TSeniorescheckbox1flag
+    {
+        public const ProFileTL.Field.FieldFlags MedicalChecked = ProFileTL.Field.FieldFlags.Checked;
+    }
+    public static class TP128CombinationChangesConstants
+    {
+        public const ProFileTL.Field.FieldFlags None = ProFileTL.Field.FieldFlags.None;
+        public const ProFileTL.Field.FieldFlags IsOwner = ProFileTL.Field.FieldFlags.Changed;
+    }
+    public static class TGroupStateFlags
+    {
+        public const ProFileTL.Field.FieldFlags None = ProFileTL.Field.FieldFlags.None;
+        public const ProFileTL.Field.FieldFlags Calc = ProFileTL.Field.FieldFlags.Changed;
     }
     // The answers of the seniors and Schedule J choices (0 is no answer).
     public static class TScheduleJMonthlyExpensesToggleValues
