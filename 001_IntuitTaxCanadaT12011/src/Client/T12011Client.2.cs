@@ -14,6 +14,7 @@ using ProFileTL.Client;
 using ProFileTL.Form;
 using ProFileTL.Group;
 using Intuit.Tax.Engine.Field;
+using ProFileTL.Field;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {

@@ -10,6 +10,7 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
+using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Group;
 

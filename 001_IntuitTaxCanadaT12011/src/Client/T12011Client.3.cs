@@ -14,6 +14,7 @@ using Intuit.Tax.ProfileSupport.Util;
 using ProFileTL.Client;
 using ProFileTL.Group;
 using ProFileTL.Field;
+using ProFileTL.FormSet;
 using ProFileTL.Util;
 using Intuit.Tax.Engine.Util;
 
@@ -164,6 +165,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 			}
 			return num;
 		}
+
+		private static readonly List<MaritalStatus> marriedAndCommonLawList = new List<MaritalStatus> { MaritalStatus.MarriedInCanada, MaritalStatus.CommonLaw };
 
 		private static int SeparationIndicatorLine5529(TSingleGroup t1, TSingleGroup t1Info, TSingleGroup schedule1, TSingleGroup t1428NRTC, TSingleGroup efile)
 		{
@@ -448,9 +451,9 @@ namespace Intuit.Tax.Canada.T12011.Client
 			// The NetFile record is built with no DCN, no release date, no bar code, not SFD and
 			// not batch, and with the last flag set to true.
 			TT1ReturnRecord tT1ReturnRecord = T12011Client.T1BuildRTU(this, ref errors, false, null, null, null, false, false, false, true);
-			IEFileBuilder eFileBuilder = base.GetEFileBuilder(false);
-			eFileBuilder.SetValue(EFileKey.T1, tT1ReturnRecord);
-			eFileBuilder.SetValue(EFileKey.FilingType, T1FilingType.Efile);
+			IEFileBuilder eFileBuilder = GetEFileBuilder(false);
+			eFileBuilder.SetValue(EFileKey.T1ReturnRecord, tT1ReturnRecord);
+			eFileBuilder.SetValue(EFileKey.T1FilingType, T1FilingType.Netfile);
 			XmlFilingInfo xmlFilingInfo = new XmlFilingInfo()
 			{
 				IsNetfile = true,

@@ -8,6 +8,7 @@ using System.Xml.Xsl;
 using ProFileTL.Module;
 using Intuit.Tax.Canada.T12011.EFile;
 using Intuit.Tax.ProfileSupport.Province;
+using Province = Intuit.Tax.ProfileSupport.Province.T1Province;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
 using System.Xml.Serialization;

@@ -366,7 +366,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         {
             // Exclusion codes are indexed from 1010 in the B array; codes 1020, 1022, 1025 and
             // 1033 never cause an exclusion here.
-            bool hasExclusion = EfileExclusions.Any(t => t1Return.T1EFILE.B[t - 1010] > 0 && t != 1025 && t != 1033 && t != 1020 && t != 1022);
+            bool hasExclusion = EFILEExclusion.Any(t => t1Return.T1EFILE.B[t - 1010] > 0 && t != 1025 && t != 1033 && t != 1020 && t != 1022);
             if (t1Return.T1Info.S[1].IsTrimmedNullOrEmpty())
             {
                 hasExclusion = true;

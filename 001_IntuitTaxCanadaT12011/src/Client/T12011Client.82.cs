@@ -425,6 +425,9 @@ namespace Intuit.Tax.Canada.T12011.Client
             return clientData;
         }
 
+        /// <summary>The client's social insurance number, as entered in the identification (T1Info S[1]).</summary>
+        public string SocialInsuranceNumber => T1Info.PeekS(1);
+
         public override string GetPageHeader(int AParam, ushort AFlags, ushort ALanguageID)
         {
             var langSet = GPFormSet.GetLanguageSet((LanguageType) ALanguageID);

@@ -1,4 +1,5 @@
 using ProFileTL;
+using Field = ProFileTL.Field;
 using ProFileTL.Group;
 using ProFileTL.Client;
 using Intuit.Tax.Canada.T1.Client;

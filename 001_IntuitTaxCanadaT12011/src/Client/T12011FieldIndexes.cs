@@ -26,6 +26,14 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int TP1029836_V_DisposedDate = 19;
         public const int TP1029836_V_ServicePerformed = 20;
     }
+    public static class _B
+    {
+        public const int IV_A0028 = 28;
+        public const int IV_A5 = 5;
+        public const int IV_A6 = 6;
+        public const int SCH89_A6 = 6;
+        public const int TP1029836_Jurisdiction = 0;
+    }
     public static class _S
     {
         public const int TP1029836_OwnerOperatorName = 0;
@@ -76,6 +84,10 @@ namespace Intuit.Tax.Canada.T12011.Client
     {
         public const int jsManitoba = 0;
         public const int jsNewBrunswick = 1;
+    }
+    public static class OwnershipType
+    {
+        public const int CanadianEligibleBenificiaries = 2;
     }
     public static class MaritalStatusType
     {

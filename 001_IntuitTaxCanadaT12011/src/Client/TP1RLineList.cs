@@ -8,6 +8,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 	using Intuit.Tax.ProfileSupport.Util;
 	using ProFileTL.Client;
 	using ProFileTL.Collection;
+	using ProFileTL.Evaluator;
 	using ProFileTL.Field;
 	using ProFileTL.Language;
 	using ProFileTL.Module;

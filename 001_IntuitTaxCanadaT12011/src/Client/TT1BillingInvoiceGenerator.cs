@@ -4,6 +4,7 @@ using ProFileTL;
 using ProFileTL.Field;
 using ProFileTL.FormSet;
 using ProFileTL.Client;
+using ProFileTL.Collection;
 
 using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Field;

@@ -50,8 +50,8 @@ namespace Intuit.Tax.Canada.T12011.Client {
                 if ((object)(((TGPClient)AGPClient.ObjectPointer).Spouse) != null) {
                     StructUtil.AssignValues(new StructUtil.TValueRef[] { StructUtil.ValueRef(((T12011Client)AGPClient.ObjectPointer).SplitPensionIncome, 2),
                                            StructUtil.ValueRef(((T12011Client)AGPClient.ObjectPointer).T1032, 7),
-                                           StructUtil.ValueRef(((T12011Client)AGPClient.ObjectPointer).Spouse.SplitPensionIncome, 2),
-                                           StructUtil.ValueRef(((T12011Client)AGPClient.ObjectPointer).Spouse.T1032, 7) }, SplitTable[i].R[1]);
+                                           StructUtil.ValueRef(((T12011Client)((T12011Client)AGPClient.ObjectPointer).Spouse).SplitPensionIncome, 2),
+                                           StructUtil.ValueRef(((T12011Client)((T12011Client)AGPClient.ObjectPointer).Spouse).T1032, 7) }, SplitTable[i].R[1]);
                 } else {
                     StructUtil.AssignValues(new StructUtil.TValueRef[] { StructUtil.ValueRef(((T12011Client)AGPClient.ObjectPointer).SplitPensionIncome, 2),
                                            StructUtil.ValueRef(((T12011Client)AGPClient.ObjectPointer).T1032, 7) }, SplitTable[i].R[1]);

@@ -1,0 +1,12 @@
+// Stand-in for the host tax engine: Intuit.Tax.Engine.Group.CombinationResult, the named change bits of a
+// copy of a combination of forms (as CombinationChanges reports them).
+using ProFileTL.Field;
+
+namespace Intuit.Tax.Engine.Group
+{
+    public static class CombinationResult
+    {
+        /// <summary>The copy differs from the other spouse's (its designation or taxable share was changed).</summary>
+        public const FieldFlags DifferentDesignatedTaxable = FieldFlags.Changed;
+    }
+}
