@@ -42,6 +42,10 @@ namespace Intuit.Tax.Canada.T12011.Client
             }
         }
 
+        // The T777Auto amounts of fuel, maintenance, leasing and other expenses, in TReimbursementType order;
+        // field 34 holds their total.
+        private static readonly int[] ExpenseFields = { 30, 31, 32, 33 };
+
         public static TReimbursement CalcAutoReimbursement(TMultiSingle T777Auto)
         {
             TReimbursement _retVal = default(TReimbursement);

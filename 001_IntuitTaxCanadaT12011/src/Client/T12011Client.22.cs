@@ -58,13 +58,13 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // partnership net income on the first owner row and positive auto expenses is
                 // processed. Any other copy loses its table link.
                 if (null != lT2124AllocationCopy && lT2124AllocationCopy.B[T2124B.No1_IschangeinuseofAutoOption2to3] == 0 && aTXXXXOwners[0].R[T2031A.No55Netincomelossofpartnershipbeforeadjustments] > 0
-                    && lT2124Copy[T2124.No8ExpensesconsistingofAutomaxAmount] > 0)
+                    && lT2124Copy[global::Intuit.Tax.Canada.T12011.Client.T2124.No8ExpensesconsistingofAutomaxAmount] > 0)
                 {
                     // Takes the partner's percentage of each tax-type amount. For example, 1,000
                     // at 40 percent adds 400.
-                    BusGSTCCAAmount += MathUtil.CMulDiv(lT2124Copy[T2124.No57GSTAmountincludedinTotalClaimableAutoexpenses], lT2124AllocationCopy[T2124Allocation.No1PartnerSharePercent], 100);
-                    BusHSTCCAAmount += MathUtil.CMulDiv(lT2124Copy[T2124.No58HSTAmountincludedinTotalClaimableAutoexpenses], lT2124AllocationCopy[T2124Allocation.No1PartnerSharePercent], 100);
-                    BusNoTaxCCAAmount += MathUtil.CMulDiv(lT2124Copy[T2124.No59PSTandnontaxpayingAmounts], lT2124AllocationCopy[T2124Allocation.No1PartnerSharePercent], 100);
+                    BusGSTCCAAmount += MathUtil.CMulDiv(lT2124Copy[global::Intuit.Tax.Canada.T12011.Client.T2124.No57GSTAmountincludedinTotalClaimableAutoexpenses], lT2124AllocationCopy[T2124Allocation.No1PartnerSharePercent], 100);
+                    BusHSTCCAAmount += MathUtil.CMulDiv(lT2124Copy[global::Intuit.Tax.Canada.T12011.Client.T2124.No58HSTAmountincludedinTotalClaimableAutoexpenses], lT2124AllocationCopy[T2124Allocation.No1PartnerSharePercent], 100);
+                    BusNoTaxCCAAmount += MathUtil.CMulDiv(lT2124Copy[global::Intuit.Tax.Canada.T12011.Client.T2124.No59PSTandnontaxpayingAmounts], lT2124AllocationCopy[T2124Allocation.No1PartnerSharePercent], 100);
 
                     if (null != lT2124CCACopy)
                     {
@@ -102,7 +102,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                         TSingleGroup lT2124OtherInformationCopy = lT2124CCACopy.FindLinkSingle(TXXXXOtherAmountsDeductible);
                         if (null == lT2124OtherInformationCopy)
                         {
-                            lT2124OtherInformationCopy = LinkToNonEditDualTable(lT2124CCACopy, TXXXXOtherAmountsDeductible);
+                            lT2124OtherInformationCopy = LinkToNonEditDualTable(lT2124CCACopy, TXXXXOtherAmountsDeductible, FieldFlags.Calculated);
                         }
                         // Existing row values are overwritten, not added to, so rerunning the
                         // calculation leaves the same row contents.
@@ -119,7 +119,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                         TSingleGroup lT2124OtherInformationCopy = lT2124CCACopy.FindLinkSingle(TXXXXOtherAmountsDeductible);
                         if (null == lT2124OtherInformationCopy)
                         {
-                            lT2124OtherInformationCopy = LinkToNonEditDualTable(lT2124CCACopy, TXXXXOtherAmountsDeductible);
+                            lT2124OtherInformationCopy = LinkToNonEditDualTable(lT2124CCACopy, TXXXXOtherAmountsDeductible, FieldFlags.Calculated);
                         }
 
                         // A negative CCA-side amount picks the mstRecapture text, and otherwise

@@ -123,7 +123,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         /// <returns></returns>
 
-        public static decimal SumT5013Table(T12011Client T1Client, int[] Box)
+        public static decimal SumT5013Table(T12011Client T1Client, params int[] Box)
 
         {
 

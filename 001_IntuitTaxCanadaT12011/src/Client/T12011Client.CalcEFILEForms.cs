@@ -665,5 +665,13 @@ namespace Intuit.Tax.Canada.T12011.Client
             }
             #endregion
         }
+
+        /// <summary>
+        /// RC71, the statement of a discounted refund: the expected refund is the return's refund (line 484).
+        /// </summary>
+        private static void CalculateRC71(T12011Client client)
+        {
+            client.RC71[5] = client.T1[350];
+        }
     }
 }

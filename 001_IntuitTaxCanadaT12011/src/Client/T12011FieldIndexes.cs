@@ -65,7 +65,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class DesignatedEducationalInstitution
     {
-        public const int American = 0;
+        public const int American = 1;
     }
     public static class EBool
     {
@@ -95,7 +95,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class MemberClassType
     {
-        public const int Class11 = 0;
+        public const int Class11 = 1;
     }
     public static class NameChange
     {
@@ -196,7 +196,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static class T1OtherAmounts
     {
         public const int No1OtherAmountDescription = 0;
-        public const int No2NoTax = 0;
+        public const int No2NoTax = 3;
         public const int No3GSTHST = 1;
         public const int No4GSTHST = 2;
     }
@@ -208,12 +208,19 @@ namespace Intuit.Tax.Canada.T12011.Client
     {
         public const int No55Netincomelossofpartnershipbeforeadjustments = 0;
     }
+    public static class T2124
+    {
+        public const int No57GSTAmountincludedinTotalClaimableAutoexpenses = 50;
+        public const int No58HSTAmountincludedinTotalClaimableAutoexpenses = 51;
+        public const int No59PSTandnontaxpayingAmounts = 52;
+        public const int No8ExpensesconsistingofAutomaxAmount = 0;
+    }
     public static class T2124Allocation
     {
-        public const int No10PartnerCCATerminalLoss = 0;
-        public const int No1PartnerSharePercent = 1;
-        public const int No7PartnerCCAAmount = 2;
-        public const int No8PartnerCCARecaptured = 3;
+        public const int No10PartnerCCATerminalLoss = 8;
+        public const int No1PartnerSharePercent = 0;
+        public const int No7PartnerCCAAmount = 6;
+        public const int No8PartnerCCARecaptured = 7;
     }
     public static class T2124B
     {
@@ -221,7 +228,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class T2124CCA
     {
-        public const int CCA3_FractionofS100 = 0;
+        public const int CCA3_FractionofS100 = 12;
     }
     public static class T2205Entry
     {
@@ -828,9 +835,9 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TTI71
     {
-        public const int rRebateCheckDate = 0;
-        public const int rRefundDiscounterFee = 1;
-        public const int rRefundDiscounterFeeTax = 2;
+        public const int rRebateCheckDate = 21;
+        public const int rRefundDiscounterFee = 5;
+        public const int rRefundDiscounterFeeTax = 9;
     }
     public static class TTI778
     {
