@@ -347,7 +347,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 					autoLine[3] = copy[1];
 					// The business percentage in fields 4 and 16 is field 2 over field 3, times
 					// 100. A zero denominator does not throw.
-					StructUtil.Assign2Values(autoLine, 4, autoLine, 16, MathUtil.ESafeDivide(autoLine[2], autoLine[3]) * 100.0);
+					StructUtil.Assign2Values(autoLine, 4, autoLine, 16, Convert.ToDecimal(MathUtil.ESafeDivide(autoLine[2], autoLine[3]) * 100.0));
 					autoLine[5] = copy[72];
 					autoLine[6] = copy[73];
 					autoLine[7] = copy[74];

@@ -23,6 +23,12 @@ namespace Intuit.Tax.Canada.T12011.Client
     /// GSTAge19Date, GSTONEligibilityDate and the TP1AcceleratedRefund dates are decimals instead.
     /// Any code that compares one group with the other has to convert between int and decimal.
     /// </summary>
+    /// <summary>The figure of that name (one of the properties below), as the given type.</summary>
+    public T GetValue<T>(string name)
+    {
+      return (T)Convert.ChangeType(GetType().GetProperty(name).GetValue(this, null), typeof(T));
+    }
+
     public int TaxYear { get; protected set; }
     public int PreviousTaxYear { get; protected set; }
     public int DaysInYear { get; protected set; }
