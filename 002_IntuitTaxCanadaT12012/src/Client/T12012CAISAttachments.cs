@@ -34,6 +34,12 @@ namespace Intuit.Tax.Canada.T12012.Client
         public static readonly int[] ExclusionListSection8 = new int[] { 10542, 10544, 10545, 10547, 10549, 10634, 10666, 10732 };
 
         /// <summary>
+        /// CAIS expense codes, listed after the NISA codes in the CAIS tables (all but type "B")
+        /// and the purchase lists. Like NISAArray, its items come with the module's form set.
+        /// </summary>
+        public static TCAISInventoryItem[] CAISExpenseCodeArray;
+
+        /// <summary>
         /// Each item pairs a Code with a ResourceCode used to look up its description; in most
         /// entries the ResourceCode is the Code plus 40000 (10000 gives 50000), but 20201 maps to
         /// 52001 and 56000 to 56400.
