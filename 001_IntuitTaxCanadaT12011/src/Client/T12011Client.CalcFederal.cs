@@ -91,13 +91,14 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
         /// <summary>
-        /// Under the 90 percent rule, a non-resident whose Canadian net income is under 90 percent
-        /// of world income gets no personal credits.
+        /// Under the 90 percent rule, a non-resident (residency 1, share of world income in
+        /// NonResident 3) or a residency-4 filer (share in NonResident 6) with less than 90
+        /// percent of world income in Canada gets no personal credits; 90 itself is enough.
         /// </summary>
         public static bool IsSubjectTo90PercentRule(T12011Client T1Client)
         {
-            return (T1Client.T1Info.B[28] == (byte)TResidencyStatus.ResidentSubjectToOASClawback || T1Client.T1Info.B[28] == (byte)TResidencyStatus.OptionalResidency)
-                && MathUtil.CSafeDivide(T1Client.T1.PeekR(120), T1Client.WorldIncome.PeekR(18)) < 0.9M;
+            byte residency = T1Client.T1Info.B[28];
+            return residency == (byte)TResidencyStatus.NonResident && T1Client.NonResident[3] < 90M || residency == 4 && T1Client.NonResident[6] < 90M;
         }
 
         #endregion
@@ -168,17 +169,11 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
         /// <summary>
-        /// Summarizes the T5 slips; each slip with interest (field 3) counts toward Canadian
-        /// interest.
+        /// Summarizes the T5 slips.
         /// </summary>
         public static void CalcSlipIncome_T5Slips(T12011Client T1Client, T12011Client T1Spouse, ref TCounter AClientCount, ref TCounter ASpouseCount, string aPtcOfName)
         {
             SumSlipTable(T1Client.T5Table, T1Client.T5Summary);
-            for (int i = 0; i < T1Client.T5Table.GroupCount; i++)
-            {
-                if (T1Client.T5Table[i][3] != 0)
-                    AClientCount.CdnInterest++;
-            }
         }
 
         /// <summary>
@@ -190,7 +185,8 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
         /// <summary>
-        /// Summarizes the T5013 slips, each amount taken at the client's share (field 71).
+        /// Summarizes the T5013 slips, each amount taken at the client's share (field 72); the two
+        /// share columns (71, 72) are not summed.
         /// </summary>
         public static void CalcSlipIncome_T5013Slips(T12011Client T1Client, T12011Client T1Spouse, string aPtcOfName)
         {
@@ -446,6 +442,17 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.Schedule2[30] = T1Client.T1Info[1];
         }
 
+        /// <summary>
+        /// Public transit amount (364): this person's own passes (T1OtherCredits 86) and their
+        /// share (87, percent) of the passes the spouses share (84, 85); without a spouse, all
+        /// of the shared passes. None under the 90 percent rule.
+        /// </summary>
+        public static void ShareTransitPasses_CalcTransit(T12011Client T1Client, T12011Client T1Spouse)
+        {
+            decimal share = T1Spouse == null ? 100M : T1Client.T1OtherCredits[87];
+            T1Client.Schedule1[132] = IsSubjectTo90PercentRule(T1Client) ? 0 : T1Client.T1OtherCredits[86] + MathUtil.CDollar(T1Client.T1OtherCredits.NCSum(84, 85) * share / 100M);
+        }
+
         #endregion
 
         #region Jacket
@@ -540,7 +547,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
         /// <summary>
-        /// Schedule 1: the credit amounts (335), the credits (338, 349, 350), federal tax on
+        /// Schedule 1: the credit amounts (335), the credits (338, 349 from Schedule 9, 350), federal tax on
         /// taxable income (7), basic federal tax (429), federal tax (406), net federal tax (420,
         /// T1 line 420), the minimum tax (T691 122) and, for Quebec residents, the abatement (440).
         /// T1Calc 7 and 8 keep the previous pass's 426 + 427 and 440 for the loop's settle test.
@@ -554,6 +561,12 @@ namespace Intuit.Tax.Canada.T12011.Client
             s1[117] = s1.NCSum(94, 95, 98, 99, 136, 100, 101, 102, 103, 25, 133, 134, 135, 148, 131, 132, 137, 149, 146, 130, 104, 105, 106, 107, 108, 109, 110, 111, 116);
             s1[118] = MathUtil.CDollar(s1[117] * TaxConstants.NonRefundableTaxCreditPercentage);
             decimal[] rates = TaxConstants.FederalTaxRates;
+            // Donations (Schedule 9): the total (1) is claimed up to 75 percent of net income (10);
+            // the first 200 dollars (12) get the lowest rate and the rest (14) the highest.
+            TSingleGroup s9 = T1Client.Schedule9;
+            s9[10] = MathUtil.CFindMin(s9[1], MathUtil.CDollar(T1Client.T1[120] * 0.75M));
+            s9[12] = MathUtil.CFindMin(s9[10], 200M);
+            s9[14] = MathUtil.CFindPos(s9[10] - s9[12]);
             s1[119] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.Schedule9[12], rates[0], 100) + MathUtil.CMulDiv(T1Client.Schedule9[14], rates[rates.GetUpperBound(0)], 100));
             s1[120] = s1[118] + s1[119];
 
@@ -608,11 +621,12 @@ namespace Intuit.Tax.Canada.T12011.Client
             t1[314] = t1.NCSum(310, 311, 312, 8, 313, 331);
             // Tax deducted (437) less the tax transferred to Quebec (438).
             t1[317] = MathUtil.CFindPos(t1[315] - t1[316]);
-            // Refundable medical expense supplement (452): a share of the allowable medical
-            // expenses, reduced above the family net income threshold.
+            // Refundable medical expense supplement (452): a quarter of the allowable medical
+            // expenses and disability supports, up to the maximum, reduced above the family net
+            // income threshold; for adults with employment income of at least the minimum.
             decimal familyNet = t1[120] + (T1Spouse != null ? T1Spouse.T1[120] : T1Client.T1Info[2]);
-            t1[330] = T1Client.Schedule10.B[0] == 0 && t1.NCSum(20, 22) >= TaxConstants.Schedule10MinimumIncome && T1Client.T1Calc[0] >= 18
-                ? MathUtil.CFindPos(MathUtil.CFindMin(TaxConstants.Schedule10MaximumAllowableMedicalExpenses, MathUtil.CDollar(T1Client.Schedule1[116] * 0.25M))
+            t1[330] = t1.NCSum(20, 22) >= TaxConstants.Schedule10MinimumIncome && T1Client.T1Calc[0] >= 18
+                ? MathUtil.CFindPos(MathUtil.CFindMin(TaxConstants.Schedule10MaximumAllowableMedicalExpenses, MathUtil.CDollar((T1Client.Schedule1[116] + t1[108]) * 0.25M))
                     - MathUtil.CDollar(MathUtil.CFindPos(familyNet - TaxConstants.Schedule10MedicalExpenseSupplementBaseAmount) * 0.05M))
                 : 0;
             t1[329] = t1[320];
@@ -627,7 +641,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         #region Benefits
 
         /// <summary>
-        /// The GST/HST credit estimate: the base credit for each adult and each dependant child,
+        /// The GST/HST credit estimate: the base credit for each adult and each child under 19,
         /// reduced at 5 percent on family net income (17) above the threshold; then the Nova Scotia
         /// affordable living and Ontario northern energy credits that rest on it.
         /// </summary>
@@ -637,7 +651,8 @@ namespace Intuit.Tax.Canada.T12011.Client
             int children = 0;
             for (int i = 0; i < T1Client.T1DependantTable.GroupCount; i++)
             {
-                if (IsDependantChild(T1Client.T1DependantTable[i]))
+                TSingleGroup child = T1Client.T1DependantTable[i];
+                if (IsDependantChild(child) && child[1] != 0 && MathUtil.FindAge(TaxConstants.EndOfTaxYear, child[1], 0) < 19)
                     children++;
             }
             bool couple = T1Spouse != null || T1Client.T1Info[2] > 0;

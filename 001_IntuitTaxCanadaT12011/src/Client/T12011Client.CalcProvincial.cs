@@ -17,9 +17,14 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         public static void CalcProvincialTax(T12011Client T1Client, T12011Client T1Spouse)
         {
+            // The jurisdictions' shares of line 428 are worked again by MultipleJurisdictionsPartII.
+            ClearMultipleJurisdictions(T1Client);
             SetUpT1206(T1Client);
             if (T1Spouse != null)
+            {
+                ClearMultipleJurisdictions(T1Spouse);
                 SetUpT1206(T1Spouse);
+            }
             if (T1Spouse != null && T1Spouse.T1.B[6] == T1Client.T1.B[6])
                 CalcProvincialTax_Province((T1Province)T1Client.T1.B[6], T1Client, T1Spouse, T1Client.T2203[6] > 0);
             else
@@ -79,16 +84,17 @@ namespace Intuit.Tax.Canada.T12011.Client
                     CalcProvincialTax_Run(C, S, CalcONTax1, (x, y) => CalcONNRTC(x, y, MJ, y != null && y.T2203[6] > 0), (x, y) => CalcONTax2(x, y, MJ));
                     break;
                 case T1Province.NB:
-                    CalcProvincialTax_Run(C, S, x => CalcNBTax1(x, MJ), CalcNBNRTC, (x, y) => { CalcNBTax3(x, y, MJ); CalcNBTax4(x, y, MJ); });
+                    CalcProvincialTax_Run(C, S, x => CalcNBTax1(x, MJ), (x, y) => { CalcNBNRTC(x, y); CalcNBTax2(x, y, MJ); },
+                        (x, y) => { CalcNBTax3(x, y, MJ); CalcNewBrunswickT1258(x, MJ); CalcNBTax4(x, y, MJ); });
                     break;
                 case T1Province.NS:
-                    CalcProvincialTax_Run(C, S, CalcNSTax1, CalcNSNRTC, (x, y) => { CalcT1285(x, MJ); CalcNSTax4(x, MJ); });
+                    CalcProvincialTax_Run(C, S, CalcNSTax1, (x, y) => { CalcNSNRTC(x, y); CalcNSTax2(x, y, MJ); }, (x, y) => { CalcT1285(x, MJ); CalcNSTax4(x, MJ); });
                     break;
                 case T1Province.PE:
-                    CalcProvincialTax_Run(C, S, CalcPETax1, CalcPENRTC, (x, y) => CalcPETax4(x, y, MJ));
+                    CalcProvincialTax_Run(C, S, CalcPETax1, (x, y) => { CalcPENRTC(x, y); CalcPETax2(x, y, MJ); }, (x, y) => { CalcPETax3(x); CalcPETax4(x, y, MJ); });
                     break;
                 case T1Province.NL:
-                    CalcProvincialTax_Run(C, S, CalcNFTax1, CalcNFNRTC, (x, y) => CalcNFTax3(x, MJ));
+                    CalcProvincialTax_Run(C, S, CalcNFTax1, (x, y) => { CalcNFNRTC(x, y); CalcNFTax2(x, y, MJ); }, (x, y) => CalcNFTax3(x, MJ));
                     break;
                 case T1Province.YT:
                     CalcProvincialTax_Run(C, S, x => CalcYTTax1(x, MJ), CalcYTNRTC, (x, y) => CalcYTTax2(x, MJ));
@@ -116,13 +122,6 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         public static void CalcProvincialCredits(T12011Client T1Client, T12011Client T1Spouse)
         {
-            ProvincialFinishS11(T1Client);
-            UnusedTuitonAmountMJ(T1Client);
-            if (T1Spouse != null)
-            {
-                ProvincialFinishS11(T1Spouse);
-                UnusedTuitonAmountMJ(T1Spouse);
-            }
             CalcProvincialCredits_One(T1Client, T1Spouse);
             if (T1Spouse != null)
                 CalcProvincialCredits_One(T1Spouse, T1Client);
@@ -250,7 +249,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             BasicPersonalAmount(ProvNRTC, T1Client.T1Calc, AProvincialAmounts, tc);
             // Age amount (65 or older): the maximum less the clawback rate on net income above the
             // clawback minimum.
-            if (T1Client.T1Calc[0] >= 65)
+            if (Convert.ToBoolean(T1Client.T1Calc.B[1]) && T1Client.T1Calc[0] >= 65)
             {
                 ProvCredits[1] = AProvincialAmounts.AgeAmountMaximum;
                 ProvCredits[2] = T1Client.T1[120];
@@ -262,21 +261,18 @@ namespace Intuit.Tax.Canada.T12011.Client
                 ProvCredits.ClearReals(new int[] { 1, 2, 3 });
                 ProvNRTC[2] = 0;
             }
-            // Spouse amount, or eligible dependant when there is no spouse amount: the base less the
-            // person's net income, up to the maximum. Federal lines 303 and 305 say who is claimed.
+            // Spouse amount and eligible dependant (claimed when federal lines 303 and 305 are): the
+            // base less that person's net income, up to the maximum.
             ProvCredits[5] = T1Spouse != null ? T1Spouse.T1[120] : T1Client.T1Info[2];
             ProvNRTC[5] = T1Client.Schedule1[98] > 0 ? MathUtil.CFindMinMax(AProvincialAmounts.SpouseAmountBase - ProvCredits[5], 0, AProvincialAmounts.SpouseAmountMaximum) : 0;
-            ProvNRTC[8] = T1Client.Schedule1[100] > 0 && ProvNRTC[5] == 0
-                ? MathUtil.CFindMinMax(AProvincialAmounts.EligibleDependantBase - MathUtil.CFindPos(AProvincialAmounts.EligibleDependantBase - T1Client.Schedule1[100] - (tc.SpousalAmountMaximum - AProvincialAmounts.EligibleDependantMaximum) - (AProvincialAmounts.EligibleDependantBase - AProvincialAmounts.EligibleDependantMaximum)), 0, AProvincialAmounts.EligibleDependantMaximum)
-                : 0;
+            ProvNRTC[8] = T1Client.Schedule1[99] > 0 ? MathUtil.CFindMinMax(AProvincialAmounts.EligibleDependantBase - T1Client.Schedule5[20], 0, AProvincialAmounts.EligibleDependantMaximum) : 0;
             CPPandEI(ProvNRTC, T1Client.Schedule1);
             AmountForChildren(ProvNRTC, T1Client.Schedule1);
             ChildrensFitnessAmount(ProvNRTC, T1Client.Schedule1);
             CanadaEmploymentAmount(ProvNRTC, T1Client.Schedule1, (byte)AProvincialAmounts.Province);
             PublicTransitAmount(ProvNRTC, T1Client.Schedule1);
-            // Pension income amount: the eligible pension income of federal line 314, up to the
-            // province's maximum.
-            ProvNRTC[19] = MathUtil.CFindMin(T1Client.Schedule1[130], AProvincialAmounts.PensionIncomeAmount);
+            // Pension income amount: federal line 314, up to the province's maximum.
+            ProvNRTC[19] = MathUtil.CFindMin(T1Client.Schedule1[104], AProvincialAmounts.PensionIncomeAmount);
             ProvNRTC[23] = T1Client.Schedule1[109];
         }
 
@@ -293,18 +289,33 @@ namespace Intuit.Tax.Canada.T12011.Client
             bool LowerNet, T1Province Province, bool ProvinceOfResidence)
         {
             TaxConstantsBase tc = TaxConstants;
-            // Caregiver amount per dependant (table 2): the base less the dependant's net income, up
-            // to the maximum, for a dependant 18 or older living with the person.
+            // Caregiver amount per dependant (table 2): for a dependant living with the person who
+            // is a parent or grandparent 65 or older, or infirm and 18 or older, the base less the
+            // dependant's net income, up to the maximum; not when the spouse already claims it.
             for (int i = 0; i < T1Client.T1DependantTable.GroupCount; i++)
             {
                 TSingleGroup dependant = T1Client.T1DependantTable[i];
+                decimal age = MathUtil.FindAge(tc.EndOfTaxYear, dependant[1], 0);
+                bool parent = Array.IndexOf(new[] { TDependantType.dtFather, TDependantType.dtMother, TDependantType.dtGrandparent, TDependantType.dtGrandFather, TDependantType.dtGrandMother },
+                    (TDependantType)dependant.B[1]) >= 0;
                 TSingleGroup caregiver = dependant.FindLinkSingle(ProvCreditsTable2);
-                if (caregiver == null)
+                if (!(Convert.ToBoolean(T1Client.T1Calc.B[1]) && dependant.B[0] == 1 && (parent && age >= 65 && dependant.B[4] == 0 || dependant.B[4] == 1 && age >= 18)))
+                {
+                    if (caregiver != null)
+                        ProvCreditsTable2.DeleteGroup(caregiver.SlipNo);
                     continue;
+                }
+                if (caregiver == null)
+                {
+                    caregiver = ProvCreditsTable2[ProvCreditsTable2.AddGroup()];
+                    dependant.AddLink(caregiver);
+                }
+                TSingleGroup spouseCaregiver = T1Spouse != null && SpouseProvCreditsTable2 != null && i < T1Spouse.T1DependantTable.GroupCount
+                    ? T1Spouse.T1DependantTable[i].FindLinkSingle(SpouseProvCreditsTable2) : null;
                 caregiver[1] = dependant[2];
-                caregiver[2] = MathUtil.FindAge(tc.EndOfTaxYear, dependant[1], 0) >= 18 ? MathUtil.CFindMinMax(AProvincialAmounts.CaregiverAmountBase - caregiver[1], 0, AProvincialAmounts.CaregiverAmountMaximum) : 0;
+                caregiver[2] = MathUtil.CFindMin(MathUtil.CFindPos(AProvincialAmounts.CaregiverAmountBase - caregiver[1]), AProvincialAmounts.CaregiverAmountMaximum);
                 if (((int)caregiver.RF[3] & 1) == 0)
-                    caregiver[3] = caregiver[2];
+                    caregiver[3] = spouseCaregiver != null && spouseCaregiver[3] > 0 && (LowerNet || ((int)spouseCaregiver.RF[3] & 1) != 0) ? 0 : caregiver[2];
             }
             ProvNRTC[20] = MathUtil.CDollar(ProvCreditsTable2.SumSlips(3));
             AmountForInfirmDependants(CreditsToApply, T1Client, T1Spouse, ProvNRTC, ProvCredits, T1Client.T1Calc, SpouseProvCredits, T1Client.T1DependantTable, ProvCreditsTable,
@@ -395,7 +406,9 @@ namespace Intuit.Tax.Canada.T12011.Client
             ProvS2[7] = SpouseProvNRTC.NCSum(1, 5, 8, 11, 16, 17, 18, 20, 22, 23, 25, 34, 62);
             ProvS2[1] = MathUtil.CFindPos(ProvS2[4] - ProvS2[7]);
             ProvS2[5] = MathUtil.CFindPos(ProvS2[0] - ProvS2[1]);
-            decimal transfer = ProvS2[5];
+            // Schedule 2A: what can be transferred (25), and the amount designated (15) when one is.
+            ProvS2A[25] = ProvS2[5];
+            decimal transfer = ProvS2A[15] > 0 ? MathUtil.CFindMin(ProvS2A[15], ProvS2[5]) : ProvS2[5];
             CreditsToApply = MathUtil.CFindPos(CreditsToApply - transfer);
             return transfer;
         }
@@ -445,7 +458,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         // The credit lines of the summary, in the layout of the comparative credit table (0 to 19),
         // with the provincial form's line and the federal Schedule 1 line for each.
         private static readonly int[] SummaryProvLines = { 1, 2, 5, 8, 11, 16, 17, 18, 62, 19, 20, 21, 22, 23, 24, 25, 26, 34, 46, 49 };
-        private static readonly int[] SummaryFedLines = { 94, 95, 98, 100, 105, 101, 102, 103, 25, 130, 0, 106, 0, 109, 107, 110, 116, 117, 119, 0 };
+        private static readonly int[] SummaryFedLines = { 94, 95, 98, 99, 100, 101, 102, 103, 25, 104, 105, 106, 0, 109, 107, 110, 111, 116, 119, 0 };
 
         /// <summary>
         /// The non-refundable credits for summary printing: the federal amounts in FedSummary and the

@@ -26,6 +26,8 @@ namespace Intuit.Tax.Canada.T12011.Client
     public int TaxYear { get; protected set; }
     public int PreviousTaxYear { get; protected set; }
     public int DaysInYear { get; protected set; }
+    public decimal MonthsInYear => 12M;
+    public decimal Percent100 => 100M;
     public int StartOfTaxYear { get; protected set; }
     public int StartofNextTaxYear { get; protected set; }
     public int EndOfTaxYear { get; protected set; }
@@ -499,6 +501,8 @@ namespace Intuit.Tax.Canada.T12011.Client
     public decimal NSSurtaxRate { get; protected set; }
     public decimal NSLowIncomeCredit { get; protected set; }
     public decimal NSDependantCredit { get; protected set; }
+    public decimal NSLowIncomeBaseAmount { get; protected set; }
+    public decimal NSLowIncomeRate { get; protected set; }
     public decimal NSEquityTaxCreditLimit { get; protected set; }
     public decimal NSGraduateTaxCredit { get; protected set; }
     public decimal NSFirefighterTaxCredit { get; protected set; }
