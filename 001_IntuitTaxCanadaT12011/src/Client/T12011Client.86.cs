@@ -615,7 +615,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// <param name="Box">Box number</param>
         /// <returns>Sum of the 100% value of the box</returns>
         /// <remarks></remarks>
-        public static decimal SumRL16Box(T12011Client T1Client, int[] Box)
+        public static decimal SumRL16Box(T12011Client T1Client, params int[] Box)
         {
             // An empty country means every row is counted.
             return SumRL16Box(T1Client, Box, string.Empty);
