@@ -473,7 +473,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             else
                 CalcTP1Business_TP1CalcCCA(T1Client, T1Spouse, Changed.T2125CCAClass[ACopyNo], lUnChangedTP_80CCAClassGroup, lCopyTP_80CCAClaimAmountSingle, UnChanged.T2125CCAClass[ACopyNo], lUnChangedTP_80CCAClassGroup2, lUnChangedTP_80CCAClaimAmountSingle, cTP_80[0], cTP_80[1], CCAProRate);
             // This must run before the sums below. SumTP80CCA reads the class table that it fills.
-            CalcTP1Business_AddCCAToTable(lUnChangedTP_80CCAClassGroup, Changed.T2125CCAClass[ACopyNo], addingIncreasePosition: true);
+            CalcTP1Business_AddCCAToTable(lUnChangedTP_80CCAClassGroup, Changed.T2125CCAClass[ACopyNo], PUP: true);
             if (UnChanged != null)
                 T1TaxUtil.RemoveUnlinkedGroupsAndFormsNew(new TExpandingGroup[1]
                 {
@@ -504,7 +504,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             lCopyTP_80CCAClaimAmountSingle.B[0] = Convert.ToByte(lCopyTP_80CCAClaimAmountSingle[9] > 0 || Changed.T2125CCAClass[ACopyNo].SumSlips(37) != 0 || lUnChangedTP_80CCAClassGroup.GroupCount > 0);
             if (UnChanged != null)
             {
-                CalcTP1Business_AddCCAToTable(lUnChangedTP_80CCAClassGroup2, UnChanged.T2125CCAClass[ACopyNo], addingIncreasePosition: true);
+                CalcTP1Business_AddCCAToTable(lUnChangedTP_80CCAClassGroup2, UnChanged.T2125CCAClass[ACopyNo], PUP: true);
                 T1TaxUtil.RemoveUnlinkedGroupsAndFormsNew(new TExpandingGroup[1]
                 {
           UnChanged.T2125CCAClass[ACopyNo]
@@ -525,9 +525,9 @@ namespace Intuit.Tax.Canada.T12011.Client
             // only when its TP1Calc.B[2] is set.
             if (Changed.TP1License)
             {
-                FinishAssetList(Changed, Changed.T2125CCAAsset[ACopyNo], Changed.TP_80AssetList[ACopyNo], Changed.T2125CCAClass[ACopyNo], 37, bShowCummulative: true);
+                FinishAssetList(Changed, Changed.T2125CCAAsset[ACopyNo], Changed.TP_80AssetList[ACopyNo], Changed.T2125CCAClass[ACopyNo], 37, IsTP1: true);
                 if (UnChanged != null && UnChanged.TP1Calc.B[2] > 0)
-                    FinishAssetList(UnChanged, UnChanged.T2125CCAAsset[ACopyNo], UnChanged.TP_80AssetList[ACopyNo], UnChanged.T2125CCAClass[ACopyNo], 37, bShowCummulative: true);
+                    FinishAssetList(UnChanged, UnChanged.T2125CCAAsset[ACopyNo], UnChanged.TP_80AssetList[ACopyNo], UnChanged.T2125CCAClass[ACopyNo], 37, IsTP1: true);
             }
         }
 
