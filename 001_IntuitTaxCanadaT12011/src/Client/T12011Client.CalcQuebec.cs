@@ -302,12 +302,12 @@ namespace Intuit.Tax.Canada.T12011.Client
         decimal age = MathUtil.FindAge(TaxConstants.EndOfTaxYear, children[i].R[1], 0);
         ushort month = (ushort) MathUtil.FindMonth(children[i].R[1]);
         decimal monthsLeft = 0M;
-        row.S[0] = (children[i].S[0] + " " + children[i].S[1]).Trim();
+        row.S[0] = (children[i].S[1] + " " + children[i].S[2]).Trim();
         row[0] = age;
         row[1] = CalcTP1ChildTaxBenefit_CalcBenefit(18M, age, TaxConstants.TP1ChildAssistanceMaxBaseAmount[i == 0 ? 0 : i < 3 ? 1 : 2], month, ref monthsLeft);
         monthsLeft = 0M;
         row[2] = CalcTP1ChildTaxBenefit_CalcBenefit(18M, age, TaxConstants.TP1ChildAssistanceMinBaseAmount[i == 0 ? 0 : 1], month, ref monthsLeft);
-        row[3] = children[i].B[2] == 1 ? TaxConstants.TP1ChildAssistanceHandicappedAmount * 12M : 0M;
+        row[3] = children[i].B[3] > 0 ? TaxConstants.TP1ChildAssistanceHandicappedAmount * 12M : 0M;
         maximum += row[1];
         minimum += row[2];
       }
@@ -342,8 +342,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 
     /// <summary>
     /// The TP1 audits: class 10.1 terminal losses and unknown classes in the capital cost class
-    /// tables the TP1 statements use, RL-15 links of the business statements, and credits transferred to a filer not
-    /// resident in Quebec at the end of the year.
+    /// tables the TP1 statements use, RL-15 links of the business statements, and credits
+    /// transferred to a filer not resident in Quebec at the end of the year.
     /// </summary>
     public static void CalcTP1Audit(T12011Client T1Client, T12011Client T1Spouse)
     {
