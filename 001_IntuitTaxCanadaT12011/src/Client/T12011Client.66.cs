@@ -121,16 +121,15 @@ namespace Intuit.Tax.Canada.T12011.Client {
             }
           }
         }
-        // A code is filled in only for a bankrupt status. For a non-bankrupt filer it stays 0, so
-        // the Schedule K amount is then skipped as well.
-        if (!new ArrayList { BankruptStatus.bsNotBankrupt }.Contains((BankruptStatus)T1Client.Bankrupt.B[(int)TBankrupt.Status])) {
+        // A bankrupt filer gets neither the exemption code nor the Schedule K amount.
+        if (!new ArrayList { BankruptStatus.Bankrupt }.Contains((BankruptStatus)T1Client.Bankrupt.B[(int)TBankrupt.Status])) {
           T1Client.TP1[(int)TTP1.ProvincialOrTerritorialCode] = ProvCodeMBSKAB;
         } else {
           T1Client.TP1[(int)TTP1.ProvincialOrTerritorialCode] = 0.0M;
         }
 
         if ((T1Client.TP1[(int)TTP1.ProvincialOrTerritorialCode] == 0.0M) &&
-              (!new ArrayList { BankruptStatus.bsNotBankrupt }.Contains((BankruptStatus)T1Client.Bankrupt.B[(int)TBankrupt.Status]))) {
+              (!new ArrayList { BankruptStatus.Bankrupt }.Contains((BankruptStatus)T1Client.Bankrupt.B[(int)TBankrupt.Status]))) {
           T1Client.TP1[(int)TTP1.ProvincialTerritorialAmount] = T1Client.TP1ScheduleK[(int)TTP1K.ProvinceSchedule428Amount];
         } else {
           T1Client.TP1[(int)TTP1.ProvincialTerritorialAmount] = 0.0M;
