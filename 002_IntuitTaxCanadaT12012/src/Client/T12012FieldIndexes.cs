@@ -31,6 +31,166 @@ namespace Intuit.Tax.Canada.T12012.Client
         public const int PaperFilingClient = 6;
         public const int SocialInsuranceNumber = 10;
     }
+    // Codes the 2012 calculations compare fields with, as 001's same calculations do.
+    public static class ConstShared
+    {
+        public const decimal zero = 0m;
+    }
+    public static class RangeIndex
+    {
+        public const int First = 0;
+        public const int Second = 1;
+    }
+    public static class FilingStatus
+    {
+        public enum SplitStatus
+        {
+            SplitClaimedForPersonalTaxPayer = 2
+        }
+    }
+    public enum TT1Version
+    {
+        Quebec = 6
+    }
+    public enum TTax
+    {
+        etQNetive = 6
+    }
+    public enum ResidenceValue
+    {
+        BirthResidence = 3
+    }
+    public enum DependantDisabilityValues
+    {
+        Neither = 0,
+        Minor = 1
+    }
+    public enum SoftwareCode
+    {
+        INTUIT_EXTENDER = 1020,
+        INTUIT_FORM_988 = 1022,
+        INTUIT_DRAFT = 1025,
+        INTUIT_FORM_12002 = 1033
+    }
+    public enum QCLeaseRatePeriod
+    {
+        gte2006QuebecRates = 0,
+        lt2006QuebecRates = 1
+    }
+    public enum eQuebecBankruptcy
+    {
+        TP1_GRUPOTHERDEDUCTINCOME_BANKRUPT_BAIL = 2
+    }
+    public enum TSICT
+    {
+        TSTna = 2
+    }
+    public enum Schedule
+    {
+        T1164_OR_T2042_FARMING = 6,
+        T2125_OR_T2042_PROFESSIONAL_OTHER = 8
+    }
+    public enum TP1J_EligibleForHomeSupportCredit
+    {
+        IsNotApplicable = 0,
+        Autonomous = 1,
+        NonAutonomous = 2,
+        BothSpousesAutonomous = 3,
+        BothSpousesOneNonAutonomous = 4,
+        BothSpousesNonAutonomous = 5
+    }
+    public static class t1infoIndex
+    {
+        public const int cl_sin = 1;
+        public const int cl_firstName = 3;
+        public const int cl_lastName = 4;
+        public const int taxYearsCompleted = 6;
+        public const int bankrupt = 11;
+        public const int clientProvOfRes = 11;
+        public const int nbResident = 28;
+        public const int sakSchoolOrSummerJob = 38;
+    }
+    public static class t1Index
+    {
+        public const int province = 6;
+    }
+    public static class optionsIndex
+    {
+        public const int status = 1;
+    }
+    public static class dependantIndex
+    {
+        public const int type = 0;
+        public const int birthDate = 1;
+    }
+    public static class t10141Index
+    {
+        public const int level3Credits = 3;
+        public const int level4Credits = 10;
+        public const int additionalCredits = 19;
+    }
+    public static class t2203Index
+    {
+        public const int AltaSharedPeriod = 5;
+        public const int NBPeriod = 6;
+    }
+    public enum YesNo
+    {
+        No = 0,
+        Yes = 1
+    }
+    public enum ProvAbbreviation
+    {
+        NL = 10,
+        NT = 12
+    }
+    public static class BDFGST
+    {
+        public const int GSTNTax = 0;
+    }
+    public static class MBTax
+    {
+        public const int ReturnType = 1;
+        public const int LumpSumPayment = 139;
+    }
+    public static class Sch11
+    {
+        public const int CurrYearClergyReceipt = 10;
+    }
+    public static class MR69Tax
+    {
+        public const int AuthorizationCode = 0;
+        public const int ConsentCode = 13;
+    }
+    public static class MR69Child
+    {
+        public const int HelpAccessCode = 16;
+    }
+    public static class T1013Tax
+    {
+        public const int ApproveRep = 1;
+    }
+    public static class BankruptTax
+    {
+        public const int BankruptType = 1;
+    }
+    public static class BDFInvoiceSet
+    {
+        public const int InvoiceNo = 0;
+        public const int ElectronicStateRate = 2;
+    }
+    // The client's correspondence language codes (T1Info B) and the T1013 authorization values.
+    public static class BDFCommon
+    {
+        public const int lngFrench = 0;
+        public const int lngEnglishandFrench = 1;
+        public const int lngEnglish = 2;
+        public const int TAT = 2;
+        public static class T1013AuthType
+        {
+            public const int TaxpayerForm = 0;
+        }
+    }
     public enum IndT1164Owners
     {
         SharePrincipal = 0
