@@ -172,7 +172,7 @@ namespace Host
         private static void PrintReturn(TGPClient client, string who)
         {
             var t1 = (TSingleGroup)client.GroupByName("T1");
-            Console.WriteLine("{0}: {1} {2}", who, t1.S[4], t1.S[7]);
+            Console.WriteLine("{0}: {1}", who, client.ClientName);
             foreach (var (line, index) in T1Lines)
                 Console.WriteLine("  T1 line {0,-24} {1,12:0.00}", line, t1.R[index]);
             var tp1 = (TSingleGroup)client.GroupByName("TP1");
@@ -187,15 +187,15 @@ namespace Host
         private static void Couple(string input)
         {
             TGPFile file = Open(input, false);
-            PrintBusinesses(file, "Before coupling");
+            PrintForms(file, "Before coupling");
             file.Couple();
-            PrintBusinesses(file, "Coupled");
             Calculate(file);
+            PrintForms(file, "Coupled and calculated");
             file.UnCouple();
-            PrintBusinesses(file, "Uncoupled");
+            PrintForms(file, "Uncoupled");
         }
 
-        private static void PrintBusinesses(TGPFile file, string state)
+        private static void PrintForms(TGPFile file, string state)
         {
             Console.WriteLine(state + ":");
             foreach (var (client, who) in new[] { (file.GPClient, "client"), (file.GPSpouse, "spouse") })
@@ -203,9 +203,11 @@ namespace Host
                 if (client == null)
                     continue;
                 var businesses = (TMultiSingle)client.GroupByName("T2125");
-                Console.WriteLine("  {0}: {1} business statements (T2125): {2}", who, businesses.CopyCount, string.Join(", ",
-                    businesses.Groups.Select(g => "'" + g.S[0] + "'" + ((g.Changes & FieldFlags.Inherited) != 0 ? " (the spouse's)" : "")
-                                                  + (g.LinkCount > 0 ? " linked" : ""))));
+                var owners = (TMultiExpanding)client.GroupByName("T2125Owners");
+                Console.WriteLine("  {0}: {1}, {2} T4 slips, {3} business statements (T2125): {4}", who, client.ClientName,
+                    ((TExpandingGroup)client.GroupByName("T4Table")).GroupCount, businesses.CopyCount, string.Join(", ",
+                    businesses.Groups.Select(g => "'" + g.S[3] + "' owned " + (owners.CopyCount > g.CopyNo && owners[g.CopyNo].GroupCount > 0 ? owners[g.CopyNo][0].R[0] : 0) + "%"
+                        + ((g.Changes & FieldFlags.Inherited) != 0 ? " (the spouse's)" : "") + (g.LinkCount > 0 ? " linked" : ""))));
             }
         }
 
@@ -215,7 +217,7 @@ namespace Host
         {
             TGPFile lastYear = Open(prior, false);
             var file = (TGPFile)_module.CarryForwardData(lastYear);
-            Console.WriteLine("Carried forward from " + prior);
+            PrintForms(file, "Carried forward from " + prior);
             Calculate(file);
         }
 
@@ -229,7 +231,7 @@ namespace Host
                 .Invoke(Activator.CreateInstance(type), new object[] { file, otherFile });
             file.ClientInterface.CarryForwardDefaults(null);
             file.SpouseInterface?.CarryForwardDefaults(null);
-            Console.WriteLine("Carried forward by {0} from {1}", type.Name, otherFile);
+            PrintForms(file, "Carried forward by " + type.Name + " from " + otherFile);
             Calculate(file);
         }
 
@@ -245,7 +247,7 @@ namespace Host
             object record = client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
             Console.WriteLine("T1 return record: e-file errors {0}; selected financial statements: {1}",
                 errors.Length == 0 ? "none" : string.Join(", ", errors), record.GetType().GetProperty("NumberOfSFDs")?.GetValue(record));
-            Console.WriteLine(xml);
+            Console.WriteLine(System.Xml.Linq.XDocument.Parse(xml));
             Console.WriteLine("TP1 XML:");
             Console.WriteLine(client.GetEFileBuilder(true).BuildXML(client));
         }
