@@ -1190,6 +1190,8 @@ namespace Intuit.Tax.Canada.T12012.Client
             NSSurtaxBase = 10000.0m;
             NSSurtaxRate = 10.0m;
             NSLowIncomeCredit = 300.0m;
+            NSLowIncomeBaseAmount = 15000.0m;
+            NSLowIncomeRate = 5.0m;
             NSDependantCredit = 165.0m;
             NSEquityTaxCreditLimit = 17500.0m;
             NSGraduateTaxCredit = 2000.0m;

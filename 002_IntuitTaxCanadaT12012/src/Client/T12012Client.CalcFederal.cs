@@ -1,0 +1,652 @@
+using System;
+using Intuit.Tax.Canada.T1.Client;
+using Intuit.Tax.Canada.T1.Util;
+using Intuit.Tax.Canada.T12011.Client;
+using Intuit.Tax.Canada.T12012.File;
+using Intuit.Tax.Engine.Group;
+using Intuit.Tax.Engine.Util;
+using Intuit.Tax.ProfileSupport.Province;
+using Intuit.Tax.ProfileSupport.Util;
+using ProFileTL.File;
+
+namespace Intuit.Tax.Canada.T12012.Client
+{
+    // The federal calculation steps that T1Calculate runs, in its order: basics, income, deductions,
+    // net income (236), taxable income (260), Schedule 1 credits and federal tax (420), and the
+    // jacket's total payable (435), credits (482) and refund (484) or balance owing (485).
+    public partial class T12012Client
+    {
+        // The federal abatement for residents of Quebec, as a percentage of basic federal tax.
+        private const decimal QuebecAbatementRate = 16.5M;
+
+        /// <summary>
+        /// The e-file exclusion codes. Each code maps to the T1EFILE byte code - 1010; code 1017
+        /// has its own byte (28) and is left out.
+        /// </summary>
+        public static readonly int[] EFILEExclusion =
+        {
+            1010, 1011, 1012, 1013, 1014, 1015, 1016, 1018, 1019, 1020, 1021, 1022, 1023, 1024, 1025,
+            1026, 1027, 1028, 1029, 1030, 1031, 1032, 1033, 1034, 1035, 1036, 1037
+        };
+
+        #region Basics
+
+        /// <summary>
+        /// Copies the province of residence and the names from the information page to the jacket.
+        /// </summary>
+        public static void CalcAddress(T12012File T1File, T12012Client client, T12012Client spouse)
+        {
+            foreach (T12012Client person in new[] { client, spouse })
+            {
+                if (person == null)
+                    continue;
+                CalcAddress_FindProvince(person);
+                if (person.T1Info.B[11] != 0)
+                    person.T1.B[6] = person.T1Info.B[11];
+                person.T1.S[1] = person.T1Info.S[3];
+                person.T1.S[2] = person.T1Info.S[4];
+                person.T1.S[10] = person.T1Info.S[1];
+                person.T1Calc.S[2] = StrUtil.StrNormalize(person.T1Info.S[3] + " " + person.T1Info.S[4]);
+            }
+        }
+
+        /// <summary>
+        /// A spouse's return lists the same dependants as the client's.
+        /// </summary>
+        public static void ShareDependants(T12012Client client, T12012Client spouse, IFamilyFileList FamilyFileList)
+        {
+            if (spouse == null)
+                return;
+            TExpandingGroup source = client.T1DependantTable, dest = spouse.T1DependantTable;
+            dest.GroupCount = source.GroupCount;
+            for (int i = 0; i < source.GroupCount; i++)
+            {
+                Array.Copy(source[i].R, dest[i].R, source[i].R.Length);
+                Array.Copy(source[i].S, dest[i].S, source[i].S.Length);
+                Array.Copy(source[i].B, dest[i].B, source[i].B.Length);
+            }
+        }
+
+        /// <summary>
+        /// Birth and death dates on the jacket, the ages at year end (client in T1Calc 0, spouse
+        /// in T1Calc 1) and the days of the year the return covers (T1Calc 3: days resident,
+        /// between the dates of entry and departure or death; T1Calc 4: the whole year).
+        /// </summary>
+        public static void CalcBasics(T12012Client T1Client)
+        {
+            T1Client.T1[5] = T1Client.T1Info[3];
+            T1Client.T1[6] = T1Client.T1Info[4];
+            T1Client.T1Calc[0] = MathUtil.FindAge(TaxConstants.EndOfTaxYear, T1Client.T1Info[3], 21);
+            T1Client.T1Calc[1] = T1Client.T1Info[1] == 0 ? 0 : MathUtil.FindAge(TaxConstants.EndOfTaxYear, T1Client.T1Info[1], 21);
+
+            decimal first = TaxConstants.StartOfTaxYear, last = TaxConstants.EndOfTaxYear;
+            if (T1Client.T1Info[5] > first && T1Client.T1Info[5] <= last)
+                first = T1Client.T1Info[5];
+            foreach (decimal end in new[] { T1Client.T1Info[6], T1Client.T1Info[4] })
+            {
+                if (end >= first && end < last)
+                    last = end;
+            }
+            T1Client.T1Calc[3] = last - first + 1;
+            T1Client.T1Calc[4] = TaxConstants.DaysInYear;
+        }
+
+        #endregion
+
+        #region Income
+
+        /// <summary>
+        /// Other pensions (115), RRSP income (129) and other income (130) from the slips and the
+        /// other-income worksheet.
+        /// </summary>
+        public static void CalcOtherIncome(T12012Client T1Client)
+        {
+            T1Client.T1[26] = MathUtil.CDollar(T1Client.T4ASummary[0] + T1Client.T4ASummary[4] + T1Client.T1OtherIncome[29]);
+            T1Client.T1[35] = MathUtil.CDollar(T1Client.T4RSPSummary.Sum(0, 5));
+            T1Client.T1[36] = MathUtil.CDollar(T1Client.T4ASummary[1] + T1Client.T1OtherIncome[60] + T1Client.T1OtherIncome[61]);
+        }
+
+        /// <summary>
+        /// Summarizes the T3 slips.
+        /// </summary>
+        public static void CalcSlipIncome_T3Slips(T12012Client T1Client, T12012Client T1Spouse, string aPtcOfName)
+        {
+            SumSlipTable(T1Client.T3Table, T1Client.T3Summary);
+        }
+
+        /// <summary>
+        /// Summarizes the T5 slips.
+        /// </summary>
+        public static void CalcSlipIncome_T5Slips(T12012Client T1Client, T12012Client T1Spouse, ref TCounter AClientCount, ref TCounter ASpouseCount, string aPtcOfName)
+        {
+            SumSlipTable(T1Client.T5Table, T1Client.T5Summary);
+        }
+
+        /// <summary>
+        /// Summarizes the T5008 slips.
+        /// </summary>
+        public static void CalcSlipIncome_T5008Slips(T12012Client T1Client, T12012Client T1Spouse, ref TCounter AClientCount, ref TCounter ASpouseCount, string aPtcOfName)
+        {
+            SumSlipTable(T1Client.T5008Table, T1Client.T5008Summary);
+        }
+
+        /// <summary>
+        /// Summarizes the T5013 slips, each amount taken at the client's share (field 72); the two
+        /// share columns (71, 72) are not summed.
+        /// </summary>
+        public static void CalcSlipIncome_T5013Slips(T12012Client T1Client, T12012Client T1Spouse, string aPtcOfName)
+        {
+            for (int field = 0; field < T1Client.T5013Summary.R.Length; field++)
+                T1Client.T5013Summary[field] = field == 71 || field == 72 ? 0 : SumT5013Table(T1Client, field);
+        }
+
+        /// <summary>
+        /// Links each capital gains slip to its Schedule 3 table (units in 0, proceeds in 1, cost
+        /// in 2, outlays in 3), or removes the link when the slip has no amounts.
+        /// </summary>
+        public static void CalcSlipIncome_CapGainsSlips(T12012Client T1Client, T12012Client T1Spouse, ref TCounter AClientCount, ref TCounter ASpouseCount)
+        {
+            for (int i = 0; i < T1Client.CapGainsTable.GroupCount; i++)
+            {
+                TSingleGroup slip = T1Client.CapGainsTable[i];
+                if (slip.NCCount(1, 2, 3) > 0)
+                    CalcSlipIncome_CapGainsSlips_AssignIt(T1Client, slip, slip[1], slip[2], slip[3], slip[0], ref AClientCount);
+                else
+                    CalcSlipIncome_CapGainsSlips_UnAssignIt(T1Client, slip);
+            }
+        }
+
+        /// <summary>
+        /// Schedule 3: the gain of each qualified small business share (proceeds 3, cost 4,
+        /// outlays 5, gain 6) and qualified farm property (proceeds 2, cost 3, outlays 4, gain 5),
+        /// the total gains (107) and the taxable half (108).
+        /// </summary>
+        public static void CalcCapitalGains(T12012Client T1Client)
+        {
+            decimal gains = 0;
+            for (int i = 0; i < T1Client.S3QSBCSTable.GroupCount; i++)
+            {
+                TSingleGroup row = T1Client.S3QSBCSTable[i];
+                row[6] = row[3] - row[4] - row[5];
+                gains += row[6];
+            }
+            for (int i = 0; i < T1Client.S3QFPTable1.GroupCount; i++)
+            {
+                TSingleGroup row = T1Client.S3QFPTable1[i];
+                row[5] = row[2] - row[3] - row[4];
+                gains += row[5];
+            }
+            T1Client.Schedule3[107] = gains;
+            T1Client.Schedule3[108] = MathUtil.CDollar(gains * 0.5M);
+        }
+
+        /// <summary>
+        /// The business-use part of an employment automobile's expenses (57): expenses (49) in
+        /// the ratio of business kilometres (0) to total kilometres (1).
+        /// </summary>
+        public static void CalcAutomobile(T12012Client T1Client, int Index)
+        {
+            TSingleGroup auto = T1Client.T777Auto[Index];
+            auto[57] = MathUtil.CDollar(MathUtil.CMulDiv(auto[49], auto[0], auto[1]));
+        }
+
+        /// <summary>
+        /// Links a business automobile to the businesses in its allocation table and shares its
+        /// kilometres and CCA among them.
+        /// </summary>
+        public static void CalcBusinessAuto(T12012Client T1Client, int Index)
+        {
+            TExpandingGroup allocation = T1Client.AutoAllocationBusiness[Index];
+            TSingleGroup auto = T1Client.AutoBusiness[Index];
+            CalcBusinessAuto_CreateAutoAllocationTable(T1Client, allocation, auto);
+            if (T1Client.AutoBusinessCCA[Index].GroupCount > 0)
+                CalcBusinessAuto_FinishAutoAllocationTable(allocation, auto, T1Client.AutoBusinessCCA[Index][0]);
+        }
+
+        /// <summary>
+        /// The owner's share (owner row 0: percentage in 0, amount in 1) of a T2125 business's net
+        /// income (49), or of the partnership slip, becomes the owner's net income (15).
+        /// </summary>
+        public static void CalcBusiness_CalcT2125_PersonalT2125(T12012Client T1Client, TSingleGroup Form, TSingleGroup ClientForm, TExpandingGroup Owners, bool SumHomes, TSingleGroup T5013Slip, int ThisT5013Link, int OtherT5013Link, int ACopyNo)
+        {
+            CalcBusiness_PersonalShare(Form, ClientForm, Owners, Form[49], T5013Slip, ThisT5013Link, OtherT5013Link);
+        }
+
+        /// <summary>
+        /// The owner's share of a T2121 fishing business's net income (43).
+        /// </summary>
+        public static void CalcBusiness_CalcT2121_PersonalT2121(T12012Client T1Client, TSingleGroup Form, TSingleGroup ClientForm, TExpandingGroup Owners, bool PersReassess, TSingleGroup T5013Slip, int ThisT5013Link, int OtherT5013Link, int ACopyNo)
+        {
+            CalcBusiness_PersonalShare(Form, ClientForm, Owners, Form[43], T5013Slip, ThisT5013Link, OtherT5013Link);
+        }
+
+        /// <summary>
+        /// The owner's share of a T2042 farming business's net income (79).
+        /// </summary>
+        public static void CalcBusiness_CalcT2042_PersonalT2042(T12012Client T1Client, TSingleGroup Form, TSingleGroup ClientForm, TExpandingGroup Owners, bool PersonalPortion, TSingleGroup T5013Slip, int ThisT5013Link, int OtherT5013Link, int ACopyNo)
+        {
+            CalcBusiness_PersonalShare(Form, ClientForm, Owners, Form[79], T5013Slip, ThisT5013Link, OtherT5013Link);
+        }
+
+        /// <summary>
+        /// The owner's share of a T1164 farming business's net income (99), less the owner's
+        /// other deductions.
+        /// </summary>
+        public static void CalcBusiness_CalcT1164_PersonalT1164(T12012Client T1Client, TSingleGroup Form, TSingleGroup ClientForm, TExpandingGroup Owners, TExpandingGroup OtherDeductions, TExpandingGroup OtherHomeExpenses, int ACopyNo)
+        {
+            CalcBusiness_PersonalShare(Form, ClientForm, Owners, Form[99], null, 0, 0);
+            ClientForm[15] -= OtherDeductions.SumSlips(0);
+        }
+
+        private static void CalcBusiness_PersonalShare(TSingleGroup Form, TSingleGroup ClientForm, TExpandingGroup Owners, decimal NetIncome, TSingleGroup T5013Slip, int ThisT5013Link, int OtherT5013Link)
+        {
+            TSingleGroup owner = (TSingleGroup)Owners[0];
+            if (Form.B[3] != 0 && T5013Slip != null)
+            {
+                decimal total = 0, share = 0;
+                GetT5013Values(T5013Slip[0], T5013Slip.R[ThisT5013Link], T5013Slip.R[OtherT5013Link], ref share, ref total);
+                owner[1] = share;
+            }
+            else
+                owner[1] = MathUtil.CDollar(NetIncome * owner[0] / 100M);
+            ClientForm[15] = owner[1];
+        }
+
+        private static void SumSlipTable(TExpandingGroup Table, TSingleGroup Summary)
+        {
+            for (int field = 0; field < Summary.R.Length; field++)
+                Summary[field] = Table.SumSlips(field);
+        }
+
+        #endregion
+
+        #region Deductions
+
+        /// <summary>
+        /// RRSP: contributions (table fields 0 and 1) plus unused contributions from last year
+        /// (T1RRSPDeduction 45), deducted up to the deduction limit (T1RRSPDeduction 0) on line
+        /// 208; the rest stays unused (T1RRSPDeduction 6).
+        /// </summary>
+        public static void CalcRRSP(T12012Client T1Client)
+        {
+            TSingleGroup rrsp = T1Client.T1RRSPDeduction;
+            rrsp[2] = T1Client.T1RRSPContributionTable.SumSlips(0) + T1Client.T1RRSPContributionTable.SumSlips(1);
+            rrsp[3] = rrsp[45] + rrsp[2];
+            rrsp[5] = MathUtil.CFindMin(rrsp[3], MathUtil.CFindPos(rrsp[0]));
+            T1Client.T1[104] = rrsp[5];
+            rrsp[6] = MathUtil.CFindPos(rrsp[3] - rrsp[5]);
+        }
+
+        /// <summary>
+        /// Next year's RRSP deduction limit (T1RRSPLimit 48): the unused room plus 18 percent of
+        /// this year's earned income, up to the yearly maximum, less the pension adjustment.
+        /// </summary>
+        public static void CalcRRSPLimit(T12012Client T1Client, T12012Client T1Spouse)
+        {
+            TSingleGroup limit = T1Client.T1RRSPLimit;
+            limit[1] = MathUtil.CFindPos(T1Client.T1RRSPDeduction[0] - T1Client.T1[104]);
+            limit[2] = T1Client.T1.NCSum(20, 22, 30, 31, 38, 40, 42, 44, 46) + T1Client.T1[34] - T1Client.T1[112] - T1Client.T1[115];
+            limit[3] = MathUtil.CFindMin(MathUtil.CDollar(MathUtil.CFindPos(limit[2]) * 0.18M), TaxConstants.RRSPDeductionLimitNextYear);
+            limit[4] = T1Client.T1[102];
+            limit[48] = MathUtil.CFindPos(limit[1] + limit[3] - limit[4]);
+        }
+
+        /// <summary>
+        /// Union dues (212) from the T4 slips and the allowable business investment loss (217).
+        /// </summary>
+        public static void CalcDeductions(T12012Client T1Client, T12012Client T1Spouse)
+        {
+            // Union dues: T4 box 44.
+            T1Client.T1[106] = MathUtil.CDollar(T1Client.T4Summary[10]);
+            // The allowable business investment loss is half the gross loss on line 228.
+            T1Client.T1[110] = MathUtil.CDollar(T1Client.T1[109] * 0.5M);
+        }
+
+        /// <summary>
+        /// Work-space-in-the-home expenses carried from last year (80) are deductible only against
+        /// employment income; what is left carries forward (85).
+        /// </summary>
+        public static void CalcT777FromTotalIncome(T12012Client T1Client)
+        {
+            T1Client.T777[85] = MathUtil.CFindPos(T1Client.T777[80] - MathUtil.CFindPos(T1Client.T1.NCSum(20, 22)));
+        }
+
+        /// <summary>
+        /// Moving expenses (219) are deductible only up to the employment and self-employment
+        /// income earned at the new location.
+        /// </summary>
+        public static void CalcMoreDeductions(T12012Client T1Client, T12012Client T1Spouse)
+        {
+            T1Client.T1[111] = MathUtil.CFindMin(T1Client.T1[111], MathUtil.CFindPos(T1Client.T1.NCSum(20, 22, 38, 40, 42, 44, 46)));
+        }
+
+        /// <summary>
+        /// Pension splitting: the pensioner (B 0 = 1) may split up to half of the eligible pension
+        /// income (1, from line 115) as elected (6); the split amount (7) and its share of the
+        /// tax deducted (17) go to the transferee (B 0 = 2).
+        /// </summary>
+        public static void CalcT1032(T12012Client T1Client, T12012Client T1Spouse)
+        {
+            foreach (T12012Client person in new[] { T1Client, T1Spouse })
+            {
+                if (person == null)
+                    continue;
+                TSingleGroup t1032 = person.T1032;
+                if (T1Spouse == null || t1032.B[0] != 1)
+                    continue;
+                t1032[1] = person.T1[26];
+                t1032[2] = MathUtil.CDollar(t1032[1] * 0.5M);
+                t1032[7] = MathUtil.CFindMin(t1032[6], t1032[2]);
+                t1032[17] = MathUtil.CDollar(MathUtil.CSafeDivide(t1032[7], t1032[1]) * person.T1OtherCredits[61]);
+                TSingleGroup other = ((T12012Client)(person == T1Client ? T1Spouse : T1Client)).T1032;
+                other.B[0] = 2;
+                other[7] = t1032[7];
+                other[17] = t1032[17];
+            }
+            if (T1Spouse == null)
+                T1Client.T1032.ClearReals(new[] { 2, 7, 17 });
+        }
+
+        /// <summary>
+        /// The UCCB (total in 0) is reported by the spouse with the lower net income before
+        /// child care, the first named on a tie; T1 line 117 takes this person's part (1).
+        /// </summary>
+        public static void CalcUCCB(T12012Client T1Client, T12012Client T1Spouse)
+        {
+            if (T1Spouse == null)
+            {
+                T1Client.UCCB[1] = T1Client.UCCB[0];
+                T1Client.UCCB[2] = 0;
+            }
+            else
+            {
+                bool first = T1Client.T1Calc[2] <= T1Spouse.T1Calc[2];
+                T1Spouse.UCCB[0] = T1Client.UCCB[0];
+                StructUtil.Assign2Values(T1Client.UCCB, 1, T1Spouse.UCCB, 2, first ? T1Client.UCCB[0] : 0);
+                StructUtil.Assign2Values(T1Spouse.UCCB, 1, T1Client.UCCB, 2, first ? 0 : T1Client.UCCB[0]);
+                T1Spouse.T1[19] = T1Spouse.UCCB[1];
+            }
+            T1Client.T1[19] = T1Client.UCCB[1];
+        }
+
+        /// <summary>
+        /// A spouse who files separately: Schedule 2 takes the spouse's net income as entered
+        /// (T1Info 2), with no deductions of the spouse's own on this return.
+        /// </summary>
+        public static void UncoupledSpouseNetBeforeCC(T12012Client T1Client)
+        {
+            T1Client.Schedule2[8] = T1Client.T1Info[2];
+            T1Client.Schedule2[12] = T1Client.Schedule2[8];
+        }
+
+        /// <summary>
+        /// A spouse who files separately: the spouse's net income (13, 15) and birth date (30).
+        /// </summary>
+        public static void UnCoupledSpouseNetAfterCC(T12012Client T1Client)
+        {
+            StructUtil.Assign2Values(T1Client.Schedule2, 13, T1Client.Schedule2, 15, MathUtil.CFindPos(T1Client.Schedule2[8]));
+            T1Client.Schedule2[30] = T1Client.T1Info[1];
+        }
+
+        /// <summary>
+        /// Public transit amount (364): this person's own passes (T1OtherCredits 86) and their
+        /// share (87, percent) of the passes the spouses share (84, 85); without a spouse, all
+        /// of the shared passes. None under the 90 percent rule.
+        /// </summary>
+        public static void ShareTransitPasses_CalcTransit(T12012Client T1Client, T12012Client T1Spouse)
+        {
+            decimal share = T1Spouse == null ? 100M : T1Client.T1OtherCredits[87];
+            T1Client.Schedule1[132] = IsSubjectTo90PercentRule(T1Client) ? 0 : T1Client.T1OtherCredits[86] + MathUtil.CDollar(T1Client.T1OtherCredits.NCSum(84, 85) * share / 100M);
+        }
+
+        #endregion
+
+        #region Jacket
+
+        /// <summary>
+        /// Quebec residents' EI and PPIP premiums: insurable earnings (1), premiums deducted (9),
+        /// premiums payable (10), the overpayment (12) and the PPIP earnings (2).
+        /// </summary>
+        public static void CalcSchedule10(T12012Client T1Client, T12012Client T1Spouse)
+        {
+            TSingleGroup s10 = T1Client.Schedule10;
+            if (T1Client.T1Info.B[11] == 6 && T1Client.T4Summary[7] > 0)
+            {
+                s10.B[0] = 1;
+                s10[1] = MathUtil.CFindMin(T1Client.T4Summary[7], TaxConstants.QCEIMaximumEarnings);
+                s10[2] = T1Client.T4Summary[TPF1YStringLengthMax];
+                s10[9] = T1Client.T4Summary[4];
+                s10[10] = MathUtil.CFindMin(MathUtil.CDollar(s10[1] * TaxConstants.QCEIPremiumRate), TaxConstants.QCEIMaximumPremiums);
+                decimal over = MathUtil.CFindPos(s10[9] - s10[10]);
+                s10[12] = over > 1 ? over : 0;
+            }
+            else
+            {
+                s10.B[0] = 0;
+                s10.ClearReals(new[] { 1, 2, 9, 10, 12 });
+            }
+        }
+
+        /// <summary>
+        /// Total deductions (233), net income before adjustments (234), the social benefits
+        /// repayment (235, also 422) and net income (236).
+        /// </summary>
+        public static void CalcT1JacketUpToLine236(T12012Client T1Client, T12012Client T1Spouse)
+        {
+            T1Client.T1[117] = T1Client.T1.NCSum(103, 104, 105, 106, 107, 108, 110, 111, 112, 113, 114, 115, 116, 121, 134, 135, 136, 137);
+            T1Client.T1[118] = MathUtil.CFindPos(T1Client.T1[100] - T1Client.T1[117]);
+
+            // EI benefits are repaid at the repayment rate on net income above 1.25 times the
+            // maximum insurable earnings, up to the benefits; OAS at its rate above its base.
+            TSingleGroup repay = T1Client.T1SocialBenefitsRepayment;
+            repay[10] = MathUtil.CFindMin(repay[5], MathUtil.CDollar(MathUtil.CFindPos(T1Client.T1[118] - TaxConstants.EIMaximumEarnings * 1.25M) * TaxConstants.EIRepaymentRate));
+            repay[41] = MathUtil.CFindMin(T1Client.T1[23], MathUtil.CDollar(MathUtil.CFindPos(T1Client.T1[118] - repay[10] - TaxConstants.OASRepaymentBaseAmount) * TaxConstants.OASRepaymentRate));
+            repay[32] = repay[10] + repay[41];
+            StructUtil.Assign2Values(T1Client.T1, 119, T1Client.T1, 312, repay[32]);
+            T1Client.T1[120] = MathUtil.CFindPos(T1Client.T1[118] - T1Client.T1[119]);
+        }
+
+        /// <summary>
+        /// Deductions from net income (257) and taxable income (260). The loss tax is the credit
+        /// base the loss application rests on; the losses to apply are the taxable income it does
+        /// not cover, which the dependants' tuition transfers draw on next.
+        /// </summary>
+        public static void CalcT1LossApplication(T12012Client T1Client, T12012Client T1Spouse, ref decimal LossesToApply, ref decimal LossTax, bool LowerNet, bool HasT691Amount)
+        {
+            T1Client.T1[132] = T1Client.T1.Sum(122, 131);
+            T1Client.T1[133] = MathUtil.CFindPos(T1Client.T1[120] - T1Client.T1[132]);
+            LossTax = GetLossApplicationTax(T1Client);
+            LossesToApply = MathUtil.CFindPos(T1Client.T1[133] - MathUtil.CMulDiv(LossTax, 100, TaxConstants.FederalTaxRates[0]));
+        }
+
+        /// <summary>
+        /// Schedule 1: the credit amounts (335), the credits (338, 349 from Schedule 9, 350), federal tax on
+        /// taxable income (7), basic federal tax (429), federal tax (406), net federal tax (420,
+        /// T1 line 420), the minimum tax (T691 122) and, for Quebec residents, the abatement (440).
+        /// T1Calc 7 and 8 keep the previous pass's 426 + 427 and 440 for the loop's settle test.
+        /// </summary>
+        public static void CalcT1JacketLine335toLine416(T12012Client T1Client, T12012Client T1Spouse)
+        {
+            TSingleGroup s1 = T1Client.Schedule1;
+            T1Client.T1Calc[7] = s1[12] + s1[13];
+            T1Client.T1Calc[8] = T1Client.T1[318];
+
+            s1[117] = s1.NCSum(94, 95, 98, 99, 136, 100, 101, 102, 103, 25, 133, 134, 135, 148, 131, 132, 137, 149, 146, 130, 104, 105, 106, 107, 108, 109, 110, 111, 116);
+            s1[118] = MathUtil.CDollar(s1[117] * TaxConstants.NonRefundableTaxCreditPercentage);
+            decimal[] rates = TaxConstants.FederalTaxRates;
+            // Donations (Schedule 9): the total (1) is claimed up to 75 percent of net income (10);
+            // the first 200 dollars (12) get the lowest rate and the rest (14) the highest.
+            TSingleGroup s9 = T1Client.Schedule9;
+            s9[10] = MathUtil.CFindMin(s9[1], MathUtil.CDollar(T1Client.T1[120] * 0.75M));
+            s9[12] = MathUtil.CFindMin(s9[10], 200M);
+            s9[14] = MathUtil.CFindPos(s9[10] - s9[12]);
+            s1[119] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.Schedule9[12], rates[0], 100) + MathUtil.CMulDiv(T1Client.Schedule9[14], rates[rates.GetUpperBound(0)], 100));
+            s1[120] = s1[118] + s1[119];
+
+            T1TaxUtil.CalcTaxOnTaxableIncome(T1Client.T1[133], T1Client.Schedule1Toni, TaxConstants.FederalTaxIncomeThreshold, TaxConstants.FederalTaxTaxOnIncomeThreshold, TaxConstants.FederalTaxRates);
+            s1[7] = T1Client.Schedule1Toni.SumSlips(6);
+            s1[9] = s1[7] + s1[8];
+            s1[10] = s1[120];
+            s1[14] = s1.NCSum(10, 11, 12, 13);
+            s1[15] = MathUtil.CFindPos(s1[9] - s1[14]);
+            s1[32] = MathUtil.CFindPos(s1[15] + s1[16] - s1[30] - s1[31]);
+            s1[126] = s1.NCSum(122, 123, 27, 125);
+            s1[127] = MathUtil.CFindPos(s1[32] - s1[126]);
+
+            // Minimum tax: the lowest federal rate on taxable income above the basic exemption,
+            // less the credits; any excess over basic federal tax is added.
+            decimal minimumTax = MathUtil.CFindPos(MathUtil.CDollar(MathUtil.CMulDiv(MathUtil.CFindPos(T1Client.T1[133] - TaxConstants.T691AMTBasicExemption), rates[0], 100)) - s1[120]);
+            T1Client.T691[122] = MathUtil.CFindPos(minimumTax - s1[15]);
+
+            s1[129] = s1[127] + s1[141] + s1[128] + T1Client.T691[122];
+            T1Client.T1[310] = s1[129];
+            T1Client.T1[318] = T1Client.T1.B[6] == 6 ? MathUtil.CDollar(s1[15] * QuebecAbatementRate / 100M) : 0;
+        }
+
+        /// <summary>
+        /// Working income tax benefit (Schedule 6, line 453): the rate on working income above
+        /// the first base, up to the maximum, reduced above the family net income threshold. Of a
+        /// couple, only the first named claims.
+        /// </summary>
+        public static void CalcSchedule6(T12012Client T1Client, T12012Client T1Spouse, bool First)
+        {
+            TWITBAmounts witb = T1Client.T1.B[6] == 6 ? TaxConstants.QCWITBAmounts : TaxConstants.DRWITBAmounts;
+            bool family = T1Spouse != null || T1Client.Schedule1[99] > 0;
+            TSingleGroup s6 = T1Client.Schedule6;
+            s6[1] = T1Client.T1.NCSum(20, 22) + T1Client.T1Calc[10] + (T1Spouse != null ? T1Spouse.T1.NCSum(20, 22) + T1Spouse.T1Calc[10] : 0);
+            s6[3] = MathUtil.CFindPos(s6[1] - (family ? witb.Base1EligibleDepOrSpouse : witb.Base1Single));
+            s6[6] = MathUtil.CDollar(s6[3] * (family ? witb.Rate1EligibleDepOrSpouse : witb.Rate1Single) / 100M);
+            s6[8] = MathUtil.CFindMin(s6[6], family ? witb.Base2EligibleDepOrSpouse : witb.Base2Single);
+            s6[9] = T1Client.T1[120] + (T1Spouse != null ? T1Spouse.T1[120] : 0);
+            s6[12] = MathUtil.CDollar(MathUtil.CFindPos(s6[9] - (family ? witb.Base3EligibleDepOrSpouse : witb.Base3Single)) * (family ? witb.Rate2EligibleDepOrSpouse : witb.Rate2Single) / 100M);
+            bool eligible = (T1Client.T1Calc[0] >= 19 || family) && IsResidentInCdnProvince(T1Client) && (First || T1Spouse == null);
+            s6[18] = eligible ? MathUtil.CFindPos(s6[8] - s6[12]) : 0;
+            T1Client.T1[336] = s6[18];
+        }
+
+        /// <summary>
+        /// The jacket from line 435: total payable (420 + 421 + 422 + 428 + 430 + 432), total
+        /// credits (482) and the refund (484) or balance owing (485).
+        /// </summary>
+        public static void CalcT1JacketLine417ToEnd(T12012Client T1Client, T12012Client T1Spouse)
+        {
+            TSingleGroup t1 = T1Client.T1;
+            t1[314] = t1.NCSum(310, 311, 312, 8, 313, 331);
+            // Tax deducted (437) less the tax transferred to Quebec (438).
+            t1[317] = MathUtil.CFindPos(t1[315] - t1[316]);
+            // Refundable medical expense supplement (452): a quarter of the allowable medical
+            // expenses and disability supports, up to the maximum, reduced above the family net
+            // income threshold; for adults with employment income of at least the minimum.
+            decimal familyNet = t1[120] + (T1Spouse != null ? T1Spouse.T1[120] : T1Client.T1Info[2]);
+            t1[330] = t1.NCSum(20, 22) >= TaxConstants.Schedule10MinimumIncome && T1Client.T1Calc[0] >= 18
+                ? MathUtil.CFindPos(MathUtil.CFindMin(TaxConstants.Schedule10MaximumAllowableMedicalExpenses, MathUtil.CDollar((T1Client.Schedule1[116] + t1[108]) * 0.25M))
+                    - MathUtil.CDollar(MathUtil.CFindPos(familyNet - TaxConstants.Schedule10MedicalExpenseSupplementBaseAmount) * 0.05M))
+                : 0;
+            t1[329] = t1[320];
+            t1[327] = t1.NCSum(317, 318, 335, 319, 329, 330, 336, 323, 324, 326, 321, 322);
+            t1[328] = t1[314] - t1[327];
+            t1[350] = MathUtil.CFindPos(-t1[328]);
+            t1[351] = MathUtil.CFindPos(t1[328]);
+        }
+
+        #endregion
+
+        #region Benefits
+
+        /// <summary>
+        /// The GST/HST credit estimate: the base credit for each adult and each child under 19,
+        /// reduced at 5 percent on family net income (17) above the threshold; then the Nova Scotia
+        /// affordable living and Ontario northern energy credits that rest on it.
+        /// </summary>
+        public static void CalcGSTCredit(T12012Client T1Client, T12012Client T1Spouse)
+        {
+            TSingleGroup gst = T1Client.GST;
+            int children = 0;
+            for (int i = 0; i < T1Client.T1DependantTable.GroupCount; i++)
+            {
+                TSingleGroup child = T1Client.T1DependantTable[i];
+                if (IsDependantChild(child) && child[1] != 0 && MathUtil.FindAge(TaxConstants.EndOfTaxYear, child[1], 0) < 19)
+                    children++;
+            }
+            bool couple = T1Spouse != null || T1Client.T1Info[2] > 0;
+            gst[0] = couple ? 2 : 1;
+            gst[1] = TaxConstants.GSTCreditBase * gst[0];
+            gst[2] = children;
+            gst[3] = TaxConstants.GSTDependantCreditBase * children;
+            gst[17] = T1Client.T1[120] + (T1Spouse != null ? T1Spouse.T1[120] : T1Client.T1Info[2]);
+            gst[18] = MathUtil.CFindPos(gst[17] - TaxConstants.GSTCreditReductionBaseAmount);
+            gst[19] = MathUtil.CDollar(gst[18] * 0.05M);
+            gst[20] = MathUtil.CFindPos(gst[1] + gst[3] - gst[19]);
+
+            bool adult = T1Client.T1Calc[0] >= 19 || couple || children > 0;
+            CalcNSALTC(T1Client, T1Client.T1.B[6] == (byte)T1Province.NS, adult, children);
+            if (T1Client.T1.B[6] == (byte)T1Province.ON)
+                CalcNorthernONEnergyCredit(T1Client, couple, T1Client.Bankrupt.B[1] == 1);
+        }
+
+        /// <summary>
+        /// The child tax benefit estimate: the monthly benefit for each dependant child under 18
+        /// (birth date in 1), with the supplement from the third child, reduced above the family
+        /// net income threshold (2 percent for one child, 4 percent for more).
+        /// </summary>
+        public static void CalcChildTaxBenefit(T12012Client T1Client, T12012Client T1Spouse)
+        {
+            TSingleGroup ctb = T1Client.T1ChildTaxBenefit;
+            decimal children = 0, benefit = 0;
+            for (int i = 0; i < T1Client.T1DependantTable.GroupCount; i++)
+            {
+                TSingleGroup child = T1Client.T1DependantTable[i];
+                decimal age = MathUtil.FindAge(TaxConstants.EndOfTaxYear, child[1], 0);
+                if (!IsDependantChild(child) || child[1] == 0 || age >= 18)
+                    continue;
+                children++;
+                decimal monthly = TaxConstants.CTBBasicBenefitFirstChild + (children > 2 ? TaxConstants.CTBThreePlusChildren : 0);
+                benefit += CalcChildTaxBenefit_CalcBenefit(17, age, monthly, 0, 0, (ushort)MathUtil.FindMonth(child[1]));
+            }
+            ctb[0] = children;
+            ctb[1] = benefit;
+            ctb[2] = T1Client.T1[120] + (T1Spouse != null ? T1Spouse.T1[120] : T1Client.T1Info[2]);
+            ctb[3] = MathUtil.CDollar(MathUtil.CFindPos(ctb[2] - TaxConstants.CTBNetFamilyincomeBaseAmount2) * (children == 1 ? 0.02M : 0.04M));
+            ctb[4] = children > 0 ? MathUtil.CFindPos(ctb[1] - ctb[3]) : 0;
+        }
+
+        #endregion
+
+        #region E-file and audit
+
+        /// <summary>
+        /// The e-file exclusion that follows from the return itself: a non-resident's return
+        /// (code 1011) cannot be filed electronically.
+        /// </summary>
+        public static void CalcEFILEFields(T12012Client T1Client, bool Recurse)
+        {
+            T1Client.T1EFILE.B[1] = Convert.ToByte(!IsResidentInCdnProvince(T1Client));
+        }
+
+        /// <summary>
+        /// The return's audits: draft forms, automobiles, the kilometres and class 29 of the
+        /// businesses' CCA, partners, T5013 links, T1317 and the medical dependants.
+        /// </summary>
+        public static void AuditT1(T12012Client T1Client, T12012Client T1Spouse)
+        {
+            AuditT1_AddDraftWarnings(T1Client);
+            AuditT1_AddAutoWarnings(T1Client);
+            foreach (TMultiExpanding cca in new[] { T1Client.T2125CCAClass, T1Client.T2121CCAClass, T1Client.T2042CCAClass, T1Client.T1164CCAClass, T1Client.T776CCAClass })
+            {
+                AuditT1_YesKMData(T1Client, cca);
+                AuditT1_ReviewClass29(T1Client, cca);
+            }
+            foreach (TMultiExpanding partnerCCA in new[] { T1Client.T2125PartnerCCAAuto, T1Client.T2121PartnerCCAAuto, T1Client.T2042PartnerCCAAuto, T1Client.T1164PartnerCCAAuto })
+                AuditT1_NoKMData(T1Client, partnerCCA);
+            foreach (TMultiExpanding owners in new[] { T1Client.T2125Owners, T1Client.T2121Owners, T1Client.T2042Owners, T1Client.T1164Owners, T1Client.T776Owners })
+                AuditT1_ValidatePartnerSINandNames(T1Client, owners, true, false);
+            foreach (TMultiSingle business in new[] { T1Client.T2125, T1Client.T2121, T1Client.T2042, T1Client.T1164, T1Client.T776 })
+                AuditT1_ValidateT5013Links(T1Client, business);
+            AuditT1_DoT1317(T1Client);
+            AuditMedicalDependant(T1Client, T1Client.T1MedicalTableDependants, T1Client.T1MedicalExpenses[20], T1Client.T1MedicalExpenses[21], false);
+            AuditMedicalDependant(T1Client, T1Client.T1MedicalTableDependantsOther, T1Client.T1MedicalExpenses[20], T1Client.T1MedicalExpenses[21], true);
+        }
+
+        #endregion
+    }
+}
