@@ -489,7 +489,8 @@ namespace Intuit.Tax.Canada.T12012.Client
             s1[10] = s1[120];
             s1[14] = s1.NCSum(10, 11, 12, 13);
             s1[15] = MathUtil.CFindPos(s1[9] - s1[14]);
-            s1[32] = MathUtil.CFindPos(s1[15] + s1[16] - s1[30] - s1[31]);
+            s1[17] = s1[15] + s1[16];
+            s1[32] = MathUtil.CFindPos(s1[17] - s1[30] - s1[31]);
             s1[126] = s1.NCSum(122, 123, 27, 125);
             s1[127] = MathUtil.CFindPos(s1[32] - s1[126]);
 

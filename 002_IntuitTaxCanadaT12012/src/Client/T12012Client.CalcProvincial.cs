@@ -286,8 +286,8 @@ namespace Intuit.Tax.Canada.T12012.Client
         public static void CalcProvincialNRTCPart2(T12012Client T1Client, T12012Client T1Spouse, TSingleGroup ProvNRTC, TSingleGroup ProvCredits, TSingleGroup ProvOther,
             TExpandingGroup ProvCreditsTable, TExpandingGroup ProvCreditsTable2, TExpandingGroup ProvCreditsAllowableAmount,
             TSingleGroup SpouseProvNRTC, TSingleGroup SpouseProvCredits, TExpandingGroup SpouseProvCreditsTable, TExpandingGroup SpouseProvCreditsTable2,
-            bool CMultipleJurisdictions, bool SMultipleJurisdictions, ref decimal CreditsToApply, TProvincialAmounts AProvincialAmounts, decimal[] ProvTaxRates,
-            bool LowerNet, T1Province Province, bool ProvinceOfResidence)
+            bool AReduceClientTransfer, bool AReduceSpouseTransfer, ref decimal CreditsToApply, TProvincialAmounts AProvincialAmounts, decimal[] ProvTaxRates,
+            bool AReverse, T1Province Province, bool ProvinceOfResidence)
         {
             TaxConstantsBase tc = TaxConstants;
             // Caregiver amount per dependant (table 2): for a dependant living with the person who
@@ -316,11 +316,11 @@ namespace Intuit.Tax.Canada.T12012.Client
                 caregiver[1] = dependant[2];
                 caregiver[2] = MathUtil.CFindMin(MathUtil.CFindPos(AProvincialAmounts.CaregiverAmountBase - caregiver[1]), AProvincialAmounts.CaregiverAmountMaximum);
                 if (((int)caregiver.RF[3] & 1) == 0)
-                    caregiver[3] = spouseCaregiver != null && spouseCaregiver[3] > 0 && (LowerNet || ((int)spouseCaregiver.RF[3] & 1) != 0) ? 0 : caregiver[2];
+                    caregiver[3] = spouseCaregiver != null && spouseCaregiver[3] > 0 && (AReverse || ((int)spouseCaregiver.RF[3] & 1) != 0) ? 0 : caregiver[2];
             }
             ProvNRTC[20] = MathUtil.CDollar(ProvCreditsTable2.SumSlips(3));
             AmountForInfirmDependants(CreditsToApply, T1Client, T1Spouse, ProvNRTC, ProvCredits, T1Client.T1Calc, SpouseProvCredits, T1Client.T1DependantTable, ProvCreditsTable,
-                SpouseProvCreditsTable, ProvCreditsTable2, SpouseProvCreditsTable2, AProvincialAmounts, tc, LowerNet);
+                SpouseProvCreditsTable, ProvCreditsTable2, SpouseProvCreditsTable2, AProvincialAmounts, tc, AReverse);
             // Own disability amount, with the supplement for a person under 18.
             CalcDisabilityAmount(ProvCredits, T1Client.T1OtherCredits[51], T1Client.T1Calc[0], AProvincialAmounts, T1Client.T1Info.B[0]);
             ProvNRTC[21] = T1Client.T1Info.B[0] == 1
@@ -344,7 +344,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         /// </summary>
         public static void CalcDependantDisabilityTransfer(T12012Client T1Client, T12012Client T1Spouse, TSingleGroup ProvNRTC, TExpandingGroup ProvDisabilityTransferTable,
             TExpandingGroup ProvTuitionEducationTable, TExpandingGroup SpouseProvDisabilityTransferTable, TProvincialAmounts AProvincialAmounts, ref decimal CreditsToApply,
-            bool LowerNet, T1Province Province)
+            bool AReverse, T1Province Province)
         {
             for (int i = 0; i < ProvDisabilityTransferTable.GroupCount; i++)
             {
@@ -355,7 +355,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 {
                     TSingleGroup spouseDependant = T1Spouse.T1DependantTable[dependant.SlipNo];
                     TSingleGroup spouseLine = spouseDependant == null ? null : spouseDependant.FindLinkSingle(SpouseProvDisabilityTransferTable);
-                    if (spouseLine != null && (LowerNet || ((int)spouseLine.RF[2] & 1) != 0))
+                    if (spouseLine != null && (AReverse || ((int)spouseLine.RF[2] & 1) != 0))
                         claimedBySpouse = spouseLine[2];
                 }
                 bool under18 = dependant != null && MathUtil.FindAge(TaxConstants.EndOfTaxYear, dependant[1], 0) < 18;
