@@ -357,7 +357,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         {
             // Each exclusion code is also an offset into the flag bytes: code e reads byte e -
             // 1010.
-            var bResult = EfileExclusions
+            var bResult = EFILEExclusion
                             .Any(e => t1Return.T1EFILE.B[e - 1010] > 0 &&
                                 e != (int)SoftwareCode.INTUIT_DRAFT &&
                                 e != (int)SoftwareCode.INTUIT_FORM_12002 &&
