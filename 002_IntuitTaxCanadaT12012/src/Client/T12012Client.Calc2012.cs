@@ -55,8 +55,8 @@ namespace Intuit.Tax.Canada.T12012.Client
         /// <summary>
         /// Provincial home renovation credit (Schedule 12): the expenses in the table (amount in
         /// field 1) give 0; what the spouse already claims (1) comes off the family maximum (2) to
-        /// leave the room (3); the claim (4) is the smaller of the expenses and the room. Ontario's
-        /// credit is the claim at its rate on ON479 line 41; BC479 reads BC's claim itself.
+        /// leave the room (3); the claim (4) is the smaller of the expenses and the room (BC479
+        /// reads it). Ontario's credit (5) is the claim at its rate.
         /// </summary>
         public static void CalcProvincialHomeRenovation(T12012Client T1Client, TSingleGroup S12, TExpandingGroup RenoTable, TSingleGroup SpouseS12, TExpandingGroup SpouseRenoTable, T1Province Province, decimal Maximum)
         {
@@ -66,7 +66,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             S12[3] = MathUtil.CFindPos(S12[2] - S12[1]);
             S12[4] = MathUtil.CFindMin(S12[0], S12[3]);
             if (Province == T1Province.ON)
-                T1Client.ON479[41] = MathUtil.CDollar(S12[4] * TaxConstants.ONHomeRenoTaxCreditRate);
+                S12[5] = MathUtil.CDollar(S12[4] * TaxConstants.ONHomeRenoTaxCreditRate);
         }
 
         /// <summary>
