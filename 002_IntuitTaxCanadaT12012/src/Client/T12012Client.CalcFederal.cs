@@ -158,26 +158,30 @@ namespace Intuit.Tax.Canada.T12012.Client
 
         /// <summary>
         /// Schedule 3: the gain of each qualified small business share (proceeds 3, cost 4,
-        /// outlays 5, gain 6) and qualified farm property (proceeds 2, cost 3, outlays 4, gain 5),
-        /// the total gains (107) and the taxable half (108).
+        /// outlays 5, gain 6; their totals on lines 106 and 107 in 1 and 2) and qualified farm
+        /// property (proceeds 2, cost 3, outlays 4, gain 5; lines 109 and 110 in 10 and 11), the
+        /// total gains (107) and the taxable half (108).
         /// </summary>
         public static void CalcCapitalGains(T12012Client T1Client)
         {
-            decimal gains = 0;
+            TSingleGroup s3 = T1Client.Schedule3;
+            s3.ClearReals(new[] { 1, 2, 10, 11 });
             for (int i = 0; i < T1Client.S3QSBCSTable.GroupCount; i++)
             {
                 TSingleGroup row = T1Client.S3QSBCSTable[i];
                 row[6] = row[3] - row[4] - row[5];
-                gains += row[6];
+                s3[1] += row[3];
+                s3[2] += row[6];
             }
             for (int i = 0; i < T1Client.S3QFPTable1.GroupCount; i++)
             {
                 TSingleGroup row = T1Client.S3QFPTable1[i];
                 row[5] = row[2] - row[3] - row[4];
-                gains += row[5];
+                s3[10] += row[2];
+                s3[11] += row[5];
             }
-            T1Client.Schedule3[107] = gains;
-            T1Client.Schedule3[108] = MathUtil.CDollar(gains * 0.5M);
+            s3[107] = s3[2] + s3[11];
+            s3[108] = MathUtil.CDollar(s3[107] * 0.5M);
         }
 
         /// <summary>
@@ -292,14 +296,13 @@ namespace Intuit.Tax.Canada.T12012.Client
         }
 
         /// <summary>
-        /// Union dues (212) from the T4 slips and the allowable business investment loss (217).
+        /// Union dues (212) from the T4 slips and the business investment loss (228, 217, T1ABIL).
         /// </summary>
         public static void CalcDeductions(T12012Client T1Client, T12012Client T1Spouse)
         {
             // Union dues: T4 box 44.
             T1Client.T1[106] = MathUtil.CDollar(T1Client.T4Summary[10]);
-            // The allowable business investment loss is half the gross loss on line 228.
-            T1Client.T1[110] = MathUtil.CDollar(T1Client.T1[109] * 0.5M);
+            CalcT1ABIL(T1Client);
         }
 
         /// <summary>
@@ -405,7 +408,8 @@ namespace Intuit.Tax.Canada.T12012.Client
 
         /// <summary>
         /// Quebec residents' EI and PPIP premiums: insurable earnings (1), premiums deducted (9),
-        /// premiums payable (10), the overpayment (12) and the PPIP earnings (2).
+        /// premiums payable (10) and the overpayment (12), which CalcCPPandEIPart2 reads. The PPIP
+        /// earnings (2) are CalcT4's.
         /// </summary>
         public static void CalcSchedule10(T12012Client T1Client, T12012Client T1Spouse)
         {
@@ -414,7 +418,6 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 s10.B[0] = 1;
                 s10[1] = MathUtil.CFindMin(T1Client.T4Summary[7], TaxConstants.QCEIMaximumEarnings);
-                s10[2] = T1Client.T4Summary[TPF1YStringLengthMax];
                 s10[9] = T1Client.T4Summary[4];
                 s10[10] = MathUtil.CFindMin(MathUtil.CDollar(s10[1] * TaxConstants.QCEIPremiumRate), TaxConstants.QCEIMaximumPremiums);
                 decimal over = MathUtil.CFindPos(s10[9] - s10[10]);
@@ -423,7 +426,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             else
             {
                 s10.B[0] = 0;
-                s10.ClearReals(new[] { 1, 2, 9, 10, 12 });
+                s10.ClearReals(new[] { 1, 9, 10, 12 });
             }
         }
 
