@@ -36,7 +36,8 @@ namespace Intuit.Tax.Canada.T12012.Client
         /// <summary>
         /// Quebec credit for experienced workers (TP1 line 391), for a person 65 or older at year
         /// end: the eligible work income (TP1OtherCredits 89: employment and self-employment
-        /// income) above the first 5,000 (90), up to the maximum (91), is the amount on line 391.
+        /// income) above the first 5,000 (90), up to the maximum (91), at the credit's rate and up
+        /// to its maximum (92), is the credit on line 391 (TP1 line 399 adds it).
         /// </summary>
         public static void CalculateTP1OtherCreditsLine391(T12012Client T1Client)
         {
@@ -46,10 +47,11 @@ namespace Intuit.Tax.Canada.T12012.Client
                 oc[89] = MathUtil.CFindPos(T1Client.T1.NCSum(20, 22, 38, 40, 42, 44, 46));
                 oc[90] = TaxConstants.TP1CreditForWorkersOver65Line6;
                 oc[91] = MathUtil.CFindMin(MathUtil.CFindPos(oc[89] - oc[90]), TaxConstants.TP1CreditForWorkersOver65Line7Max);
+                oc[92] = MathUtil.CFindMin(MathUtil.CDollar(oc[91] * TaxConstants.TP1CreditForWorkersOver65Line8Multiplier), TaxConstants.TP1CreditForWorkersOver65Line8Max);
             }
             else
-                oc.ClearReals(new[] { 89, 90, 91 });
-            T1Client.TP1[231] = oc[91];
+                oc.ClearReals(new[] { 89, 90, 91, 92 });
+            T1Client.TP1[231] = oc[92];
         }
 
         /// <summary>
