@@ -1,6 +1,4 @@
 using System;
-using Intuit.Tax.Canada;
-using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.ProfileSupport.Util;
