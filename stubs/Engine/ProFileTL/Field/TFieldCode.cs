@@ -12,10 +12,10 @@ namespace ProFileTL.Field
             FDType = fdType;
         }
 
-        public int GroupID { get; }
+        public int GroupID { get; set; }
         public short CopyNo { get; }
         public short SlipNo { get; }
-        public int Index { get; }
+        public int Index { get; set; }
         public FieldData FDType { get; }
 
         public static IFieldCode GetFieldCode(int groupId, int copyNo, int slipNo, int index, FieldData fdType) =>

@@ -5,6 +5,6 @@ namespace Intuit.Tax.Engine.Form
     public partial class TDataStructureItem
     {
         public int GroupID { get; set; }
-        public int CombinationID { get; set; }
+        public short CombinationID { get; set; }
     }
 }

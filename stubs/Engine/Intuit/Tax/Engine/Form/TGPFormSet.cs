@@ -150,7 +150,7 @@ namespace Intuit.Tax.Engine.Form
             {
                 if (!FItems.TryGetValue(groupID, out TDataStructureItem item))
                 {
-                    item = new TDataStructureItem { GroupID = groupID, CombinationID = groupID };
+                    item = new TDataStructureItem { GroupID = groupID, CombinationID = (short)groupID };
                     FItems.Add(groupID, item);
                 }
                 return item;
