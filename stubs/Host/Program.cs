@@ -204,7 +204,8 @@ namespace Host
                     continue;
                 var businesses = (TMultiSingle)client.GroupByName("T2125");
                 var owners = (TMultiExpanding)client.GroupByName("T2125Owners");
-                Console.WriteLine("  {0}: {1}, {2} T4 slips, {3} business statements (T2125): {4}", who, client.ClientName,
+                var info = (TSingleGroup)client.GroupByName("T1Info");
+                Console.WriteLine("  {0}: {1} {2}, {3} T4 slips, {4} business statements (T2125): {5}", who, info.S[3], info.S[4],
                     ((TExpandingGroup)client.GroupByName("T4Table")).GroupCount, businesses.CopyCount, string.Join(", ",
                     businesses.Groups.Select(g => "'" + g.S[3] + "' owned " + (owners.CopyCount > g.CopyNo && owners[g.CopyNo].GroupCount > 0 ? owners[g.CopyNo][0].R[0] : 0) + "%"
                         + ((g.Changes & FieldFlags.Inherited) != 0 ? " (the spouse's)" : "") + (g.LinkCount > 0 ? " linked" : ""))));
