@@ -1,7 +1,8 @@
 // Stand-in for the host program that runs a tax module: it loads the module DLL given on the command line (by path,
 // without referencing it), creates its module class (the public T1Module class in it) as the host does, with the
 // licence checks on, and runs one of the module's jobs, printing the results:
-//   Host.exe <module.dll> start | calc <input> | couple <input> | cf2010 <prior> | cfother <file> | efile <input>
+//   Host.exe <module.dll> start | calc <input> | couple <input> | cfprior <prior> [<last year's module.dll>]
+//                         | cfother <file> | efile <input>
 // An input (and a prior-year return) is plain text, one field a line, entered as the host's editor enters it:
 //   client|spouse <TAB> Group[.copy[.row]] <TAB> R|S|B <TAB> index <TAB> value      ('#' lines are comments)
 // (copy: of a multi-copy form, row: of a table, copy.row: of a form of tables; an R value may be a date yyyy-MM-dd).
@@ -44,25 +45,32 @@ namespace Host
         {
             if (args.Length < 2 || (args[1] != "start" && args.Length < 3))
             {
-                Console.Error.WriteLine("usage: Host.exe <module.dll> start|calc <input>|couple <input>|cf2010 <prior>|cfother <file>|efile <input>");
+                Console.Error.WriteLine("usage: Host.exe <module.dll> start|calc <input>|couple <input>|cfprior <prior> [<last year's module.dll>]|cfother <file>|efile <input>");
                 return 1;
             }
             _moduleAssembly = Assembly.LoadFrom(args[0]);
-            Type moduleType = _moduleAssembly.GetExportedTypes().First(t => !t.IsAbstract && typeof(T1Module).IsAssignableFrom(t));
-            _module = (T1Module)Activator.CreateInstance(moduleType);
-            Console.WriteLine("Module {0} ({1}), year {2}; licence valid: {3}, trial: {4}", _module.ModuleName, moduleType.FullName,
-                _module.ModuleYear, _module.ModuleLicense.IsValid, _module.ModuleLicense.IsTrial);
+            _module = CreateModule(_moduleAssembly);
             switch (args[1])
             {
                 case "start": Start(); break;
                 case "calc": Calculate(Open(args[2], true)); break;
                 case "couple": Couple(args[2]); break;
-                case "cf2010": CarryForward2010(args[2]); break;
+                case "cfprior": CarryForwardPrior(args[2], args.Length > 3 ? args[3] : null); break;
                 case "cfother": CarryForwardOther(args[2]); break;
                 case "efile": EFile(args[2]); break;
                 default: Console.Error.WriteLine("unknown job " + args[1]); return 1;
             }
             return 0;
+        }
+
+        /// <summary>The module class of the DLL, created as the host creates it (licence checks on).</summary>
+        private static T1Module CreateModule(Assembly assembly)
+        {
+            Type moduleType = assembly.GetExportedTypes().First(t => !t.IsAbstract && typeof(T1Module).IsAssignableFrom(t));
+            var module = (T1Module)Activator.CreateInstance(moduleType);
+            Console.WriteLine("Module {0} ({1}), year {2}; licence valid: {3}, trial: {4}", module.ModuleName, moduleType.FullName,
+                module.ModuleYear, module.ModuleLicense.IsValid, module.ModuleLicense.IsTrial);
+            return module;
         }
 
         private static void Start()
@@ -92,9 +100,9 @@ namespace Host
 
         /// <summary>A new family file of the module (licence checks on), filled from the input; a spouse's return in
         /// it is joined to the client's (coupled) when asked.</summary>
-        private static TGPFile Open(string input, bool couple)
+        private static TGPFile Open(string input, bool couple, T1Module module = null)
         {
-            var file = (TGPFile)_module.CreateGPFile(false, false);
+            var file = (TGPFile)(module ?? _module).CreateGPFile(false, false);
             Fill(file, input);
             if (couple && file.GPSpouse != null)
                 file.Couple();
@@ -212,11 +220,14 @@ namespace Host
             }
         }
 
-        /// <summary>Last year's return of this program, opened as the host opens a return (a file of the module filled
-        /// from the prior-year file), handed to the module to carry forward into a new file.</summary>
-        private static void CarryForward2010(string prior)
+        /// <summary>Last year's return of this program, handed to the module to carry forward into a new file. It is made
+        /// by last year's module when its DLL is given (a new file filled and calculated); else (2010, whose module is not
+        /// part of the project) it is opened as the host opens a return: a file of this module filled from the prior file.</summary>
+        private static void CarryForwardPrior(string prior, string lastYearModule)
         {
-            TGPFile lastYear = Open(prior, false);
+            TGPFile lastYear = Open(prior, lastYearModule != null, lastYearModule == null ? null : CreateModule(Assembly.LoadFrom(lastYearModule)));
+            if (lastYearModule != null)
+                lastYear.Calculate();
             var file = (TGPFile)_module.CarryForwardData(lastYear);
             PrintForms(file, "Carried forward from " + prior);
             Calculate(file);
