@@ -1,5 +1,4 @@
 using System;
-using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.Engine.Group;
@@ -75,16 +74,19 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // Quebec tax is worked on the TP1 plan.
                 TP[176] = TP1 != null ? TP1[6] + TP1[7] : 0;
             }
-            else if (TP.B[1] == (int)T1Province.AB)
+            else if (ProvincialBrackets((T1Province)TP.B[1], PlanConstants, out int[] thresholds, out decimal[] rates))
             {
-                lowRate = PlanConstants.ABTaxRates[0];
-                TP[176] = MathUtil.CDollar(TP[131] * lowRate / 100);
-            }
-            else if (ProvincialBrackets((T1Province)TP.B[1], PlanConstants, out int[] thresholds, out int[] taxOnThresholds, out decimal[] rates))
-            {
+                // One row for each bracket the income reaches: the income in it, the rate and the tax.
                 lowRate = rates[0];
-                T1TaxUtil.CalcTaxOnTaxableIncome(TP[131], TaxPlanTONI, thresholds, taxOnThresholds, rates);
-                TP[176] = TaxPlanTONI.SumSlips(6);
+                int brackets = Math.Min(rates.Length, thresholds.Length);
+                for (int k = 0; k < brackets && TP[131] > thresholds[k]; k++)
+                {
+                    TSingleGroup row = TaxPlanTONI[TaxPlanTONI.AddGroup()];
+                    row[0] = (k + 1 < brackets ? MathUtil.CFindMin(TP[131], thresholds[k + 1]) : TP[131]) - thresholds[k];
+                    row[1] = rates[k];
+                    row[2] = MathUtil.CDollar(row[0] * row[1] / 100);
+                }
+                TP[176] = TaxPlanTONI.SumSlips(2);
             }
             else
                 TP[176] = 0;
@@ -108,22 +110,23 @@ namespace Intuit.Tax.Canada.T12011.Client
             TP[252] = TP[190] - TP[251];
         }
 
-        private static bool ProvincialBrackets(T1Province Province, TaxConstantsBase C, out int[] Thresholds, out int[] TaxOnThresholds, out decimal[] Rates)
+        private static bool ProvincialBrackets(T1Province Province, TaxConstantsBase C, out int[] Thresholds, out decimal[] Rates)
         {
             switch (Province)
             {
-                case T1Province.BC: Thresholds = C.BCTaxIncomeThreshold; TaxOnThresholds = C.BCTaxTaxOnIncomeThreshold; Rates = C.BCTaxRates; break;
-                case T1Province.SK: Thresholds = C.SKTaxIncomeThreshold; TaxOnThresholds = C.SKTaxTaxOnIncomeThreshold; Rates = C.SKTaxRates; break;
-                case T1Province.MB: Thresholds = C.MBTaxIncomeThreshold; TaxOnThresholds = C.MBTaxTaxOnIncomeThreshold; Rates = C.MBTaxRates; break;
-                case T1Province.ON: Thresholds = C.ONTaxIncomeThreshold; TaxOnThresholds = C.ONTaxTaxOnIncomeThreshold; Rates = C.ONTaxRates; break;
-                case T1Province.NB: Thresholds = C.NBTaxIncomeThreshold; TaxOnThresholds = C.NBTaxTaxOnIncomeThreshold; Rates = C.NBTaxRates; break;
-                case T1Province.NS: Thresholds = C.NSTaxIncomeThreshold; TaxOnThresholds = C.NSTaxTaxOnIncomeThreshold; Rates = C.NSTaxRates; break;
-                case T1Province.PE: Thresholds = C.PETaxIncomeThreshold; TaxOnThresholds = C.PETaxTaxOnIncomeThreshold; Rates = C.PETaxRates; break;
-                case T1Province.NL: Thresholds = C.NFTaxIncomeThreshold; TaxOnThresholds = C.NFTaxTaxOnIncomeThreshold; Rates = C.NFTaxRates; break;
-                case T1Province.YT: Thresholds = C.YTTaxIncomeThreshold; TaxOnThresholds = C.YTTaxTaxOnIncomeThreshold; Rates = C.YTTaxRates; break;
-                case T1Province.NT: Thresholds = C.NTTaxIncomeThreshold; TaxOnThresholds = C.NTTaxTaxOnIncomeThreshold; Rates = C.NTTaxRates; break;
-                case T1Province.NU: Thresholds = C.NUTaxIncomeThreshold; TaxOnThresholds = C.NUTaxTaxOnIncomeThreshold; Rates = C.NUTaxRates; break;
-                default: Thresholds = TaxOnThresholds = null; Rates = null; return false;
+                case T1Province.BC: Thresholds = C.BCTaxIncomeThreshold; Rates = C.BCTaxRates; break;
+                case T1Province.AB: Thresholds = new[] { 0 }; Rates = C.ABTaxRates; break;
+                case T1Province.SK: Thresholds = C.SKTaxIncomeThreshold; Rates = C.SKTaxRates; break;
+                case T1Province.MB: Thresholds = C.MBTaxIncomeThreshold; Rates = C.MBTaxRates; break;
+                case T1Province.ON: Thresholds = C.ONTaxIncomeThreshold; Rates = C.ONTaxRates; break;
+                case T1Province.NB: Thresholds = C.NBTaxIncomeThreshold; Rates = C.NBTaxRates; break;
+                case T1Province.NS: Thresholds = C.NSTaxIncomeThreshold; Rates = C.NSTaxRates; break;
+                case T1Province.PE: Thresholds = C.PETaxIncomeThreshold; Rates = C.PETaxRates; break;
+                case T1Province.NL: Thresholds = C.NFTaxIncomeThreshold; Rates = C.NFTaxRates; break;
+                case T1Province.YT: Thresholds = C.YTTaxIncomeThreshold; Rates = C.YTTaxRates; break;
+                case T1Province.NT: Thresholds = C.NTTaxIncomeThreshold; Rates = C.NTTaxRates; break;
+                case T1Province.NU: Thresholds = C.NUTaxIncomeThreshold; Rates = C.NUTaxRates; break;
+                default: Thresholds = null; Rates = null; return false;
             }
             return Thresholds != null && Rates != null && Rates.Length > 0;
         }
