@@ -33,12 +33,17 @@ namespace ProFileTL
         Source = ofdReal,
         CreateUserDefinedField = ofdReal,
         dtLangResource1 = ofdReal,
+        fdReal = ofdReal, R = ofdReal, CCAFactor = ofdReal, Copy = ofdReal, Advisory = ofdReal, Dollar = ofdReal,
+        Error = ofdReal, General = ofdReal, Imported = ofdReal, Line = ofdReal, Schedule = ofdReal, Unknown = ofdReal,
         /// <summary>A byte (check box, set or code) field.</summary>
         ofdByte = 1,
         ofdSet = ofdByte,
+        tBoolean = ofdByte,
         /// <summary>A string (text) field.</summary>
         ofdString = 2,
         ofString = ofdString,
         ofdtText = ofdString,
+        fdString = ofdString, S = ofdString, ftCommnt = ofdString, Message = ofdString, oedtFieldValue = ofdString,
+        oftLink = ofdString,
     }
 }

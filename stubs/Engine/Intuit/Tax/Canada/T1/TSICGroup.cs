@@ -8,9 +8,9 @@ namespace Intuit.Tax.Canada.T1
     /// </summary>
     public enum TSICGroup
     {
-        sgUnknown = 0, sgNAICS = 0, SIC = 0,
-        tOne = 1, sgSummary334 = 1,
-        tTwo = 2, sgFFIS = 2,
-        tThree = 3, sgFSIS = 3,
+        sgUnknown = 0, sgNAICS = 0, SIC = 0, Corporation = 0,
+        tOne = 1, sgSummary334 = 1, Business = 1, Resource = 1,
+        tTwo = 2, sgFFIS = 2, Farming = 2, Other = 2,
+        tThree = 3, sgFSIS = 3, Fishing = 3, Fisheries = 3,
     }
 }

@@ -17,6 +17,14 @@ namespace Intuit.Tax.Engine.EFile
         /// <summary>Quebec software serial number (TP1 builder).</summary>
         SoftwareSerialNumber,
         /// <summary>Quebec software authorization number (TP1 builder).</summary>
-        SoftwareAuthorizationNumber
+        SoftwareAuthorizationNumber,
+        // the names the 2012 module gives the same keys
+        EFileData = T1ReturnRecord,
+        FilingType = T1FilingType,
+        PrepareNo = PreparerNumber,
+        ReperNumber = Representative, RepresentativeNo = Representative,
+        TransmitterNumber = SoftwareCertificationNumber, CustomSoftProdId = SoftwareCertificationNumber,
+        SoftwareVersionNumber = SoftwareSerialNumber, CustomProdSerie = SoftwareSerialNumber,
+        AutoSoftwareNumber = SoftwareAuthorizationNumber, ReturnSoftProdId = SoftwareAuthorizationNumber
     }
 }

@@ -13,6 +13,9 @@ namespace Intuit.Tax.Engine.EFile
         /// <summary>EFILE of a batch of returns.</summary>
         Batch,
         /// <summary>EFILE of one return online.</summary>
-        Online
+        Online,
+        // the names the 2012 module gives the same values
+        Paper = Local,
+        NetFile = Netfile
     }
 }

@@ -11,6 +11,7 @@ namespace Intuit.Tax.Canada.T1.Client
         bsNotBankrupt = None,
         NoBankruptcy = None,
         NotSpecified = None,
+        Somtime = None,
 
         Bankrupt = 1,
         Bankrupted = Bankrupt,
@@ -22,12 +23,17 @@ namespace Intuit.Tax.Canada.T1.Client
         BankruptOrTransferringToStudent = Bankrupt,
         BankruptedSpouse = Bankrupt,
         Individual = Bankrupt,
+        PostBankrupt = Bankrupt, PreBankrupt = Bankrupt, brbrBankrupt = Bankrupt, BankruptYes_1 = Bankrupt, Declared = Bankrupt,
+        AssignmentOffer = Bankrupt, FullLeavingBC = Bankrupt, Full = Bankrupt, Before = Bankrupt, DECEASED = Bankrupt,
+        NotFullyYr = Bankrupt, Lives = Bankrupt, Deemed = Bankrupt,
 
         Discharged = 2,
         DischargedInYear = Discharged,
         Discharge = Discharged,
         bsBankruptPartial = Discharged,
         Inactive = Discharged,
+        Assigned = Discharged, AssigneeAppointed = Discharged, FilledAssignment = Discharged, DischargedBankrupt = Discharged,
+        PartialLeavingBC = Discharged, PartialNo = Discharged, After = Discharged, NotWholeYear = Discharged, On = Discharged,
 
         Other = 3,
         SpouseDeceased = Other,
@@ -40,5 +46,6 @@ namespace Intuit.Tax.Canada.T1.Client
         NonResident = Other,
         NonResidentEntireYear = Other,
         MarriedandinaplanofArrangementafterSeptember181992 = Other,
+        Dead = Other, Arranger = Other, Off = Other,
     }
 }

@@ -1,0 +1,47 @@
+// Stand-in for the host tax engine: Intuit.Tax.Engine.Group's named bits of a field's flags (the RF/SF/BF values of
+// a group), under the names the 2012 module reads them by; each is the bit the 2011 module tests by number.
+using ProFileTL.Field;
+
+namespace Intuit.Tax.Engine.Group
+{
+    public static class RState
+    {
+        /// <summary>The value was entered over the calculation.</summary>
+        public const FieldFlags Property = FieldFlags.HasOverride;
+        public const FieldFlags ARPValue = FieldFlags.HasOverride;
+        /// <summary>The value is locked to the calculation.</summary>
+        public const FieldFlags AutoCalc = FieldFlags.ReadOnly;
+    }
+
+    public static class RelEvalFlags
+    {
+        public const FieldFlags ClassCalcs = FieldFlags.HasOverride;
+    }
+
+    public static class DynaFlags
+    {
+        public const FieldFlags Override = FieldFlags.HasOverride;
+    }
+
+    public static class EntryFlag
+    {
+        public const FieldFlags RealValid = FieldFlags.HasOverride;
+    }
+
+    public static class ReturnFlag
+    {
+        public const FieldFlags T420 = FieldFlags.HasOverride;
+        public const FieldFlags CCANR = FieldFlags.HasOverride;
+    }
+
+    public static class GROUP_FLAG
+    {
+        /// <summary>The row was loaded (changed) on this pass.</summary>
+        public const FieldFlags GF_LOADED = FieldFlags.Changed;
+    }
+
+    public enum eRecordFlag : uint
+    {
+        bNON_ZERO = 1,
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for the host tax engine: Intuit.Tax.Engine.Misc.LineInformationFlags (the kind bits of a field dictionary
+// item's Flags, as FieldFlag names them) and THTMLDivisions (the division bits of a province mask).
+namespace Intuit.Tax.Engine.Misc
+{
+    public enum LineInformationFlags
+    {
+        IsT1Adj = 16,
+        IsT1State = 32,
+    }
+
+    public enum THTMLDivisions : uint
+    {
+        TP1Division = 0x40000,
+        GPDivision = 0x80000,
+    }
+}
