@@ -28,7 +28,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			// When the spouse's slip table holds the combination's content differences, the roles
 			// swap so the loop walks the spouse's table as the primary one; the summary lines
 			// below still use each return's own table.
-			if ( T1Spouse != null && (T1Spouse.T5007Table.Changes & OFDType.fCombinationContentDifferences) != 0 )
+			if ( T1Spouse != null && (T1Spouse.T5007Table.Changes & FieldFlags.fCombinationContentDifferences) != 0 )
 			{
 				T5007ClientTable = T1Spouse.T5007Table;
 				T5007SpouseTable = T1Client.T5007Table;
@@ -652,7 +652,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 					Copy = (T1Client.GPFormSet.DataStructure[( T1Client.T2125 as TPrimativeGroup ).GroupID] as TDataStructureItem).CombinationID;
 					// The new linked copy is added on whichever return holds the combination's
 					// content differences, and always on the client when there is no spouse.
-					if ( ( T1Client.CombinationChanges((short)Copy, -1) & OFDType.fCombinationContentDifferences ) != 0 || T1Spouse == null )
+					if ( ( T1Client.CombinationChanges((short)Copy, -1) & FieldFlags.fCombinationContentDifferences ) != 0 || T1Spouse == null )
 					{
 						Ln = T1Client.AddCombination((short)Copy, FieldFlags.fErrored);
 					}

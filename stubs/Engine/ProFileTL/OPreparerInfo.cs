@@ -132,5 +132,11 @@ namespace ProFileTL
         pi125 = 125,
         pi126 = 126,
         pi127 = 127,
+        // the names the 2012 module reads some of them by (the mailing-address lines 5, 25 and 45 as 2011 reads them)
+        AgentUnit = pi3, AgentHouseNumber = pi4, AgentPostOfficeBox = pi5, OfficePostOfficeBox = pi25,
+        HomePostOfficeBox = pi45, AuthorizedRep1FirstName = pi13, AuthorizedRep1LastName = pi14,
+        AuthorizedRep2FirstName = pi15, AuthorizedRep2LastName = pi16, AuthorizedRep2Firm = pi54, NOAContact = pi55,
+        PreparerContact = pi56, PREPROCESSCODE = pi106, RQParFromPDF = pi107, RQChkStatusEControl = pi108,
+        RQNOASummaryUpperText = pi109, RQNOASummaryLowerText = pi110,
     }
 }
