@@ -68,7 +68,7 @@ namespace Tests.T12011Module
         [Fact]
         public void LastYearsReturnOfThisProgramIsCarriedForward()
         {
-            string path = WriteFile("# 2010 return\n0\tT1Info.S[1]\t046454286\n0\tT1Info.S[3]\tAnne\n0\tT1Info.S[4]\tSmith\n");
+            string path = WriteFile("# 2010 return\nclient\tT1Info\tS\t1\t046454286\nclient\tT1Info\tS\t4\tSmith\n");
             var module = new Intuit.Tax.Canada.T12011.Module.T12011Module();
 
             var client = (T12011Client)((T12011File)module.CarryForwardFile(path)).GPClient;

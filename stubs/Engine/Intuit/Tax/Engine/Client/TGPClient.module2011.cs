@@ -1,5 +1,5 @@
 // Stand-in for the host tax engine: Intuit.Tax.Engine.Client.TGPClient (members the module's file class uses):
-// a field read or written by its path, "Group.s[3]", "Group.r[0]", "Group.b[1]" (string, amount, byte), or with a
+// a field read by its path, "Group.s[3]", "Group.r[0]", "Group.b[1]" (string, amount, byte), or with a
 // copy / row, "Group[2].r[0]" ("Group[4]" alone: amount 4); the group is the client's group of that name.
 // And the header items, and the form explorer's list of form copies.
 using System;
@@ -26,17 +26,6 @@ namespace Intuit.Tax.Engine.Client
         {
             FieldSlot(path, out object values, out int index);
             return values is Array array ? array.GetValue(index) : values.GetType().GetProperty("Item").GetValue(values, new object[] { index });
-        }
-
-        public void set_Field(string path, string value)
-        {
-            FieldSlot(path, out object values, out int index);
-            Type type = values is Array array ? array.GetType().GetElementType() : values.GetType().GetProperty("Item").PropertyType;
-            object typed = type == typeof(string) ? value : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
-            if (values is Array valueArray)
-                valueArray.SetValue(typed, index);
-            else
-                values.GetType().GetProperty("Item").SetValue(values, typed, new object[] { index });
         }
 
         private void FieldSlot(string path, out object values, out int index)

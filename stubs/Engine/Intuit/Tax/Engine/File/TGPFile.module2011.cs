@@ -3,6 +3,9 @@
 // Members that the module's file class (T12011File) and module classes use or override.
 using System;
 using System.Collections.Generic;
+using ProFileTL.Field;
+using Intuit.Tax.Engine.Group;
+using System.Globalization;
 using Intuit.Tax.Engine.Client;
 using ProFileTL.Client;
 using ProFileTL.File;
@@ -92,9 +95,9 @@ namespace Intuit.Tax.Engine.File
             GPSpouse = null;
         }
 
-        /// <summary>Reads a return file in the plain form the stand-in host keeps files in: one field a line,
-        /// "who&lt;TAB&gt;path&lt;TAB&gt;value" (who: 0 the client, 1 the spouse; path as TGPClient.set_Field reads it);
-        /// '#' lines and blank lines are ignored.</summary>
+        /// <summary>Reads a return file in the plain form the stand-in host keeps returns in, one field a line:
+        /// "client|spouse&lt;TAB&gt;Group[.copy[.row]]&lt;TAB&gt;R|S|B&lt;TAB&gt;index&lt;TAB&gt;value" (an R value may be a date
+        /// yyyy-MM-dd); '#' lines and blank lines are ignored. Each value is set as the user's own entry.</summary>
         public void ReadFromFile(string fileName, bool readClients, bool convert, bool template)
         {
             FileName = fileName;
@@ -104,16 +107,57 @@ namespace Intuit.Tax.Engine.File
                 lineNumber++;
                 if (line.Trim().Length == 0 || line.StartsWith("#"))
                     continue;
-                string[] parts = line.Split(new[] { '\t' }, 3);
-                if (parts.Length < 3 || (parts[0] != "0" && parts[0] != "1"))
-                    throw new System.IO.InvalidDataException(fileName + " line " + lineNumber + " is not who<TAB>field<TAB>value");
-                if (parts[0] == "1")
+                string[] p = line.Split('\t');
+                if (p.Length != 5 || (p[0] != "client" && p[0] != "spouse") || !int.TryParse(p[3], NumberStyles.Integer, CultureInfo.InvariantCulture, out int index))
+                    throw new System.IO.InvalidDataException(fileName + " line " + lineNumber + ": not client|spouse<TAB>group<TAB>R|S|B<TAB>index<TAB>value");
+                if (p[0] == "spouse")
                     AddSpouse();
-                TGPClient client = parts[0] == "0" ? GPClient : GPSpouse;
-                client?.set_Field(parts[1], parts[2]);
+                TSingleGroup group = FieldGroup(p[0] == "client" ? GPClient : GPSpouse, p[1], fileName);
+                switch (p[2])
+                {
+                    case "R":
+                        group.R[index] = DateTime.TryParseExact(p[4], "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime date)
+                            ? new Intuit.Tax.ProfileSupport.Misc.TDateTime(date).Value : decimal.Parse(p[4], CultureInfo.InvariantCulture);
+                        group.RF[index] = (FieldFlags)group.RF[index] | GlobalFieldFlagType.fAllUser;
+                        break;
+                    case "S":
+                        group.S[index] = p[4];
+                        group.SF[index] = (FieldFlags)group.SF[index] | GlobalFieldFlagType.fAllUser;
+                        break;
+                    case "B":
+                        group.B[index] = byte.Parse(p[4], CultureInfo.InvariantCulture);
+                        group.BF[index] = (FieldFlags)group.BF[index] | GlobalFieldFlagType.fAllUser;
+                        break;
+                    default:
+                        throw new System.IO.InvalidDataException(fileName + " line " + lineNumber + ": the kind is R, S or B");
+                }
             }
             if (convert)
                 ConvertFileVersion();
+        }
+
+        /// <summary>The group "Name", "Name.copy", "Name.row" or "Name.copy.row" of a return; copies (of the whole
+        /// combination) and rows are added up to the one named.</summary>
+        private static TSingleGroup FieldGroup(TGPClient client, string path, string fileName)
+        {
+            string[] p = path.Split('.');
+            object group = client.GroupByName(p[0]) ?? throw new System.IO.InvalidDataException(fileName + ": no group " + p[0]);
+            for (int i = 1; i < p.Length; i++)
+            {
+                int n = int.Parse(p[i], CultureInfo.InvariantCulture);
+                if (group is TMultiForm form)
+                {
+                    while (form.CountCombination() <= n)
+                        form.AddCombination(FieldFlags.None);
+                    group = form.Copy(n);
+                }
+                else if (group is TExpandingGroup table)
+                {
+                    table.CheckGroup(n);
+                    group = table[n];
+                }
+            }
+            return group as TSingleGroup ?? throw new System.IO.InvalidDataException(fileName + ": " + path + " is not a group of fields (give its copy or row)");
         }
 
         /// <summary>Starts a calculation: each return of the file gets ready for it (e.g. picks its year's constants).</summary>
