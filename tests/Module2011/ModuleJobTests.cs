@@ -7,7 +7,7 @@ using ProFileTL.Field;
 using ProFileTL.FormSet;
 using Xunit;
 
-namespace Tests.T12011Module
+namespace Tests.Module2011
 {
     // The 2011 module's jobs as the host drives them: module start, a family file coupled and uncoupled, and the
     // carry-forwards of last year's return (this program's and the other vendor's), from their plain-text forms.
@@ -23,20 +23,20 @@ namespace Tests.T12011Module
         [Fact]
         public void ModuleStartLoadsFormSetBothLanguagesAndOptions()
         {
-            var module = new Intuit.Tax.Canada.T12011.Module.T12011Module();
+            var module = new T12011Module();
 
             Assert.Equal(string.Empty, module.LaunchErrors);
             Assert.Equal("Summary", module.Strings[T12011Main.mstSummary]);
             var french = module.GetLanguageSet(LanguageType.French);
             Assert.Equal(",", french.FormatDecimalSeparator);
             Assert.Equal("Sommaire", french.Strings[T12011Main.mstSummary]);
-            Assert.NotNull(((ProFileTL.Options.ITreeOption)module.TreeOption).Find(Intuit.Tax.Canada.T12011.Module.T12011Module.SlipDescriptionsKey));
+            Assert.NotNull(((ProFileTL.Options.ITreeOption)module.TreeOption).Find(T12011Module.SlipDescriptionsKey));
         }
 
         [Fact]
         public void CouplingSharesTheClientsBusinessesAndUncouplingDropsTheSpouse()
         {
-            var module = new Intuit.Tax.Canada.T12011.Module.T12011Module();
+            var module = new T12011Module();
             var file = (T12011File)module.CreateGPFile(false, false);
             var client = (T12011Client)file.GPClient;
             client.T2125.AddCombination(FieldFlags.Changed);
@@ -55,7 +55,7 @@ namespace Tests.T12011Module
         {
             string path = WriteFile("PINFO\tFIRSTNAME\tAnne\nPINFO\tSURNAME\tSmith\nT1\tT1_SIN\t046 454 286\n" +
                                     "T1\tT1_MARITAL\t6\nT1\tT1_BIRTH\t5/3/1970\nDEP1\tFIRSTNAME\tBob\nDEP1\tLASTNAME\tSmith\n");
-            var module = new Intuit.Tax.Canada.T12011.Module.T12011Module();
+            var module = new T12011Module();
 
             var client = (T12011Client)((T12011File)module.UploadPreviousYearTurboTaxFile(path)).GPClient;
 
@@ -69,7 +69,7 @@ namespace Tests.T12011Module
         public void LastYearsReturnOfThisProgramIsCarriedForward()
         {
             string path = WriteFile("# 2010 return\nclient\tT1Info\tS\t1\t046454286\nclient\tT1Info\tS\t4\tSmith\n");
-            var module = new Intuit.Tax.Canada.T12011.Module.T12011Module();
+            var module = new T12011Module();
 
             var client = (T12011Client)((T12011File)module.CarryForwardFile(path)).GPClient;
 
