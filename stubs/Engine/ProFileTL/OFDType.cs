@@ -27,7 +27,7 @@ namespace ProFileTL
         mstNone = ofdReal,
         FieldCode = ofdReal,
         SingleLine = ofdReal,
-        Send = ofdReal,
+        Send = ofdByte,
         Memo = ofdReal,
         OFDMemo = ofdReal,
         Source = ofdReal,
