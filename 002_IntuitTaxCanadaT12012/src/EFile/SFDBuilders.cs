@@ -7,6 +7,7 @@ using ProFileTL.EFILE;
 using ProFileTL.Field;
 using ProFileTL.Group;
 using Intuit.Tax.Canada.T12012.Client;
+using Intuit.Tax.Canada.T12011.EFile;
 using Intuit.Tax.Engine.Audit;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Collections;

@@ -6,6 +6,7 @@ namespace Intuit.Tax.Canada.T12012.EFile
   using ProfileSupport.Misc;
   using ProfileSupport.Province;
   using ProfileSupport.Util;
+  using T12011.EFile;
 
   /// <summary>
   /// Fixed-length identification record for the return, plus the free-form line items that

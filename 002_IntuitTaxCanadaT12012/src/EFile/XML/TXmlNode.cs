@@ -7,7 +7,7 @@ namespace Intuit.Tax.Canada.T12012.EFile.XML
   /// Base class for every XML element node. Value may be length-capped, and subclasses write their
   /// children by overriding BuildFragment.
   /// </summary>
-  public class TXmlNode : T1.IXMLNode
+  public class TXmlNode : T12011.EFile.XML.T1.IXMLNode
   {
     public static XNamespace efile = "http://www.cra-arc.gc.ca/xmlns/efile/2013/1-0-0";
     public static XNamespace ef = "http://www.cra-arc.gc.ca/xmlns/ef/2013/1-0-0";
@@ -97,7 +97,7 @@ namespace Intuit.Tax.Canada.T12012.EFile.XML
     /// non-empty Value is then trimmed, capped by this node's MaxLength (not the child's), and set
     /// as the element text. Setting the text replaces any sub-elements the node just built.
     /// </summary>
-    public void AddChildNode(XElement parent, XNamespace ns, string name, T1.IXMLNode node, XmlFilingInfo filingInfo, bool forceEmpty = false)
+    public void AddChildNode(XElement parent, XNamespace ns, string name, T12011.EFile.XML.T1.IXMLNode node, XmlFilingInfo filingInfo, bool forceEmpty = false)
     {
       var child = new XElement(ns + name);
       parent.Add(child);

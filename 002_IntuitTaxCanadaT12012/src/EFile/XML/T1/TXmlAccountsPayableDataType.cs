@@ -2,6 +2,7 @@ namespace Intuit.Tax.Canada.T12012.EFile.XML.T1
 {
   using System.Xml.Linq;
   using Intuit.Tax.Engine.EFile;
+  using Intuit.Tax.Canada.T12011.EFile.XML.T1;
 
   /// <summary>
   /// Both fields are written every time, even when null, so empty elements can appear.

@@ -1,5 +1,7 @@
 namespace Intuit.Tax.Canada.T12012.EFile.XML.T1
 {
+  using Intuit.Tax.Canada.T12011.EFile.XML.T1;
+
   /// <summary>
   /// Cap of 25 characters.
   /// </summary>

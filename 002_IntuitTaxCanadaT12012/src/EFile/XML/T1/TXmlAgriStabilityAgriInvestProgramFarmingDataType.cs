@@ -3,6 +3,7 @@ namespace Intuit.Tax.Canada.T12012.EFile.XML.T1
   using System.Collections.Generic;
   using System.Xml.Linq;
   using Engine.EFile;
+  using Intuit.Tax.Canada.T12011.EFile.XML.T1;
 
   /// <summary>
   /// AgriStability/AgriInvest farming section. The order in which elements are written is the order

@@ -2,6 +2,7 @@ namespace Intuit.Tax.Canada.T12012.EFile.XML.T1
 {
   using System.Xml.Linq;
   using Engine.EFile;
+  using Intuit.Tax.Canada.T12011.EFile.XML.T1;
 
   /// <summary>
   /// Wraps one FarmingOperationData element, which is created in the constructor so it is never

@@ -2,6 +2,7 @@ namespace Intuit.Tax.Canada.T12012.EFile.XML.T1
 {
   using System.Xml.Linq;
   using Engine.EFile;
+  using Intuit.Tax.Canada.T12011.EFile.XML.T1;
 
   public class TXmlBankruptcyDataType : TXmlNode, IXMLBankruptcyDataType
   {

@@ -3,6 +3,7 @@ namespace Intuit.Tax.Canada.T12012.EFile.XML.T1
   using System.Collections.Generic;
   using System.Xml.Linq;
   using Intuit.Tax.Engine.EFile;
+  using Intuit.Tax.Canada.T12011.EFile.XML.T1;
 
   /// <summary>
   /// Business activity section. Empty optional numbers are skipped, and the address is written only
