@@ -139,4 +139,8 @@ namespace Intuit.Tax.Canada.T12012.Module
     {
         public const int I_NET_INCOME_COLLECTIVE = 21; // R
     }
+    public static class t1165
+    {
+        public const int I_RESTRICTEDFAMILYFARM = 0; // B
+    }
 }
