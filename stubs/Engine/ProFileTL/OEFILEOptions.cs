@@ -9,6 +9,9 @@ namespace ProFileTL
         efileSerialNumber = 3,
         efileSoftwareID = 4,
         eoEFILETransTypeDCNSuffix = 5,
-        eoTransmitterPassword = 6,
+        eoTransmitterPassword = 6, ePassword = eoTransmitterPassword,
+        OEFILE_Session_Number = 7,
+        TaxYearProductCode = 8,
+        eCCID = 9,
     }
 }

@@ -14,5 +14,9 @@ namespace ProFileTL
         ogPlanSponsor = 8,
         SocialInsuranceNoFileProtection = 9,
         SINSpouseFileProtection = 10,
+        goCapitalNameOnOrginalAssessmentAddress = 11,
+        optPreparerFirmName = 12,
+        optPreparerGroupName = 13,
+        optReturnAccessFirmName = 14,
     }
 }

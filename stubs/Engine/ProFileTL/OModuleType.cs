@@ -10,5 +10,6 @@ namespace ProFileTL
         mtFX = 4,
         /// <summary>A module that reads another vendor's return (a carry-forward source).</summary>
         TaxReturn = 5,
+        CarryForward = 6,
     }
 }

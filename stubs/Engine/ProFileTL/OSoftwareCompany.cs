@@ -3,8 +3,8 @@ namespace ProFileTL
 {
     public enum OSoftwareCompany
     {
-        Profile = 0,
-        TurboTax = 1,
+        Profile = 0, Intuit = Profile,
+        TurboTax = 1, OSoftTurboTax = TurboTax,
         TaxEasy = 2,
     }
 }

@@ -6,5 +6,6 @@ namespace ProFileTL.Client
         Copy = 0,
         Paste = 1,
         Compare = 2,
+        GetSignature = 3,
     }
 }

@@ -13,5 +13,13 @@ namespace ProFileTL.Client
         can_query_QC_EDI_Validated = 0x40,
         can_query_TD1 = 0x80,
         can_query_UFile = 0x100,
+        // the names the 2012 module gives the same bits, in the order its CanQuery3 sets them as 2011's does
+        SupportsMinimumWages = Can_Query_Calculation_Server_Version,
+        SupportsMaximumWages = can_query_TD1,
+        HdrEditing = can_query_UFile,
+        SupportsDiscounted = can_query_Consultant_UFile_Information,
+        SupportsScheduleL = can_query_Process_Image_Number,
+        SupportsSpecifyLastYearFile = can_query_QC_EDI_Confirmation_No,
+        SupportsAutomaticOutputGeneration = can_query_QC_EDI_Transmission_Id,
     }
 }

@@ -9,6 +9,7 @@ namespace ProFileTL.Client
         PensionSplitting2,
         tSplitPensionOptimalTransfer,
         tSplitPensionApplyOptimalTransfer,
+        TInterview,
     }
 
     public interface IGPClientNotification

@@ -2,5 +2,5 @@
 namespace ProFileTL.Collection
 {
     /// <summary>What a sorted collection does with an item whose key it already holds.</summary>
-    public enum DuplicateMode { Ignore, KeepLast, Allow, AllowDuplicates = Allow }
+    public enum DuplicateMode { Ignore, KeepLast, Allow, AllowDuplicates = Allow, Sum = Allow, KeepSame = Allow }
 }

@@ -4,6 +4,6 @@ namespace ProFileTL.Evaluator
     /// <summary>The kind of value a line of the field dictionary holds.</summary>
     public enum ArgumentType
     {
-        atNone, Int, atDate, atFieldCode, atSummary, Subtotal
+        atNone, NoArgument = atNone, Int, atDate, atFieldCode, atSummary, Subtotal, TArgLocalVariable, atTextDisplay, ete
     }
 }

@@ -5,10 +5,10 @@ namespace ProFileTL.Field
     {
         Undefined = 0,
         /// <summary>An amount (R).</summary>
-        Numeric = 1, fdtReal = Numeric, ftValue = Numeric, gfdPrimative = Numeric,
+        Numeric = 1, fdtReal = Numeric, ftValue = Numeric, gfdPrimative = Numeric, Amount = Numeric, fdReal = Numeric,
         /// <summary>A byte chosen from a list (B).</summary>
-        Enumerated = 2,
+        Enumerated = 2, ENUM = Enumerated, fdB = Enumerated,
         /// <summary>A string (S).</summary>
-        Alpha = 3,
+        Alpha = 3, TString = Alpha,
     }
 }

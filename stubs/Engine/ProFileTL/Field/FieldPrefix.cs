@@ -6,5 +6,6 @@ namespace ProFileTL.Field
         None,
         /// <summary>The field's line number.</summary>
         Number,
+        LineNumber = Number,
     }
 }

@@ -6,5 +6,7 @@ namespace ProFileTL.Field
         Input,
         Calculated,
         RequiredCalc,
+        Invisible,
+        Disabled,
     }
 }

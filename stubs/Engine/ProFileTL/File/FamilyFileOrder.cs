@@ -4,7 +4,7 @@ namespace ProFileTL.File
     public enum FamilyFileOrder
     {
         /// <summary>The primary (top) file first, then its dependants.</summary>
-        foPrimaryFirst = 0,
+        foPrimaryFirst = 0, fmClassicOrder = 0,
         ffoAscending = 0,
         ffoDescending = 1,
     }

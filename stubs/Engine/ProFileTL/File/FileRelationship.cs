@@ -3,7 +3,7 @@ namespace ProFileTL.File
 {
     public enum FileRelationship
     {
-        Parent = 0,
+        Parent = 0, frTaxPayer = Parent,
         frDependant = 1,
     }
 }

@@ -7,13 +7,13 @@ namespace ProFileTL.FormSet
         Current = -1,
         Default = Current,
         ttFormSetLanguage = Current,
-        glFinal = Current,
+        glFinal = Current, Primary = Current, ResourceLanguage = Current,
         English = 0,
         lstEnglish = English,
         ltEnglish = English,
-        lgEnglish = English,
+        lgEnglish = English, Original = English,
         French = 1,
         Francais = French,
-        ltFrench = French,
+        ltFrench = French, fr_CA = French,
     }
 }

@@ -4,7 +4,7 @@ namespace ProFileTL.Group
     public enum GroupType
     {
         gtSingle,
-        gtExpanding,
+        gtExpanding, Expanding = gtExpanding,
         gtMultiSingle,
         gtMultiExpanding,
     }

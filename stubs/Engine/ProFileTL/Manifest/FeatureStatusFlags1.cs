@@ -6,5 +6,6 @@ namespace ProFileTL.Manifest
     {
         None = 0,
         CarryForward = 0x4,
+        PureSource = 0x8,
     }
 }

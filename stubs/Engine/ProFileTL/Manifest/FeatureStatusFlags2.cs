@@ -5,5 +5,6 @@ namespace ProFileTL.Manifest
     public enum FeatureStatusFlags2
     {
         None = 0,
+        ProductTax = 0x1,
     }
 }

@@ -9,5 +9,6 @@ namespace ProFileTL.Misc
         tvPrint,
         tvTab,
         tvCopy,
+        dvRequired,
     }
 }

@@ -5,5 +5,6 @@ namespace ProFileTL.Services
     public enum LicenseWizardOptions
     {
         protectionWizard,
+        OnlineAccess,
     }
 }

@@ -6,5 +6,7 @@ namespace ProFileTL.Variant
         varEmpty,
         varInteger,
         varString,
+        vtString = varString,
+        vtCardinal,
     }
 }

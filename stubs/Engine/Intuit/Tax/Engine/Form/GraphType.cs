@@ -6,7 +6,7 @@ namespace Intuit.Tax.Engine.Form
 {
     public enum GraphType { gtBar, gtPie }
 
-    public enum BarGraphStyle { bgsSingleBar, bgsBothBars }
+    public enum BarGraphStyle { bgsSingleBar, bgsBothBars, bgsParallel = bgsBothBars }
 
     public interface IGraph
     {
