@@ -13,20 +13,20 @@ namespace Intuit.Tax.ProfileSupport.Util
         public enum TPaymentTime { AtEndOfPeriod, AtStartOfPeriod }
 
         /// <summary>Rounds to whole dollars, halves away from zero.</summary>
-        public static decimal CDollar(this decimal value) => Math.Round(value, 0, MidpointRounding.AwayFromZero);
+        public static decimal CDollar(decimal value) => Math.Round(value, 0, MidpointRounding.AwayFromZero);
 
         /// <summary>Rounds to cents, halves away from zero.</summary>
-        public static decimal CRound(this decimal value) => Math.Round(value, 2, MidpointRounding.AwayFromZero);
+        public static decimal CRound(decimal value) => Math.Round(value, 2, MidpointRounding.AwayFromZero);
 
-        public static decimal CFindPos(this decimal value) => value > 0m ? value : 0m;
+        public static decimal CFindPos(decimal value) => value > 0m ? value : 0m;
         public static decimal FindPos(decimal value) => CFindPos(value);
         public static int IFindPos(int value) => value > 0 ? value : 0;
-        public static decimal CFindNeg(this decimal value) => value < 0m ? value : 0m;
+        public static decimal CFindNeg(decimal value) => value < 0m ? value : 0m;
 
-        public static decimal CFindMin(this decimal a, decimal b) => a < b ? a : b;
-        public static decimal CFindMax(this decimal a, decimal b) => a > b ? a : b;
-        public static decimal FindMin(this decimal a, decimal b) => CFindMin(a, b);
-        public static decimal FindMax(this decimal a, decimal b) => CFindMax(a, b);
+        public static decimal CFindMin(decimal a, decimal b) => a < b ? a : b;
+        public static decimal CFindMax(decimal a, decimal b) => a > b ? a : b;
+        public static decimal FindMin(decimal a, decimal b) => CFindMin(a, b);
+        public static decimal FindMax(decimal a, decimal b) => CFindMax(a, b);
         public static int IFindMin(int a, int b) => a < b ? a : b;
         public static int IFindMax(int a, int b) => a > b ? a : b;
         public static decimal CFindMinList(params decimal[] values) => values.Min();
@@ -37,14 +37,14 @@ namespace Intuit.Tax.ProfileSupport.Util
         public static double EFindMinMax(double value, double min, double max) => Math.Min(Math.Max(value, min), max);
 
         /// <summary>Divides; a zero divisor gives 0.</summary>
-        public static decimal CSafeDivide(this decimal dividend, decimal divisor) => divisor == 0m ? 0m : dividend / divisor;
+        public static decimal CSafeDivide(decimal dividend, decimal divisor) => divisor == 0m ? 0m : dividend / divisor;
         public static double ESafeDivide(decimal dividend, decimal divisor) => divisor == 0m ? 0d : (double)dividend / (double)divisor;
         public static double ESafeDivide(double dividend, double divisor) => divisor == 0d ? 0d : dividend / divisor;
         public static decimal CSDDollar(decimal dividend, decimal divisor) => CDollar(CSafeDivide(dividend, divisor));
         public static decimal CSDInt(decimal dividend, decimal divisor) => Math.Truncate(CSafeDivide(dividend, divisor));
 
         /// <summary>a * b / c, multiplying first; a zero divisor gives 0.</summary>
-        public static decimal CMulDiv(this decimal a, decimal b, decimal c) => c == 0m ? 0m : a * b / c;
+        public static decimal CMulDiv(decimal a, decimal b, decimal c) => c == 0m ? 0m : a * b / c;
         public static decimal EMulDiv(decimal a, decimal b, decimal c) => CMulDiv(a, b, c);
 
         /// <summary>Whole years from the birth date to the given date; a blank birth date gives the default age.</summary>
