@@ -170,7 +170,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 
             }
             {
-                TGroupBase with_1 = T1Client.T4PSTable;
+                TExpandingGroup with_1 = T1Client.T4PSTable;
 
                 // Fields 7 and 12 to 14 are skipped, so the summary totals fields 1 to 6, 8 to 11
                 // and 15.
@@ -193,7 +193,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 
             {
                 TSingleGroup With_1;
-                TGroupBase With_2 = T1Client.T4PSTable;
+                TExpandingGroup With_2 = T1Client.T4PSTable;
 
                 for (liloop = 0; liloop <= (With_2.GroupCount - 1); liloop++)
                 {
@@ -307,7 +307,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 if (T1Spouse != null)
                 {
-                    TGroupBase With_2 = T1Spouse.T5013Table;
+                    TExpandingGroup With_2 = T1Spouse.T5013Table;
                     for (liloop = 0; liloop <= (With_2.GroupCount - 1); liloop++)
                     {
                         loRec = With_2[liloop];

@@ -20,7 +20,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 
             // The spouse copy wins only when its combined changes for this copy number include bit
             // value 64. In every other case, including no spouse, the client copy is the source.
-            if (T1Spouse != null && (T1Spouse.T776.CombinationChanges(ACopyNo) & (TDataChange)64) != 0)
+            if (T1Spouse != null && (T1Spouse.T776.CombinationChanges(ACopyNo) & (FieldFlags)64) != 0)
             {
                 T1MaxChanges = T1Spouse;
                 T1PartMaxChanges = T1Client;
@@ -62,7 +62,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 
             // Besides the change bit, a partnership-slip link on the spouse copy also makes the
             // spouse the source, so the linked side drives the shared data.
-            if (T1Spouse != null && ((T1Spouse.T2125.CombinationChanges(ACopyNo) & (TDataChange)64) != 0 || T1Spouse.T2125[ACopyNo].FindLinkSingle(T1Spouse.T5013Table) != null))
+            if (T1Spouse != null && ((T1Spouse.T2125.CombinationChanges(ACopyNo) & (FieldFlags)64) != 0 || T1Spouse.T2125[ACopyNo].FindLinkSingle(T1Spouse.T5013Table) != null))
             {
                 T1MaxChanges = T1Spouse;
                 T1PartMaxChanges = T1Client;
@@ -472,7 +472,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             T12012Client T1MaxChanges;
             T12012Client T1PartMaxChanges;
 
-            if (T1Spouse != null && ((T1Spouse.T2042.CombinationChanges(ACopyNo) & (TDataChange)64) != 0 || T1Spouse.T2042[ACopyNo].FindLinkSingle(T1Spouse.T5013Table) != null))
+            if (T1Spouse != null && ((T1Spouse.T2042.CombinationChanges(ACopyNo) & (FieldFlags)64) != 0 || T1Spouse.T2042[ACopyNo].FindLinkSingle(T1Spouse.T5013Table) != null))
             {
                 T1MaxChanges = T1Spouse;
                 T1PartMaxChanges = T1Client;

@@ -236,7 +236,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 // The review-mark string is chosen by language: index 0 for English and 1 for
                 // French.
-                AddAudit2(T12012Main.adOnlineChange, group, (ProFileTL.OFDType)fieldCode.FDType, fieldCode.Index, Intuit.Tax.Engine.Audit.AuditIntf.ReviewMarkStrings[fieldReviewMark][Convert.ToInt32(isFRENCH)]).ReviewMark = fieldReviewMark;
+                AddAudit2(T12012Main.adOnlineChange, group, (ProFileTL.OFDType)fieldCode.FDType, fieldCode.Index, Intuit.Tax.Engine.Audit.AuditIntf.ReviewMarkStrings[fieldReviewMark][Convert.ToInt32(isFRENCH)]).ReviewMark = (ProFileTL.Field.FieldFlags)fieldReviewMark;
             }
         }
 

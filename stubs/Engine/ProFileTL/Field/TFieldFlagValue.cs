@@ -18,10 +18,12 @@ namespace ProFileTL.Field
         public static implicit operator TFieldFlagValue(int f) => new TFieldFlagValue((FieldFlags)f);
         public static explicit operator uint(TFieldFlagValue f) => (uint)f.value;
         public static explicit operator SFs(TFieldFlagValue f) => (SFs)f.value;
+        public static explicit operator Intuit.Tax.Engine.Group.TSingleFlags(TFieldFlagValue f) => (Intuit.Tax.Engine.Group.TSingleFlags)f.value;
 
         public static TFieldFlagValue operator |(TFieldFlagValue a, TFieldFlagValue b) => a.value | b.value;
 
         public bool HasFlag(FieldFlags flags) => (value & flags) == flags;
+        public bool Has(FieldFlags flags) => HasFlag(flags);
 
         /// <summary>True when any of the given flags is set.</summary>
         public bool True(FieldFlags flags) => (value & flags) != 0;

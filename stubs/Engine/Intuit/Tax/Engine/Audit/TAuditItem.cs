@@ -1,6 +1,7 @@
 // Stand-in for the host tax engine: Intuit.Tax.Engine.Audit.TAuditItem, one audit message a calculation raised on a
 // return (its id, the field or form it points at, and the values shown in it).
 using ProFileTL;
+using ProFileTL.Field;
 using ProFileTL.Group;
 
 namespace Intuit.Tax.Engine.Audit
@@ -19,5 +20,7 @@ namespace Intuit.Tax.Engine.Audit
         public int CopyNo { get; set; }
         public decimal[] Values { get; set; }
         public object[] Args { get; set; }
+        /// <summary>The review mark of the field the audit is about.</summary>
+        public FieldFlags ReviewMark { get; set; }
     }
 }

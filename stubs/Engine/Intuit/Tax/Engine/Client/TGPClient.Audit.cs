@@ -34,8 +34,13 @@ namespace Intuit.Tax.Engine.Client
 
         public void AddAudit2(int auditID, ISingleGroup group) => AddAudit2(auditID, group, OFDType.ofdReal, -1);
 
-        public void AddAudit2(int auditID, ISingleGroup group, OFDType fieldType, int index, params object[] args) =>
-            Audits.Add(new TAuditItem { AuditID = auditID, Group = group, FieldType = fieldType, Index = index, Args = args });
+        /// <summary>Raises the audit on the field and returns it (callers may mark it reviewed).</summary>
+        public TAuditItem AddAudit2(int auditID, ISingleGroup group, OFDType fieldType, int index, params object[] args)
+        {
+            var audit = new TAuditItem { AuditID = auditID, Group = group, FieldType = fieldType, Index = index, Args = args };
+            Audits.Add(audit);
+            return audit;
+        }
 
         public void AddAuditForm(int auditID, int formID, int copyNo) =>
             Audits.Add(new TAuditItem { AuditID = auditID, FormID = formID, CopyNo = copyNo });

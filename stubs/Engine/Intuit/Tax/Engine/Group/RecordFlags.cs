@@ -40,6 +40,22 @@ namespace Intuit.Tax.Engine.Group
         public const FieldFlags GF_LOADED = FieldFlags.Changed;
     }
 
+    /// <summary>The access bits of a tax-plan field: active (carried from the return) and the calculation bits.</summary>
+    public static class T1Flags
+    {
+        public const FieldFlags AccessCF2 = FieldFlags.bfActive;
+        public const FieldFlags ReadOnly = FieldFlags.bfActive;
+        public const FieldFlags TableElement = FieldFlags.bfCalc;
+    }
+
+    /// <summary>The bits of a row's first field as a single group's flags (an owner row's share entered by hand).</summary>
+    [System.Flags]
+    public enum TSingleFlags
+    {
+        None = 0,
+        Modified = 1,
+    }
+
     public enum eRecordFlag : uint
     {
         bNON_ZERO = 1,
