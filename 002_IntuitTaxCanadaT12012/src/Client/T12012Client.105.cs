@@ -213,7 +213,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     }
                 }
                 // The blank row is added after the loop, so it is not counted in this pass.
-                T1Client.TP1ForestProd.AddBlankLine(0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10);
+                T1Client.TP1ForestProd.AddBlankLine(new int[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, new int[0], new int[0]);
                 T1Client.TP1ScheduleE[30] = line125;
                 T1Client.TP1ScheduleE[31] = 85;
                 T1Client.TP1ScheduleE[32] = MathUtil.CDollar(T1Client.TP1ScheduleE[30] * (T1Client.TP1ScheduleE[31] / 100));

@@ -217,7 +217,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				SingleBus = T1Client.T777Auto[I];
 				if (SingleBus[61] < 0)
 				{
-					T1Client.AddAudit(T12012Main.adAutoExpenseNegative, I);
+					T1Client.AddAudit(T12012Main.adAutoExpenseNegative, I, 0);
 				}
 
 				// T777Auto and T777AutoCCA are paired by copy number.

@@ -190,7 +190,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			return result;
 		}
 
-		public static decimal SumRL16Box(T12012Client T1Client, int[] Box)
+		public static decimal SumRL16Box(T12012Client T1Client, params int[] Box)
 		{
 			return SumRL16Box(T1Client, Box, "");
 		}

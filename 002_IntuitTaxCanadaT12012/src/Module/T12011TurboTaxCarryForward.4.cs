@@ -831,7 +831,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                     curRet.AB428.SetR(163, MathUtil.CFindPos(Convert.ToDecimal(_adapter.GetFieldValue(retType, "AB428", "AB428_ROY"))
                         - MathUtil.CSafeDivide(Convert.ToDecimal(_adapter.GetFieldValue(retType, "AB428", "AB428_POL3")), 0.10m)));
                     curRet.ABS11.SetR(10, Convert.ToDecimal(_adapter.GetFieldValue(retType, "ABS11", "ABS11_19")));
-                    curRet.ABS11.AppendMemo(global::System.Convert.ToByte(0), 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
+                    curRet.ABS11.AppendMemo(0, 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
                     break;
                 case T1Province.BC:
                     curRet.BC479[40] = MathUtil.CFindPos(Convert.ToDecimal(_adapter.GetFieldValue(retType, "BC479", "BC479_564"))
@@ -841,7 +841,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                     if (Convert.ToDecimal(_adapter.GetFieldValue(retType, "BCS11", "BCS11_19")) > 0)
                     {
                         curRet.BCS11.SetR(10, Convert.ToDecimal(_adapter.GetFieldValue(retType, "BCS11", "BCS11_19")));
-                        curRet.BCS11.AppendMemo(global::System.Convert.ToByte(0), 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
+                        curRet.BCS11.AppendMemo(0, 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
                     }
                     break;
                 case T1Province.MB:
@@ -881,7 +881,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                     if (Convert.ToDecimal(_adapter.GetFieldValue(retType, "MBS11", "MBS11_21")) > 0)
                     {
                         curRet.MBS11.SetR(10, Convert.ToDecimal(_adapter.GetFieldValue(retType, "MBS11", "MBS11_21")));
-                        curRet.MBS11.AppendMemo(global::System.Convert.ToByte(0), 10, curRet.ResourceStrings[T12012Main.mstPleaseVerifyTuitionCarryforward], false);
+                        curRet.MBS11.AppendMemo(0, 10, curRet.ResourceStrings[T12012Main.mstPleaseVerifyTuitionCarryforward], false);
                     }
                     curRet.T12561.SetR(8, Convert.ToDecimal(_adapter.GetFieldValue(retType, "T12561", "T12561_9")));
                     curRet.T4164.SetR(20, Convert.ToDecimal(_adapter.GetFieldValue(retType, "T4164", "T4164_15")));
@@ -893,7 +893,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                     if (Convert.ToDecimal(_adapter.GetFieldValue(retType, "NBS11", "NBS11_21")) > 0)
                     {
                         curRet.NBS11.SetR(10, Convert.ToDecimal(_adapter.GetFieldValue(retType, "NBS11", "NBS11_21")));
-                        curRet.NBS11.AppendMemo(global::System.Convert.ToByte(0), 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
+                        curRet.NBS11.AppendMemo(0, 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
                     }
                     break;
                 case T1Province.NF:
@@ -902,7 +902,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                     if (Convert.ToDecimal(_adapter.GetFieldValue(retType, "NFS11", "NFS11_19")) > 0)
                     {
                         curRet.NFS11.SetR(10, Convert.ToDecimal(_adapter.GetFieldValue(retType, "NFS11", "NFS11_19")));
-                        curRet.NFS11.AppendMemo(global::System.Convert.ToByte(0), 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
+                        curRet.NFS11.AppendMemo(0, 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
                     }
                     break;
                 case T1Province.NS:
@@ -911,28 +911,28 @@ namespace Intuit.Tax.Canada.T12012.Module
                     if (Convert.ToDecimal(_adapter.GetFieldValue(retType, "NSS11", "NSS11_19")) > 0)
                     {
                         curRet.NSS11.SetR(10, Convert.ToDecimal(_adapter.GetFieldValue(retType, "NSS11", "NSS11_19")));
-                        curRet.NSS11.AppendMemo(global::System.Convert.ToByte(0), 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
+                        curRet.NSS11.AppendMemo(0, 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
                     }
                     break;
                 case T1Province.ON:
                     if (Convert.ToDecimal(_adapter.GetFieldValue(retType, "ONS11", "ONS11_19")) > 0)
                     {
                         curRet.ONS11.SetR(10, Convert.ToDecimal(_adapter.GetFieldValue(retType, "ONS11", "ONS11_19")));
-                        curRet.ONS11.AppendMemo(global::System.Convert.ToByte(0), 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
+                        curRet.ONS11.AppendMemo(0, 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
                     }
                     break;
                 case T1Province.PE:
                     if (Convert.ToDecimal(_adapter.GetFieldValue(retType, "PES11", "PES11_19")) > 0)
                     {
                         curRet.PES11.SetR(10, Convert.ToDecimal(_adapter.GetFieldValue(retType, "PES11", "PES11_19")));
-                        curRet.PES11.AppendMemo(global::System.Convert.ToByte(0), 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
+                        curRet.PES11.AppendMemo(0, 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
                     }
                     // Row 168 is ETC minus POLTC through FindPos. A verification memo is added
                     // whenever the result is nonzero.
                     curRet.PE428.R[168] = MathUtil.FindPos(Convert.ToDecimal(_adapter.GetFieldValue(retType, "PE428", "PE428_ETC")) -
                         Convert.ToDecimal(_adapter.GetFieldValue(retType, "PE428", "PE428_POLTC")));
                     if(curRet.PE428.R[168] != 0)
-                        curRet.PE428.AppendMemo(global::System.Convert.ToByte(0), 168, curRet.ResourceStrings[T12012Main.mstPleaseVerifyFromNoticeOfAssessment], false);
+                        curRet.PE428.AppendMemo(0, 168, curRet.ResourceStrings[T12012Main.mstPleaseVerifyFromNoticeOfAssessment], false);
                     break;
                 case T1Province.NT:
                     // The difference is stored without CFindPos, so it can be negative.
@@ -941,14 +941,14 @@ namespace Intuit.Tax.Canada.T12012.Module
                     if (Convert.ToDecimal(_adapter.GetFieldValue(retType, "NTS11", "NTS11_19")) > 0)
                     {
                         curRet.NTS11.SetR(10, Convert.ToDecimal(_adapter.GetFieldValue(retType, "NTS11", "NTS11_19")));
-                        curRet.NTS11.AppendMemo(global::System.Convert.ToByte(0), 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
+                        curRet.NTS11.AppendMemo(0, 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
                     }
                     break;
                 case T1Province.NU:
                     if (Convert.ToDecimal(_adapter.GetFieldValue(retType, "NUS11", "NUS11_19")) > 0)
                     {
                         curRet.NUS11.SetR(10, Convert.ToDecimal(_adapter.GetFieldValue(retType, "NUS11", "NUS11_19")));
-                        curRet.NUS11.AppendMemo(global::System.Convert.ToByte(0), 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
+                        curRet.NUS11.AppendMemo(0, 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
                     }
                     break;
                 case T1Province.SK:
@@ -968,14 +968,14 @@ namespace Intuit.Tax.Canada.T12012.Module
                     if (Convert.ToDecimal(_adapter.GetFieldValue(retType, "SKS11", "SKS11_19")) > 0)
                     {
                         curRet.SKS11.SetR(10, Convert.ToDecimal(_adapter.GetFieldValue(retType, "SKS11", "SKS11_19")));
-                        curRet.SKS11.AppendMemo(global::System.Convert.ToByte(0), 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
+                        curRet.SKS11.AppendMemo(0, 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
                     }
                     break;
                 case T1Province.YT:
                     if (Convert.ToDecimal(_adapter.GetFieldValue(retType, "YTS11", "YTS11_19")) > 0)
                     {
                         curRet.YTS11.SetR(10, Convert.ToDecimal(_adapter.GetFieldValue(retType, "YTS11", "YTS11_19")));
-                        curRet.YTS11.AppendMemo(global::System.Convert.ToByte(0), 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
+                        curRet.YTS11.AppendMemo(0, 10, curRet.ResourceStrings[T12012Main.mstTaxPrepTuitionandEducation], false);
                     }
                     // All four SBITC amounts are subtracted from INVTAXCR_TOT before CFindPos is
                     // applied. For example, 1000 − (100 + 50 + 50 + 0) = 800.

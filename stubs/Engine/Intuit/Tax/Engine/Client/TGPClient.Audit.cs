@@ -35,7 +35,7 @@ namespace Intuit.Tax.Engine.Client
         public void AddAudit2(int auditID, ISingleGroup group) => AddAudit2(auditID, group, OFDType.ofdReal, -1);
 
         /// <summary>Raises the audit on the field and returns it (callers may mark it reviewed).</summary>
-        public TAuditItem AddAudit2(int auditID, ISingleGroup group, OFDType fieldType, int index, params object[] args)
+        public TAuditItem AddAudit2(int auditID, ISingleGroup group, OFDType fieldType, int index = -1, params object[] args)
         {
             var audit = new TAuditItem { AuditID = auditID, Group = group, FieldType = fieldType, Index = index, Args = args };
             Audits.Add(audit);
@@ -66,7 +66,7 @@ namespace Intuit.Tax.Engine.Client
         public int UsedFormCount(int formID) => ExplorerSelectionList.Count(r => r.FieldRef.FormID == formID);
 
         /// <summary>The used rows of the tables, over all their copies.</summary>
-        public int UsedSlipCount(int formID, TMultiExpanding[] tables)
+        public int UsedSlipCount(int formID, params TMultiExpanding[] tables)
         {
             int count = 0;
             foreach (TMultiExpanding table in tables)

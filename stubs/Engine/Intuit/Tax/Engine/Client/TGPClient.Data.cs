@@ -77,7 +77,7 @@ namespace Intuit.Tax.Engine.Client
 
         /// <summary>Adds a copy to each form of the combination; returns the new copy's number (-1 when the return
         /// has no such combination).</summary>
-        public short AddCombination(short combinationID, FieldFlags flags) => (short)(CombinationForm(combinationID)?.AddCombination(flags) ?? -1);
+        public short AddCombination(short combinationID, FieldFlags flags = FieldFlags.None) => (short)(CombinationForm(combinationID)?.AddCombination(flags) ?? -1);
 
         /// <summary>The flags of the changes made to a copy of the combination (copy -1: to any copy).</summary>
         public FieldFlags CombinationChanges(short combinationID, int copyNo)

@@ -112,7 +112,7 @@ namespace Intuit.Tax.Engine.Group
         }
 
         /// <summary>True when no row holds anything.</summary>
-        public override bool IsEmptyDefault(bool withLinks) => rows.All(r => r.IsEmptyDefault(withLinks));
+        public override bool IsEmptyDefault(bool withLinks = false) => rows.All(r => r.IsEmptyDefault(withLinks));
 
         public override void Clear()
         {
@@ -178,7 +178,7 @@ namespace Intuit.Tax.Engine.Group
         public int UsedSlipCount => rows.Count(r => !r.IsEmpty());
 
         /// <summary>Rows with a non-zero amount in one of the given fields.</summary>
-        public int UsedSlipEntriesCount(int[] indexes) => rows.Count(r => indexes.Any(i => r.R[i] != 0m));
+        public int UsedSlipEntriesCount(params int[] indexes) => rows.Count(r => indexes.Any(i => r.R[i] != 0m));
 
         public IEnumerator<TExpandingGroupRow> GetEnumerator() => rows.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

@@ -75,7 +75,7 @@ namespace Intuit.Tax.Engine.Group
             return copyNo;
         }
 
-        public void InsertCombination(int copyNo, FieldFlags flags, bool copyData)
+        public void InsertCombination(int copyNo, FieldFlags flags = FieldFlags.None, bool copyData = false)
         {
             foreach (var form in Combination)
             {

@@ -74,7 +74,7 @@ namespace Intuit.Tax.Engine.Group
 
         public abstract void Clear();
 
-        public virtual bool IsEmptyDefault(bool withLinks) => false;
+        public virtual bool IsEmptyDefault(bool withLinks = false) => false;
 
         public bool IsEmpty() => IsEmptyDefault(false);
 

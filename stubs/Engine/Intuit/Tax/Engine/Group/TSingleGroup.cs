@@ -202,7 +202,7 @@ namespace Intuit.Tax.Engine.Group
         public decimal NCFindMin(params int[] indexes) => indexes.Min(i => R[i]);
 
         /// <summary>True when every field holds its default (empty) value, and, when asked, the group has no links.</summary>
-        public override bool IsEmptyDefault(bool withLinks) => IsEmptyExcludes(null, null, null) && (!withLinks || LinkCount == 0);
+        public override bool IsEmptyDefault(bool withLinks = false) => IsEmptyExcludes(null, null, null) && (!withLinks || LinkCount == 0);
 
         /// <summary>True when the given amounts, strings and bytes are all empty.</summary>
         public bool IsEmptyIncludes(int[] reals, int[] strings = null, int[] bytes = null)

@@ -5,6 +5,6 @@ namespace Intuit.Tax.ProfileSupport.Province
     public static class T1ProvinceExtensions
     {
         /// <summary>True when the stored province byte is that province.</summary>
-        public static bool isProvince(byte provinceByte, T1Province province) => provinceByte == (byte)province;
+        public static bool isProvince(this byte provinceByte, T1Province province) => provinceByte == (byte)province;
     }
 }

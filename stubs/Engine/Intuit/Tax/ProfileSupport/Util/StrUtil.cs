@@ -67,6 +67,11 @@ namespace Intuit.Tax.ProfileSupport.Util
         public static string FormatConstant(decimal value, bool percent = false) =>
             value.ToString("#,##0.##", CultureInfo.CurrentCulture) + (percent ? "%" : string.Empty);
 
+        /// <summary>The same, with the four further display options the callers have (every caller leaves them off,
+        /// and the plain form set shows none of them).</summary>
+        public static string FormatConstant(decimal value, bool percent, bool option2, bool option3, bool option4, bool option5) =>
+            FormatConstant(value, percent);
+
         /// <summary>"Last, First" from the two parts; blank parts give the no-name text.</summary>
         public static string MakeName(string lastName, string firstName, string middle, string noName)
         {

@@ -54,6 +54,9 @@ namespace Intuit.Tax.Canada.T1.Util
 
         // ---- Links between a row and the groups it feeds ---------------------------------------
 
+        /// <summary>The same for a source held as a primitive group (it is a single group).</summary>
+        public static TSingleGroup CreateLink(TPrimativeGroup source, TExpandingGroup table) => CreateLink((TSingleGroup)source, table);
+
         /// <summary>The row of the table linked to the source, made and linked when there is none.</summary>
         public static TSingleGroup CreateLink(TSingleGroup source, TExpandingGroup table)
         {
@@ -191,7 +194,7 @@ namespace Intuit.Tax.Canada.T1.Util
         }
 
         /// <summary>Makes the second table the same length as the first and copies the listed fields with their flags.</summary>
-        public static void Copy2ExpandingGroupsAndFlags(TExpandingGroup source, TExpandingGroup dest, int[] reals, int[] strings, int[] bytes)
+        public static void Copy2ExpandingGroupsAndFlags(TExpandingGroup source, TExpandingGroup dest, int[] reals, int[] strings, int[] bytes = null)
         {
             dest.GroupCount = source.GroupCount;
             for (int i = 0; i < source.GroupCount; i++)
@@ -345,7 +348,7 @@ namespace Intuit.Tax.Canada.T1.Util
         public static string PadZeroes(string text, int width) => (text ?? string.Empty).Trim().PadLeft(width, '0');
 
         /// <summary>One address line from its parts, blanks left out.</summary>
-        public static string CreateAddress(string street, string unit, string city, string province, string postalCode, string country)
+        public static string CreateAddress(this string street, string unit, string city, string province, string postalCode, string country)
         {
             string Join(string sep, params string[] parts) => string.Join(sep, parts.Where(p => !string.IsNullOrWhiteSpace(p)).Select(p => p.Trim()));
             return Join(", ", Join(" ", street, unit), city, Join(" ", province, postalCode), country);
@@ -432,7 +435,7 @@ namespace Intuit.Tax.Canada.T1.Util
         {
             foreach (int i in reals) dest.R[i] = source.R[i];
             foreach (int i in strings) dest.S[i] = source.S[i];
-            foreach (int i in bytes) dest.B[i] = source.B[i];
+            foreach (int i in bytes ?? new int[0]) dest.B[i] = source.B[i];
         }
 
         private static void CopyAll(ISingleGroup dest, ISingleGroup source) =>
