@@ -18,7 +18,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			EducationAmountMaximumTransfer = 5000.0m;
             // A textbook rate of zero gives no provincial textbook amount. Only NU and YT set
             // non-zero textbook rates.
-            BCAmounts = new Intuit.Ca.Tax.Common.TProvincialAmounts()
+            BCAmounts = new TProvincialAmounts()
             {
                 EducationPartTimeRate = 60.0m,
                 EducationFullTimeRate = 200.0m,
@@ -26,21 +26,21 @@ namespace Intuit.Tax.Canada.T12012.Client
                 TextBookFullTimeRate = 0.0m
             };
             // AB keeps the same 30% ratio at a higher base: 198 is 0.3 × 660.
-            ABAmounts = new Intuit.Ca.Tax.Common.TProvincialAmounts()
+            ABAmounts = new TProvincialAmounts()
             {
                 EducationPartTimeRate = 198.0m,
                 EducationFullTimeRate = 660.0m,
                 TextBookPartTimeRate = 0.0m,
                 TextBookFullTimeRate = 0.0m
             };
-            SKAmounts = new Intuit.Ca.Tax.Common.TProvincialAmounts()
+            SKAmounts = new TProvincialAmounts()
             {
                 EducationPartTimeRate = 120.0m,
                 EducationFullTimeRate = 400.0m,
                 TextBookPartTimeRate = 0.0m,
                 TextBookFullTimeRate = 0.0m
             };
-            MBAmounts = new Intuit.Ca.Tax.Common.TProvincialAmounts()
+            MBAmounts = new TProvincialAmounts()
             {
                 EducationPartTimeRate = 120.0m,
                 EducationFullTimeRate = 400.0m,
@@ -48,14 +48,14 @@ namespace Intuit.Tax.Canada.T12012.Client
                 TextBookFullTimeRate = 0.0m
             };
             // ON also keeps the 30% ratio: 147 is 0.3 × 490.
-            ONAmounts = new Intuit.Ca.Tax.Common.TProvincialAmounts()
+            ONAmounts = new TProvincialAmounts()
             {
                 EducationPartTimeRate = 147.0m,
                 EducationFullTimeRate = 490.0m,
                 TextBookPartTimeRate = 0.0m,
                 TextBookFullTimeRate = 0.0m
             };
-            NBAmounts = new Intuit.Ca.Tax.Common.TProvincialAmounts()
+            NBAmounts = new TProvincialAmounts()
             {
                 EducationPartTimeRate = 120.0m,
                 EducationFullTimeRate = 400.0m,
@@ -63,28 +63,28 @@ namespace Intuit.Tax.Canada.T12012.Client
                 TextBookFullTimeRate = 0.0m
             };
             // NS, NF and BC use half the federal education rates, 60 and 200.
-            NSAmounts = new Intuit.Ca.Tax.Common.TProvincialAmounts()
+            NSAmounts = new TProvincialAmounts()
             {
                 EducationPartTimeRate = 60.0m,
                 EducationFullTimeRate = 200.0m,
                 TextBookPartTimeRate = 0.0m,
                 TextBookFullTimeRate = 0.0m
             };
-            PEAmounts = new Intuit.Ca.Tax.Common.TProvincialAmounts()
+            PEAmounts = new TProvincialAmounts()
             {
                 EducationPartTimeRate = 120.0m,
                 EducationFullTimeRate = 400.0m,
                 TextBookPartTimeRate = 0.0m,
                 TextBookFullTimeRate = 0.0m
             };
-            NFAmounts = new Intuit.Ca.Tax.Common.TProvincialAmounts()
+            NFAmounts = new TProvincialAmounts()
             {
                 EducationPartTimeRate = 60.0m,
                 EducationFullTimeRate = 200.0m,
                 TextBookPartTimeRate = 0.0m,
                 TextBookFullTimeRate = 0.0m
             };
-            NTAmounts = new Intuit.Ca.Tax.Common.TProvincialAmounts()
+            NTAmounts = new TProvincialAmounts()
             {
                 EducationPartTimeRate = 120.0m,
                 EducationFullTimeRate = 400.0m,
@@ -93,14 +93,14 @@ namespace Intuit.Tax.Canada.T12012.Client
             };
             // NU and YT copy all four federal figures, so their textbook rates must change
             // whenever the federal textbook amounts do.
-            NUAmounts = new Intuit.Ca.Tax.Common.TProvincialAmounts()
+            NUAmounts = new TProvincialAmounts()
             {
                 EducationPartTimeRate = 120.0m,
                 EducationFullTimeRate = 400.0m,
                 TextBookPartTimeRate = 20.0m,
                 TextBookFullTimeRate = 65.0m
             };
-            YTAmounts = new Intuit.Ca.Tax.Common.TProvincialAmounts()
+            YTAmounts = new TProvincialAmounts()
             {
                 EducationPartTimeRate = 120.0m,
                 EducationFullTimeRate = 400.0m,

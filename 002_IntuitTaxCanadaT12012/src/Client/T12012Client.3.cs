@@ -61,7 +61,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             // only the software fields filled in.
             if (client.T1Info.B[33] == 1)
             {
-                T1Client.AddError(1130, errors);
+                AddError(1130, errors);
                 return rec;
             }
 

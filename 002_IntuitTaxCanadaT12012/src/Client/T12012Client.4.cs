@@ -67,7 +67,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         /// fixed width in this exact order, so changing a width, adding a field or reordering steps
         /// shifts every later field.
         /// </summary>
-        private static string FormatEDIForBarcode(T12012Client client, EFILE.IT1ReturnRecord2 returnRecord)
+        private static string FormatEDIForBarcode(T12012Client client, IT1ReturnRecord2 returnRecord)
         {
             var TP1 = "";
 
@@ -174,7 +174,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         /// character. Nothing is produced when three or more statements remain after leaving out
         /// farming ones.
         /// </summary>
-        private static string FormatEDIForSFDBarcode(T12012Client client, EFILE.IT1ReturnRecord returnRecord)
+        private static string FormatEDIForSFDBarcode(T12012Client client, IT1ReturnRecord returnRecord)
         {
             var TP1 = "";
             var T1164Count = 0;
@@ -330,7 +330,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             return paddedString;
         }
 
-        private static string GetVendorCertificationCode(IGPClient client, EFILE.IT1ReturnRecord returnRecord)
+        private static string GetVendorCertificationCode(IGPClient client, IT1ReturnRecord returnRecord)
         {
             var developerCode = GetProductDeveloperCode(client, returnRecord);
             var extensionCode = string.IsNullOrEmpty(returnRecord.SoftwareCodeExtension) ? "F" : returnRecord.SoftwareCodeExtension;
@@ -339,7 +339,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             return "0" + developerCode.ToString().PadLeft(2, '0') + extensionCode;
         }
 
-        private static short GetProductDeveloperCode(IGPClient client, EFILE.IT1ReturnRecord returnRecord)
+        private static short GetProductDeveloperCode(IGPClient client, IT1ReturnRecord returnRecord)
         {
 
             if (returnRecord.DeveloperCode != 0)
@@ -403,7 +403,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
             if (!String.IsNullOrEmpty(aCurrency) && exchangeRate.Find(aCurrency, ref X))
             {
-                retval = exchangeRate[X].ExchangeRate;
+                retval = (decimal)exchangeRate[X].ExchangeRate;
             }
             else
             {

@@ -466,9 +466,9 @@ namespace Intuit.Tax.Canada.T12012.Client
             retVal.Values(OnePayLicense.OpFieldValueBase + 2).AsString = T1Info.PeekS(T1InfoTaxClientLastName);
             retVal.Values(OnePayLicense.OpFieldValueBase + 3).AsString = "T12012";
             retVal.Values(OnePayLicense.OpFieldTypeBase).AsInteger = 2;
-            retVal.Values(OnePayLicense.OpFieldTypeBase + 1).AsInteger = (long)ProFileTL.Variant.VarType.vtString;
-            retVal.Values(OnePayLicense.OpFieldTypeBase + 2).AsInteger = (long)ProFileTL.Variant.VarType.vtString;
-            retVal.Values(OnePayLicense.OpFieldTypeBase + 3).AsInteger = (long)ProFileTL.Variant.VarType.vtCardinal;
+            retVal.Values(OnePayLicense.OpFieldTypeBase + 1).AsInteger = (int)ProFileTL.Variant.VarType.vtString;
+            retVal.Values(OnePayLicense.OpFieldTypeBase + 2).AsInteger = (int)ProFileTL.Variant.VarType.vtString;
+            retVal.Values(OnePayLicense.OpFieldTypeBase + 3).AsInteger = (int)ProFileTL.Variant.VarType.vtCardinal;
             retVal.Values(OnePayLicense.OpFieldLengthBase + 1).AsInteger = 30;
             retVal.Values(OnePayLicense.OpFieldLengthBase + 2).AsInteger = 30;
             return retVal;

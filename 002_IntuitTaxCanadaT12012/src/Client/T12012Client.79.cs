@@ -260,7 +260,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 {
                     // The item is stored as a long, so the enum is widened on write and cast back
                     // on read.
-                    ClientInfoItem(119).AsInteger = (long)value;
+                    ClientInfoItem(119).AsInteger = (int)value;
 
                     // Marking the file as modified. Client Header is being used to hold the returns file status and is not being
                     // marked modified. GetRet.AddFileProcStatus() method calls this method

@@ -217,7 +217,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             GuessAdjustElectionDateFromElectionMonth();
             if (T2204.R[37] > 0)
             {
-                ushort iElectionYear = Intuit.Tax.ProfileSupport.Util.MathUtil.FindYear(T2204.R[37]);
+                ushort iElectionYear = (ushort)Intuit.Tax.ProfileSupport.Util.MathUtil.FindYear(T2204.R[37]);
                 if (iElectionYear > TaxYearConstants.CurrentYearTaxConstants.TaxYear)
                     return 0;
                 else if (iElectionYear < TaxYearConstants.CurrentYearTaxConstants.TaxYear)

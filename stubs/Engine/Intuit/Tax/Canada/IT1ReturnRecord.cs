@@ -1,4 +1,4 @@
-// Stand-in for the host tax engine: Intuit.Tax.Canada.IT1ReturnRecord, the T1 return record of an e-file; only the members the
+// Stand-in for the host tax engine: Intuit.Tax.Canada.IT1ReturnRecord (and IT1ReturnRecord2), the T1 return record of an e-file; only the members the
 // modules call.
 using System.Collections.Generic;
 using Intuit.Tax.ProfileSupport.Misc;
@@ -46,5 +46,13 @@ namespace Intuit.Tax.Canada
         string TaxingProvinceAsString { get; }
         decimal UniversalChildCareBenefit { get; }
         decimal UniversalChildCareBenefitRepayment { get; }
+    }
+}
+
+namespace Intuit.Tax.Canada
+{
+    /// <summary>The T1 return record as the 2012 e-file (and its bar code) reads it.</summary>
+    public interface IT1ReturnRecord2 : IT1ReturnRecord
+    {
     }
 }

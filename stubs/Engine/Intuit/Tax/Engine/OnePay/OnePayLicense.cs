@@ -7,6 +7,14 @@ namespace Intuit.Tax.Engine.OnePay
 {
     public static class OnePayLicense
     {
+        /// <summary>The texts of the locked-fields prompt (StructStrings ids).</summary>
+        public static class OnePayStrings
+        {
+            public const Util.StructString Prompt = Util.StructString.csOnePayPrompt;
+            public const Util.StructString ConfirmAddingFields = Util.StructString.csOnePayConfirmAddingFields;
+            public const Util.StructString ConfirmFieldsAdded = Util.StructString.csOnePayConfirmFieldsAdded;
+        }
+
         /// <summary>The ranges of the locked-field array: names, values, types and lengths, one slot per field.</summary>
         public const int OpFieldNameBase = 0;
         public const int OpFieldValueBase = 16;

@@ -7,5 +7,8 @@ namespace Intuit.Tax.Engine.Util
         csTax20011SIN,
         csFirstName,
         csLastName,
+        csOnePayPrompt,
+        csOnePayConfirmAddingFields,
+        csOnePayConfirmFieldsAdded,
     }
 }

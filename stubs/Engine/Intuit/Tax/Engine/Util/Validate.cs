@@ -22,6 +22,18 @@ namespace Intuit.Tax.Engine.Util
             return sum % 10 == 0;
         }
 
+        /// <summary>A business number: nine digits passing the check digit, optionally followed by its program
+        /// account (two letters and four digits, e.g. RT0001).</summary>
+        public static bool ValidBusinessIdOptionalPart2(string businessId)
+        {
+            string id = (businessId ?? string.Empty).Replace(" ", string.Empty).Replace("-", string.Empty).ToUpperInvariant();
+            if (id.Length != 9 && id.Length != 15)
+                return false;
+            string part2 = id.Substring(9);
+            return ValidSIN(id.Substring(0, 9))
+                && (part2.Length == 0 || (part2.Take(2).All(c => c >= 'A' && c <= 'Z') && part2.Skip(2).All(char.IsDigit)));
+        }
+
         /// <summary>A Canadian postal code: A9A9A9, with or without the middle space.</summary>
         public static bool ValidPostalCode(string code) =>
             Regex.IsMatch((code ?? string.Empty).Trim().ToUpperInvariant(), @"^[ABCEGHJ-NPRSTVXY]\d[ABCEGHJ-NPR-TV-Z] ?\d[ABCEGHJ-NPR-TV-Z]\d$");

@@ -16,6 +16,9 @@ namespace Intuit.Tax.ProfileSupport.Misc
         /// <summary>The serial day number (fraction = time of day).</summary>
         public decimal Value { get; }
 
+        /// <summary>The serial day number of a date.</summary>
+        public static decimal DateTimeToDecimal(DateTime date) => new TDateTime(date).Value;
+
         public DateTime Date => Epoch.AddDays((double)Math.Floor(Value));
 
         public static TDateTime Today => new TDateTime(DateTime.Today);

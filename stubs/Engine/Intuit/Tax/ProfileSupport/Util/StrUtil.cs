@@ -14,6 +14,10 @@ namespace Intuit.Tax.ProfileSupport.Util
 
     public static partial class StrUtil
     {
+        /// <summary>The culture of a language id: Canadian French for the French id (3084), else Canadian English.</summary>
+        public static CultureInfo GetCulture(int languageID) =>
+            CultureInfo.GetCultureInfo(languageID == Intuit.Tax.Engine.Form.TGPFormSet.FrenchLanguageID ? "fr-CA" : "en-CA");
+
         /// <summary>Up to <paramref name="length"/> characters from the 0-based <paramref name="start"/>; out-of-range parts are dropped.</summary>
         public static string DelphiSubstring(string s, int start, int length)
         {
