@@ -163,7 +163,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 else
                 {
-                    T1Client.TP1ScheduleP.AndOrRF(41, ~3, 0);
+                    T1Client.TP1ScheduleP.AndOrRF(41, ~(ProFileTL.Field.FieldFlags)3, 0);
                     T1Client.TP1ScheduleP[42] = MathUtil.CFindPos(T1Client.TP1ScheduleP[40] - T1Client.TP1ScheduleP[41]);
                 }
             }

@@ -3,6 +3,7 @@ namespace Intuit.Tax.Canada.T12012.Client
     #region
 
     using Intuit.Tax.Canada.T1.Client;
+    using Intuit.Tax.Canada.T1.Util;
     using Intuit.Tax.Engine.Group;
     using Intuit.Tax.ProfileSupport.Util;
     using ProFileTL.Client;

@@ -564,7 +564,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             int CommaPos = ProfileCode.IndexOf(',');
             int tmpLen = ProfileCode.Length;
             string tmpChar = "";
-            IFieldDictionaryItem fdi = new Intuit.Tax.Engine.Field.FieldDictionaryItem((IFieldCode)null);
+            IFieldDictionaryItem fdi = new ProFileTL.Field.FieldDictionaryItem((IFieldCode)null);
 
 
             if (CommaPos >= 0)

@@ -512,7 +512,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 
 					// Fields 4 and 16 both get the percentage field 2 / field 3 × 100. For
 					// example, 12000 / 20000 gives 60.
-					StructUtil.Assign2Values(auto, 4, auto, 16, (MathUtil.ESafeDivide(auto[2], auto[3]) * 100));
+					StructUtil.Assign2Values(auto, 4, auto, 16, (decimal)(MathUtil.ESafeDivide(auto[2], auto[3]) * 100));
 					
 					auto[5] = Copy[72];
 					auto[6] = Copy[73];

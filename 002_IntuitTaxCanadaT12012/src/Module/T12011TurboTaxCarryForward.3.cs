@@ -106,11 +106,11 @@ namespace Intuit.Tax.Canada.T12012.Module
                         // Any other value sets it.
                         if (_adapter.GetFieldValue(retType, form, "T776_CHP") == 1)
                         { // manual entry
-                            dest.SetB((int)T776.E.ZeroWhenNetZero, false);
+                            dest.SetB((int)T776.E.ZeroWhenNetZero, 0);
                         }
                         else
                         {
-                            dest.SetB((int)T776.E.ZeroWhenNetZero, true);
+                            dest.SetB((int)T776.E.ZeroWhenNetZero, 1);
                         }
 
                         // now look for a parther for the same tax id number and different form index

@@ -196,7 +196,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                 {
                     if (!string.IsNullOrEmpty(_adapter.GetFieldText(retType, "T1", "T1_RESIDE")))
                     {
-                        t1Client.T1.SetB(6, T1TaxUtil.T1Post2001ProvinceToNumberWithFrench(_adapter.GetFieldText(retType, "T1", "T1_RESIDE")));
+                        t1Client.T1.SetB(6, (byte)T1TaxUtil.T1Post2001ProvinceToNumberWithFrench(_adapter.GetFieldText(retType, "T1", "T1_RESIDE")));
                         t1Client.T1Info.SetB(11, t1Client.T1.B[6]);
                     }
                     else
@@ -460,7 +460,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                 // memo only when it is positive too.
                 if (total > 0)
                 {
-                    t1Client.T1OtherIncome.SetR(0, total);
+                    t1Client.T1OtherIncome.SetR(0, (decimal)total);
                     if (other > 0)
                         t1Client.T1OtherIncome.AppendMemo(OFDType.Line, 0, string.Format(t1Client.GPFormSet.Strings[T12012Main.mstQuickTaxGSTCCAClaim], other), true);
                 }

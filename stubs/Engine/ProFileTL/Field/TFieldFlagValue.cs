@@ -17,6 +17,7 @@ namespace ProFileTL.Field
         public static implicit operator int(TFieldFlagValue f) => (int)f.value;
         public static implicit operator TFieldFlagValue(int f) => new TFieldFlagValue((FieldFlags)f);
         public static explicit operator uint(TFieldFlagValue f) => (uint)f.value;
+        public static explicit operator byte(TFieldFlagValue f) => (byte)f.value;
         public static explicit operator SFs(TFieldFlagValue f) => (SFs)f.value;
         public static explicit operator Intuit.Tax.Engine.Group.TSingleFlags(TFieldFlagValue f) => (Intuit.Tax.Engine.Group.TSingleFlags)f.value;
 

@@ -23,6 +23,8 @@ namespace ProFileTL.FormSet
         bool Get_GeneralOptionCheckBox(string key);
         int Get_GeneralOptionRadio(string key);
         ProFileTL.EFILE.IGPEFILEOptions EFILEOptions { get; }
+        /// <summary>True when the form set runs in the online engine (this host is the desktop one).</summary>
+        bool IsOnlineEngine { get; }
         IGPGlobalOptions GlobalOptions { get; }
         Intuit.Tax.Engine.Form.TDataStructure DataStructure { get; }
         IEnumerable<IFieldDictionaryItem> FieldDictionary { get; }

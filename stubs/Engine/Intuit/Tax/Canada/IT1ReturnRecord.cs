@@ -54,5 +54,8 @@ namespace Intuit.Tax.Canada
     /// <summary>The T1 return record as the 2012 e-file (and its bar code) reads it.</summary>
     public interface IT1ReturnRecord2 : IT1ReturnRecord
     {
+        TDateTime ProvinceOfResidenceEffectiveDate { get; }
+        byte HomeAddressSameAsMailingAddressIndicator { get; }
+        byte FirstNationsIndicator { get; }
     }
 }

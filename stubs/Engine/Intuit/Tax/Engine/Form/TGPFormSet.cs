@@ -42,6 +42,7 @@ namespace Intuit.Tax.Engine.Form
         public ISparseStrings ResourceStrings => Strings;
 
         public ProFileTL.EFILE.IGPEFILEOptions EFILEOptions { get; } = new TGPOptionList();
+        public virtual bool IsOnlineEngine => false;
         public IGPGlobalOptions GlobalOptions { get; } = new TGPGlobalOptions();
         public TDataStructure DataStructure { get; } = new TDataStructure();
 

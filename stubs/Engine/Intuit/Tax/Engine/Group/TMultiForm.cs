@@ -68,7 +68,7 @@ namespace Intuit.Tax.Engine.Group
             Client == null ? new[] { this } : Client.Groups.OfType<TMultiForm>().Where(f => f.CombinationID == CombinationID);
 
         /// <summary>Adds a copy to every form of the combination and returns its number.</summary>
-        public int AddCombination(FieldFlags flags)
+        public int AddCombination(FieldFlags flags = FieldFlags.None)
         {
             var copyNo = CopyCount;
             InsertCombination(copyNo, flags, false);

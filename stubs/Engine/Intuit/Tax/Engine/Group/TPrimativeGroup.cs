@@ -135,6 +135,16 @@ namespace Intuit.Tax.Engine.Group
             return sum;
         }
 
+        /// <summary>The same, over the linked rows of the table that pass the filter.</summary>
+        public decimal SumLinks(IPrimativeGroup table, int[] indexes, System.Func<TSingleGroup, bool> include)
+        {
+            decimal sum = 0m;
+            if (FLinks != null)
+                foreach (var g in FLinks)
+                    if (g is TSingleGroup row && (row.Owner == table || row == table) && include(row)) sum += row.NCSum(indexes);
+            return sum;
+        }
+
         /// <summary>Links that were read by id are joined again to the groups they name.</summary>
         public virtual void FixUpLinks()
         {

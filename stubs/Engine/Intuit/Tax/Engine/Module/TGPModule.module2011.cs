@@ -26,7 +26,6 @@ namespace Intuit.Tax.Engine.Module
         public ProFileTL.FileDirectory.IDirectory DirectoryOther { get; set; }
         public List<Intuit.Tax.Engine.Form.TAuditTab> AuditTabs { get; } = new List<Intuit.Tax.Engine.Form.TAuditTab>();
 
-        public virtual bool IsOnlineEngine => false;
         public virtual string CorrectFileID => string.Empty;
         public virtual string DefaultFileDirectory => GetDefaultFileDirectory();
         public virtual FeatureStatusFlags1 FeatureStatus1 => 0;

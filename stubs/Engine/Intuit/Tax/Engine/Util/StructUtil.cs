@@ -58,7 +58,7 @@ namespace Intuit.Tax.Engine.Util
             if (other != null) other.B[index] = value;
         }
 
-        public static void Spouse2Strings(ISingleGroup group, ISingleGroup other, int index, string value, FieldFlags flags)
+        public static void Spouse2Strings(ISingleGroup group, ISingleGroup other, int index, string value, FieldFlags flags = FieldFlags.None)
         {
             Assign2Strings(group, index, other, index, value, flags);
         }

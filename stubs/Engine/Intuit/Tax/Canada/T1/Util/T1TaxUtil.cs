@@ -130,7 +130,7 @@ namespace Intuit.Tax.Canada.T1.Util
             RemoveRows(dest, row => !LinkedInto(row, sources) && HasFlag(row, (FieldFlags)flag));
 
         /// <summary>Removes the rows of dest that no copy of the forms feeds.</summary>
-        public static void RemoveUnlinkedMultiForms(TMultiExpanding[] tableForms, TMultiSingle[] forms, TExpandingGroup dest) =>
+        public static void RemoveUnlinkedMultiForms(TMultiExpanding[] tableForms, TMultiForm[] forms, TExpandingGroup dest) =>
             RemoveRows(dest, row => !LinkedInto(row, tableForms.Concat<TPrimativeGroup>(forms)));
 
         /// <summary>
