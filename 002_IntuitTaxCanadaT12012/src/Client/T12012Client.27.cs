@@ -78,7 +78,7 @@ namespace Intuit.Tax.Canada.T12012.Client
       // Share the Date Section
       // *********************************
 
-      if (T1Spouse != null && (T1Spouse.T1164.CombinationChanges(ACopyNo) & CombinationChanges.FarmCoProprietorship) != 0)
+      if (T1Spouse != null && (T1Spouse.T1164.CombinationChanges(ACopyNo) & CombinationResult.FarmCoProprietorship) != 0)
       {
         // When the spouse's copy is flagged as a farm co-proprietorship, the spouse becomes the
         // primary side for this operation and the taxpayer becomes the secondary side. Every

@@ -133,7 +133,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 });
                 Client.SK428[120] = MathUtil.FindPos(Client.SK428[61] - Client.SK428[119]);
                 Client.SK428[171] = Client.SK428[120];
-                StructUtil.Assign2Values<decimal, decimal>(Client.SK428, 169, Client.SK428, 170, Client.SK428.NCSum(new int[2]
+                StructUtil.Assign2Values(Client.SK428, 169, Client.SK428, 170, Client.SK428.NCSum(new int[2]
                 {
                     67, 168
                 }));
@@ -193,7 +193,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 decimal num = CalcProvincialSpouseTransferAmounts(Client, Client.MB428NRTC, Client.MBS2, Client.MBS2A, Client.MBCredits, null, null, mBTaxCons.MBAmounts, ref nRTCLimit, T1Province.MB);
                 // The transfer is prorated by T1Calc[3] over DaysInYear and written to both
                 // MB428NRTC and MBS2[8]. For example, 1,000 × 183 / 365 = 501.37.
-                StructUtil.Assign2Values<decimal, decimal>(Client.MB428NRTC, TPF1YStringLengthMax, Client.MBS2, 8, num * Client.T1Calc[3] / (decimal)TaxConstants.DaysInYear);
+                StructUtil.Assign2Values(Client.MB428NRTC, TPF1YStringLengthMax, Client.MBS2, 8, num * Client.T1Calc[3] / (decimal)TaxConstants.DaysInYear);
                 CalcMBFamilyTaxBenefit(Client, T1Spouse);
                 FinishProvincialNRTC(Client, Client.MB428NRTC, Client.MBS11);
             }

@@ -84,14 +84,14 @@ namespace Intuit.Tax.Canada.T12012.Client
                     // Walks the link list from the end so that removing a link does not shift the
                     // entries still to be visited. Links to groups that are also being pasted are
                     // dropped before the data is replaced.
-                    for (int i = ((List<TPrimativeGroup>)PrimGroup.FLinks).Count - 1; i >= 0; i--)
+                    for (int i = PrimGroup.FLinks.Count - 1; i >= 0; i--)
                     {
-                        TPrimativeGroup Prim = ((List<TPrimativeGroup>)PrimGroup.FLinks)[i];
+                        TPrimativeGroup Prim = (TPrimativeGroup)PrimGroup.FLinks[i];
 
                         // remove link if it is in combination
                         if (TCopyFormWriter.IsInCombination(Prim, GroupCombination))
                         {
-                            PrimGroup.RemoveLink(((List<TPrimativeGroup>)PrimGroup.Links)[i]);
+                            PrimGroup.RemoveLink((TPrimativeGroup)PrimGroup.Links[i]);
                         }
                     }
                 }

@@ -8,5 +8,7 @@ namespace Intuit.Tax.Engine.Group
     {
         /// <summary>The copy differs from the other spouse's (its designation or taxable share was changed).</summary>
         public const FieldFlags DifferentDesignatedTaxable = FieldFlags.Changed;
+        /// <summary>The farm's co-ownership was changed on the other spouse's copy (2011 tests the same bit, 0x40).</summary>
+        public const FieldFlags FarmCoProprietorship = FieldFlags.Changed;
     }
 }
