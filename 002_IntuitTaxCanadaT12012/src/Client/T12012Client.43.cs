@@ -378,7 +378,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         {
             T12012Client Client = T1Client;
             Client.T1299[0] = TaxConstants.TaxYear;
-            IValueArray<string> s = Client.T1299.S;
+            string[] s = Client.T1299.S;
             int num = 0;
             string format = "{0} {1}";
             // The name is S[3] and S[4] joined by a space. The space is still there when either

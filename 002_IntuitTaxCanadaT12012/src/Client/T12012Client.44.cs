@@ -4,6 +4,7 @@ namespace Intuit.Tax.Canada.T12012.Client
    using Engine.Util;
    using ProfileSupport.Util;
    using ProfileSupport.Province;
+   using Canada.T1.Util;
    using T1.Client;
    using System.Collections.Generic;
    using Intuit.Tax.Canada.T12011.Client;

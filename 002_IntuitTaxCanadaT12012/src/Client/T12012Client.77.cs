@@ -22,6 +22,7 @@ using ProFileTL.File;
 using ProFileTL.Client;
 using ProFileTL.Group;
 using ProFileTL.Misc;
+using ProFileTL.Language;
 using MiscClasses = ProFileTL.Misc;
 using Variants = ProFileTL.Variant;
 

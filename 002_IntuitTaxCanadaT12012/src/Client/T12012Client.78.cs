@@ -5,6 +5,7 @@ using System.Xml.XPath;
 using ProFileTL;
 using ProFileTL.Client;
 using ProFileTL.Field;
+using ProFileTL.Audit;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Field;
@@ -146,7 +147,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         {
             // Unknown EDI error codes are ignored; no audit reference is added when the lookup
             // returns null.
-            IAuditRecord entry = GPFormSet.GetEDIError(aEdiError);
+            TAuditRecord entry = GPFormSet.GetEDIError(aEdiError);
             if (entry != null)
             {
                 TAuditRef reference = new TAuditRef();
