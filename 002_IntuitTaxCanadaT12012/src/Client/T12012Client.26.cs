@@ -1,3 +1,4 @@
+using Intuit.Tax.Canada.T12011.EFile;
 using System;
 using ProFileTL;
 using ProFileTL.Collection;

@@ -1,3 +1,4 @@
+using Intuit.Tax.Canada.T12011.EFile;
 using System;
 using Intuit.Tax.Engine.Collections;
 using Intuit.Tax.Engine.Group;

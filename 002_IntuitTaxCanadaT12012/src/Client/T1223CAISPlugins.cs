@@ -1,5 +1,6 @@
 #region Using Directives
 
+using Intuit.Tax.Canada.T12011.EFile;
 using System;
 using System.Collections.Generic;
 using ProFileTL;

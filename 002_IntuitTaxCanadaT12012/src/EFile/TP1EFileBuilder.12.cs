@@ -1,5 +1,6 @@
 #pragma warning disable
 
+using Intuit.Tax.Canada.T12011.EFile;
 using System.Xml.Linq;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.EFile;

@@ -1,3 +1,4 @@
+using Intuit.Tax.Canada.T12011.EFile;
 using Intuit.Tax.Canada.T12012.Client;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.EFile;

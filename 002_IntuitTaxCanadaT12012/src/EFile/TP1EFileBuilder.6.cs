@@ -1,3 +1,4 @@
+using Intuit.Tax.Canada.T12011.EFile;
 using ProFileTL.Module;
 using System;
 using System.Xml.Linq;

@@ -1,3 +1,4 @@
+using Intuit.Tax.Canada.T12011.EFile;
 using System.Xml.Linq;
 using Intuit.Tax.Canada.T12012.Client;
 using Intuit.Tax.Canada.T12012.EFile;
