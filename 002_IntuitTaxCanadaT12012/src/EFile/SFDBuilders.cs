@@ -1,3 +1,4 @@
+using Intuit.Tax.Canada.T12011.EFile;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +8,6 @@ using ProFileTL.EFILE;
 using ProFileTL.Field;
 using ProFileTL.Group;
 using Intuit.Tax.Canada.T12012.Client;
-using Intuit.Tax.Canada.T12011.EFile;
 using Intuit.Tax.Engine.Audit;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Collections;

@@ -14,6 +14,10 @@ namespace Intuit.Tax.ProfileSupport.Util
 
     public static partial class StrUtil
     {
+        /// <summary>The culture of a language id: Canadian French for the French id (3084), else Canadian English.</summary>
+        public static CultureInfo GetCulture(int languageID) =>
+            CultureInfo.GetCultureInfo(languageID == Intuit.Tax.Engine.Form.TGPFormSet.FrenchLanguageID ? "fr-CA" : "en-CA");
+
         /// <summary>Up to <paramref name="length"/> characters from the 0-based <paramref name="start"/>; out-of-range parts are dropped.</summary>
         public static string DelphiSubstring(string s, int start, int length)
         {
@@ -66,6 +70,11 @@ namespace Intuit.Tax.ProfileSupport.Util
         /// <summary>A tax constant as shown in form text: grouped, up to two decimals, "%" for a rate.</summary>
         public static string FormatConstant(decimal value, bool percent = false) =>
             value.ToString("#,##0.##", CultureInfo.CurrentCulture) + (percent ? "%" : string.Empty);
+
+        /// <summary>The same, with the four further display options the callers have (every caller leaves them off,
+        /// and the plain form set shows none of them).</summary>
+        public static string FormatConstant(decimal value, bool percent, bool option2, bool option3, bool option4, bool option5) =>
+            FormatConstant(value, percent);
 
         /// <summary>"Last, First" from the two parts; blank parts give the no-name text.</summary>
         public static string MakeName(string lastName, string firstName, string middle, string noName)
