@@ -1,3 +1,4 @@
+using Intuit.Tax.Canada.T12011.EFile;
 using System;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
