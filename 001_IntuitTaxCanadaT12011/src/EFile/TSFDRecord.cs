@@ -2074,7 +2074,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
         /// <param name="lineNumber"></param>
         /// <param name="amount"></param>
         /// <param name="commodity"></param>
-        public void AddFreeFormNumber(string lineNumber, decimal amount, bool commodity)
+        public void AddFreeFormNumber(string lineNumber, decimal amount, bool commodity = false)
         {
             // Amounts are floored before formatting, so fractions always round toward negative
             // infinity, not toward zero. For example, 12.9 becomes 12 and -12.4 becomes -13. Any

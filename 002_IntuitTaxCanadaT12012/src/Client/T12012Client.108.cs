@@ -495,7 +495,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				// spouse's T1032 group. Otherwise the client is the transferrer, and the recipient
 				// is null when there is no spouse.
 				if ( ( T1Spouse != null ) 
-					&& ( ( ((TPrimativeGroup)(T1Spouse.T1032)).Changes & 64 ) != 0 ) )
+					&& ( ( (int)((TPrimativeGroup)(T1Spouse.T1032)).Changes & 64 ) != 0 ) )
 				{
 					TheTransferrer = T1Spouse;
 					TheRecipient = T1Client;

@@ -10,7 +10,7 @@ namespace ProFileTL.Audit
     public enum AuditReferenceType
     {
         ecAudit,
-        ecEFILEError,
+        ecEFILEError, EFileError = ecEFILEError,
         ecEDIError,
     }
 
