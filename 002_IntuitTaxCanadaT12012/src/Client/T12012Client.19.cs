@@ -7,6 +7,7 @@ namespace Intuit.Tax.Canada.T12012.Client
     using Intuit.Tax.ProfileSupport.Util;
     using ProFileTL.Client;
     using ProFileTL.Group;
+    using ProFileTL.Field;
 
     /// <summary class="internal">
     /// 2012 T12012Client

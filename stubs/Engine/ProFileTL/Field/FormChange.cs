@@ -3,6 +3,6 @@ namespace ProFileTL.Field
 {
     public enum FormChange
     {
-        fcChanged = FieldFlags.Changed,
+        fcChanged = FieldFlags.Changed, SPCH = fcChanged,
     }
 }

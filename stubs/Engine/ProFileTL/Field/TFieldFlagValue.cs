@@ -25,6 +25,7 @@ namespace ProFileTL.Field
 
         public bool HasFlag(FieldFlags flags) => (value & flags) == flags;
         public bool Has(FieldFlags flags) => HasFlag(flags);
+        public bool Has(FormChange change) => HasFlag((FieldFlags)change);
 
         /// <summary>True when any of the given flags is set.</summary>
         public bool True(FieldFlags flags) => (value & flags) != 0;

@@ -18,11 +18,6 @@ namespace Intuit.Tax.Engine.Group
         public const FieldFlags C2042Personal = FieldFlags.Changed;
     }
 
-    public static class FormChange
-    {
-        public const FieldFlags SPCH = FieldFlags.Changed;
-    }
-
     public static class GroupInt
     {
         public static class TChanging
