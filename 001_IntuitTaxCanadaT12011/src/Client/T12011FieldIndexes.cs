@@ -56,8 +56,8 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class CapGainDecBlockEnum
     {
-        public const int LosIncLifetime = 0;
-        public const int UnusedLosIncLifetime = 1;
+        public const int LosIncLifetime = 1;
+        public const int UnusedLosIncLifetime = 2;
     }
     public static class CPPContributionType
     {
@@ -69,7 +69,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class EBool
     {
-        public const int True = 0;
+        public const int True = 1;
     }
     public static class FormInstance
     {
@@ -82,7 +82,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class Jurisdiction
     {
-        public const int jsManitoba = 0;
+        public const int jsManitoba = 2;
         public const int jsNewBrunswick = 1;
     }
     public static class OwnershipType
@@ -91,7 +91,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class MaritalStatusType
     {
-        public const int married = 0;
+        public const int married = 2;
     }
     public static class MemberClassType
     {
@@ -99,7 +99,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class NameChange
     {
-        public const int OtherChanges = 0;
+        public const int OtherChanges = 2;
         public const int VitalStatisticsChanged = 1;
     }
     public static class RL15Slip
@@ -262,7 +262,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TaxCopy
     {
-        public const int tcDetail = 0;
+        public const int tcDetail = 1;
         public const int tcDummy2 = 1;
         public const int tcSummary = 0;
     }
@@ -1448,21 +1448,21 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int TypeOfReturn = 4;
         public static class PageSingle
         {
-            public const int AdjCaregiveLine20400 = 0;
-            public const int ChildCare = 1;
-            public const int ChildCareDisability = 2;
-            public const int ContribSchoolPlan = 3;
-            public const int ContribUnemployFund = 4;
-            public const int DisabilityProvinceAmount = 5;
-            public const int EligibleSavingsFunds = 6;
-            public const int EligibleSavingsPensionPlan = 7;
-            public const int EmployeeHomeRelHelpAmount = 8;
-            public const int LabourAdjQCAmount = 9;
-            public const int MaintPaymentAllow = 10;
-            public const int NewBrunswickAdoption = 11;
-            public const int QuebecResident = 0;
-            public const int RepaymentSocSecurityRepayment = 12;
-            public const int RepaymentUCBenefits = 13;
+            public const int AdjCaregiveLine20400 = 51;
+            public const int ChildCare = 59;
+            public const int ChildCareDisability = 60;
+            public const int ContribSchoolPlan = 64;
+            public const int ContribUnemployFund = 205;
+            public const int DisabilityProvinceAmount = 58;
+            public const int EligibleSavingsFunds = 80;
+            public const int EligibleSavingsPensionPlan = 62;
+            public const int EmployeeHomeRelHelpAmount = 33;
+            public const int LabourAdjQCAmount = 50;
+            public const int MaintPaymentAllow = 43;
+            public const int NewBrunswickAdoption = 53;
+            public const int QuebecResident = 16;
+            public const int RepaymentSocSecurityRepayment = 204;
+            public const int RepaymentUCBenefits = 14;
         }
     }
     public static class TTP1C
@@ -1541,35 +1541,35 @@ namespace Intuit.Tax.Canada.T12011.Client
     {
         public static class PageMulti
         {
-            public const int AdopexpAll = 0;
-            public const int AllowAmount = 1;
-            public const int ApprenticeshipEmpl = 2;
-            public const int CanadApprentice = 3;
-            public const int Canada4994 = 4;
-            public const int Canada49942151 = 5;
-            public const int ChildAmount = 6;
+            public const int AdopexpAll = 53;
+            public const int AllowAmount = 21;
+            public const int ApprenticeshipEmpl = 11;
+            public const int CanadApprentice = 23;
+            public const int Canada4994 = 125;
+            public const int Canada49942151 = 33;
+            public const int ChildAmount = 68;
             public const int ChildAmountBusFarm = 7;
-            public const int ChildAmountSecond = 8;
-            public const int ChildDependantNoDisab = 9;
-            public const int CholarshipExempt = 10;
-            public const int CumMinDistance = 11;
-            public const int DepByBirthBusFarm = 12;
-            public const int DisabilitySupports = 13;
-            public const int EducationalExBook = 14;
-            public const int EstateExpenses = 15;
-            public const int HousingLoan = 16;
-            public const int ManitobaTuitionCredit = 17;
-            public const int OctroiVoted = 18;
-            public const int OldAgeSecurity = 19;
-            public const int OtherSkilledTrade = 20;
-            public const int PetrochemTaxCredit = 21;
-            public const int PreOper = 22;
-            public const int PreOperNon = 23;
-            public const int RealEstateRepay = 24;
-            public const int ReserveAmount = 25;
-            public const int SocioEconomic = 26;
-            public const int VolFireFighter = 27;
-            public const int YouthAmountBusFarm = 28;
+            public const int ChildAmountSecond = 89;
+            public const int ChildDependantNoDisab = 69;
+            public const int CholarshipExempt = 91;
+            public const int CumMinDistance = 30;
+            public const int DepByBirthBusFarm = 93;
+            public const int DisabilitySupports = 25;
+            public const int EducationalExBook = 32;
+            public const int EstateExpenses = 50;
+            public const int HousingLoan = 117;
+            public const int ManitobaTuitionCredit = 73;
+            public const int OctroiVoted = 67;
+            public const int OldAgeSecurity = 52;
+            public const int OtherSkilledTrade = 29;
+            public const int PetrochemTaxCredit = 48;
+            public const int PreOper = 24;
+            public const int PreOperNon = 28;
+            public const int RealEstateRepay = 20;
+            public const int ReserveAmount = 51;
+            public const int SocioEconomic = 81;
+            public const int VolFireFighter = 31;
+            public const int YouthAmountBusFarm = 22;
         }
     }
     public static class TTP1OtherDedOther
