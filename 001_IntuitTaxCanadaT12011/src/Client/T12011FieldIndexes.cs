@@ -1585,7 +1585,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     }
     public static class TTP1QPP
     {
-        public const int QPPContributionsWhileEmployed = 16;
+        public const int QPPContributionsWhileEmployed = 1;
         public const int ShareExemptionPensionPlan = 16;
     }
     public static class TTP1SCChildCare
