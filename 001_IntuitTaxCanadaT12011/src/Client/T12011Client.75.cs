@@ -207,9 +207,9 @@ namespace Intuit.Tax.Canada.T12011.Client
 			T1Client.EndingCF[20] = MathUtil.CFindPos(T1Client.T89[6]);
 
 			T1Client.BeginningCF[21] = MathUtil.CFindPos(T1Client.T1RRSPDeduction[91]);
-			// The ending balance is the lesser of the positive part of line 92 minus line 795 and
+			// The ending balance is the lesser of the positive part of line 92 minus line 95 and
 			// line 89.
-			T1Client.EndingCF[21] = MathUtil.CFindMin(MathUtil.CFindPos(T1Client.T1RRSPDeduction[92] - T1Client.T1RRSPDeduction[795]), T1Client.T1RRSPDeduction[89]);
+			T1Client.EndingCF[21] = MathUtil.CFindMin(MathUtil.CFindPos(T1Client.T1RRSPDeduction[92] - T1Client.T1RRSPDeduction[95]), T1Client.T1RRSPDeduction[89]);
 
 			T1Client.BeginningCF[23] = MathUtil.CFindPos(T1Client.T1285[2]) + T1Client.T1272[2];
 			T1Client.EndingCF[23] = T1Client.T1285[14] + T1Client.T1272[14] + MathUtil.CFindPos(T1Client.PE428[79] - T1Client.PE428[78]);

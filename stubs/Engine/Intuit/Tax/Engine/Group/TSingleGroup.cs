@@ -101,10 +101,8 @@ namespace Intuit.Tax.Engine.Group
         /// <summary>Sets a byte without flagging a change.</summary>
         public void SetBDirect(int index, byte value) => B[index] = value;
 
-        public void AssignR(int index, ISingleGroup source, int sourceIndex, decimal factor = 1m)
-        {
-            SetR(index, source.R[sourceIndex] * factor);
-        }
+        /// <summary>Writes the value to the amount; the other group's field is the line it stands for there.</summary>
+        public void AssignR(int index, ISingleGroup source, int sourceIndex, decimal value) => SetR(index, value);
 
         /// <summary>Writes the value here and in another group.</summary>
         public void Assign2Values(int index, ISingleGroup other, int otherIndex, decimal value)
