@@ -11,20 +11,20 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int CCA_ClassList_UCC = 4;
         public const int CCA_ClassOfAsset = 5;
         public const int CCA_Class_TP1_125B_ClassNo = 6;
-        public const int IN_100 = 7;
-        public const int IN_33 = 8;
-        public const int IV_A4 = 9;
-        public const int T1C_9 = 10;
-        public const int TP1029836CR_Calculated = 11;
-        public const int TP1029836CR_MandatoryCommuterCredit = 12;
-        public const int TP1029836_CreditApplied = 13;
-        public const int TP1029836_MandatoryBPRate = 14;
-        public const int TP1029836_MaxCredit = 15;
-        public const int TP1029836_Percentage = 16;
-        public const int TP1029836_Total = 17;
-        public const int TP1029836_V_AcquiredDate = 18;
-        public const int TP1029836_V_DisposedDate = 19;
-        public const int TP1029836_V_ServicePerformed = 20;
+        public const int IN_100 = 100;
+        public const int IN_33 = 33;
+        public const int IV_A4 = 4;
+        public const int T1C_9 = 9;
+        public const int TP1029836CR_Calculated = 2;
+        public const int TP1029836CR_MandatoryCommuterCredit = 4;
+        public const int TP1029836_CreditApplied = 5;
+        public const int TP1029836_MandatoryBPRate = 3;
+        public const int TP1029836_MaxCredit = 0;
+        public const int TP1029836_Percentage = 1;
+        public const int TP1029836_Total = 9;
+        public const int TP1029836_V_AcquiredDate = 0;
+        public const int TP1029836_V_DisposedDate = 1;
+        public const int TP1029836_V_ServicePerformed = 2;
     }
     public static class _B
     {
