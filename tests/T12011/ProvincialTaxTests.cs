@@ -30,10 +30,10 @@ namespace Tests.T12011
             var client = Resident(5, 52000m);
             T12011Client.CalcProvincialTax(client, null);
             // 1,908 on the first 37,774 + 9.15% of 14,226 = 3,209.68; credits (9,104 + 2,217.60 + 786.76)
-            // at 5.05% = 611.
+            // at 5.05% = 611.47.
             Assert.Equal(3209.68m, client.ON428[35]);
-            Assert.Equal(611m, client.ON428NRTC[47]);
-            Assert.Equal(2598.68m, client.T1[313]);
+            Assert.Equal(611.47m, client.ON428NRTC[47]);
+            Assert.Equal(2598.21m, client.T1[313]);
         }
 
         [Fact]

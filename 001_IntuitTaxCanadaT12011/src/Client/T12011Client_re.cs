@@ -36,6 +36,9 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // Line 20 is total work income less line 12, floored at zero. The eligibility
                 // tests and part E read it.
                 T1Client.TP1ScheduleP[20] = MathUtil.CFindPos(T1Client.TP1ScheduleP[8] - T1Client.TP1ScheduleP[12]);
+                // Family income (line 54, which parts E read): net income (line 275) plus the spouse's, as
+                // Schedule K takes it.
+                T1Client.TP1ScheduleP[27] = T1Client.TP1[68] + (T1Client.TP1.B[4] == 2 ? T1Client.T1Info[8] : 0);
                 // The spouse column is filled when a linked spouse return exists, or when B[4] is
                 // 2 without one. In the second case, the values come from what is entered on this
                 // schedule.

@@ -12,8 +12,9 @@ namespace Intuit.Tax.ProfileSupport.Util
     {
         public enum TPaymentTime { AtEndOfPeriod, AtStartOfPeriod }
 
-        /// <summary>Rounds to whole dollars, halves away from zero.</summary>
-        public static decimal CDollar(this decimal value) => Math.Round(value, 0, MidpointRounding.AwayFromZero);
+        /// <summary>Rounds to dollars and cents, halves away from zero (required CPP/EI on a slip's earnings is
+        /// then the slip's own figure, e.g. 41,500 x 4.95% = 2,054.25, with no overpayment of cents).</summary>
+        public static decimal CDollar(this decimal value) => Math.Round(value, 2, MidpointRounding.AwayFromZero);
 
         /// <summary>Rounds to cents, halves away from zero.</summary>
         public static decimal CRound(this decimal value) => Math.Round(value, 2, MidpointRounding.AwayFromZero);
