@@ -45,11 +45,13 @@ namespace Intuit.Tax.Engine.Form
         public IGPGlobalOptions GlobalOptions { get; } = new TGPGlobalOptions();
         public TDataStructure DataStructure { get; } = new TDataStructure();
 
-        /// <summary>Reads the form set of the module from its embedded resource and makes its English language set.</summary>
+        /// <summary>Reads the form set of the module from its embedded resource and makes its English language set;
+        /// then the module registers its plug-ins with it.</summary>
         public void LoadFormSet(Assembly assembly, string resourcePath, string prefix, string registryPath)
         {
             var english = new Language.TGPLanguageSet(this);
             english.OpenResource(assembly, resourcePath, prefix, -1);
+            (this as Module.TGPModule)?.RegisterPlugIns();
         }
 
         internal void AddLanguageSet(Language.TGPLanguageSet languageSet) => FLanguageSets.Add(languageSet);
