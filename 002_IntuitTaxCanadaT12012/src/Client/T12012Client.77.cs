@@ -22,6 +22,7 @@ using ProFileTL.File;
 using ProFileTL.Client;
 using ProFileTL.Group;
 using ProFileTL.Misc;
+using ProFileTL.Language;
 using MiscClasses = ProFileTL.Misc;
 using Variants = ProFileTL.Variant;
 
@@ -84,14 +85,14 @@ namespace Intuit.Tax.Canada.T12012.Client
                     // Walks the link list from the end so that removing a link does not shift the
                     // entries still to be visited. Links to groups that are also being pasted are
                     // dropped before the data is replaced.
-                    for (int i = ((List<TPrimativeGroup>)PrimGroup.FLinks).Count - 1; i >= 0; i--)
+                    for (int i = PrimGroup.FLinks.Count - 1; i >= 0; i--)
                     {
-                        TPrimativeGroup Prim = ((List<TPrimativeGroup>)PrimGroup.FLinks)[i];
+                        TPrimativeGroup Prim = (TPrimativeGroup)PrimGroup.FLinks[i];
 
                         // remove link if it is in combination
                         if (TCopyFormWriter.IsInCombination(Prim, GroupCombination))
                         {
-                            PrimGroup.RemoveLink(((List<TPrimativeGroup>)PrimGroup.Links)[i]);
+                            PrimGroup.RemoveLink((TPrimativeGroup)PrimGroup.Links[i]);
                         }
                     }
                 }
@@ -466,9 +467,9 @@ namespace Intuit.Tax.Canada.T12012.Client
             retVal.Values(OnePayLicense.OpFieldValueBase + 2).AsString = T1Info.PeekS(T1InfoTaxClientLastName);
             retVal.Values(OnePayLicense.OpFieldValueBase + 3).AsString = "T12012";
             retVal.Values(OnePayLicense.OpFieldTypeBase).AsInteger = 2;
-            retVal.Values(OnePayLicense.OpFieldTypeBase + 1).AsInteger = (long)ProFileTL.Variant.VarType.vtString;
-            retVal.Values(OnePayLicense.OpFieldTypeBase + 2).AsInteger = (long)ProFileTL.Variant.VarType.vtString;
-            retVal.Values(OnePayLicense.OpFieldTypeBase + 3).AsInteger = (long)ProFileTL.Variant.VarType.vtCardinal;
+            retVal.Values(OnePayLicense.OpFieldTypeBase + 1).AsInteger = (int)ProFileTL.Variant.VarType.vtString;
+            retVal.Values(OnePayLicense.OpFieldTypeBase + 2).AsInteger = (int)ProFileTL.Variant.VarType.vtString;
+            retVal.Values(OnePayLicense.OpFieldTypeBase + 3).AsInteger = (int)ProFileTL.Variant.VarType.vtCardinal;
             retVal.Values(OnePayLicense.OpFieldLengthBase + 1).AsInteger = 30;
             retVal.Values(OnePayLicense.OpFieldLengthBase + 2).AsInteger = 30;
             return retVal;
@@ -564,7 +565,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             int CommaPos = ProfileCode.IndexOf(',');
             int tmpLen = ProfileCode.Length;
             string tmpChar = "";
-            IFieldDictionaryItem fdi = new Intuit.Tax.Engine.Field.FieldDictionaryItem((IFieldCode)null);
+            IFieldDictionaryItem fdi = new ProFileTL.Field.FieldDictionaryItem((IFieldCode)null);
 
 
             if (CommaPos >= 0)

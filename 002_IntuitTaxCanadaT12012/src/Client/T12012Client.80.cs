@@ -217,7 +217,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             GuessAdjustElectionDateFromElectionMonth();
             if (T2204.R[37] > 0)
             {
-                ushort iElectionYear = Intuit.Tax.ProfileSupport.Util.MathUtil.FindYear(T2204.R[37]);
+                ushort iElectionYear = (ushort)Intuit.Tax.ProfileSupport.Util.MathUtil.FindYear(T2204.R[37]);
                 if (iElectionYear > TaxYearConstants.CurrentYearTaxConstants.TaxYear)
                     return 0;
                 else if (iElectionYear < TaxYearConstants.CurrentYearTaxConstants.TaxYear)
@@ -236,7 +236,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 // The review-mark string is chosen by language: index 0 for English and 1 for
                 // French.
-                AddAudit2(T12012Main.adOnlineChange, group, (ProFileTL.OFDType)fieldCode.FDType, fieldCode.Index, Intuit.Tax.Engine.Audit.AuditIntf.ReviewMarkStrings[fieldReviewMark][Convert.ToInt32(isFRENCH)]).ReviewMark = fieldReviewMark;
+                AddAudit2(T12012Main.adOnlineChange, group, (ProFileTL.OFDType)fieldCode.FDType, fieldCode.Index, Intuit.Tax.Engine.Audit.AuditIntf.ReviewMarkStrings[fieldReviewMark][Convert.ToInt32(isFRENCH)]).ReviewMark = (ProFileTL.Field.FieldFlags)fieldReviewMark;
             }
         }
 
