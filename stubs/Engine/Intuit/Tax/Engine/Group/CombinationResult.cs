@@ -18,8 +18,10 @@ namespace Intuit.Tax.Engine.Group
         public const FieldFlags C2042Personal = FieldFlags.Changed;
     }
 
+    /// <summary>The change bit of a copy of a form (2011 reads it as fcChanged, 2012 as SPCH).</summary>
     public static class FormChange
     {
+        public const FieldFlags fcChanged = FieldFlags.Changed;
         public const FieldFlags SPCH = FieldFlags.Changed;
     }
 
