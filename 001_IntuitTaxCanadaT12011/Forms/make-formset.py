@@ -3,7 +3,9 @@
 generated ids in src/Client/T12011Main.cs. Run it again whenever T12011Main changes.
 
 Format (read by the engine stand-in's TGPLanguageSet.OpenResource): one "<id><TAB><text>" line per string id,
-"signature<TAB><id>" for the French set. The plainest texts: each id's name in words (mstCarryForward ->
+"signature<TAB><id>" for the French set,
+"@combination<TAB><id><TAB><group ids>" for the groups of a multi-copy form that are copied together (the business
+statements the family file couples: the form's groups, in the order T12011Client.CreateGroups makes them). The plainest texts: each id's name in words (mstCarryForward ->
 "Carry forward"); the French set carries the French texts below and takes the others from the English set."""
 import os, re
 
@@ -33,6 +35,10 @@ with open(os.path.join(HERE, '2011T1.GRS'), 'w', encoding='utf-8', newline='\n')
     for name, value in ids:
         if not name.startswith(('fm', 'signature')):
             grs.write('%s\t%s\n' % (value, texts.get(name, words(name))))
+    groups = re.findall(r'new (T\w+)\(\s*this,\s*"(\w+)"', open(os.path.join(HERE, '..', 'src', 'Client', 'T12011Client.cs'), encoding='utf-8').read())
+    for form in ('T776', 'T2042', 'T2121', 'T2125', 'T1164'):
+        ids_ = [i for i, (kind, name) in enumerate(groups) if kind.startswith('TMulti') and name.startswith(form)]
+        grs.write('@combination\t%d\t%s\n' % (ids_[0], ' '.join(map(str, ids_))))
 with open(os.path.join(HERE, '2011T1.frc_res'), 'w', encoding='utf-8', newline='\n') as frc:
     frc.write('# 2011 T1 French language set: <id><TAB><text>; written by make-formset.py\n')
     frc.write('signature\t%s\n' % signature)

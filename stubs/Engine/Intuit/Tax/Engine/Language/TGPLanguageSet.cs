@@ -61,6 +61,9 @@ namespace Intuit.Tax.Engine.Language
                             Signature = parts[1];
                         else if (parts[0] == "@form" && parts.Length == 3 && int.TryParse(parts[1], out int formID))
                             FFormSet.AddForm(formID, parts[2]);
+                        else if (parts[0] == "@combination" && parts.Length == 3 && short.TryParse(parts[1], out short combinationID))
+                            foreach (string groupID in parts[2].Split(' '))
+                                FFormSet.DataStructure[int.Parse(groupID)].CombinationID = combinationID;
                         else if (parts.Length >= 2 && int.TryParse(parts[0], out int id))
                             FStrings[id] = Unescape(line.Substring(parts[0].Length + 1));
                         else
