@@ -143,6 +143,9 @@ namespace Host
                     default:
                         throw new InvalidDataException(input + " line " + lineNumber + ": the kind is R, S or B");
                 }
+                // The editor marks what the user typed in as changed (the group, its copy and its form).
+                for (TPrimativeGroup g = group; g != null; g = g.Owner)
+                    g.Changes |= FieldFlags.ChangeMade;
             }
         }
 

@@ -88,7 +88,7 @@ namespace Intuit.Tax.Engine.Group
         {
             rows.Insert(row, new TExpandingGroupRow(this));
             ResetSlipNumbers();
-            MarkChanged(ChangeMode | ProFileTL.Field.FieldFlags.Changed);
+            MarkChanged(ChangeMode);
         }
 
         public void DeleteGroup(int row)
@@ -96,7 +96,7 @@ namespace Intuit.Tax.Engine.Group
             rows[row].RemoveAllLinks();
             rows.RemoveAt(row);
             ResetSlipNumbers();
-            MarkChanged(ChangeMode | ProFileTL.Field.FieldFlags.Changed);
+            MarkChanged(ChangeMode);
         }
 
         /// <summary>The first empty row, or a new one at the end.</summary>

@@ -63,7 +63,7 @@ namespace Intuit.Tax.Engine.Group
         protected void Changed(ref TFieldFlagValue flags)
         {
             flags = (FieldFlags)flags | ChangeMode;
-            MarkChanged(ChangeMode | FieldFlags.Changed);
+            MarkChanged(ChangeMode);
         }
 
         internal void MarkChanged(FieldFlags flags)
