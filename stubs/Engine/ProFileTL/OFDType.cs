@@ -27,7 +27,6 @@ namespace ProFileTL
         mstNone = ofdReal,
         FieldCode = ofdReal,
         SingleLine = ofdReal,
-        Send = ofdReal,
         Memo = ofdReal,
         OFDMemo = ofdReal,
         Source = ofdReal,
@@ -39,6 +38,7 @@ namespace ProFileTL
         ofdByte = 1,
         ofdSet = ofdByte,
         tBoolean = ofdByte,
+        Send = ofdByte,
         /// <summary>A string (text) field.</summary>
         ofdString = 2,
         ofString = ofdString,

@@ -175,16 +175,15 @@ namespace Intuit.Tax.Canada.T1.Util
             for (int k = 0; k < destBytes.Length; k++) dest.B[destBytes[k]] = source.B[sourceBytes[k]];
         }
 
-        /// <summary>Adds every source row, whole, to dest; the flags are set on each copied field.</summary>
+        /// <summary>Adds a row to dest for every source slip, with the slip's identity (its texts and codes, not last
+        /// year's amounts); the flags are set on each copied field.</summary>
         public static void CopySlips(IExpandingGroup dest, IExpandingGroup source, int flags)
         {
             for (int r = 0, count = source.GroupCount; r < count; r++)
             {
                 ISingleGroup row = source.Group(r), copy = AddRow(dest);
-                CopyFields(copy, row, Enumerable.Range(0, Math.Min(copy.RealCount, row.RealCount)).ToArray(),
-                    Enumerable.Range(0, Math.Min(copy.StringCount, row.StringCount)).ToArray(),
+                CopyFields(copy, row, new int[0], Enumerable.Range(0, Math.Min(copy.StringCount, row.StringCount)).ToArray(),
                     Enumerable.Range(0, Math.Min(copy.ByteCount, row.ByteCount)).ToArray());
-                for (int i = 0; i < copy.RealCount; i++) copy.RF[i] = (FieldFlags)copy.RF[i] | (FieldFlags)flags;
                 for (int i = 0; i < copy.StringCount; i++) copy.SF[i] = (FieldFlags)copy.SF[i] | (FieldFlags)flags;
                 for (int i = 0; i < copy.ByteCount; i++) copy.BF[i] = (FieldFlags)copy.BF[i] | (FieldFlags)flags;
             }
