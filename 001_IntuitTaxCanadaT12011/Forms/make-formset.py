@@ -5,7 +5,9 @@ generated ids in src/Client/T12011Main.cs. Run it again whenever T12011Main chan
 Format (read by the engine stand-in's TGPLanguageSet.OpenResource): one "<id><TAB><text>" line per string id,
 "signature<TAB><id>" for the French set,
 "@combination<TAB><id><TAB><group ids>" for the groups of a multi-copy form that are copied together (the business
-statements the family file couples: the form's groups, in the order T12011Client.CreateGroups makes them). The plainest texts: each id's name in words (mstCarryForward ->
+statements the family file couples: the form's groups, in the order T12011Client.CreateGroups makes them),
+"@enum<TAB><group id>.<index><TAB><choice>|<choice>..." for an enumerated field the code looks up (the province of
+the e-file record, T1EFILE B[20], whose choices follow T1Province). The plainest texts: each id's name in words (mstCarryForward ->
 "Carry forward"); the French set carries the French texts below and takes the others from the English set."""
 import os, re
 
@@ -39,6 +41,11 @@ with open(os.path.join(HERE, '2011T1.GRS'), 'w', encoding='utf-8', newline='\n')
     for form in ('T776', 'T2042', 'T2121', 'T2125', 'T1164'):
         ids_ = [i for i, (kind, name) in enumerate(groups) if kind.startswith('TMulti') and name.startswith(form)]
         grs.write('@combination\t%d\t%s\n' % (ids_[0], ' '.join(map(str, ids_))))
+    provinces = ['Not applicable', 'British Columbia', 'Alberta', 'Saskatchewan', 'Manitoba', 'Ontario', 'Quebec',
+                 'New Brunswick', 'Nova Scotia', 'Prince Edward Island', 'Newfoundland and Labrador', 'Yukon',
+                 'Northwest Territories', 'Non-resident', 'Deemed resident', 'Non-resident (section 216)',
+                 'Non-resident (section 217)', 'Nunavut']
+    grs.write('@enum\t%d.20\t%s\n' % ([name for kind, name in groups].index('T1EFILE'), '|'.join(provinces)))
 with open(os.path.join(HERE, '2011T1.frc_res'), 'w', encoding='utf-8', newline='\n') as frc:
     frc.write('# 2011 T1 French language set: <id><TAB><text>; written by make-formset.py\n')
     frc.write('signature\t%s\n' % signature)

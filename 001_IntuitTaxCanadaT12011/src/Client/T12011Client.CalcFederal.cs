@@ -31,7 +31,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         #region Basics
 
         /// <summary>
-        /// Copies the province of residence and the names from the information page to the jacket.
+        /// Copies the province of residence, the mailing address's province and the names from the information page to the jacket.
         /// </summary>
         public static void CalcAddress(T12011File T1File, T12011Client client, T12011Client spouse)
         {
@@ -44,6 +44,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     person.T1.B[6] = person.T1Info.B[11];
                 person.T1.S[1] = person.T1Info.S[3];
                 person.T1.S[2] = person.T1Info.S[4];
+                person.T1.S[6] = person.T1Info.S[9];
                 person.T1.S[10] = person.T1Info.S[1];
                 person.T1Calc.S[2] = StrUtil.StrNormalize(person.T1Info.S[3] + " " + person.T1Info.S[4]);
             }

@@ -426,15 +426,17 @@ namespace Intuit.Tax.Canada.T12011.Client
             public const int QC = 0;
         }
     }
+    // The jacket's names (S1, S2), SIN (S10), province (B6) and birth and death dates (R5, R6) are where the
+    // module's own code reads and writes them.
     public static class TTI1
     {
         public const int iApplyGST = 0;
         public const int iExtendedDate = 1;
         public const int iLanguage = 2;
         public const int iNEREnrolment = 3;
-        public const int iProvince = 4;
+        public const int iProvince = 6;
         public const int iRegisterPermission = 5;
-        public const int iRegisteredNU = 6;
+        public const int iRegisteredNU = 4;
         public const int iRegisteredNWT = 7;
         public const int iRegisteredYT = 8;
         public const int iRemote = 9;
@@ -444,8 +446,8 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int r164TotPersnTaxCr = 2;
         public const int r195Totp2RevTransitionalProvTaxCredit = 3;
         public const int r255HomeBuyerPlanWater = 4;
-        public const int r256LifelongLearningPlanWtr = 5;
-        public const int r260YukonTerritoryIndianResidence = 6;
+        public const int r256LifelongLearningPlanWtr = 15;
+        public const int r260YukonTerritoryIndianResidence = 16;
         public const int r262DepletionAllowanceWater = 7;
         public const int r263NonArableFarmLandWater = 8;
         public const int r264EmploymentExpensesNL = 9;
@@ -454,8 +456,8 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int rASPP_NA = 12;
         public const int rAmount_1_RC213 = 13;
         public const int rAmount_2_RC215 = 14;
-        public const int rBirth = 15;
-        public const int rDeceased = 16;
+        public const int rBirth = 5;
+        public const int rDeceased = 6;
         public const int rDeductionsFromIncomeTotal = 17;
         public const int rMarinePractAmt = 18;
         public const int rMedicalExpenseSupplement = 19;
@@ -536,18 +538,18 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int r_TotalDeductions = 94;
         public const int r_TotalImmigrantInvestorsAmount = 95;
         public const int sAddress = 0;
-        public const int sAddressCareOf = 1;
-        public const int sApt = 2;
+        public const int sAddressCareOf = 4;
+        public const int sApt = 7;
         public const int sCity = 3;
-        public const int sFirstNameAndInitial = 4;
+        public const int sFirstNameAndInitial = 1;
         public const int sInstCode = 5;
         public const int sInstName = 6;
-        public const int sLastName = 7;
+        public const int sLastName = 2;
         public const int sPOBox = 8;
         public const int sPostalCode = 9;
-        public const int sProvCode = 10;
+        public const int sProvCode = 12;
         public const int sProvinceResidence = 11;
-        public const int sSIN = 12;
+        public const int sSIN = 10;
         public const int s_RC150NunavutFRS = 13;
     }
     public static class TTI1014

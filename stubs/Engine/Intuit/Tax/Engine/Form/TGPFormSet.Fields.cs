@@ -1,6 +1,6 @@
 // Stand-in for the host tax engine: Intuit.Tax.Engine.Form.TGPFormSet, its field dictionary and line information.
-// The plainest form set (see TGPFormSet.cs) describes no fields and no error records: nothing is found and the
-// lists are empty.
+// The plainest form set (see TGPFormSet.cs) describes only the enumerated fields its "@enum" entries name, and no
+// error records.
 using System.Collections.Generic;
 using ProFileTL.Field;
 using ProFileTL.Language;
@@ -15,7 +15,13 @@ namespace Intuit.Tax.Engine.Form
 
         public ILineInformationList LineInformationList => FLineInformationList;
 
-        public IFieldDictionaryItem FindFieldDictionaryItem(IFieldCode fieldCode) => null;
+        private readonly Dictionary<IFieldCode, IFieldDictionaryItem> FFieldItems = new Dictionary<IFieldCode, IFieldDictionaryItem>();
+
+        /// <summary>Describes a field (the form set's "@enum" entries: an enumerated field and its choices).</summary>
+        public void AddFieldItem(IFieldDictionaryItem item) => FFieldItems[item.FieldCode] = item;
+
+        public IFieldDictionaryItem FindFieldDictionaryItem(IFieldCode fieldCode) =>
+            fieldCode != null && FFieldItems.TryGetValue(fieldCode, out IFieldDictionaryItem item) ? item : null;
 
         public IFieldDictionaryItem FindLineInformation(ILineNumber lineNumber, bool exact) => null;
 

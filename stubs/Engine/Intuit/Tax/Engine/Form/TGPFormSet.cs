@@ -8,6 +8,7 @@
 //     signature<TAB><signature>              the set's signature (the French set's is the module's signature id)
 //     @form<TAB><form id><TAB><unique name>   a form that GetFormIDFromUniqueName finds by its unique name
 //     @combination<TAB><id><TAB><group ids>   groups (ids separated by spaces) of one combination in the data structure
+//     @enum<TAB><group id>.<index><TAB><choices>   an enumerated field (B[index] of the group) and its choices, split by |
 //
 // In a text, \t \n \r \0 and \\ stand for a tab, line feed, carriage return, NUL and backslash.
 // A language set opened with a signature id must have that signature (or a text for that id), or it is refused.

@@ -61,6 +61,8 @@ namespace Intuit.Tax.Engine.Language
                             Signature = parts[1];
                         else if (parts[0] == "@form" && parts.Length == 3 && int.TryParse(parts[1], out int formID))
                             FFormSet.AddForm(formID, parts[2]);
+                        else if (parts[0] == "@enum" && parts.Length == 3 && parts[1].Split('.') is string[] field && field.Length == 2)
+                            FFormSet.AddFieldItem(new FieldDictionaryItem(TFieldCode.GetFieldCode(int.Parse(field[0]), 0, 0, int.Parse(field[1]), FieldData.Enumerated)) { Items = parts[2].Split('|') });
                         else if (parts[0] == "@combination" && parts.Length == 3 && short.TryParse(parts[1], out short combinationID))
                             foreach (string groupID in parts[2].Split(' '))
                                 FFormSet.DataStructure[int.Parse(groupID)].CombinationID = combinationID;
@@ -116,8 +118,8 @@ namespace Intuit.Tax.Engine.Language
             return result.ToString();
         }
 
-        /// <summary>The plain form set holds no field dictionary: no field item is found.</summary>
-        public IFieldDictionaryItem FindIFieldDictionaryItem(IFieldCode fieldCode) => null;
+        /// <summary>What the form set says of the field, or null.</summary>
+        public IFieldDictionaryItem FindIFieldDictionaryItem(IFieldCode fieldCode) => FFormSet.FindFieldDictionaryItem(fieldCode);
 
         public IFieldDictionaryItem FindLineInformation(ILineNumber lineNumber, bool exact) => FFormSet.FindLineInformation(lineNumber, exact);
 
