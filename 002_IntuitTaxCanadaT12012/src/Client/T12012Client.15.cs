@@ -272,7 +272,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 TSingleGroup loRec;
                 decimal lcClientRatio;
-                TGroupBase With_1 = T1Client.T5013Table;
+                TExpandingGroup With_1 = T1Client.T5013Table;
                 for (liloop = 0; liloop <= (With_1.GroupCount - 1); liloop++)
                 {
                     loRec = With_1[liloop];

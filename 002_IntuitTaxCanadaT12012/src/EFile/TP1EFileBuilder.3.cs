@@ -103,7 +103,7 @@ namespace Intuit.Tax.Canada.T12012.EFile
                     // entry condition.
                     scheduleAFed.AddCurrencyValue("DF9017", ((TSingleGroup)tp1FarmingOwnersGroup[0]).R[0], true, false);
 
-                    scheduleAFed.AddStringValue("DF9018", tp1FarmingGroup.S[13].FormatTaxShelterNumber(), true);
+                    scheduleAFed.AddStringValue("DF9018", EFileUtils.FormatTaxShelterNumber(tp1FarmingGroup.S[13]), true);
                     scheduleAFed.AddNumberValue("DF9019", tp1FarmingGroup.B[0], true);
                     scheduleAFed.AddStringValue("DF9020", FormatIdentificationNumber(tp1FarmingGroup.S[14]), true); 
 

@@ -25,7 +25,7 @@ namespace ProFileTL.Client
         decimal Get_RealField(string path);
         void AssignInvoiceNumber();
         void CarryForwardDefaults(IGPClient carryForwardClient);
-        System.Collections.Generic.List<Intuit.Tax.Engine.Client.TSnapShot> SnapShotList { get; }
+        Intuit.Tax.Engine.Client.TSnapShotList SnapShotList { get; }
         void BuildSnapShot(ProFileTL.Snapshot.ISnapShot snapShot, byte snapShotType, IGPClient forClient);
     }
 }

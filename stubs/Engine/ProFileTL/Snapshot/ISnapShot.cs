@@ -7,6 +7,8 @@ namespace ProFileTL.Snapshot
 {
     public partial interface ISnapShot
     {
+        /// <summary>What the snapshot was taken for (shown in the adjustment menu).</summary>
+        string Description { get; }
         ISnapShotItem FindFieldCode(IFieldCode fieldCode);
         ISnapShotItem FindLineNumber(ILineNumber lineNumber);
         void DeleteCombination(int combinationId, short copyNo);

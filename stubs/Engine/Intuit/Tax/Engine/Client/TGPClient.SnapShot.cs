@@ -8,7 +8,7 @@ namespace Intuit.Tax.Engine.Client
 {
     public abstract partial class TGPClient
     {
-        public List<TSnapShot> SnapShotList { get; } = new List<TSnapShot>();
+        public TSnapShotList SnapShotList { get; } = new TSnapShotList();
 
         /// <summary>Starts a new (empty) snapshot of the return.</summary>
         public ISnapShot GetSnapShot()

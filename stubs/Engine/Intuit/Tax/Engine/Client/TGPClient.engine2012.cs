@@ -1,6 +1,7 @@
 // Stand-in for the host tax engine: Intuit.Tax.Engine.Client.TGPClient, the members the 2012 module reads: the
-// preparer's e-file number, the change mode of the user's edits, whether a form copy is included, and the
-// host's hooks a module overrides (the Quebec TP1 XML document, an audit for a field changed online).
+// preparer's e-file number, a general option check box, the change mode of the user's edits, whether a form copy
+// is included, and the host's hooks a module overrides (the Quebec TP1 XML document, an audit for a field changed
+// online).
 using System.Xml.Linq;
 using Intuit.Tax.Engine.Form;
 using ProFileTL;
@@ -21,6 +22,10 @@ namespace Intuit.Tax.Engine.Client
         /// <summary>A copy that exists is a normal copy of the return; a copy number below zero is not included.</summary>
         public TIncludeFormMask VisibleItem(IFormInformationAbstract formInformation, short copyNo) =>
             copyNo < 0 ? TIncludeFormMask.NotIncluded : TIncludeFormMask.NormalCopy;
+
+        /// <summary>A check box of the module's general options; without a form set, the default given.</summary>
+        public bool Get_GeneralOptionCheckBox(string key, bool defaultValue) =>
+            GPFormSet?.Get_GeneralOptionCheckBox(key) ?? defaultValue;
 
         /// <summary>The Quebec TP1 return as an XML document; a client without one returns none.</summary>
         public virtual XDocument BuildTp1XmlDocument(string noPrep, string noReper, string noLogcl, string noSerieLogcl, string noAutoLogcl, bool isTesting) => null;
