@@ -1,3 +1,4 @@
+using Intuit.Tax.Canada.T12011.EFile;
 using System;
 using System.Collections.Generic;
 using System.Linq;
