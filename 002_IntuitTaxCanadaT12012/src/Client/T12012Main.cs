@@ -1337,6 +1337,9 @@ namespace Intuit.Tax.Canada.T12012.Client
         public const int mstWyoming = 1328;
         public const int mstYukon = 1329;
         public const int mstZoosAndBotanicalGardens = 1330;
+        public const int mstReviewNAICSCode = 1331;
+        public const int mstTaxprepAssetDisposed = 1332;
+        public const int mstAdjustingUCCforRebates = 1333;
         // Form ids of the module's form set.
         public const int fm2012AB428 = 2001;
         public const int fm2012ABS11 = 2002;

@@ -3,6 +3,7 @@ using System;
 using Intuit.Tax.Canada.T1;
 using Intuit.Tax.Canada.T1.Client;
 using Intuit.Tax.Canada.T12012.Client;
+using Intuit.Tax.Canada.T12012.CarryForward;
 using Intuit.Tax.Canada.T12012.Module;
 
 using Intuit.Tax.Engine.Util;
@@ -206,6 +207,10 @@ namespace Intuit.Tax.Canada.T12012.File {
 				LockUnlockOnePayFields(GPSpouse, GPClient);
 			}
 			T12012Client.T1Calculate(this, Phases, FamilyFileList, true);
+		}
+
+		protected override void DoCarryForward(IGPFile ACarryForwardFile) {
+			T12011ProfileCarryForward.CalcCarryForward(this, ACarryForwardFile);
 		}
 	}
 }

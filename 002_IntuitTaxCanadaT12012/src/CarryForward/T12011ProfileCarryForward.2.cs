@@ -1,0 +1,584 @@
+using System;
+using ProFileTL;
+using ProFileTL.Client;
+using ProFileTL.Field;
+using ProFileTL.File;
+using ProFileTL.Group;
+using ProFileTL.Snapshot;
+using ProFileTL.Support;
+using Intuit.Tax.Canada.T1.Util;
+using Intuit.Tax.Canada.T12012.Client;
+using Intuit.Tax.Canada.T12012.File;
+using Intuit.Tax.Engine.Group;
+using Intuit.Tax.ProfileSupport.Misc;
+using Intuit.Tax.ProfileSupport.Util;
+
+namespace Intuit.Tax.Canada.T12012.CarryForward
+{
+	// The main entry of the carry-forward of a 2011 return of this program (made by T12011, read through its
+	// groups by name) and the steps DoT1164 calls that no 2012 file held: the 2012 copy of 001's same steps.
+	internal static partial class T12011ProfileCarryForward
+	{
+		/// <summary>
+		/// Carries last year's (2011) family file into the new 2012 file: a spouse return is added when last
+		/// year's file has one; each return's T1164 statements come across (DoT1164) and their comparatives
+		/// are finished; then the T2042 check runs on both.
+		/// </summary>
+		public static void CalcCarryForward(T12012File T1File, IGPFile Source)
+		{
+			IGPClient LastYear = Source.ClientInterface;
+			IGPClient SpouseLastYear = Source.SpouseInterface;
+			T12012Client ClientTaxYear = (T12012Client)T1File.GPClient;
+			T12012Client SpouseTaxYear = null;
+			if (SpouseLastYear != null)
+			{
+				T1File.AddSpouse();
+				T1File.SpouseInterface.ChangeMode = SysFieldFlags.ExecuteField;
+				SpouseTaxYear = (T12012Client)T1File.GPSpouse;
+			}
+
+			decimal TP1Reserve = 0;
+			decimal FederalReserve = 0;
+			DoT1164(ClientTaxYear, SpouseTaxYear, LastYear, SpouseLastYear, PreConversion(ClientTaxYear, LastYear), true, SpouseTaxYear != null, ref TP1Reserve, ref FederalReserve);
+			FinishBusinessComparative(ClientTaxYear.T11645Year);
+			if (SpouseTaxYear != null)
+			{
+				decimal TP1ReserveS = 0;
+				decimal FederalReserveS = 0;
+				DoT1164(SpouseTaxYear, ClientTaxYear, SpouseLastYear, LastYear, PreConversion(SpouseTaxYear, SpouseLastYear), false, true, ref TP1ReserveS, ref FederalReserveS);
+				FinishBusinessComparative(SpouseTaxYear.T11645Year);
+			}
+			CheckT2042(ClientTaxYear, SpouseTaxYear);
+		}
+
+		/// <summary>The snapshot of last year's return that the business steps delete carried copies from.</summary>
+		static ISnapShot PreConversion(T12012Client T1Client, IGPClient LastYear)
+		{
+			ISnapShot ASnapShot = T1Client.GetSnapShot();
+			LastYear.BuildSnapShot(ASnapShot, (Byte)OSnapShotType.ssT1Only, T1Client);
+			return ASnapShot;
+		}
+
+		public static void DoT1164_DoT1164Comparative(TExpandingGroup aT1164QIncome, TExpandingGroup aT1164QExpenses, IExpandingGroup aLastYearT1164QIncome, IExpandingGroup aLastYearT1164QExpenses)
+		{
+			// Blank rows are removed before the copy so they are not carried into this year's tables.
+			DoT1164_DoT1164Comparative_DeleteBlankRows(aLastYearT1164QIncome);
+			DoT1164_DoT1164Comparative_DeleteBlankRows(aLastYearT1164QExpenses);
+
+			DoT1164_DoT1164Comparative_CarryForwardExpandableStuff(aT1164QIncome, aLastYearT1164QIncome);
+			DoT1164_DoT1164Comparative_CarryForwardExpandableStuff(aT1164QExpenses, aLastYearT1164QExpenses);
+		}
+
+		public static void DoBusinessComparative(TExpandingGroup a5Year, IExpandingGroup LastYear5Year, bool LinkedToT5013, params int[] TotalsToOverride)
+		{
+			// Four years of rows are copied. Each copy is limited to the smaller field count of the
+			// two years, so forms with different sizes copy safely.
+			a5Year.GroupCount = 4;
+			for (int i = 0; i <= 3; i++)
+			{
+				for (int j = 0; j < MathUtil.IFindMin(a5Year[i].RealCount, LastYear5Year.Group(i).RealCount); j++)
+				{
+					((TSingleGroup)a5Year[i]).R[j] = LastYear5Year.Group(i)[j];
+				}
+				for (int j = 0; j < MathUtil.IFindMin(((TSingleGroup)a5Year[i]).ByteCount, LastYear5Year.Group(i).ByteCount); j++)
+				{
+					((TSingleGroup)a5Year[i]).B[j] = LastYear5Year.Group(i).B[j];
+				}
+				// Totals linked to a slip are marked as overrides only where they are nonzero.
+				if (LinkedToT5013)
+				{
+					for (int k = 0; k <= TotalsToOverride.GetUpperBound(0); k++)
+					{
+						OverrideIfNotZero(a5Year[i], TotalsToOverride[k]);
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Carries one prior-year T1164 into the current year: strings, flags, opening balances and
+		/// inventory totals. The fiscal start is last year's end plus one, the same as for T2121.
+		/// </summary>
+		public static void DoT1164_DoT1164Info(
+			T12012Client T1Client,
+			TSingleGroup aT1164,
+			TSingleGroup aT1164Client,
+			TSingleGroup aT1164CEC,
+			TSingleGroup aT1164CECClient,
+			TSingleGroup aT1164INV,
+			ISingleGroup LastYearT1164,
+			ISingleGroup LastYearT1164Client,
+			ISingleGroup LastYearT1164CEC,
+			ISingleGroup LastYearT1164CECClient,
+			ISingleGroup LastYearT1164INV,
+			int CurrentForm)
+		{
+			// Field 3 is copied as a number here, and strings 0 to 4 and others are copied again
+			// through CopyStrings.
+			aT1164[3] = LastYearT1164[3];
+			T1TaxUtil.CopyStrings(aT1164, LastYearT1164, 0, 1, 2, 3, 4, 23, 25, 27, 28, 29, 30);
+			// A non-empty industry code is carried with a review memo, as for T2121.
+			if (!string.IsNullOrEmpty(LastYearT1164.S[24]))
+			{
+				aT1164.S[24] = LastYearT1164.S[24];
+				aT1164.AppendMemo(
+					OFDType.SingleLine,
+					24,
+					T1Client.ResourceStrings[T12012Main.mstReviewNAICSCode],
+					true);
+			}
+
+			aT1164[1] = LastYearT1164[2] + 1M;
+			if (LastYearT1164.B[1] == 1)
+			{
+				aT1164.B[1] = 1;
+			}
+			else
+			{
+				aT1164.B[1] = 0;
+			}
+
+			aT1164.B[2] = LastYearT1164.B[2];
+			aT1164.B[3] = LastYearT1164.B[3];
+			aT1164.B[4] = LastYearT1164.B[4];
+			aT1164.B[6] = LastYearT1164.B[6];
+			aT1164.B[7] = LastYearT1164.B[7];
+			aT1164.B[8] = LastYearT1164.B[8];
+			aT1164[84] = LastYearT1164[102];
+			aT1164[83] = LastYearT1164[103];
+			aT1164CEC[1] = LastYearT1164CEC[8];
+			aT1164CECClient[1] = LastYearT1164CECClient[6];
+			aT1164Client[20] = LastYearT1164Client[40];
+			aT1164Client[25] = LastYearT1164Client[25];
+			aT1164Client[26] = LastYearT1164Client[26];
+			decimal Sum;
+			var iPass = 0;
+			// Two passes of stride 6. For example, pass 0 reads 44 and sums 39 to 41, and pass 1
+			// reads 50 and sums 45 to 47. A group adds to the opening figure in 39 only when its
+			// test field is positive.
+			for (Sum = 0M; iPass <= 1; iPass++)
+			{
+				if (LastYearT1164INV[44 + iPass * 6] > 0M)
+				{
+					Sum += LastYearT1164INV.NCSum(39 + iPass * 6, 41 + iPass * 6);
+				}
+			}
+
+			aT1164INV[39] = Sum;
+			var secondSum = 0M;
+			iPass = 0;
+			// The same pattern with stride 30. Pass 0 tests 134 and sums 129 to 131, pass 1 tests
+			// 164 and sums 159 to 161. The result goes into 159.
+			while (iPass <= 1)
+			{
+				if (LastYearT1164INV[134 + iPass * 30] > 0M)
+				{
+					secondSum += LastYearT1164INV.NCSum(129 + iPass * 30, 131 + iPass * 30);
+				}
+
+				iPass++;
+			}
+
+			aT1164INV[159] = secondSum;
+			int fieldNo;
+			// fieldNo takes the values 45, 51 and so on up to 141, which is 17 groups. Each
+			// current group opens with the next group's sum. For example, fieldNo 45 tests 56 and
+			// sums 51 to 53.
+			for (fieldNo = 45; fieldNo <= 141; fieldNo += 6)
+			{
+				if (LastYearT1164INV[fieldNo + 6 + 5] > 0M)
+				{
+					aT1164INV[fieldNo] = LastYearT1164INV.NCSum(fieldNo + 6, fieldNo + 6 + 2);
+				}
+			}
+
+			// Field 147 is taken from 153 only when 158 is positive. Otherwise it keeps whatever
+			// value it already has.
+			if (LastYearT1164INV[158] > 0M)
+			{
+				aT1164INV[147] = LastYearT1164INV[153];
+			}
+		}
+
+		public static void DoT1164BusinessOwnersTable(TExpandingGroup ClientOwners, TExpandingGroup SpouseOwners, IExpandingGroup LastYearClientOwners, IExpandingGroup LastYearSpouseOwners, TSingleGroup aT5013Slip)
+		{
+			ClientOwners.GroupCount = 7;
+			if (SpouseOwners != null)
+			{
+				SpouseOwners.GroupCount = 7;
+			}
+			ISingleGroup lastYearOwner = LastYearClientOwners.Group(0);
+			if (aT5013Slip != null)
+			{
+				aT5013Slip[27] = lastYearOwner[0];
+			}
+			else if ((lastYearOwner.RF[0] & FieldFlags.HasOverride) != 0)
+			{
+				TSingleGroup owner = ClientOwners[0];
+				owner[0] = lastYearOwner[0];
+				owner.AndOrRF(0, (FieldFlags)(-1), FieldFlags.HasOverride);
+			}
+			if (SpouseOwners != null && LastYearSpouseOwners != null)
+			{
+				ISingleGroup lastYearSpouseOwner = LastYearSpouseOwners.Group(0);
+				if ((lastYearSpouseOwner.RF[0] & FieldFlags.HasOverride) != 0)
+				{
+					TSingleGroup spouseOwner = (TSingleGroup)SpouseOwners[0];
+					spouseOwner[0] = lastYearSpouseOwner[0];
+					spouseOwner.AndOrRF(0, (FieldFlags)(-1), FieldFlags.HasOverride);
+				}
+				TSingleGroup clientShare = (TSingleGroup)SpouseOwners[1];
+				clientShare[0] = lastYearOwner[0];
+			}
+			// Unlike DoBusinessOwnersTables, this loop starts at row 0 and copies strings 4 and 5
+			// instead of 2 and 3.
+			for (int j = 0; j <= 6; j++)
+			{
+				if (LastYearClientOwners.GroupCount <= j)
+				{
+					continue;
+				}
+				TSingleGroup owner = ClientOwners[j];
+				lastYearOwner = LastYearClientOwners.Group(j);
+				if (lastYearOwner[0] != decimal.Zero)
+				{
+					owner[0] = lastYearOwner[0];
+					owner.AssignS(0, lastYearOwner, 0);
+					owner.AssignS(1, lastYearOwner, 1);
+					owner.AssignS(4, lastYearOwner, 4);
+					owner.AssignS(5, lastYearOwner, 5);
+				}
+			}
+		}
+
+		public static void DoReserves(TSingleGroup aBusinessClient, ISingleGroup LastYearBusiness, IMultiSingle BusinessGroup, IMultiSingle T1139Group, ISingleGroup TP1801, int CopyNo)
+		{
+			ISingleGroup linkedBusiness;
+			ISingleGroup t1139;
+			// Type 3 reaches its T1139 through the linked business. When that business exists, its
+			// copy number becomes CopyNo.
+			if (LastYearBusiness.B[1] == 3)
+			{
+				linkedBusiness = LastYearBusiness.FindLinkISingle(BusinessGroup);
+				t1139 = ((linkedBusiness != null) ? linkedBusiness.FindLinkISingle(T1139Group) : null);
+			}
+			else
+			{
+				t1139 = LastYearBusiness.FindLinkISingle(T1139Group);
+				linkedBusiness = null;
+			}
+			if (t1139 != null)
+			{
+				aBusinessClient[7] = t1139[21];
+			}
+			if (linkedBusiness != null)
+			{
+				CopyNo = linkedBusiness.CopyNo;
+			}
+			// 2012 hands the TP1801 found for the statement (or none). The reserve is written only when
+			// fields 9 and 22 together are nonzero.
+			if (TP1801 != null && TP1801.NCSum(new int[] { 9, 22 }) != decimal.Zero)
+			{
+				aBusinessClient[6] = TP1801.NCSum(new int[] { 9, 22 });
+			}
+		}
+
+		public static void ProFileCCACarryForward(T12012Client T1Client, TExpandingGroup CCAClass, TExpandingGroup CCAAsset, IExpandingGroup LastYearCCAClass, IExpandingGroup LastYearCCAAsset, bool IsTP1, decimal AcDate)
+		{
+			// Clear the per-class "already loaded" marker (B[4]) first, so the asset pass below loads
+			// each linked class exactly once.
+			for (int i = LastYearCCAClass.GroupCount - 1; i >= 0; i--)
+			{
+				LastYearCCAClass.Group(i).B[4] = 0;
+			}
+			// Classes with no linked asset are loaded here; classes with assets are loaded in the
+			// asset loop so the new asset can be linked to its class.
+			for (int i = 0; i < LastYearCCAClass.GroupCount; i++)
+			{
+				ISingleGroup lastYearClass = LastYearCCAClass.Group(i);
+				ISingleGroup lastYearAsset = lastYearClass.FindLinkISingle(LastYearCCAAsset);
+				if (lastYearAsset == null)
+				{
+					ProFileCCACarryForward_LoadCCAItem(lastYearClass, CCAClass, IsTP1);
+				}
+			}
+			for (int i = 0; i < LastYearCCAAsset.GroupCount; i++)
+			{
+				TSingleGroup asset = null;
+				ISingleGroup lastYearAsset = LastYearCCAAsset.Group(i);
+				ISingleGroup lastYearClass = lastYearAsset.FindLinkISingle(LastYearCCAClass);
+				// An asset carries forward only if it had no disposal (field 9 is zero) or is flagged
+				// B[2], and only if its class still has a closing balance (field 17, or field 37 for
+				// TP1 returns).
+				if ((lastYearAsset[9] == decimal.Zero || lastYearAsset.B[2] == 1) && lastYearClass != null && (lastYearClass[17] != decimal.Zero || (IsTP1 && lastYearClass[37] != decimal.Zero)))
+				{
+					asset = CCAAsset[CCAAsset.AddGroup()];
+					// A flagged asset that shows proceeds, or whose class shows additions, gets a
+					// review memo, because it may have been disposed of.
+					if (lastYearAsset.B[2] == 1 && ((lastYearAsset[9] > decimal.Zero) || (lastYearClass[1] > decimal.Zero)))
+					{
+						asset.AppendMemo(OFDType.Automatic, 12, T1Client.ResourceStrings[T12012Main.mstTaxprepAssetDisposed], false);
+					}
+					asset.S[0] = lastYearAsset.S[0];
+					// The date is taken from field 18 first, then 17; if both are zero and there were
+					// additions, AcDate is used. AcDate is zero in the shorter overload.
+					if (lastYearAsset[18] != decimal.Zero)
+					{
+						asset[18] = lastYearAsset[18];
+					}
+					else if (lastYearAsset[17] != decimal.Zero)
+					{
+						asset[18] = lastYearAsset[17];
+					}
+					else if (lastYearAsset[6] > decimal.Zero)
+					{
+						asset[18] = AcDate;
+					}
+					asset[1] = lastYearAsset[1];
+					asset[5] = lastYearAsset[5];
+					// Classes 13, 14 and 10.1 are marked through B[0]; the class created for the asset
+					// later copies this flag.
+					if (asset[5] == 13m || asset[5] == 14m || asset[5] == 10.1m)
+					{
+						asset.B[0] = (byte)1;
+					}
+					asset.B[2] = lastYearAsset.B[2];
+					// New cost equals last year's opening plus additions minus proceeds, floored at
+					// zero. Example: 1000 + 200 - 300 = 900. The 2005 row with additions equal to the
+					// opening is copied unchanged so the additions are not counted twice.
+					asset[12] = ((!(lastYearAsset[0] == 2005m) || !(lastYearAsset[6] == lastYearAsset[12])) ? MathUtil.CFindPos(lastYearAsset[12] + lastYearAsset[6] - lastYearAsset[9]) : lastYearAsset[12]);
+					// Same rule for the second cost column (13, 7, 10).
+					asset[13] = ((!(lastYearAsset[0] == 2005m) || !(lastYearAsset[7] == lastYearAsset[13])) ? MathUtil.CFindPos(lastYearAsset[13] + lastYearAsset[7] - lastYearAsset[10]) : lastYearAsset[13]);
+					asset[19] = lastYearAsset[19];
+					if (IsTP1)
+					{
+						if (lastYearAsset[25] != lastYearAsset[5])
+						{
+							asset[25] = lastYearAsset[25];
+							asset.AndOrRF(25, (FieldFlags)(-1), FieldFlags.HasOverride);
+						}
+						// Quebec cost follows the federal rule. It gets an override only when it
+						// differs from the federal figure, so matching values stay calculated.
+						if (lastYearAsset[0] == 2005m && lastYearAsset[26] == lastYearAsset[32])
+						{
+							if (lastYearAsset[12] != lastYearAsset[32])
+							{
+								asset[32] = lastYearAsset[32];
+								asset.AndOrRF(32, (FieldFlags)(-1), FieldFlags.HasOverride);
+							}
+						}
+						else
+						{
+							// Example: 500 + 100 - 700 gives 0, never -100.
+							decimal quebecCost = MathUtil.CFindPos(lastYearAsset[32] + lastYearAsset[26] - lastYearAsset[29]);
+							if (quebecCost != asset[12])
+							{
+								asset[32] = quebecCost;
+								asset.AndOrRF(32, (FieldFlags)(-1), FieldFlags.HasOverride);
+							}
+						}
+						if (lastYearAsset[0] == 2005m && lastYearAsset[27] == lastYearAsset[33])
+						{
+							if (lastYearAsset[13] != lastYearAsset[33])
+							{
+								asset[33] = lastYearAsset[33];
+								asset.AndOrRF(33, (FieldFlags)(-1), FieldFlags.HasOverride);
+							}
+						}
+						else
+						{
+							decimal quebecCost2 = MathUtil.CFindPos(lastYearAsset[33] + lastYearAsset[27] - lastYearAsset[30]);
+							if (quebecCost2 != asset[13])
+							{
+								asset[33] = quebecCost2;
+								asset.AndOrRF(33, (FieldFlags)(-1), FieldFlags.HasOverride);
+							}
+						}
+						if (lastYearAsset[19] != lastYearAsset[39])
+						{
+							asset[39] = lastYearAsset[39];
+							asset.AndOrRF(39, (FieldFlags)(-1), FieldFlags.HasOverride);
+						}
+					}
+				}
+				// The class link is read again because lastYearClass was only assigned inside the
+				// filter above; every asset's class must be checked here, whether or not the asset was
+				// carried.
+				lastYearClass = lastYearAsset.FindLinkISingle(LastYearCCAClass);
+				// B[4] stops a class shared by several assets from being added more than once. Only
+				// the first asset processed gets linked to it.
+				if (lastYearClass != null && lastYearClass.B[4] == 0)
+				{
+					TSingleGroup item = ProFileCCACarryForward_LoadCCAItem(lastYearClass, CCAClass, IsTP1);
+					// LoadCCAItem returns null when the class has no balance to carry; in that case,
+					// or when the asset was skipped, no link is made.
+					if (item != null && asset != null)
+					{
+						asset.AddLink(item);
+						if (asset.B[0] == 1)
+						{
+							item.B[0] = 1;
+						}
+					}
+					// The class is marked as handled even when no item was created, so it is not tried
+					// again.
+					lastYearClass.B[4] = 1;
+				}
+			}
+		}
+
+		public static void ProFileCCACarryForward(T12012Client T1Client, TExpandingGroup CCAClass, TExpandingGroup CCAAsset, IExpandingGroup LastYearCCAClass, IExpandingGroup LastYearCCAAsset, bool IsTP1)
+		{
+			ProFileCCACarryForward(T1Client, CCAClass, CCAAsset, LastYearCCAClass, LastYearCCAAsset, IsTP1, decimal.Zero);
+		}
+
+		public static void DoCCAAutoTransfer(T12012Client T1Client, TExpandingGroup PartnerCCAClass8, IExpandingGroup LastYearPartnerCCAClass8, TExpandingGroup PartnerCCAAuto, IExpandingGroup LastYearPartnerCCAAuto, bool AdjustForGST, bool QCAdjustForGST, bool AdjustForHST)
+		{
+			// Both row counts are matched to last year's counts before filling, so rows are filled in
+			// the same order by index.
+			PartnerCCAClass8.GroupCount = LastYearPartnerCCAClass8.GroupCount;
+			for (int i = 0; i < LastYearPartnerCCAClass8.GroupCount; i++)
+			{
+				TSingleGroup row = PartnerCCAClass8[i];
+				ISingleGroup lastYearRow = LastYearPartnerCCAClass8.Group(i);
+				// Each rebate is the rounded share of field 8. The GST and HST rates here are 0, so
+				// only the QST adjustment can be nonzero. Example: 7% of 1000 gives 70 off.
+				decimal gstRebate = (AdjustForGST ? MathUtil.CDollar(lastYearRow[8] * 0m) : decimal.Zero);
+				decimal qstRebate = (QCAdjustForGST ? MathUtil.CDollar(lastYearRow[8] * 0.07m) : decimal.Zero);
+				decimal hstRebate = (AdjustForHST ? MathUtil.CDollar(lastYearRow[8] * 0m) : decimal.Zero);
+				row[1] = lastYearRow[9] - gstRebate - qstRebate - hstRebate;
+				if (gstRebate > decimal.Zero || qstRebate > decimal.Zero || hstRebate > decimal.Zero)
+				{
+					row.AppendMemo(OFDType.Automatic, 1, T1Client.GPFormSet.Strings[T12012Main.mstAdjustingUCCforRebates], false);
+				}
+			}
+			PartnerCCAAuto.GroupCount = LastYearPartnerCCAAuto.GroupCount;
+			for (int i = 0; i < LastYearPartnerCCAAuto.GroupCount; i++)
+			{
+				TSingleGroup autoRow = PartnerCCAAuto[i];
+				ISingleGroup lastYearAutoRow = LastYearPartnerCCAAuto.Group(i);
+				// Vehicle rows with no positive closing balance keep their position but are left
+				// empty.
+				if (!(lastYearAutoRow[9] > decimal.Zero))
+				{
+					continue;
+				}
+				autoRow.S[0] = lastYearAutoRow.S[0];
+				autoRow.S[1] = lastYearAutoRow.S[1];
+				autoRow[0] = lastYearAutoRow[0];
+				decimal gstRebate = (AdjustForGST ? MathUtil.CDollar(lastYearAutoRow[8] * 0m) : decimal.Zero);
+				decimal qstRebate = (QCAdjustForGST ? MathUtil.CDollar(lastYearAutoRow[8] * 0.07m) : decimal.Zero);
+				decimal hstRebate = (AdjustForHST ? MathUtil.CDollar(lastYearAutoRow[8] * 0m) : decimal.Zero);
+				autoRow[1] = lastYearAutoRow[9] - gstRebate - qstRebate - hstRebate;
+				if (gstRebate > decimal.Zero || qstRebate > decimal.Zero || hstRebate > decimal.Zero)
+				{
+					autoRow.AppendMemo(OFDType.Automatic, 1, T1Client.GPFormSet.Strings[T12012Main.mstAdjustingUCCforRebates], false);
+				}
+			}
+		}
+
+		public static void FinishBusinessComparative(TMultiExpanding a5Year)
+		{
+			for (int i = 0; i < ((TMultiForm)a5Year).CopyCount; i++)
+			{
+				a5Year[i].ChangeMode = FieldFlags.Changed;
+				// A blank year is inserted at the front of every comparative, shifting last year's
+				// figures back by one position.
+				a5Year[i].InsertGroup(0);
+			}
+		}
+
+		public static void DoT1164_DoT1164Comparative_DeleteBlankRows(IExpandingGroup LastYear)
+		{
+			// Walks backwards so that deleting a row never shifts the rows still to be checked; going
+			// forwards would skip the row after each deletion.
+			for (int idx1 = LastYear.GroupCount - 1; idx1 >= 0; idx1--)
+			{
+				ISingleGroup relLastGroup;
+				bool blnDelete;
+				blnDelete = false;
+
+				relLastGroup = LastYear.Group(idx1);
+				// A missing row or a null description is left in place; only an empty description counts
+				// as blank.
+				if (relLastGroup != null && relLastGroup.S[0] != null)
+				{
+
+					// A row is dropped only when both the description is empty and column 2 is zero;
+					// either one alone keeps it.
+					if (relLastGroup.S[0].Length == 0 && relLastGroup[2] == 0) //Item code/Amount
+					{
+						blnDelete = true;
+					}
+
+					if (blnDelete)
+					{
+						LastYear.DeleteGroup(idx1);
+					}
+				}
+			}
+		}
+
+		public static void DoT1164_DoT1164Comparative_CarryForwardExpandableStuff(TExpandingGroup thisYear, IExpandingGroup lastYear)
+		{
+		// The same column list { 2, 3, 4, 9, 10 } goes in two argument positions; change both together
+		// so they stay aligned.
+		T1TaxUtil.CopyExpandableTableComparative(thisYear, lastYear, new int[] { 2, 3, 4, 9, 10 }, new int[0], new int[0], new int[] { 2, 3, 4, 9, 10 }, new int[0] /*FLOAT Index list*/, new int[0] /*DATE Index List*/);
+		}
+
+		public static void OverrideIfNotZero(TSingleGroup Dest, int DestIndex)
+		{
+			if (Dest[DestIndex] != decimal.Zero)
+			{
+				Dest.AndOrRF(DestIndex, (FieldFlags)(-1), FieldFlags.HasOverride);
+			}
+		}
+
+		public static TSingleGroup ProFileCCACarryForward_LoadCCAItem(ISingleGroup LastYearCCAItem, TExpandingGroup CCAClass, bool IsTP1)
+		{
+			TSingleGroup item = null;
+			// A class is carried only if it has a nonzero closing balance (field 17), or, for TP1
+			// returns, a nonzero Quebec balance (field 37). Otherwise null is returned.
+			if (LastYearCCAItem[17] != decimal.Zero || (IsTP1 && LastYearCCAItem[37] != decimal.Zero))
+			{
+				item = (TSingleGroup)CCAClass.GetBlank();
+				item[0] = LastYearCCAItem[0];
+				item.S[0] = LastYearCCAItem.S[0];
+				// Last year's closing balance becomes this year's opening balance.
+				item[1] = LastYearCCAItem[17];
+				if (item[0] == 13m || item[0] == 14m)
+				{
+					item[19] = LastYearCCAItem[19];
+					if (item[0] == 13m)
+					{
+						// For class 13, fields 43 and 13 are added together into 43.
+						item[43] = LastYearCCAItem.NCSum(new int[] { 43, 13 });
+					}
+				}
+				item.B[2] = LastYearCCAItem.B[2];
+				if (IsTP1)
+				{
+					item[20] = LastYearCCAItem[20];
+					// A Quebec value that differs from the federal one is saved as an override, so
+					// recalculation does not replace it with the federal figure.
+					if (LastYearCCAItem[0] != LastYearCCAItem[20])
+					{
+						item.AndOrRF(20, (FieldFlags)(-1), FieldFlags.HasOverride);
+					}
+					if (LastYearCCAItem[17] != LastYearCCAItem[37])
+					{
+						item[21] = LastYearCCAItem[37];
+						item.AndOrRF(21, (FieldFlags)(-1), FieldFlags.HasOverride);
+					}
+					if (LastYearCCAItem.NCSum(new int[] { 13, 43 }) != LastYearCCAItem.NCSum(new int[] { 33, 63 }))
+					{
+						item[63] = LastYearCCAItem.NCSum(new int[] { 63, 33 });
+						item.AndOrRF(63, (FieldFlags)(-1), FieldFlags.HasOverride);
+					}
+				}
+			}
+			return item;
+		}
+
+	}
+}
