@@ -164,6 +164,17 @@ public class T12012Module : T1Module
         T12012Attachments.RegisterPlugIns(this);
     }
 
+    /// <summary>
+    /// Creates a new client file carrying forward the data of a previous-year (2011) TurboTax file, as 2011's module
+    /// does with 2010's; the new file keeps the module's licence checks.
+    /// </summary>
+    public ProFileTL.File.IGPFile UploadPreviousYearTurboTaxFile(string fileName)
+    {
+        var myNewFile = new File.T12012File(this, SkipLicenseChecks);
+        new T12011TurboTaxCarryForward().CalcCarryForward(myNewFile, fileName);
+        return myNewFile;
+    }
+
     public override ProFileTL.Client.ITaxConstants GetCurrentYearTaxConstants()
     {
         return TaxYearConstants.CurrentYearTaxConstants;
