@@ -38,8 +38,10 @@ namespace Tests.T12011
             var client = (T12011Client)((TGPFile)module.CreateGPFile(false, false)).GPClient;
             var sinCode = TFieldCode.GetFieldCode(client.T1Info.GroupID, 0, 0, 1, FieldData.Alpha);
             var sin = client.GetFieldPlugIn("TSINFileProtection");
-            module.GlobalOptions.Option(OGlobalOptions.SocialInsuranceNoFileProtection).AsBoolean = true;
             string error = null;
+            // The SIN is checked only under the office's protection option; then its check digit must hold.
+            Assert.False(sin.Validate(client, sinCode, new Entry { S = "046454287" }, ref error));
+            module.GlobalOptions.Option(OGlobalOptions.SocialInsuranceNoFileProtection).AsBoolean = true;
             Assert.False(sin.Validate(client, sinCode, new Entry { S = "046454286" }, ref error));
             Assert.True(sin.Validate(client, sinCode, new Entry { S = "046454287" }, ref error));
             Assert.Equal(module.Strings[T12011Main.mstPleaseEnterValidSIN], error);
