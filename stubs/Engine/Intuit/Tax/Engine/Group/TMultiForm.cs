@@ -68,14 +68,14 @@ namespace Intuit.Tax.Engine.Group
             Client == null ? new[] { this } : Client.Groups.OfType<TMultiForm>().Where(f => f.CombinationID == CombinationID);
 
         /// <summary>Adds a copy to every form of the combination and returns its number.</summary>
-        public int AddCombination(FieldFlags flags)
+        public int AddCombination(FieldFlags flags = FieldFlags.None)
         {
             var copyNo = CopyCount;
             InsertCombination(copyNo, flags, false);
             return copyNo;
         }
 
-        public void InsertCombination(int copyNo, FieldFlags flags, bool copyData)
+        public void InsertCombination(int copyNo, FieldFlags flags = FieldFlags.None, bool copyData = false)
         {
             foreach (var form in Combination)
             {

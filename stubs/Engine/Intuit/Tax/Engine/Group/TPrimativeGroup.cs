@@ -74,7 +74,7 @@ namespace Intuit.Tax.Engine.Group
 
         public abstract void Clear();
 
-        public virtual bool IsEmptyDefault(bool withLinks) => false;
+        public virtual bool IsEmptyDefault(bool withLinks = false) => false;
 
         public bool IsEmpty() => IsEmptyDefault(false);
 
@@ -132,6 +132,16 @@ namespace Intuit.Tax.Engine.Group
             if (FLinks != null)
                 foreach (var g in FLinks)
                     if (g is TSingleGroup row && (row.Owner == table || row == table)) sum += row.NCSum(indexes);
+            return sum;
+        }
+
+        /// <summary>The same, over the linked rows of the table that pass the filter.</summary>
+        public decimal SumLinks(IPrimativeGroup table, int[] indexes, System.Func<TSingleGroup, bool> include)
+        {
+            decimal sum = 0m;
+            if (FLinks != null)
+                foreach (var g in FLinks)
+                    if (g is TSingleGroup row && (row.Owner == table || row == table) && include(row)) sum += row.NCSum(indexes);
             return sum;
         }
 
