@@ -77,15 +77,15 @@ namespace Tests.T12011
             plan.B[1] = 5;
             plan[1] = 52000m;
             T12011CalcTaxPlan.CalcPlan(client, null, false);
-            // 2012 federal: 15% of 42,707 + 22% of 9,293 = 8,450 less 15% of 15,069 credits = 6,190; Ontario: 5.05% of
-            // 39,020 + 9.15% of 12,980 = 3,159 less 761; the marginal rate on other income is 22% + 9.15%.
-            Assert.Equal(6190m, plan[293]);
-            Assert.Equal(8588m, plan[190]);
-            Assert.Equal(31m, plan[258]);
+            // 2012 federal: 15% of 42,707 + 22% of 9,293 = 8,450.51 less 15% of 15,063.67 credits = 6,190.96; Ontario:
+            // 5.05% of 39,020 + 9.15% of 12,980 = 3,158.18 less 760.72; the marginal rate on other income is 22% + 9.15%.
+            Assert.Equal(6190.96m, plan[293]);
+            Assert.Equal(8588.42m, plan[190]);
+            Assert.Equal(31.15m, plan[258]);
             var type = module.PlugIns.First(t => t.Name == "TTaxPlanTaxGraph");
             var graph = (GraphPlugIn)Activator.CreateInstance(type, client, 0);
             Assert.True(graph.UpdateData());
-            Assert.Equal(new[] { 43412d, 6190d, 2398d, 0d }, ((TGraphData)graph.Graph).Data.Select(d => d.Value[0]));
+            Assert.Equal(new[] { 43411.58, 6190.96, 2397.46, 0 }, ((TGraphData)graph.Graph).Data.Select(d => d.Value[0]));
         }
     }
 }
