@@ -8,7 +8,6 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.Engine.Util;
-using FormChange = ProFileTL.Field.FormChange;
 
 namespace Intuit.Tax.Canada.T12011.Client
 {
