@@ -52,17 +52,27 @@ namespace Tests.T12011
             Assert.True(currencies.Find("US Average", ref english) && english > 0);
         }
 
+        // A new Ontario return with two T4 slips (employment income 52,000 and 1,000).
+        static T12011Client WithSlips(T12011Module module)
+        {
+            var client = (T12011Client)((TGPFile)module.CreateGPFile(false, false)).GPClient;
+            client.T1Info.B[11] = 5;
+            client.T4Table[client.T4Table.AddGroup()][1] = 52000m;
+            client.T4Table[client.T4Table.AddGroup()][1] = 1000m;
+            return client;
+        }
+
         [Fact]
         public void InvoiceChargesTheBaseFeeAndEachSlip()
         {
             var module = new T12011Module();
-            var client = (T12011Client)((TGPFile)module.CreateGPFile(false, false)).GPClient;
             module.PricingSchedule[0] = 50m;
             module.PricingSchedule[36] = 5m;
+            var client = WithSlips(module);
             client.Invoice.B[1] = 1;
-            client.T4Table[client.T4Table.AddGroup()][1] = 52000m;
-            client.T4Table[client.T4Table.AddGroup()][1] = 1000m;
-            T12011Client.CalcInvoice(client);
+            // The invoice verb gives the return a number and recalculates it.
+            client.GetFieldPlugIn("TT1BillingInvoiceGenerator").Execute(client, 0, null);
+            Assert.NotEqual("", client.InvoiceNumber);
             Assert.Equal(50m, client.Invoice[0]);
             Assert.Equal(10m, client.Invoice[36]);
             Assert.Equal(60m, client.Invoice[320]);
@@ -72,20 +82,23 @@ namespace Tests.T12011
         public void TaxPlanFromTheReturnAndItsTaxGraph()
         {
             var module = new T12011Module();
-            var client = (T12011Client)((TGPFile)module.CreateGPFile(false, false)).GPClient;
+            var client = WithSlips(module);
             var plan = client.TaxPlan[0];
             plan.B[1] = 5;
-            plan[1] = 52000m;
-            T12011CalcTaxPlan.CalcPlan(client, null, false);
-            // 2012 federal: 15% of 42,707 + 22% of 9,293 = 8,450.51 less 15% of 15,063.67 credits = 6,190.96; Ontario:
-            // 5.05% of 39,020 + 9.15% of 12,980 = 3,158.18 less 760.72; the marginal rate on other income is 22% + 9.15%.
-            Assert.Equal(6190.96m, plan[293]);
-            Assert.Equal(8588.42m, plan[190]);
+            var code = TFieldCode.GetFieldCode(plan.GroupID, 0, 0, 1, FieldData.Numeric);
+            client.Calculate();
+            client.GetFieldPlugIn("TPopulateTaxPlan").Execute(client, 0, code);
+            // 2012 federal: 15% of 42,707 + 22% of 10,293 = 8,670.51 less 15% of 15,063.67 credits (basic 10,822, CPP
+            // 2,306.70, EI 839.97, employment 1,095) = 6,410.96; Ontario: 5.05% of 39,020 + 9.15% of 13,980 = 3,249.68
+            // less 760.72; the marginal rate on other income is 22% + 9.15%.
+            Assert.Equal(53000m, plan[1]);
+            Assert.Equal(6410.96m, plan[293]);
+            Assert.Equal(8899.92m, plan[190]);
             Assert.Equal(31.15m, plan[258]);
             var type = module.PlugIns.First(t => t.Name == "TTaxPlanTaxGraph");
             var graph = (GraphPlugIn)Activator.CreateInstance(type, client, 0);
             Assert.True(graph.UpdateData());
-            Assert.Equal(new[] { 43411.58, 6190.96, 2397.46, 0 }, ((TGraphData)graph.Graph).Data.Select(d => d.Value[0]));
+            Assert.Equal(new[] { 44100.08, 6410.96, 2488.96, 0 }, ((TGraphData)graph.Graph).Data.Select(d => d.Value[0]));
         }
     }
 }
