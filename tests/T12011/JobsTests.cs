@@ -68,14 +68,18 @@ namespace Tests.T12011
             var module = new T12011Module();
             module.PricingSchedule[0] = 50m;
             module.PricingSchedule[36] = 5m;
+            module.PricingSchedule[10] = 7m;
             var client = WithSlips(module);
             client.Invoice.B[1] = 1;
+            int at = 0;   // the return has Schedule 1 among its forms
+            client.ExplorerSelectionList.Find(new TFileFormRecord { FieldRef = { FormID = (short)T12011Main.fm2011Schedule1 } }, ref at);
             // The invoice verb gives the return a number and recalculates it.
             client.GetFieldPlugIn("TT1BillingInvoiceGenerator").Execute(client, 0, null);
             Assert.NotEqual("", client.InvoiceNumber);
             Assert.Equal(50m, client.Invoice[0]);
             Assert.Equal(10m, client.Invoice[36]);
-            Assert.Equal(60m, client.Invoice[320]);
+            Assert.Equal(7m, client.Invoice[10]);
+            Assert.Equal(67m, client.Invoice[320]);
         }
 
         [Fact]
