@@ -1,0 +1,106 @@
+using System.IO;
+using Intuit.Tax.Canada.T12011.Client;
+using Intuit.Tax.Canada.T12011.File;
+using Intuit.Tax.Canada.T12011.Module;
+using Intuit.Tax.Engine.File;
+using Intuit.Tax.Engine.Group;
+using Intuit.Tax.ProfileSupport.Misc;
+using Intuit.Tax.ProfileSupport.Province;
+using ProFileTL.Field;
+using Xunit;
+
+namespace Tests.T12011
+{
+    // The module's family-file jobs as the host runs them: coupling, the two carry-forwards and the e-file records.
+    public class FamilyFileJobTests
+    {
+        static readonly T12011Module Module = new T12011Module();
+
+        // A file of the module; its client (and spouse, given a name) with a T4 and a business statement, entered
+        // as the editor enters them (the typed groups marked changed).
+        static TGPFile Family(string spouseBusiness = null)
+        {
+            var file = (TGPFile)Module.CreateGPFile(false, false);
+            Person((T12011Client)file.GPClient, "046454286", "Anne", 52000m, "Martin Consulting");
+            if (spouseBusiness != null)
+            {
+                file.AddSpouse();
+                Person((T12011Client)file.GPSpouse, "193456787", "Paul", 38000m, spouseBusiness);
+            }
+            return file;
+        }
+
+        static void Person(T12011Client c, string sin, string name, decimal salary, string business)
+        {
+            c.T1Info.S[1] = sin; c.T1Info.S[3] = name; c.T1Info.S[4] = "Martin"; c.T1Info.S[9] = "ON";
+            c.T1Info[3] = new TDateTime(new System.DateTime(1970, 5, 17)); c.T1Info.B[10] = 1; c.T1Info.B[11] = (byte)T1Province.Ontario;
+            c.T4Table.CheckGroup(0);
+            c.T4Table[0].S[0] = "Maple Software Inc."; c.T4Table[0][1] = salary;
+            c.T2125[c.T2125.AddCombination(FieldFlags.None)].S[3] = business;
+            c.T2125[0][12] = 24000m;
+            c.T2125[0].Changes |= FieldFlags.ChangeMade;
+        }
+
+        [Fact]
+        public void CouplingSharesEachBusinessAndUncouplingKeepsTheClientsOwn()
+        {
+            var file = Family("Garden Design");
+            var client = (T12011Client)file.GPClient;
+            var spouse = (T12011Client)file.GPSpouse;
+            file.Couple();
+            file.Calculate();
+            // Both returns list both statements, each owned 100% by its owner (the whole combination is padded).
+            Assert.Equal(new[] { 2, 2, 2, 2 }, new[] { client.T2125.CopyCount, client.T2125Owners.CopyCount, spouse.T2125.CopyCount, spouse.T2125Client.CopyCount });
+            Assert.Equal("Garden Design", client.T2125[1].S[3]);
+            Assert.Equal(new[] { 100m, 0m, 0m, 100m }, new[] { client.T2125Owners[0][0][0], client.T2125Owners[1][0][0], spouse.T2125Owners[0][0][0], spouse.T2125Owners[1][0][0] });
+            file.UnCouple();
+            Assert.Equal(1, client.T2125Owners.CopyCount);
+            Assert.Equal("Martin Consulting", client.T2125[0].S[3]);
+        }
+
+        [Fact]
+        public void CarryForwardOf2010ReturnCarriesIdentitySlipNamesAndBusiness()
+        {
+            var file = (T12011File)Module.CarryForwardData(Family("Garden Design"));
+            var client = (T12011Client)file.GPClient;
+            Assert.Equal("046454286", client.T1Info.S[1]);
+            Assert.Equal("Paul", ((T12011Client)file.GPSpouse).T1Info.S[3]);
+            // A slip comes with its payer, not last year's amounts.
+            Assert.Equal("Maple Software Inc.", client.T4Table[0].S[0]);
+            Assert.Equal(0m, client.T4Table[0][1]);
+            Assert.Equal("Martin Consulting", client.T2125[0].S[3]);
+            Assert.True((client.T1Info.BF[24] & FieldFlags.fForwarded) != 0);
+        }
+
+        [Fact]
+        public void OtherVendorCarryForwardReadsTheTaxpayerAndBusiness()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, "T1\tT1_SIN\t046-454-286\nPINFO\tFIRSTNAME\tAnne\nPINFO\tSURNAME\tMartin\nT1\tT1_TPCITY\tOttawa\n"
+                + "T1\tT1_MARITAL\t1\nT1\tT1_TPPROV\tON\nT1\tT1_TPPOSTAL\tK1A 0B1\nT1\tT1_RESIDE_NOW\tON\nT2124\tT2124_NAME\tMartin Consulting\nT2124\tT2124_INDID\t541510\nT2124\tT2124_TO\t31/12/2010\n");
+            var file = (T12011File)Module.CreateGPFile(true, false);
+            new T12010TurboTaxCarryForward().CalcCarryForward(file, path);
+            File.Delete(path);
+            var client = (T12011Client)file.GPClient;
+            Assert.Equal(new[] { "046454286", "Anne", "Martin", "Ottawa" }, new[] { client.T1Info.S[1], client.T1Info.S[3], client.T1Info.S[4], client.T1Info.S[8] });
+            Assert.Equal("Martin Consulting", client.T2125[0].S[3]);
+        }
+
+        [Fact]
+        public void EFileRecordAndXmlOfACalculatedReturnFromBehindTheLicence()
+        {
+            // The licence refuses e-filing; the builders are called directly, as the host would past that check.
+            Assert.False(Module.ModuleLicense.IsValid);
+            var file = Family();
+            file.Calculate();
+            var client = (T12011Client)file.GPClient;
+            int[] errors = new int[0];
+            string xml = string.Empty;
+            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            Assert.Contains("<tp:TaxpayerSocialInsuranceNumber>046454286</tp:TaxpayerSocialInsuranceNumber>", xml);
+            Assert.Contains("<tp:TaxpayerYearEndResidenceProvinceCode>ON</tp:TaxpayerYearEndResidenceProvinceCode>", xml);
+            Assert.Contains("<comm:FieldValue>5200000</comm:FieldValue>", xml);
+            Assert.Contains("<F236>52000.00</F236>", client.GetEFileBuilder(true).BuildXML(client).ToString());
+        }
+    }
+}
