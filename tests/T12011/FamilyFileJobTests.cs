@@ -102,5 +102,29 @@ namespace Tests.T12011
             Assert.Contains("<comm:FieldValue>5200000</comm:FieldValue>", xml);
             Assert.Contains("<F236>52000.00</F236>", client.GetEFileBuilder(true).BuildXML(client).ToString());
         }
+
+        [Theory]
+        [InlineData("Quebec", T1Province.Quebec)]   // a choice of the form set's province field
+        [InlineData("NS", T1Province.NS)]           // else an e-file province code
+        public void EFileProvinceIsTheMailingProvinceTextAsAChoiceOrCode(string text, T1Province province)
+        {
+            var client = (T12011Client)Family().GPClient;
+            client.T1.S[6] = text;
+            Assert.Equal(province, client.CalcProvince(client));
+        }
+
+        [Theory]
+        [InlineData("", 11)]            // no SIN
+        [InlineData("123456789", 9)]    // fails the SIN check digit
+        public void EFileRecordRefusesAMissingOrInvalidSin(string sin, int error)
+        {
+            var file = Family();
+            ((T12011Client)file.GPClient).T1Info.S[1] = sin;
+            file.Calculate();
+            int[] errors = new int[0];
+            string xml = string.Empty;
+            ((T12011Client)file.GPClient).BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            Assert.Contains(error, errors);
+        }
     }
 }
