@@ -99,7 +99,7 @@ namespace Tests.T12011
             client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
             Assert.Contains("<tp:TaxpayerSocialInsuranceNumber>046454286</tp:TaxpayerSocialInsuranceNumber>", xml);
             Assert.Contains("<tp:TaxpayerYearEndResidenceProvinceCode>ON</tp:TaxpayerYearEndResidenceProvinceCode>", xml);
-            Assert.Contains("<comm:FieldValue>5200000</comm:FieldValue>", xml);
+            Assert.Matches(@"<comm:FieldCode>150</comm:FieldCode>\s*<comm:FieldValue>52000</comm:FieldValue>", xml);
             Assert.Contains("<F236>52000.00</F236>", client.GetEFileBuilder(true).BuildXML(client).ToString());
         }
 
