@@ -59,10 +59,13 @@ namespace Tests.T12011
         }
 
         [Fact]
-        public void CarryForwardOf2010ReturnCarriesIdentitySlipNamesAndBusiness()
+        public void CarryForwardOf2010ReturnCarriesIdentitySlipNamesBusinessAndTuition()
         {
-            var file = (T12011File)Module.CarryForwardData(Family("Garden Design"));
+            var lastYear = Family("Garden Design");
+            ((T12011Client)lastYear.GPClient).Schedule11[16] = 3000m;
+            var file = (T12011File)Module.CarryForwardData(lastYear);
             var client = (T12011Client)file.GPClient;
+            Assert.Equal(3000m, client.Schedule11[10]);   // unused tuition
             Assert.Equal("046454286", client.T1Info.S[1]);
             Assert.Equal("Paul", ((T12011Client)file.GPSpouse).T1Info.S[3]);
             // A slip comes with its payer, not last year's amounts.

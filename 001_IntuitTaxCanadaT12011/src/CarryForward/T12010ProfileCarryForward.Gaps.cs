@@ -43,11 +43,15 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
         }
 
         /// <summary>
-        /// The return-and-schedules step of the carry-forward. No file of the project holds it and nothing shows what
-        /// it carried, so it carries nothing (the README lists it as an open gap).
+        /// The return's schedules whose balances no other step carries. Of the balances CalcCarryForwardBalance shows
+        /// (BeginningCF from this year's opening field, EndingCF from the field to carry), only the federal Schedule 11
+        /// is read by no step: last year's unused tuition, education and textbook amounts (16) open this year's (10),
+        /// as LoadTaxAndCredits carries each province's S11.
         /// </summary>
         public static void CalcCarryForward_LoadReturnAndSchedules(T12011Client T1Client, IGPClient LastYear)
         {
+            ISingleGroup Schedule11Last = (ISingleGroup)LastYear.GetGroup("Schedule11");
+            T1Client.Schedule11[10] = Schedule11Last[16];
         }
     }
 }
