@@ -76,6 +76,14 @@ namespace Tests.T12011
         }
 
         [Fact]
+        public void CarryForwardDropsABusinessWithNothingLastYear()
+        {
+            var lastYear = Family();
+            ((T12011Client)lastYear.GPClient).T2125[0][12] = 0m;
+            Assert.Equal(0, ((T12011Client)((TGPFile)Module.CarryForwardData(lastYear)).GPClient).T2125.CopyCount);
+        }
+
+        [Fact]
         public void OtherVendorCarryForwardReadsTheTaxpayerAndBusiness()
         {
             string path = Path.GetTempFileName();
