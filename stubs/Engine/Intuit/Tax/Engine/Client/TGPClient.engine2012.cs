@@ -1,7 +1,7 @@
 // Stand-in for the host tax engine: Intuit.Tax.Engine.Client.TGPClient, the members the 2012 module reads: the
-// preparer's e-file number, a general option check box, the change mode of the user's edits, whether a form copy
-// is included, and the host's hooks a module overrides (the Quebec TP1 XML document, an audit for a field changed
-// online).
+// preparer's e-file number, a general option check box, the invoice's global option ids, the change mode of the
+// user's edits, whether a form copy is included, and the host's hooks a module overrides (the Quebec TP1 XML
+// document, an audit for a field changed online).
 using System.Xml.Linq;
 using Intuit.Tax.Engine.Form;
 using ProFileTL;
@@ -13,6 +13,11 @@ namespace Intuit.Tax.Engine.Client
 {
     public abstract partial class TGPClient
     {
+        /// <summary>The global options of the invoice by the ids 2012 reads them by (2011 names them in OGlobalOptions).</summary>
+        public const int DefGPOMSCOutZoneFeeRate = (int)OGlobalOptions.InvoiceSurchargePercent;
+        public const int DefGPOPSTFromWaterFee = (int)OGlobalOptions.InvoiceTaxOnSurcharge;
+        public const int DefGPOMSCGSTRate = (int)OGlobalOptions.InvoiceTaxPercent;
+
         /// <summary>The preparer's e-file number, from the e-file options (blank without them), as 2011 reads it for T183.</summary>
         public string PreparerEfileNumber => GPFormSet?.EFILEOptions?.Option(OEFILEOptions.DOCUMENT_TO_CANADA).AsString ?? string.Empty;
 
