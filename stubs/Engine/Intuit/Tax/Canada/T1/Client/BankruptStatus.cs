@@ -11,7 +11,7 @@ namespace Intuit.Tax.Canada.T1.Client
         bsNotBankrupt = None,
         NoBankruptcy = None,
         NotSpecified = None,
-        Somtime = None,
+        Deemed = None, NotFullyYr = None,
 
         Bankrupt = 1,
         Bankrupted = Bankrupt,
@@ -24,8 +24,8 @@ namespace Intuit.Tax.Canada.T1.Client
         BankruptedSpouse = Bankrupt,
         Individual = Bankrupt,
         PostBankrupt = Bankrupt, PreBankrupt = Bankrupt, brbrBankrupt = Bankrupt, BankruptYes_1 = Bankrupt, Declared = Bankrupt,
-        AssignmentOffer = Bankrupt, FullLeavingBC = Bankrupt, Full = Bankrupt, Before = Bankrupt, DECEASED = Bankrupt,
-        NotFullyYr = Bankrupt, Lives = Bankrupt, Deemed = Bankrupt,
+        AssignmentOffer = Bankrupt, Before = Bankrupt, DECEASED = Bankrupt,
+        Lives = Bankrupt, On = Bankrupt, Somtime = Bankrupt,
 
         Discharged = 2,
         DischargedInYear = Discharged,
@@ -33,7 +33,7 @@ namespace Intuit.Tax.Canada.T1.Client
         bsBankruptPartial = Discharged,
         Inactive = Discharged,
         Assigned = Discharged, AssigneeAppointed = Discharged, FilledAssignment = Discharged, DischargedBankrupt = Discharged,
-        PartialLeavingBC = Discharged, PartialNo = Discharged, After = Discharged, NotWholeYear = Discharged, On = Discharged,
+        After = Discharged, NotWholeYear = Discharged, Off = Discharged,
 
         Other = 3,
         SpouseDeceased = Other,
@@ -46,6 +46,6 @@ namespace Intuit.Tax.Canada.T1.Client
         NonResident = Other,
         NonResidentEntireYear = Other,
         MarriedandinaplanofArrangementafterSeptember181992 = Other,
-        Dead = Other, Arranger = Other, Off = Other,
+        Dead = Other, Arranger = Other, Full = Other, PartialNo = Other, FullLeavingBC = Other, PartialLeavingBC = Other,
     }
 }
