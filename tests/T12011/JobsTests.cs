@@ -18,14 +18,19 @@ namespace Tests.T12011
     {
         class Entry : IArgument { public string S { get; set; } }
 
-        // (Tests.Module2011 checks the start's form set, languages and options; this the tabs it gives the host.)
         [Fact]
-        public void ModuleGivesItsAuditAndFieldTabs()
+        public void ModuleStartLoadsFormSetLanguagesOptionsAndTabs()
         {
             var module = new T12011Module();
+            Assert.Equal(string.Empty, module.LaunchErrors);
+            Assert.Equal("Summary", module.Strings[T12011Main.mstSummary]);
+            var french = module.GetLanguageSet(LanguageType.French);
+            Assert.Equal(",", french.FormatDecimalSeparator);
+            Assert.Equal("Sommaire", french.Strings[T12011Main.mstSummary]);
+            Assert.NotNull(((ProFileTL.Options.ITreeOption)module.TreeOption).Find(T12011Module.SlipDescriptionsKey));
             module.BuildAuditTabs(new TAuditTabCollection());
             Assert.Equal(12, module.AuditTabs.Count);
-            Assert.Equal("Avertissements", module.GetLanguageSet(LanguageType.French).Strings[module.AuditTabs[1].NameID]);
+            Assert.Equal("Avertissements", french.Strings[module.AuditTabs[1].NameID]);
             var fieldTabs = new Intuit.Tax.Engine.Field.TFieldTabs();
             module.BuildFieldTabs(fieldTabs);
             Assert.Equal(new[] { T12011Main.fm2011T1 }, fieldTabs[1].FormList);

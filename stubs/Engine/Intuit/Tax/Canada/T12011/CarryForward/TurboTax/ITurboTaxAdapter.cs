@@ -1,3 +1,4 @@
+// Stand-in for the other vendor's return reader (outside the modules; see TurboTaxAdapter.cs for its plain text form).
 namespace Intuit.Tax.Canada.T12011.CarryForward.TurboTax
 {
     /// <summary>

@@ -1,5 +1,6 @@
-// The module's own plain-text stand-in for the other vendor's 2010 return file. That vendor's real file format
-// (and its reader) cannot be had here, so T12010TurboTaxCarryForward reads this plain text form of the return:
+// Stand-in for the other vendor's return reader, which is outside the modules: that vendor's real file format (and
+// its reader) cannot be had here, so the modules' carry-forwards (T12010TurboTaxCarryForward in 2011,
+// T12011TurboTaxCarryForward in 2012) read this plain text form of last year's return:
 //
 //   form<TAB>field<TAB>value        one item a line; the value is the rest of the line (it may be empty)
 //   SPOUSE                          the items after this line are the spouse's return (retType 0); those
