@@ -1,6 +1,7 @@
 #!/usr/bin/env python3
-"""Writes the module's plain form set (2011T1.GRS, English) and French language set (2011T1.frc_res) from the
-generated ids in src/Client/T12011Main.cs. Run it again whenever T12011Main changes.
+"""Writes a module's plain form set (<year>T1.GRS, English) and French language set (<year>T1.frc_res) into its
+Forms folder from the generated ids in its src/Client/T1<year>Main.cs. Run it again whenever those ids change:
+    make-formset.py [module folder]        (default: this script's module, 001_IntuitTaxCanadaT12011)
 
 Format (read by the engine stand-in's TGPLanguageSet.OpenResource): one "<id><TAB><text>" line per string id,
 "signature<TAB><id>" for the French set,
@@ -9,10 +10,12 @@ statements the family file couples: the form's groups, in the order T12011Client
 "@enum<TAB><group id>.<index><TAB><choice>|<choice>..." for an enumerated field the code looks up (the province of
 the e-file record, T1EFILE B[20], whose choices follow T1Province). The plainest texts: each id's name in words (mstCarryForward ->
 "Carry forward"); the French set carries the French texts below and takes the others from the English set."""
-import os, re
+import os, re, sys
 
-HERE = os.path.dirname(os.path.abspath(__file__))
-MAIN = os.path.join(HERE, '..', 'src', 'Client', 'T12011Main.cs')
+MODULE = os.path.abspath(sys.argv[1] if len(sys.argv) > 1 else os.path.join(os.path.dirname(__file__), '..'))
+YEAR = re.search(r'T1(\d{4})$', MODULE).group(1)
+HERE = os.path.join(MODULE, 'Forms')
+MAIN = os.path.join(MODULE, 'src', 'Client', 'T1%sMain.cs' % YEAR)
 FRENCH = {  # the texts the module start shows (audit and form tabs)
     'mstSummary': 'Sommaire', 'mstWarnings': 'Avertissements', 'mstNotices': 'Avis', 'mstSignOffs': 'Approbations',
     'mstIssues': 'Questions', 'mstOverrides': 'Substitutions', 'mstMemos': 'Notes', 'mstEFILE': 'TED',
@@ -30,14 +33,14 @@ def words(name):
 
 
 ids = re.findall(r'public const int (\w+) = (\d+);', open(MAIN, encoding='utf-8').read())
-signature = dict(ids)['signature_2011T1_French']
+signature = dict(ids)['signature_%sT1_French' % YEAR]
 texts = {'mstAnd': ' and '}
-with open(os.path.join(HERE, '2011T1.GRS'), 'w', encoding='utf-8', newline='\n') as grs:
-    grs.write('# 2011 T1 form set (English): <id><TAB><text>, ids from T12011Main; written by make-formset.py\n')
+with open(os.path.join(HERE, '%sT1.GRS' % YEAR), 'w', encoding='utf-8', newline='\n') as grs:
+    grs.write('# %s T1 form set (English): <id><TAB><text>, ids from T1%sMain; written by make-formset.py\n' % (YEAR, YEAR))
     for name, value in ids:
         if not name.startswith(('fm', 'signature')):
             grs.write('%s\t%s\n' % (value, texts.get(name, words(name))))
-    groups = re.findall(r'new (T\w+)\(\s*this,\s*"(\w+)"', open(os.path.join(HERE, '..', 'src', 'Client', 'T12011Client.cs'), encoding='utf-8').read())
+    groups = re.findall(r'new (T\w+)\(\s*this,\s*"(\w+)"', open(os.path.join(MODULE, 'src', 'Client', 'T1%sClient.cs' % YEAR), encoding='utf-8').read())
     for form in ('T776', 'T2042', 'T2121', 'T2125', 'T1164'):
         ids_ = [i for i, (kind, name) in enumerate(groups) if kind.startswith('TMulti') and name.startswith(form)]
         grs.write('@combination\t%d\t%s\n' % (ids_[0], ' '.join(map(str, ids_))))
@@ -46,8 +49,8 @@ with open(os.path.join(HERE, '2011T1.GRS'), 'w', encoding='utf-8', newline='\n')
                  'Northwest Territories', 'Non-resident', 'Deemed resident', 'Non-resident (section 216)',
                  'Non-resident (section 217)', 'Nunavut']
     grs.write('@enum\t%d.20\t%s\n' % ([name for kind, name in groups].index('T1EFILE'), '|'.join(provinces)))
-with open(os.path.join(HERE, '2011T1.frc_res'), 'w', encoding='utf-8', newline='\n') as frc:
-    frc.write('# 2011 T1 French language set: <id><TAB><text>; written by make-formset.py\n')
+with open(os.path.join(HERE, '%sT1.frc_res' % YEAR), 'w', encoding='utf-8', newline='\n') as frc:
+    frc.write('# %s T1 French language set: <id><TAB><text>; written by make-formset.py\n' % YEAR)
     frc.write('signature\t%s\n' % signature)
     for name, value in ids:
         if name in FRENCH:
