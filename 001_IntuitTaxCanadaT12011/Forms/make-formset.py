@@ -21,6 +21,15 @@ FRENCH = {  # the texts the module start shows (audit and form tabs)
     'mstInvoice': 'Facture', 'mstAnd': ' et ',
 }
 
+CODES = {  # the descriptions of the code lists in T12011Attachments (farming codes of the public T2042 list,
+    # string 60000 + code; Canadian financial institution numbers, string 80000 + number)
+    69371: 'Wheat', 69372: 'Oats', 69373: 'Barley', 69662: 'Fertilizers and lime',
+    69663: 'Pesticides (herbicide, insecticide, fungicide)', 69664: 'Seeds and plants',
+    80001: 'Bank of Montreal', 80002: 'Bank of Nova Scotia', 80003: 'Royal Bank of Canada',
+    80004: 'Toronto-Dominion Bank', 80006: 'National Bank of Canada', 80010: 'Canadian Imperial Bank of Commerce',
+    80815: 'Caisses Desjardins du Québec',
+}
+
 
 def words(name):
     name = re.sub(r'^(mst|mt|ad|fm)', '', name)
@@ -37,6 +46,8 @@ with open(os.path.join(HERE, '2011T1.GRS'), 'w', encoding='utf-8', newline='\n')
     for name, value in ids:
         if not name.startswith(('fm', 'signature')):
             grs.write('%s\t%s\n' % (value, texts.get(name, words(name))))
+    for value, text in CODES.items():
+        grs.write('%d\t%s\n' % (value, text))
     groups = re.findall(r'new (T\w+)\(\s*this,\s*"(\w+)"', open(os.path.join(HERE, '..', 'src', 'Client', 'T12011Client.cs'), encoding='utf-8').read())
     for form in ('T776', 'T2042', 'T2121', 'T2125', 'T1164'):
         ids_ = [i for i, (kind, name) in enumerate(groups) if kind.startswith('TMulti') and name.startswith(form)]

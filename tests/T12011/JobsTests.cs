@@ -52,6 +52,19 @@ namespace Tests.T12011
             Assert.True(currencies.Find("US Average", ref english) && english > 0);
         }
 
+        [Fact]
+        public void FarmCodeListLeavesOutTheTablesExclusions()
+        {
+            var module = new T12011Module();
+            var client = (T12011Client)((TGPFile)module.CreateGPFile(false, false)).GPClient;
+            var code = TFieldCode.GetFieldCode(client.T1Info.GroupID, 0, 0, 1, FieldData.Numeric);
+            // The qualifying income list holds the income codes of the module's code list, not its expense codes.
+            var income = client.GetFieldPlugIn("TNISAQualifyingIncomeSection4").GetStringList(client, code, TGPFormSet.EnglishLanguageID);
+            Assert.Equal(new[] { "Barley", "Oats", "Wheat" }, Enumerable.Range(0, income.Count).Select(i => income[i]));
+            int at = 0;
+            Assert.True(income.Find("Wheat", ref at) && income.GetNumber(at) == 9371);
+        }
+
         // A new Ontario return with two T4 slips (employment income 52,000 and 1,000).
         static T12011Client WithSlips(T12011Module module)
         {

@@ -25,25 +25,37 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// <summary>
         /// Codes left out of the list for the T1164QualifyingIncome table.
         /// </summary>
-        public static int[] ExclusionListSection4;
+        public static int[] ExclusionListSection4 = { 9662, 9663, 9664 };
         /// <summary>
         /// Codes left out of the list for the T1164QualifyingExpenses table.
         /// </summary>
-        public static int[] ExclusionListSection5;
-        public static TInstitutionItem[] T1DDInstitutionList;
+        public static int[] ExclusionListSection5 = { 9371, 9372, 9373 };
+        /// <summary>
+        /// Direct-deposit institutions: a few public Canadian financial institution numbers; their names are
+        /// string 80000 plus the number in the module's form set.
+        /// </summary>
+        public static TInstitutionItem[] T1DDInstitutionList = {
+            new TInstitutionItem(1, 80001), new TInstitutionItem(2, 80002), new TInstitutionItem(3, 80003),
+            new TInstitutionItem(4, 80004), new TInstitutionItem(6, 80006), new TInstitutionItem(10, 80010),
+            new TInstitutionItem(815, 80815)
+        };
         /// <summary>
         /// Codes left out of the CAIS "A" table lists.
         /// </summary>
-        public static int[] ExclusionListSection10;
+        public static int[] ExclusionListSection10 = { 9371, 9372, 9373 };
         /// <summary>
         /// Codes left out of the CAIS "C" table lists.
         /// </summary>
-        public static int[] ExclusionListSection12;
+        public static int[] ExclusionListSection12 = { 9371, 9372, 9373 };
         /// <summary>
         /// Master list of codes. Every builder walks it in array order, so the order here is the
-        /// unsorted order of code lists.
+        /// unsorted order of code lists. The plainest set: three income and three expense codes of the public
+        /// farming code list (T2042, AgriStability); each description is string 60000 plus the code in the form set.
         /// </summary>
-        public static TNISAItem[] NISAArray;
+        public static TNISAItem[] NISAArray = {
+            new TNISAItem(9371, 69371), new TNISAItem(9372, 69372), new TNISAItem(9373, 69373),
+            new TNISAItem(9662, 69662), new TNISAItem(9663, 69663), new TNISAItem(9664, 69664)
+        };
 
         /// <summary>
         /// Makes every field plug-in of this module known to the form set. A type left out here is

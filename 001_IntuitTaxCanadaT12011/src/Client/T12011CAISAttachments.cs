@@ -40,9 +40,9 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         /// <summary>
         /// CAIS expense codes, listed after the NISA codes in the CAIS tables (all but type "B")
-        /// and the purchase lists. Like NISAArray, its items come with the module's form set.
+        /// and the purchase lists. None is known beyond the NISA codes, so the plainest set is empty.
         /// </summary>
-        public static TCAISInventoryItem[] CAISExpenseCodeArray;
+        public static TCAISInventoryItem[] CAISExpenseCodeArray = { };
 
         public static readonly TCAISInventoryItem[] CAISInventoryArray = {
             new TCAISInventoryItem(10000, 50000),
