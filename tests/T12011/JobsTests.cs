@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Intuit.Tax.Canada.T12011.Client;
+using Intuit.Tax.Canada.T12011.File;
 using Intuit.Tax.Canada.T12011.Module;
 using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Form;
@@ -63,6 +64,28 @@ namespace Tests.T12011
             Assert.Equal(new[] { "Barley", "Oats", "Wheat" }, Enumerable.Range(0, income.Count).Select(i => income[i]));
             int at = 0;
             Assert.True(income.Find("Wheat", ref at) && income.GetNumber(at) == 9371);
+        }
+
+        [Fact]
+        public void PensionSplitOptimizerTransfersTheBestAmountToTheSpouse()
+        {
+            var module = new T12011Module();
+            var file = (T12011File)module.CreateGPFile(false, false);
+            var client = (T12011Client)file.GPClient;
+            client.T1Info.B[11] = 5;
+            client.T1Info[3] = 14611;   // born 1 January 1940
+            client.T4ATable[client.T4ATable.AddGroup()][0] = 60000m;   // pension
+            file.Couple();
+            var spouse = (T12011Client)file.GPSpouse;
+            client.T1032.B[0] = 1;   // the client splits the pension with the spouse, who has no income
+            var split = client.GetFieldPlugIn("TT1SplitPension");
+            split.Execute(client, 0, null);   // search the transfers
+            split.Execute(client, 1, null);   // apply the best one
+            decimal transfer = client.SplitPensionLowestPayable[0];
+            Assert.InRange(transfer, 1m, 30000m);   // at most half of the pension
+            Assert.Equal(transfer, client.T1[137]);   // line 210, deducted by the pensioner
+            Assert.Equal(transfer, spouse.T1[52]);    // line 116, reported by the spouse
+            Assert.True(client.T1[314] + spouse.T1[314] < client.SplitPensionZeroTransfer[3]);
         }
 
         // A new Ontario return with two T4 slips (employment income 52,000 and 1,000).
