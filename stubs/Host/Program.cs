@@ -103,73 +103,11 @@ namespace Host
         private static TGPFile Open(string input, bool couple, T1Module module = null)
         {
             var file = (TGPFile)(module ?? _module).CreateGPFile(false, false);
-            Fill(file, input);
+            // Filled as the host's editor fills a return from its plain return form (TGPFile.ReadFromFile).
+            file.ReadFromFile(input, true, false, false);
             if (couple && file.GPSpouse != null)
                 file.Couple();
             return file;
-        }
-
-        private static void Fill(TGPFile file, string input)
-        {
-            int lineNumber = 0;
-            foreach (string line in File.ReadAllLines(input))
-            {
-                lineNumber++;
-                if (line.Trim().Length == 0 || line.StartsWith("#"))
-                    continue;
-                string[] p = line.Split('\t');
-                if (p.Length != 5 || (p[0] != "client" && p[0] != "spouse"))
-                    throw new InvalidDataException(input + " line " + lineNumber + ": not client|spouse<TAB>group<TAB>R|S|B<TAB>index<TAB>value");
-                if (p[0] == "spouse")
-                    file.AddSpouse();
-                TSingleGroup group = FindGroup(p[0] == "client" ? file.GPClient : file.GPSpouse, p[1]);
-                int index = int.Parse(p[3], CultureInfo.InvariantCulture);
-                // Set as the editor sets a field the user typed: the value, flagged as the user's own entry.
-                switch (p[2])
-                {
-                    case "R":
-                        group.R[index] = DateTime.TryParseExact(p[4], "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime date)
-                            ? new TDateTime(date) : decimal.Parse(p[4], CultureInfo.InvariantCulture);
-                        group.RF[index] = (FieldFlags)group.RF[index] | GlobalFieldFlagType.fAllUser;
-                        break;
-                    case "S":
-                        group.S[index] = p[4];
-                        group.SF[index] = (FieldFlags)group.SF[index] | GlobalFieldFlagType.fAllUser;
-                        break;
-                    case "B":
-                        group.B[index] = byte.Parse(p[4], CultureInfo.InvariantCulture);
-                        group.BF[index] = (FieldFlags)group.BF[index] | GlobalFieldFlagType.fAllUser;
-                        break;
-                    default:
-                        throw new InvalidDataException(input + " line " + lineNumber + ": the kind is R, S or B");
-                }
-                // The editor marks what the user typed in as changed (the group, its copy and its form).
-                for (TPrimativeGroup g = group; g != null; g = g.Owner)
-                    g.Changes |= FieldFlags.ChangeMade;
-            }
-        }
-
-        /// <summary>The group "Name", "Name.copy", "Name.row" or "Name.copy.row" of the return; copies (of the whole
-        /// combination, as the editor adds a form) and rows are added up to the one named.</summary>
-        private static TSingleGroup FindGroup(TGPClient client, string path)
-        {
-            string[] p = path.Split('.');
-            object group = client.GroupByName(p[0]) ?? throw new InvalidDataException("no group " + p[0]);
-            foreach (int n in p.Skip(1).Select(s => int.Parse(s, CultureInfo.InvariantCulture)))
-            {
-                if (group is TMultiForm form)
-                {
-                    while (form.CountCombination() <= n)
-                        form.AddCombination(FieldFlags.None);
-                    group = form.Copy(n);
-                }
-                else if (group is TExpandingGroup table)
-                {
-                    table.CheckGroup(n);
-                    group = table[n];
-                }
-            }
-            return group as TSingleGroup ?? throw new InvalidDataException(path + " is not a group of fields (give its copy or row)");
         }
 
         private static void Calculate(TGPFile file)

@@ -97,7 +97,8 @@ namespace Intuit.Tax.Engine.File
 
         /// <summary>Reads a return file in the plain form the stand-in host keeps returns in, one field a line:
         /// "client|spouse&lt;TAB&gt;Group[.copy[.row]]&lt;TAB&gt;R|S|B&lt;TAB&gt;index&lt;TAB&gt;value" (an R value may be a date
-        /// yyyy-MM-dd); '#' lines and blank lines are ignored. Each value is set as the user's own entry.</summary>
+        /// yyyy-MM-dd); '#' lines and blank lines are ignored. Each value is set as the editor sets a typed field: flagged as
+        /// the user's own entry, its group marked changed.</summary>
         public void ReadFromFile(string fileName, bool readClients, bool convert, bool template)
         {
             FileName = fileName;
@@ -131,6 +132,9 @@ namespace Intuit.Tax.Engine.File
                     default:
                         throw new System.IO.InvalidDataException(fileName + " line " + lineNumber + ": the kind is R, S or B");
                 }
+                // The editor marks what the user typed in as changed (the group, its copy and its form).
+                for (TPrimativeGroup g = group; g != null; g = g.Owner)
+                    g.Changes |= FieldFlags.ChangeMade;
             }
             if (convert)
                 ConvertFileVersion();
