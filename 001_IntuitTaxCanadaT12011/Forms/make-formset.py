@@ -44,11 +44,13 @@ def words(name):
 ids = re.findall(r'public const int (\w+) = (\d+);', open(MAIN, encoding='utf-8').read())
 signature = dict(ids)['signature_%sT1_French' % YEAR]
 texts = {'mstAnd': ' and '}
+# Ids named after other programs (the carry-forward of their returns) read as plain words, without those names.
+VENDOR = re.compile(r'^mst(QuickTax|TaxPrep(?!aration)|Taxprep)')
 with open(os.path.join(HERE, '%sT1.GRS' % YEAR), 'w', encoding='utf-8', newline='\n') as grs:
     grs.write('# %s T1 form set (English): <id><TAB><text>, ids from T1%sMain; written by make-formset.py\n' % (YEAR, YEAR))
     for name, value in ids:
         if not name.startswith(('fm', 'signature')):
-            grs.write('%s\t%s\n' % (value, texts.get(name, words(name))))
+            grs.write('%s\t%s\n' % (value, texts.get(name, words(VENDOR.sub('mstOtherProgram', name)))))
     for value, text in CODES.items():
         grs.write('%d\t%s\n' % (value, text))
     groups = re.findall(r'new (T\w+)\(\s*this,\s*"(\w+)"', open(os.path.join(MODULE, 'src', 'Client', 'T1%sClient.cs' % YEAR), encoding='utf-8').read())
