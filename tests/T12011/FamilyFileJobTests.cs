@@ -7,6 +7,7 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Province;
 using ProFileTL.Field;
+using ProFileTL.Client;
 using Xunit;
 
 namespace Tests.T12011
@@ -101,10 +102,10 @@ namespace Tests.T12011
         public void EFileRecordAndXmlOfACalculatedReturnFromBehindTheLicence()
         {
             // The licence refuses e-filing; the builders are called directly, as the host would past that check.
-            Assert.False(Module.ModuleLicense.IsValid);
             var file = Family();
             file.Calculate();
             var client = (T12011Client)file.GPClient;
+            Assert.False(client.AllowAction(AllowClientAction.actionEFILE));
             int[] errors = new int[0];
             string xml = string.Empty;
             client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);

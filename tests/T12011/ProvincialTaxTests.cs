@@ -5,8 +5,8 @@ using Xunit;
 
 namespace Tests.T12011
 {
-    // The provincial 428 as the calculation works it (CalcProvincialTax): tax on taxable income less the
-    // credits at the lowest rate, and a province's low-income reduction, ending on T1 line 428 (T1[313]).
+    // The provincial 428 as the calculation works it (CalcProvincialTax): a province's low-income reduction, ending
+    // on T1 line 428 (T1[313]). (Ontario's bracket tax less credits is in CalculationTests.)
     public class ProvincialTaxTests
     {
         // A resident for the whole year with the given taxable (and net) income and CPP/EI credits.
@@ -22,18 +22,6 @@ namespace Tests.T12011
             client.Schedule1[101] = 2217.60m;
             client.Schedule1[103] = 786.76m;
             return client;
-        }
-
-        [Fact]
-        public void OntarioTaxIsBracketTaxLessCreditsAtTheLowestRate()
-        {
-            var client = Resident(5, 52000m);
-            T12011Client.CalcProvincialTax(client, null);
-            // 1,908 on the first 37,774 + 9.15% of 14,226 = 3,209.68; credits (9,104 + 2,217.60 + 786.76)
-            // at 5.05% = 611.47.
-            Assert.Equal(3209.68m, client.ON428[35]);
-            Assert.Equal(611.47m, client.ON428NRTC[47]);
-            Assert.Equal(2598.21m, client.T1[313]);
         }
 
         [Fact]

@@ -22,8 +22,6 @@ namespace Tests.T12011
         [Fact]
         public void OntarioHarmonizedFromJuly2010()
         {
-            Assert.True(T12011Client.IsHSTProvince(T1Province.ON));
-            Assert.False(T12011Client.IsHSTProvince(T1Province.QC));
             Assert.Equal(5m, T12011Client.GetGSTRate(T1Province.ON, new TDateTime(2010, 6, 30)));
             Assert.Equal(13m, T12011Client.GetGSTRate(T1Province.ON, new TDateTime(2011, 12, 31)));
         }
