@@ -81,30 +81,30 @@ public partial class TP1EFileBuilder : IEFileBuilder
             var distinctData = prefillData.AddElement(new XElement("Federales"));
 
             // The sequence number of this record within the return.
-            distinctData.AddNumberValue("DF9002", currentIndex, condition: true);
+            distinctData.AddNumberValue("DF9002", currentIndex, required: true);
             // A fixed value for every farming record.
-            distinctData.AddNumberValue("DF9006", 5, condition: true);
-            distinctData.AddStringValue("DF9007", tF.S[8], condition: true);
-            distinctData.AddStringValue("DF9008", tF.S[3], condition: true);
-            distinctData.AddStringValue("DF9009", tF.S[4], condition: true);
-            distinctData.AddStringValue("DF900A", tF.S[5], condition: true);
-            distinctData.AddStringValue("DF900B", tF.S[15], condition: true);
+            distinctData.AddNumberValue("DF9006", 5, required: true);
+            distinctData.AddStringValue("DF9007", tF.S[8], required: true);
+            distinctData.AddStringValue("DF9008", tF.S[3], required: true);
+            distinctData.AddStringValue("DF9009", tF.S[4], required: true);
+            distinctData.AddStringValue("DF900A", tF.S[5], required: true);
+            distinctData.AddStringValue("DF900B", tF.S[15], required: true);
             // Spaces and hyphens are removed so the identifier is written as one continuous
             // string.
-            distinctData.AddStringValue("DF9010", StrUtil.StripSpacesAndHyphens(tF.S[6]), condition: true);
-            distinctData.AddDateValue("DF9011", tF.R[1], condition: true);
-            distinctData.AddDateValue("DF9012", tF.R[2], condition: true);
+            distinctData.AddStringValue("DF9010", StrUtil.StripSpacesAndHyphens(tF.S[6]), required: true);
+            distinctData.AddDateValue("DF9011", tF.R[1], required: true);
+            distinctData.AddDateValue("DF9012", tF.R[2], required: true);
             // A zero value is replaced with 2; any nonzero value is written unchanged.
-            distinctData.AddNumberValue("DF9015", tF.B[2] is not 0 ? tF.B[2] : 2, condition: true);
-            distinctData.AddStringValue("DF9016", t2.S[14], condition: true);
+            distinctData.AddNumberValue("DF9015", tF.B[2] is not 0 ? tF.B[2] : 2, required: true);
+            distinctData.AddStringValue("DF9016", t2.S[14], required: true);
             // The owner share tested above is written here, so a written record always has a
             // positive share.
             distinctData.AddCurrencyValue("DF9017", ((TSingleGroup)tO[0]).R[0]);
             // The tax shelter number goes through the shared e-file formatter before being
             // written.
-            distinctData.AddStringValue("DF9018", EFileUtils.FormatTaxShelterNumber(tF.S[13]), condition: true);
-            distinctData.AddNumberValue("DF9019", tF.B[0], condition: true);
-            distinctData.AddStringValue("DF9020", FormatIdentificationNumber(tF.S[14]), condition: true);
+            distinctData.AddStringValue("DF9018", EFileUtils.FormatTaxShelterNumber(tF.S[13]), required: true);
+            distinctData.AddNumberValue("DF9019", tF.B[0], required: true);
+            distinctData.AddStringValue("DF9020", FormatIdentificationNumber(tF.S[14]), required: true);
 
             // Financial figures go into a child element of this record. The element names do not
             // follow the field indexes in order, so each pairing must be kept exactly as written.

@@ -18,11 +18,11 @@ namespace Intuit.Tax.Canada.T12011.EFile {
         /// <summary>
         /// Null, empty or whitespace-only values add no element; other values are trimmed first.
         /// </summary>
-        public static XElement AddStringValue(this XElement element, XName name, string value, bool condition = true) {
+        public static XElement AddStringValue(this XElement element, XName name, string value, bool required = true) {
             if (string.IsNullOrEmpty(value))
                 value = "";
             value = value.Trim();
-            if (condition && !string.IsNullOrEmpty(value))
+            if (required && !string.IsNullOrEmpty(value))
                 element.Add(new XElement(name, value));
             return element;
         }
@@ -46,8 +46,8 @@ namespace Intuit.Tax.Canada.T12011.EFile {
         /// Truncates toward zero, so -12.7 gives "-12"; a value between -1 and 1 still adds "0"
         /// unless it is exactly zero.
         /// </summary>
-        public static XElement AddNumberValue(this XElement element, XName name, decimal value, bool condition = true) {
-            if (condition && value != 0) {
+        public static XElement AddNumberValue(this XElement element, XName name, decimal value, bool required = true) {
+            if (required && value != 0) {
                 var truncValue = Math.Truncate(value);
                 element.Add(new XElement(name, truncValue.ToString("F0")));
             }
@@ -57,8 +57,8 @@ namespace Intuit.Tax.Canada.T12011.EFile {
         /// <summary>
         /// Zero means no date; the "yyy" pattern prints a four-digit year as four digits.
         /// </summary>
-        public static XElement AddDateValue(this XElement element, XName name, decimal dateValue, bool condition = true) {
-            if (condition && dateValue != 0) {
+        public static XElement AddDateValue(this XElement element, XName name, decimal dateValue, bool required = true) {
+            if (required && dateValue != 0) {
                 var dateTime = new TDateTime(dateValue);
                 element.Add(new XElement(name, dateTime.Date.ToString("yyy-MM-dd")));
             }
