@@ -244,6 +244,8 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
         }
 
+        private static readonly List<MaritalStatus> marriedAndCommonLawList = new List<MaritalStatus> { MaritalStatus.MarriedInCanada, MaritalStatus.CommonLaw };
+
         private static int SeparationIndicatorLine5529(TSingleGroup t1, TSingleGroup t1Info, TSingleGroup schedule1, TSingleGroup t1428NRTC, TSingleGroup efile)
         {
             // This returns 1 only when the efile flag B[33] equals 1, along with the claim,

@@ -188,5 +188,11 @@ namespace Intuit.Tax.Canada.T12012.Client
                 StructUtil.Spouse2Values(farming, farmingSpouse, 122, ccaTerminalLossTotal(Changed, ACopyNo) + 0m == 0m ? 0m : 0m);
             }
         }
+
+        // The terminal losses of a farm copy's CCA classes (column 36), as the farm schedule totals them.
+        private static decimal ccaTerminalLossTotal(T12012Client client, int copyNo)
+        {
+            return client.T2042CCAClass[copyNo].SumSlips(36);
+        }
     }
 }

@@ -156,8 +156,8 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 if (T1Spouse != null)
                 {
-                    T1Client.TP1ScheduleP.AndOrRF(41, ~0, F.T1001);
-                    T1Spouse.TP1ScheduleP.AndOrRF(41, ~0, F.T1001);
+                    T1Client.TP1ScheduleP.AndOrRF(41, unchecked((ProFileTL.Field.FieldFlags)~0), F.T1001);
+                    T1Spouse.TP1ScheduleP.AndOrRF(41, unchecked((ProFileTL.Field.FieldFlags)~0), F.T1001);
 
                     DoClientSpouseSharing(T1Client.TP1ScheduleP, T1Spouse.TP1ScheduleP, 40, 41, 42);                
                 }
@@ -169,7 +169,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
             else
             {
-                T1Client.TP1ScheduleP.AndOrRF(41, ~0, F.T1001);
+                T1Client.TP1ScheduleP.AndOrRF(41, unchecked((ProFileTL.Field.FieldFlags)~0), F.T1001);
                 T1Client.TP1ScheduleP.ClearReals( 41, 42);
             }
         }

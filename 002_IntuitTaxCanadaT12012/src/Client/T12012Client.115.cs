@@ -364,6 +364,9 @@ namespace Intuit.Tax.Canada.T12012.Client
 			TP1QPPContributions[31] = MathUtil.CFindPos(TP1QPPContributions[27] - TP1QPPContributions[30]);
 		}
 		
+		// A vehicle copy's fuel, maintenance, leasing and other expense fields, in TReimbursementType order.
+		private static readonly int[] ExpenseFields = { 30, 31, 32, 33 };
+
 		/// <summary>
 		/// Splits each vehicle copy's reimbursement in field 42 across the four expense types in
 		/// proportion to the amounts claimed. Copies with no positive reimbursement are skipped.

@@ -35,6 +35,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         {
             rlstBusiness = 0,
             rlstProfessional = 1,
+            rltStatement = rlstBusiness, // a plain statement (001 tests the type against 0)
         }
 
         /// <summary>

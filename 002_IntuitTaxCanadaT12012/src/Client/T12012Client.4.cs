@@ -15,6 +15,7 @@ using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.Engine.Module;
 using Intuit.Tax.Engine.Util;
 using Intuit.Tax.ProfileSupport.Province;
+using Provinces = Intuit.Tax.ProfileSupport.Province.T1Province;
 using EFILE = ProFileTL.EFILE;
 using ISingleGroup = ProFileTL.Group.ISingleGroup;
 using StrUtil = Intuit.Tax.ProfileSupport.Util.StrUtil;
@@ -451,6 +452,48 @@ namespace Intuit.Tax.Canada.T12012.Client
         public static Int32 Auto2006LeaseRatePeriod(TDateTime startDate, TDateTime endDate)
         {
             return Auto2006LeaseRatePeriod(startDate, endDate, false);
+        }
+
+        // Days after the end of the tax year before the EFILE service opens for the year's returns (February 18).
+        public const int DaysOfEFILE = 49;
+
+        // The province abbreviation by province number (T1 B[6]), as the mailing-province text (T1 S[32]) holds it.
+        private static readonly string[] ByteProvToString = EFileUtils.T1Post2001ProvinceAbbreviations;
+
+        // The GST (or, in a harmonized province, the HST) and the provincial sales tax rates in percent, by
+        // province number, with the date a rate changed (none: 0) and the rates before and after it.
+        public static readonly TSalesTax[] GSTSalesTax =
+        {
+            new TSalesTax(T1Province.National, 0, 5m, 5m), new TSalesTax(T1Province.BC, new TDateTime(2010, 7, 1), 5m, 12m),
+            new TSalesTax(T1Province.AB, 0, 5m, 5m), new TSalesTax(T1Province.SK, 0, 5m, 5m), new TSalesTax(T1Province.MB, 0, 5m, 5m),
+            new TSalesTax(T1Province.ON, new TDateTime(2010, 7, 1), 5m, 13m), new TSalesTax(T1Province.QC, 0, 5m, 5m),
+            new TSalesTax(T1Province.NB, 0, 13m, 13m), new TSalesTax(T1Province.NS, new TDateTime(2010, 7, 1), 13m, 15m),
+            new TSalesTax(T1Province.PE, 0, 5m, 5m), new TSalesTax(T1Province.NL, 0, 13m, 13m), new TSalesTax(T1Province.YT, 0, 5m, 5m),
+            new TSalesTax(T1Province.NT, 0, 5m, 5m), new TSalesTax(T1Province.NR, 0, 5m, 5m), new TSalesTax(T1Province.DR, 0, 5m, 5m),
+            new TSalesTax(T1Province.N2, 0, 5m, 5m), new TSalesTax(T1Province.N3, 0, 5m, 5m), new TSalesTax(T1Province.NU, 0, 5m, 5m)
+        };
+
+        public static readonly TSalesTax[] PSTSalesTax =
+        {
+            new TSalesTax(T1Province.National, 0, 0m, 0m), new TSalesTax(T1Province.BC, new TDateTime(2010, 7, 1), 7m, 0m),
+            new TSalesTax(T1Province.AB, 0, 0m, 0m), new TSalesTax(T1Province.SK, 0, 5m, 5m), new TSalesTax(T1Province.MB, 0, 7m, 7m),
+            new TSalesTax(T1Province.ON, new TDateTime(2010, 7, 1), 8m, 0m), new TSalesTax(T1Province.QC, DateConst.Jan01of2012, 8.5m, 9.5m),
+            new TSalesTax(T1Province.NB, 0, 0m, 0m), new TSalesTax(T1Province.NS, 0, 0m, 0m), new TSalesTax(T1Province.PE, 0, 10m, 10m),
+            new TSalesTax(T1Province.NL, 0, 0m, 0m), new TSalesTax(T1Province.YT, 0, 0m, 0m), new TSalesTax(T1Province.NT, 0, 0m, 0m),
+            new TSalesTax(T1Province.NR, 0, 0m, 0m), new TSalesTax(T1Province.DR, 0, 0m, 0m), new TSalesTax(T1Province.N2, 0, 0m, 0m),
+            new TSalesTax(T1Province.N3, 0, 0m, 0m), new TSalesTax(T1Province.NU, 0, 0m, 0m)
+        };
+
+        // The provinces whose combined sales tax rate changed during the tax year: Quebec's QST rose on January 1.
+        public static readonly Record_2[] CombinedSalesTaxChangedInYear =
+        {
+            new Record_2(T1Province.QC, DateConst.Jan01of2012, 13.925m, 14.975m)
+        };
+
+        /// <summary>True for a province that levies the harmonized sales tax (its GST-table rate is above the GST).</summary>
+        public static bool IsHSTProvince(T1Province province)
+        {
+            return GSTSalesTax[(int)province].NewRate > GSTSalesTax[(int)T1Province.National].NewRate;
         }
 
         /// <summary>

@@ -477,6 +477,8 @@ namespace Intuit.Tax.Canada.T12012.Client
         #endregion
 
         #region Overriden IGPClient4
+        public string SocialInsuranceNumber => T1Info.PeekS(1);
+
         /// <summary>
         /// Same as GetPageHeader(int AParam, ushort AFlags); but takes a LanguageID as an additional parameter.
         /// </summary>

@@ -120,7 +120,7 @@ namespace Intuit.Tax.Canada.T12012.Client
     }
     public static class dependantIndex
     {
-        public const int type = 0;
+        public const int type = 1;
         public const int birthDate = 1;
     }
     public static class t10141Index
@@ -538,5 +538,51 @@ namespace Intuit.Tax.Canada.T1
     {
         UnionDues = 1,
         RCGPPremiumsPaid = 13
+    }
+}
+namespace Intuit.Tax.Canada.T12012.Client
+{
+    // Schedule 8's fields the CPP months name: line 372 (months, read by the condensed return at R[14]);
+    // the lump-sum month and the remuneration mode have no reader by number and take free fields.
+    public static class S8
+    {
+        public const int ElecNumbMonthBenf_372 = 14;
+        public const int MthPaidLumpSumPmt_265 = 15;
+        public const int RemuMode_311 = 0; // B
+    }
+    // T2204's one byte: the CPT30 election (the opt-out reads T2204.B[0]).
+    public static class T2204
+    {
+        public const int CPT30 = 0;
+    }
+    // A dependant row's B[0]: the dependant lives with the client (001's same test).
+    public static class t1DependantTab
+    {
+        public const int nilDep = 0;
+    }
+    // The province of employment on a T4 row (B[0]) and the return's tax code (T1Info B[11]): Quebec is 6.
+    public enum TTaxCode8
+    {
+        T4eEmployment = 6
+    }
+    // The province (T1 B[6]) whose return leaves the second OAS amount out: 6, as 001 compares it.
+    public enum TT1PrimaryFlag
+    {
+        pfDisabilityPension = 6
+    }
+    // TP1Calc's B[2]: the Quebec return applies (the TP1 licence and residence), as 001's province mask reads it.
+    public static class TPCalcStruct
+    {
+        public const int TP1LicensePurchased = 2;
+    }
+    // A T2042 statement's B[1]: 3 is a partnership linked to another statement, as 001 compares it.
+    public enum BusinessType
+    {
+        PartnershipT2042 = 3
+    }
+    // The field state a spouse-shared amount takes: shared with the spouse's return.
+    public static class F
+    {
+        public const ProFileTL.Field.FieldFlags T1001 = ProFileTL.Field.FieldFlags.Inherited;
     }
 }
