@@ -617,7 +617,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 						// With ValidateCorpName set, a row is flagged only when both S[1] and S[4]
 						// are empty. Otherwise S[1] alone must be filled. Rows with a zero in
 						// field 0 are skipped.
-						if (Owner.S[1] == "" & ValidateCorpName & Owner.S[4] == "")
+						if (Owner.S[1] == "" & ValidateCorpName && Owner.S[4] == "")
 						{
 							T1Client.AddAudit2(T12012Main.adMissingPartnerNames, Owner, OFDType.Schedule, 1);
 						}
