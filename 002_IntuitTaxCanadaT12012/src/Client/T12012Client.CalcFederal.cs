@@ -648,7 +648,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                 AuditT1_ValidateT5013Links(T1Client, business);
             AuditT1_DoT1317(T1Client);
             AuditMedicalDependant(T1Client, T1Client.T1MedicalTableDependants, T1Client.T1MedicalExpenses[20], T1Client.T1MedicalExpenses[21], false);
-            foreach (TExpandingGroup other in new[] { T1Client.T1MedicalTableOtherDependant1st, T1Client.T1MedicalTableOtherDependant2nd, T1Client.T1MedicalTableOtherDependant3rd }) AuditMedicalDependant(T1Client, other, T1Client.T1MedicalExpenses[20], T1Client.T1MedicalExpenses[21], true);
+            foreach (TExpandingGroup other in new[] { T1Client.T1MedicalTableOtherDependant1st, T1Client.T1MedicalTableOtherDependant2nd, T1Client.T1MedicalTableOtherDependant3rd })
+                AuditMedicalDependant(T1Client, other, T1Client.T1MedicalExpenses[20], T1Client.T1MedicalExpenses[21], true);
         }
 
         #endregion
