@@ -1,4 +1,5 @@
 using Intuit.Tax.Canada.T12012.Client;
+using Intuit.Tax.Canada.T12012.File;
 using Intuit.Tax.Canada.T12012.Module;
 using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Group;
@@ -11,24 +12,48 @@ namespace Tests.T12012
     // the file, the editor enters the fields (flagged as the user's), the module calculates. Figures from 2012's rates.
     public class CalculationTests
     {
-        [Fact]
-        public void OntarioReturnGivesFederalTaxAndTheBalance()
+        // A resident of the province all year with one T4: box 14 income and the tax deducted.
+        static TGPFile NewReturn(byte province, decimal income, decimal taxDeducted)
         {
             var file = (TGPFile)new T12012Module().CreateGPFile(false, false);
             var c = (T12012Client)file.GPClient;
-            c.T1Info.B[11] = 5; c.T1Info.BF[11] |= GlobalFieldFlagType.fAllUser;
+            c.T1Info.B[11] = province; c.T1Info.BF[11] |= GlobalFieldFlagType.fAllUser;
             TSingleGroup slip = c.T4Table.GetBlank();
-            slip.B[0] = 5; slip.BF[0] |= GlobalFieldFlagType.fAllUser;            // province of employment
-            slip.R[1] = 52000m; slip.RF[1] |= GlobalFieldFlagType.fAllUser;       // box 14
-            slip.R[6] = 9000m; slip.RF[6] |= GlobalFieldFlagType.fAllUser;        // tax deducted
+            slip.B[0] = province; slip.BF[0] |= GlobalFieldFlagType.fAllUser;          // province of employment
+            slip.R[1] = income; slip.RF[1] |= GlobalFieldFlagType.fAllUser;            // box 14
+            slip.R[6] = taxDeducted; slip.RF[6] |= GlobalFieldFlagType.fAllUser;       // tax deducted
+            return file;
+        }
+
+        [Fact]
+        public void OntarioReturnGivesFederalTaxAndTheBalance()
+        {
+            var file = NewReturn(5, 52000m, 9000m);
             file.Calculate();
-            var t1 = c.T1;
+            var t1 = ((T12012Client)file.GPClient).T1;
             Assert.Equal(new[] { 52000m, 52000m, 52000m }, new[] { t1[100], t1[120], t1[133] });   // 150, 236, 260
             // 420: 6,406 on 42,707 + 22% of 9,293 = 8,450.46, less 15% of (10,822 + 1,095) = 1,787.55.
             Assert.Equal(6662.91m, t1[310]);
             Assert.Equal(t1[310] + t1[313], t1[314]);                                                // 435 = 420 + 428
             Assert.Equal(new[] { 9000m, 9000m }, new[] { t1[315], t1[327] });                        // 437, 482
             Assert.Equal(t1[314] - 9000m, t1[351] - t1[350]);                                       // 485 or 484
+        }
+
+        [Fact]
+        public void QuebecReturnGivesTheAbatementAndTheTP1FromBehindTheLicence()
+        {
+            var file = NewReturn(6, 45000m, 5000m);
+            var c = (T12012Client)file.GPClient;
+            file.Calculate();
+            Assert.Equal(0, c.TP1Calc.B[2]);   // no TP1 licence: the TP1 is skipped
+            // From behind the licence check: Quebec mode, then T1Calculate's passes after setup, in its order.
+            c.TP1Calc.B[2] = 2;
+            foreach (uint pass in new uint[] { 2, 4, 8, 16 })
+                T12012Client.T1Calculate((T12012File)file, pass, file.FamilyFileList(ProFileTL.File.FamilyFileOrder.ffoDescending), true);
+            // 420: 6,406 + 22% of 2,293 = 6,910.46 less 1,787.55; 440: the 16.5% Quebec abatement of it.
+            Assert.Equal(new[] { 5122.91m, 845.28m }, new[] { c.T1[310], c.T1[318] });
+            Assert.Equal(45000m, c.TP1[33]);                                                            // TP1 199
+            Assert.True(c.TP1[160] > 0);                                                                 // TP1 432
         }
     }
 }
