@@ -16,7 +16,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
         // Fields
         public static string[] T1Post2001ProvinceAbbreviations = new string[] { "NA", "BC", "AB", "SK", "MB", "ON", "QC", "NB", "NS", "PE", "NL", "YT", "NT", "NR", "DR", "N2", "N3", "NU" };
         /// <summary>
-        /// A default (zero) value means the release date has not been read yet;
+        /// A default value with zero ticks means the release date has not been read yet;
         /// ReleaseDate fills it on first use.
         /// </summary>
         private static TDateTime _releaseDate = default(TDateTime);
@@ -286,7 +286,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
         {
             get
             {
-                if ((decimal)_releaseDate == decimal.Zero)
+                if (_releaseDate.Date.Ticks == 0L)
                 {
                     Assembly executingAssembly = Assembly.GetExecutingAssembly();
                     // Taken from the last write time of the executing assembly file, so the value

@@ -19,7 +19,8 @@ namespace Intuit.Tax.ProfileSupport.Misc
         /// <summary>The serial day number of a date.</summary>
         public static decimal DateTimeToDecimal(DateTime date) => new TDateTime(date).Value;
 
-        public DateTime Date => Epoch.AddDays((double)Math.Floor(Value));
+        /// <summary>The date; a blank (zero) date has none: zero ticks.</summary>
+        public DateTime Date => Value == 0m ? default(DateTime) : Epoch.AddDays((double)Math.Floor(Value));
 
         public static TDateTime Today => new TDateTime(DateTime.Today);
         public static TDateTime Now => new TDateTime(DateTime.Now);
