@@ -16,9 +16,6 @@ namespace Intuit.Tax.Canada.T12012.Client
     // jacket's total payable (435), credits (482) and refund (484) or balance owing (485).
     public partial class T12012Client
     {
-        // The federal abatement for residents of Quebec, as a percentage of basic federal tax.
-        private const decimal QuebecAbatementRate = 16.5M;
-
         /// <summary>
         /// The e-file exclusion codes. Each code maps to the T1EFILE byte code - 1010; code 1017
         /// has its own byte (28) and is left out.
@@ -481,7 +478,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             // the first 200 dollars (12) get the lowest rate and the rest (14) the highest.
             TSingleGroup s9 = T1Client.Schedule9;
             s9[10] = MathUtil.CFindMin(s9[1], MathUtil.CDollar(T1Client.T1[120] * 0.75M));
-            s9[12] = MathUtil.CFindMin(s9[10], 200M);
+            s9[12] = MathUtil.CFindMin(s9[10], TaxConstants.DonationsLimit);
             s9[14] = MathUtil.CFindPos(s9[10] - s9[12]);
             s1[119] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.Schedule9[12], rates[0], 100) + MathUtil.CMulDiv(T1Client.Schedule9[14], rates[rates.GetUpperBound(0)], 100));
             s1[120] = s1[118] + s1[119];
@@ -504,7 +501,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 
             s1[129] = s1[127] + s1[141] + s1[128] + T1Client.T691[122];
             T1Client.T1[310] = s1[129];
-            T1Client.T1[318] = T1Client.T1.B[6] == 6 ? MathUtil.CDollar(s1[15] * QuebecAbatementRate / 100M) : 0;
+            T1Client.T1[318] = T1Client.T1.B[6] == 6 ? MathUtil.CDollar(s1[15] * TaxConstants.T2203RefundableQuebecAbatementRate / 100M) : 0;
         }
 
         /// <summary>
