@@ -21,7 +21,7 @@ namespace Intuit.Tax.Canada.T12012.CarryForward
 	{
 		/// <summary>
 		/// Carries last year's (2011) family file into the new 2012 file: a spouse return is added when last
-		/// year's file has one; each return's T1164 statements come across (DoT1164) and their comparatives
+		/// year's file has one; each return's personal information, dependants and slips (LoadPerson) and T1164 statements come across (DoT1164) and their comparatives
 		/// are finished; then the T2042 check runs on both.
 		/// </summary>
 		public static void CalcCarryForward(T12012File T1File, IGPFile Source)
@@ -37,18 +37,28 @@ namespace Intuit.Tax.Canada.T12012.CarryForward
 				SpouseTaxYear = (T12012Client)T1File.GPSpouse;
 			}
 
+			LoadPerson(ClientTaxYear, LastYear, true);
 			decimal TP1Reserve = 0;
 			decimal FederalReserve = 0;
 			DoT1164(ClientTaxYear, SpouseTaxYear, LastYear, SpouseLastYear, PreConversion(ClientTaxYear, LastYear), true, SpouseTaxYear != null, ref TP1Reserve, ref FederalReserve);
 			FinishBusinessComparative(ClientTaxYear.T11645Year);
 			if (SpouseTaxYear != null)
 			{
+				LoadPerson(SpouseTaxYear, SpouseLastYear, false);
 				decimal TP1ReserveS = 0;
 				decimal FederalReserveS = 0;
 				DoT1164(SpouseTaxYear, ClientTaxYear, SpouseLastYear, LastYear, PreConversion(SpouseTaxYear, SpouseLastYear), false, true, ref TP1ReserveS, ref FederalReserveS);
 				FinishBusinessComparative(SpouseTaxYear.T11645Year);
 			}
 			CheckT2042(ClientTaxYear, SpouseTaxYear);
+		}
+
+		/// <summary>The steps 001 runs first for each return: personal information, dependants, slips.</summary>
+		static void LoadPerson(T12012Client T1Client, IGPClient LastYear, bool TaxPayer)
+		{
+			CalcCarryForward_LoadPersonalInformation(T1Client, LastYear, TaxPayer);
+			CalcCarryForward_LoadDependantInformation(T1Client, LastYear, TaxPayer);
+			CalcCarryForward_LoadSlipInformation(T1Client, LastYear);
 		}
 
 		/// <summary>The snapshot of last year's return that the business steps delete carried copies from.</summary>
