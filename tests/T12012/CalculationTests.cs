@@ -53,7 +53,9 @@ namespace Tests.T12012
             // 420: 6,406 + 22% of 2,293 = 6,910.46 less 1,787.55; 440: the 16.5% Quebec abatement of it.
             Assert.Equal(new[] { 5122.91m, 845.28m }, new[] { c.T1[310], c.T1[318] });
             Assert.Equal(45000m, c.TP1[33]);                                                            // TP1 199
-            Assert.True(c.TP1[160] > 0);                                                                 // TP1 432
+            // TP1 275 and 299: less the deduction for workers (at most 1,075); 432: 16% of 40,100 + 20% of 3,825 = 7,181
+            // less 20% of the basic amount 10,925.
+            Assert.Equal(new[] { 43925m, 43925m, 4996m }, new[] { c.TP1[68], c.TP1[85], c.TP1[160] });
         }
     }
 }
