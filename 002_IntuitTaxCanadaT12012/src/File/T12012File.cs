@@ -154,6 +154,44 @@ namespace Intuit.Tax.Canada.T12012.File {
 			}
 		}
 
+		protected override void DoUnCouple() {
+			T12012Client ClientData = (T12012Client) GPClient;
+			// Each statement list keeps the rows the client owns a share of.
+			DoUnCouple_UnCoupleBusiness(ClientData.T776, ClientData.T776Owners);
+			DoUnCouple_UnCoupleBusiness(ClientData.T2042, ClientData.T2042Owners);
+			DoUnCouple_UnCoupleBusiness(ClientData.T2121, ClientData.T2121Owners);
+			DoUnCouple_UnCoupleBusiness(ClientData.T2125, ClientData.T2125Owners);
+			DoUnCouple_UnCoupleBusiness(ClientData.T1164, ClientData.T1164Owners);
+			for (int i = ClientData.T1DependantTable.GroupCount - 1; i >= 0; i--) {
+				if (!String.IsNullOrEmpty(ClientData.T1DependantTable[i].S[1]) || (ClientData.T1DependantTable[i].R[1] != 0)) {
+					ClientData.T1DependantTable[i].AndOrRFList(new[] { 0, 3 }, ~FieldFlags.None, FieldFlags.ForceChange);
+				}
+			}
+			foreach (TExpandingGroup ATable in new[] { ClientData.T1DisabilityTransferTable, ClientData.T1TuitionEducationTable,
+				ClientData.BCCreditsDisabilityTransferTable, ClientData.BCCreditsTuitionEducationTable, ClientData.ABCreditsDisabilityTransferTable,
+				ClientData.ABCreditsTuitionEducationTable, ClientData.SKCreditsDisabilityTransferTable, ClientData.SKCreditsTuitionEducationTable,
+				ClientData.ONCreditsDisabilityTransferTable, ClientData.ONCreditsTuitionEducationTable, ClientData.NSCreditsDisabilityTransferTable,
+				ClientData.NSCreditsTuitionEducationTable, ClientData.NFCreditsDisabilityTransferTable, ClientData.NFCreditsTuitionEducationTable,
+				ClientData.PECreditsDisabilityTransferTable, ClientData.PECreditsTuitionEducationTable }) {
+				for (int i = ATable.GroupCount - 1; i >= 0; i--) {
+					ATable[i].AndOrRF(2, ~FieldFlags.None, FieldFlags.ForceChange);
+				}
+			}
+			ClientData.TP1TaxSummary.Clear();
+		}
+
+		private void DoUnCouple_UnCoupleBusiness(TMultiSingle Business, TMultiExpanding BusinessOwners) {
+			int iCount = Business.CountCombination();
+			for (int i = 0; i < iCount; ) {
+				if (BusinessOwners[i][0].R[0] != 0) {
+					i++;
+				} else {
+					Business.DeleteCombination(i);
+					iCount--;
+				}
+			}
+		}
+
 		protected override string CorrectFileID {
 			get {
 				return T12012Module.T12012FileID;
