@@ -6,7 +6,7 @@ namespace ProFileTL.Client
         actionNone = 0,
         actionEFILE = 1,
         actionReRunCalculations = 2,
-        EFileReady = 3,
+        EFileReady = actionEFILE,   // 2012's name of the e-file action
         OnlineAccess = 4,
     }
 }

@@ -1,0 +1,98 @@
+using System.IO;
+using Intuit.Tax.Canada.T12012.Client;
+using Intuit.Tax.Canada.T12012.File;
+using Intuit.Tax.Canada.T12012.Module;
+using Intuit.Tax.Engine.File;
+using Intuit.Tax.Engine.Group;
+using ProFileTL.Client;
+using ProFileTL.Field;
+using ProFileTL.FormSet;
+using Xunit;
+
+namespace Tests.T12012
+{
+    // The 2012 module's jobs as the host runs them from T12012Module (licence checks on): start, coupling, the
+    // other-vendor carry-forward and the e-file records.
+    public class JobsTests
+    {
+        static readonly T12012Module Module = new T12012Module();
+
+        [Fact]
+        public void ModuleStartLoadsFormSetLanguagesOptionsAndTabs()
+        {
+            var module = new T12012Module();
+            Assert.Equal(string.Empty, module.LaunchErrors);
+            Assert.Equal("Summary", module.Strings[T12012Main.mstSummary]);
+            Assert.Equal("Sommaire", module.GetLanguageSet(LanguageType.French).Strings[T12012Main.mstSummary]);
+            Assert.NotNull(((ProFileTL.Options.ITreeOption)module.TreeOption).Find(T12012Module.ElectionsCanadaKey));
+            module.BuildAuditTabs(new Intuit.Tax.Engine.Form.TAuditTabCollection());
+            Assert.Equal(9, module.AuditTabs.Count);
+            var fieldTabs = new Intuit.Tax.Engine.Field.TFieldTabs();
+            module.BuildFieldTabs(fieldTabs);
+            Assert.Equal(new[] { T12012Main.fm2012T1 }, fieldTabs[1].FormList);
+        }
+
+        // A file of the module: the client (and the spouse) with a T4 and a business statement, entered as the editor does.
+        static TGPFile Family()
+        {
+            var file = (TGPFile)Module.CreateGPFile(false, false);
+            file.AddSpouse();
+            foreach (var (c, sin, name, business) in new[] { ((T12012Client)file.GPClient, "046454286", "Anne", "Martin Consulting"),
+                ((T12012Client)file.GPSpouse, "193456787", "Paul", "Garden Design") })
+            {
+                c.T1Info.S[1] = sin; c.T1Info.S[3] = name; c.T1Info.S[4] = "Martin"; c.T1Info.S[9] = "ON"; c.T1Info.B[11] = 5;
+                c.T4Table.CheckGroup(0);
+                c.T4Table[0][1] = 52000m; c.T4Table[0][6] = 9000m; c.T4Table[0].B[0] = 5;
+                c.T2125[c.T2125.AddCombination(FieldFlags.None)].S[3] = business;
+                c.T2125[0].Changes |= FieldFlags.ChangeMade;
+            }
+            return file;
+        }
+
+        [Fact]
+        public void CouplingSharesEachBusinessAndUncouplingKeepsTheClientsOwn()
+        {
+            var file = Family();
+            var client = (T12012Client)file.GPClient;
+            var spouse = (T12012Client)file.GPSpouse;
+            file.Couple();
+            file.Calculate();
+            Assert.Equal(new[] { 2, 2 }, new[] { client.T2125.CopyCount, spouse.T2125.CopyCount });
+            Assert.Equal("Garden Design", client.T2125[1].S[3]);
+            Assert.Equal(new[] { 100m, 0m, 0m, 100m }, new[] { client.T2125Owners[0][0][0], client.T2125Owners[1][0][0], spouse.T2125Owners[0][0][0], spouse.T2125Owners[1][0][0] });
+            file.UnCouple();
+            Assert.Equal(1, client.T2125.CopyCount);
+            Assert.Equal("Martin Consulting", client.T2125[0].S[3]);
+        }
+
+        [Fact]
+        public void OtherVendorCarryForwardReadsTheTaxpayerAndBusiness()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, "T1\tT1_SIN\t046-454-286\nPINFO\tFIRSTNAME\tAnne\nPINFO\tSURNAME\tMartin\nT1\tT1_TPCITY\tOttawa\nT1\tT1_MARITAL\t1\n"
+                + "T1\tT1_TPPROV\tON\nT1\tT1_RESIDE_NOW\tON\nT2124\tT2124_NAME\tMartin Consulting\nT2124\tT2124_INDID\t541510\nT2124\tT2124_TO\t31/12/2011\n");
+            var file = (T12012File)Module.CreateGPFile(true, false);
+            new T12011TurboTaxCarryForward().CalcCarryForward(file, path);
+            File.Delete(path);
+            var client = (T12012Client)file.GPClient;
+            Assert.Equal(new[] { "046454286", "Anne", "Martin", "Ottawa" }, new[] { client.T1Info.S[1], client.T1Info.S[3], client.T1Info.S[4], client.T1Info.S[8] });
+            Assert.Equal("Martin Consulting", client.T2125[0].S[3]);
+        }
+
+        [Fact]
+        public void EFileRecordAndXmlAndTP1XmlOfACalculatedReturnFromBehindTheLicence()
+        {
+            // The licence refuses e-filing; the builders are called directly, as the host would past that check.
+            var file = Family();
+            file.Calculate();
+            var client = (T12012Client)file.GPClient;
+            Assert.False(client.AllowAction(AllowClientAction.actionEFILE));
+            int[] errors = new int[0];
+            string xml = string.Empty;
+            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            Assert.Contains("<TaxpayerSocialInsuranceNumber>046454286</TaxpayerSocialInsuranceNumber>", xml);
+            Assert.Matches(@"<FieldCode>150</FieldCode>\s*<FieldValue>52000</FieldValue>", xml);
+            Assert.Contains("<F236>52000.00</F236>", client.GetEFileBuilder(true).BuildXML(client).ToString());
+        }
+    }
+}
