@@ -94,20 +94,26 @@ namespace Tests.Manager
         }
 
         [Fact]
-        public void InstallCopiesTheTickedModuleAndRegistersIt()
+        public void InstallCopiesTheTickedModulesAndRegistersThem()
         {
             string folder = NewFolder();
+            // The host's folder holds its engine, which the modules' classes derive from.
+            File.Copy(typeof(Intuit.Tax.Engine.Module.TGPModule).Assembly.Location, Path.Combine(folder, "HostEngine.dll"));
             using (var form = new Form1())
             {
                 ChooseFolder(form, folder);
                 Assert.Empty(Answering(form, DialogResult.OK, () => Member(form, "cmdInstallModules_Click", null, EventArgs.Empty)));
-                Assert.Empty(Directory.GetFiles(folder));
+                Assert.Equal(new[] { "HostEngine.dll" }, Directory.GetFiles(folder).Select(Path.GetFileName));
 
-                Boxes(form, "groupBoxT1").Single(b => b.Name == "T12012.dll").Checked = true;
+                foreach (CheckBox box in Boxes(form, "groupBoxT1"))
+                    box.Checked = true;
                 Assert.Empty(Answering(form, DialogResult.OK, () => Member(form, "cmdInstallModules_Click", null, EventArgs.Empty)));
             }
-            Assert.Equal(new[] { "ProRegCmd.txt", "T12012.dll" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n));
-            Assert.StartsWith("T12012.dll:", File.ReadAllText(Path.Combine(folder, "ProRegCmd.txt")));
+            Assert.Equal(new[] { "HostEngine.dll", "ProRegCmd.txt", "T12011.dll", "T12012.dll" },
+                Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n));
+            string registered = File.ReadAllText(Path.Combine(folder, "ProRegCmd.txt"));
+            Assert.Contains("Intuit.Tax.Canada.T12011.Module.T12011Module", registered);
+            Assert.Contains("Intuit.Tax.Canada.T12012.Module.T12012Module", registered);
         }
     }
 }
