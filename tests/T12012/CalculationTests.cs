@@ -12,11 +12,13 @@ namespace Tests.T12012
     // the file, the editor enters the fields (flagged as the user's), the module calculates. Figures from 2012's rates.
     public class CalculationTests
     {
-        // A resident of the province all year with one T4: box 14 income and the tax deducted.
+        // A resident of the province all year (SIN, name, province) with one T4: box 14 income and the tax deducted.
         static TGPFile NewReturn(byte province, decimal income, decimal taxDeducted)
         {
             var file = (TGPFile)new T12012Module().CreateGPFile(false, false);
             var c = (T12012Client)file.GPClient;
+            c.T1Info.S[1] = "046454286"; c.T1Info.SF[1] |= GlobalFieldFlagType.fAllUser;   // SIN
+            c.T1Info.S[3] = "Anne"; c.T1Info.SF[3] |= GlobalFieldFlagType.fAllUser;        // first name
             c.T1Info.B[11] = province; c.T1Info.BF[11] |= GlobalFieldFlagType.fAllUser;
             TSingleGroup slip = c.T4Table.GetBlank();
             slip.B[0] = province; slip.BF[0] |= GlobalFieldFlagType.fAllUser;          // province of employment
