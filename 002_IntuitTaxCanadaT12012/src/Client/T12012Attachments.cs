@@ -26,29 +26,29 @@ namespace Intuit.Tax.Canada.T12012.Client
         /// <summary>
         /// Codes left out of the list for the T1164QualifyingIncome table.
         /// </summary>
-        public static int[] ExclusionListSection4;
+        public static int[] ExclusionListSection4 = T12011.Client.T12011Attachments.ExclusionListSection4;
         /// <summary>
         /// Codes left out of the list for the T1164QualifyingExpenses table.
         /// </summary>
-        public static int[] ExclusionListSection5;
+        public static int[] ExclusionListSection5 = T12011.Client.T12011Attachments.ExclusionListSection5;
         /// <summary>
         /// Codes left out of the list of section 11 of the balancing attachment.
         /// </summary>
         public static int[] ExclusionListSection11;
-        public static TInstitutionItem[] T1DDInstitutionList;
+        public static TInstitutionItem[] T1DDInstitutionList = T12011.Client.T12011Attachments.T1DDInstitutionList;
         /// <summary>
         /// Codes left out of the CAIS "A" table lists.
         /// </summary>
-        public static int[] ExclusionListSection10;
+        public static int[] ExclusionListSection10 = T12011.Client.T12011Attachments.ExclusionListSection10;
         /// <summary>
         /// Codes left out of the CAIS "C" table lists.
         /// </summary>
-        public static int[] ExclusionListSection12;
+        public static int[] ExclusionListSection12 = T12011.Client.T12011Attachments.ExclusionListSection12;
         /// <summary>
         /// Master list of codes. Every builder walks it in array order, so the order here is the
-        /// unsorted order of code lists.
+        /// unsorted order of code lists. The codes don't change from 2011: 2011's list serves.
         /// </summary>
-        public static TNISAItem[] NISAArray;
+        public static TNISAItem[] NISAArray = T12011.Client.T12011Attachments.NISAArray;
 
         /// <summary>
         /// Makes every field plug-in of this module known to the form set. A type left out here is
