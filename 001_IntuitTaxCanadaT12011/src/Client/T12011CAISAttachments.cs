@@ -387,7 +387,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// so a list returned earlier is no longer the one the field holds after the next call.
         /// Passing T1Province.None keeps every district.
         /// </summary>
-        internal static TLineList GetCAISDistrictDescriptionList(IGPFormSet iGPFormSet, T1Province tT1Province)
+        public static TLineList GetCAISDistrictDescriptionList(IGPFormSet iGPFormSet, T1Province tT1Province)
         {
             T12011CAISAttachments.CAISDistricDescList = new TLineList();
             T12011CAISAttachments.CAISDistricDescList.Sorted = true;
@@ -426,7 +426,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// Rebuilt on every call like the description list, and it overwrites the shared field.
         /// Districts keep their array order, grouped by province.
         /// </summary>
-        internal static TCAISDistrictCodeList GetCAISDistrictCodeList(T1Province tT1Province)
+        public static TCAISDistrictCodeList GetCAISDistrictCodeList(T1Province tT1Province)
         {
             T12011CAISAttachments.CAISDistrictCodeList = new TCAISDistrictCodeList();
             foreach (TCAISDistrictItem t in T12011CAISAttachments.CAISDistrictArray)
