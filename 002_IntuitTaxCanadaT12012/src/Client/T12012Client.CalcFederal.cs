@@ -321,9 +321,11 @@ namespace Intuit.Tax.Canada.T12012.Client
         }
 
         /// <summary>
-        /// Pension splitting: the pensioner (B 0 = 1) may split up to half of the eligible pension
-        /// income (1, from line 115) as elected (6); the split amount (7) and its share of the
-        /// tax deducted (17) go to the transferee (B 0 = 2).
+        /// Pension splitting: the pensioner (B 0 = 1) may split up to half (6) of the eligible pension
+        /// income (T1OtherCredits 26) as elected (7, entered or set by the optimizer);
+        /// the split amount and its share of the tax deducted (17) go to the transferee (B 0 = 2). The
+        /// pension amount's base is what the pensioner keeps (10) and the transferee's own plus the split (13).
+        /// (1 and 2 are the months that the e-file record reports.)
         /// </summary>
         public static void CalcT1032(T12012Client T1Client, T12012Client T1Spouse)
         {
@@ -334,17 +336,20 @@ namespace Intuit.Tax.Canada.T12012.Client
                 TSingleGroup t1032 = person.T1032;
                 if (T1Spouse == null || t1032.B[0] != 1)
                     continue;
-                t1032[1] = person.T1[26];
-                t1032[2] = MathUtil.CDollar(t1032[1] * 0.5M);
-                t1032[7] = MathUtil.CFindMin(t1032[6], t1032[2]);
-                t1032[17] = MathUtil.CDollar(MathUtil.CSafeDivide(t1032[7], t1032[1]) * person.T1OtherCredits[61]);
-                TSingleGroup other = ((T12012Client)(person == T1Client ? T1Spouse : T1Client)).T1032;
+                decimal eligible = person.T1OtherCredits[26];
+                t1032[6] = MathUtil.CDollar(eligible * 0.5M);
+                t1032[7] = MathUtil.CFindMin(t1032[7], t1032[6]);
+                t1032[10] = eligible - t1032[7];
+                t1032[17] = MathUtil.CDollar(MathUtil.CSafeDivide(t1032[7], eligible) * person.T1OtherCredits[61]);
+                T12012Client transferee = person == T1Client ? T1Spouse : T1Client;
+                TSingleGroup other = transferee.T1032;
                 other.B[0] = 2;
                 other[7] = t1032[7];
+                other[13] = transferee.T1OtherCredits[26] + t1032[7];
                 other[17] = t1032[17];
             }
             if (T1Spouse == null)
-                T1Client.T1032.ClearReals(new[] { 2, 7, 17 });
+                T1Client.T1032.ClearReals(new[] { 6, 7, 17 });
         }
 
         /// <summary>
