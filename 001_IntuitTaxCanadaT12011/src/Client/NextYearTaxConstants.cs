@@ -11,7 +11,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     /// without [Serializable] breaks it.
     /// </summary>
     [Serializable]
-    class NextYearTaxConstants : TaxConstantsBase
+    public class NextYearTaxConstants : TaxConstantsBase
     {
         #region Constructor
         
