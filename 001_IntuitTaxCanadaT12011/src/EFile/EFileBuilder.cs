@@ -421,7 +421,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
         /// <summary>
         /// Populate passed in "required" lines
         /// </summary>
-        private static void DoFreeFormData(List<IFreeFormCollectionItem> freeFormColl, List<IXMLGenericReturnLineType> returnLine)
+        public static void DoFreeFormData(List<IFreeFormCollectionItem> freeFormColl, List<IXMLGenericReturnLineType> returnLine)
         {
             // A null or empty collection adds no return lines and leaves the target list
             // untouched.
@@ -462,7 +462,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
         /// <summary>
         /// If non agricultural statement is populated, it also updates the interruptedcondition field.
         /// </summary>
-        private static void DoSelectedFinancialStatements(TT1ReturnRecord returnRecord, IXMLT1ReturnType t1ReturnNode)
+        public static void DoSelectedFinancialStatements(IT1ReturnRecord returnRecord, IXMLT1ReturnType t1ReturnNode)
         {
             // Nothing is written when there are no statements or when the return is pre-bankrupt;
             // in that case the record count element is omitted as well.
