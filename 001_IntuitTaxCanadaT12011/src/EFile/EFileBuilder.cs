@@ -260,7 +260,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
         /// <summary>
         /// Populates the taxpayer residence data.
         /// </summary>
-        private static void DoTaxPayerResidenceData(TT1ReturnRecord returnRecord, IXMLT1ReturnType t1ReturnNode)
+        public static void DoTaxPayerResidenceData(IT1ReturnRecord returnRecord, IXMLT1ReturnType t1ReturnNode)
         {
             var province = returnRecord.TaxingProvinceAsString;
 
@@ -299,7 +299,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
         /// <summary>
         /// Populates the taxpayer's spouse data.
         /// </summary>
-        private static void DoTaxPayerSpouseData(TT1ReturnRecord returnRecord, IXMLT1ReturnType t1ReturnNode)
+        public static void DoTaxPayerSpouseData(IT1ReturnRecord returnRecord, IXMLT1ReturnType t1ReturnNode)
         {
             IXMLIndividualSpouseDataType taxpayerSpouseData = t1ReturnNode.TaxpayerData.TaxpayerSpouseData;
 

@@ -20,7 +20,8 @@ namespace Intuit.Tax.Canada.T12012.EFile
             used by the engine that are suited for EFile.  B) Build the transaction and complete building of the XML.
         2) SetValue() provides an interface in which we can pass values (for example the return record) to populate the class in 1).
        The 2012 builder: 2011's (T12011.EFile.EFileBuilder) on 2012's client, return record and tax year, under the 2013 root and
-       schema locations; the free-form lines and the selected financial statements are written by 2011's builder.
+       schema locations; the residence and spouse data, the free-form lines and the selected financial statements are written by
+       2011's builder.
        ===================================================================================================================================== */
     public class EFileBuilder : IEFileBuilder
     {
@@ -140,12 +141,12 @@ namespace Intuit.Tax.Canada.T12012.EFile
 
             DoTaxReturnData(returnRecord, t1ReturnNode);
             DoTaxPayerBasicData(returnRecord, t1ReturnNode);
-            DoTaxPayerResidenceData(returnRecord, t1ReturnNode);
+            T12011.EFile.EFileBuilder.DoTaxPayerResidenceData(returnRecord, t1ReturnNode);
             // Without a spouse (nine zeros) or with an invalid spouse SIN (none) the spouse data is left out.
             if (string.IsNullOrEmpty(returnRecord.SpousesSIN) || returnRecord.SpousesSIN == "000000000")
                 t1ReturnNode.TaxpayerData.TaxpayerSpouseData = null;
             else
-                DoTaxPayerSpouseData(returnRecord, t1ReturnNode);
+                T12011.EFile.EFileBuilder.DoTaxPayerSpouseData(returnRecord, t1ReturnNode);
             DoTaxPayerContactData(returnRecord, t1ReturnNode);
             DoRelatedProgramData(returnRecord, t1ReturnNode);
             DoDeceasedData(returnRecord, t1ReturnNode);
@@ -236,67 +237,6 @@ namespace Intuit.Tax.Canada.T12012.EFile
             taxpayerBasicData.TaxpayerBirthDate = FormatCRADateTime(returnRecord.BirthDate);
             taxpayerBasicData.TaxpayerMaritalStatusCode = returnRecord.MaritalStatusAsChar.ToString();
             taxpayerBasicData.SelfEmployedSpouseDeadlineIndicator = returnRecord.FilingDeadlineSelfEmplSpouse == 1 ? 1 : 0;
-        }
-        #endregion
-
-        #region Doing TaxPayer Residence Data
-        /// <summary>
-        /// Populates the taxpayer residence data.
-        /// </summary>
-        private static void DoTaxPayerResidenceData(TT1ReturnRecord returnRecord, IXMLT1ReturnType t1ReturnNode)
-        {
-            var province = returnRecord.TaxingProvinceAsString;
-
-            var taxpayerResidenceData = t1ReturnNode.TaxpayerData.TaxpayerResidenceData;
-            taxpayerResidenceData.TaxpayerYearEndResidenceProvinceCode = province;
-
-            if (!string.IsNullOrEmpty(returnRecord.ProvOfResidenceIfDifferentFromMailingAddressAsString))
-            {
-                taxpayerResidenceData.TaxpayerCurrentResidenceProvinceCode = returnRecord.ProvOfResidenceIfDifferentFromMailingAddressAsString;
-            }
-            // code acts on only if and only if 509 is a valid number
-            if (returnRecord.FirstNationsID != 0)
-            {
-                taxpayerResidenceData.YukonFirstNationsSettlementNumber = returnRecord.FirstNationsID.ToString();
-            }
-
-            // FSD Only
-            if (province.Equals("YT") || province.Equals("NT") || province.Equals("NL"))
-            {
-                // per xml requirements, only value 1 and 2 is valid
-                // per form requirements, set to 2 if none is selected
-                if (returnRecord.FirstNationsClient == 1 || returnRecord.FirstNationsClient == 2)
-                {
-                    taxpayerResidenceData.AboriginalLandResidenceIndicator = returnRecord.FirstNationsClient.ToString();
-                }
-                else
-                {
-                    taxpayerResidenceData.AboriginalLandResidenceIndicator = "2";
-                }
-            }            
-        }
-        #endregion
-
-        #region Doing TaxPayer Spouse Data
-
-        /// <summary>
-        /// Populates the taxpayer's spouse data.
-        /// </summary>
-        private static void DoTaxPayerSpouseData(TT1ReturnRecord returnRecord, IXMLT1ReturnType t1ReturnNode)
-        {
-            IXMLIndividualSpouseDataType taxpayerSpouseData = t1ReturnNode.TaxpayerData.TaxpayerSpouseData;
-
-            taxpayerSpouseData.SpouseSocialInsuranceNumber = returnRecord.SpousesSIN;
-            if (!string.IsNullOrEmpty(returnRecord.SpousesName))
-            {
-                taxpayerSpouseData.SpousesGivenName.Value = returnRecord.SpousesName;
-            }
-            
-            // Amounts are truncated toward zero, so 1234.99 is sent as "1234" and -5.7 as "-5".
-            taxpayerSpouseData.SpousesNetIncomeAmount = Math.Truncate(returnRecord.SpousesNetIncome).ToString("F0");
-            taxpayerSpouseData.SpouseUniversalChildCareBenefitAmount = Math.Truncate(returnRecord.UniversalChildCareBenefit).ToString("F0");
-            taxpayerSpouseData.SpouseUniversalChildCareRepaymentAmount = Math.Truncate(returnRecord.UniversalChildCareBenefitRepayment).ToString("F0");
-            
         }
         #endregion
 
