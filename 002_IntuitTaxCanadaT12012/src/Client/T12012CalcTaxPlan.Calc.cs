@@ -4,6 +4,7 @@ using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Util;
+using static Intuit.Tax.Canada.T12011.Client.T12011CalcTaxPlan;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {

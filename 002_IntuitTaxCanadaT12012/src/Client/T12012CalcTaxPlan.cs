@@ -8,25 +8,14 @@ using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Engine.Client;
 using Intuit.Tax.Engine.Base;
 using Intuit.Tax.Engine.Util;
+using static Intuit.Tax.Canada.T12011.Client.T12011CalcTaxPlan;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {
+    // The 2012 tax plan: the 2011 module's T12011CalcTaxPlan (first commit) over a 2012 return. Only its methods that
+    // read the return (typed on T12012Client) stand here; the ones that work on the plan's groups alone are 2011's.
     static public partial class T12012CalcTaxPlan
     {
-        public static decimal CalcPlan_SetupTaxPlanConstants_ExFutureValue(decimal Rate, int NPeriods, decimal Payment, decimal PresentValue, MathUtil.TPaymentTime PaymentTime)
-        {
-            decimal r;
-            r = 0;
-            try
-            {
-                r = MathUtil.FutureValue(Rate, NPeriods, Payment, PresentValue, PaymentTime);
-            }
-            catch
-            {
-                r = 0;
-            }
-            return r;
-        }
         /// <summary>
         /// Copies the indexed constants and the unindexed rates into the fixed field slots of one
         /// plan group. The later calculations read brackets, thresholds and rates only from these
@@ -236,45 +225,6 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
         }
 
-        public static void CalcPlan_CalculatePlan_CalculateSplitPension(TSingleGroup TPC, TSingleGroup TPS)
-        {
-            // Shares the spouse's slot 514 with the client's slot 512, so a deduction on one side
-            // appears as income on the other. The caller runs this in both directions.
-            StructUtil.Share2Values(TPS, 514, TPC, 512);
-        }
-
-        /// <summary>
-        /// Computes total income for one person. Dividend gross-up and capital gain inclusion must
-        /// happen before the NCSum, because the sum reads the grossed-up and halved slots.
-        /// </summary>
-        public static void CalcPlan_CalculatePlan_CalculatePlanTotalIncome(TSingleGroup TP, TExpandingGroup TPOI, TaxConstantsBase PlanConstants)
-        {
-            StructUtil.Share2Values(TP, 5, TP, 301);
-            StructUtil.Share2Values(TP, 2, TP, 330);
-            // The dividend in slot 6 is grossed up by DividendGrossUp2 into slots 7 and 381. Slot
-            // 460 uses DividendGrossUp into slots 461 and 465, the latter feeding minimum tax.
-            StructUtil.AssignValues(StructUtil.ValueRef(TP, 7), StructUtil.ValueRef(TP, 381), TP[6] * PlanConstants.DividendGrossUp2);
-            TP[461] = MathUtil.CDollar(TP[460] * PlanConstants.DividendGrossUp);
-            TP[465] = MathUtil.CDollar(TP[460] * PlanConstants.DividendGrossUp);
-            TP[143] = TP[7];
-            TP[462] = TP[461];
-            // Only half the capital gain is taxable, and a loss is floored at 0. For example, a
-            // gain of 10000 gives 5000. The 30% share in slot 365 feeds the minimum-tax
-            // adjustment.
-            TP[19] = MathUtil.CFindPos(TP[18] * (decimal)0.5);
-            TP[365] = MathUtil.CDollar(TP[18] * (decimal)0.3);
-            // The sum includes the grossed-up and taxable slots (7, 461, 19) in place of the raw
-            // ones (6, 460, 18).
-            StructUtil.AssignValues(StructUtil.ValueRef(TP, 30), StructUtil.ValueRef(TP, 343), TP.NCSum(new int[] { 1, 2, 3, 4, 5, 7, 461, 8, 9, 10, 13, 14, 15, 16, 17, 19, 512, 513, 527 }) + TPOI.SumSlips(0));
-            // Slot 352 swaps the taxable slots back for the actual amounts: grossed-up dividends
-            // become cash dividends and the taxable half of the gain becomes the full gain. It
-            // serves as the base for the average tax rate.
-            TP[352] = MathUtil.CFindPos(TP[343] - TP[7] - TP[461] - TP[19] + TP[6] + TP[18]);
-            // A blank line is appended to the other-income table after summing, so there is always
-            // an empty row for input.
-            TPOI.AddBlankLine(new int[] { 0 }, new int[] { 0 }, new int[0]);
-        }
-
         /// <summary>
         /// Computes the CPP contributions, the deductions, net income, and the EI and OAS clawbacks
         /// for one person. The clawback in slot 334 uses net income from slot 331 before the
@@ -370,17 +320,6 @@ namespace Intuit.Tax.Canada.T12012.Client
             TPOD.AddBlankLine(new int[] { 0 }, new int[] { 0 }, new int[0]);
         }
 
-        public static void CalcPlan_CalculatePlan_CalculateTaxableIncome(TSingleGroup TP, TExpandingGroup TPTI)
-        {
-            // Slot 63 is fed from slot 16 before the deductions are summed.
-            TP[63] = TP[16];
-            TP[67] = TP.NCSum(new int[] { 62, 63, 64, 65, 66, 68, 166, 389 }) + TPTI.SumSlips(0);
-            // Taxable income is net income minus the deductions, floored at 0, and is mirrored to
-            // slots 131, 345 and 360 for the federal, minimum-tax and summary use.
-            StructUtil.AssignValues(StructUtil.ValueRef(TP, 90), StructUtil.ValueRef(TP, 131), StructUtil.ValueRef(TP, 345), StructUtil.ValueRef(TP, 360), MathUtil.CFindPos(TP[60] - TP[67]));
-            TPTI.AddBlankLine(new int[] { 0 }, new int[] { 0 }, new int[0]);
-        }
-
         public static void CalcPlan_CalculatePlan_CalculateNonRefundableTaxCredits1(T12012Client Client, TSingleGroup TP, TExpandingGroup TPNR, decimal TaxYear, bool DoSpouse, T12012Client T1Client, TaxConstantsBase PlanConstants)
         {
             // The spousal amount applies when a spouse name is set, or when bit 1 of flag 96 is
@@ -449,105 +388,6 @@ namespace Intuit.Tax.Canada.T12012.Client
         }
 
         /// <summary>
-        /// Transfers the spouse's unused credits into TPC slot 104. The spouse's income headroom
-        /// (th) is taxable income minus the spouse's own basic and payroll credits, and the result
-        /// is the credits minus that headroom, floored at 0.
-        /// </summary>
-        public static void CalcPlan_CalculatePlan_CalculateNonRefundableAmountsTransferredFromSpouse(TSingleGroup TPC, TSingleGroup TPS, decimal TaxYear)
-        {
-            decimal th, am;
-
-            th = MathUtil.CFindPos(TPS[90] - TPS[93] - TPS[100] - TPS[99] - TPS[217] - TPS[467] - TPS[518] - TPS[519] - TPS[520] - TPS[521]);
-            am = 0;
-            // A zero birth date would look like age 65 or over, so the age amount is counted only
-            // when the date is set.
-            if (((TaxYear - MathUtil.FindYear(TPS[290])) >= 65) && (TPS[290] != 0))
-                am += TPS[94];
-            am += TPS[517];
-            am += TPS[101];
-            am += TPS[102];
-            am += TPS[103];
-            am = MathUtil.CFindPos(am - th);
-            TPC[104] = am;
-        }
-
-        /// <summary>
-        /// This step must run after the spouse transfer, because the credit total includes slot
-        /// 104.
-        /// </summary>
-        public static void CalcPlan_CalculatePlan_CalculateNonRefundableTaxCredits2(TSingleGroup TP, TExpandingGroup TPNR, decimal TaxYear, TaxConstantsBase PlanConstants)
-        {
-            // The medical expenses are reduced by the lesser of the fixed threshold and the net
-            // income percent. For example, with 3% of 40000, which is 1200, against a 2000
-            // threshold, 1200 is subtracted.
-            TP[106] = MathUtil.CFindPos(TP[105] - MathUtil.CFindMin(TP[318], MathUtil.CFindPos(TP[319] / 100 * TP[60])));
-            TP[107] = TP.NCSum(new int[] { 93, 94, 97, 98, 99, 100, 25, 101, 102, 103, 104, 106, 168, 217, 342, 387, 388, 467, 509, 511, 517, 518, 519, 520, 521 }) + TPNR.SumSlips(0);
-            TP[108] = MathUtil.CDollar(TP[107] * PlanConstants.FederalTaxRates[0] / 100);
-            // Donations are capped at 75% of net income. The part up to slot 320 earns the lowest
-            // rate, and the part above earns the rate at index 3.
-            decimal th = MathUtil.CFindMin(TP[109], TP[60] * (decimal)0.75);
-            TP[110] = MathUtil.CDollar(MathUtil.CMulDiv(MathUtil.CFindMin(TP[320], th), PlanConstants.FederalTaxRates[0], 100) + MathUtil.CMulDiv(MathUtil.CFindPos(th - TP[320]), PlanConstants.FederalTaxRates[3], 100));
-            StructUtil.AssignValues(StructUtil.ValueRef(TP, 130), StructUtil.ValueRef(TP, 142), StructUtil.ValueRef(TP, 346), TP[108] + TP[110]);
-            TPNR.AddBlankLine(new int[] { 0 }, new int[] { 0 }, new int[0]);
-        }
-
-        /// <summary>
-        /// Writes Value and marks the field as calculated. The write is skipped when the group's
-        /// slot 0 carries ADLocked, so user-locked plans keep their entered values.
-        /// </summary>
-        public static void CopyValue(TSingleGroup Group, int index, decimal Value)
-        {
-            if ((Group.RF[0] & ProFileTL.Field.FieldFlags.ADLocked) == 0)
-            {
-                Group[index] = Value;
-                Group.RF[index] |= ProFileTL.Field.FieldFlags.ADCalc;
-            }
-        }
-
-        /// <summary>
-        /// Makes the destination table mirror the source by links. Each source row reuses its
-        /// linked destination row, otherwise the last empty row, otherwise a new one, and
-        /// destination rows without a source link are then deleted.
-        /// </summary>
-        public static void SharePlanTable(TExpandingGroup SourceGroup, TExpandingGroup DestGroup)
-        {
-            int s;
-            int i;
-            TSingleGroup SG;
-            TSingleGroup DG;
-
-            // The last source row is skipped, as it is the blank row appended after the totals.
-            for (s = 0; s <= (SourceGroup.GroupCount - 2); s++)
-            {
-                SG = SourceGroup[s];
-                DG = (TSingleGroup)SG.FindLinkSingle(DestGroup);
-                if (DG == null)
-                {
-                    // Searches from the end for an empty row. i ends at -1 when none is found, and
-                    // a row is then added.
-                    for (i = (DestGroup.GroupCount - 1); i >= 0 && !DestGroup[i].IsEmpty(); i--) ;
-                    if (i >= 0)
-                        DG = DestGroup[i];
-                    else
-                        DG = DestGroup[DestGroup.AddGroup()];
-                    SG.AddLink(DG);
-                }
-                if (DG != null)
-                {
-                    DG.S[0] = SG.S[0];
-                    StructUtil.AssignValues(StructUtil.ValueRef(DG, 0), StructUtil.ValueRef(DG, 1), SG[0]);
-                }
-            }
-            // Runs backwards so that DeleteGroup does not shift the indexes still to be checked.
-            for (i = (DestGroup.GroupCount - 1); i >= 0; i--)
-            {
-                DG = DestGroup[i];
-                if (DG.FindLinkSingle(SourceGroup) == null)
-                    DestGroup.DeleteGroup(i);
-            }
-        }
-
-        /// <summary>
         /// Fills the Quebec plan's names, birth dates and income lines from the federal plan.
         /// CopyValue leaves locked TP1 plans as entered, but the direct assignments here always
         /// overwrite.
@@ -584,23 +424,6 @@ namespace Intuit.Tax.Canada.T12012.Client
             StructUtil.AssignValues(StructUtil.ValueRef(aTP1Plan, 56), StructUtil.ValueRef(aTP1Plan, 60), MathUtil.CFindPos(aTP1Plan.NCSum(new int[] { 24, 28, 30, 32, 34, 36, 38, 40, 43, 44, 46, 48, 50, 52, 54, 403 }) + aTP1TaxPlanOtherIncome.SumSlips(0)));
             CopyValue(aTP1Plan, 62, aPlan[31]);
             CopyValue(aTP1Plan, 64, aPlan[36]);
-        }
-
-        /// <summary>
-        /// Computes three-bracket tax. For example, with brackets of 40000 and 80000 on an income
-        /// of 90000, the slices are 40000, 40000 and 10000, each taxed at its slot's rate percent.
-        /// </summary>
-        public static void CalculateTP1TaxUsingBrackets(TSingleGroup TP, int iTaxableIncome,
-            int iTaxOnFirst, int iTaxOnFirstRate, int iTaxOnFirstResult, int iTaxOnNext, int iTaxOnNextRate, int iTaxOnNextResult, int iTaxonLast, int iTaxOnLastRate, int iTaxonLastResult,
-            int iTotalTax, decimal Bracket1, decimal Bracket2)
-        {
-            TP[iTaxOnFirst] = MathUtil.CFindMin(Bracket1, TP[iTaxableIncome]);
-            TP[iTaxOnFirstResult] = MathUtil.CDollar(TP[iTaxOnFirst] * (TP[iTaxOnFirstRate] / 100));
-            TP[iTaxOnNext] = MathUtil.CFindMin(MathUtil.CFindPos(Bracket2 - Bracket1), MathUtil.CFindPos(TP[iTaxableIncome] - Bracket1));
-            TP[iTaxOnNextResult] = MathUtil.CDollar(TP[iTaxOnNext] * (TP[iTaxOnNextRate] / 100));
-            TP[iTaxonLast] = MathUtil.CFindPos(TP[iTaxableIncome] - Bracket2);
-            TP[iTaxonLastResult] = MathUtil.CDollar(TP[iTaxonLast] * (TP[iTaxOnLastRate] / 100));
-            TP[iTotalTax] = TP[iTaxOnFirstResult] + TP[iTaxOnNextResult] + TP[iTaxonLastResult];
         }
 
         /// <summary>
@@ -751,84 +574,6 @@ namespace Intuit.Tax.Canada.T12012.Client
             TP1Plan[232] = TP1Plan.NCSum(new int[] { 222, 415, 416, 224, 226, 228, 230, 18 });
         }
 
-        public static void CalcPlan_CalcTP1FirstTotals(TSingleGroup TP1Plan)
-        {
-            TP1Plan[5] = TP1Plan[106];
-            TP1Plan[6] = MathUtil.CFindPos(TP1Plan[222]);
-            TP1Plan[7] = TP1Plan.NCSum(new int[] { 224, 226, 228, 230, 415, 416 });
-        }
-
-        public static void CalcPlan_CalculatePlan_CalculateTax_CalculateTaxUsingBrackets(TSingleGroup TP, int iTaxableIncome,
-            int iTaxOnFirst, int iTaxOnFirstRate, int iTaxOnFirstResult,
-            int iTaxOnNext, int iTaxOnNextRate, int iTaxOnNextResult,
-            int iTaxOnRemaining, int iTaxOnRemainingRate, int iTaxOnRemainingResult,
-            int iTaxonLast, int iTaxOnLastRate, int iTaxonLastResult,
-            int iTotalTax,
-            decimal Bracket1, decimal Bracket2, decimal Bracket3)
-        {
-            TP[iTaxOnFirst] = MathUtil.CFindMin(Bracket1, TP[iTaxableIncome]);
-            TP[iTaxOnFirstResult] = MathUtil.CDollar(TP[iTaxOnFirst] * (TP[iTaxOnFirstRate] / 100));
-            TP[iTaxOnNext] = MathUtil.CFindMin(MathUtil.CFindPos(Bracket2 - Bracket1), MathUtil.CFindPos(TP[iTaxableIncome] - Bracket1));
-            TP[iTaxOnNextResult] = MathUtil.CDollar(TP[iTaxOnNext] * (TP[iTaxOnNextRate] / 100));
-            TP[iTaxOnRemaining] = MathUtil.CFindMin(MathUtil.CFindPos(Bracket3 - Bracket2), MathUtil.CFindPos(TP[iTaxableIncome] - Bracket2));
-            TP[iTaxOnRemainingResult] = MathUtil.CDollar(TP[iTaxOnRemaining] * (TP[iTaxOnRemainingRate] / 100));
-            TP[iTaxonLast] = MathUtil.CFindPos(TP[iTaxableIncome] - Bracket3);
-            TP[iTaxonLastResult] = MathUtil.CDollar(TP[iTaxonLast] * (TP[iTaxOnLastRate] / 100));
-            TP[iTotalTax] = TP[iTaxOnFirstResult] + TP[iTaxOnNextResult] + TP[iTaxOnRemainingResult] + TP[iTaxonLastResult];
-        }
-
-        public static void CalcPlan_CalculatePlan_CalculateTax_AMTCalculation(TSingleGroup TP, TaxConstantsBase PlanConstants)
-        {
-            TP[364] = MathUtil.CFindPos(-TP[9]);
-            TP[366] = TP[62] + TP[389];
-            TP[368] = TP.NCSum(new int[] { 361, 362, 363, 364, 365, 366, 367 });
-            TP[369] = TP[360] + TP[368];
-            TP[382] = TP[381] * PlanConstants.AdjustedTaxableIncomeRate2;
-            TP[466] = TP[465] * PlanConstants.AdjustedTaxableIncomeRate;
-            TP[390] = MathUtil.CFindPos(TP[369] - TP[382] - TP[466] - TP[384] - TP[385]);
-            TP[392] = MathUtil.CFindPos(TP[390] - TP[391]);
-            TP[393] = MathUtil.CMulDiv(TP[392], PlanConstants.FederalTaxRates[0], 100);
-            TP[394] = MathUtil.CFindPos(TP[130] - MathUtil.CMulDiv(TP.NCSum(new int[] { 101, 104, 342 }), PlanConstants.FederalTaxRates[0], 100));
-            StructUtil.Assign2Values(TP, 395, TP, 454, MathUtil.CFindPos(TP[393] - TP[394]));
-            TP[397] = TP[395] - TP[396];
-        }
-
-        /// <summary>
-        /// Quarterly instalments are made only when the balance exceeds 1800. Three equal rounded
-        /// parts are made, and the fourth takes the remainder, so the four add up exactly.
-        /// </summary>
-        public static void CalculateTP1Instalments(TSingleGroup TP)
-        {
-            int i;
-            decimal ThirdInstalment;
-            decimal FourthInstalment;
-            ThirdInstalment = 0;
-            FourthInstalment = 0;
-            if (TP.B[4] == 1)//4- 1-Quarterly instalments
-                if (TP[9] > 1800)
-                {
-                    ThirdInstalment = MathUtil.CSDDollar(TP[9], 4);
-                    FourthInstalment = TP[9] - 3 * ThirdInstalment;
-                }
-            for (i = 10; i <= 12; i++)
-                TP[i] = ThirdInstalment;
-            TP[13] = FourthInstalment;
-        }
-
-        /// <summary>
-        /// This step must run after the federal tax, because the instalment choice is copied from
-        /// the federal plan's flag 2.
-        /// </summary>
-        public static void CalcPlan_CalcTP1PlanPart4(TSingleGroup TP1Plan, TSingleGroup Plan)
-        {
-            TP1Plan[248] = TP1Plan.NCSum(new int[] { 75, 234, 236, 238, 240, 417, 242, 244, 246 });
-            TP1Plan[250] = TP1Plan[232] - TP1Plan[248];
-            TP1Plan[8] = TP1Plan[248];
-            TP1Plan[9] = TP1Plan[6] + TP1Plan[7] - TP1Plan[8];
-            TP1Plan.B[4] = Plan.B[2];
-            CalculateTP1Instalments(TP1Plan);
-        }
-
         /// <summary>
         /// Runs one full projection. The order is fixed: the spouse links, split pension, total
         /// income, net income, taxable income, credits, the spouse transfer, the TP1 parts, tax,
@@ -930,33 +675,6 @@ namespace Intuit.Tax.Canada.T12012.Client
                 CalcPlan_CalculatePlan_CalculateBalance(TPC, TP1Cl, T12012Client.TaxConstants.TaxYear + 1, T1Client);
         }
 
-        public static void CalcPlan_CalculateInstalments(TSingleGroup TP)
-        {
-            int i;
-            decimal ThirdInstalment;
-            decimal FourthInstalment;
-            ThirdInstalment = 0;
-            FourthInstalment = 0;
-            // Instalments are made only when the quarterly option is chosen and the balance is
-            // above the indexed threshold. Otherwise all four are 0. The last instalment absorbs
-            // the rounding.
-            if (TP.B[2] == 1)  //2- Quarterly instalments
-                if (TP[252] > TP[326])  //326- Federal instalment threshold
-                {
-                    ThirdInstalment =  MathUtil.CSDDollar(TP[252], 4);
-                    FourthInstalment = TP[252] - (3 * ThirdInstalment);
-                }
-            for (i = 253; i <= 255; i++)
-                TP[i] = ThirdInstalment;
-            TP[256] = FourthInstalment;
-        }
-        public static void CalcPlan_CalculateAverageTaxRate(TSingleGroup TP)
-        {
-            // The average rate is tax divided by the actual total income. CSafeDivide is used so
-            // that a zero income does not fail.
-            TP[257] = MathUtil.CSafeDivide(TP[348], TP[352]) * 100;
-        }
-
         /// <summary>
         /// Estimates marginal rates by adding 100 to one income type at a time, rerunning the whole
         /// plan, and reading the change in the tax in slot 190 as a percent. Each increment is
@@ -1035,10 +753,6 @@ namespace Intuit.Tax.Canada.T12012.Client
                         break;
                 }
             }
-        }
-        public static void CalcPlan(T12012Client T1Client, T12012Client T1Spouse)
-        {
-            CalcPlan(T1Client, T1Spouse, false);
         }
     }
 }
