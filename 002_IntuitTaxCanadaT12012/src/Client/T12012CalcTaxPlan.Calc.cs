@@ -1,5 +1,4 @@
 using System;
-using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.ProfileSupport.Util;
 using Intuit.Tax.ProfileSupport.Province;
 using Intuit.Tax.Engine.Group;
@@ -8,7 +7,7 @@ using static Intuit.Tax.Canada.T12011.Client.T12011CalcTaxPlan;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {
-    // The tax plan's tax, balance and run over the plan copies; the Quebec health contribution test.
+    // The run over the plan copies and the Quebec health contribution test (they read the 2012 return).
     static public partial class T12012CalcTaxPlan
     {
         /// <summary>
@@ -47,86 +46,6 @@ namespace Intuit.Tax.Canada.T12012.Client
                     T1Client.TaxPlanOtherIncome[copy], T1Client.TaxPlanOtherDeduct[copy], T1Client.TaxPlanTaxableIncome[copy], T1Client.TaxPlanNonRefundable[copy],
                     T1Client.TaxPlanTONI[copy], T1Client.TaxPlanProvincialTaxOther[copy], T1Client.TP1TaxPlanOtherIncome[copy], false, copy, tp1, T1Client, spouse);
             }
-        }
-
-        /// <summary>
-        /// Federal tax (brackets, dividend credit, minimum tax carry-over, minimum tax, foreign and
-        /// other credits, the Quebec abatement), provincial tax (the plan province's brackets less
-        /// its credits at the lowest rate, plus other provincial amounts) and the other amounts
-        /// payable; slot 190 holds the total.
-        /// </summary>
-        public static void CalcPlan_CalculatePlan_CalculateTax(TSingleGroup TP, TSingleGroup TP1, TExpandingGroup TaxPlanTONI, TExpandingGroup TaxPlanProvOther, decimal TaxYear,
-            bool Disabled, T12012Client T1Client, TaxConstantsBase PlanConstants)
-        {
-            CalcPlan_CalculatePlan_CalculateTax_CalculateTaxUsingBrackets(TP, 131, 132, 133, 134, 135, 136, 137, 138, 139, 140, 152, 153, 154, 141, TP[182], TP[183], TP[300]);
-            TP[144] = MathUtil.CDollar(TP[143] * TP[181] / 100 + TP[462] * TP[463] / 100);
-            TP[145] = MathUtil.CFindPos(TP[141] - TP.NCSum(142, 144, 146));
-            TP[396] = TP[145];
-            CalcPlan_CalculatePlan_CalculateTax_AMTCalculation(TP, PlanConstants);
-            TP[147] = TP[145] + MathUtil.CFindPos(TP[397]);
-            TP[148] = MathUtil.CFindPos(TP[147] - TP.NCSum(150, 151));
-            bool quebec = TP.B[1] == (int)T1Province.QC;
-            TP[149] = quebec ? MathUtil.CDollar(TP[148] * PlanConstants.T2203RefundableQuebecAbatementRate / 100) : 0;
-            StructUtil.AssignValues(StructUtil.ValueRef(TP, 325), StructUtil.ValueRef(TP, 293), TP[148] - TP[149]);
-
-            decimal lowRate = 0;
-            TaxPlanTONI.Clear();
-            if (quebec)
-            {
-                // Quebec tax is worked on the TP1 plan.
-                TP[176] = TP1 != null ? TP1[6] + TP1[7] : 0;
-            }
-            else if (TP.B[1] == (int)T1Province.AB)
-            {
-                lowRate = PlanConstants.ABTaxRates[0];
-                TP[176] = MathUtil.CDollar(TP[131] * lowRate / 100);
-            }
-            else if (ProvincialBrackets((T1Province)TP.B[1], PlanConstants, out int[] thresholds, out int[] taxOnThresholds, out decimal[] rates))
-            {
-                lowRate = rates[0];
-                T1TaxUtil.CalcTaxOnTaxableIncome(TP[131], TaxPlanTONI, thresholds, taxOnThresholds, rates);
-                TP[176] = TaxPlanTONI.SumSlips(6);
-            }
-            else
-                TP[176] = 0;
-            // The provincial credits: the federal credit amounts at the province's lowest rate.
-            TP[212] = MathUtil.CDollar(TP[107] * lowRate / 100);
-            TP[213] = -MathUtil.CFindMin(TP[212], TP[176]);
-            TP[296] = TaxPlanProvOther.SumSlips(0);
-            TP[347] = TP.NCSum(176, 213, 296);
-            // Other payable: self-employed CPP, EI and OAS repayments.
-            TP[324] = TP.NCSum(159, 160);
-            StructUtil.AssignValues(StructUtil.ValueRef(TP, 190), StructUtil.ValueRef(TP, 348), TP.NCSum(325, 347, 324));
-        }
-
-        /// <summary>
-        /// The balance: total payable less tax deducted, refundable credits, instalments, provincial
-        /// credits and CPP/EI overpayments (positive owing, negative refund).
-        /// </summary>
-        public static void CalcPlan_CalculatePlan_CalculateBalance(TSingleGroup TP, TSingleGroup TP1, decimal TaxYear, T12012Client T1Client)
-        {
-            TP[251] = TP.NCSum(191, 194, 195, 196, 197);
-            TP[252] = TP[190] - TP[251];
-        }
-
-        private static bool ProvincialBrackets(T1Province Province, TaxConstantsBase C, out int[] Thresholds, out int[] TaxOnThresholds, out decimal[] Rates)
-        {
-            switch (Province)
-            {
-                case T1Province.BC: Thresholds = C.BCTaxIncomeThreshold; TaxOnThresholds = C.BCTaxTaxOnIncomeThreshold; Rates = C.BCTaxRates; break;
-                case T1Province.SK: Thresholds = C.SKTaxIncomeThreshold; TaxOnThresholds = C.SKTaxTaxOnIncomeThreshold; Rates = C.SKTaxRates; break;
-                case T1Province.MB: Thresholds = C.MBTaxIncomeThreshold; TaxOnThresholds = C.MBTaxTaxOnIncomeThreshold; Rates = C.MBTaxRates; break;
-                case T1Province.ON: Thresholds = C.ONTaxIncomeThreshold; TaxOnThresholds = C.ONTaxTaxOnIncomeThreshold; Rates = C.ONTaxRates; break;
-                case T1Province.NB: Thresholds = C.NBTaxIncomeThreshold; TaxOnThresholds = C.NBTaxTaxOnIncomeThreshold; Rates = C.NBTaxRates; break;
-                case T1Province.NS: Thresholds = C.NSTaxIncomeThreshold; TaxOnThresholds = C.NSTaxTaxOnIncomeThreshold; Rates = C.NSTaxRates; break;
-                case T1Province.PE: Thresholds = C.PETaxIncomeThreshold; TaxOnThresholds = C.PETaxTaxOnIncomeThreshold; Rates = C.PETaxRates; break;
-                case T1Province.NL: Thresholds = C.NFTaxIncomeThreshold; TaxOnThresholds = C.NFTaxTaxOnIncomeThreshold; Rates = C.NFTaxRates; break;
-                case T1Province.YT: Thresholds = C.YTTaxIncomeThreshold; TaxOnThresholds = C.YTTaxTaxOnIncomeThreshold; Rates = C.YTTaxRates; break;
-                case T1Province.NT: Thresholds = C.NTTaxIncomeThreshold; TaxOnThresholds = C.NTTaxTaxOnIncomeThreshold; Rates = C.NTTaxRates; break;
-                case T1Province.NU: Thresholds = C.NUTaxIncomeThreshold; TaxOnThresholds = C.NUTaxTaxOnIncomeThreshold; Rates = C.NUTaxRates; break;
-                default: Thresholds = TaxOnThresholds = null; Rates = null; return false;
-            }
-            return Thresholds != null && Rates != null && Rates.Length > 0;
         }
 
         /// <summary>

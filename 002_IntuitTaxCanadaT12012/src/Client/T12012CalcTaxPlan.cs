@@ -656,9 +656,10 @@ namespace Intuit.Tax.Canada.T12012.Client
                 if (T1Spouse != null)
                     CalcPlan_CalcTP1FirstTotals(TP1Sp);
             }
-            CalcPlan_CalculatePlan_CalculateTax(TPC, TP1Cl, cTaxPlanTONI, cTaxPlanProvOther, T12012Client.TaxConstants.TaxYear + 1, T1Client.T1Info.B[0] == 1, T1Client, PlanConstants);
+            // The plan's tax and balance are 2011's (T12011CalcTaxPlan), which read nothing of the return.
+            CalcPlan_CalculatePlan_CalculateTax(TPC, TP1Cl, cTaxPlanTONI, cTaxPlanProvOther, T12012Client.TaxConstants.TaxYear + 1, T1Client.T1Info.B[0] == 1, null, PlanConstants);
             if (T1Spouse != null)
-                CalcPlan_CalculatePlan_CalculateTax(TPS, TP1Sp, sTaxPlanTONI, sTaxPlanProvOther, T12012Client.TaxConstants.TaxYear + 1, T1Spouse.T1Info.B[0] == 1, T1Client, PlanConstants);
+                CalcPlan_CalculatePlan_CalculateTax(TPS, TP1Sp, sTaxPlanTONI, sTaxPlanProvOther, T12012Client.TaxConstants.TaxYear + 1, T1Spouse.T1Info.B[0] == 1, null, PlanConstants);
 
             if (((TGPClient)T1Client).TP1License & CalcTP1)
             {
@@ -668,11 +669,11 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
             if (T1Spouse != null)
             {
-                CalcPlan_CalculatePlan_CalculateBalance(TPC, TP1Cl, T12012Client.TaxConstants.TaxYear + 1, T1Client);
-                CalcPlan_CalculatePlan_CalculateBalance(TPS, TP1Sp, T12012Client.TaxConstants.TaxYear + 1, T1Client);
+                CalcPlan_CalculatePlan_CalculateBalance(TPC, TP1Cl, T12012Client.TaxConstants.TaxYear + 1, null);
+                CalcPlan_CalculatePlan_CalculateBalance(TPS, TP1Sp, T12012Client.TaxConstants.TaxYear + 1, null);
             }
             else
-                CalcPlan_CalculatePlan_CalculateBalance(TPC, TP1Cl, T12012Client.TaxConstants.TaxYear + 1, T1Client);
+                CalcPlan_CalculatePlan_CalculateBalance(TPC, TP1Cl, T12012Client.TaxConstants.TaxYear + 1, null);
         }
 
         /// <summary>
