@@ -27,24 +27,29 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T12012Client s = spouse ?? T1Client;
                 // The constants are already next year's, so the plan year is theirs and nothing is indexed.
                 CalcPlan_SetupTaxPlanConstants(PlanConstants, TPC, TPS, PlanConstants.TaxYear, PlanConstants.TaxYear, 0, spouse != null, T1Client);
-                CalcPlan_CalculatePlan(PlanConstants, TPC, TPS, TP1Cl, TP1Sp, T1Client.TaxPlanOtherIncome[copy], T1Client.TaxPlanOtherDeduct[copy],
+                // The marginal rates work the plan again with 100 more of each income; the plan is then worked
+                // as entered before its instalments and average rate.
+                void Plan() => CalcPlan_CalculatePlan(PlanConstants, TPC, TPS, TP1Cl, TP1Sp, T1Client.TaxPlanOtherIncome[copy], T1Client.TaxPlanOtherDeduct[copy],
                     T1Client.TaxPlanTaxableIncome[copy], T1Client.TaxPlanNonRefundable[copy], T1Client.TaxPlanTONI[copy], T1Client.TaxPlanProvincialTaxOther[copy],
                     T1Client.TP1TaxPlanOtherIncome[copy], s.TaxPlanOtherIncome[copy], s.TaxPlanOtherDeduct[copy], s.TaxPlanTaxableIncome[copy], s.TaxPlanNonRefundable[copy],
                     s.TaxPlanTONI[copy], s.TaxPlanProvincialTaxOther[copy], s.TP1TaxPlanOtherIncome[copy], copy, tp1, T1Client, spouse);
-                CalcPlan_CalculateInstalments(TPC);
-                CalcPlan_CalculateAverageTaxRate(TPC);
+                Plan();
                 CalcPlan_CalculateMarginalTaxRate(PlanConstants, TPC, TPC, TPS, TP1Cl, TP1Sp, T1Client.TaxPlanOtherIncome[copy], T1Client.TaxPlanOtherDeduct[copy],
                     T1Client.TaxPlanTaxableIncome[copy], T1Client.TaxPlanNonRefundable[copy], T1Client.TaxPlanTONI[copy], T1Client.TaxPlanProvincialTaxOther[copy],
                     T1Client.TP1TaxPlanOtherIncome[copy], s.TaxPlanOtherIncome[copy], s.TaxPlanOtherDeduct[copy], s.TaxPlanTaxableIncome[copy], s.TaxPlanNonRefundable[copy],
                     s.TaxPlanTONI[copy], s.TaxPlanProvincialTaxOther[copy], s.TP1TaxPlanOtherIncome[copy], true, copy, tp1, T1Client, spouse);
+                if (spouse != null)
+                    CalcPlan_CalculateMarginalTaxRate(PlanConstants, TPS, TPS, TPC, TP1Sp, TP1Cl, s.TaxPlanOtherIncome[copy], s.TaxPlanOtherDeduct[copy],
+                        s.TaxPlanTaxableIncome[copy], s.TaxPlanNonRefundable[copy], s.TaxPlanTONI[copy], s.TaxPlanProvincialTaxOther[copy], s.TP1TaxPlanOtherIncome[copy],
+                        T1Client.TaxPlanOtherIncome[copy], T1Client.TaxPlanOtherDeduct[copy], T1Client.TaxPlanTaxableIncome[copy], T1Client.TaxPlanNonRefundable[copy],
+                        T1Client.TaxPlanTONI[copy], T1Client.TaxPlanProvincialTaxOther[copy], T1Client.TP1TaxPlanOtherIncome[copy], false, copy, tp1, T1Client, spouse);
+                Plan();
+                CalcPlan_CalculateInstalments(TPC);
+                CalcPlan_CalculateAverageTaxRate(TPC);
                 if (spouse == null)
                     continue;
                 CalcPlan_CalculateInstalments(TPS);
                 CalcPlan_CalculateAverageTaxRate(TPS);
-                CalcPlan_CalculateMarginalTaxRate(PlanConstants, TPS, TPS, TPC, TP1Sp, TP1Cl, s.TaxPlanOtherIncome[copy], s.TaxPlanOtherDeduct[copy],
-                    s.TaxPlanTaxableIncome[copy], s.TaxPlanNonRefundable[copy], s.TaxPlanTONI[copy], s.TaxPlanProvincialTaxOther[copy], s.TP1TaxPlanOtherIncome[copy],
-                    T1Client.TaxPlanOtherIncome[copy], T1Client.TaxPlanOtherDeduct[copy], T1Client.TaxPlanTaxableIncome[copy], T1Client.TaxPlanNonRefundable[copy],
-                    T1Client.TaxPlanTONI[copy], T1Client.TaxPlanProvincialTaxOther[copy], T1Client.TP1TaxPlanOtherIncome[copy], false, copy, tp1, T1Client, spouse);
             }
         }
 
