@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests.T12012
 {
     // The 2012 module's jobs as the host runs them from T12012Module (licence checks on): start, coupling, the
-    // other-vendor carry-forward and the e-file records.
+    // other-vendor carry-forward, the e-file records and the tax plan.
     public class JobsTests
     {
         static readonly T12012Module Module = new T12012Module();
@@ -93,6 +93,27 @@ namespace Tests.T12012
             Assert.Contains("<TaxpayerSocialInsuranceNumber>046454286</TaxpayerSocialInsuranceNumber>", xml);
             Assert.Matches(@"<FieldCode>150</FieldCode>\s*<FieldValue>52000</FieldValue>", xml);
             Assert.Contains("<F236>52000.00</F236>", client.GetEFileBuilder(true).BuildXML(client).ToString());
+        }
+
+        [Fact]
+        public void TaxPlanFromTheReturn()
+        {
+            var client = (T12012Client)((TGPFile)Module.CreateGPFile(false, false)).GPClient;
+            client.T1Info.B[11] = 5;
+            client.T4Table[client.T4Table.AddGroup()][1] = 52000m;
+            client.T4Table[client.T4Table.AddGroup()][1] = 1000m;
+            var plan = client.TaxPlan[0];
+            plan.B[1] = 5;
+            client.Calculate();
+            client.GetFieldPlugIn("TPopulateTaxPlan").Execute(client, 0, TFieldCode.GetFieldCode(plan.GroupID, 0, 0, 1, FieldData.Numeric));
+            // 2013 federal: 15% of 43,561 + 22% of 9,439 = 8,610.73 less 15% of 15,402.32 credits (basic 11,038, CPP
+            // 2,356.20, EI 891.12, employment 1,117) = 6,300.38; Ontario: 5.05% of 39,723 + 9.15% of 13,277 = 3,220.86,
+            // less 777.82; the marginal rate on other income is 22% + 9.15%.
+            Assert.Equal(53000m, plan[1]);
+            Assert.Equal(6300.38m, plan[293]);
+            Assert.Equal(3220.86m, plan[176]);
+            Assert.Equal(8743.42m, plan[190]);
+            Assert.Equal(31.15m, plan[258]);
         }
     }
 }
