@@ -1,4 +1,5 @@
 using Intuit.Tax.Canada.T12011.EFile;
+using Intuit.Tax.Canada.T12011.Client;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,7 @@
 #region Using Directives
 
 using Intuit.Tax.Canada.T12011.EFile;
+using Intuit.Tax.Canada.T12011.Client;
 using System;
 using System.Collections.Generic;
 using ProFileTL;
