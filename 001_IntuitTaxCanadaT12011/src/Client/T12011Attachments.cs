@@ -20,7 +20,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     /// income stabilization forms. The static arrays are read by the list builders and must be
     /// assigned before any of them runs.
     /// </summary>
-    public static class T12011Attachments
+    public class T12011Attachments
     {
         /// <summary>
         /// Codes left out of the list for the T1164QualifyingIncome table.

@@ -1,61 +1,27 @@
-using Intuit.Tax.Canada.T12011.EFile;
 using Intuit.Tax.Canada.T12011.Client;
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using Intuit.Tax.Canada.T1;
-using Intuit.Tax.Engine.Client;
-using Intuit.Tax.Engine.Collections;
-using Intuit.Tax.Engine.Field;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.Engine.Misc;
 using Intuit.Tax.ProfileSupport.Util;
-using ProFileTL.Client;
-using ProFileTL.Collection;
 using ProFileTL.Field;
 using ProFileTL.FormSet;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {
     /// <summary>
-    /// Shared plug-in registration, adjustment-line rules and code/description lists for the farm
-    /// income stabilization forms. The static arrays are read by the list builders and must be
-    /// assigned before any of them runs.
+    /// The 2012 plug-in registration and adjustment-line rule. The code, exclusion and institution lists and
+    /// the list builders are 2011's (T12011Attachments), which don't change.
     /// </summary>
-    public static class T12012Attachments
+    public class T12012Attachments : T12011Attachments
     {
-        /// <summary>
-        /// Codes left out of the list for the T1164QualifyingIncome table.
-        /// </summary>
-        public static int[] ExclusionListSection4 = T12011.Client.T12011Attachments.ExclusionListSection4;
-        /// <summary>
-        /// Codes left out of the list for the T1164QualifyingExpenses table.
-        /// </summary>
-        public static int[] ExclusionListSection5 = T12011.Client.T12011Attachments.ExclusionListSection5;
         /// <summary>
         /// Codes left out of the list of section 11 of the balancing attachment.
         /// </summary>
         public static int[] ExclusionListSection11;
-        public static TInstitutionItem[] T1DDInstitutionList = T12011.Client.T12011Attachments.T1DDInstitutionList;
-        /// <summary>
-        /// Codes left out of the CAIS "A" table lists.
-        /// </summary>
-        public static int[] ExclusionListSection10 = T12011.Client.T12011Attachments.ExclusionListSection10;
-        /// <summary>
-        /// Codes left out of the CAIS "C" table lists.
-        /// </summary>
-        public static int[] ExclusionListSection12 = T12011.Client.T12011Attachments.ExclusionListSection12;
-        /// <summary>
-        /// Master list of codes. Every builder walks it in array order, so the order here is the
-        /// unsorted order of code lists. The codes don't change from 2011: 2011's list serves.
-        /// </summary>
-        public static TNISAItem[] NISAArray = T12011.Client.T12011Attachments.NISAArray;
 
         /// <summary>
         /// Makes every field plug-in of this module known to the form set. A type left out here is
         /// never offered to its fields, so each new plug-in class must be added to this list.
         /// </summary>
-        public static void RegisterPlugIns(IGPFormSet formSet)
+        public static new void RegisterPlugIns(IGPFormSet formSet)
         {
             formSet.RegisterPlugIn(typeof (T1164NISACode));
             formSet.RegisterPlugIn(typeof (T1164NISACodeSection4));
@@ -358,188 +324,6 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
             // Reached by every branch in which the group matched.
             return true;
-        }
-
-        /// <summary>
-        /// Builds a sorted list of code descriptions in English, minus the codes excluded for the
-        /// named table. A table name other than the two known ones excludes nothing, so every code
-        /// is listed.
-        /// </summary>
-        public static TNISAAlphaList GetNISAAlphaList(string ClientTableName, IGPFormSet formSet)
-        {
-            // A French list is built when the French language set exists, but only the English
-            // list is returned.
-            TNISAAlphaList frenchList = new TNISAAlphaList();
-            ISparseStrings strings = (ISparseStrings) formSet.GetLanguageSet(LanguageType.ltEnglish).Strings;
-            ArrayList arrayList = new ArrayList();
-            TNISAAlphaList tnisaAlphaList1 = null;
-            if ("T1164QualifyingIncome".Equals(ClientTableName))
-            {
-                // A null exclusion array throws here, so these arrays must be set before the table
-                // is used.
-                foreach (int num in ExclusionListSection4)
-                    arrayList.Add(num);
-            }
-            else if ("T1164QualifyingExpenses".Equals(ClientTableName))
-            {
-                foreach (int num in ExclusionListSection5)
-                    arrayList.Add(num);
-            }
-            TNISAAlphaList tnisaAlphaList2 = new TNISAAlphaList();
-            // With sorting on, entries go in by description, not in array order.
-            tnisaAlphaList2.Sorted = true;
-            tnisaAlphaList1 = tnisaAlphaList2;
-            // A null array throws here, and an empty one gives an empty list.
-            for (int index = 0; index <= NISAArray.GetUpperBound(0); ++index)
-            {
-                // Contains compares boxed ints, so a stored code matches by value.
-                if (!arrayList.Contains((object) NISAArray[index].Code))
-                    tnisaAlphaList1.AddObject(strings[NISAArray[index].ResourceCode], (object) NISAArray[index].Code);
-            }
-            // Passing false asks for the French set without requiring it. A null result skips the
-            // French pass.
-            if (formSet.GetLanguageSet(LanguageType.ltFrench, false) != null)
-            {
-                strings = (ISparseStrings) formSet.GetLanguageSet(LanguageType.ltFrench).Strings;
-                for (int index = 0; index <= NISAArray.GetUpperBound(0); ++index)
-                {
-                    if (!arrayList.Contains((object) NISAArray[index].Code))
-                        frenchList.AddObject(strings[NISAArray[index].ResourceCode], (object) NISAArray[index].Code);
-                }
-            }
-            // Sorting is set again so the returned list is sorted even if it was changed after
-            // creation.
-            tnisaAlphaList1.Sorted = true;
-            return tnisaAlphaList1;
-        }
-
-        /// <summary>
-        /// Same exclusion rules as the alpha list, but the result holds the code items themselves
-        /// in array order and has no text.
-        /// </summary>
-        public static TNISACodeList GetNISACodeList(string ClientTableName)
-        {
-            ArrayList arrayList = new ArrayList();
-            if ("T1164QualifyingIncome".Equals(ClientTableName))
-            {
-                foreach (int num in ExclusionListSection4)
-                    arrayList.Add(num);
-            }
-            else if ("T1164QualifyingExpenses".Equals(ClientTableName))
-            {
-                foreach (int num in ExclusionListSection5)
-                    arrayList.Add(num);
-            }
-            TNISACodeList tnisaCodeList = new TNISACodeList();
-            for (int index = 0; index <= NISAArray.GetUpperBound(0); ++index)
-            {
-                if (!arrayList.Contains((object) NISAArray[index].Code))
-                    tnisaCodeList.Add(NISAArray[index]);
-            }
-            return tnisaCodeList;
-        }
-
-        /// <summary>
-        /// Code list for a CAIS table type. Type "A" drops its excluded codes and the
-        /// large-income-objection category. Type "C" drops only its excluded codes. Type "B" gets
-        /// the full master list and never the expense codes. Any other type gets every master code
-        /// plus every expense code.
-        /// </summary>
-        public static TNISACodeList GetCAISOtherCodeList(string tableType)
-        {
-            TNISACodeList tnisaCodeList = new TNISACodeList();
-            List<int> intList = new List<int>();
-            if ("A".Equals(tableType))
-                intList.AddRange((IEnumerable<int>) ExclusionListSection10);
-            else if ("C".Equals(tableType))
-                intList.AddRange((IEnumerable<int>) ExclusionListSection12);
-            for (int index = 0; index <= NISAArray.GetUpperBound(0); ++index)
-            {
-                // For types other than "A" the category test never applies, so only the exclusion
-                // list filters.
-                if (!intList.Contains(NISAArray[index].Code) &&
-                    ("A".CompareTo(tableType) != 0 ||
-                     "A".CompareTo(tableType) == 0 &&
-                     NISAArray[index].Category != TNISACategory.gtLargeIncomeObjectionCategory))
-                    tnisaCodeList.Add(NISAArray[index]);
-            }
-            // Expense codes are appended after the master codes for every type except "B". The
-            // same exclusion list filters them, so for "C" an excluded expense code is dropped as
-            // well.
-            if ("B".CompareTo(tableType) != 0)
-            {
-                for (int index = 0;
-                    index < T12012CAISAttachments.CAISExpenseCodeArray.Length;
-                    ++index)
-                {
-                    if (!intList.Contains(T12012CAISAttachments.CAISExpenseCodeArray[index].Code))
-                        tnisaCodeList.Add(
-                            new TNISAItem(T12012CAISAttachments.CAISExpenseCodeArray[index]));
-                }
-            }
-            return tnisaCodeList;
-        }
-
-        /// <summary>
-        /// Descriptions for the same CAIS table types, but no exclusion list is applied here, so
-        /// excluded codes still get descriptions. Only the type "A" category filter and the type
-        /// "B" expense rule carry over.
-        /// </summary>
-        public static TLineList GetCAISOtherDescriptionList(IGPFormSet formSet, string tableType)
-        {
-            TLineList lineList = new TLineList();
-            ISparseStrings strings = (ISparseStrings) formSet.GetLanguageSet(LanguageType.ltEnglish).Strings;
-            for (int index = 0; index < NISAArray.Length; ++index)
-            {
-                TNISAItem itemValue = NISAArray[index];
-                // CompareTo on a null table type throws, unlike the "A".CompareTo form used
-                // elsewhere.
-                if (tableType.CompareTo("A") != 0 ||
-                    tableType.CompareTo("A") == 0 &&
-                    NISAArray[index].Category != TNISACategory.gtLargeIncomeObjectionCategory)
-                    lineList.AddObject(strings[itemValue.ResourceCode], (object) itemValue.Code);
-            }
-            if ("B".CompareTo(tableType) != 0)
-            {
-                for (int index = 0;
-                    index < T12012CAISAttachments.CAISExpenseCodeArray.Length;
-                    ++index)
-                {
-                    TNISAItem cisExpenseCode =
-                        T12012CAISAttachments.CAISExpenseCodeArray[index];
-                    lineList.AddObject(strings[cisExpenseCode.ResourceCode], (object) cisExpenseCode.Code);
-                }
-            }
-            // When French is loaded, French descriptions are appended to the same list. Each code
-            // then appears twice, once per language, with the same code object.
-            if (formSet.GetLanguageSet(LanguageType.ltFrench, false) != null)
-            {
-                ISparseStrings sparseStrings =
-                    (ISparseStrings) formSet.GetLanguageSet(LanguageType.ltFrench).Strings;
-                for (int index = 0; index <= NISAArray.GetUpperBound(0); ++index)
-                {
-                    TNISAItem itemValue = NISAArray[index];
-                    if ("A".CompareTo(tableType) != 0 ||
-                        "A".CompareTo(tableType) == 0 &&
-                        NISAArray[index].Category != TNISACategory.gtLargeIncomeObjectionCategory)
-                        lineList.AddObject(sparseStrings[itemValue.ResourceCode], (object) itemValue.Code);
-                }
-                if ("B".CompareTo(tableType) != 0)
-                {
-                    for (int index = 0;
-                        index < T12012CAISAttachments.CAISExpenseCodeArray.Length;
-                        ++index)
-                    {
-                        TNISAItem cisExpenseCode =
-                            T12012CAISAttachments.CAISExpenseCodeArray[index];
-                        lineList.AddObject(sparseStrings[cisExpenseCode.ResourceCode], (object) cisExpenseCode.Code);
-                    }
-                }
-            }
-            // The combined list is sorted by description text, so the English and French entries
-            // mix together.
-            lineList.Sorted = true;
-            return lineList;
         }
     }
 }
