@@ -12,11 +12,14 @@ using Intuit.Tax.Canada.T12012.File;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
+using static Intuit.Tax.Canada.T12011.CarryForward.T12010ProfileCarryForward;
 
 namespace Intuit.Tax.Canada.T12012.CarryForward
 {
 	// The main entry of the carry-forward of a 2011 return of this program (made by T12011, read through its
-	// groups by name) and the steps DoT1164 calls that no 2012 file held: the 2012 copy of 001's same steps.
+	// groups by name) and the steps DoT1164 calls that no 2012 file held: the 2012 copy of 001's steps that are
+	// typed on T12012Client or name T12012Main strings, and DoReserves (which takes the TP1801 found, as 2012
+	// hands it). The other steps are 001's own (T12010ProfileCarryForward, imported below).
 	internal static partial class T12011ProfileCarryForward
 	{
 		/// <summary>
@@ -67,42 +70,6 @@ namespace Intuit.Tax.Canada.T12012.CarryForward
 			ISnapShot ASnapShot = T1Client.GetSnapShot();
 			LastYear.BuildSnapShot(ASnapShot, (Byte)OSnapShotType.ssT1Only, T1Client);
 			return ASnapShot;
-		}
-
-		public static void DoT1164_DoT1164Comparative(TExpandingGroup aT1164QIncome, TExpandingGroup aT1164QExpenses, IExpandingGroup aLastYearT1164QIncome, IExpandingGroup aLastYearT1164QExpenses)
-		{
-			// Blank rows are removed before the copy so they are not carried into this year's tables.
-			DoT1164_DoT1164Comparative_DeleteBlankRows(aLastYearT1164QIncome);
-			DoT1164_DoT1164Comparative_DeleteBlankRows(aLastYearT1164QExpenses);
-
-			DoT1164_DoT1164Comparative_CarryForwardExpandableStuff(aT1164QIncome, aLastYearT1164QIncome);
-			DoT1164_DoT1164Comparative_CarryForwardExpandableStuff(aT1164QExpenses, aLastYearT1164QExpenses);
-		}
-
-		public static void DoBusinessComparative(TExpandingGroup a5Year, IExpandingGroup LastYear5Year, bool LinkedToT5013, params int[] TotalsToOverride)
-		{
-			// Four years of rows are copied. Each copy is limited to the smaller field count of the
-			// two years, so forms with different sizes copy safely.
-			a5Year.GroupCount = 4;
-			for (int i = 0; i <= 3; i++)
-			{
-				for (int j = 0; j < MathUtil.IFindMin(a5Year[i].RealCount, LastYear5Year.Group(i).RealCount); j++)
-				{
-					((TSingleGroup)a5Year[i]).R[j] = LastYear5Year.Group(i)[j];
-				}
-				for (int j = 0; j < MathUtil.IFindMin(((TSingleGroup)a5Year[i]).ByteCount, LastYear5Year.Group(i).ByteCount); j++)
-				{
-					((TSingleGroup)a5Year[i]).B[j] = LastYear5Year.Group(i).B[j];
-				}
-				// Totals linked to a slip are marked as overrides only where they are nonzero.
-				if (LinkedToT5013)
-				{
-					for (int k = 0; k <= TotalsToOverride.GetUpperBound(0); k++)
-					{
-						OverrideIfNotZero(a5Year[i], TotalsToOverride[k]);
-					}
-				}
-			}
 		}
 
 		/// <summary>
@@ -207,57 +174,6 @@ namespace Intuit.Tax.Canada.T12012.CarryForward
 			if (LastYearT1164INV[158] > 0M)
 			{
 				aT1164INV[147] = LastYearT1164INV[153];
-			}
-		}
-
-		public static void DoT1164BusinessOwnersTable(TExpandingGroup ClientOwners, TExpandingGroup SpouseOwners, IExpandingGroup LastYearClientOwners, IExpandingGroup LastYearSpouseOwners, TSingleGroup aT5013Slip)
-		{
-			ClientOwners.GroupCount = 7;
-			if (SpouseOwners != null)
-			{
-				SpouseOwners.GroupCount = 7;
-			}
-			ISingleGroup lastYearOwner = LastYearClientOwners.Group(0);
-			if (aT5013Slip != null)
-			{
-				aT5013Slip[27] = lastYearOwner[0];
-			}
-			else if ((lastYearOwner.RF[0] & FieldFlags.HasOverride) != 0)
-			{
-				TSingleGroup owner = ClientOwners[0];
-				owner[0] = lastYearOwner[0];
-				owner.AndOrRF(0, (FieldFlags)(-1), FieldFlags.HasOverride);
-			}
-			if (SpouseOwners != null && LastYearSpouseOwners != null)
-			{
-				ISingleGroup lastYearSpouseOwner = LastYearSpouseOwners.Group(0);
-				if ((lastYearSpouseOwner.RF[0] & FieldFlags.HasOverride) != 0)
-				{
-					TSingleGroup spouseOwner = (TSingleGroup)SpouseOwners[0];
-					spouseOwner[0] = lastYearSpouseOwner[0];
-					spouseOwner.AndOrRF(0, (FieldFlags)(-1), FieldFlags.HasOverride);
-				}
-				TSingleGroup clientShare = (TSingleGroup)SpouseOwners[1];
-				clientShare[0] = lastYearOwner[0];
-			}
-			// Unlike DoBusinessOwnersTables, this loop starts at row 0 and copies strings 4 and 5
-			// instead of 2 and 3.
-			for (int j = 0; j <= 6; j++)
-			{
-				if (LastYearClientOwners.GroupCount <= j)
-				{
-					continue;
-				}
-				TSingleGroup owner = ClientOwners[j];
-				lastYearOwner = LastYearClientOwners.Group(j);
-				if (lastYearOwner[0] != decimal.Zero)
-				{
-					owner[0] = lastYearOwner[0];
-					owner.AssignS(0, lastYearOwner, 0);
-					owner.AssignS(1, lastYearOwner, 1);
-					owner.AssignS(4, lastYearOwner, 4);
-					owner.AssignS(5, lastYearOwner, 5);
-				}
 			}
 		}
 
@@ -486,109 +402,5 @@ namespace Intuit.Tax.Canada.T12012.CarryForward
 				}
 			}
 		}
-
-		public static void FinishBusinessComparative(TMultiExpanding a5Year)
-		{
-			for (int i = 0; i < ((TMultiForm)a5Year).CopyCount; i++)
-			{
-				a5Year[i].ChangeMode = FieldFlags.Changed;
-				// A blank year is inserted at the front of every comparative, shifting last year's
-				// figures back by one position.
-				a5Year[i].InsertGroup(0);
-			}
-		}
-
-		public static void DoT1164_DoT1164Comparative_DeleteBlankRows(IExpandingGroup LastYear)
-		{
-			// Walks backwards so that deleting a row never shifts the rows still to be checked; going
-			// forwards would skip the row after each deletion.
-			for (int idx1 = LastYear.GroupCount - 1; idx1 >= 0; idx1--)
-			{
-				ISingleGroup relLastGroup;
-				bool blnDelete;
-				blnDelete = false;
-
-				relLastGroup = LastYear.Group(idx1);
-				// A missing row or a null description is left in place; only an empty description counts
-				// as blank.
-				if (relLastGroup != null && relLastGroup.S[0] != null)
-				{
-
-					// A row is dropped only when both the description is empty and column 2 is zero;
-					// either one alone keeps it.
-					if (relLastGroup.S[0].Length == 0 && relLastGroup[2] == 0) //Item code/Amount
-					{
-						blnDelete = true;
-					}
-
-					if (blnDelete)
-					{
-						LastYear.DeleteGroup(idx1);
-					}
-				}
-			}
-		}
-
-		public static void DoT1164_DoT1164Comparative_CarryForwardExpandableStuff(TExpandingGroup thisYear, IExpandingGroup lastYear)
-		{
-		// The same column list { 2, 3, 4, 9, 10 } goes in two argument positions; change both together
-		// so they stay aligned.
-		T1TaxUtil.CopyExpandableTableComparative(thisYear, lastYear, new int[] { 2, 3, 4, 9, 10 }, new int[0], new int[0], new int[] { 2, 3, 4, 9, 10 }, new int[0] /*FLOAT Index list*/, new int[0] /*DATE Index List*/);
-		}
-
-		public static void OverrideIfNotZero(TSingleGroup Dest, int DestIndex)
-		{
-			if (Dest[DestIndex] != decimal.Zero)
-			{
-				Dest.AndOrRF(DestIndex, (FieldFlags)(-1), FieldFlags.HasOverride);
-			}
-		}
-
-		public static TSingleGroup ProFileCCACarryForward_LoadCCAItem(ISingleGroup LastYearCCAItem, TExpandingGroup CCAClass, bool IsTP1)
-		{
-			TSingleGroup item = null;
-			// A class is carried only if it has a nonzero closing balance (field 17), or, for TP1
-			// returns, a nonzero Quebec balance (field 37). Otherwise null is returned.
-			if (LastYearCCAItem[17] != decimal.Zero || (IsTP1 && LastYearCCAItem[37] != decimal.Zero))
-			{
-				item = (TSingleGroup)CCAClass.GetBlank();
-				item[0] = LastYearCCAItem[0];
-				item.S[0] = LastYearCCAItem.S[0];
-				// Last year's closing balance becomes this year's opening balance.
-				item[1] = LastYearCCAItem[17];
-				if (item[0] == 13m || item[0] == 14m)
-				{
-					item[19] = LastYearCCAItem[19];
-					if (item[0] == 13m)
-					{
-						// For class 13, fields 43 and 13 are added together into 43.
-						item[43] = LastYearCCAItem.NCSum(new int[] { 43, 13 });
-					}
-				}
-				item.B[2] = LastYearCCAItem.B[2];
-				if (IsTP1)
-				{
-					item[20] = LastYearCCAItem[20];
-					// A Quebec value that differs from the federal one is saved as an override, so
-					// recalculation does not replace it with the federal figure.
-					if (LastYearCCAItem[0] != LastYearCCAItem[20])
-					{
-						item.AndOrRF(20, (FieldFlags)(-1), FieldFlags.HasOverride);
-					}
-					if (LastYearCCAItem[17] != LastYearCCAItem[37])
-					{
-						item[21] = LastYearCCAItem[37];
-						item.AndOrRF(21, (FieldFlags)(-1), FieldFlags.HasOverride);
-					}
-					if (LastYearCCAItem.NCSum(new int[] { 13, 43 }) != LastYearCCAItem.NCSum(new int[] { 33, 63 }))
-					{
-						item[63] = LastYearCCAItem.NCSum(new int[] { 63, 33 });
-						item.AndOrRF(63, (FieldFlags)(-1), FieldFlags.HasOverride);
-					}
-				}
-			}
-			return item;
-		}
-
 	}
 }

@@ -6,6 +6,7 @@ using ProFileTL.Client;
 using Intuit.Tax.Canada.T12012.Client;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.Canada.T1.Util;
+using static Intuit.Tax.Canada.T12011.CarryForward.T12010ProfileCarryForward;
 
 namespace Intuit.Tax.Canada.T12012.CarryForward
 {
