@@ -304,7 +304,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// <summary>
         /// Resets every field to zero.
         /// </summary>
-        public void Clear()
+        internal void Clear()
         {
             T1Class = new Decimal();
             TP1Class = new Decimal();
