@@ -10,7 +10,6 @@ using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T12012.Client;
 using Intuit.Tax.Canada.T12012.File;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.ProfileSupport.Misc;
 using Intuit.Tax.ProfileSupport.Util;
 using static Intuit.Tax.Canada.T12011.CarryForward.T12010ProfileCarryForward;
 
@@ -351,11 +350,6 @@ namespace Intuit.Tax.Canada.T12012.CarryForward
 					lastYearClass.B[4] = 1;
 				}
 			}
-		}
-
-		public static void ProFileCCACarryForward(T12012Client T1Client, TExpandingGroup CCAClass, TExpandingGroup CCAAsset, IExpandingGroup LastYearCCAClass, IExpandingGroup LastYearCCAAsset, bool IsTP1)
-		{
-			ProFileCCACarryForward(T1Client, CCAClass, CCAAsset, LastYearCCAClass, LastYearCCAAsset, IsTP1, decimal.Zero);
 		}
 
 		public static void DoCCAAutoTransfer(T12012Client T1Client, TExpandingGroup PartnerCCAClass8, IExpandingGroup LastYearPartnerCCAClass8, TExpandingGroup PartnerCCAAuto, IExpandingGroup LastYearPartnerCCAAuto, bool AdjustForGST, bool QCAdjustForGST, bool AdjustForHST)
