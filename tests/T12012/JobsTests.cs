@@ -90,8 +90,11 @@ namespace Tests.T12012
             int[] errors = new int[0];
             string xml = string.Empty;
             client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
-            Assert.Contains("<TaxpayerSocialInsuranceNumber>046454286</TaxpayerSocialInsuranceNumber>", xml);
-            Assert.Matches(@"<FieldCode>150</FieldCode>\s*<FieldValue>52000</FieldValue>", xml);
+            // Every element is in the 2013 namespaces of the root (the prefixes it declares).
+            Assert.Contains("xmlns:tp=\"http://www.cra-arc.gc.ca/xmlns/tp/2013/1-0-0\"", xml);
+            Assert.DoesNotContain("/2012/1-0-0", xml);
+            Assert.Contains("<tp:TaxpayerSocialInsuranceNumber>046454286</tp:TaxpayerSocialInsuranceNumber>", xml);
+            Assert.Matches(@"<comm:FieldCode>150</comm:FieldCode>\s*<comm:FieldValue>52000</comm:FieldValue>", xml);
             Assert.Contains("<F236>52000.00</F236>", client.GetEFileBuilder(true).BuildXML(client).ToString());
         }
 

@@ -20,7 +20,7 @@ namespace Intuit.Tax.Canada.T12012.EFile
             used by the engine that are suited for EFile.  B) Build the transaction and complete building of the XML.
         2) SetValue() provides an interface in which we can pass values (for example the return record) to populate the class in 1).
        The 2012 builder: 2011's (T12011.EFile.EFileBuilder) on 2012's client, return record and tax year, under the 2013 root and
-       schema locations; the residence and spouse data, the free-form lines and the selected financial statements are written by
+       schema locations, every element in the 2013 namespaces; the residence and spouse data, the free-form lines and the selected financial statements are written by
        2011's builder.
        ===================================================================================================================================== */
     public class EFileBuilder : IEFileBuilder
@@ -82,6 +82,10 @@ namespace Intuit.Tax.Canada.T12012.EFile
             // The inner fragment is built only after all the namespace declarations are on the
             // root, so that child elements can use these prefixes.
             builder.BuildFragment(element, filingInfo);
+
+            // 2011's XML types write their elements in the 2012 namespaces; this return's are the 2013 ones of its root.
+            foreach (XElement node in element.Descendants())
+                node.Name = XNamespace.Get(node.Name.NamespaceName.Replace("/2012/1-0-0", "/2013/1-0-0")) + node.Name.LocalName;
 
             return element;
         }
