@@ -106,7 +106,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// <summary>
         /// CPP: the employee overpayment (T2204 lines 1 to 6), Schedule 8 contributions on
         /// self-employment (lines 1 to 11), Schedule 1 line 308 and 310, T1 lines 222, 421 and
-        /// 448; then the EI part (CalcCPPandEIPart2).
+        /// 448; then the EI part (CalcCPPandEIPart2) and EI on self-employment (Schedule 13, line 430).
         /// </summary>
         public static void CalcCPPandEI(T12011Client T1Client, T12011Client T1Spouse)
         {
@@ -145,6 +145,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.T1[319] = T1Client.Bankrupt.B[1] == 1 ? 0 : MathUtil.CFindPos(T1Client.T2204[4] - required);
 
             CalcCPPandEIPart2(T1Client);
+            CalcSchedule13(T1Client, T1Spouse);
         }
 
         /// <summary>
@@ -344,14 +345,13 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
         /// <summary>
-        /// Union dues (212) from the T4 slips and the allowable business investment loss (217).
+        /// Union dues (212) from the T4 slips and the business investment loss (228, 217, T1ABIL).
         /// </summary>
         public static void CalcDeductions(T12011Client T1Client, T12011Client T1Spouse)
         {
             // Union dues: T4 box 44.
             T1Client.T1[106] = MathUtil.CDollar(T1Client.T4Summary[10]);
-            // The allowable business investment loss is half the gross loss on line 228.
-            T1Client.T1[110] = MathUtil.CDollar(T1Client.T1[109] * 0.5M);
+            CalcT1ABIL(T1Client);
         }
 
         /// <summary>
@@ -539,7 +539,9 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// <summary>
         /// Deductions from net income (257) and taxable income (260). The loss tax is the credit
         /// base the loss application rests on; the losses to apply are the taxable income it does
-        /// not cover, which the dependants' tuition transfers draw on next.
+        /// not cover, which the caregiver and infirm dependant amounts (Schedule 5) and then the
+        /// dependants' tuition transfers draw on. The net capital losses applied this year are
+        /// taken from each year's balance (T1NetCapitalLosses).
         /// </summary>
         public static void CalcT1LossApplication(T12011Client T1Client, T12011Client T1Spouse, ref decimal LossesToApply, ref decimal LossTax, bool LowerNet, bool HasT691Amount)
         {
@@ -547,6 +549,8 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.T1[133] = MathUtil.CFindPos(T1Client.T1[120] - T1Client.T1[132]);
             LossTax = GetLossApplicationTax(T1Client);
             LossesToApply = MathUtil.CFindPos(T1Client.T1[133] - MathUtil.CMulDiv(LossTax, 100, TaxConstants.FederalTaxRates[0]));
+            CalcT1Schedule5OtherDependants(T1Client, T1Spouse, ref LossesToApply, LowerNet);
+            CalcAdjustedNetCapLossesAppliedInTaxYear(T1Client);
         }
 
         /// <summary>
@@ -706,11 +710,13 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         /// <summary>
         /// The e-file exclusion that follows from the return itself: a non-resident's return
-        /// (code 1011) cannot be filed electronically.
+        /// (code 1011) cannot be filed electronically. A return with an exclusion or without its
+        /// identification (T1Calc B 9) gets no bar code.
         /// </summary>
         public static void CalcEFILEFields(T12011Client T1Client, bool Recurse)
         {
             T1Client.T1EFILE.B[1] = Convert.ToByte(!IsResidentInCdnProvince(T1Client));
+            T1Client.T1Calc.B[9] = Convert.ToByte(FindExclusions(T1Client));
         }
 
         /// <summary>
