@@ -1,0 +1,116 @@
+using System;
+using Intuit.Tax.Canada.T12011.Client;
+using Intuit.Tax.Canada.T12011.Module;
+using Intuit.Tax.Engine.File;
+using Intuit.Tax.Engine.Group;
+using Intuit.Tax.ProfileSupport.Misc;
+using ProFileTL.Field;
+using Xunit;
+
+namespace Tests.T12011
+{
+    // The federal steps joined into the 2011 calculation, through the module's own calculation as the host runs it:
+    // the module makes the file, the editor enters the fields (flagged as the user's), the module calculates.
+    // Figures from 2011's federal amounts and rates.
+    public class FederalStepsTests
+    {
+        // An Ontario return with a T4 (box 14 in 1, CPP in 2, EI in 4, tax deducted in 6).
+        static TGPFile NewReturn(out T12011Client c, decimal salary = 52000m)
+        {
+            var file = (TGPFile)new T12011Module().CreateGPFile(false, false);
+            c = (T12011Client)file.GPClient;
+            c.T1Info.S[1] = "046454286"; c.T1Info.SF[1] |= GlobalFieldFlagType.fAllUser;
+            c.T1Info.S[3] = "Anne"; c.T1Info.SF[3] |= GlobalFieldFlagType.fAllUser;
+            Enter(c.T1Info, 3, new TDateTime(new DateTime(1970, 5, 17)));
+            Enter(c.T1Info, 11, (byte)5);
+            TSingleGroup slip = c.T4Table.GetBlank();
+            Enter(slip, 0, (byte)5);
+            Enter(slip, 1, salary); Enter(slip, 2, 2217.60m); Enter(slip, 4, 786.76m); Enter(slip, 6, 9000m);
+            return file;
+        }
+
+        static void Enter(TSingleGroup g, int i, decimal v) { g.R[i] = v; g.RF[i] |= GlobalFieldFlagType.fAllUser; }
+        static void Enter(TSingleGroup g, int i, byte v) { g.B[i] = v; g.BF[i] |= GlobalFieldFlagType.fAllUser; }
+
+        [Fact]
+        public void CaregiverAndInfirmDependantAmountsLessTheDependantsIncome()
+        {
+            var file = NewReturn(out T12011Client c);
+            // The father, 71, living with her (B 0), net income 16,000: the caregiver amount (315).
+            TSingleGroup father = c.T1DependantTable.GetBlank();
+            Enter(father, 1, new TDateTime(new DateTime(1940, 3, 1))); Enter(father, 2, 16000m);
+            Enter(father, 0, (byte)1); Enter(father, 1, (byte)T12011Client.TDependantType.dtFather);
+            // A brother, 30, infirm (B 4), not living with her, net income 8,000: the infirm dependant amount (306).
+            TSingleGroup brother = c.T1DependantTable.GetBlank();
+            Enter(brother, 1, new TDateTime(new DateTime(1981, 6, 1))); Enter(brother, 2, 8000m);
+            Enter(brother, 1, (byte)T12011Client.TDependantType.dtBrother); Enter(brother, 4, (byte)1);
+            file.Calculate();
+            // 315: 18,906 (the 4,282 maximum above the 14,624 threshold) less 16,000; 306: 10,358 (4,282 above 6,076)
+            // less 8,000.
+            Assert.Equal(new[] { 2906m, 2358m }, new[] { c.Schedule1[105], c.Schedule1[100] });
+            // 420: 6,342.87 on the T4 alone (CalculationTests) less 15% of 5,264.
+            Assert.Equal(5553.27m, c.T1[310]);
+        }
+
+        [Fact]
+        public void BusinessInvestmentLossIsWorkedFromItsTableAndHalfIsDeducted()
+        {
+            var file = NewReturn(out T12011Client c);
+            // One loss: 10,000 and 500 (4, 5) less 2,000 (3).
+            TSingleGroup loss = c.T1ABILTable.GetBlank();
+            Enter(loss, 4, 10000m); Enter(loss, 5, 500m); Enter(loss, 3, 2000m);
+            file.Calculate();
+            // 228: 8,500; 217: half of it; 236: 52,000 less 4,250.
+            Assert.Equal(new[] { 8500m, 4250m, 47750m }, new[] { c.T1[109], c.T1[110], c.T1[120] });
+        }
+
+        [Fact]
+        public void EIOnSelfEmploymentEarningsUpToTheRoomTheT4Leaves()
+        {
+            // 30,000 of salary (insurable earnings, T4 24) and a business netting 30,000 (T2125 line 8000).
+            var file = NewReturn(out T12011Client c, 30000m);
+            TSingleGroup business = c.T2125[c.T2125.AddCombination(FieldFlags.None)];
+            business.S[3] = "Martin Consulting";
+            Enter(business, 5, 30000m);
+            file.Calculate();
+            decimal payable = c.T1[314];
+            Assert.Equal(0m, c.T1[8]);    // not opted in
+            Enter(c.Schedule13, 0, (byte)1);
+            file.Calculate();
+            // 430: 1.78% of the 14,200 left of the 44,200 maximum insurable earnings; 435 takes it.
+            Assert.Equal(252.76m, c.T1[8]);
+            Assert.Equal(payable + 252.76m, c.T1[314]);
+        }
+
+        [Fact]
+        public void NetCapitalLossesAppliedComeOffTheBalanceCarriedForward()
+        {
+            var file = NewReturn(out T12011Client c);
+            // 5,000 of net capital losses carried in (after 2000, 1:1), 2,000 of them applied this year.
+            Enter(c.T1NetCapitalLosses, 1, 5000m);
+            Enter(c.T1NetCapitalLosses, 66, 2000m);
+            file.Calculate();
+            // Applied: 2,000; left for next year: 3,000, on the chart and in the carry-forward balances.
+            Assert.Equal(new[] { 2000m, 3000m, 3000m }, new[] { c.T1NetCapitalLosses[15], c.T1NetCapitalLosses[25], c.EndingCF[3] });
+        }
+
+        [Fact]
+        public void ReturnWithoutItsPostalCodeGetsNoBarCode()
+        {
+            var file = NewReturn(out T12011Client c);
+            file.Calculate();
+            int[] errors = new int[0];
+            string barcode = string.Empty;
+            c.BuildRTURecord(ref errors, false, ref barcode, true, false, false, null, null);
+            Assert.Equal(string.Empty, barcode);
+            Enter(c.T1Info, 10, "K1A 0B1");
+            file.Calculate();
+            c.BuildRTURecord(ref errors, false, ref barcode, true, false, false, null, null);
+            // The bar code: its length, the record type (01) and the year, ... and line 150 among its lines.
+            Assert.Matches(@"^\d{4}012011", barcode);
+            Assert.Contains("-15052000-", barcode);
+        }
+
+        static void Enter(TSingleGroup g, int i, string v) { g.S[i] = v; g.SF[i] |= GlobalFieldFlagType.fAllUser; }
+    }
+}
