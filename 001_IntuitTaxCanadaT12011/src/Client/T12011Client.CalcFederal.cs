@@ -168,19 +168,25 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
         /// <summary>
-        /// Summarizes the T5 slips.
+        /// Summarizes the T5 slips (SumT5Box: the client's and the spouse's), each box taken at the
+        /// client's share (field 0, on the spouse's slips field 1) and the factor in field 2; those
+        /// columns are not summed.
         /// </summary>
         public static void CalcSlipIncome_T5Slips(T12011Client T1Client, T12011Client T1Spouse, ref TCounter AClientCount, ref TCounter ASpouseCount, string aPtcOfName)
         {
-            SumSlipTable(T1Client.T5Table, T1Client.T5Summary);
+            for (int field = 0; field < T1Client.T5Summary.R.Length; field++)
+                T1Client.T5Summary[field] = field <= 2 ? 0 : SumT5Box(T1Client, field);
         }
 
         /// <summary>
-        /// Summarizes the T5008 slips.
+        /// Summarizes the T5008 slips (SumT5008Box: the client's and the spouse's marked B 1), each
+        /// box taken at the client's share (field 8, on the spouse's slips field 1) and exchange rate
+        /// (field 2); the share and rate columns (1, 2, 8) are not summed.
         /// </summary>
         public static void CalcSlipIncome_T5008Slips(T12011Client T1Client, T12011Client T1Spouse, ref TCounter AClientCount, ref TCounter ASpouseCount, string aPtcOfName)
         {
-            SumSlipTable(T1Client.T5008Table, T1Client.T5008Summary);
+            for (int field = 0; field < T1Client.T5008Summary.R.Length; field++)
+                T1Client.T5008Summary[field] = field == 1 || field == 2 || field == 8 ? 0 : SumT5008Box(T1Client, field);
         }
 
         /// <summary>
