@@ -106,7 +106,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// <summary>
         /// CPP: the employee overpayment (T2204 lines 1 to 6), Schedule 8 contributions on
         /// self-employment (lines 1 to 11), Schedule 1 line 308 and 310, T1 lines 222, 421 and
-        /// 448; then the EI part (CalcCPPandEIPart2) and EI on self-employment (Schedule 13, line 430).
+        /// 448; EI on self-employment (Schedule 13, line 430); then the EI part (CalcCPPandEIPart2).
         /// </summary>
         public static void CalcCPPandEI(T12011Client T1Client, T12011Client T1Spouse)
         {
@@ -144,8 +144,8 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.Schedule1[101] = MathUtil.CFindMin(T1Client.T2204[4], required);
             T1Client.T1[319] = T1Client.Bankrupt.B[1] == 1 ? 0 : MathUtil.CFindPos(T1Client.T2204[4] - required);
 
-            CalcCPPandEIPart2(T1Client);
             CalcSchedule13(T1Client, T1Spouse);
+            CalcCPPandEIPart2(T1Client);
         }
 
         /// <summary>
