@@ -400,6 +400,7 @@ namespace Intuit.Tax.Canada.T12011.Client
           {
             T12011Client.CalcGSTCredit(client, spouse);
             T12011Client.CalcChildTaxBenefit(client, spouse);
+            T12011CalcCTB.CalculateBCCTB(client, spouse);
             T12011Client.CalcT1013(client);
             T12011Client.CalcT1Adj(client);
             T12011Client.CalcT5004(client);
@@ -1072,6 +1073,8 @@ namespace Intuit.Tax.Canada.T12011.Client
             StructUtil.OppositeBytes(client.T1ChildTaxBenefit, 0, spouse.T1ChildTaxBenefit, 0);
             T12011Client.CalcChildTaxBenefit(client, spouse);
             T12011Client.CalcChildTaxBenefit(spouse, client);
+            T12011CalcCTB.CalculateBCCTB(client, spouse);
+            T12011CalcCTB.CalculateBCCTB(spouse, client);
             T12011Client.CalcT1013(client);
             T12011Client.CalcT1013(spouse);
             T12011Client.CalcT1Adj(client);

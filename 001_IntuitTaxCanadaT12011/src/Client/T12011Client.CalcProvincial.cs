@@ -152,6 +152,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                         CalcSK479(T1Client, mj, ref line479);
                         break;
                     case T1Province.MB:
+                        CalcMB479Worksheet(T1Client.MB479WorksheetTable, T1Client.MB479Worksheet, TaxConstants.MBMaxCaregiverTaxCredit, TaxConstants.DaysInYear);
                         CalcT4164Credits(T1Client, mj);
                         break;
                     case T1Province.NS:
@@ -374,7 +375,26 @@ namespace Intuit.Tax.Canada.T12011.Client
         public static void CalcProvincialTuitionEducation(T12011Client T1Client, TSingleGroup ProvNRTC, TSingleGroup ProvS11, ref decimal CreditsToApply, TProvincialAmounts AProvincialAmounts, T1Province Province)
         {
             ProvS11[1] = ProvS11[10];
-            ProvS11[5] = T1Client.T1[133];
+            // Line 5: the taxable income, or above the lowest bracket the province's tax (the 428
+            // line its credits are worked from) turned back into income at the lowest rate.
+            TaxConstantsBase tc = TaxConstants;
+            (TSingleGroup Prov428, int TaxLine, decimal LowBracket, decimal LowRate) tax = Province switch
+            {
+                T1Province.BC => (T1Client.BC428, 35, tc.BCTaxIncomeThreshold[1], tc.BCTaxRates[0]),
+                T1Province.SK => (T1Client.SK428, 40, tc.SKTaxIncomeThreshold[1], tc.SKTaxRates[0]),
+                T1Province.MB => (T1Client.MB428, 61, tc.MBTaxIncomeThreshold[1], tc.MBTaxRates[0]),
+                T1Province.ON => (T1Client.ON428, 35, tc.ONTaxIncomeThreshold[1], tc.ONTaxRates[0]),
+                T1Province.NB => (T1Client.NB428, 35, tc.NBTaxIncomeThreshold[1], tc.NBTaxRates[0]),
+                T1Province.NS => (T1Client.NS428, 35, tc.NSTaxIncomeThreshold[1], tc.NSTaxRates[0]),
+                T1Province.PE => (T1Client.PE428, 45, tc.PETaxIncomeThreshold[1], tc.PETaxRates[0]),
+                T1Province.NL => (T1Client.NF428, 69, tc.NFTaxIncomeThreshold[1], tc.NFTaxRates[0]),
+                T1Province.YT => (T1Client.YT428, 34, tc.YTTaxIncomeThreshold[1], tc.YTTaxRates[0]),
+                T1Province.NT => (T1Client.NT428, 72, tc.NTTaxIncomeThreshold[1], tc.NTTaxRates[0]),
+                T1Province.NU => (T1Client.NU428, 68, tc.NUTaxIncomeThreshold[1], tc.NUTaxRates[0]),
+                // Alberta's single rate: the taxable income as it is.
+                _ => (T1Client.AB428, 32, decimal.MaxValue, tc.ABTaxRates[0])
+            };
+            ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(tax.Prov428, tax.TaxLine, tax.LowBracket, T1Client.T1[133], tax.LowRate);
             ProvS11[9] = ProvS11.NCSum(1, 3, 12);
             // Unused amounts of earlier years are claimed first, then this year's.
             ProvS11[17] = MathUtil.CFindMin(ProvS11[9], CreditsToApply);
