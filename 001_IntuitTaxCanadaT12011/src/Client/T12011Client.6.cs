@@ -215,6 +215,8 @@ namespace Intuit.Tax.Canada.T12011.Client
             T12011Client.CalcOtherIncome(client);
           }
           T12011Client.PreCalcTP784(client);
+          if (client.TP1Calc.B[2] > 0)
+            T12011Client.PreCalcTP96555(client);
           T12011Client.CalcTP1OtherIncome(client, (T12011Client) null);
           T12011Client.CalcTP1InvestmentIncome(client, (T12011Client) null);
           if (client.SplitPensionIncome.B[1] < 2)
@@ -569,6 +571,10 @@ namespace Intuit.Tax.Canada.T12011.Client
           }
           T12011Client.PreCalcTP784(client);
           T12011Client.PreCalcTP784(spouse);
+          if (clientHasTP1)
+            T12011Client.PreCalcTP96555(client);
+          if (spouseHasTP1)
+            T12011Client.PreCalcTP96555(spouse);
           if (clientHasTP1 & spouseHasTP1)
           {
             T12011Client.CalcTP1OtherIncome(client, spouse);

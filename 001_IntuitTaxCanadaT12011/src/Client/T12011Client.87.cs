@@ -222,7 +222,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 TP1SelfInvestmentTaxable = Business[(int)(fBusiness).CopyNo];
                 TP1SelfInvestmentTaxable.AddLink(RL15Slip);
             }
-            if (SpouseBusiness != null)
+            if (SpouseBusiness != null && TP1SelfInvestmentTaxable != null)
             {
                 TP1SpouseInvestmentTaxable = SpouseBusiness[(int)TP1SelfInvestmentTaxable.CopyNo];
                 TP1SpouseInvestmentTaxable.AddLink(RL15Slip);

@@ -69,7 +69,12 @@ namespace Intuit.Tax.Canada.T12011.Client
     /// <summary>
     /// Totals the RL slips into their summaries (RL-1 box by box over the slips CalcT4 linked to
     /// the T4s; shared RL-3/RL-15/RL-16/RL-18 slips at the filer's share) and carries the RL-1
-    /// employment income to line 101.
+    /// employment income to line 101. Links the RL-15 slips that ask for it (B[3] = 1) to the
+    /// Quebec statement of their partnership's income (B[1]: 1, 4, 5 the TP-80, 2 farming, 3
+    /// fishing) at the copy of the federal statement their T5013 slip is linked to, as the
+    /// carry-forward's LinkBusinessTP1 does, and unlinks them from the others; links the RL-1
+    /// slips with business (box index 23), commission (18) or professional (19) income to a
+    /// TP-80 of that kind, which sums them.
     /// </summary>
     public static void CalcTP1Slips(T12011Client T1Client, T12011Client T1Spouse, bool Coupled)
     {
@@ -94,6 +99,30 @@ namespace Intuit.Tax.Canada.T12011.Client
       CalcTP1Slips_Total(T1Client.RL11Table, T1Client.RL11Summary);
       CalcTP1Slips_Total(T1Client.RL22Table, T1Client.RL22Summary);
       CalcTP1Slips_Total(T1Client.RL25Table, T1Client.RL25Summary);
+      TMultiSingle[] statements = { T1Client.TP_80, T1Client.TP1Farming, T1Client.TP1Fishing };
+      TMultiSingle[] federalStatements = { T1Client.T2125, T1Client.T2042, T1Client.T2121 };
+      string[] formNames = { "TP_80", "TP1Farming", "TP1Fishing" };
+      for (int i = 0; i < T1Client.RL15Table.GroupCount; i++)
+      {
+        TSingleGroup slip = T1Client.RL15Table[i];
+        TSingleGroup t5013 = slip.FindLinkSingle(T1Client.T5013Table);
+        int linked = slip.B[3] == 1 && slip.B[1] >= 1 && slip.B[1] <= 5 ? new[] { 0, 1, 2, 0, 0 }[slip.B[1] - 1] : -1;
+        for (int j = 0; j < statements.Length; j++)
+        {
+          TMultiSingle spouseStatement = Coupled ? new[] { T1Spouse.TP_80, T1Spouse.TP1Farming, T1Spouse.TP1Fishing }[j] : null;
+          if (j == linked)
+            CalcTP1Slips_LinkBusiness(slip, statements[j], spouseStatement, t5013 == null ? null : t5013.FindLinkSingle(federalStatements[j]), formNames[j]);
+          else
+          {
+            CalcTP1Slips_FindAndRemoveBusinessLink(slip, statements[j]);
+            if (spouseStatement != null)
+              CalcTP1Slips_FindAndRemoveBusinessLink(slip, spouseStatement);
+          }
+        }
+      }
+      CalcTP1Slips_LinkToTP80(T1Client, 23, 1, TRL1StatementType.rlstBusiness, TRL1BusinessType.rlbtBusiness, TRL1QCStatementType.rlqstBusiness);
+      CalcTP1Slips_LinkToTP80(T1Client, 18, 3, TRL1StatementType.rlstBusiness, TRL1BusinessType.rlbtCommission, TRL1QCStatementType.rlqstCommission);
+      CalcTP1Slips_LinkToTP80(T1Client, 19, 1, TRL1StatementType.rlstProfessional, TRL1BusinessType.rlbtBusiness, TRL1QCStatementType.rlqstProfessional);
       // Line 101: box A of the RL-1 slips.
       T1Client.TP1[10] = T1Client.RL1Summary[1];
     }
@@ -160,7 +189,8 @@ namespace Intuit.Tax.Canada.T12011.Client
     /// <summary>
     /// Schedule K, prescription drug insurance plan premium: family income less the deduction
     /// for the household, the premium of the column that income falls in, limited to the yearly
-    /// maximum for the months subject to the premium. A ticked exemption box gives no premium.
+    /// maximum for the months subject to the premium. The premium is payable when Schedule K
+    /// applies (TP1KApplies).
     /// </summary>
     public static void CalcScheduleK(T12011Client T1Client, T12011Client T1Spouse)
     {
@@ -168,9 +198,6 @@ namespace Intuit.Tax.Canada.T12011.Client
         return;
       TSingleGroup k = T1Client.TP1ScheduleK;
       bool couple = T1Client.TP1.B[4] == 2;
-      bool exempt = false;
-      for (int i = 0; i <= TP1KArray.GetUpperBound(0); i++)
-        exempt = exempt || k.B[TP1KArray[i, 0]] == 1;
       int children = CalcTP1SchedulePPartB(T1Client, T1Spouse);
       k[3] = T1Client.TP1[68];
       k[4] = couple ? T1Client.T1Info[8] : 0M;
@@ -184,18 +211,18 @@ namespace Intuit.Tax.Canada.T12011.Client
       k[67] = k[7] > TaxConstants.TP1KIncomeThreshold ? (couple ? TaxConstants.TP1KColBPremiumAmountWSpouse : TaxConstants.TP1KColBPremiumAmountWOutSpouse) + MathUtil.CDollar((k[7] - TaxConstants.TP1KIncomeThreshold) * (couple ? TaxConstants.TP1KColBPremiumRateWSpouse : TaxConstants.TP1KColBPremiumRateWOutSpouse) / 100) : 0M;
       k[103] = 12M - MathUtil.CFindMinMax(k[104], 0M, 12M);
       k[98] = MathUtil.CFindMin(k[7] > TaxConstants.TP1KIncomeThreshold ? k[67] : k[66], MathUtil.CDollar(TaxConstants.TP1KPremiumLimit2 * k[103] / 12));
-      k[102] = exempt ? 0M : k[98];
+      k[102] = TP1KApplies(T1Client) ? k[98] : 0M;
     }
 
     /// <summary>
-    /// Schedule P part B: the number of dependent children (under 18 at the end of the year) of
-    /// the filer, or of the spouse when the children are entered on the spouse's return.
+    /// Schedule P part B: the number of dependent children (CountQCDependantsClaimedOnTP1AOrChildAssistance)
+    /// of the filer, or of the spouse when the children are entered on the spouse's return.
     /// </summary>
     public static int CalcTP1SchedulePPartB(T12011Client T1Client, T12011Client T1Spouse)
     {
-      int count = CalcTP1Children(T1Client).Count;
+      int count = CountQCDependantsClaimedOnTP1AOrChildAssistance(T1Client.T1DependantTable);
       if (count == 0 && T1Spouse != null)
-        count = CalcTP1Children(T1Spouse).Count;
+        count = CountQCDependantsClaimedOnTP1AOrChildAssistance(T1Spouse.T1DependantTable);
       return count;
     }
 
@@ -354,7 +381,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         CalcTP1Audit_ClassTenOneTerminalLoss(T1Client, cca);
         CalcTP1Audit_CCANoRate(T1Client, cca);
       }
-      CalcTP1Audit_ValidateRL15Links(T1Client, T1Client.TP80P, 0);
+      CalcTP1Audit_ValidateRL15Links(T1Client, T1Client.TP_80, 0);
       CalcTP1Audit_ValidateRL15Links(T1Client, T1Client.TP1Farming, 1);
       CalcTP1Audit_ValidateRL15Links(T1Client, T1Client.TP1Fishing, 2);
       if (T1Client.T1Info.B[11] != 6)
