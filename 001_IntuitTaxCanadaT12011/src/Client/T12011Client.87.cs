@@ -343,8 +343,8 @@ namespace Intuit.Tax.Canada.T12011.Client
                             T1Client.T2125Owners[LinkCopyNo][0].R[0] = 1;
                             T1Client.Debugging = true;
 
-                            StructUtil.InitializeBooleans(1, new StructUtil.TValueRef[] { StructUtil.ValueRef(T1Client.T2125[LinkCopyNo], 2) });
-                            StructUtil.InitializeBooleans(0, new StructUtil.TValueRef[] { StructUtil.ValueRef(T1Client.T2125[LinkCopyNo], 4) });
+                            StructUtil.InitializeBooleans((int)BusinessType, new StructUtil.TValueRef[] { StructUtil.ValueRef(T1Client.T2125[LinkCopyNo], 2) });
+                            StructUtil.InitializeBooleans((int)StatementType, new StructUtil.TValueRef[] { StructUtil.ValueRef(T1Client.T2125[LinkCopyNo], 4) });
                         }
 
                         RL1Slip.AddLink(T1Client.TP_80[LinkCopyNo]);

@@ -1,0 +1,121 @@
+using System;
+using Intuit.Tax.Canada.T12011.Client;
+using Intuit.Tax.Canada.T12011.File;
+using Intuit.Tax.Canada.T12011.Module;
+using Intuit.Tax.Engine.File;
+using Intuit.Tax.Engine.Group;
+using Intuit.Tax.ProfileSupport.Misc;
+using ProFileTL.Field;
+using Xunit;
+
+namespace Tests.T12011
+{
+    // Job: a new Quebec return calculated from entered data, as the host runs it (the module, licence checks on, makes
+    // the file; the editor enters the fields, flagged as the user's; the module calculates). The TP1 sits behind the
+    // licence check (never valid here): each test then runs T1Calculate's passes from behind it in Quebec mode, as
+    // CalculationTests does. Figures from 2011's rates; the rules are those of the Quebec steps joined in T1Calculate.
+    public class QuebecStepsTests
+    {
+        // A Quebec resident all year, born 1970, with one T4 (box 14 income, employment in Quebec).
+        static TGPFile NewReturn(decimal income)
+        {
+            var file = (TGPFile)new T12011Module().CreateGPFile(false, false);
+            var c = (T12011Client)file.GPClient;
+            c.T1Info.S[1] = "046454286"; c.T1Info.SF[1] |= GlobalFieldFlagType.fAllUser;
+            c.T1Info.S[3] = "Anne"; c.T1Info.SF[3] |= GlobalFieldFlagType.fAllUser;
+            Enter(c.T1Info, 3, new TDateTime(new DateTime(1970, 5, 17)));
+            c.T1Info.B[11] = 6; c.T1Info.BF[11] |= GlobalFieldFlagType.fAllUser;
+            TSingleGroup slip = c.T4Table.GetBlank();
+            slip.B[0] = 6; slip.BF[0] |= GlobalFieldFlagType.fAllUser;
+            Enter(slip, 1, income);
+            return file;
+        }
+
+        static void Enter(TSingleGroup g, int i, decimal v) { g.R[i] = v; g.RF[i] |= GlobalFieldFlagType.fAllUser; }
+
+        static void Enter(TSingleGroup g, int i, byte v) { g.B[i] = v; g.BF[i] |= GlobalFieldFlagType.fAllUser; }
+
+        // Calculated as the host does (the TP1 skipped: no licence), then from behind the check in Quebec mode.
+        static T12011Client CalculateTP1(TGPFile file)
+        {
+            var c = (T12011Client)file.GPClient;
+            file.Calculate();
+            c.TP1Calc.B[2] = 2;
+            foreach (uint pass in new uint[] { 2, 4, 8, 16 })
+                T12011Client.T1Calculate((T12011File)file, pass, file.FamilyFileList(ProFileTL.File.FamilyFileOrder.ffoDescending), true);
+            return c;
+        }
+
+        [Fact]
+        public void DrugInsurancePremiumIsPayableOnlyWhereScheduleKApplies()
+        {
+            // 45,000 of employment income: TP1 net income 43,955 puts the premium at its 2011 ceiling, 581.50 (line 447),
+            // and line 450 at 5,782.10 (CalculationTests' Quebec return).
+            var c = CalculateTP1(NewReturn(45000m));
+            Assert.Equal(new[] { 581.50m, 5782.10m }, new[] { c.TP1[167], c.TP1[168] });
+            // An exemption box of Schedule K (byte 12, one of TP1KExempt's): no premium.
+            var file = NewReturn(45000m);
+            Enter(((T12011Client)file.GPClient).TP1ScheduleK, 12, (byte)1);
+            c = CalculateTP1(file);
+            Assert.Equal(new[] { 0m, 5200.60m }, new[] { c.TP1[167], c.TP1[168] });
+            // Exempt, but paying the spouse's premium (T1Info byte 22): Schedule K applies again.
+            file = NewReturn(45000m);
+            Enter(((T12011Client)file.GPClient).TP1ScheduleK, 12, (byte)1);
+            Enter(((T12011Client)file.GPClient).T1Info, 22, (byte)1);
+            c = CalculateTP1(file);
+            Assert.Equal(new[] { 581.50m, 5782.10m }, new[] { c.TP1[167], c.TP1[168] });
+        }
+
+        [Fact]
+        public void ChildrenCountedAreThoseOfDecembersChildAssistance()
+        {
+            // 21,000 of employment income: family income 19,955 (less the 1,045 deduction for workers). Schedule K
+            // deducts 14,410 for a filer alone and 8,950 more with one child.
+            foreach (var (born, premium) in new[]
+            {
+                // A son born in 2005: counted, the 23,360 deduction leaves nothing to pay.
+                (new DateTime(2005, 3, 1), 0m),
+                // A son born on December 15 of the year gets no child assistance for December: not counted.
+                // 19,955 - 14,410 = 5,545: 301 on the first 5,000 plus 9.07% of 545 = 350.43.
+                (new DateTime(2011, 12, 15), 350.43m),
+            })
+            {
+                var file = NewReturn(21000m);
+                TSingleGroup son = ((T12011Client)file.GPClient).T1DependantTable.GetBlank();
+                son.S[1] = "Leo"; son.SF[1] |= GlobalFieldFlagType.fAllUser;
+                Enter(son, 1, (byte)T12011Client.TDependantType.dtSon);
+                Enter(son, 1, new TDateTime(born));
+                var c = CalculateTP1(file);
+                Assert.Equal(premium, c.TP1[167]);   // line 447
+            }
+        }
+
+        [Fact]
+        public void RL7AmountsGiveTheTP96555DeductionOnLine287()
+        {
+            // An RL-7 slip with 1,000 of cost (part 1): TP-965.55 deducts it (below its limit, 10% of net income
+            // 43,955), so taxable income (line 299) drops by 1,000 and tax payable (line 450) by 20% of it.
+            var file = NewReturn(45000m);
+            Enter(((T12011Client)file.GPClient).RL7Table.GetBlank(), 11, 1000m);
+            var c = CalculateTP1(file);
+            Assert.Equal(new[] { 1000m, 1000m, 42955m, 5582.10m }, new[] { c.TP96555[68], c.TP1[75], c.TP1[85], c.TP1[168] });
+        }
+
+        [Fact]
+        public void RL1BusinessIncomeGoesToATP80OfThatKind()
+        {
+            // An RL-1 slip with 5,000 of business income (index 23) and no T4A: a business statement (T2125 and its
+            // TP-80, bytes 2 and 4 of the business kind) is added and linked, and its TP-80 sums the slip.
+            var file = NewReturn(45000m);
+            Enter(((T12011Client)file.GPClient).RL1Table.GetBlank(), 23, 5000m);
+            var c = CalculateTP1(file);
+            Assert.Equal(new[] { 1, 1 }, new[] { c.T2125.CopyCount, c.TP_80.CopyCount });
+            Assert.Equal(5000m, c.TP_80[0][12]);
+            // Calculated again (the federal statement now gives its sole owner 100%): the slip keeps that statement,
+            // none is added, and the 5,000 is in total income (line 199): 45,000 + 5,000.
+            c = CalculateTP1(file);
+            Assert.Equal(new[] { 1, 1 }, new[] { c.T2125.CopyCount, c.TP_80.CopyCount });
+            Assert.Equal(50000m, c.TP1[33]);
+        }
+    }
+}
