@@ -174,17 +174,14 @@ namespace Host
             Calculate(file);
         }
 
-        /// <summary>The other vendor's return, read by the module's carry-forward class (the T1 carry-forward module in
-        /// the DLL) into a new file of the module, whose defaults are then filled and which is calculated.</summary>
+        /// <summary>The other vendor's return, uploaded by the module (UploadPreviousYearTurboTaxFile: its carry-forward
+        /// class reads it into a new file of the module), whose defaults are then filled and which is calculated.</summary>
         private static void CarryForwardOther(string otherFile)
         {
-            Type type = _moduleAssembly.GetExportedTypes().First(t => !t.IsAbstract && typeof(TT1CarryForwardModule).IsAssignableFrom(t));
-            var file = (TGPFile)_module.CreateGPFile(true, false);
-            type.GetMethod("CalcCarryForward", new[] { file.GetType(), typeof(string) })
-                .Invoke(Activator.CreateInstance(type), new object[] { file, otherFile });
+            var file = (TGPFile)_module.GetType().GetMethod("UploadPreviousYearTurboTaxFile").Invoke(_module, new object[] { otherFile });
             file.ClientInterface.CarryForwardDefaults(null);
             file.SpouseInterface?.CarryForwardDefaults(null);
-            PrintForms(file, "Carried forward by " + type.Name + " from " + otherFile);
+            PrintForms(file, "Carried forward by UploadPreviousYearTurboTaxFile from " + otherFile);
             Calculate(file);
         }
 
