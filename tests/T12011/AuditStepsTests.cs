@@ -1,0 +1,111 @@
+using System;
+using System.Linq;
+using Intuit.Tax.Canada.T12011.Client;
+using Intuit.Tax.Canada.T12011.Module;
+using Intuit.Tax.Engine.File;
+using Intuit.Tax.Engine.Group;
+using Intuit.Tax.ProfileSupport.Misc;
+using ProFileTL.Field;
+using ProFileTL.Group;
+using Xunit;
+
+namespace Tests.T12011
+{
+    // Job: the return's audits (AuditT1, which the calculation runs), as the host runs them: the module (licence checks
+    // on) makes the file, the editor enters the fields (flagged as the user's), the module calculates; the audits raised
+    // are on the return (TGPClient.Audits). Limits from 2011's constants.
+    public class AuditStepsTests
+    {
+        // A resident of the province (T1Info B11) with one T4 (box 14 in R1, tax deducted in R6).
+        static TGPFile NewReturn(byte province, decimal income, out T12011Client client)
+        {
+            var file = (TGPFile)new T12011Module().CreateGPFile(false, false);
+            client = (T12011Client)file.GPClient;
+            client.T1Info.S[1] = "046454286"; client.T1Info.SF[1] |= GlobalFieldFlagType.fAllUser;
+            client.T1Info.S[3] = "Anne"; client.T1Info.SF[3] |= GlobalFieldFlagType.fAllUser;
+            Enter(client.T1Info, 3, new TDateTime(new DateTime(1970, 5, 17)));
+            client.T1Info.B[11] = province; client.T1Info.BF[11] |= GlobalFieldFlagType.fAllUser;
+            TSingleGroup slip = client.T4Table.GetBlank();
+            slip.B[0] = province; slip.BF[0] |= GlobalFieldFlagType.fAllUser;
+            Enter(slip, 1, income);
+            Enter(slip, 6, income / 5);
+            return file;
+        }
+
+        static void Enter(TSingleGroup g, int i, decimal v) { g.R[i] = v; g.RF[i] |= GlobalFieldFlagType.fAllUser; }
+
+        // The audits of that id raised on the return, as (group, field) pairs.
+        static (ISingleGroup, int)[] Raised(T12011Client client, int auditID) =>
+            client.Audits.Where(a => a.AuditID == auditID).Select(a => (a.Group, a.Index)).ToArray();
+
+        [Fact]
+        public void Schedule7RepaymentsAboveTheirLimitsAndAttendantCareWithoutADisabilityAreAudited()
+        {
+            var file = NewReturn(5, 52000m, out T12011Client client);
+            // Schedule 7: the Home Buyers' Plan (16) above its 25,000 limit and the Lifelong Learning Plan (15) at its
+            // 10,000 limit (Schedule7HBPLimit, Schedule7LLPLimit).
+            Enter(client.Schedule7, 16, 25000.01m);
+            Enter(client.Schedule7, 15, 10000m);
+            // T929: attendant care paid (row 0) with no disability claimed (T1Info B0 = 0).
+            Enter(client.T929AttendantCareTable.GetBlank(), 0, 3000m);
+            file.Calculate();
+            Assert.Equal(new[] { ((ISingleGroup)client.Schedule7, 16) }, Raised(client, T12011Main.adSchedule7ExcessHBP));
+            Assert.Empty(Raised(client, T12011Main.adSchedule7ExcessLLP));   // only an excess is flagged
+            // Once on the row, once on the disability question.
+            Assert.Equal(new[] { ((ISingleGroup)client.T929AttendantCareTable[0], 0), (client.T1Info, 0) }, Raised(client, T12011Main.adT929ImpairmentOnly));
+        }
+
+        [Fact]
+        public void AdoptionClaimedFederallyButNotOnTheProvincialCreditsIsAudited()
+        {
+            // Ontario: 5,000 of adoption expenses (T1OtherCredits 70) for one child, all claimed federally (79: 100%),
+            // so the eligible amount (78) is 5,000 (the expenses, under 11,128 a child); the Ontario claim percentage
+            // (ONCredits 101) is left empty, then 100%.
+            foreach (decimal ontarioClaim in new[] { 0m, 100m })
+            {
+                var file = NewReturn(5, 52000m, out T12011Client client);
+                TSingleGroup child = client.T1OtherCreditsAdoptionExpenses.GetBlank();
+                child.S[0] = "Child"; child.SF[0] |= GlobalFieldFlagType.fAllUser;
+                Enter(client.T1OtherCredits, 70, 5000m);
+                Enter(client.T1OtherCredits, 79, 100m);
+                if (ontarioClaim > 0)
+                    Enter(client.ONCredits, 101, ontarioClaim);
+                file.Calculate();
+                Assert.Equal(5000m, client.T1OtherCredits[78]);
+                // Claimed on the Ontario credits too: no audit.
+                Assert.Equal(ontarioClaim > 0 ? new (ISingleGroup, int)[0] : new[] { ((ISingleGroup)client.ONCredits, 101) },
+                    Raised(client, T12011Main.adAdoptionFedNotProv));
+            }
+        }
+
+        [Fact]
+        public void TheProvinceOfResidencesSchedules2AAnd11AreAudited()
+        {
+            // Ontario, taxable income 52,000 (line 260), above Ontario's lowest bracket (37,774).
+            var file = NewReturn(5, 52000m, out T12011Client client);
+            // Schedule 2A: amounts transferred from another person's infirmity (17 and 18), and 500 designated (15)
+            // with no spouse to transfer from (25 stays 0). The same entries on British Columbia's are not looked at.
+            foreach (TSingleGroup s2A in new[] { client.ONS2A, client.BCS2A })
+            {
+                Enter(s2A, 17, 1000m);
+                Enter(s2A, 18, 1000m);
+                Enter(s2A, 15, 500m);
+            }
+            // Schedule 11: 100,000 of unused tuition from earlier years (10), more than the Ontario tax can use, so
+            // some is left unused (13).
+            Enter(client.ONS11, 10, 100000m);
+            file.Calculate();
+            Assert.True(client.ONS11[13] > 0);
+            Assert.Equal(new[] { ((ISingleGroup)client.ONS2A, 18) }, Raised(client, T12011Main.adS2ATransferFromOtherInfirmation));
+            Assert.Equal(new[] { ((ISingleGroup)client.ONS2A, 15) }, Raised(client, T12011Main.adProvS2ADesignatedExceedsTransfer));
+            Assert.Equal(new[] { ((ISingleGroup)client.ONS11, 5) }, Raised(client, T12011Main.adSchedule11TaxableIncome));
+
+            // Taxable income 30,000, within the lowest bracket: unused tuition left is no sign of a wrong claim.
+            file = NewReturn(5, 30000m, out client);
+            Enter(client.ONS11, 10, 100000m);
+            file.Calculate();
+            Assert.True(client.ONS11[13] > 0);
+            Assert.Empty(Raised(client, T12011Main.adSchedule11TaxableIncome));
+        }
+    }
+}
