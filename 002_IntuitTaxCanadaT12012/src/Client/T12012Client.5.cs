@@ -229,6 +229,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                         TransferS8andT2204ToT1(mClient);
                         CalcSchedule13(mClient);
                         CalcSchedule1Line308(mClient);
+                        CalcCPPandEIPart2(mClient);
                     }
 
                     // First loop: the UCCB depends on total income and changes it, so these steps
@@ -526,6 +527,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                         // Line 308 is calculated for the spouse before the client.
                         CalcSchedule1Line308(mSpouseClient); // TY2003
                         CalcSchedule1Line308(mClient);
+                        CalcCPPandEIPart2(mClient);
+                        CalcCPPandEIPart2(mSpouseClient);
                     }
 					// Coupled version of the UCCB and total income loop. It stops only when line
 					// 100 has stopped changing for both spouses, for at most 26 passes.
