@@ -29,7 +29,8 @@ namespace Intuit.Tax.Canada.T12012.Client
         #region Basics
 
         /// <summary>
-        /// Copies the province of residence and the names from the information page to the jacket.
+        /// Copies the province of residence and the names from the information page to the jacket,
+        /// and shares the change of residence (jacket 44 and 449 with the information page's 54 and 19).
         /// </summary>
         public static void CalcAddress(T12012File T1File, T12012Client client, T12012Client spouse)
         {
@@ -44,23 +45,28 @@ namespace Intuit.Tax.Canada.T12012.Client
                 person.T1.S[2] = person.T1Info.S[4];
                 person.T1.S[10] = person.T1Info.S[1];
                 person.T1Calc.S[2] = StrUtil.StrNormalize(person.T1Info.S[3] + " " + person.T1Info.S[4]);
+                CalcResidenceChange(person);
             }
         }
 
         /// <summary>
-        /// A spouse's return lists the same dependants as the client's.
+        /// A spouse's return lists the same dependants as the client's. Each dependant's family
+        /// caregiver answer (B 20) is set on both copies.
         /// </summary>
         public static void ShareDependants(T12012Client client, T12012Client spouse, IFamilyFileList FamilyFileList)
         {
-            if (spouse == null)
-                return;
-            TExpandingGroup source = client.T1DependantTable, dest = spouse.T1DependantTable;
-            dest.GroupCount = source.GroupCount;
+            TExpandingGroup source = client.T1DependantTable, dest = spouse?.T1DependantTable;
+            if (dest != null)
+                dest.GroupCount = source.GroupCount;
             for (int i = 0; i < source.GroupCount; i++)
             {
-                Array.Copy(source[i].R, dest[i].R, source[i].R.Length);
-                Array.Copy(source[i].S, dest[i].S, source[i].S.Length);
-                Array.Copy(source[i].B, dest[i].B, source[i].B.Length);
+                if (dest != null)
+                {
+                    Array.Copy(source[i].R, dest[i].R, source[i].R.Length);
+                    Array.Copy(source[i].S, dest[i].S, source[i].S.Length);
+                    Array.Copy(source[i].B, dest[i].B, source[i].B.Length);
+                }
+                SetFamilyCaregiver(client, source[i], dest?[i]);
             }
         }
 
@@ -112,19 +118,23 @@ namespace Intuit.Tax.Canada.T12012.Client
         }
 
         /// <summary>
-        /// Summarizes the T5 slips.
+        /// Summarizes the T5 slips, each box taken at the client's share (field 0) and exchange
+        /// rate (field 2); the share and rate columns are not summed.
         /// </summary>
         public static void CalcSlipIncome_T5Slips(T12012Client T1Client, T12012Client T1Spouse, ref TCounter AClientCount, ref TCounter ASpouseCount, string aPtcOfName)
         {
-            SumSlipTable(T1Client.T5Table, T1Client.T5Summary);
+            for (int field = 0; field < T1Client.T5Summary.R.Length; field++)
+                T1Client.T5Summary[field] = field <= 2 ? 0 : SumT5Box(T1Client, field);
         }
 
         /// <summary>
-        /// Summarizes the T5008 slips.
+        /// Summarizes the T5008 slips, each box taken at the client's share (field 8) and exchange
+        /// rate (field 2); the share and rate columns (1, 2, 8) are not summed.
         /// </summary>
         public static void CalcSlipIncome_T5008Slips(T12012Client T1Client, T12012Client T1Spouse, ref TCounter AClientCount, ref TCounter ASpouseCount, string aPtcOfName)
         {
-            SumSlipTable(T1Client.T5008Table, T1Client.T5008Summary);
+            for (int field = 0; field < T1Client.T5008Summary.R.Length; field++)
+                T1Client.T5008Summary[field] = field == 1 || field == 2 || field == 8 ? 0 : SumT5008Box(T1Client, field);
         }
 
         /// <summary>
@@ -454,7 +464,9 @@ namespace Intuit.Tax.Canada.T12012.Client
         /// <summary>
         /// Deductions from net income (257) and taxable income (260). The loss tax is the credit
         /// base the loss application rests on; the losses to apply are the taxable income it does
-        /// not cover, which the dependants' tuition transfers draw on next.
+        /// not cover, which the infirm dependants' and caregiver amounts (Schedule 5) draw on, and
+        /// the dependants' tuition transfers next. The net capital losses applied (T1NetCapitalLosses
+        /// 66) are spread over the years' balances.
         /// </summary>
         public static void CalcT1LossApplication(T12012Client T1Client, T12012Client T1Spouse, ref decimal LossesToApply, ref decimal LossTax, bool LowerNet, bool HasT691Amount)
         {
@@ -462,6 +474,8 @@ namespace Intuit.Tax.Canada.T12012.Client
             T1Client.T1[133] = MathUtil.CFindPos(T1Client.T1[120] - T1Client.T1[132]);
             LossTax = GetLossApplicationTax(T1Client);
             LossesToApply = MathUtil.CFindPos(T1Client.T1[133] - MathUtil.CMulDiv(LossTax, 100, TaxConstants.FederalTaxRates[0]));
+            CalcT1Schedule5OtherDependants(T1Client, T1Spouse, ref LossesToApply, LowerNet);
+            CalcAdjustedNetCapLossesAppliedInTaxYear(T1Client);
         }
 
         /// <summary>
