@@ -1,0 +1,99 @@
+using Intuit.Tax.Canada.T12012.Client;
+using Intuit.Tax.Canada.T12012.Module;
+using Intuit.Tax.Engine.File;
+using Intuit.Tax.Engine.Group;
+using ProFileTL.Field;
+using Xunit;
+
+namespace Tests.T12012
+{
+    // Job: a new 2012 return calculated from entered data (federal steps that T1Calculate and its written steps now
+    // run), as the host runs it: the module makes the file, the editor enters the fields (flagged as the user's), the
+    // module calculates. Figures from 2012's rates.
+    public class FederalStepsTests
+    {
+        // An Alberta resident all year (SIN, name, birth date, province).
+        static TGPFile NewReturn()
+        {
+            var file = (TGPFile)new T12012Module().CreateGPFile(false, false);
+            var c = (T12012Client)file.GPClient;
+            c.T1Info.S[1] = "046454286"; c.T1Info.SF[1] |= GlobalFieldFlagType.fAllUser;   // SIN
+            c.T1Info.S[3] = "Anne"; c.T1Info.SF[3] |= GlobalFieldFlagType.fAllUser;        // first name
+            c.T1Info.S[4] = "Martin"; c.T1Info.SF[4] |= GlobalFieldFlagType.fAllUser;      // last name
+            c.T1Info.R[3] = (decimal)new System.DateTime(1970, 5, 17).ToOADate(); c.T1Info.RF[3] |= GlobalFieldFlagType.fAllUser;
+            c.T1Info.B[11] = 2; c.T1Info.BF[11] |= GlobalFieldFlagType.fAllUser;            // Alberta
+            return file;
+        }
+
+        // A T4: box 14 income, 16 CPP, 18 EI premiums, 22 tax deducted.
+        static void AddT4(T12012Client c, decimal income, decimal cpp, decimal ei, decimal tax)
+        {
+            TSingleGroup slip = c.T4Table.GetBlank();
+            slip.B[0] = 2; slip.BF[0] |= GlobalFieldFlagType.fAllUser;
+            foreach (var (index, value) in new[] { (1, income), (2, cpp), (4, ei), (6, tax) })
+            {
+                slip.R[index] = value; slip.RF[index] |= GlobalFieldFlagType.fAllUser;
+            }
+        }
+
+        // A dependant: birth date (1), net income (2), relationship (B 1), lives with the client (B 0), infirm (B 4).
+        static void AddDependant(T12012Client c, int birthYear, decimal netIncome, byte relationship, byte livesWith, byte infirm)
+        {
+            TSingleGroup d = c.T1DependantTable.GetBlank();
+            d.S[1] = "Dependant" + relationship; d.SF[1] |= GlobalFieldFlagType.fAllUser;
+            d.R[1] = (decimal)new System.DateTime(birthYear, 3, 1).ToOADate(); d.RF[1] |= GlobalFieldFlagType.fAllUser;
+            d.R[2] = netIncome; d.RF[2] |= GlobalFieldFlagType.fAllUser;
+            foreach (var (index, value) in new[] { (1, relationship), (0, livesWith), (4, infirm) })
+            {
+                d.B[index] = value; d.BF[index] |= GlobalFieldFlagType.fAllUser;
+            }
+        }
+
+        [Fact]
+        public void EIPremiumsGiveTheCreditUpToTheMaximumAndTheOverpaymentBack()
+        {
+            // The Alberta return: two T4s, 30,000 and 25,000; CPP 1,000 and 900; EI 500 and 400; tax 4,000 and 3,500.
+            var file = NewReturn();
+            var c = (T12012Client)file.GPClient;
+            AddT4(c, 30000m, 1000m, 500m, 4000m);
+            AddT4(c, 25000m, 900m, 400m, 3500m);
+            file.Calculate();
+            // 312: the 900 of premiums paid, up to the 2012 maximum 1.83% of 45,900 = 839.97; 450: the 60.03 over it.
+            Assert.Equal(new[] { 839.97m, 60.03m }, new[] { c.Schedule1[103], c.T1[320] });
+            // 420: 6,406 on 42,707 + 22% of 12,293 = 9,110.46 less 15% of (10,822 + 1,900 + 839.97 + 1,095) = 2,198.55.
+            Assert.Equal(6911.91m, c.T1[310]);
+            Assert.Equal(7500m + 60.03m, c.T1[327]);                                               // 482: 437 + 450
+        }
+
+        [Fact]
+        public void OtherDependantsGiveTheCaregiverAndInfirmDependantAmounts()
+        {
+            var file = NewReturn();
+            var c = (T12012Client)file.GPClient;
+            AddT4(c, 60000m, 0m, 0m, 0m);
+            AddDependant(c, 1940, 5000m, 13, 1, 0);    // father, 72, living with the client
+            AddDependant(c, 1982, 3000m, 1, 1, 1);     // infirm son, 30, living with the client
+            AddDependant(c, 1987, 3000m, 2, 0, 1);     // infirm daughter, 25, living apart
+            file.Calculate();
+            // 315, caregiver amount: father 19,435 - 5,000 up to 4,402 = 4,402; the son, 18 or older and infirm, also
+            // gets the family caregiver amount (his B 20 set from B 4): 21,435 - 3,000 up to 6,402 = 6,402.
+            Assert.Equal(4402m + 6402m, c.Schedule1[105]);
+            // 306, infirm dependant 18 or older: 10,822 + 2,000 - 3,000 up to 6,402 = 6,402.
+            Assert.Equal(6402m, c.Schedule1[100]);
+            Assert.Equal(new byte[] { 0, 1 }, new[] { c.T1DependantTable[0].B[20], c.T1DependantTable[1].B[20] });
+        }
+
+        [Fact]
+        public void NetCapitalLossesAppliedComeOffTheBalanceCarriedForward()
+        {
+            var file = NewReturn();
+            var c = (T12012Client)file.GPClient;
+            AddT4(c, 40000m, 0m, 0m, 0m);
+            c.T1NetCapitalLosses.R[1] = 5000m; c.T1NetCapitalLosses.RF[1] |= GlobalFieldFlagType.fAllUser;     // losses after 2000
+            c.T1NetCapitalLosses.R[66] = 2000m; c.T1NetCapitalLosses.RF[66] |= GlobalFieldFlagType.fAllUser;   // applied this year
+            file.Calculate();
+            // 2,000 applied out of 5,000 (15); 3,000 left to carry forward (25).
+            Assert.Equal(new[] { 2000m, 3000m, 3000m }, new[] { c.T1NetCapitalLosses[15], c.T1NetCapitalLosses[17], c.T1NetCapitalLosses[25] });
+        }
+    }
+}
