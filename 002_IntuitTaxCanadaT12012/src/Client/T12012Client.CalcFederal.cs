@@ -636,11 +636,13 @@ namespace Intuit.Tax.Canada.T12012.Client
 
         /// <summary>
         /// The e-file exclusion that follows from the return itself: a non-resident's return
-        /// (code 1011) cannot be filed electronically.
+        /// (code 1011) cannot be filed electronically. A return with any exclusion, or without the
+        /// identity the record needs, is flagged (T1Calc B 9) so that no barcode is made of it.
         /// </summary>
         public static void CalcEFILEFields(T12012Client T1Client, bool Recurse)
         {
             T1Client.T1EFILE.B[1] = Convert.ToByte(!IsResidentInCdnProvince(T1Client));
+            T1Client.T1Calc.B[9] = Convert.ToByte(FindExclusions(T1Client));
         }
 
         /// <summary>
