@@ -29,7 +29,8 @@ namespace Intuit.Tax.Canada.T12012.Client
         #region Basics
 
         /// <summary>
-        /// Copies the province of residence and the names from the information page to the jacket.
+        /// Copies the province of residence and the names from the information page to the jacket,
+        /// and shares the change of residence (jacket 44 and 449 with the information page's 54 and 19).
         /// </summary>
         public static void CalcAddress(T12012File T1File, T12012Client client, T12012Client spouse)
         {
@@ -44,23 +45,28 @@ namespace Intuit.Tax.Canada.T12012.Client
                 person.T1.S[2] = person.T1Info.S[4];
                 person.T1.S[10] = person.T1Info.S[1];
                 person.T1Calc.S[2] = StrUtil.StrNormalize(person.T1Info.S[3] + " " + person.T1Info.S[4]);
+                CalcResidenceChange(person);
             }
         }
 
         /// <summary>
-        /// A spouse's return lists the same dependants as the client's.
+        /// A spouse's return lists the same dependants as the client's. Each dependant's family
+        /// caregiver answer (B 20) is set on both copies.
         /// </summary>
         public static void ShareDependants(T12012Client client, T12012Client spouse, IFamilyFileList FamilyFileList)
         {
-            if (spouse == null)
-                return;
-            TExpandingGroup source = client.T1DependantTable, dest = spouse.T1DependantTable;
-            dest.GroupCount = source.GroupCount;
+            TExpandingGroup source = client.T1DependantTable, dest = spouse?.T1DependantTable;
+            if (dest != null)
+                dest.GroupCount = source.GroupCount;
             for (int i = 0; i < source.GroupCount; i++)
             {
-                Array.Copy(source[i].R, dest[i].R, source[i].R.Length);
-                Array.Copy(source[i].S, dest[i].S, source[i].S.Length);
-                Array.Copy(source[i].B, dest[i].B, source[i].B.Length);
+                if (dest != null)
+                {
+                    Array.Copy(source[i].R, dest[i].R, source[i].R.Length);
+                    Array.Copy(source[i].S, dest[i].S, source[i].S.Length);
+                    Array.Copy(source[i].B, dest[i].B, source[i].B.Length);
+                }
+                SetFamilyCaregiver(client, source[i], dest?[i]);
             }
         }
 
@@ -454,7 +460,9 @@ namespace Intuit.Tax.Canada.T12012.Client
         /// <summary>
         /// Deductions from net income (257) and taxable income (260). The loss tax is the credit
         /// base the loss application rests on; the losses to apply are the taxable income it does
-        /// not cover, which the dependants' tuition transfers draw on next.
+        /// not cover, which the infirm dependants' and caregiver amounts (Schedule 5) draw on, and
+        /// the dependants' tuition transfers next. The net capital losses applied (T1NetCapitalLosses
+        /// 66) are spread over the years' balances.
         /// </summary>
         public static void CalcT1LossApplication(T12012Client T1Client, T12012Client T1Spouse, ref decimal LossesToApply, ref decimal LossTax, bool LowerNet, bool HasT691Amount)
         {
@@ -462,6 +470,8 @@ namespace Intuit.Tax.Canada.T12012.Client
             T1Client.T1[133] = MathUtil.CFindPos(T1Client.T1[120] - T1Client.T1[132]);
             LossTax = GetLossApplicationTax(T1Client);
             LossesToApply = MathUtil.CFindPos(T1Client.T1[133] - MathUtil.CMulDiv(LossTax, 100, TaxConstants.FederalTaxRates[0]));
+            CalcT1Schedule5OtherDependants(T1Client, T1Spouse, ref LossesToApply, LowerNet);
+            CalcAdjustedNetCapLossesAppliedInTaxYear(T1Client);
         }
 
         /// <summary>
@@ -622,11 +632,13 @@ namespace Intuit.Tax.Canada.T12012.Client
 
         /// <summary>
         /// The e-file exclusion that follows from the return itself: a non-resident's return
-        /// (code 1011) cannot be filed electronically.
+        /// (code 1011) cannot be filed electronically. A return with any exclusion, or without the
+        /// identity the record needs, is flagged (T1Calc B 9) so that no barcode is made of it.
         /// </summary>
         public static void CalcEFILEFields(T12012Client T1Client, bool Recurse)
         {
             T1Client.T1EFILE.B[1] = Convert.ToByte(!IsResidentInCdnProvince(T1Client));
+            T1Client.T1Calc.B[9] = Convert.ToByte(FindExclusions(T1Client));
         }
 
         /// <summary>
