@@ -144,6 +144,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 {
                     case T1Province.BC:
                         CalcBCT1014(T1Client);
+                        CalcBCT10142(T1Client);
                         CalcBC479Credits(T1Client, T1Spouse, mj, ref line479);
                         break;
                     case T1Province.AB:
@@ -153,10 +154,17 @@ namespace Intuit.Tax.Canada.T12012.Client
                         CalcSK479(T1Client, mj, ref line479);
                         break;
                     case T1Province.MB:
+                        CalcMB479Worksheet(T1Client.MB479WorksheetTable, T1Client.MB479Worksheet, TaxConstants.MBMaxCaregiverTaxCredit);
                         CalcT4164Credits(T1Client, mj);
+                        break;
+                    case T1Province.ON:
+                        TransferT5013toT1221(T1Client, T1Client.T1221Table, 72, 71, T1Client.Bankrupt.B[1] == 1);
                         break;
                     case T1Province.NS:
                         CalcNSCredits(T1Client, mj, ref line479);
+                        break;
+                    case T1Province.PE:
+                        CalcPECredits(T1Client, mj, ref line479);
                         break;
                     case T1Province.NL:
                         CalcNLCredits(T1Client, mj, ref line479);
@@ -375,7 +383,25 @@ namespace Intuit.Tax.Canada.T12012.Client
         public static void CalcProvincialTuitionEducation(T12012Client T1Client, TSingleGroup ProvNRTC, TSingleGroup ProvS11, ref decimal CreditsToApply, TProvincialAmounts AProvincialAmounts, T1Province Province)
         {
             ProvS11[1] = ProvS11[10];
-            ProvS11[5] = T1Client.T1[133];
+            // Line 5: the taxable income or, above the lowest bracket, the province's tax on it
+            // turned back into income at the lowest rate (Alberta has one rate).
+            TaxConstantsBase tc = TaxConstants;
+            decimal taxableIncome = T1Client.T1[133];
+            switch (Province)
+            {
+                case T1Province.BC: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.BC428, 35, tc.BCTaxIncomeThreshold[1], taxableIncome, tc.BCTaxRates[0]); break;
+                case T1Province.SK: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.SK428, 40, tc.SKTaxIncomeThreshold[1], taxableIncome, tc.SKTaxRates[0]); break;
+                case T1Province.MB: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.MB428, 61, tc.MBTaxIncomeThreshold[1], taxableIncome, tc.MBTaxRates[0]); break;
+                case T1Province.ON: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.ON428, 35, tc.ONTaxIncomeThreshold[1], taxableIncome, tc.ONTaxRates[0]); break;
+                case T1Province.NB: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.NB428, 35, tc.NBTaxIncomeThreshold[1], taxableIncome, tc.NBTaxRates[0]); break;
+                case T1Province.NS: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.NS428, 35, tc.NSTaxIncomeThreshold[1], taxableIncome, tc.NSTaxRates[0]); break;
+                case T1Province.PE: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.PE428, 45, tc.PETaxIncomeThreshold[1], taxableIncome, tc.PETaxRates[0]); break;
+                case T1Province.NL: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.NF428, 69, tc.NFTaxIncomeThreshold[1], taxableIncome, tc.NFTaxRates[0]); break;
+                case T1Province.YT: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.YT428, 34, tc.YTTaxIncomeThreshold[1], taxableIncome, tc.YTTaxRates[0]); break;
+                case T1Province.NT: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.NT428, 72, tc.NTTaxIncomeThreshold[1], taxableIncome, tc.NTTaxRates[0]); break;
+                case T1Province.NU: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.NU428, 68, tc.NUTaxIncomeThreshold[1], taxableIncome, tc.NUTaxRates[0]); break;
+                default: ProvS11[5] = taxableIncome; break;
+            }
             ProvS11[9] = ProvS11.NCSum(1, 3, 12);
             // Unused amounts of earlier years are claimed first, then this year's.
             ProvS11[17] = MathUtil.CFindMin(ProvS11[9], CreditsToApply);
@@ -421,12 +447,15 @@ namespace Intuit.Tax.Canada.T12012.Client
         public static void CalcAmountForYoungChildren(T12012Client T1Client, T12012Client T1Spouse, TSingleGroup ProvNRTC, TSingleGroup SpouseProvNRTC, int ClientChildren,
             int SpouseChildren, decimal AmountPerChild, bool ClientBankrupt, bool SpouseBankrupt)
         {
+            // The number of children (48) is what T2203 and the e-file read.
+            ProvNRTC[48] = ClientChildren;
             decimal clientAmount = ClientBankrupt ? 0 : MathUtil.CDollar(ClientChildren * AmountPerChild * T1Client.T1Calc[4] / TaxConstants.DaysInYear);
             if (T1Spouse == null || SpouseProvNRTC == null)
             {
                 ProvNRTC[49] = clientAmount;
                 return;
             }
+            SpouseProvNRTC[48] = SpouseChildren;
             decimal spouseAmount = SpouseBankrupt ? 0 : MathUtil.CDollar(SpouseChildren * AmountPerChild * T1Spouse.T1Calc[4] / TaxConstants.DaysInYear);
             bool clientClaims = T1Client.T1[120] < T1Spouse.T1[120] || (T1Client.T1[120] == T1Spouse.T1[120] && T1Client.ClientNumber == 0);
             ProvNRTC[49] = clientClaims || spouseAmount == 0 ? clientAmount : 0;
