@@ -51,7 +51,7 @@ namespace Tests.T12012
         }
 
         [Fact]
-        public void ManitobaCaregiverWorksheetAndOntarioT1221AreFilled()
+        public void ManitobaCaregiverWorksheetIsWorked()
         {
             // MB479 primary caregiver worksheet: each row's days (0) give the 1,275 maximum over 365 days (1), the
             // rows are numbered (2), a blank row is kept at the end; the total is at most three maximums.
@@ -63,14 +63,6 @@ namespace Tests.T12012
             Assert.Equal(new[] { 1275m, 1m, 255m, 2m }, new[] { m.MB479WorksheetTable[0][1], m.MB479WorksheetTable[0][2],
                 m.MB479WorksheetTable[1][1], m.MB479WorksheetTable[1][2] });   // 73 x 1,275 / 365 = 255
             Assert.Equal(1530m, m.MB479Worksheet[0]);
-
-            // Ontario: a T5013 slip's Ontario focused flow-through expenses (42) go, at the client's share (100%, no
-            // spouse's share), to a T1221 row linked to the slip.
-            var on = NewReturn(5, 30000m, out T12012Client o);
-            Enter(o.T5013Table.GetBlank(), 42, 1000m);
-            on.Calculate();
-            Assert.Equal(1, o.T1221Table.GroupCount);
-            Assert.Equal(1000m, o.T1221Table[0][0]);
         }
 
         [Fact]
@@ -89,17 +81,19 @@ namespace Tests.T12012
         }
 
         [Fact]
-        public void MultipleJurisdictionsCarryTheNovaScotiaYoungChildren()
+        public void QuebecForeignTaxCreditLinesOfT1FTC()
         {
-            // A Nova Scotia resident with income in more than one jurisdiction (T2203 6) and a child born in 2010 living
-            // with her: 12 months under 6 (NS428 children, NSCredits 91), the count NS428NRTC 48 keeps, T2203 100.
-            var file = NewReturn(8, 30000m, out T12012Client c);
-            Enter(c.T2203, 6, 1m);
-            TSingleGroup child = c.T1DependantTable.GetBlank();
-            Enter(child, 1, new TDateTime(new DateTime(2010, 5, 1)));
-            Enter(child, 0, (byte)1);
+            // A Quebec resident's T1FTC copy (Quebec's own credit is on the TP1): no provincial credit (84), line 83 is
+            // line 80 (100), line 93 line 90 (300), line 94 55% of line 79 (1,000) plus line 64 (200) less 93: 450.
+            var file = NewReturn(6, 30000m, out T12012Client c);
+            c.T1FTC.AddCombination(FieldFlags.None);
+            TSingleGroup ftc = c.T1FTC[0];
+            Enter(ftc, 80, 100m);
+            Enter(ftc, 90, 300m);
+            Enter(ftc, 49, 1000m);                                                         // 79 takes it (69)
+            Enter(ftc, 64, 200m);
             file.Calculate();
-            Assert.Equal(new[] { 12m, 12m, 12m }, new[] { c.NSCredits[91], c.NS428NRTC[48], c.T2203[100] });
+            Assert.Equal(new[] { 100m, 0m, 300m, 450m }, new[] { ftc[83], ftc[84], ftc[93], ftc[94] });
         }
 
         [Fact]

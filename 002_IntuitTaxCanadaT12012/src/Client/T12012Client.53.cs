@@ -231,8 +231,6 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 #endregion
                 #region Step 4.2
-                // T2203 100: the PE or NS young children, as T2203 101 takes NU's at Step 4.12.
-                TransferNumberofYoungChildren(T1Client);
                 if (Rone == T1Province.PE || T1Client.T2203Income[8].R[2] > 0)
                 {
                     MultipleJurisdictionsTransferNRTC(T1Client, T1Client.PE428NRTC, T1Client.T2203PENRTC, T1Client.PECredits,

@@ -106,6 +106,12 @@ namespace Intuit.Tax.Canada.T12012.Client
                 case T1Province.NU:
                     CalcProvincialTax_Run(C, S, x => CalcNUTax1(x, MJ), CalcNUNRTC, (x, y) => CalcNUTax2(x, MJ, TaxConstants.NUAmounts));
                     break;
+                case T1Province.QC:
+                    // Quebec's lines of the foreign tax credit form (the other provinces' ProvincialFTC sets them).
+                    foreach (T12012Client c in People(C, S))
+                        if (c.T1.B[6] == (int)T1Province.QC)
+                            CalcT1FTCQuebec(c);
+                    goto default;
                 default:
                     // Quebec tax is worked on the TP1; a non-resident or unknown province has no 428.
                     if (!MJ)
@@ -156,9 +162,6 @@ namespace Intuit.Tax.Canada.T12012.Client
                     case T1Province.MB:
                         CalcMB479Worksheet(T1Client.MB479WorksheetTable, T1Client.MB479Worksheet, TaxConstants.MBMaxCaregiverTaxCredit);
                         CalcT4164Credits(T1Client, mj);
-                        break;
-                    case T1Province.ON:
-                        TransferT5013toT1221(T1Client, T1Client.T1221Table, 72, 71, T1Client.Bankrupt.B[1] == 1);
                         break;
                     case T1Province.NS:
                         CalcNSCredits(T1Client, mj, ref line479);
@@ -447,15 +450,12 @@ namespace Intuit.Tax.Canada.T12012.Client
         public static void CalcAmountForYoungChildren(T12012Client T1Client, T12012Client T1Spouse, TSingleGroup ProvNRTC, TSingleGroup SpouseProvNRTC, int ClientChildren,
             int SpouseChildren, decimal AmountPerChild, bool ClientBankrupt, bool SpouseBankrupt)
         {
-            // The number of children (48) is what T2203 and the e-file read.
-            ProvNRTC[48] = ClientChildren;
             decimal clientAmount = ClientBankrupt ? 0 : MathUtil.CDollar(ClientChildren * AmountPerChild * T1Client.T1Calc[4] / TaxConstants.DaysInYear);
             if (T1Spouse == null || SpouseProvNRTC == null)
             {
                 ProvNRTC[49] = clientAmount;
                 return;
             }
-            SpouseProvNRTC[48] = SpouseChildren;
             decimal spouseAmount = SpouseBankrupt ? 0 : MathUtil.CDollar(SpouseChildren * AmountPerChild * T1Spouse.T1Calc[4] / TaxConstants.DaysInYear);
             bool clientClaims = T1Client.T1[120] < T1Spouse.T1[120] || (T1Client.T1[120] == T1Spouse.T1[120] && T1Client.ClientNumber == 0);
             ProvNRTC[49] = clientClaims || spouseAmount == 0 ? clientAmount : 0;
