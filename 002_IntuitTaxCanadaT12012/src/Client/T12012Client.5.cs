@@ -199,6 +199,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                         CalcOtherIncome(mClient);
                     }
                     PreCalcTP784(mClient);
+                    if (lOwnBusinessClient)
+                        PreCalcTP96555(mClient); // RL-7 figures that CalcScheduleD reads
                     CalcTP1OtherIncome(mClient, null);
                     CalcTP1InvestmentIncome(mClient, null);
                     if (!(mClient.SplitPensionIncome.B[1] >= 2))
@@ -442,6 +444,10 @@ namespace Intuit.Tax.Canada.T12012.Client
                     }
                     PreCalcTP784(mClient);
                     PreCalcTP784(mSpouseClient);
+                    if (lOwnBusinessClient)
+                        PreCalcTP96555(mClient); // RL-7 figures that CalcScheduleD reads
+                    if (lOwnBusinessSpouse)
+                        PreCalcTP96555(mSpouseClient);
                     if (lOwnBusinessClient && lOwnBusinessSpouse)
                     {
                         CalcTP1OtherIncome(mClient, mSpouseClient);

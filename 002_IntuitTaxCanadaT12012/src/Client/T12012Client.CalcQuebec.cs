@@ -87,15 +87,44 @@ namespace Intuit.Tax.Canada.T12012.Client
     }
 
     /// <summary>
-    /// Totals the RL slips into their summaries (RL-1 box by box over the slips CalcT4 linked to
-    /// the T4s; shared RL-3/RL-15/RL-16/RL-18 slips at the filer's share) and carries the RL-1
-    /// employment income to line 101.
+    /// Links the RL-15 and RL-1 slips to the Quebec statements that take their income, totals the
+    /// RL slips into their summaries (RL-1 box by box over the slips CalcT4 linked to the T4s;
+    /// shared RL-3/RL-15/RL-16/RL-18 slips at the filer's share) and carries the RL-1 employment
+    /// income to line 101.
     /// </summary>
     public static void CalcTP1Slips(T12012Client T1Client, T12012Client T1Spouse, bool Coupled)
     {
       if (T1Client == null || T1Client.TP1Calc.B[2] == 0)
         return;
       CalcRL8Table(T1Client);
+      // RL-15 slips asking for a statement (B[3] 1) are linked by their code (B[1]: 1, 4 and 5
+      // business, 2 farming, 3 fishing) to the Quebec statement of the federal one their T5013
+      // is linked to, and unlinked from the other statements.
+      TMultiSingle[] federal = { T1Client.T2125, T1Client.T2042, T1Client.T2121 };
+      TMultiSingle[] statements = { T1Client.TP_80, T1Client.TP1Farming, T1Client.TP1Fishing };
+      TMultiSingle[] spouseStatements = T1Spouse == null ? new TMultiSingle[3] : new TMultiSingle[] { T1Spouse.TP_80, T1Spouse.TP1Farming, T1Spouse.TP1Fishing };
+      for (int i = 0; i < T1Client.RL15Table.GroupCount; i++)
+      {
+        TSingleGroup slip = T1Client.RL15Table[i];
+        TSingleGroup t5013 = slip.FindLinkSingle(T1Client.T5013Table);
+        int kind = slip.B[3] != 1 ? -1 : IsByteInArray(slip.B[1], new byte[] { 1, 4, 5 }) ? 0 : slip.B[1] == 2 ? 1 : slip.B[1] == 3 ? 2 : -1;
+        for (int k = 0; k < statements.Length; k++)
+        {
+          if (k == kind)
+            CalcTP1Slips_LinkBusiness(slip, statements[k], spouseStatements[k], t5013?.FindLinkSingle(federal[k]), new[] { "TP_80", "TP1Farming", "TP1Fishing" }[k]);
+          else
+          {
+            CalcTP1Slips_FindAndRemoveBusinessLink(slip, statements[k]);
+            if (spouseStatements[k] != null)
+              CalcTP1Slips_FindAndRemoveBusinessLink(slip, spouseStatements[k]);
+          }
+        }
+      }
+      // RL-1 self-employment boxes to the TP-80 statements that sum them (box 23 business, 18
+      // commissions, 19 professional, by TP_80.B[0] 1, 2, 3).
+      CalcTP1Slips_LinkToTP80(T1Client, 23, 3, TRL1StatementType.rlstBusiness, TRL1BusinessType.rlbtBusiness, TRL1QCStatementType.rlqstBusiness);
+      CalcTP1Slips_LinkToTP80(T1Client, 18, 1, TRL1StatementType.rlstBusiness, TRL1BusinessType.rlbtCommission, TRL1QCStatementType.rlqstCommission);
+      CalcTP1Slips_LinkToTP80(T1Client, 19, 3, TRL1StatementType.rlstProfessional, TRL1BusinessType.rlbtBusiness, TRL1QCStatementType.rlqstProfessional);
       for (int i = 0; i < T1Client.RL1Summary.RealCount; i++)
         T1Client.RL1Summary[i] = SumRL1Box(T1Client, i);
       for (int i = 0; i < T1Client.RL3Summary.RealCount; i++)
@@ -180,7 +209,8 @@ namespace Intuit.Tax.Canada.T12012.Client
     /// <summary>
     /// Schedule K, prescription drug insurance plan premium: family income less the deduction
     /// for the household, the premium of the column that income falls in, limited to the yearly
-    /// maximum for the months subject to the premium. A ticked exemption box gives no premium.
+    /// maximum for the months subject to the premium. A ticked exemption box gives no premium
+    /// (TP1KApplies).
     /// </summary>
     public static void CalcScheduleK(T12012Client T1Client, T12012Client T1Spouse)
     {
@@ -188,9 +218,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         return;
       TSingleGroup k = T1Client.TP1ScheduleK;
       bool couple = T1Client.TP1.B[4] == 2;
-      bool exempt = false;
-      for (int i = 0; i <= TP1KArray.GetUpperBound(0); i++)
-        exempt = exempt || k.B[TP1KArray[i, 0]] == 1;
+      bool exempt = !TP1KApplies(T1Client);
       int children = CalcTP1SchedulePPartB(T1Client, T1Spouse);
       k[3] = T1Client.TP1[68];
       k[4] = couple ? T1Client.T1Info[8] : 0M;
