@@ -202,7 +202,8 @@ namespace Host
                 errors.Length == 0 ? "none" : string.Join(", ", errors), record.GetType().GetProperty("NumberOfSFDs")?.GetValue(record));
             Console.WriteLine(System.Xml.Linq.XDocument.Parse(xml));
             Console.WriteLine("TP1 XML:");
-            Console.WriteLine(client.GetEFileBuilder(true).BuildXML(client));
+            // The TP1 file content as the host asks the client for it; the stand-in has no profile numbers.
+            Console.WriteLine(System.Xml.Linq.XDocument.Parse(((ProFileTL.Client.IGPClient2)client).BuildTp1Xml(null, null, null, null, null)));
         }
     }
 }

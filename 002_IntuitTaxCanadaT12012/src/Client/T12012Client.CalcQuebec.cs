@@ -122,9 +122,9 @@ namespace Intuit.Tax.Canada.T12012.Client
       }
       // RL-1 self-employment boxes to the TP-80 statements that sum them (box 23 business, 18
       // commissions, 19 professional, by TP_80.B[0] 1, 2, 3).
-      CalcTP1Slips_LinkToTP80(T1Client, 23, 3, TRL1StatementType.rlstBusiness, TRL1BusinessType.rlbtBusiness, TRL1QCStatementType.rlqstBusiness);
-      CalcTP1Slips_LinkToTP80(T1Client, 18, 1, TRL1StatementType.rlstBusiness, TRL1BusinessType.rlbtCommission, TRL1QCStatementType.rlqstCommission);
-      CalcTP1Slips_LinkToTP80(T1Client, 19, 3, TRL1StatementType.rlstProfessional, TRL1BusinessType.rlbtBusiness, TRL1QCStatementType.rlqstProfessional);
+      CalcTP1Slips_LinkToTP80(T1Client, 23, 1, TRL1StatementType.rlstBusiness, TRL1BusinessType.rlbtBusiness, TRL1QCStatementType.rlqstBusiness);
+      CalcTP1Slips_LinkToTP80(T1Client, 18, 3, TRL1StatementType.rlstBusiness, TRL1BusinessType.rlbtCommission, TRL1QCStatementType.rlqstCommission);
+      CalcTP1Slips_LinkToTP80(T1Client, 19, 1, TRL1StatementType.rlstProfessional, TRL1BusinessType.rlbtBusiness, TRL1QCStatementType.rlqstProfessional);
       for (int i = 0; i < T1Client.RL1Summary.RealCount; i++)
         T1Client.RL1Summary[i] = SumRL1Box(T1Client, i);
       for (int i = 0; i < T1Client.RL3Summary.RealCount; i++)
@@ -209,8 +209,8 @@ namespace Intuit.Tax.Canada.T12012.Client
     /// <summary>
     /// Schedule K, prescription drug insurance plan premium: family income less the deduction
     /// for the household, the premium of the column that income falls in, limited to the yearly
-    /// maximum for the months subject to the premium. A ticked exemption box gives no premium
-    /// (TP1KApplies).
+    /// maximum for the months subject to the premium. The premium is payable when Schedule K
+    /// applies (TP1KApplies).
     /// </summary>
     public static void CalcScheduleK(T12012Client T1Client, T12012Client T1Spouse)
     {
@@ -218,7 +218,6 @@ namespace Intuit.Tax.Canada.T12012.Client
         return;
       TSingleGroup k = T1Client.TP1ScheduleK;
       bool couple = T1Client.TP1.B[4] == 2;
-      bool exempt = !TP1KApplies(T1Client);
       int children = CalcTP1SchedulePPartB(T1Client, T1Spouse);
       k[3] = T1Client.TP1[68];
       k[4] = couple ? T1Client.T1Info[8] : 0M;
@@ -232,18 +231,18 @@ namespace Intuit.Tax.Canada.T12012.Client
       k[67] = k[7] > TaxConstants.TP1KIncomeThreshold ? (couple ? TaxConstants.TP1KColBPremiumAmountWSpouse : TaxConstants.TP1KColBPremiumAmountWOutSpouse) + MathUtil.CDollar((k[7] - TaxConstants.TP1KIncomeThreshold) * (couple ? TaxConstants.TP1KColBPremiumRateWSpouse : TaxConstants.TP1KColBPremiumRateWOutSpouse) / 100) : 0M;
       k[103] = 12M - MathUtil.CFindMinMax(k[104], 0M, 12M);
       k[98] = MathUtil.CFindMin(k[7] > TaxConstants.TP1KIncomeThreshold ? k[67] : k[66], MathUtil.CDollar(TaxConstants.TP1KPremiumLimit2 * k[103] / 12));
-      k[102] = exempt ? 0M : k[98];
+      k[102] = TP1KApplies(T1Client) ? k[98] : 0M;
     }
 
     /// <summary>
-    /// Schedule P part B: the number of dependent children (under 18 at the end of the year) of
-    /// the filer, or of the spouse when the children are entered on the spouse's return.
+    /// Schedule P part B: the number of dependent children (CountQCDependantsClaimedOnTP1AOrChildAssistance)
+    /// of the filer, or of the spouse when the children are entered on the spouse's return.
     /// </summary>
     public static int CalcTP1SchedulePPartB(T12012Client T1Client, T12012Client T1Spouse)
     {
-      int count = CalcTP1Children(T1Client).Count;
+      int count = CountQCDependantsClaimedOnTP1AOrChildAssistance(T1Client.T1DependantTable);
       if (count == 0 && T1Spouse != null)
-        count = CalcTP1Children(T1Spouse).Count;
+        count = CountQCDependantsClaimedOnTP1AOrChildAssistance(T1Spouse.T1DependantTable);
       return count;
     }
 
@@ -402,7 +401,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         CalcTP1Audit_ClassTenOneTerminalLoss(T1Client, cca);
         CalcTP1Audit_CCANoRate(T1Client, cca);
       }
-      CalcTP1Audit_ValidateRL15Links(T1Client, T1Client.TP80P, 0);
+      CalcTP1Audit_ValidateRL15Links(T1Client, T1Client.TP_80, 0);
       CalcTP1Audit_ValidateRL15Links(T1Client, T1Client.TP1Farming, 1);
       CalcTP1Audit_ValidateRL15Links(T1Client, T1Client.TP1Fishing, 2);
       if (T1Client.T1Info.B[11] != 6)
