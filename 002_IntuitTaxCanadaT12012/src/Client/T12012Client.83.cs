@@ -126,15 +126,16 @@ namespace Intuit.Tax.Canada.T12012.Client
                     if (T80CopyNo >= T1Client.T2125.CopyCount)
                     {
                         // A new copy is created only when no copy qualifies. It gets two owner
-                        // rows and a first-owner R[0] of 1.
+                        // rows, a first-owner R[0] of 1 and the requested types (B[2], B[4]), so
+                        // the search finds it again.
                         T80CopyNo = T1Client.T2125.AddCombination(FieldFlags.CopiedB);
                         T1Client.T2125Owners[T80CopyNo].GroupCount = 2;
                         T1Client.Debugging = false;
                         T1Client.T2125Owners[T80CopyNo][0].R[0] = 1;
                         T1Client.Debugging = true;
                         //make sure the boolean lines all have the right value
-                        StructUtil.InitializeBooleans(1, StructUtil.ValueRef(T1Client.T2125[T80CopyNo], 2));
-                        StructUtil.InitializeBooleans(0, StructUtil.ValueRef(T1Client.T2125[T80CopyNo], 4));
+                        StructUtil.InitializeBooleans((int)BusinessType, StructUtil.ValueRef(T1Client.T2125[T80CopyNo], 2));
+                        StructUtil.InitializeBooleans((int)StatementType, StructUtil.ValueRef(T1Client.T2125[T80CopyNo], 4));
                         ShareBusiness_T2125(T1Client, (T12012Client)T1Client.Spouse, T80CopyNo, 7);
                     }
                     T.AddLink(T1Client.TP_80[T80CopyNo]);

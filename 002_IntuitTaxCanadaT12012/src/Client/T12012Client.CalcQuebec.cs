@@ -389,7 +389,8 @@ namespace Intuit.Tax.Canada.T12012.Client
 
     /// <summary>
     /// The TP1 audits: class 10.1 terminal losses and unknown classes in the capital cost class
-    /// tables the TP1 statements use, RL-15 links of the business statements, and credits
+    /// tables the TP1 statements use, RL-15 links of the business statements, the direct deposit
+    /// request's bank details (institution, branch, account: all or none), and credits
     /// transferred to a filer not resident in Quebec at the end of the year.
     /// </summary>
     public static void CalcTP1Audit(T12012Client T1Client, T12012Client T1Spouse)
@@ -404,6 +405,7 @@ namespace Intuit.Tax.Canada.T12012.Client
       CalcTP1Audit_ValidateRL15Links(T1Client, T1Client.TP_80, 0);
       CalcTP1Audit_ValidateRL15Links(T1Client, T1Client.TP1Farming, 1);
       CalcTP1Audit_ValidateRL15Links(T1Client, T1Client.TP1Fishing, 2);
+      AuditLMU3DBankInfo(T1Client, 8, 9, 10);
       if (T1Client.T1Info.B[11] != 6)
         CalcTP1Audit_DoTP1SATransferTable(T1Client);
     }
