@@ -631,7 +631,10 @@ namespace Intuit.Tax.Canada.T12012.Client
 
         /// <summary>
         /// The return's audits: draft forms, automobiles, the kilometres and class 29 of the
-        /// businesses' CCA, partners, T5013 links, T1317 and the medical dependants.
+        /// businesses' CCA, partners, T5013 links, T1317, the medical dependants, the EI
+        /// overpayment, the provincial adoption credit, T929, the Ontario health premium,
+        /// Schedules 5, 7 and 8, RC310, the business statements' CCA claimed with no tax to pay
+        /// and the province of residence's Schedules 2A and 11.
         /// </summary>
         public static void AuditT1(T12012Client T1Client, T12012Client T1Spouse)
         {
@@ -652,6 +655,40 @@ namespace Intuit.Tax.Canada.T12012.Client
             AuditMedicalDependant(T1Client, T1Client.T1MedicalTableDependants, T1Client.T1MedicalExpenses[20], T1Client.T1MedicalExpenses[21], false);
             foreach (TExpandingGroup other in new[] { T1Client.T1MedicalTableOtherDependant1st, T1Client.T1MedicalTableOtherDependant2nd, T1Client.T1MedicalTableOtherDependant3rd })
                 AuditMedicalDependant(T1Client, other, T1Client.T1MedicalExpenses[20], T1Client.T1MedicalExpenses[21], true);
+            DoCanClaimEIOverpayment(T1Client);
+            DoProvincialCredits(T1Client);
+            DoT929(T1Client);
+            DoON428(T1Client);
+            DoSchedule5Audit(T1Client);
+            DoSchedule7Audit(T1Client);
+            DoSchedule8Audit(T1Client);
+            DoRC310(T1Client);
+            // Each statement's CCA claimed (line 9936), the field its CCA step is given as CCAIndex.
+            DoBusinessStatementCcaAudits(T1Client, T1Client.T2125, 43);
+            DoBusinessStatementCcaAudits(T1Client, T1Client.T2121, 18);
+            DoBusinessStatementCcaAudits(T1Client, T1Client.T2042, 108);
+            DoBusinessStatementCcaAudits(T1Client, T1Client.T1164, 82);
+            // The province of residence's Schedule 2A and Schedule 11, with its lowest bracket's top
+            // (Alberta's single rate has no higher bracket) and the taxable income (line 260).
+            foreach (var (province, s2A, s11, lowTaxBracket) in new[] {
+                (T1Province.BC, T1Client.BCS2A, T1Client.BCS11, (decimal)TaxConstants.BCTaxIncomeThreshold[1]),
+                (T1Province.AB, T1Client.ABS2A, T1Client.ABS11, decimal.MaxValue),
+                (T1Province.SK, T1Client.SKS2A, T1Client.SKS11, (decimal)TaxConstants.SKTaxIncomeThreshold[1]),
+                (T1Province.MB, T1Client.MBS2A, T1Client.MBS11, (decimal)TaxConstants.MBTaxIncomeThreshold[1]),
+                (T1Province.ON, T1Client.ONS2A, T1Client.ONS11, (decimal)TaxConstants.ONTaxIncomeThreshold[1]),
+                (T1Province.NB, T1Client.NBS2A, T1Client.NBS11, (decimal)TaxConstants.NBTaxIncomeThreshold[1]),
+                (T1Province.NS, T1Client.NSS2A, T1Client.NSS11, (decimal)TaxConstants.NSTaxIncomeThreshold[1]),
+                (T1Province.PE, T1Client.PES2A, T1Client.PES11, (decimal)TaxConstants.PETaxIncomeThreshold[1]),
+                (T1Province.NL, T1Client.NFS2A, T1Client.NFS11, (decimal)TaxConstants.NFTaxIncomeThreshold[1]),
+                (T1Province.YT, T1Client.YTS2A, T1Client.YTS11, (decimal)TaxConstants.YTTaxIncomeThreshold[1]),
+                (T1Province.NT, T1Client.NTS2A, T1Client.NTS11, (decimal)TaxConstants.NTTaxIncomeThreshold[1]),
+                (T1Province.NU, T1Client.NUS2A, T1Client.NUS11, (decimal)TaxConstants.NUTaxIncomeThreshold[1]) })
+            {
+                if (T1Client.T1.B[6] != (byte)province)
+                    continue;
+                AuditT1_S2AProvincialTuition(T1Client, s2A);
+                AuditT1_S11CalcTaxableIncome(T1Client, s11, lowTaxBracket, T1Client.T1[133]);
+            }
         }
 
         #endregion
