@@ -135,8 +135,8 @@ namespace Tests.T12012
         public void EIOverpaymentOnAReturnFiledThreeYearsLateIsAudited()
         {
             // 1,000 of EI premiums deducted on 10,000 of earnings, which owe 183 (1.83 percent): 817 overpaid, on line
-            // 450 (T1 320). The return is signed (T1Info 7) in time, or after the end of 2015, when the overpayment can
-            // no longer be refunded.
+            // 450 (T1 320; entered as the T2204 step works it out from the T4). The return is signed (T1Info 7) in
+            // time, or after the end of 2015, when the overpayment can no longer be refunded.
             Func<decimal, T12012Client> signed = date =>
             {
                 var f = NewReturn(5, 10000m, 0m);
@@ -150,7 +150,7 @@ namespace Tests.T12012
             var onTime = signed(Date(2013, 4, 30));
             Assert.False(Raised(onTime, T12012Main.adNonRefundableEIOverpayment));
             var late = signed(Date(2016, 1, 15));
-            Assert.True(late.T1[320] > 0);
+            Assert.Equal(817m, late.T1[320]);
             Assert.True(Raised(late, T12012Main.adNonRefundableEIOverpayment, late.T1, 320));
         }
     }
