@@ -118,19 +118,23 @@ namespace Intuit.Tax.Canada.T12012.Client
         }
 
         /// <summary>
-        /// Summarizes the T5 slips.
+        /// Summarizes the T5 slips, each box taken at the client's share (field 0) and exchange
+        /// rate (field 2); the share and rate columns are not summed.
         /// </summary>
         public static void CalcSlipIncome_T5Slips(T12012Client T1Client, T12012Client T1Spouse, ref TCounter AClientCount, ref TCounter ASpouseCount, string aPtcOfName)
         {
-            SumSlipTable(T1Client.T5Table, T1Client.T5Summary);
+            for (int field = 0; field < T1Client.T5Summary.R.Length; field++)
+                T1Client.T5Summary[field] = field <= 2 ? 0 : SumT5Box(T1Client, field);
         }
 
         /// <summary>
-        /// Summarizes the T5008 slips.
+        /// Summarizes the T5008 slips, each box taken at the client's share (field 8) and exchange
+        /// rate (field 2); the share and rate columns (1, 2, 8) are not summed.
         /// </summary>
         public static void CalcSlipIncome_T5008Slips(T12012Client T1Client, T12012Client T1Spouse, ref TCounter AClientCount, ref TCounter ASpouseCount, string aPtcOfName)
         {
-            SumSlipTable(T1Client.T5008Table, T1Client.T5008Summary);
+            for (int field = 0; field < T1Client.T5008Summary.R.Length; field++)
+                T1Client.T5008Summary[field] = field == 1 || field == 2 || field == 8 ? 0 : SumT5008Box(T1Client, field);
         }
 
         /// <summary>
