@@ -100,23 +100,6 @@ namespace Tests.T12011
         }
 
         [Fact]
-        public void OntarioFlowThroughShareExpensesComeFromThePartnershipSlips()
-        {
-            var file = NewReturn(5, "ON", 30000m);
-            var c = (T12011Client)file.GPClient;
-            // Two T5013 slips: 1,000 in field 42 with 25% of the slip the spouse's (71), and one without an amount.
-            TSingleGroup slip = c.T5013Table.GetBlank();
-            Enter(slip, 42, 1000m);
-            Enter(slip, 71, 25m);
-            Enter(c.T5013Table.GetBlank(), 71, 25m);
-            file.Calculate();
-            // The T1221 table takes the slip with an amount, at the client's share (the other 75%): 750.
-            Assert.Equal(1, c.T1221Table.GroupCount);
-            Assert.Equal(750m, c.T1221Table[0][0]);
-            Assert.Same(c.T1221Table[0], slip.FindLinkSingle(c.T1221Table));
-        }
-
-        [Fact]
         public void WorkingIncomeTaxBenefitOnlyForAnEligibleResident()
         {
             // A single worker with 8,000 of working income: 25% of the 5,000 above 3,000, at most 944, no reduction

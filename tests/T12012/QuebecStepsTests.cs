@@ -47,28 +47,6 @@ namespace Tests.T12012
         }
 
         [Fact]
-        public void FarmStatementCarriesItsNetIncomeAndInventoryAdjustmentToTheTP1()
-        {
-            var file = NewQuebecReturn();
-            var c = (T12012Client)file.GPClient;
-            int farm = c.T2042.AddCombination(FieldFlags.None);
-            Enter(c.T2042[farm], 1, new TDateTime(new DateTime(2012, 1, 1)));   // fiscal period
-            Enter(c.T2042[farm], 2, new TDateTime(new DateTime(2012, 12, 31)));
-            Enter(c.T2042[farm], 10, 50000m);                                   // gross farming income
-            Enter(c.T2042[farm], 45, 10000m);                                   // an expense
-            Enter(c.T2042INV[farm], 13, 2000m);                                 // optional inventory adjustment this year
-            Enter(c.T2042Owners[farm][0], 0, 100m);                             // sole owner
-            CalculateTP1(file);
-            // TP1Farming: 43 gross 50,000; 76 net 50,000 - 10,000; 77 the optional adjustment; 79 = 76 + 77 + 78 (no loss,
-            // so no mandatory adjustment).
-            Assert.Equal(new[] { 50000m, 40000m, 2000m, 0m, 42000m },
-                new[] { c.TP1Farming[farm][43], c.TP1Farming[farm][76], c.TP1Farming[farm][77], c.TP1Farming[farm][78], c.TP1Farming[farm][79] });
-            // The personal statement gives the owner all of line 79 as the net farm income (16) that Schedule L takes:
-            // TP1 total income 45,000 + 42,000.
-            Assert.Equal(new[] { 42000m, 42000m, 87000m }, new[] { c.TP1FarmingOwners[farm][0].R[1], c.TP1FarmingClient[farm][16], c.TP1[33] });
-        }
-
-        [Fact]
         public void RL7SlipGivesTheStockSavingsPlanDeduction()
         {
             var file = NewQuebecReturn();

@@ -619,7 +619,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             s6[8] = MathUtil.CFindMin(s6[6], family ? witb.Base2EligibleDepOrSpouse : witb.Base2Single);
             s6[9] = T1Client.T1[120] + (T1Spouse != null ? T1Spouse.T1[120] : 0);
             s6[12] = MathUtil.CDollar(MathUtil.CFindPos(s6[9] - (family ? witb.Base3EligibleDepOrSpouse : witb.Base3Single)) * (family ? witb.Rate2EligibleDepOrSpouse : witb.Rate2Single) / 100M);
-            bool eligible = IsWITBEligible(T1Client) && (First || T1Spouse == null);
+            bool eligible = IsWITBEligible(T1Client) && IsResidentInCdnProvince(T1Client) && (First || T1Spouse == null);
             s6[18] = eligible ? MathUtil.CFindPos(s6[8] - s6[12]) : 0;
             T1Client.T1[336] = s6[18];
         }

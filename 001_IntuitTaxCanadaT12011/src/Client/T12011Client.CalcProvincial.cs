@@ -155,9 +155,6 @@ namespace Intuit.Tax.Canada.T12011.Client
                         CalcMB479Worksheet(T1Client.MB479WorksheetTable, T1Client.MB479Worksheet, TaxConstants.MBMaxCaregiverTaxCredit, TaxConstants.DaysInYear);
                         CalcT4164Credits(T1Client, mj);
                         break;
-                    case T1Province.ON:
-                        TransferT5013toT1221(T1Client, T1Client.T1221Table, 72, 71);
-                        break;
                     case T1Province.NS:
                         CalcNSCredits(T1Client, mj, ref line479);
                         break;

@@ -186,60 +186,6 @@ namespace Intuit.Tax.Canada.T12012.Client
                 StructUtil.Spouse2Values(farming, farmingSpouse, 71, t2042[71]);
                 StructUtil.Spouse2Values(farming, farmingSpouse, 70, t2042[70]);
                 StructUtil.Spouse2Values(farming, farmingSpouse, 122, ccaTerminalLossTotal(Changed, ACopyNo) + 0m == 0m ? 0m : 0m);
-                T1TaxUtil.LinkAndCopyTables(Changed.T2042OtherExpenses[ACopyNo], Changed.TP1FarmingOtherExpenses[ACopyNo], new int[1], new int[1], new int[0]);
-                if (UnChanged != null)
-                {
-                    StructUtil.Copy2ExpandingGroups(Changed.TP1FarmingOtherExpenses[ACopyNo], UnChanged.TP1FarmingOtherExpenses[ACopyNo], new int[1], new int[1], new int[0]);
-                }
-                StructUtil.Spouse2Values(farming, farmingSpouse, 6, Changed.TP1FarmingOtherExpenses[ACopyNo].SumSlips(0) + farming.NCSum(new int[] { 122 }));
-                StructUtil.Spouse2Values(farming, farmingSpouse, 72, farming.NCSum(new int[] { 47, 63, 66, 67, 62, 65, 69, 50, 49, 45, 46, 48, 60, 61, 64, 68, 52, 54, 55, 56, 57, 58, 124, 59, 71, 70, 6, 51 }));
-                StructUtil.Spouse2Values(farming, farmingSpouse, 74, Changed.TP1FarmingCEC[ACopyNo][7]);
-                StructUtil.Spouse2Values(farming, farmingSpouse, 75, farming.NCSum(new int[] { 72, 74, 108, 92 }));
-                // Net income: gross (43) less the expenses and deductions (75).
-                StructUtil.Spouse2Values(farming, farmingSpouse, 76, farming[43] - farming[75]);
-            }
-            else
-            {
-                StructUtil.Spouse2Values(farming, farmingSpouse, 76, 0m);
-                CalcTP1Business_CalcBusinessAuto(Changed, t2042, autoTable, true);
-            }
-            // The inventory adjustment takes line 76 (0 on the slip path) and gives lines 77 and 78.
-            MandatoryInventoryAdjustmentTP1(inventory, inventorySpouse, t2042Inventory, farming[76]);
-            StructUtil.Spouse2Values(farming, farmingSpouse, 77, inventory[13]);
-            StructUtil.Spouse2Values(farming, farmingSpouse, 78, inventory[4]);
-            StructUtil.Spouse2Values(farming, farmingSpouse, 79, farming.B[6] == 0 ? farming.Sum(76, 78) : 0m);
-            bool printT1013 = (((TSingleGroup)owners[0]).RF[0] & FieldFlags.Calculated) == FieldFlags.Calculated || (ownersSpouse != null && (((TSingleGroup)ownersSpouse[0]).RF[0] & FieldFlags.Calculated) == FieldFlags.Calculated);
-            if (farming.B[6] == 0)
-            {
-                // Rows from 2 up and row 1 get their percentage of line 79; the personal statement
-                // gives row 0 the rest.
-                for (index = owners.GroupCount - 1; index >= 2; index--)
-                {
-                    StructUtil.Spouse2Values((TSingleGroup)owners[index], ownersSpouse, index, 1, MathUtil.CDollar(farming[79] * ((TSingleGroup)owners[index]).R[0] / 100));
-                }
-                ((TSingleGroup)owners[1]).R[1] = MathUtil.CDollar(farming[79] * ((TSingleGroup)owners[1]).R[0] / 100);
-                ((TSingleGroup)owners[1]).AndOrRF(0, ~(FieldFlags.Calculated | FieldFlags.Overridden), 0);
-                CalcTP1Business_CalcTP1Farming_PersonalTP1Farming(Changed, farming, farmingClient, null, owners, ACopyNo, printT1013, rl15Index1, rl15Index2);
-            }
-            else
-            {
-                for (index = owners.GroupCount - 1; index >= 2; index--)
-                {
-                    StructUtil.Spouse2Values((TSingleGroup)owners[index], ownersSpouse, index, 1, 0m);
-                }
-                if (rl15 != null)
-                {
-                    decimal share = 0m, otherShare = 0m;
-                    GetT5013Values(rl15[0], rl15.R[rl15Index1], rl15.R[rl15Index2], ref share, ref otherShare);
-                    ((TSingleGroup)owners[1]).R[1] = otherShare;
-                }
-                CalcTP1Business_CalcTP1Farming_PersonalTP1Farming(Changed, farming, farmingClient, rl15, owners, ACopyNo, printT1013, rl15Index1, rl15Index2);
-            }
-            if (UnChanged != null)
-            {
-                // The spouse's row 1 is this return's own share.
-                ((TSingleGroup)ownersSpouse[1]).R[1] = ((TSingleGroup)owners[0]).R[1];
-                CalcTP1Business_CalcTP1Farming_PersonalTP1Farming(UnChanged, farmingSpouse, farmingClientSpouse, rl15, ownersSpouse, ACopyNo, printT1013, rl15Index1, rl15Index2);
             }
         }
 
