@@ -82,6 +82,10 @@ namespace Intuit.Tax.Engine.Module
         public virtual void Calculate(IGPFile file)
         {
             IFamilyFileList family = GetFamilyFileList(file, 0);
+            // Each calculation raises the returns' audits anew.
+            if (file is Intuit.Tax.Engine.File.TGPFile gpFile)
+                foreach (Intuit.Tax.Engine.Client.TGPClient client in new[] { gpFile.GPClient, gpFile.GPSpouse })
+                    client?.Audits.Clear();
             file.PreCalculate();
             try
             {
