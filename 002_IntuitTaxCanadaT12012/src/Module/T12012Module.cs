@@ -165,7 +165,7 @@ public class T12012Module : T1Module
     }
 
     /// <summary>
-    /// Creates a new client file carrying forward the data of a previous-year (2011) TurboTax file, as 2011's module
+    /// Creates a new client file carrying forward the data of a previous-year (2011) return of the other vendor, as 2011's module
     /// does with 2010's; the new file keeps the module's licence checks.
     /// </summary>
     public ProFileTL.File.IGPFile UploadPreviousYearTurboTaxFile(string fileName)
