@@ -309,6 +309,9 @@ namespace Intuit.Tax.Canada.T12012.Client
         {
             // Union dues: T4 box 44.
             T1Client.T1[106] = MathUtil.CDollar(T1Client.T4Summary[10]);
+            // The T657 charts first: the business investment loss reads their inclusion rate and totals.
+            CalcT657Chart1(T1Client);
+            CalcT657Chart2(T1Client);
             CalcT1ABIL(T1Client);
         }
 
