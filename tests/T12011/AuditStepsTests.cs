@@ -1,13 +1,10 @@
-using System;
 using System.Linq;
 using Intuit.Tax.Canada.T12011.Client;
-using Intuit.Tax.Canada.T12011.Module;
-using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.ProfileSupport.Misc;
 using ProFileTL.Field;
 using ProFileTL.Group;
 using Xunit;
+using static Tests.T12011.Returns;
 
 namespace Tests.T12011
 {
@@ -16,24 +13,6 @@ namespace Tests.T12011
     // are on the return (TGPClient.Audits). Limits from 2011's constants.
     public class AuditStepsTests
     {
-        // A resident of the province (T1Info B11) with one T4 (box 14 in R1, tax deducted in R6).
-        static TGPFile NewReturn(byte province, decimal income, out T12011Client client)
-        {
-            var file = (TGPFile)new T12011Module().CreateGPFile(false, false);
-            client = (T12011Client)file.GPClient;
-            client.T1Info.S[1] = "046454286"; client.T1Info.SF[1] |= GlobalFieldFlagType.fAllUser;
-            client.T1Info.S[3] = "Anne"; client.T1Info.SF[3] |= GlobalFieldFlagType.fAllUser;
-            Enter(client.T1Info, 3, new TDateTime(new DateTime(1970, 5, 17)));
-            client.T1Info.B[11] = province; client.T1Info.BF[11] |= GlobalFieldFlagType.fAllUser;
-            TSingleGroup slip = client.T4Table.GetBlank();
-            slip.B[0] = province; slip.BF[0] |= GlobalFieldFlagType.fAllUser;
-            Enter(slip, 1, income);
-            Enter(slip, 6, income / 5);
-            return file;
-        }
-
-        static void Enter(TSingleGroup g, int i, decimal v) { g.R[i] = v; g.RF[i] |= GlobalFieldFlagType.fAllUser; }
-
         // The audits of that id raised on the return, as (group, field) pairs.
         static (ISingleGroup, int)[] Raised(T12011Client client, int auditID) =>
             client.Audits.Where(a => a.AuditID == auditID).Select(a => (a.Group, a.Index)).ToArray();
@@ -41,7 +20,8 @@ namespace Tests.T12011
         [Fact]
         public void Schedule7RepaymentsAboveTheirLimitsAndAttendantCareWithoutADisabilityAreAudited()
         {
-            var file = NewReturn(5, 52000m, out T12011Client client);
+            var file = NewReturn(5, 52000m, 10400m);
+            var client = (T12011Client)file.GPClient;
             // Schedule 7: the Home Buyers' Plan (16) above its 25,000 limit and the Lifelong Learning Plan (15) at its
             // 10,000 limit (Schedule7HBPLimit, Schedule7LLPLimit).
             Enter(client.Schedule7, 16, 25000.01m);
@@ -63,7 +43,8 @@ namespace Tests.T12011
             // (ONCredits 101) is left empty, then 100%.
             foreach (decimal ontarioClaim in new[] { 0m, 100m })
             {
-                var file = NewReturn(5, 52000m, out T12011Client client);
+                var file = NewReturn(5, 52000m, 10400m);
+                var client = (T12011Client)file.GPClient;
                 TSingleGroup child = client.T1OtherCreditsAdoptionExpenses.GetBlank();
                 child.S[0] = "Child"; child.SF[0] |= GlobalFieldFlagType.fAllUser;
                 Enter(client.T1OtherCredits, 70, 5000m);
@@ -82,7 +63,8 @@ namespace Tests.T12011
         public void TheProvinceOfResidencesSchedules2AAnd11AreAudited()
         {
             // Ontario, taxable income 52,000 (line 260), above Ontario's lowest bracket (37,774).
-            var file = NewReturn(5, 52000m, out T12011Client client);
+            var file = NewReturn(5, 52000m, 10400m);
+            var client = (T12011Client)file.GPClient;
             // Schedule 2A: amounts transferred from another person's infirmity (17 and 18), and 500 designated (15)
             // with no spouse to transfer from (25 stays 0). The same entries on British Columbia's are not looked at.
             foreach (TSingleGroup s2A in new[] { client.ONS2A, client.BCS2A })
@@ -101,7 +83,8 @@ namespace Tests.T12011
             Assert.Equal(new[] { ((ISingleGroup)client.ONS11, 5) }, Raised(client, T12011Main.adSchedule11TaxableIncome));
 
             // Taxable income 30,000, within the lowest bracket: unused tuition left is no sign of a wrong claim.
-            file = NewReturn(5, 30000m, out client);
+            file = NewReturn(5, 30000m, 6000m);
+            client = (T12011Client)file.GPClient;
             Enter(client.ONS11, 10, 100000m);
             file.Calculate();
             Assert.True(client.ONS11[13] > 0);

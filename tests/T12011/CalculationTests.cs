@@ -1,12 +1,8 @@
-using System;
 using Intuit.Tax.Canada.T12011.Client;
 using Intuit.Tax.Canada.T12011.File;
-using Intuit.Tax.Canada.T12011.Module;
-using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Group;
-using Intuit.Tax.ProfileSupport.Misc;
-using ProFileTL.Field;
 using Xunit;
+using static Tests.T12011.Returns;
 
 namespace Tests.T12011
 {
@@ -14,31 +10,10 @@ namespace Tests.T12011
     // file, the editor enters the fields (flagged as the user's), the module calculates. Figures from 2011's rates.
     public class CalculationTests
     {
-        static TGPFile NewReturn(byte province, params decimal[][] t4s)
-        {
-            var file = (TGPFile)new T12011Module().CreateGPFile(false, false);
-            var c = (T12011Client)file.GPClient;
-            c.T1Info.S[1] = "046454286"; c.T1Info.SF[1] |= GlobalFieldFlagType.fAllUser;
-            c.T1Info.S[3] = "Anne"; c.T1Info.SF[3] |= GlobalFieldFlagType.fAllUser;
-            Enter(c.T1Info, 3, new TDateTime(new DateTime(1970, 5, 17)));
-            c.T1Info.B[11] = province; c.T1Info.BF[11] |= GlobalFieldFlagType.fAllUser;
-            foreach (var t4 in t4s)
-            {
-                TSingleGroup slip = c.T4Table.GetBlank();
-                slip.B[0] = province; slip.BF[0] |= GlobalFieldFlagType.fAllUser;   // province of employment
-                // Box 14 employment income (1), CPP (2) or QPP (3), EI (4), tax deducted (6).
-                foreach (int i in new[] { 1, 2, 3, 4, 6 })
-                    if (t4[i] != 0) Enter(slip, i, t4[i]);
-            }
-            return file;
-        }
-
-        static void Enter(TSingleGroup g, int i, decimal v) { g.R[i] = v; g.RF[i] |= GlobalFieldFlagType.fAllUser; }
-
         [Fact]
         public void OntarioReturnGivesFederalAndProvincialTaxAndBalanceOwing()
         {
-            var file = NewReturn(5, new[] { 0, 52000m, 2217.60m, 0, 786.76m, 0, 9000m });
+            var file = NewReturn(5, 52000m, 9000m, cpp: 2217.60m, ei: 786.76m);
             file.Calculate();
             var t1 = ((T12011Client)file.GPClient).T1;
             Assert.Equal(new[] { 52000m, 52000m, 52000m }, new[] { t1[100], t1[120], t1[133] });   // 150, 236, 260
@@ -55,8 +30,9 @@ namespace Tests.T12011
         [Fact]
         public void QuebecReturnGivesTheAbatementRefundAndTheTP1()
         {
-            var file = NewReturn(6, new[] { 0, 45000m, 0, 2054.25m, 623.22m, 0, 5000m });
+            var file = NewReturn(6, 45000m, 5000m, ei: 623.22m);
             var c = (T12011Client)file.GPClient;
+            Enter(c.T4Table[0], 3, 2054.25m);   // QPP
             file.Calculate();
             Assert.Equal(0, c.TP1Calc.B[2]);   // no TP1 licence: the TP1 is skipped
             // From behind the licence check: Quebec mode, then T1Calculate's passes after setup, in its order.
@@ -78,9 +54,11 @@ namespace Tests.T12011
         public void ContributionsAboveTheYearsMaximumComeBackAsOverpayments()
         {
             // Two employers, 60,000 in all: each deducts on its own part, above the 2,217.60 CPP and 786.76 EI maximums.
-            var file = NewReturn(5, new[] { 0, 40000m, 1806.75m, 0, 712m, 0, 0 }, new[] { 0, 20000m, 816.75m, 0, 356m, 0, 0 });
-            file.Calculate();
+            var file = NewReturn(5, 40000m, cpp: 1806.75m, ei: 712m);
             var c = (T12011Client)file.GPClient;
+            TSingleGroup second = c.T4Table.GetBlank();
+            Enter(second, 0, (byte)5); Enter(second, 1, 20000m); Enter(second, 2, 816.75m); Enter(second, 4, 356m);
+            file.Calculate();
             Assert.Equal(new[] { 2217.60m, 786.76m }, new[] { c.Schedule1[101], c.Schedule1[103] });   // 308, 312
             Assert.Equal(new[] { 405.90m, 281.24m }, new[] { c.T1[319], c.T1[320] });                   // 448, 450
         }

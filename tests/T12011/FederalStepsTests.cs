@@ -1,41 +1,24 @@
 using System;
 using Intuit.Tax.Canada.T12011.Client;
-using Intuit.Tax.Canada.T12011.Module;
-using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Misc;
 using ProFileTL.Field;
 using Xunit;
+using static Tests.T12011.Returns;
 
 namespace Tests.T12011
 {
     // The federal steps joined into the 2011 calculation, through the module's own calculation as the host runs it:
     // the module makes the file, the editor enters the fields (flagged as the user's), the module calculates.
-    // Figures from 2011's federal amounts and rates.
+    // Figures from 2011's federal amounts and rates. Each return is an Ontario one with a T4 of 52,000 (unless said):
+    // CPP 2,217.60, EI 786.76, tax deducted 9,000.
     public class FederalStepsTests
     {
-        // An Ontario return with a T4 (box 14 in 1, CPP in 2, EI in 4, tax deducted in 6).
-        static TGPFile NewReturn(out T12011Client c, decimal salary = 52000m)
-        {
-            var file = (TGPFile)new T12011Module().CreateGPFile(false, false);
-            c = (T12011Client)file.GPClient;
-            c.T1Info.S[1] = "046454286"; c.T1Info.SF[1] |= GlobalFieldFlagType.fAllUser;
-            c.T1Info.S[3] = "Anne"; c.T1Info.SF[3] |= GlobalFieldFlagType.fAllUser;
-            Enter(c.T1Info, 3, new TDateTime(new DateTime(1970, 5, 17)));
-            Enter(c.T1Info, 11, (byte)5);
-            TSingleGroup slip = c.T4Table.GetBlank();
-            Enter(slip, 0, (byte)5);
-            Enter(slip, 1, salary); Enter(slip, 2, 2217.60m); Enter(slip, 4, 786.76m); Enter(slip, 6, 9000m);
-            return file;
-        }
-
-        static void Enter(TSingleGroup g, int i, decimal v) { g.R[i] = v; g.RF[i] |= GlobalFieldFlagType.fAllUser; }
-        static void Enter(TSingleGroup g, int i, byte v) { g.B[i] = v; g.BF[i] |= GlobalFieldFlagType.fAllUser; }
-
         [Fact]
         public void CaregiverAndInfirmDependantAmountsLessTheDependantsIncome()
         {
-            var file = NewReturn(out T12011Client c);
+            var file = NewReturn(5, 52000m, 9000m, cpp: 2217.60m, ei: 786.76m);
+            var c = (T12011Client)file.GPClient;
             // The father, 71, living with her (B 0), net income 16,000: the caregiver amount (315).
             TSingleGroup father = c.T1DependantTable.GetBlank();
             Enter(father, 1, new TDateTime(new DateTime(1940, 3, 1))); Enter(father, 2, 16000m);
@@ -55,7 +38,8 @@ namespace Tests.T12011
         [Fact]
         public void BusinessInvestmentLossIsWorkedFromItsTableAndHalfIsDeducted()
         {
-            var file = NewReturn(out T12011Client c);
+            var file = NewReturn(5, 52000m, 9000m, cpp: 2217.60m, ei: 786.76m);
+            var c = (T12011Client)file.GPClient;
             // One loss: 10,000 and 500 (4, 5) less 2,000 (3).
             TSingleGroup loss = c.T1ABILTable.GetBlank();
             Enter(loss, 4, 10000m); Enter(loss, 5, 500m); Enter(loss, 3, 2000m);
@@ -68,7 +52,8 @@ namespace Tests.T12011
         public void EIOnSelfEmploymentEarningsUpToTheRoomTheT4Leaves()
         {
             // 30,000 of salary (insurable earnings, T4 24) and a business netting 30,000 (T2125 line 8000).
-            var file = NewReturn(out T12011Client c, 30000m);
+            var file = NewReturn(5, 30000m, 9000m, cpp: 2217.60m, ei: 786.76m);
+            var c = (T12011Client)file.GPClient;
             TSingleGroup business = c.T2125[c.T2125.AddCombination(FieldFlags.None)];
             business.S[3] = "Martin Consulting";
             Enter(business, 5, 30000m);
@@ -85,7 +70,8 @@ namespace Tests.T12011
         [Fact]
         public void NetCapitalLossesAppliedComeOffTheBalanceCarriedForward()
         {
-            var file = NewReturn(out T12011Client c);
+            var file = NewReturn(5, 52000m, 9000m, cpp: 2217.60m, ei: 786.76m);
+            var c = (T12011Client)file.GPClient;
             // 5,000 of net capital losses carried in (after 2000, 1:1), 2,000 of them applied this year.
             Enter(c.T1NetCapitalLosses, 1, 5000m);
             Enter(c.T1NetCapitalLosses, 66, 2000m);
@@ -97,7 +83,8 @@ namespace Tests.T12011
         [Fact]
         public void ReturnWithoutItsPostalCodeGetsNoBarCode()
         {
-            var file = NewReturn(out T12011Client c);
+            var file = NewReturn(5, 52000m, 9000m, cpp: 2217.60m, ei: 786.76m);
+            var c = (T12011Client)file.GPClient;
             file.Calculate();
             int[] errors = new int[0];
             string barcode = string.Empty;
@@ -110,7 +97,5 @@ namespace Tests.T12011
             Assert.Matches(@"^\d{4}012011", barcode);
             Assert.Contains("-15052000-", barcode);
         }
-
-        static void Enter(TSingleGroup g, int i, string v) { g.S[i] = v; g.SF[i] |= GlobalFieldFlagType.fAllUser; }
     }
 }

@@ -1,11 +1,10 @@
 using System;
 using Intuit.Tax.Canada.T12011.Client;
-using Intuit.Tax.Canada.T12011.Module;
-using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Misc;
 using ProFileTL.Field;
 using Xunit;
+using static Tests.T12011.Returns;
 
 namespace Tests.T12011
 {
@@ -14,24 +13,6 @@ namespace Tests.T12011
     // constants (CurrentYearTaxConstants).
     public class ProvincialStepsTests
     {
-        // A single resident of the province (T1Info B11, mailing province S9) born 1970, with one T4 (box 14).
-        static TGPFile NewReturn(byte province, string abbreviation, decimal employment)
-        {
-            var file = (TGPFile)new T12011Module().CreateGPFile(false, false);
-            var c = (T12011Client)file.GPClient;
-            c.T1Info.S[1] = "046454286"; c.T1Info.SF[1] |= GlobalFieldFlagType.fAllUser;
-            c.T1Info.S[3] = "Anne"; c.T1Info.SF[3] |= GlobalFieldFlagType.fAllUser;
-            c.T1Info.S[9] = abbreviation; c.T1Info.SF[9] |= GlobalFieldFlagType.fAllUser;
-            Enter(c.T1Info, 3, new TDateTime(new DateTime(1970, 5, 17)));
-            c.T1Info.B[11] = province; c.T1Info.BF[11] |= GlobalFieldFlagType.fAllUser;
-            TSingleGroup slip = c.T4Table.GetBlank();
-            slip.B[0] = province; slip.BF[0] |= GlobalFieldFlagType.fAllUser;
-            Enter(slip, 1, employment);
-            return file;
-        }
-
-        static void Enter(TSingleGroup g, int i, decimal v) { g.R[i] = v; g.RF[i] |= GlobalFieldFlagType.fAllUser; }
-
         [Fact]
         public void BritishColumbiaFamilyBonusFormIsWorkedForTheBenefitRecipient()
         {
@@ -39,7 +20,7 @@ namespace Tests.T12011
             // form's table and 20,000 of employment income.
             foreach (var (province, abbreviation) in new[] { ((byte)1, "BC"), ((byte)2, "AB") })
             {
-                var file = NewReturn(province, abbreviation, 20000m);
+                var file = NewReturn(province, 20000m, mailingProvince: abbreviation);
                 var c = (T12011Client)file.GPClient;
                 TSingleGroup child = c.T1ChildTaxBenefitTable.GetBlank();
                 child.S[1] = "Lea"; child.SF[1] |= GlobalFieldFlagType.fAllUser;
@@ -70,10 +51,10 @@ namespace Tests.T12011
         {
             // Ontario S11 line 5: up to the lowest bracket (37,774) the taxable income as it is; above it the tax on
             // taxable income (ON428 line 35) over the lowest rate, 5.05%.
-            var low = NewReturn(5, "ON", 30000m);
+            var low = NewReturn(5, 30000m, mailingProvince: "ON");
             low.Calculate();
             Assert.Equal(30000m, ((T12011Client)low.GPClient).ONS11[5]);
-            var high = NewReturn(5, "ON", 52000m);
+            var high = NewReturn(5, 52000m, mailingProvince: "ON");
             high.Calculate();
             var c = (T12011Client)high.GPClient;
             // 1,908 on 37,774 + 9.15% of 14,226 = 3,209.68; 3,209.68 / 5.05% = 63,558.02.
@@ -83,7 +64,7 @@ namespace Tests.T12011
         [Fact]
         public void ManitobaCaregiverWorksheetProratesTheMaximumByDays()
         {
-            var file = NewReturn(4, "MB", 30000m);
+            var file = NewReturn(4, 30000m, mailingProvince: "MB");
             var c = (T12011Client)file.GPClient;
             // Days of care for two recipients, and an empty row between them.
             Enter(c.MB479WorksheetTable.GetBlank(), 0, 73m);
@@ -104,12 +85,12 @@ namespace Tests.T12011
         {
             // A single worker with 8,000 of working income: 25% of the 5,000 above 3,000, at most 944, no reduction
             // below 10,711 of net income (Schedule 6 line 453).
-            var file = NewReturn(5, "ON", 8000m);
+            var file = NewReturn(5, 8000m, mailingProvince: "ON");
             file.Calculate();
             var c = (T12011Client)file.GPClient;
             Assert.Equal(new[] { 944m, 944m }, new[] { c.Schedule6[18], c.T1[336] });
             // The same worker who left Canada during the year (date of departure, T1Info 6) has no claim.
-            var departed = NewReturn(5, "ON", 8000m);
+            var departed = NewReturn(5, 8000m, mailingProvince: "ON");
             c = (T12011Client)departed.GPClient;
             Enter(c.T1Info, 6, new TDateTime(new DateTime(2011, 9, 30)));
             departed.Calculate();

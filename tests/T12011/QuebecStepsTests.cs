@@ -1,12 +1,10 @@
 using System;
 using Intuit.Tax.Canada.T12011.Client;
-using Intuit.Tax.Canada.T12011.File;
-using Intuit.Tax.Canada.T12011.Module;
-using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Misc;
 using ProFileTL.Field;
 using Xunit;
+using static Tests.T12011.Returns;
 
 namespace Tests.T12011
 {
@@ -14,52 +12,23 @@ namespace Tests.T12011
     // the file; the editor enters the fields, flagged as the user's; the module calculates). The TP1 sits behind the
     // licence check (never valid here): each test then runs T1Calculate's passes from behind it in Quebec mode, as
     // CalculationTests does. Figures from 2011's rates; the rules are those of the Quebec steps joined in T1Calculate.
+    // Each return is a Quebec resident all year, born 1970, with one T4 (box 14 income, employment in Quebec).
     public class QuebecStepsTests
     {
-        // A Quebec resident all year, born 1970, with one T4 (box 14 income, employment in Quebec).
-        static TGPFile NewReturn(decimal income)
-        {
-            var file = (TGPFile)new T12011Module().CreateGPFile(false, false);
-            var c = (T12011Client)file.GPClient;
-            c.T1Info.S[1] = "046454286"; c.T1Info.SF[1] |= GlobalFieldFlagType.fAllUser;
-            c.T1Info.S[3] = "Anne"; c.T1Info.SF[3] |= GlobalFieldFlagType.fAllUser;
-            Enter(c.T1Info, 3, new TDateTime(new DateTime(1970, 5, 17)));
-            c.T1Info.B[11] = 6; c.T1Info.BF[11] |= GlobalFieldFlagType.fAllUser;
-            TSingleGroup slip = c.T4Table.GetBlank();
-            slip.B[0] = 6; slip.BF[0] |= GlobalFieldFlagType.fAllUser;
-            Enter(slip, 1, income);
-            return file;
-        }
-
-        static void Enter(TSingleGroup g, int i, decimal v) { g.R[i] = v; g.RF[i] |= GlobalFieldFlagType.fAllUser; }
-
-        static void Enter(TSingleGroup g, int i, byte v) { g.B[i] = v; g.BF[i] |= GlobalFieldFlagType.fAllUser; }
-
-        // Calculated as the host does (the TP1 skipped: no licence), then from behind the check in Quebec mode.
-        static T12011Client CalculateTP1(TGPFile file)
-        {
-            var c = (T12011Client)file.GPClient;
-            file.Calculate();
-            c.TP1Calc.B[2] = 2;
-            foreach (uint pass in new uint[] { 2, 4, 8, 16 })
-                T12011Client.T1Calculate((T12011File)file, pass, file.FamilyFileList(ProFileTL.File.FamilyFileOrder.ffoDescending), true);
-            return c;
-        }
-
         [Fact]
         public void DrugInsurancePremiumIsPayableOnlyWhereScheduleKApplies()
         {
             // 45,000 of employment income: TP1 net income 43,955 puts the premium at its 2011 ceiling, 581.50 (line 447),
             // and line 450 at 5,782.10 (CalculationTests' Quebec return).
-            var c = CalculateTP1(NewReturn(45000m));
+            var c = CalculateTP1(NewReturn(6, 45000m));
             Assert.Equal(new[] { 581.50m, 5782.10m }, new[] { c.TP1[167], c.TP1[168] });
             // An exemption box of Schedule K (byte 12, one of TP1KExempt's): no premium.
-            var file = NewReturn(45000m);
+            var file = NewReturn(6, 45000m);
             Enter(((T12011Client)file.GPClient).TP1ScheduleK, 12, (byte)1);
             c = CalculateTP1(file);
             Assert.Equal(new[] { 0m, 5200.60m }, new[] { c.TP1[167], c.TP1[168] });
             // Exempt, but paying the spouse's premium (T1Info byte 22): Schedule K applies again.
-            file = NewReturn(45000m);
+            file = NewReturn(6, 45000m);
             Enter(((T12011Client)file.GPClient).TP1ScheduleK, 12, (byte)1);
             Enter(((T12011Client)file.GPClient).T1Info, 22, (byte)1);
             c = CalculateTP1(file);
@@ -80,7 +49,7 @@ namespace Tests.T12011
                 (new DateTime(2011, 12, 15), 350.43m),
             })
             {
-                var file = NewReturn(21000m);
+                var file = NewReturn(6, 21000m);
                 TSingleGroup son = ((T12011Client)file.GPClient).T1DependantTable.GetBlank();
                 son.S[1] = "Leo"; son.SF[1] |= GlobalFieldFlagType.fAllUser;
                 Enter(son, 1, (byte)T12011Client.TDependantType.dtSon);
@@ -95,7 +64,7 @@ namespace Tests.T12011
         {
             // An RL-7 slip with 1,000 of cost (part 1): TP-965.55 deducts it (below its limit, 10% of net income
             // 43,955), so taxable income (line 299) drops by 1,000 and tax payable (line 450) by 20% of it.
-            var file = NewReturn(45000m);
+            var file = NewReturn(6, 45000m);
             Enter(((T12011Client)file.GPClient).RL7Table.GetBlank(), 11, 1000m);
             var c = CalculateTP1(file);
             Assert.Equal(new[] { 1000m, 1000m, 42955m, 5582.10m }, new[] { c.TP96555[68], c.TP1[75], c.TP1[85], c.TP1[168] });
@@ -106,7 +75,7 @@ namespace Tests.T12011
         {
             // An RL-1 slip with 5,000 of business income (index 23) and no T4A: a business statement (T2125 and its
             // TP-80, bytes 2 and 4 of the business kind) is added and linked, and its TP-80 sums the slip.
-            var file = NewReturn(45000m);
+            var file = NewReturn(6, 45000m);
             Enter(((T12011Client)file.GPClient).RL1Table.GetBlank(), 23, 5000m);
             var c = CalculateTP1(file);
             Assert.Equal(new[] { 1, 1 }, new[] { c.T2125.CopyCount, c.TP_80.CopyCount });

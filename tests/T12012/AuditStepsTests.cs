@@ -1,13 +1,13 @@
 using System;
 using System.Linq;
 using Intuit.Tax.Canada.T12012.Client;
-using Intuit.Tax.Canada.T12012.Module;
 using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Misc;
 using ProFileTL.Field;
 using ProFileTL.Group;
 using Xunit;
+using static Tests.T12012.Returns;
 
 namespace Tests.T12012
 {
@@ -16,23 +16,6 @@ namespace Tests.T12012
     // user's) and looks for the audit among those the calculation recorded on the return (the engine stand-in's Audits).
     public class AuditStepsTests
     {
-        // A resident of the province all year (SIN, name, province) with one T4: box 14 income and the tax deducted.
-        static TGPFile NewReturn(byte province, decimal income, decimal taxDeducted)
-        {
-            var file = (TGPFile)new T12012Module().CreateGPFile(false, false);
-            var c = (T12012Client)file.GPClient;
-            c.T1Info.S[1] = "046454286"; c.T1Info.SF[1] |= GlobalFieldFlagType.fAllUser;   // SIN
-            c.T1Info.S[3] = "Anne"; c.T1Info.SF[3] |= GlobalFieldFlagType.fAllUser;        // first name
-            c.T1Info.B[11] = province; c.T1Info.BF[11] |= GlobalFieldFlagType.fAllUser;
-            TSingleGroup slip = c.T4Table.GetBlank();
-            slip.B[0] = province; slip.BF[0] |= GlobalFieldFlagType.fAllUser;          // province of employment
-            slip.R[1] = income; slip.RF[1] |= GlobalFieldFlagType.fAllUser;            // box 14
-            slip.R[6] = taxDeducted; slip.RF[6] |= GlobalFieldFlagType.fAllUser;       // tax deducted
-            return file;
-        }
-
-        static void Enter(TSingleGroup group, int index, decimal value) { group.R[index] = value; group.RF[index] |= GlobalFieldFlagType.fAllUser; }
-        static void Enter(TSingleGroup group, int index, byte value) { group.B[index] = value; group.BF[index] |= GlobalFieldFlagType.fAllUser; }
         static decimal Date(int year, int month, int day) => TDateTime.DateTimeToDecimal(new DateTime(year, month, day));
 
         static bool Raised(T12012Client c, int auditID, ISingleGroup group, int index) =>

@@ -1,10 +1,7 @@
 using Intuit.Tax.Canada.T12012.Client;
 using Intuit.Tax.Canada.T12012.File;
-using Intuit.Tax.Canada.T12012.Module;
-using Intuit.Tax.Engine.File;
-using Intuit.Tax.Engine.Group;
-using ProFileTL.Field;
 using Xunit;
+using static Tests.T12012.Returns;
 
 namespace Tests.T12012
 {
@@ -12,21 +9,6 @@ namespace Tests.T12012
     // the file, the editor enters the fields (flagged as the user's), the module calculates. Figures from 2012's rates.
     public class CalculationTests
     {
-        // A resident of the province all year (SIN, name, province) with one T4: box 14 income and the tax deducted.
-        static TGPFile NewReturn(byte province, decimal income, decimal taxDeducted)
-        {
-            var file = (TGPFile)new T12012Module().CreateGPFile(false, false);
-            var c = (T12012Client)file.GPClient;
-            c.T1Info.S[1] = "046454286"; c.T1Info.SF[1] |= GlobalFieldFlagType.fAllUser;   // SIN
-            c.T1Info.S[3] = "Anne"; c.T1Info.SF[3] |= GlobalFieldFlagType.fAllUser;        // first name
-            c.T1Info.B[11] = province; c.T1Info.BF[11] |= GlobalFieldFlagType.fAllUser;
-            TSingleGroup slip = c.T4Table.GetBlank();
-            slip.B[0] = province; slip.BF[0] |= GlobalFieldFlagType.fAllUser;          // province of employment
-            slip.R[1] = income; slip.RF[1] |= GlobalFieldFlagType.fAllUser;            // box 14
-            slip.R[6] = taxDeducted; slip.RF[6] |= GlobalFieldFlagType.fAllUser;       // tax deducted
-            return file;
-        }
-
         [Fact]
         public void OntarioReturnGivesFederalTaxAndTheBalance()
         {

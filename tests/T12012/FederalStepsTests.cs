@@ -1,41 +1,17 @@
 using Intuit.Tax.Canada.T12012.Client;
-using Intuit.Tax.Canada.T12012.Module;
-using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Group;
 using ProFileTL.Field;
 using Xunit;
+using static Tests.T12012.Returns;
 
 namespace Tests.T12012
 {
     // Job: a new 2012 return calculated from entered data (federal steps that T1Calculate and its written steps now
     // run), as the host runs it: the module makes the file, the editor enters the fields (flagged as the user's), the
-    // module calculates. Figures from 2012's rates.
+    // module calculates. Figures from 2012's rates. Each return is an Alberta resident's all year (SIN, name, birth
+    // date, province) with a T4 of the province.
     public class FederalStepsTests
     {
-        // An Alberta resident all year (SIN, name, birth date, province).
-        static TGPFile NewReturn()
-        {
-            var file = (TGPFile)new T12012Module().CreateGPFile(false, false);
-            var c = (T12012Client)file.GPClient;
-            c.T1Info.S[1] = "046454286"; c.T1Info.SF[1] |= GlobalFieldFlagType.fAllUser;   // SIN
-            c.T1Info.S[3] = "Anne"; c.T1Info.SF[3] |= GlobalFieldFlagType.fAllUser;        // first name
-            c.T1Info.S[4] = "Martin"; c.T1Info.SF[4] |= GlobalFieldFlagType.fAllUser;      // last name
-            c.T1Info.R[3] = (decimal)new System.DateTime(1970, 5, 17).ToOADate(); c.T1Info.RF[3] |= GlobalFieldFlagType.fAllUser;
-            c.T1Info.B[11] = 2; c.T1Info.BF[11] |= GlobalFieldFlagType.fAllUser;            // Alberta
-            return file;
-        }
-
-        // A T4: box 14 income, 16 CPP, 18 EI premiums, 22 tax deducted.
-        static void AddT4(T12012Client c, decimal income, decimal cpp, decimal ei, decimal tax)
-        {
-            TSingleGroup slip = c.T4Table.GetBlank();
-            slip.B[0] = 2; slip.BF[0] |= GlobalFieldFlagType.fAllUser;
-            foreach (var (index, value) in new[] { (1, income), (2, cpp), (4, ei), (6, tax) })
-            {
-                slip.R[index] = value; slip.RF[index] |= GlobalFieldFlagType.fAllUser;
-            }
-        }
-
         // A dependant: birth date (1), net income (2), relationship (B 1), lives with the client (B 0), infirm (B 4).
         static void AddDependant(T12012Client c, int birthYear, decimal netIncome, byte relationship, byte livesWith, byte infirm)
         {
@@ -53,10 +29,13 @@ namespace Tests.T12012
         public void EIPremiumsGiveTheCreditUpToTheMaximumAndTheOverpaymentBack()
         {
             // The Alberta return: two T4s, 30,000 and 25,000; CPP 1,000 and 900; EI 500 and 400; tax 4,000 and 3,500.
-            var file = NewReturn();
+            var file = NewReturn(2, 30000m, 4000m);
             var c = (T12012Client)file.GPClient;
-            AddT4(c, 30000m, 1000m, 500m, 4000m);
-            AddT4(c, 25000m, 900m, 400m, 3500m);
+            Enter(c.T1Info, 4, "Martin");                                                          // last name
+            Enter(c.T4Table[0], 2, 1000m); Enter(c.T4Table[0], 4, 500m);                           // box 16 CPP, 18 EI
+            // The second T4: box 14 income (1), 16 CPP (2), 18 EI premiums (4), 22 tax deducted (6).
+            TSingleGroup second = c.T4Table.GetBlank();
+            Enter(second, 0, (byte)2); Enter(second, 1, 25000m); Enter(second, 2, 900m); Enter(second, 4, 400m); Enter(second, 6, 3500m);
             file.Calculate();
             // 312: the 900 of premiums paid, up to the 2012 maximum 1.83% of 45,900 = 839.97; 450: the 60.03 over it.
             Assert.Equal(new[] { 839.97m, 60.03m }, new[] { c.Schedule1[103], c.T1[320] });
@@ -68,9 +47,9 @@ namespace Tests.T12012
         [Fact]
         public void OtherDependantsGiveTheCaregiverAndInfirmDependantAmounts()
         {
-            var file = NewReturn();
+            var file = NewReturn(2, 60000m);
             var c = (T12012Client)file.GPClient;
-            AddT4(c, 60000m, 0m, 0m, 0m);
+            Enter(c.T1Info, 4, "Martin");                                                          // last name
             AddDependant(c, 1940, 5000m, 13, 1, 0);    // father, 72, living with the client
             AddDependant(c, 1982, 3000m, 1, 1, 1);     // infirm son, 30, living with the client
             AddDependant(c, 1987, 3000m, 2, 0, 1);     // infirm daughter, 25, living apart
@@ -86,9 +65,9 @@ namespace Tests.T12012
         [Fact]
         public void NetCapitalLossesAppliedComeOffTheBalanceCarriedForward()
         {
-            var file = NewReturn();
+            var file = NewReturn(2, 40000m);
             var c = (T12012Client)file.GPClient;
-            AddT4(c, 40000m, 0m, 0m, 0m);
+            Enter(c.T1Info, 4, "Martin");                                                          // last name
             c.T1NetCapitalLosses.R[1] = 5000m; c.T1NetCapitalLosses.RF[1] |= GlobalFieldFlagType.fAllUser;     // losses after 2000
             c.T1NetCapitalLosses.R[66] = 2000m; c.T1NetCapitalLosses.RF[66] |= GlobalFieldFlagType.fAllUser;   // applied this year
             file.Calculate();

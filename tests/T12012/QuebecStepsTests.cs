@@ -1,13 +1,11 @@
 using System;
 using System.Linq;
 using Intuit.Tax.Canada.T12012.Client;
-using Intuit.Tax.Canada.T12012.File;
-using Intuit.Tax.Canada.T12012.Module;
-using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Misc;
 using ProFileTL.Field;
 using Xunit;
+using static Tests.T12012.Returns;
 
 namespace Tests.T12012
 {
@@ -18,38 +16,10 @@ namespace Tests.T12012
     // deduction for workers, as in CalculationTests). Figures from 2012's rates.
     public class QuebecStepsTests
     {
-        static TGPFile NewQuebecReturn()
-        {
-            var file = (TGPFile)new T12012Module().CreateGPFile(false, false);
-            var c = (T12012Client)file.GPClient;
-            c.T1Info.S[1] = "046454286"; c.T1Info.SF[1] |= GlobalFieldFlagType.fAllUser;   // SIN
-            c.T1Info.S[3] = "Anne"; c.T1Info.SF[3] |= GlobalFieldFlagType.fAllUser;        // first name
-            Enter(c.T1Info, 3, new TDateTime(new DateTime(1970, 5, 17)));                    // birth date
-            c.T1Info.B[11] = 6; c.T1Info.BF[11] |= GlobalFieldFlagType.fAllUser;            // Quebec
-            TSingleGroup slip = c.T4Table.GetBlank();
-            slip.B[0] = 6; slip.BF[0] |= GlobalFieldFlagType.fAllUser;                      // province of employment
-            Enter(slip, 1, 45000m);                                                          // box 14
-            return file;
-        }
-
-        static void Enter(TSingleGroup g, int i, decimal v) { g.R[i] = v; g.RF[i] |= GlobalFieldFlagType.fAllUser; }
-
-        static void Enter(TSingleGroup g, int i, byte v) { g.B[i] = v; g.BF[i] |= GlobalFieldFlagType.fAllUser; }
-
-        static T12012Client CalculateTP1(TGPFile file)
-        {
-            var c = (T12012Client)file.GPClient;
-            file.Calculate();
-            c.TP1Calc.B[2] = 2;
-            foreach (uint pass in new uint[] { 2, 4, 8, 16 })
-                T12012Client.T1Calculate((T12012File)file, pass, file.FamilyFileList(ProFileTL.File.FamilyFileOrder.ffoDescending), true);
-            return c;
-        }
-
         [Fact]
         public void RL7SlipGivesTheStockSavingsPlanDeduction()
         {
-            var file = NewQuebecReturn();
+            var file = NewReturn(6, 45000m);
             Enter(((T12012Client)file.GPClient).RL7Table.GetBlank(), 11, 3000m);   // RL-7 amount (TP-965.55 line 68)
             var c = CalculateTP1(file);
             // TP-965.55: the RL-7 amount, less nothing carried, is the deduction (75): the least of 3,000, the balance
@@ -60,7 +30,7 @@ namespace Tests.T12012
         [Fact]
         public void ScheduleKPremiumFollowsItsExemptionAndTheDependentChildren()
         {
-            var file = NewQuebecReturn();
+            var file = NewReturn(6, 45000m);
             var c = CalculateTP1(file);
             // Family income 43,925 less the single person's 14,410 = 29,515; 6.02% of the first 5,000 (301) and column B
             // above it, limited to the year's maximum 581.50, which line 447 takes.
@@ -91,7 +61,7 @@ namespace Tests.T12012
         [Fact]
         public void RL1BusinessIncomeIsLinkedToOneTP80Statement()
         {
-            var file = NewQuebecReturn();
+            var file = NewReturn(6, 45000m);
             var c = (T12012Client)file.GPClient;
             Enter(c.RL1Table.GetBlank(), 23, 5000m);   // RL-1 business income (the box the TP-80 of a business sums)
             CalculateTP1(file);
@@ -109,7 +79,7 @@ namespace Tests.T12012
             // The audits raised on a return whose direct deposit request (LMU3D) holds these bank details.
             int[] Incomplete(params string[] institutionBranchAccount)
             {
-                var file = NewQuebecReturn();
+                var file = NewReturn(6, 45000m);
                 var c = (T12012Client)file.GPClient;
                 for (int i = 0; i < institutionBranchAccount.Length; i++)
                 {
