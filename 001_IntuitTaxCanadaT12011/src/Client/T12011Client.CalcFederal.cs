@@ -760,25 +760,12 @@ namespace Intuit.Tax.Canada.T12011.Client
             DoSchedule7Audit(T1Client);
             DoRC310(T1Client);
             // The province of residence's Schedule 2A and Schedule 11, with its lowest bracket's top
-            // (Alberta's single rate has no higher bracket) and the taxable income (line 260).
-            foreach (var (province, s2A, s11, lowTaxBracket) in new[] {
-                (T1Province.BC, T1Client.BCS2A, T1Client.BCS11, (decimal)TaxConstants.BCTaxIncomeThreshold[1]),
-                (T1Province.AB, T1Client.ABS2A, T1Client.ABS11, decimal.MaxValue),
-                (T1Province.SK, T1Client.SKS2A, T1Client.SKS11, (decimal)TaxConstants.SKTaxIncomeThreshold[1]),
-                (T1Province.MB, T1Client.MBS2A, T1Client.MBS11, (decimal)TaxConstants.MBTaxIncomeThreshold[1]),
-                (T1Province.ON, T1Client.ONS2A, T1Client.ONS11, (decimal)TaxConstants.ONTaxIncomeThreshold[1]),
-                (T1Province.NB, T1Client.NBS2A, T1Client.NBS11, (decimal)TaxConstants.NBTaxIncomeThreshold[1]),
-                (T1Province.NS, T1Client.NSS2A, T1Client.NSS11, (decimal)TaxConstants.NSTaxIncomeThreshold[1]),
-                (T1Province.PE, T1Client.PES2A, T1Client.PES11, (decimal)TaxConstants.PETaxIncomeThreshold[1]),
-                (T1Province.NL, T1Client.NFS2A, T1Client.NFS11, (decimal)TaxConstants.NFTaxIncomeThreshold[1]),
-                (T1Province.YT, T1Client.YTS2A, T1Client.YTS11, (decimal)TaxConstants.YTTaxIncomeThreshold[1]),
-                (T1Province.NT, T1Client.NTS2A, T1Client.NTS11, (decimal)TaxConstants.NTTaxIncomeThreshold[1]),
-                (T1Province.NU, T1Client.NUS2A, T1Client.NUS11, (decimal)TaxConstants.NUTaxIncomeThreshold[1]) })
+            // and the taxable income (line 260).
+            var forms = ProvincialTuitionForms(T1Client, (T1Province)T1Client.T1.B[6]);
+            if (forms.S11 != null)
             {
-                if (T1Client.T1.B[6] != (byte)province)
-                    continue;
-                AuditT1_S2AProvincialTuition(T1Client, s2A);
-                AuditT1_S11CalcTaxableIncome(T1Client, s11, lowTaxBracket, T1Client.T1[133]);
+                AuditT1_S2AProvincialTuition(T1Client, forms.S2A);
+                AuditT1_S11CalcTaxableIncome(T1Client, forms.S11, forms.LowBracket, T1Client.T1[133]);
             }
         }
 

@@ -379,6 +379,32 @@ namespace Intuit.Tax.Canada.T12012.Client
         }
 
         /// <summary>
+        /// The province's forms that Schedule 11 line 5 and the Schedule 2A and 11 audits take: its 428 and the
+        /// 428 line of its tax on taxable income, its Schedules 2A and 11, the top of its lowest bracket and its
+        /// lowest rate. Alberta's single rate has no higher bracket; outside the provinces there are no forms.
+        /// </summary>
+        internal static (TSingleGroup Prov428, int TaxLine, TSingleGroup S2A, TSingleGroup S11, decimal LowBracket, decimal LowRate) ProvincialTuitionForms(T12012Client c, T1Province Province)
+        {
+            TaxConstantsBase tc = TaxConstants;
+            return Province switch
+            {
+                T1Province.BC => (c.BC428, 35, c.BCS2A, c.BCS11, tc.BCTaxIncomeThreshold[1], tc.BCTaxRates[0]),
+                T1Province.SK => (c.SK428, 40, c.SKS2A, c.SKS11, tc.SKTaxIncomeThreshold[1], tc.SKTaxRates[0]),
+                T1Province.MB => (c.MB428, 61, c.MBS2A, c.MBS11, tc.MBTaxIncomeThreshold[1], tc.MBTaxRates[0]),
+                T1Province.ON => (c.ON428, 35, c.ONS2A, c.ONS11, tc.ONTaxIncomeThreshold[1], tc.ONTaxRates[0]),
+                T1Province.NB => (c.NB428, 35, c.NBS2A, c.NBS11, tc.NBTaxIncomeThreshold[1], tc.NBTaxRates[0]),
+                T1Province.NS => (c.NS428, 35, c.NSS2A, c.NSS11, tc.NSTaxIncomeThreshold[1], tc.NSTaxRates[0]),
+                T1Province.PE => (c.PE428, 45, c.PES2A, c.PES11, tc.PETaxIncomeThreshold[1], tc.PETaxRates[0]),
+                T1Province.NL => (c.NF428, 69, c.NFS2A, c.NFS11, tc.NFTaxIncomeThreshold[1], tc.NFTaxRates[0]),
+                T1Province.YT => (c.YT428, 34, c.YTS2A, c.YTS11, tc.YTTaxIncomeThreshold[1], tc.YTTaxRates[0]),
+                T1Province.NT => (c.NT428, 72, c.NTS2A, c.NTS11, tc.NTTaxIncomeThreshold[1], tc.NTTaxRates[0]),
+                T1Province.NU => (c.NU428, 68, c.NUS2A, c.NUS11, tc.NUTaxIncomeThreshold[1], tc.NUTaxRates[0]),
+                T1Province.AB => (c.AB428, 32, c.ABS2A, c.ABS11, decimal.MaxValue, tc.ABTaxRates[0]),
+                _ => (null, 0, null, null, decimal.MaxValue, 0M)
+            };
+        }
+
+        /// <summary>
         /// Provincial Schedule 11: unused amounts from earlier years plus this year's tuition and
         /// education amounts; the claim this year is what the remaining credits need, the rest can
         /// be transferred (up to the maximum) or carried forward.
@@ -386,25 +412,10 @@ namespace Intuit.Tax.Canada.T12012.Client
         public static void CalcProvincialTuitionEducation(T12012Client T1Client, TSingleGroup ProvNRTC, TSingleGroup ProvS11, ref decimal CreditsToApply, TProvincialAmounts AProvincialAmounts, T1Province Province)
         {
             ProvS11[1] = ProvS11[10];
-            // Line 5: the taxable income or, above the lowest bracket, the province's tax on it
-            // turned back into income at the lowest rate (Alberta has one rate).
-            TaxConstantsBase tc = TaxConstants;
-            decimal taxableIncome = T1Client.T1[133];
-            switch (Province)
-            {
-                case T1Province.BC: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.BC428, 35, tc.BCTaxIncomeThreshold[1], taxableIncome, tc.BCTaxRates[0]); break;
-                case T1Province.SK: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.SK428, 40, tc.SKTaxIncomeThreshold[1], taxableIncome, tc.SKTaxRates[0]); break;
-                case T1Province.MB: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.MB428, 61, tc.MBTaxIncomeThreshold[1], taxableIncome, tc.MBTaxRates[0]); break;
-                case T1Province.ON: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.ON428, 35, tc.ONTaxIncomeThreshold[1], taxableIncome, tc.ONTaxRates[0]); break;
-                case T1Province.NB: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.NB428, 35, tc.NBTaxIncomeThreshold[1], taxableIncome, tc.NBTaxRates[0]); break;
-                case T1Province.NS: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.NS428, 35, tc.NSTaxIncomeThreshold[1], taxableIncome, tc.NSTaxRates[0]); break;
-                case T1Province.PE: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.PE428, 45, tc.PETaxIncomeThreshold[1], taxableIncome, tc.PETaxRates[0]); break;
-                case T1Province.NL: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.NF428, 69, tc.NFTaxIncomeThreshold[1], taxableIncome, tc.NFTaxRates[0]); break;
-                case T1Province.YT: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.YT428, 34, tc.YTTaxIncomeThreshold[1], taxableIncome, tc.YTTaxRates[0]); break;
-                case T1Province.NT: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.NT428, 72, tc.NTTaxIncomeThreshold[1], taxableIncome, tc.NTTaxRates[0]); break;
-                case T1Province.NU: ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(T1Client.NU428, 68, tc.NUTaxIncomeThreshold[1], taxableIncome, tc.NUTaxRates[0]); break;
-                default: ProvS11[5] = taxableIncome; break;
-            }
+            // Line 5: the taxable income, or above the lowest bracket the province's tax (the 428
+            // line its credits are worked from) turned back into income at the lowest rate.
+            var forms = ProvincialTuitionForms(T1Client, Province);
+            ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(forms.Prov428, forms.TaxLine, forms.LowBracket, T1Client.T1[133], forms.LowRate);
             ProvS11[9] = ProvS11.NCSum(1, 3, 12);
             // Unused amounts of earlier years are claimed first, then this year's.
             ProvS11[17] = MathUtil.CFindMin(ProvS11[9], CreditsToApply);
