@@ -99,24 +99,23 @@ namespace Intuit.Tax.Canada.T12011.Client
       CalcTP1Slips_Total(T1Client.RL11Table, T1Client.RL11Summary);
       CalcTP1Slips_Total(T1Client.RL22Table, T1Client.RL22Summary);
       CalcTP1Slips_Total(T1Client.RL25Table, T1Client.RL25Summary);
+      TMultiSingle[] federal = { T1Client.T2125, T1Client.T2042, T1Client.T2121 };
       TMultiSingle[] statements = { T1Client.TP_80, T1Client.TP1Farming, T1Client.TP1Fishing };
-      TMultiSingle[] federalStatements = { T1Client.T2125, T1Client.T2042, T1Client.T2121 };
-      string[] formNames = { "TP_80", "TP1Farming", "TP1Fishing" };
+      TMultiSingle[] spouseStatements = Coupled ? new TMultiSingle[] { T1Spouse.TP_80, T1Spouse.TP1Farming, T1Spouse.TP1Fishing } : new TMultiSingle[3];
       for (int i = 0; i < T1Client.RL15Table.GroupCount; i++)
       {
         TSingleGroup slip = T1Client.RL15Table[i];
         TSingleGroup t5013 = slip.FindLinkSingle(T1Client.T5013Table);
-        int linked = slip.B[3] == 1 && slip.B[1] >= 1 && slip.B[1] <= 5 ? new[] { 0, 1, 2, 0, 0 }[slip.B[1] - 1] : -1;
-        for (int j = 0; j < statements.Length; j++)
+        int kind = slip.B[3] != 1 ? -1 : IsByteInArray(slip.B[1], new byte[] { 1, 4, 5 }) ? 0 : slip.B[1] == 2 ? 1 : slip.B[1] == 3 ? 2 : -1;
+        for (int k = 0; k < statements.Length; k++)
         {
-          TMultiSingle spouseStatement = Coupled ? new[] { T1Spouse.TP_80, T1Spouse.TP1Farming, T1Spouse.TP1Fishing }[j] : null;
-          if (j == linked)
-            CalcTP1Slips_LinkBusiness(slip, statements[j], spouseStatement, t5013 == null ? null : t5013.FindLinkSingle(federalStatements[j]), formNames[j]);
+          if (k == kind)
+            CalcTP1Slips_LinkBusiness(slip, statements[k], spouseStatements[k], t5013?.FindLinkSingle(federal[k]), new[] { "TP_80", "TP1Farming", "TP1Fishing" }[k]);
           else
           {
-            CalcTP1Slips_FindAndRemoveBusinessLink(slip, statements[j]);
-            if (spouseStatement != null)
-              CalcTP1Slips_FindAndRemoveBusinessLink(slip, spouseStatement);
+            CalcTP1Slips_FindAndRemoveBusinessLink(slip, statements[k]);
+            if (spouseStatements[k] != null)
+              CalcTP1Slips_FindAndRemoveBusinessLink(slip, spouseStatements[k]);
           }
         }
       }
