@@ -3,9 +3,12 @@
 // licence checks on, and runs one of the module's jobs, printing the results:
 //   Host.exe <module.dll> start | calc <input> | couple <input> | cfprior <prior> [<last year's module.dll>]
 //                         | cfother <file> | efile <input>
+//                         | plugin <input> <plug-in> <Group>[.copy[.row]] <index> list | check <text> | verb <n>[,<n>...]
+//                         | graph <input> <graph plug-in> [copy] [after <plug-in> <Group>[.copy[.row]] <index> <n>[,<n>...]]
 // An input (and a prior-year return) is plain text, one field a line, entered as the host's editor enters it:
 //   client|spouse <TAB> Group[.copy[.row]] <TAB> R|S|B <TAB> index <TAB> value      ('#' lines are comments)
-// (copy: of a multi-copy form, row: of a table, copy.row: of a form of tables; an R value may be a date yyyy-MM-dd).
+// (copy: of a multi-copy form, row: of a table, copy.row: of a form of tables; an R value may be a date yyyy-MM-dd);
+//   formset <TAB> PricingSchedule <TAB> R <TAB> index <TAB> price      sets the office's invoice prices.
 using System;
 using System.Globalization;
 using System.IO;
@@ -45,7 +48,9 @@ namespace Host
         {
             if (args.Length < 2 || (args[1] != "start" && args.Length < 3))
             {
-                Console.Error.WriteLine("usage: Host.exe <module.dll> start|calc <input>|couple <input>|cfprior <prior> [<last year's module.dll>]|cfother <file>|efile <input>");
+                Console.Error.WriteLine("usage: Host.exe <module.dll> start|calc <input>|couple <input>|cfprior <prior> [<last year's module.dll>]|cfother <file>|efile <input>"
+                    + "|plugin <input> <plug-in> <Group>[.copy[.row]] <index> list|check <text>|verb <n>[,<n>...]"
+                    + "|graph <input> <graph plug-in> [copy] [after <plug-in> <Group>[.copy[.row]] <index> <n>[,<n>...]]");
                 return 1;
             }
             _moduleAssembly = Assembly.LoadFrom(args[0]);
@@ -58,6 +63,8 @@ namespace Host
                 case "cfprior": CarryForwardPrior(args[2], args.Length > 3 ? args[3] : null); break;
                 case "cfother": CarryForwardOther(args[2]); break;
                 case "efile": EFile(args[2]); break;
+                case "plugin": return PlugIn(args);
+                case "graph": return Graph(args);
                 default: Console.Error.WriteLine("unknown job " + args[1]); return 1;
             }
             return 0;
@@ -119,6 +126,15 @@ namespace Host
         }
 
         private static void PrintReturn(TGPClient client, string who)
+        {
+            PrintLines(client, who);
+            // The review list: each audit the calculation raised, with its text and the field it points at.
+            foreach (var audit in client.Audits)
+                Console.WriteLine("  Audit {0}: {1}{2}", audit.AuditID, _module.Strings[audit.AuditID],
+                    audit.Group is TPrimativeGroup group ? string.Format(" ({0} copy {1} row {2}, field {3})", group.Name, group.CopyNo, group.SlipNo, audit.Index) : "");
+        }
+
+        private static void PrintLines(TGPClient client, string who)
         {
             var t1 = (TSingleGroup)client.GroupByName("T1");
             Console.WriteLine("{0}: {1}", who, client.ClientName);
@@ -183,6 +199,117 @@ namespace Host
             file.SpouseInterface?.CarryForwardDefaults(null);
             PrintForms(file, "Carried forward by UploadPreviousYearTurboTaxFile from " + otherFile);
             Calculate(file);
+        }
+
+        /// <summary>A field plug-in of the module, on a field of the calculated input's return, as the host's editor calls
+        /// it: its drop-down list in the user's language, the check of a typed entry, or its verbs one after another.</summary>
+        private static int PlugIn(string[] args)
+        {
+            if (args.Length < 7 || (args[6] != "list" && args.Length < 8))
+            {
+                Console.Error.WriteLine("usage: Host.exe <module.dll> plugin <input> <plug-in> <Group>[.copy[.row]] <index> list|check <text>|verb <n>[,<n>...]");
+                return 1;
+            }
+            TGPFile file = Open(args[2], true);
+            var field = Field(file, args[3], args[4], args[5], args[6] == "check" ? FieldData.Alpha : FieldData.Numeric);
+            if (field.PlugIn == null)
+                return 1;
+            var client = file.GPClient;
+            switch (args[6])
+            {
+                case "list":
+                    var list = field.PlugIn.GetStringList(client, field.Code, ((ProFileTL.FormSet.IGPFormSet)_module).GetLanguageID(LanguageType.Current));
+                    for (int i = 0; list != null && i < list.Count; i++)
+                        Console.WriteLine("  {0}", list[i]);
+                    break;
+                case "check":
+                    string error = null;
+                    bool refused = field.PlugIn.Validate(client, field.Code, new Entry { S = args[7] }, ref error);
+                    Console.WriteLine(refused ? "refused: " + error : "accepted");
+                    break;
+                case "verb":
+                    Verbs(file, field, args[7]);
+                    Console.WriteLine("Changed in {0} since the return was opened (its calculation, then the verbs):", args[4]);
+                    for (int i = 0; i < field.Group.R.Length; i++)
+                        if (field.Group.R[i] != field.Opened.R[i]) Console.WriteLine("  R {0}: {1} -> {2}", i, field.Opened.R[i], field.Group.R[i]);
+                    for (int i = 0; i < field.Group.S.Length; i++)
+                        if (field.Group.S[i] != field.Opened.S[i]) Console.WriteLine("  S {0}: {1} -> {2}", i, field.Opened.S[i], field.Group.S[i]);
+                    for (int i = 0; i < field.Group.B.Length; i++)
+                        if (field.Group.B[i] != field.Opened.B[i]) Console.WriteLine("  B {0}: {1} -> {2}", i, field.Opened.B[i], field.Group.B[i]);
+                    PrintLines(client, "Client");
+                    if (file.GPSpouse != null)
+                        PrintLines(file.GPSpouse, "Spouse");
+                    break;
+                default: Console.Error.WriteLine("the plug-in is asked for list, check or verb"); return 1;
+            }
+            return 0;
+        }
+
+        /// <summary>A field of the return (its group made when missing, as the editor shows an empty copy or row), the
+        /// values of its group as opened, and the module's field plug-in of that name, with the return then calculated.
+        /// The module makes the plug-ins it names itself; the others are the classes it registered with its form set.</summary>
+        private static (IFieldPlugIn PlugIn, TFieldCode Code, TSingleGroup Group, (decimal[] R, string[] S, byte[] B) Opened) Field(
+            TGPFile file, string plugInName, string groupPath, string index, FieldData kind)
+        {
+            var client = file.GPClient;
+            string[] path = groupPath.Split('.');
+            var code = new TFieldCode(client.GroupByName(path[0]).GroupID, path.Length > 1 ? int.Parse(path[1], CultureInfo.InvariantCulture) : 0,
+                path.Length > 2 ? int.Parse(path[2], CultureInfo.InvariantCulture) : 0, int.Parse(index, CultureInfo.InvariantCulture), kind);
+            TSingleGroup group = client.GroupByFieldCode(code, true);
+            var opened = ((decimal[])group.R.Clone(), (string[])group.S.Clone(), (byte[])group.B.Clone());
+            file.Calculate();
+            IFieldPlugIn plugIn = _module.GetNewFieldPlugIn(plugInName) ?? client.GetFieldPlugIn(plugInName);
+            if (plugIn == null)
+                Console.Error.WriteLine("the module has no field plug-in " + plugInName);
+            return (plugIn, code, group, opened);
+        }
+
+        /// <summary>Runs the verbs (n,n,...) of the field's plug-in in turn, as the user picks them from its menu.</summary>
+        private static void Verbs(TGPFile file, (IFieldPlugIn PlugIn, TFieldCode Code, TSingleGroup Group, (decimal[], string[], byte[]) Opened) field, string verbs)
+        {
+            foreach (int verb in verbs.Split(',').Select(v => int.Parse(v, CultureInfo.InvariantCulture)))
+            {
+                Console.WriteLine("Verb {0}: {1}", verb, field.PlugIn.GetVerb(file.GPClient, verb, field.Code, out _, out _, out _));
+                field.PlugIn.Execute(file.GPClient, verb, field.Code);
+            }
+        }
+
+        private class Entry : ProFileTL.Evaluator.IArgument { public string S { get; set; } }
+
+        /// <summary>A graph plug-in of the module on the calculated input's return (its form's copy), as the host creates it
+        /// for a form, after the verbs of a field's plug-in when they are given: updated, then its series printed.</summary>
+        private static int Graph(string[] args)
+        {
+            if (args.Length > 4 && args[4] == "after")
+                args = args.Take(4).Concat(new[] { "0" }).Concat(args.Skip(4)).ToArray();   // copy 0
+            if (args.Length < 4 || (args.Length > 5 && (args.Length != 10 || args[5] != "after")))
+            {
+                Console.Error.WriteLine("usage: Host.exe <module.dll> graph <input> <graph plug-in> [copy] [after <plug-in> <Group>[.copy[.row]] <index> <n>[,<n>...]]");
+                return 1;
+            }
+            TGPFile file = Open(args[2], true);
+            if (args.Length == 10)
+            {
+                var field = Field(file, args[6], args[7], args[8], FieldData.Numeric);
+                if (field.PlugIn == null)
+                    return 1;
+                Verbs(file, field, args[9]);
+            }
+            else
+                file.Calculate();
+            Type type = ((Intuit.Tax.Engine.Form.TGPFormSet)_module).PlugIns.FirstOrDefault(t => t.Name == args[3]
+                && typeof(Intuit.Tax.Engine.Form.GraphPlugIn).IsAssignableFrom(t));
+            if (type == null)
+            {
+                Console.Error.WriteLine("the module has no graph plug-in " + args[3]);
+                return 1;
+            }
+            var graph = (Intuit.Tax.Engine.Form.GraphPlugIn)Activator.CreateInstance(type, file.GPClient,
+                args.Length > 4 ? int.Parse(args[4], CultureInfo.InvariantCulture) : 0);
+            Console.WriteLine("{0} ({1}): updated {2}", args[3], graph.GetGraphType(), graph.UpdateData());
+            foreach (var point in ((Intuit.Tax.Engine.Form.TGraphData)graph.Graph).Data)
+                Console.WriteLine("  {0,-40} {1}", point.Key, string.Join("  ", point.Value.Select(v => v.ToString("0.00", CultureInfo.InvariantCulture))));
+            return 0;
         }
 
         private static void EFile(string input)

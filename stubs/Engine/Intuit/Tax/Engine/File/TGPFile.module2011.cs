@@ -109,6 +109,12 @@ namespace Intuit.Tax.Engine.File
                 if (line.Trim().Length == 0 || line.StartsWith("#"))
                     continue;
                 string[] p = line.Split('\t');
+                // A formset line sets the office's pricing schedule (PricingSchedule, its R fields), as the host's user does.
+                if (p.Length == 5 && p[0] == "formset" && p[1] == "PricingSchedule" && p[2] == "R" && int.TryParse(p[3], out int price))
+                {
+                    ((TSingleGroup)FGPFormSet.PricingSchedule).R[price] = decimal.Parse(p[4], CultureInfo.InvariantCulture);
+                    continue;
+                }
                 if (p.Length != 5 || (p[0] != "client" && p[0] != "spouse") || !int.TryParse(p[3], NumberStyles.Integer, CultureInfo.InvariantCulture, out int index))
                     throw new System.IO.InvalidDataException(fileName + " line " + lineNumber + ": not client|spouse<TAB>group<TAB>R|S|B<TAB>index<TAB>value");
                 if (p[0] == "spouse")
