@@ -9,7 +9,7 @@ Format (read by the engine stand-in's TGPLanguageSet.OpenResource): one "<id><TA
 statements the family file couples: the form's groups, in the order T12011Client.CreateGroups makes them),
 "@enum<TAB><group id>.<index><TAB><choice>|<choice>..." for an enumerated field the code looks up (the province of
 the e-file record, T1EFILE B[20], whose choices follow T1Province). The plainest texts: each id's name in words (mstCarryForward ->
-"Carry forward"); the French set carries the French texts below and takes the others from the English set."""
+"Carry forward"), a text the code formats with a figure ending in its placeholder; the French set carries the French texts below and takes the others from the English set."""
 import os, re, sys
 
 MODULE = os.path.abspath(sys.argv[1] if len(sys.argv) > 1 else os.path.join(os.path.dirname(__file__), '..'))
@@ -44,6 +44,9 @@ def words(name):
 ids = re.findall(r'public const int (\w+) = (\d+);', open(MAIN, encoding='utf-8').read())
 signature = dict(ids)['signature_%sT1_French' % YEAR]
 texts = {'mstAnd': ' and '}
+# The texts the code formats (string.Format) with one figure: the tax plan graph's slice labels and its fly-over hint.
+for name in ('mstPlanAfterTax', 'mstPlanFederalTax', 'mstPlanProvincialTax', 'mstPlanOtherPayable', 'mstPlanMarginalRate'):
+    texts[name] = words(name) + ' {0:N2}'
 # Ids named after other programs (the carry-forward of their returns) read as plain words, without those names.
 VENDOR = re.compile(r'^mst(QuickTax|TaxPrep(?!aration)|Taxprep)')
 with open(os.path.join(HERE, '%sT1.GRS' % YEAR), 'w', encoding='utf-8', newline='\n') as grs:
