@@ -117,6 +117,15 @@ namespace Tests.T12012
             Assert.Equal(3220.86m, plan[176]);
             Assert.Equal(8743.42m, plan[190]);
             Assert.Equal(31.15m, plan[258]);
+            // The plan's tax graph (a pie) after the verb: income after tax 53,000 - 6,300.38 - 2,443.04 = 44,256.58, the federal
+            // tax 6,300.38, Ontario's 3,220.86 - 777.82 = 2,443.04 and nothing else payable (no self-employed CPP, EI or OAS
+            // repayment): the slices add up to the plan's 53,000 income; the federal slice's label carries its figure.
+            var type = System.Linq.Enumerable.First(Module.PlugIns, t => t.Name == "TTaxPlanTaxGraph");
+            var graph = (Intuit.Tax.Engine.Form.GraphPlugIn)System.Activator.CreateInstance(type, client, 0);
+            Assert.True(graph.UpdateData());
+            var slices = ((Intuit.Tax.Engine.Form.TGraphData)graph.Graph).Data;
+            Assert.Equal(new[] { 44256.58, 6300.38, 2443.04, 0 }, System.Linq.Enumerable.Select(slices, d => d.Value[0]));
+            Assert.Contains(6300.38m.ToString("N2"), slices[1].Key);
         }
     }
 }
