@@ -35,6 +35,8 @@ CODES = {  # the descriptions of the code lists in T1<year>Attachments (farming 
 
 
 def words(name):
+    if re.match(r'msl\d+$', name):  # a fixed T1 line's description (FixedLines.msl101 -> "Line 101")
+        return 'Line ' + name[3:]
     name = re.sub(r'^(mst|mt|ad|fm)', '', name)
     parts = re.findall(r'[A-Z0-9]+(?=[A-Z][a-z]|$|_)|[A-Z]?[a-z]+|[A-Z0-9]+|[0-9]+', name.replace('_', ' _ '))
     text = ' '.join(p if p.isupper() or p[0].isdigit() else p.lower() for p in parts if p != '_')

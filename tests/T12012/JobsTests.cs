@@ -80,6 +80,35 @@ namespace Tests.T12012
         }
 
         [Fact]
+        public void ProvinceDropDownListsTheProvincesThenTheStates()
+        {
+            var client = (T12012Client)((TGPFile)Module.CreateGPFile(false, false)).GPClient;
+            var mailingProvince = TFieldCode.GetFieldCode(client.T1Info.GroupID, 0, 0, 9, FieldData.Alpha);
+            var list = client.GetFieldPlugIn("TT1Province").GetStringList(client, mailingProvince, Intuit.Tax.Engine.Form.TGPFormSet.EnglishLanguageID);
+            var items = new string[list.Count];
+            var codes = new string[list.Count];
+            for (int i = 0; i < list.Count; i++)
+            {
+                items[i] = list[i];
+                codes[i] = items[i].Substring(0, items[i].IndexOf(": "));
+            }
+            // TT1Province (TT1ProvList.cs): the 13 provinces and territories in the order TT1CanadianProvince shares,
+            // then the 50 states and DC by their two-letter codes; each item is "XX: " and the form set's name.
+            Assert.Equal(new[] { "BC", "AB", "SK", "MB", "ON", "QC", "NB", "NS", "PE", "NL", "YT", "NT", "NU",
+                "AK", "AL", "AR", "AZ", "CA", "CO", "CT", "DC", "DE", "FL", "GA", "HI", "IA", "ID", "IL", "IN", "KS", "KY",
+                "LA", "MA", "MD", "ME", "MI", "MN", "MO", "MS", "MT", "NC", "ND", "NE", "NH", "NJ", "NM", "NV", "NY", "OH",
+                "OK", "OR", "PA", "RI", "SC", "SD", "TN", "TX", "UT", "VA", "VT", "WA", "WI", "WV", "WY" }, codes);
+            int[] names = { T12012Main.mstBritishColumbia, T12012Main.mstAlberta, T12012Main.mstSaskatchewan, T12012Main.mstManitoba,
+                T12012Main.mstOntario, T12012Main.mstQuebec, T12012Main.mstNewBrunswick, T12012Main.mstNovaScotia,
+                T12012Main.mstPrinceEdwardIsland, T12012Main.mstNewfoundland, T12012Main.mstYukon,
+                T12012Main.mstNorthwestTerritories, T12012Main.mstNunavut };
+            for (int i = 0; i < names.Length; i++)
+                Assert.Equal(codes[i] + ": " + Module.Strings[names[i]], items[i]);
+            Assert.Equal("NY: " + Module.Strings[T12012Main.mstNewYork], items[47]);
+            Assert.Equal("WY: " + Module.Strings[T12012Main.mstWyoming], items[63]);
+        }
+
+        [Fact]
         public void EFileRecordAndXmlAndTP1XmlOfACalculatedReturnFromBehindTheLicence()
         {
             // The licence refuses e-filing; the builders are called directly, as the host would past that check.

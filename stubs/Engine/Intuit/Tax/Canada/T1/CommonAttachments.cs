@@ -77,12 +77,13 @@ namespace Intuit.Tax.Canada.T1
             return list;
         }
 
-        /// <summary>A pick list of the given T1 line numbers, each carrying its number.</summary>
+        /// <summary>A pick list of T1 lines: the form set's description of each line, given by its string id
+        /// (the module's FixedLines.msl...).</summary>
         public static TLineList BuildLineList(IGPFormSet formSet, int[] lines)
         {
             var list = new TLineList();
             foreach (int line in lines)
-                list.AddNumber(line.ToString(CultureInfo.InvariantCulture), line);
+                list.Add(formSet.Strings[line]);
             return list;
         }
 

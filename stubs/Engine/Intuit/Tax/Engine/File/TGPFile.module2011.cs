@@ -115,6 +115,12 @@ namespace Intuit.Tax.Engine.File
                     ((TSingleGroup)FGPFormSet.PricingSchedule).R[price] = decimal.Parse(p[4], CultureInfo.InvariantCulture);
                     continue;
                 }
+                // A formset GlobalOptions line sets an office option (its OGlobalOptions name or number), as the host's user does.
+                if (p.Length == 5 && p[0] == "formset" && p[1] == "GlobalOptions" && p[2] == "S" && Enum.TryParse(p[3], out ProFileTL.OGlobalOptions option))
+                {
+                    FGPFormSet.GlobalOptions.Option(option).AsString = p[4];
+                    continue;
+                }
                 if (p.Length != 5 || (p[0] != "client" && p[0] != "spouse") || !int.TryParse(p[3], NumberStyles.Integer, CultureInfo.InvariantCulture, out int index))
                     throw new System.IO.InvalidDataException(fileName + " line " + lineNumber + ": not client|spouse<TAB>group<TAB>R|S|B<TAB>index<TAB>value");
                 if (p[0] == "spouse")
