@@ -8,7 +8,9 @@ Format (read by the engine stand-in's TGPLanguageSet.OpenResource): one "<id><TA
 "@combination<TAB><id><TAB><group ids>" for the groups of a multi-copy form that are copied together (the business
 statements the family file couples: the form's groups, in the order T12011Client.CreateGroups makes them),
 "@enum<TAB><group id>.<index><TAB><choice>|<choice>..." for an enumerated field the code looks up (the province of
-the e-file record, T1EFILE B[20], whose choices follow T1Province). The plainest texts: each id's name in words (mstCarryForward ->
+the e-file record, T1EFILE B[20], whose choices follow T1Province), "@form<TAB><form id><TAB><unique name>" for each
+form id (fm<year>Schedule1 -> Schedule1, fm<year>T1ADJ -> T1ADJ, fmInvoice -> Invoice: the name
+GetFormIDFromUniqueName finds it by). The plainest texts: each id's name in words (mstCarryForward ->
 "Carry forward"); the French set carries the French texts below and takes the others from the English set."""
 import os, re, sys
 
@@ -62,6 +64,9 @@ with open(os.path.join(HERE, '%sT1.GRS' % YEAR), 'w', encoding='utf-8', newline=
                  'Northwest Territories', 'Non-resident', 'Deemed resident', 'Non-resident (section 216)',
                  'Non-resident (section 217)', 'Nunavut']
     grs.write('@enum\t%d.20\t%s\n' % ([name for kind, name in groups].index('T1EFILE'), '|'.join(provinces)))
+    for name, value in ids:
+        if name.startswith('fm'):
+            grs.write('@form\t%s\t%s\n' % (value, re.sub(r'^fm(%s)?' % YEAR, '', name)))
 with open(os.path.join(HERE, '%sT1.frc_res' % YEAR), 'w', encoding='utf-8', newline='\n') as frc:
     frc.write('# %s T1 French language set: <id><TAB><text>; written by make-formset.py\n' % YEAR)
     frc.write('signature\t%s\n' % signature)

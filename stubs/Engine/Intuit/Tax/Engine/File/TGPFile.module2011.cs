@@ -98,7 +98,8 @@ namespace Intuit.Tax.Engine.File
         /// <summary>Reads a return file in the plain form the stand-in host keeps returns in, one field a line:
         /// "client|spouse&lt;TAB&gt;Group[.copy[.row]]&lt;TAB&gt;R|S|B&lt;TAB&gt;index&lt;TAB&gt;value" (an R value may be a date
         /// yyyy-MM-dd); '#' lines and blank lines are ignored. Each value is set as the editor sets a typed field: flagged as
-        /// the user's own entry, its group marked changed.</summary>
+        /// the user's own entry, its group marked changed. A line "client|spouse&lt;TAB&gt;form&lt;TAB&gt;UniqueName[.copy]" lists
+        /// that form (copy) in the return's form explorer, as the user adds it there: the forms the return uses.</summary>
         public void ReadFromFile(string fileName, bool readClients, bool convert, bool template)
         {
             FileName = fileName;
@@ -113,6 +114,20 @@ namespace Intuit.Tax.Engine.File
                 if (p.Length == 5 && p[0] == "formset" && p[1] == "PricingSchedule" && p[2] == "R" && int.TryParse(p[3], out int price))
                 {
                     ((TSingleGroup)FGPFormSet.PricingSchedule).R[price] = decimal.Parse(p[4], CultureInfo.InvariantCulture);
+                    continue;
+                }
+                if (p.Length == 3 && (p[0] == "client" || p[0] == "spouse") && p[1] == "form")
+                {
+                    if (p[0] == "spouse")
+                        AddSpouse();
+                    TGPClient client = p[0] == "client" ? GPClient : GPSpouse;
+                    string[] name = p[2].Split('.');
+                    IFieldRef form = client.GetFieldRef("", name[0]);
+                    if (form.FormID < 0)
+                        throw new System.IO.InvalidDataException(fileName + " line " + lineNumber + ": the form set has no form " + name[0]);
+                    if (name.Length > 1)
+                        form.CopyNo = short.Parse(name[1], CultureInfo.InvariantCulture);
+                    client.MarkFormUsed(form);
                     continue;
                 }
                 if (p.Length != 5 || (p[0] != "client" && p[0] != "spouse") || !int.TryParse(p[3], NumberStyles.Integer, CultureInfo.InvariantCulture, out int index))
