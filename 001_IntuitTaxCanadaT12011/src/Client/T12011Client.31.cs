@@ -156,8 +156,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 				{
 					T1TaxUtil.SpouseShare2Values(t1ThisClient, 1, t1ThisSpouse, 1);
 				}
-				// The end date is the earlier of the tax year end and the year end of the start
-				// date's year. A start in the tax year gives the tax year end.
+				// The end date is the earlier of the tax year end and the end of the year that
+				// begins on the start date. A start in the tax year gives the tax year end.
 				StructUtil.Spouse2Values(t1ThisClient, t1ThisSpouse, 2, MathUtil.CFindMin((Decimal)TaxConstants.EndOfTaxYear, (Decimal)DateUtil.YearEnd(Convert.ToInt32(t1ThisClient[1]))));
 			}
 			else

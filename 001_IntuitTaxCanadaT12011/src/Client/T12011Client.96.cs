@@ -187,8 +187,8 @@ namespace Intuit.Tax.Canada.T12011.Client
             ATP1086.S[1] = Changed.T1Info.S[4];
             ATP1086[0] = TaxConstants.TaxYear;
             ATP1086[3] = StartOfFiscalPeriod;
-            // The period end shown is the earlier of the tax year end and the calendar year end of
-            // the start date. The EndOfFiscalPeriod argument is not used for this.
+            // The period end shown is the earlier of the tax year end and the end of the year that
+            // begins on the start date. The EndOfFiscalPeriod argument is not used for this.
             ATP1086[4] = MathUtil.CFindMin(TaxConstants.EndOfTaxYear, Convert.ToDecimal(DateUtil.YearEnd(Convert.ToInt32(ATP1086[3]))));
             // If the first owner holds exactly 100%, the form is filed as a sole proprietorship
             // under the SIN, and the partnership strings are cleared.

@@ -72,7 +72,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 			// new copy.
 			t1Client.TP1MedicalOptimize.Clear();
 
-			T1TaxUtil.CopyExpandableTable(t1Client.TP1MedicalTable, t1Client.TP1MedicalOptimize, new[] { 0, 1 }, new int[0], new int[0]);
+			T1TaxUtil.CopyExpandableTable(t1Client.TP1MedicalOptimize, t1Client.TP1MedicalTable, new[] { 0, 1 }, new int[0], new int[0]);
 
 			return t1Client.TP1MedicalOptimize;
 		}

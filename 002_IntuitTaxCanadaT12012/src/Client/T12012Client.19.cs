@@ -115,8 +115,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                     StructUtil.Share2Values(ClientT776, 1, SpouseT776, 1);
                 }
 
-                // The end date is the year end of the start date's year, capped at the tax year
-                // end.
+                // The end date is the end of the year that begins on the start date, capped at the
+                // tax year end.
                 StructUtil.Spouse2Values(ClientT776, SpouseT776, 2,
                     MathUtil.CFindMin(TaxConstants.EndOfTaxYear,
                         (decimal) DateUtil.YearEnd(Convert.ToInt32(ClientT776[1]))));

@@ -50,7 +50,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
 
             client.TP1MedicalOptimize.Clear();
 
-            T1TaxUtil.CopyExpandableTable(client.TP1MedicalTable, client.TP1MedicalOptimize, new[] {0, 1}, new int[] {}, new int[] {});
+            T1TaxUtil.CopyExpandableTable(client.TP1MedicalOptimize, client.TP1MedicalTable, new[] {0, 1}, new int[] {}, new int[] {});
 
             return client.TP1MedicalOptimize;
         }
