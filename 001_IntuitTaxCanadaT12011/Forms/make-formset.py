@@ -44,6 +44,11 @@ def words(name):
 ids = re.findall(r'public const int (\w+) = (\d+);', open(MAIN, encoding='utf-8').read())
 signature = dict(ids)['signature_%sT1_French' % YEAR]
 texts = {'mstAnd': ' and '}
+# The texts the code formats with an argument: the amount, version or name goes where the code puts it.
+texts.update({'mstOptimizeTransferPension': 'Optimize: transfer {0:C} of pension', 'mstOptimizeRetirementIncomeTransfer':
+              'Optimize: transfer {0:C} of retirement income', 'mstAdjustCaption': 'Adjust from {0}',
+              'mstAdjustHint': 'Adjustment request from the version {0}', 'mstDependantReturn': 'Dependant return of {0}',
+              'mstT1032OptGraphFlyOver': 'Total payable {0} if {1} of pension is split'})
 # Ids named after other programs (the carry-forward of their returns) read as plain words, without those names.
 VENDOR = re.compile(r'^mst(QuickTax|TaxPrep(?!aration)|Taxprep)')
 with open(os.path.join(HERE, '%sT1.GRS' % YEAR), 'w', encoding='utf-8', newline='\n') as grs:

@@ -115,6 +115,12 @@ namespace Intuit.Tax.Engine.File
                     ((TSingleGroup)FGPFormSet.PricingSchedule).R[price] = decimal.Parse(p[4], CultureInfo.InvariantCulture);
                     continue;
                 }
+                // A formset PreparerInfo line sets an office detail of the preparer (the host's global options), as the host's user does.
+                if (p.Length == 5 && p[0] == "formset" && p[1] == "PreparerInfo" && p[2] == "S" && int.TryParse(p[3], out int detail))
+                {
+                    FGPFormSet.GlobalOptions.SetPreparerInfo(detail, p[4]);
+                    continue;
+                }
                 if (p.Length != 5 || (p[0] != "client" && p[0] != "spouse") || !int.TryParse(p[3], NumberStyles.Integer, CultureInfo.InvariantCulture, out int index))
                     throw new System.IO.InvalidDataException(fileName + " line " + lineNumber + ": not client|spouse<TAB>group<TAB>R|S|B<TAB>index<TAB>value");
                 if (p[0] == "spouse")
