@@ -122,6 +122,12 @@ namespace Intuit.Tax.Engine.File
                     FGPFormSet.GlobalOptions.Option(option).AsString = p[4];
                     continue;
                 }
+                // A formset PreparerInfo line sets an office detail of the preparer (the host's global options), as the host's user does.
+                if (p.Length == 5 && p[0] == "formset" && p[1] == "PreparerInfo" && p[2] == "S" && int.TryParse(p[3], out int detail))
+                {
+                    FGPFormSet.GlobalOptions.SetPreparerInfo(detail, p[4]);
+                    continue;
+                }
                 if (p.Length == 3 && (p[0] == "client" || p[0] == "spouse") && p[1] == "form")
                 {
                     if (p[0] == "spouse")
