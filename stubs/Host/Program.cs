@@ -8,7 +8,10 @@
 // An input (and a prior-year return) is plain text, one field a line, entered as the host's editor enters it:
 //   client|spouse <TAB> Group[.copy[.row]] <TAB> R|S|B <TAB> index <TAB> value      ('#' lines are comments)
 // (copy: of a multi-copy form, row: of a table, copy.row: of a form of tables; an R value may be a date yyyy-MM-dd);
-//   formset <TAB> PricingSchedule <TAB> R <TAB> index <TAB> price      sets the office's invoice prices.
+//   formset <TAB> PricingSchedule <TAB> R <TAB> index <TAB> price      sets the office's invoice prices,
+//   formset <TAB> GlobalOptions <TAB> S <TAB> option <TAB> value      an office option (OGlobalOptions name or number),
+//   formset <TAB> PreparerInfo <TAB> S <TAB> index <TAB> text         a preparer detail of the office,
+//   client|spouse <TAB> form <TAB> Name[.copy]                        lists a form in the return's form explorer.
 using System;
 using System.Globalization;
 using System.IO;
@@ -75,6 +78,7 @@ namespace Host
         {
             Type moduleType = assembly.GetExportedTypes().First(t => !t.IsAbstract && typeof(T1Module).IsAssignableFrom(t));
             var module = (T1Module)Activator.CreateInstance(moduleType);
+            module.GPServices = new HostServices();
             Console.WriteLine("Module {0} ({1}), year {2}; licence valid: {3}, trial: {4}", module.ModuleName, moduleType.FullName,
                 module.ModuleYear, module.ModuleLicense.IsValid, module.ModuleLicense.IsTrial);
             return module;
@@ -131,7 +135,9 @@ namespace Host
             // The review list: each audit the calculation raised, with its text and the field it points at.
             foreach (var audit in client.Audits)
                 Console.WriteLine("  Audit {0}: {1}{2}", audit.AuditID, _module.Strings[audit.AuditID],
-                    audit.Group is TPrimativeGroup group ? string.Format(" ({0} copy {1} row {2}, field {3})", group.Name, group.CopyNo, group.SlipNo, audit.Index) : "");
+                    audit.Group is TPrimativeGroup group ? string.Format(" ({0} copy {1} row {2}, field {3})", group.Name, group.CopyNo, group.SlipNo, audit.Index)
+                    : audit.Values != null || audit.Param1 != 0 || audit.Param2 != 0 ? string.Format(" (values {0}; {1}, {2})",
+                        string.Join(", ", (audit.Values ?? new decimal[0]).Select(v => v.ToString("0.00", CultureInfo.InvariantCulture))), audit.Param1, audit.Param2) : "");
         }
 
         private static void PrintLines(TGPClient client, string who)
@@ -252,9 +258,12 @@ namespace Host
             TGPFile file, string plugInName, string groupPath, string index, FieldData kind)
         {
             var client = file.GPClient;
-            string[] path = groupPath.Split('.');
-            var code = new TFieldCode(client.GroupByName(path[0]).GroupID, path.Length > 1 ? int.Parse(path[1], CultureInfo.InvariantCulture) : 0,
-                path.Length > 2 ? int.Parse(path[2], CultureInfo.InvariantCulture) : 0, int.Parse(index, CultureInfo.InvariantCulture), kind);
+            // As in the input: Name.copy of a multi-copy form, Name.row of a table, Name.copy.row of a form of tables.
+            int[] path = groupPath.Split('.').Skip(1).Select(n => int.Parse(n, CultureInfo.InvariantCulture)).ToArray();
+            var named = client.GroupByName(groupPath.Split('.')[0]);
+            bool table = named is TExpandingGroup;
+            var code = new TFieldCode(named.GroupID, path.Length > 0 && !table ? path[0] : 0,
+                path.Length > 1 ? path[1] : table && path.Length > 0 ? path[0] : 0, int.Parse(index, CultureInfo.InvariantCulture), kind);
             TSingleGroup group = client.GroupByFieldCode(code, true);
             var opened = ((decimal[])group.R.Clone(), (string[])group.S.Clone(), (byte[])group.B.Clone());
             file.Calculate();
