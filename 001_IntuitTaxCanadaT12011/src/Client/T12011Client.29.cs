@@ -252,7 +252,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
 			// The blank line is added after the loop, so the new empty row is never checked or
 			// audited in this pass.
-			AClientNISATable.AddBlankLine(new int[] { 0, 1 }, new int[] { 1 }, new int[] { });
+			AClientNISATable.AddBlankLine(new int[] { 0, 1 }, new int[] { 0 }, new int[] { });
 
 			if (ASpouseNISATable != null)
 			{
@@ -263,7 +263,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 					AClientNISATable,
 					ASpouseNISATable,
 					new int[] { 0, 1, 2, 3, 4, 5, 6 },
-					new int[] { 1 },
+					new int[] { 0 },
 					new int[] { });
 
 				if (Recurse)

@@ -307,15 +307,15 @@ namespace Intuit.Tax.Canada.T12012.Client
 
             // One blank line is appended after the checks. The spouse table then gets its own
             // blank line before the client's fields 0 to 7 are copied over.
-            AClientNISATable.AddBlankLine(new int[] { 0, 1 }, new int[] { 1 });
+            AClientNISATable.AddBlankLine(new int[] { 0, 1 }, new int[] { 0 });
             if (ASpouseNISATable != null)
             {
                 CalcDebug.SetDebug(T1Client, T1Spouse, false);
 
-                ASpouseNISATable.AddBlankLine(new int[] { 0, 1 }, new int[] { 1 });
+                ASpouseNISATable.AddBlankLine(new int[] { 0, 1 }, new int[] { 0 });
 
                 T1TaxUtil.Copy2ExpandingGroupsAndFlags(AClientNISATable, ASpouseNISATable,
-                        new int[] { 0, 1, 2, 3, 4, 5, 6, 7 }, new int[] { 1 });
+                        new int[] { 0, 1, 2, 3, 4, 5, 6, 7 }, new int[] { 0 });
 
                 if (Recurse)
                 {

@@ -202,7 +202,7 @@ namespace Intuit.Tax.Canada.T1.Util
                 CopyFields(to, from, reals, strings, bytes);
                 foreach (int r in reals) to.RF[r] = from.RF[r];
                 foreach (int s in strings) to.SF[s] = from.SF[s];
-                foreach (int b in bytes) to.BF[b] = from.BF[b];
+                foreach (int b in bytes ?? None) to.BF[b] = from.BF[b];
             }
         }
 
