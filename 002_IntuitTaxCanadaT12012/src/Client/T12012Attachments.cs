@@ -13,9 +13,9 @@ namespace Intuit.Tax.Canada.T12012.Client
     public class T12012Attachments : T12011Attachments
     {
         /// <summary>
-        /// Codes left out of the list of section 11 of the balancing attachment.
+        /// Codes left out of the list of section 11 of the balancing attachment: none is known to be, so it lists them all.
         /// </summary>
-        public static int[] ExclusionListSection11;
+        public static int[] ExclusionListSection11 = { };
 
         /// <summary>
         /// Makes every field plug-in of this module known to the form set. A type left out here is
