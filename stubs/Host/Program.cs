@@ -236,12 +236,9 @@ namespace Host
                 case "verb":
                     Verbs(file, field, args[7]);
                     Console.WriteLine("Changed in {0} since the return was opened (its calculation, then the verbs):", args[4]);
-                    for (int i = 0; i < field.Group.R.Length; i++)
-                        if (field.Group.R[i] != field.Opened.R[i]) Console.WriteLine("  R {0}: {1} -> {2}", i, field.Opened.R[i], field.Group.R[i]);
-                    for (int i = 0; i < field.Group.S.Length; i++)
-                        if (field.Group.S[i] != field.Opened.S[i]) Console.WriteLine("  S {0}: {1} -> {2}", i, field.Opened.S[i], field.Group.S[i]);
-                    for (int i = 0; i < field.Group.B.Length; i++)
-                        if (field.Group.B[i] != field.Opened.B[i]) Console.WriteLine("  B {0}: {1} -> {2}", i, field.Opened.B[i], field.Group.B[i]);
+                    PrintChanged("R", field.Opened.R, field.Group.R);
+                    PrintChanged("S", field.Opened.S, field.Group.S);
+                    PrintChanged("B", field.Opened.B, field.Group.B);
                     PrintLines(client, "Client");
                     if (file.GPSpouse != null)
                         PrintLines(file.GPSpouse, "Spouse");
@@ -251,6 +248,13 @@ namespace Host
             return 0;
         }
 
+        private static void PrintChanged<T>(string kind, T[] opened, T[] now)
+        {
+            for (int i = 0; i < now.Length; i++)
+                if (!Equals(now[i], opened[i]))
+                    Console.WriteLine("  {0} {1}: {2} -> {3}", kind, i, opened[i], now[i]);
+        }
+
         /// <summary>A field of the return (its group made when missing, as the editor shows an empty copy or row), the
         /// values of its group as opened, and the module's field plug-in of that name, with the return then calculated.
         /// The module makes the plug-ins it names itself; the others are the classes it registered with its form set.</summary>
@@ -258,13 +262,10 @@ namespace Host
             TGPFile file, string plugInName, string groupPath, string index, FieldData kind)
         {
             var client = file.GPClient;
-            // As in the input: Name.copy of a multi-copy form, Name.row of a table, Name.copy.row of a form of tables.
-            int[] path = groupPath.Split('.').Skip(1).Select(n => int.Parse(n, CultureInfo.InvariantCulture)).ToArray();
-            var named = client.GroupByName(groupPath.Split('.')[0]);
-            bool table = named is TExpandingGroup;
-            var code = new TFieldCode(named.GroupID, path.Length > 0 && !table ? path[0] : 0,
-                path.Length > 1 ? path[1] : table && path.Length > 0 ? path[0] : 0, int.Parse(index, CultureInfo.InvariantCulture), kind);
-            TSingleGroup group = client.GroupByFieldCode(code, true);
+            // Found (and made when missing) as the input's fields are: Name.copy of a multi-copy form, Name.row of a table,
+            // Name.copy.row of a form of tables.
+            TSingleGroup group = TGPFile.FieldGroup(client, groupPath, groupPath);
+            var code = new TFieldCode(group.GroupID, group.CopyNo, group.SlipNo, int.Parse(index, CultureInfo.InvariantCulture), kind);
             var opened = ((decimal[])group.R.Clone(), (string[])group.S.Clone(), (byte[])group.B.Clone());
             file.Calculate();
             IFieldPlugIn plugIn = _module.GetNewFieldPlugIn(plugInName) ?? client.GetFieldPlugIn(plugInName);

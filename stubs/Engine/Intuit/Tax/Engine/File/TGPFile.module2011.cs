@@ -110,23 +110,23 @@ namespace Intuit.Tax.Engine.File
                 if (line.Trim().Length == 0 || line.StartsWith("#"))
                     continue;
                 string[] p = line.Split('\t');
-                // A formset line sets the office's pricing schedule (PricingSchedule, its R fields), as the host's user does.
-                if (p.Length == 5 && p[0] == "formset" && p[1] == "PricingSchedule" && p[2] == "R" && int.TryParse(p[3], out int price))
+                // A formset line sets an office setting, as the host's user does: a price of the invoice's pricing schedule
+                // (PricingSchedule, its R fields), an office option by its OGlobalOptions name or number (GlobalOptions), or a
+                // detail of the preparer (PreparerInfo, kept with the host's global options).
+                if (p.Length == 5 && p[0] == "formset")
                 {
-                    ((TSingleGroup)FGPFormSet.PricingSchedule).R[price] = decimal.Parse(p[4], CultureInfo.InvariantCulture);
-                    continue;
-                }
-                // A formset GlobalOptions line sets an office option (its OGlobalOptions name or number), as the host's user does.
-                if (p.Length == 5 && p[0] == "formset" && p[1] == "GlobalOptions" && p[2] == "S" && Enum.TryParse(p[3], out ProFileTL.OGlobalOptions option))
-                {
-                    FGPFormSet.GlobalOptions.Option(option).AsString = p[4];
-                    continue;
-                }
-                // A formset PreparerInfo line sets an office detail of the preparer (the host's global options), as the host's user does.
-                if (p.Length == 5 && p[0] == "formset" && p[1] == "PreparerInfo" && p[2] == "S" && int.TryParse(p[3], out int detail))
-                {
-                    FGPFormSet.GlobalOptions.SetPreparerInfo(detail, p[4]);
-                    continue;
+                    switch (p[1])
+                    {
+                        case "PricingSchedule" when p[2] == "R" && int.TryParse(p[3], out int price):
+                            ((TSingleGroup)FGPFormSet.PricingSchedule).R[price] = decimal.Parse(p[4], CultureInfo.InvariantCulture);
+                            continue;
+                        case "GlobalOptions" when p[2] == "S" && Enum.TryParse(p[3], out ProFileTL.OGlobalOptions option):
+                            FGPFormSet.GlobalOptions.Option(option).AsString = p[4];
+                            continue;
+                        case "PreparerInfo" when p[2] == "S" && int.TryParse(p[3], out int detail):
+                            FGPFormSet.GlobalOptions.SetPreparerInfo(detail, p[4]);
+                            continue;
+                    }
                 }
                 if (p.Length == 3 && (p[0] == "client" || p[0] == "spouse") && p[1] == "form")
                 {
@@ -175,7 +175,7 @@ namespace Intuit.Tax.Engine.File
 
         /// <summary>The group "Name", "Name.copy", "Name.row" or "Name.copy.row" of a return; copies (of the whole
         /// combination) and rows are added up to the one named.</summary>
-        private static TSingleGroup FieldGroup(TGPClient client, string path, string fileName)
+        public static TSingleGroup FieldGroup(TGPClient client, string path, string fileName)
         {
             string[] p = path.Split('.');
             object group = client.GroupByName(p[0]) ?? throw new System.IO.InvalidDataException(fileName + ": no group " + p[0]);
