@@ -28,7 +28,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         #region Basics
 
         /// <summary>
-        /// Copies the province of residence, the mailing address's province and the names from the information page to the jacket.
+        /// Copies the marital status, the province of residence, the mailing address's province and the names from the information page to the jacket.
         /// </summary>
         public static void CalcAddress(T12011File T1File, T12011Client client, T12011Client spouse)
         {
@@ -39,6 +39,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 CalcAddress_FindProvince(person);
                 if (person.T1Info.B[11] != 0)
                     person.T1.B[6] = person.T1Info.B[11];
+                person.T1.B[3] = person.T1Info.B[10];
                 person.T1.S[1] = person.T1Info.S[3];
                 person.T1.S[2] = person.T1Info.S[4];
                 person.T1.S[6] = person.T1Info.S[9];

@@ -29,7 +29,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         #region Basics
 
         /// <summary>
-        /// Copies the province of residence and the names from the information page to the jacket,
+        /// Copies the marital status, the province of residence and the names from the information page to the jacket,
         /// and shares the change of residence (jacket 44 and 449 with the information page's 54 and 19).
         /// </summary>
         public static void CalcAddress(T12012File T1File, T12012Client client, T12012Client spouse)
@@ -41,6 +41,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 CalcAddress_FindProvince(person);
                 if (person.T1Info.B[11] != 0)
                     person.T1.B[6] = person.T1Info.B[11];
+                person.T1.B[3] = person.T1Info.B[10];
                 person.T1.S[1] = person.T1Info.S[3];
                 person.T1.S[2] = person.T1Info.S[4];
                 person.T1.S[10] = person.T1Info.S[1];
