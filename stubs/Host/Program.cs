@@ -51,7 +51,7 @@ namespace Host
         {
             if (args.Length < 2 || (args[1] != "start" && args.Length < 3))
             {
-                Console.Error.WriteLine("usage: Host.exe <module.dll> start|calc <input>|couple <input>|cfprior <prior> [<last year's module.dll>]|cfother <file>|efile <input>"
+                Console.Error.WriteLine("usage: Host.exe <module.dll> start|calc <input> [<Group>[.copy[.row]] <index> ...]|couple <input>|cfprior <prior> [<last year's module.dll>]|cfother <file>|efile <input>"
                     + "|plugin <input> <plug-in> <Group>[.copy[.row]] <index> list|check <text>|verb <n>[,<n>...]"
                     + "|graph <input> <graph plug-in> [copy] [after <plug-in> <Group>[.copy[.row]] <index> <n>[,<n>...]]");
                 return 1;
@@ -61,7 +61,7 @@ namespace Host
             switch (args[1])
             {
                 case "start": Start(); break;
-                case "calc": Calculate(Open(args[2], true)); break;
+                case "calc": Calculate(Open(args[2], true), args.Skip(3).ToArray()); break;
                 case "couple": Couple(args[2]); break;
                 case "cfprior": CarryForwardPrior(args[2], args.Length > 3 ? args[3] : null); break;
                 case "cfother": CarryForwardOther(args[2]); break;
@@ -121,12 +121,20 @@ namespace Host
             return file;
         }
 
-        private static void Calculate(TGPFile file)
+        /// <summary>Calculated as the host does; each field asked for after the input (a group path, as the input
+        /// names it, and an R index) is printed after the return's lines.</summary>
+        private static void Calculate(TGPFile file, string[] fields = null)
         {
             file.Calculate();
-            PrintReturn(file.GPClient, "Client");
-            if (file.GPSpouse != null)
-                PrintReturn(file.GPSpouse, "Spouse");
+            foreach (var (client, who) in new[] { (file.GPClient, "Client"), (file.GPSpouse, "Spouse") })
+            {
+                if (client == null)
+                    continue;
+                PrintReturn(client, who);
+                for (int i = 0; fields != null && i + 1 < fields.Length; i += 2)
+                    Console.WriteLine("  {0,-31} {1,12:0.00}", fields[i] + " " + fields[i + 1],
+                        TGPFile.FieldGroup(client, fields[i], fields[i]).R[int.Parse(fields[i + 1], CultureInfo.InvariantCulture)]);
+            }
         }
 
         private static void PrintReturn(TGPClient client, string who)
