@@ -312,12 +312,13 @@ namespace Intuit.Tax.Canada.T12012.Client
         }
 
         /// <summary>
-        /// Union dues (212) from the T4 slips and the business investment loss (228, 217, T1ABIL).
+        /// Union dues (212) from the T4 slips and the dues paid outside them and
+        /// the business investment loss (228, 217, T1ABIL).
         /// </summary>
         public static void CalcDeductions(T12012Client T1Client, T12012Client T1Spouse)
         {
-            // Union dues: T4 box 44.
-            T1Client.T1[106] = MathUtil.CDollar(T1Client.T4Summary[10]);
+            // Union dues: T4 box 44 and the union dues table.
+            T1Client.T1[106] = MathUtil.CDollar(T1Client.T4Summary[10] + T1Client.T1OtherDedUnionDuesTable.SumSlips(0));
             // The T657 charts first: the business investment loss reads their inclusion rate and totals.
             CalcT657Chart1(T1Client);
             CalcT657Chart2(T1Client);
