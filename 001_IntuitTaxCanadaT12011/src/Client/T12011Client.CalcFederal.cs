@@ -385,12 +385,23 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
         /// <summary>
-        /// Moving expenses (219) are deductible only up to the employment and self-employment
-        /// income earned at the new location.
+        /// Moving expenses (219): each T1M copy's expenses (the amounts TP-348 takes from it) and
+        /// the unused expenses carried from last year (35) are deducted in turn up to the
+        /// employment and self-employment income; what is left of each carries forward (40).
         /// </summary>
         public static void CalcMoreDeductions(T12011Client T1Client, T12011Client T1Spouse)
         {
-            T1Client.T1[111] = MathUtil.CFindMin(T1Client.T1[111], MathUtil.CFindPos(T1Client.T1.NCSum(20, 22, 38, 40, 42, 44, 46)));
+            decimal income = MathUtil.CFindPos(T1Client.T1.NCSum(20, 22, 38, 40, 42, 44, 46));
+            decimal deducted = 0;
+            for (int i = 0; i < T1Client.T1M.CopyCount; i++)
+            {
+                TSingleGroup move = T1Client.T1M[i];
+                decimal expenses = move.NCSum(0, 1, 3, 20, 22, 24, 27, 28, 29, 30, 31, 32, 33, 41, 42, 35);
+                decimal claim = MathUtil.CFindMin(expenses, income - deducted);
+                move[40] = expenses - claim;
+                deducted += claim;
+            }
+            T1Client.T1[111] = deducted;
         }
 
         /// <summary>
