@@ -340,6 +340,10 @@ namespace Intuit.Tax.Canada.T12012.Client
         /// Moving expenses (219): each T1M copy's expenses (the amounts TP-348 takes from it) and
         /// the unused expenses carried from last year (35) are deducted in turn up to the
         /// employment and self-employment income; what is left of each carries forward (40).
+        /// Northern residents (T2222): the residency amount (57), zone A days (30, 32) at the zone A
+        /// rate (34) and zone B days (50, 52) at the zone B rate (54), each less the board and
+        /// lodging benefits (35, 55); and the travel deduction (81), each trip's least of the
+        /// benefits, expenses and airfare (2 to 4), half of it for a zone B trip (B 1).
         /// </summary>
         public static void CalcMoreDeductions(T12012Client T1Client, T12012Client T1Spouse)
         {
@@ -354,6 +358,20 @@ namespace Intuit.Tax.Canada.T12012.Client
                 deducted += claim;
             }
             T1Client.T1[111] = deducted;
+
+            TSingleGroup t2222 = T1Client.T2222;
+            t2222[34] = MathUtil.CDollar((MathUtil.CFindMin(366M, t2222[30]) + MathUtil.CFindMin(366M, t2222[32])) * TaxConstants.T2222ZoneA);
+            t2222[54] = MathUtil.CDollar((MathUtil.CFindMin(366M, t2222[50]) + MathUtil.CFindMin(366M, t2222[52])) * TaxConstants.T2222ZoneB);
+            t2222[57] = MathUtil.CFindPos(t2222[34] - t2222[35]) + MathUtil.CFindPos(t2222[54] - t2222[55]);
+            decimal travel = 0;
+            foreach (TExpandingGroup trips in new[] { T1Client.T2222TravelTable, T1Client.T2222MedicalTravelTable })
+                for (int i = 0; i < trips.GroupCount; i++)
+                {
+                    TSingleGroup trip = trips[i];
+                    decimal least = MathUtil.CFindMinList(new[] { trip[2], trip[3], trip[4] });
+                    travel += trip.B[1] == 0 ? least : MathUtil.CDollar(least * 0.5M);
+                }
+            t2222[81] = travel;
         }
 
         /// <summary>
