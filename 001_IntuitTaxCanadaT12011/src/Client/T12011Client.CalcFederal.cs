@@ -587,6 +587,10 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
         /// <summary>
+        /// The losses of other years applied: non-capital, farm and restricted farm losses (252,
+        /// also T1EFILE 63) as applied on each year's row of T1NonCapitalLosses, and net capital
+        /// losses (253) as applied (T1NetCapitalLosses 66), up to their adjusted balance (10) and
+        /// the taxable capital gains (127).
         /// Deductions from net income (257) and taxable income (260). The loss tax is the credit
         /// base the loss application rests on; the losses to apply are the taxable income it does
         /// not cover, which the caregiver and infirm dependant amounts (Schedule 5) and then the
@@ -595,6 +599,9 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         public static void CalcT1LossApplication(T12011Client T1Client, T12011Client T1Spouse, ref decimal LossesToApply, ref decimal LossTax, bool LowerNet, bool HasT691Amount)
         {
+            T1Client.T1[127] = T1Client.T1NonCapitalLosses.NCSum(2, 6, 9, 12, 15, 18, 21, 42, 46, 49, 52, 55, 58, 61, 64, 67, 70, 92, 96, 99, 102, 105, 108, 111, 114, 117, 120);
+            T1Client.T1EFILE[63] = T1Client.T1[127];
+            T1Client.T1[128] = MathUtil.CFindMinList(new[] { T1Client.T1NetCapitalLosses[66], T1Client.T1NetCapitalLosses[10], MathUtil.CFindPos(T1Client.T1[33]) });
             T1Client.T1[132] = T1Client.T1.Sum(122, 131);
             T1Client.T1[133] = MathUtil.CFindPos(T1Client.T1[120] - T1Client.T1[132]);
             LossTax = GetLossApplicationTax(T1Client);
