@@ -20,11 +20,12 @@ namespace Tests.T12012
             Enter(c.T1RRSPDeduction, 45, 10000m);                   // deduction limit
             Enter(c.T1RRSPContributionTable.GetBlank(), 1, 12000m); // one contribution
             Enter(c.T1RRSPDeduction, 56, 1000m);                    // of it, a Home Buyers' Plan repayment
+            Enter(c.T1RRSPDeduction, 44, 2000m);                    // a transfer
             file.Calculate();
-            // Schedule 7: 245 = 12,000, 246 = 1,000; 11,000 left, deducted up to the 10,000 limit (208, and the
-            // contributions deducted, 6); 1,000 unused (9); 236 = 55,000 - 10,000.
-            Assert.Equal(new[] { 12000m, 1000m, 10000m, 1000m }, new[] { c.Schedule7[11], c.Schedule7[12], c.Schedule7[6], c.Schedule7[9] });
-            Assert.Equal(new[] { 10000m, 45000m }, new[] { c.T1[104], c.T1[120] });
+            // Schedule 7: 245 = 12,000, 246 = 1,000; 11,000 left, deducted up to the 10,000 limit (6); 1,000 unused
+            // (9); 240 = 2,000. 208 = 10,000 + 2,000; 236 = 55,000 - 12,000.
+            Assert.Equal(new[] { 12000m, 1000m, 10000m, 1000m, 2000m }, new[] { c.Schedule7[11], c.Schedule7[12], c.Schedule7[6], c.Schedule7[9], c.Schedule7[7] });
+            Assert.Equal(new[] { 12000m, 43000m }, new[] { c.T1[104], c.T1[120] });
         }
 
         [Fact]

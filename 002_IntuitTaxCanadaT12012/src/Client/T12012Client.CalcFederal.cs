@@ -275,11 +275,12 @@ namespace Intuit.Tax.Canada.T12012.Client
         #region Deductions
 
         /// <summary>
-        /// RRSP, Schedule 7: the contributions (table fields 0 and 1, last year's unused
-        /// contributions among the rows, line 245) less the Home Buyers' Plan (T1RRSPDeduction 56,
-        /// line 246) and Lifelong Learning Plan (79, line 262) repayments are deducted up to the
-        /// deduction limit (T1RRSPDeduction 45) on line 208 (5, Schedule 7 6); the rest stays
-        /// unused (T1RRSPDeduction 6, Schedule 7 9).
+        /// RRSP, Schedule 7: the contributions (table fields 0 and 1, last year's unused ones
+        /// among the rows; line 245) less the Home Buyers' Plan and Lifelong Learning Plan
+        /// repayments (T1RRSPDeduction 56 and 79; lines 246 and 262) are deducted up to the
+        /// deduction limit (T1RRSPDeduction 45) as the contributions deducted (T1RRSPDeduction 5,
+        /// Schedule 7 6); the rest stays unused (T1RRSPDeduction 6, Schedule 7 9). Line 208 is the
+        /// contributions deducted and the transfers (T1RRSPDeduction 44, line 240).
         /// </summary>
         public static void CalcRRSP(T12012Client T1Client)
         {
@@ -291,20 +292,22 @@ namespace Intuit.Tax.Canada.T12012.Client
             s7[13] = rrsp[79];
             rrsp[3] = MathUtil.CFindPos(rrsp[2] - s7[12] - s7[13]);
             rrsp[5] = MathUtil.CFindMin(rrsp[3], MathUtil.CFindPos(rrsp[45]));
-            StructUtil.Assign2Values(s7, 6, T1Client.T1, 104, rrsp[5]);
+            s7[6] = rrsp[5];
+            s7[7] = rrsp[44];
+            T1Client.T1[104] = s7[6] + s7[7];
             rrsp[6] = MathUtil.CFindPos(rrsp[3] - rrsp[5]);
             s7[9] = rrsp[6];
         }
 
         /// <summary>
-        /// Next year's RRSP deduction limit (T1RRSPLimit 48): the room this year's deduction
-        /// leaves (T1RRSPDeduction 45 less line 208) plus 18 percent of this year's earned income,
-        /// up to the yearly maximum, less the pension adjustment.
+        /// Next year's RRSP deduction limit (T1RRSPLimit 48): the room the contributions deducted
+        /// leave (T1RRSPDeduction 45 less 5) plus 18 percent of this year's earned income, up to
+        /// the yearly maximum, less the pension adjustment.
         /// </summary>
         public static void CalcRRSPLimit(T12012Client T1Client, T12012Client T1Spouse)
         {
             TSingleGroup limit = T1Client.T1RRSPLimit;
-            limit[1] = MathUtil.CFindPos(T1Client.T1RRSPDeduction[45] - T1Client.T1[104]);
+            limit[1] = MathUtil.CFindPos(T1Client.T1RRSPDeduction[45] - T1Client.T1RRSPDeduction[5]);
             limit[2] = T1Client.T1.NCSum(20, 22, 30, 31, 38, 40, 42, 44, 46) + T1Client.T1[34] - T1Client.T1[112] - T1Client.T1[115];
             limit[3] = MathUtil.CFindMin(MathUtil.CDollar(MathUtil.CFindPos(limit[2]) * 0.18M), TaxConstants.RRSPDeductionLimitNextYear);
             limit[4] = T1Client.T1[102];
