@@ -252,8 +252,9 @@ namespace Intuit.Tax.Canada.T12012.Client
 
         /// <summary>
         /// Part 1 of the provincial credits: the amounts that need no other return's tables (basic
-        /// personal, age, spouse, eligible dependant, CPP/EI, pension, interest on student loans and
-        /// the federal lines the provinces copy).
+        /// personal, age, spouse, eligible dependant, Saskatchewan's senior supplementary and
+        /// dependent child amounts, CPP/EI, pension, interest on student loans and the federal lines
+        /// the provinces copy).
         /// </summary>
         public static void CalcProvincialNRTCPart1(T12012Client T1Client, T12012Client T1Spouse, TSingleGroup ProvNRTC, TSingleGroup ProvCredits, TProvincialAmounts AProvincialAmounts)
         {
@@ -267,17 +268,34 @@ namespace Intuit.Tax.Canada.T12012.Client
                 ProvCredits[2] = T1Client.T1[120];
                 ProvCredits[3] = MathUtil.CDollar(MathUtil.CFindPos(ProvCredits[2] - AProvincialAmounts.AgeClawbackMinimum) * AProvincialAmounts.AgeClawbackRate / 100);
                 ProvNRTC[2] = MathUtil.CFindPos(ProvCredits[1] - ProvCredits[3]);
+                // Senior supplementary amount (Saskatchewan's table alone holds one).
+                ProvNRTC[15] = AProvincialAmounts.SeniorsAmount;
             }
             else
             {
                 ProvCredits.ClearReals(new int[] { 1, 2, 3 });
                 ProvNRTC[2] = 0;
+                ProvNRTC[15] = 0;
             }
-            // Spouse amount and eligible dependant (claimed when federal lines 303 and 305 are): the
-            // base less that person's net income, up to the maximum.
+            // Spouse amount (married or common-law) and, otherwise, the eligible dependant Schedule 5
+            // names: the province's base less that person's net income, up to the province's maximum.
+            bool married = IsByteInArray(T1Client.T1.B[3], new byte[] { 1, 2 });
             ProvCredits[5] = T1Spouse != null ? T1Spouse.T1[120] : T1Client.T1Info[2];
-            ProvNRTC[5] = T1Client.Schedule1[98] > 0 ? MathUtil.CFindMinMax(AProvincialAmounts.SpouseAmountBase - ProvCredits[5], 0, AProvincialAmounts.SpouseAmountMaximum) : 0;
-            ProvNRTC[8] = T1Client.Schedule1[99] > 0 ? MathUtil.CFindMinMax(AProvincialAmounts.EligibleDependantBase - T1Client.Schedule5[20], 0, AProvincialAmounts.EligibleDependantMaximum) : 0;
+            ProvNRTC[5] = married ? MathUtil.CFindMinMax(AProvincialAmounts.SpouseAmountBase - ProvCredits[5], 0, AProvincialAmounts.SpouseAmountMaximum) : 0;
+            ProvNRTC[8] = !married && T1Client.Schedule5.B[2] == 1 ? MathUtil.CFindMinMax(AProvincialAmounts.EligibleDependantBase - T1Client.Schedule5[20], 0, AProvincialAmounts.EligibleDependantMaximum) : 0;
+            // Dependent child amount (Saskatchewan's table alone holds one): each child under 18
+            // living with the person; a child both spouses list is claimed by the one with the
+            // higher net income (the client on a tie).
+            bool lowerNet = T1Spouse != null && (T1Client.T1[120] < T1Spouse.T1[120] || (T1Client.T1[120] == T1Spouse.T1[120] && T1Client.ClientNumber != 0));
+            int children = 0;
+            for (int i = 0; i < T1Client.T1DependantTable.GroupCount; i++)
+            {
+                TSingleGroup child = T1Client.T1DependantTable[i];
+                bool shared = T1Spouse != null && i < T1Spouse.T1DependantTable.GroupCount && T1Spouse.T1DependantTable[i][1] == child[1];
+                if (MathUtil.UnderAge(tc.EndOfTaxYear, child[1], 18) && child.B[0] == 1 && !(shared && lowerNet))
+                    children++;
+            }
+            ProvNRTC[14] = children * AProvincialAmounts.DependantUnder18Amount;
             CPPandEI(ProvNRTC, T1Client.Schedule1);
             AmountForChildren(ProvNRTC, T1Client.Schedule1);
             ProvNRTC[52] = T1Client.Schedule1[137];
