@@ -94,7 +94,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 CalcNBUnusedLowIncomeReduction(T1Client, T1Spouse);
         }
 
-        /// <summary>NS428 after the credits and the low-income reduction (the client's for the family), to line 170.</summary>
+        /// <summary>NS428 after the credits, the low-income reduction (the client's for the family) and the political contribution credit, to line 170.</summary>
         public static void CalcNSTax2(T12012Client T1Client, T12012Client T1Spouse, bool AMultipleJurisdictions)
         {
             foreach (T12012Client c in People(T1Client, T1Spouse))
@@ -117,6 +117,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                 P[66] = c == T1Client ? MathUtil.CFindPos(P[63] - P[65]) : 0;
                 P[67] = MathUtil.CFindMin(P[66], P[57]);
                 P[169] = MathUtil.CFindPos(P[57] - P[67]);
+                // Political contribution credit on the contributions of line 119, up to 750.
+                P[120] = ProvincialPoliticalContributionTaxCredit(c, c.NSCreditsPolitical, TaxConstants.NSPoliticalContributions, P[119], TaxConstants.NSPoliticalFirstLimit, TaxConstants.NSPoliticalSecondLimit, 750);
                 P[170] = MathUtil.CFindPos(P[169] - P.NCSum(120, 123, 138));
             }
         }
