@@ -913,6 +913,15 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         }
 
+        // The credit is line 479: added up with the other jurisdictions' credits, or on the return.
+        if (aMultipleJurisdictions)
+        {
+            line479 += client.NT479[6];
+        }
+        else
+        {
+            client.T1[326] = client.NT479[6];
+        }
 
 
     }

@@ -631,6 +631,11 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                     client.NT479[6] = 0; 
             }
+            // The credit is line 479: added up with the other jurisdictions' credits, or on the return.
+            if (aMultipleJurisdictions)
+                line479 += client.NT479[6];
+            else
+                client.T1[326] = client.NT479[6];
         }
 
         public static bool SonOrDaughterLivesWithParent(T12012Client T1Client)
