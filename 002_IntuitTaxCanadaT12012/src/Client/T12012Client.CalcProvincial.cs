@@ -180,11 +180,33 @@ namespace Intuit.Tax.Canada.T12012.Client
                         break;
                     case T1Province.NU:
                         CalcT1317(T1Client);
+                        CalcNU479CostOfLivingCredit(T1Client, mj, ref line479);
                         break;
                 }
             }
             if (mj)
                 T1Client.T1[326] = line479;
+        }
+
+        /// <summary>
+        /// Nunavut cost of living credit (NU479), laid out as the NT479 lines: net income (1, a resident's),
+        /// less T1 lines 125 and 122 (2, 3) and the deductions NT479 line 4 takes (4), gives the adjusted
+        /// net income (5); the credit (6) is the cost-of-living rate of it, up to the maximum, on line 479.
+        /// </summary>
+        private static void CalcNU479CostOfLivingCredit(T12012Client T1Client, bool MJ, ref decimal line479)
+        {
+            TSingleGroup nu = T1Client.NU479;
+            nu[1] = T1Client.T1.B[6] == (int)T1Province.NU && T1Client.T1Info.B[28] == 0
+                ? (MJ ? T1Client.T2203Income[13][4] : MathUtil.CFindPos(T1Client.T1[120] + T1Client.Bankrupt[10])) + InitialAdjustNetIncome(T1Client) : 0;
+            nu[2] = T1Client.T1.NCSum(125, 122);
+            nu[3] = MathUtil.CFindPos(nu[1] - nu[2]);
+            nu[4] = T1Client.T1OtherDed.NCSum(50, 51, 54, 18, 55, 61);
+            nu[5] = MathUtil.CFindPos(nu[3] - nu[4]);
+            nu[6] = MathUtil.CFindMin(MathUtil.CDollar(nu[5] * TaxConstants.NUCostOfLivingRates / 100), TaxConstants.NUCostOfLivingMaximum);
+            if (MJ)
+                line479 += nu[6];
+            else
+                T1Client.T1[326] = nu[6];
         }
 
         // SK and YT credits, in the order the other provinces' credit routines use.
