@@ -305,19 +305,8 @@ namespace Intuit.Tax.Canada.T12012.Client
             ProvCredits[5] = T1Spouse != null ? T1Spouse.T1[120] : T1Client.T1Info[2];
             ProvNRTC[5] = married ? MathUtil.CFindMinMax(AProvincialAmounts.SpouseAmountBase - ProvCredits[5], 0, AProvincialAmounts.SpouseAmountMaximum) : 0;
             ProvNRTC[8] = !married && T1Client.Schedule5.B[2] == 1 ? MathUtil.CFindMinMax(AProvincialAmounts.EligibleDependantBase - T1Client.Schedule5[20], 0, AProvincialAmounts.EligibleDependantMaximum) : 0;
-            // Dependent child amount (Saskatchewan's table alone holds one): each child under 18
-            // living with the person; a child both spouses list is claimed by the one with the
-            // higher net income (the client on a tie).
-            bool lowerNet = T1Spouse != null && (T1Client.T1[120] < T1Spouse.T1[120] || (T1Client.T1[120] == T1Spouse.T1[120] && T1Client.ClientNumber != 0));
-            int children = 0;
-            for (int i = 0; i < T1Client.T1DependantTable.GroupCount; i++)
-            {
-                TSingleGroup child = T1Client.T1DependantTable[i];
-                bool shared = T1Spouse != null && i < T1Spouse.T1DependantTable.GroupCount && T1Spouse.T1DependantTable[i][1] == child[1];
-                if (MathUtil.UnderAge(tc.EndOfTaxYear, child[1], 18) && child.B[0] == 1 && !(shared && lowerNet))
-                    children++;
-            }
-            ProvNRTC[14] = children * AProvincialAmounts.DependantUnder18Amount;
+            // Dependent child amount (Saskatchewan's table alone holds one).
+            ProvNRTC[14] = ChildrenUnder18(T1Client, T1Spouse) * AProvincialAmounts.DependantUnder18Amount;
             CPPandEI(ProvNRTC, T1Client.Schedule1);
             AmountForChildren(ProvNRTC, T1Client.Schedule1);
             ProvNRTC[52] = T1Client.Schedule1[137];
@@ -326,6 +315,22 @@ namespace Intuit.Tax.Canada.T12012.Client
             // Pension income amount: federal line 314, up to the province's maximum.
             ProvNRTC[19] = MathUtil.CFindMin(T1Client.Schedule1[104], AProvincialAmounts.PensionIncomeAmount);
             ProvNRTC[23] = T1Client.Schedule1[109];
+        }
+
+        // The children under 18 at the end of the year living with the person; a child both spouses
+        // list is counted by the one with the higher net income (the client on a tie).
+        private static int ChildrenUnder18(T12012Client T1Client, T12012Client T1Spouse)
+        {
+            bool lowerNet = T1Spouse != null && (T1Client.T1[120] < T1Spouse.T1[120] || (T1Client.T1[120] == T1Spouse.T1[120] && T1Client.ClientNumber != 0));
+            int children = 0;
+            for (int i = 0; i < T1Client.T1DependantTable.GroupCount; i++)
+            {
+                TSingleGroup child = T1Client.T1DependantTable[i];
+                bool shared = T1Spouse != null && i < T1Spouse.T1DependantTable.GroupCount && T1Spouse.T1DependantTable[i][1] == child[1];
+                if (MathUtil.UnderAge(TaxConstants.EndOfTaxYear, child[1], 18) && child.B[0] == 1 && !(shared && lowerNet))
+                    children++;
+            }
+            return children;
         }
 
         /// <summary>
@@ -564,20 +569,38 @@ namespace Intuit.Tax.Canada.T12012.Client
         }
 
         /// <summary>
-        /// Manitoba family tax benefit (MB428 line 88): the basic amount plus the spouse or eligible
-        /// dependant amount and the dependants' amounts, at the benefit rate, less the reduction
-        /// rate on family net income; claimed by one spouse only.
+        /// Manitoba family tax benefit (Schedule MB428-A, line 6147), on the MB428 lines the
+        /// multiple-jurisdiction form reads: the basic (74), age (75, 65 or older), spouse or eligible
+        /// dependant (76) and spouse's age (77) amounts; the persons with a disability amount (80),
+        /// the dependants whose disability amount is transferred (82) and the children under 18
+        /// (84), each at its amount (81, 83, 85); their total (86) less the net income rate on net
+        /// income (56, 87) is the benefit (88), a credit amount (MB428NRTC 60). With a spouse, only
+        /// the one with the higher net income claims it (the client on a tie).
         /// </summary>
         public static void CalcMBFamilyTaxBenefit(T12012Client T1Client, T12012Client T1Spouse)
         {
             TaxConstantsBase tc = TaxConstants;
-            decimal amounts = tc.MBFamilyTaxBenefit + T1Client.MB428NRTC.NCSum(5, 8, 11, 22);
-            decimal familyIncome = T1Client.T1[120] + (T1Spouse != null ? T1Spouse.T1[120] : 0);
-            decimal benefit = MathUtil.CFindPos(MathUtil.CDollar(amounts * tc.MBFamilyTaxBenefitRate / 100) - MathUtil.CDollar(familyIncome * tc.MBFamilyReductionRate / 100));
-            // With a spouse, only the one with the higher net income claims it (the client on a tie).
-            if (T1Spouse != null && (T1Client.T1[120] < T1Spouse.T1[120] || (T1Client.T1[120] == T1Spouse.T1[120] && T1Client.ClientNumber != 0)))
-                benefit = 0;
-            T1Client.MB428[88] = benefit;
+            TSingleGroup P = T1Client.MB428;
+            bool married = IsByteInArray(T1Client.T1.B[3], new byte[] { 1, 2 });
+            P[74] = tc.MBTRBasicCredit;
+            P[75] = T1Client.T1Calc[0] >= 65 ? tc.MBTRAgeCredit : 0;
+            P[76] = married || T1Client.MB428NRTC[8] > 0 ? tc.MBTRSpousalCredit : 0;
+            P[77] = married && (T1Spouse != null ? T1Spouse.T1Calc[0] : T1Client.T1Calc[1]) >= 65 ? tc.MBTRAgeCredit : 0;
+            P[80] = (T1Client.MB428NRTC[21] > 0 ? 1 : 0) + (T1Spouse != null && T1Spouse.MB428NRTC[21] > 0 ? 1 : 0);
+            P[81] = MathUtil.CDollar(P[80] * tc.MBTRDisabilityCredit);
+            P[82] = 0;
+            for (int i = 0; i < T1Client.MBCreditsDisabilityTransferTable.GroupCount; i++)
+                if (T1Client.MBCreditsDisabilityTransferTable[i][2] > 0)
+                    P[82]++;
+            P[83] = MathUtil.CDollar(P[82] * tc.MBTRDisabledDependantCredit);
+            P[84] = ChildrenUnder18(T1Client, T1Spouse);
+            P[85] = MathUtil.CDollar(P[84] * tc.MBTRDependantCredit);
+            P[86] = P.NCSum(74, 75, 76, 77, 78, 79, 81, 83, 85);
+            P[56] = T1Client.T1[120];
+            P[87] = MathUtil.CDollar(P[56] * tc.MBNetIncomeTaxRate / 100);
+            P[88] = T1Spouse != null && (T1Client.T1[120] < T1Spouse.T1[120] || (T1Client.T1[120] == T1Spouse.T1[120] && T1Client.ClientNumber != 0))
+                ? 0 : MathUtil.CFindPos(P[86] - P[87]);
+            T1Client.MB428NRTC[60] = P[88];
         }
     }
 }
