@@ -11,15 +11,16 @@ namespace Tests.T12012
     // The provincial credits that reach the 428 or line 479, through the module's own calculation as the host runs it:
     // the module makes the file, the editor enters the fields (flagged as the user's), the module calculates. Figures
     // from 2012's provincial tables and constants (the 2011 module's NextYearTaxConstants, as CurrentYearTaxConstants
-    // copies them). Each return is calculated once without the entry and once with it, so each figure is the credit's own.
+    // copies them). Where a credit follows an entry, the return is calculated once without it and once with it, so the
+    // figure is the credit's own.
     public class ProvincialCreditsTests
     {
-        // The return calculated, then again after the entries: its line 428 (T1 313) and 479 (T1 326) each time.
-        private static (decimal Before428, decimal Before479) CalculateBeforeAndAfter(TGPFile file, Action<T12012Client> entries)
+        // The return calculated, then again after the entries; its line 428 (T1 313) before them.
+        private static decimal CalculateBeforeAndAfter(TGPFile file, Action<T12012Client> entries)
         {
             var c = (T12012Client)file.GPClient;
             file.Calculate();
-            var before = (c.T1[313], c.T1[326]);
+            decimal before = c.T1[313];
             entries(c);
             file.Calculate();
             return before;
@@ -28,8 +29,8 @@ namespace Tests.T12012
         [Fact]
         public void SaskatchewanSeniorSupplementaryAndDependentChildAmounts()
         {
-            // A Saskatchewan resident with 70,000 of employment income (the SK age amount all clawed back) turns 67, with
-            // a daughter of 7 living with her (not claimed as an eligible dependant).
+            // A Saskatchewan resident with 70,000 of employment income (the SK age amount all clawed back) turns 67,
+            // with a daughter of 7 living with her (not claimed as an eligible dependant).
             var file = NewReturn(3, 70000m);
             var before = CalculateBeforeAndAfter(file, c =>
             {
@@ -41,19 +42,20 @@ namespace Tests.T12012
             var client = (T12012Client)file.GPClient;
             // 5821: 5,668 for the child under 18; 5822: 1,202 at 65 or older; 428 less 11% of their 6,870.
             Assert.Equal(new[] { 5668m, 1202m }, new[] { client.SK428NRTC[14], client.SK428NRTC[15] });
-            Assert.Equal(before.Before428 - 755.70m, client.T1[313]);
+            Assert.Equal(before - 755.70m, client.T1[313]);
         }
 
         [Fact]
         public void ManitobaFamilyTaxBenefitIsACreditAmount()
         {
-            // A Manitoba resident with 14,000 of employment income; the benefit needs no entry, so the 428 is worked out
-            // whole: the tax and the credits at the 10.8% rate.
+            // A Manitoba resident with 14,000 of employment income; the benefit needs no entry, so the 428 is worked
+            // out whole: the tax and the credits at the 10.8% rate.
             var file = NewReturn(4, 14000m);
             var c = (T12012Client)file.GPClient;
             file.Calculate();
             // MB428-A: the 2,065 basic amount less 9% of the 14,000 net income (1,260): 805, on 6147 (MB428NRTC 60).
-            Assert.Equal(new[] { 2065m, 1260m, 805m, 805m }, new[] { c.MB428[86], c.MB428[87], c.MB428[88], c.MB428NRTC[60] });
+            Assert.Equal(new[] { 2065m, 1260m, 805m, 805m },
+                new[] { c.MB428[86], c.MB428[87], c.MB428[88], c.MB428NRTC[60] });
             // 428: 10.8% of 14,000 (1,512) less 10.8% of the 8,634 basic amount and the 805 (1,019.41).
             Assert.Equal(492.59m, c.T1[313]);
         }
@@ -67,7 +69,7 @@ namespace Tests.T12012
             var client = (T12012Client)file.GPClient;
             // 75% of the first 100 and 50% of the next 400: 275, off the 428.
             Assert.Equal(275m, client.NS428[120]);
-            Assert.Equal(before.Before428 - 275m, client.T1[313]);
+            Assert.Equal(before - 275m, client.T1[313]);
         }
 
         [Fact]
@@ -97,11 +99,15 @@ namespace Tests.T12012
             // A Saskatchewan resident with 55,000 of employment income marries (T1Info B10) a spouse with 12,000 of net
             // income (T1Info 2) who files elsewhere: above the federal base (10,822), below Saskatchewan's (16,437).
             var file = NewReturn(3, 55000m);
-            var before = CalculateBeforeAndAfter(file, c => { Enter(c.T1Info, 10, (byte)1); Enter(c.T1Info, 2, 12000m); });
+            var before = CalculateBeforeAndAfter(file, c =>
+            {
+                Enter(c.T1Info, 10, (byte)1);
+                Enter(c.T1Info, 2, 12000m);
+            });
             var client = (T12012Client)file.GPClient;
             // 5812: 16,437 less 12,000; 428 less 11% of 4,437.
             Assert.Equal(4437m, client.SK428NRTC[5]);
-            Assert.Equal(before.Before428 - 488.07m, client.T1[313]);
+            Assert.Equal(before - 488.07m, client.T1[313]);
         }
     }
 }
