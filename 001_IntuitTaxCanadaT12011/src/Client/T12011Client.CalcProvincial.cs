@@ -169,11 +169,33 @@ namespace Intuit.Tax.Canada.T12011.Client
                         break;
                     case T1Province.NU:
                         CalcT1317(T1Client);
+                        CalcNU479CostOfLivingCredit(T1Client, mj, ref line479);
                         break;
                 }
             }
             if (mj)
                 T1Client.T1[326] = line479;
+        }
+
+        /// <summary>
+        /// Nunavut cost of living credit (NU479), laid out as the NT479 lines: net income (1, a resident's),
+        /// less T1 lines 125 and 122 (2, 3) and the deductions NT479 line 4 takes (4), gives the adjusted
+        /// net income (5); the credit (6) is the cost-of-living rate of it, up to the maximum, on line 479.
+        /// </summary>
+        private static void CalcNU479CostOfLivingCredit(T12011Client T1Client, bool MJ, ref decimal line479)
+        {
+            TSingleGroup nu = T1Client.NU479;
+            nu[1] = T1Client.T1.B[6] == (int)T1Province.NU && T1Client.T1Info.B[28] == 0
+                ? (MJ ? T1Client.T2203Income[13][4] : MathUtil.CFindPos(T1Client.T1[120] + T1Client.Bankrupt[10])) + InitialAdjustNetIncome(T1Client) : 0;
+            nu[2] = T1Client.T1.NCSum(125, 122);
+            nu[3] = MathUtil.CFindPos(nu[1] - nu[2]);
+            nu[4] = T1Client.T1OtherDed.NCSum(50, 51, 54, 18, 55);
+            nu[5] = MathUtil.CFindPos(nu[3] - nu[4]);
+            nu[6] = MathUtil.CFindMin(MathUtil.CDollar(nu[5] * TaxConstants.NUCostOfLivingRates / 100), TaxConstants.NUCostOfLivingMaximum);
+            if (MJ)
+                line479 += nu[6];
+            else
+                T1Client.T1[326] = nu[6];
         }
 
         // SK and YT credits, in the order the other provinces' credit routines use.
@@ -241,8 +263,9 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         /// <summary>
         /// Part 1 of the provincial credits: the amounts that need no other return's tables (basic
-        /// personal, age, spouse, eligible dependant, CPP/EI, pension, interest on student loans and
-        /// the federal lines the provinces copy).
+        /// personal, age, spouse, eligible dependant, Saskatchewan's senior supplementary and
+        /// dependent child amounts, CPP/EI, pension, interest on student loans and the federal lines
+        /// the provinces copy).
         /// </summary>
         public static void CalcProvincialNRTCPart1(T12011Client T1Client, T12011Client T1Spouse, TSingleGroup ProvNRTC, TSingleGroup ProvCredits, TProvincialAmounts AProvincialAmounts)
         {
@@ -256,17 +279,23 @@ namespace Intuit.Tax.Canada.T12011.Client
                 ProvCredits[2] = T1Client.T1[120];
                 ProvCredits[3] = MathUtil.CDollar(MathUtil.CFindPos(ProvCredits[2] - AProvincialAmounts.AgeClawbackMinimum) * AProvincialAmounts.AgeClawbackRate / 100);
                 ProvNRTC[2] = MathUtil.CFindPos(ProvCredits[1] - ProvCredits[3]);
+                // Senior supplementary amount (Saskatchewan's table alone holds one).
+                ProvNRTC[15] = AProvincialAmounts.SeniorsAmount;
             }
             else
             {
                 ProvCredits.ClearReals(new int[] { 1, 2, 3 });
                 ProvNRTC[2] = 0;
+                ProvNRTC[15] = 0;
             }
-            // Spouse amount and eligible dependant (claimed when federal lines 303 and 305 are): the
-            // base less that person's net income, up to the maximum.
+            // Spouse amount (married or common-law) and, otherwise, the eligible dependant Schedule 5
+            // names: the province's base less that person's net income, up to the province's maximum.
+            bool married = IsByteInArray(T1Client.T1.B[3], new byte[] { 1, 2 });
             ProvCredits[5] = T1Spouse != null ? T1Spouse.T1[120] : T1Client.T1Info[2];
-            ProvNRTC[5] = T1Client.Schedule1[98] > 0 ? MathUtil.CFindMinMax(AProvincialAmounts.SpouseAmountBase - ProvCredits[5], 0, AProvincialAmounts.SpouseAmountMaximum) : 0;
-            ProvNRTC[8] = T1Client.Schedule1[99] > 0 ? MathUtil.CFindMinMax(AProvincialAmounts.EligibleDependantBase - T1Client.Schedule5[20], 0, AProvincialAmounts.EligibleDependantMaximum) : 0;
+            ProvNRTC[5] = married ? MathUtil.CFindMinMax(AProvincialAmounts.SpouseAmountBase - ProvCredits[5], 0, AProvincialAmounts.SpouseAmountMaximum) : 0;
+            ProvNRTC[8] = !married && T1Client.Schedule5.B[2] == 1 ? MathUtil.CFindMinMax(AProvincialAmounts.EligibleDependantBase - T1Client.Schedule5[20], 0, AProvincialAmounts.EligibleDependantMaximum) : 0;
+            // Dependent child amount (Saskatchewan's table alone holds one).
+            ProvNRTC[14] = ChildrenUnder18(T1Client, T1Spouse) * AProvincialAmounts.DependantUnder18Amount;
             CPPandEI(ProvNRTC, T1Client.Schedule1);
             AmountForChildren(ProvNRTC, T1Client.Schedule1);
             ChildrensFitnessAmount(ProvNRTC, T1Client.Schedule1);
@@ -275,6 +304,22 @@ namespace Intuit.Tax.Canada.T12011.Client
             // Pension income amount: federal line 314, up to the province's maximum.
             ProvNRTC[19] = MathUtil.CFindMin(T1Client.Schedule1[104], AProvincialAmounts.PensionIncomeAmount);
             ProvNRTC[23] = T1Client.Schedule1[109];
+        }
+
+        // The children under 18 at the end of the year living with the person; a child both spouses
+        // list is counted by the one with the higher net income (the client on a tie).
+        private static int ChildrenUnder18(T12011Client T1Client, T12011Client T1Spouse)
+        {
+            bool lowerNet = T1Spouse != null && (T1Client.T1[120] < T1Spouse.T1[120] || (T1Client.T1[120] == T1Spouse.T1[120] && T1Client.ClientNumber != 0));
+            int children = 0;
+            for (int i = 0; i < T1Client.T1DependantTable.GroupCount; i++)
+            {
+                TSingleGroup child = T1Client.T1DependantTable[i];
+                bool shared = T1Spouse != null && i < T1Spouse.T1DependantTable.GroupCount && T1Spouse.T1DependantTable[i][1] == child[1];
+                if (MathUtil.UnderAge(TaxConstants.EndOfTaxYear, child[1], 18) && child.B[0] == 1 && !(shared && lowerNet))
+                    children++;
+            }
+            return children;
         }
 
         /// <summary>
@@ -513,20 +558,38 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
         /// <summary>
-        /// Manitoba family tax benefit (MB428 line 88): the basic amount plus the spouse or eligible
-        /// dependant amount and the dependants' amounts, at the benefit rate, less the reduction
-        /// rate on family net income; claimed by one spouse only.
+        /// Manitoba family tax benefit (Schedule MB428-A, line 6147), on the MB428 lines the
+        /// multiple-jurisdiction form reads: the basic (74), age (75, 65 or older), spouse or eligible
+        /// dependant (76) and spouse's age (77) amounts; the persons with a disability amount (80),
+        /// the dependants whose disability amount is transferred (82) and the children under 18
+        /// (84), each at its amount (81, 83, 85); their total (86) less the net income rate on net
+        /// income (56, 87) is the benefit (88), a credit amount (MB428NRTC 60). With a spouse, only
+        /// the one with the higher net income claims it (the client on a tie).
         /// </summary>
         public static void CalcMBFamilyTaxBenefit(T12011Client T1Client, T12011Client T1Spouse)
         {
             TaxConstantsBase tc = TaxConstants;
-            decimal amounts = tc.MBFamilyTaxBenefit + T1Client.MB428NRTC.NCSum(5, 8, 11, 22);
-            decimal familyIncome = T1Client.T1[120] + (T1Spouse != null ? T1Spouse.T1[120] : 0);
-            decimal benefit = MathUtil.CFindPos(MathUtil.CDollar(amounts * tc.MBFamilyTaxBenefitRate / 100) - MathUtil.CDollar(familyIncome * tc.MBFamilyReductionRate / 100));
-            // With a spouse, only the one with the higher net income claims it (the client on a tie).
-            if (T1Spouse != null && (T1Client.T1[120] < T1Spouse.T1[120] || (T1Client.T1[120] == T1Spouse.T1[120] && T1Client.ClientNumber != 0)))
-                benefit = 0;
-            T1Client.MB428[88] = benefit;
+            TSingleGroup P = T1Client.MB428;
+            bool married = IsByteInArray(T1Client.T1.B[3], new byte[] { 1, 2 });
+            P[74] = tc.MBTRBasicCredit;
+            P[75] = T1Client.T1Calc[0] >= 65 ? tc.MBTRAgeCredit : 0;
+            P[76] = married || T1Client.MB428NRTC[8] > 0 ? tc.MBTRSpousalCredit : 0;
+            P[77] = married && (T1Spouse != null ? T1Spouse.T1Calc[0] : T1Client.T1Calc[1]) >= 65 ? tc.MBTRAgeCredit : 0;
+            P[80] = (T1Client.MB428NRTC[21] > 0 ? 1 : 0) + (T1Spouse != null && T1Spouse.MB428NRTC[21] > 0 ? 1 : 0);
+            P[81] = MathUtil.CDollar(P[80] * tc.MBTRDisabilityCredit);
+            P[82] = 0;
+            for (int i = 0; i < T1Client.MBCreditsDisabilityTransferTable.GroupCount; i++)
+                if (T1Client.MBCreditsDisabilityTransferTable[i][2] > 0)
+                    P[82]++;
+            P[83] = MathUtil.CDollar(P[82] * tc.MBTRDisabledDependantCredit);
+            P[84] = ChildrenUnder18(T1Client, T1Spouse);
+            P[85] = MathUtil.CDollar(P[84] * tc.MBTRDependantCredit);
+            P[86] = P.NCSum(74, 75, 76, 77, 78, 79, 81, 83, 85);
+            P[56] = T1Client.T1[120];
+            P[87] = MathUtil.CDollar(P[56] * tc.MBNetIncomeTaxRate / 100);
+            P[88] = T1Spouse != null && (T1Client.T1[120] < T1Spouse.T1[120] || (T1Client.T1[120] == T1Spouse.T1[120] && T1Client.ClientNumber != 0))
+                ? 0 : MathUtil.CFindPos(P[86] - P[87]);
+            T1Client.MB428NRTC[60] = P[88];
         }
     }
 }
