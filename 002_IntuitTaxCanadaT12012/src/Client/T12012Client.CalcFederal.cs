@@ -108,24 +108,80 @@ namespace Intuit.Tax.Canada.T12012.Client
             T1Client.T1[26] = MathUtil.CDollar(T1Client.T4ASummary[0] + T1Client.T4ASummary[4] + T1Client.T1OtherIncome[29]);
             T1Client.T1[35] = MathUtil.CDollar(T1Client.T4RSPSummary.Sum(0, 5));
             T1Client.T1[36] = MathUtil.CDollar(T1Client.T4ASummary[1] + T1Client.T1OtherIncome[60] + T1Client.T1OtherIncome[61]);
+            // The T3 slips' other income, and the foreign slips' income that the foreign tax
+            // credit takes as non-investment (5 less 10, 8, 9 and half of 13) at each slip's rate.
+            T1Client.T1[36] += SumT3OtherIncome(T1Client) + MathUtil.CFindPos(SumForeignBox(T1Client, 5) - SumForeignBox(T1Client, 10))
+                + SumForeignBox(T1Client, 8) + SumForeignBox(T1Client, 9) + MathUtil.CDollar(SumForeignBox(T1Client, 13) * 0.5M);
         }
 
         /// <summary>
-        /// Summarizes the T3 slips.
+        /// Summarizes the T3 slips (SumT3Box: the client's and the spouse's), each box taken at the
+        /// client's share (field 19, on the spouse's slips field 0) and the rate in field 21; those
+        /// columns are not summed. Their other income reaches line 130 in CalcOtherIncome
+        /// (SumT3OtherIncome).
         /// </summary>
         public static void CalcSlipIncome_T3Slips(T12012Client T1Client, T12012Client T1Spouse, string aPtcOfName)
         {
-            SumSlipTable(T1Client.T3Table, T1Client.T3Summary);
+            for (int field = 0; field < T1Client.T3Summary.R.Length; field++)
+                T1Client.T3Summary[field] = field == 0 || field == 19 || field == 21 ? 0 : SumT3Box(T1Client, field);
         }
 
         /// <summary>
         /// Summarizes the T5 slips, each box taken at the client's share (field 0) and exchange
-        /// rate (field 2); the share and rate columns are not summed.
+        /// rate (field 2); the share and rate columns are not summed. Each slip's boxes (fields 3
+        /// to 14 are boxes 10, 11, 13 to 19, 24, 25 and 26) are linked at the same share and rate
+        /// into the owner's Schedule 4 (the spouse's share, field 1, into the spouse's): the
+        /// taxable dividends other than eligible (field 4) and eligible (field 13), the interest,
+        /// other income, royalties and annuities (fields 5, 6, 9, 11) as investment income and the
+        /// foreign income (field 7). On a slip marked B 0 the annuities (field 11) are pension
+        /// income instead (line 115 through T1OtherIncome 29).
         /// </summary>
         public static void CalcSlipIncome_T5Slips(T12012Client T1Client, T12012Client T1Spouse, ref TCounter AClientCount, ref TCounter ASpouseCount, string aPtcOfName)
         {
             for (int field = 0; field < T1Client.T5Summary.R.Length; field++)
                 T1Client.T5Summary[field] = field <= 2 ? 0 : SumT5Box(T1Client, field);
+            for (int i = 0; i < T1Client.T5Table.GroupCount; i++)
+            {
+                TSingleGroup slip = T1Client.T5Table[i];
+                double rate = CalcSlipIncome_GetExchange(slip[2]);
+                decimal annuities = slip.B[0] == 1 ? slip[11] : 0;
+                AClientCount.PensionIncome += MathUtil.CDollar(annuities * (decimal)rate * (slip[0] / 100));
+                CalcSlipIncome_LinkSchedule4(T1Client, T1Spouse, slip, slip[0], true, rate, aPtcOfName, slip[4], slip[13], slip.NCSum(5, 6, 9, 11) - annuities, slip[7]);
+                if (T1Spouse != null)
+                {
+                    ASpouseCount.PensionIncome += MathUtil.CDollar(annuities * (decimal)rate * (slip[1] / 100));
+                    CalcSlipIncome_LinkSchedule4(T1Spouse, T1Client, slip, slip[1], false, rate, aPtcOfName, slip[4], slip[13], slip.NCSum(5, 6, 9, 11) - annuities, slip[7]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Links a slip's amounts into the owner's Schedule 4 tables (dividends other than
+        /// eligible, eligible dividends, investment income, foreign investment income), as
+        /// CalcSlipIncome_ForeignSlips does: each at the owner's percentage and the rate, described
+        /// by CalcSlipIncome_PercentOf; an amount of 0 removes its row's links.
+        /// </summary>
+        private static void CalcSlipIncome_LinkSchedule4(T12012Client Owner, T12012Client Other, TSingleGroup Slip, decimal Percent, bool OwnSlip, double Rate, string SPercentOf, params decimal[] Amounts)
+        {
+            TExpandingGroup[] tables =
+            {
+                Owner.Schedule4TaxableDividendsOtherThanEligibleTable, Owner.Schedule4TaxableDividendsTable,
+                Owner.Schedule4InvestmentIncomeTable, Owner.Schedule4ForeignInvestmentIncomeTable
+            };
+            for (int t = 0; t < tables.Length; t++)
+            {
+                decimal value = MathUtil.CDollar(Amounts[t] * (decimal)Rate * (Percent / 100));
+                TSingleGroup sched4 = Slip.FindLinkSingle(tables[t]);
+                if (value != 0)
+                {
+                    if (sched4 == null)
+                        sched4 = LinkToNonEditDualTable(Slip, tables[t], ProFileTL.Field.FieldFlags.fdInputReadOnly);
+                    sched4.S[0] = Slip.S[0] + CalcSlipIncome_PercentOf(Other, Amounts[t], Rate, "", Percent, OwnSlip, SPercentOf);
+                    sched4[0] = value;
+                }
+                else if (sched4 != null)
+                    sched4.RemoveAllLinks();
+            }
         }
 
         /// <summary>
@@ -140,55 +196,93 @@ namespace Intuit.Tax.Canada.T12012.Client
 
         /// <summary>
         /// Summarizes the T5013 slips, each amount taken at the client's share (field 72); the two
-        /// share columns (71, 72) are not summed.
+        /// share columns (71, 72) are not summed. Each slip's foreign investment income (field 1,
+        /// as the foreign tax credit step reads it) is linked into the client's Schedule 4 at the
+        /// client's share (the spouse's share, field 71, into the spouse's).
         /// </summary>
         public static void CalcSlipIncome_T5013Slips(T12012Client T1Client, T12012Client T1Spouse, string aPtcOfName)
         {
             for (int field = 0; field < T1Client.T5013Summary.R.Length; field++)
                 T1Client.T5013Summary[field] = field == 71 || field == 72 ? 0 : SumT5013Table(T1Client, field);
+            for (int i = 0; i < T1Client.T5013Table.GroupCount; i++)
+            {
+                TSingleGroup slip = T1Client.T5013Table[i];
+                CalcSlipIncome_LinkSchedule4(T1Client, T1Spouse, slip, slip[72], true, 1, aPtcOfName, 0, 0, 0, slip[1]);
+                if (T1Spouse != null)
+                    CalcSlipIncome_LinkSchedule4(T1Spouse, T1Client, slip, slip[71], false, 1, aPtcOfName, 0, 0, 0, slip[1]);
+            }
         }
 
         /// <summary>
-        /// Links each capital gains slip to its Schedule 3 table (units in 0, proceeds in 1, cost
-        /// in 2, outlays in 3), or removes the link when the slip has no amounts.
+        /// Links each capital gains row to its Schedule 3 table as the TP1 twin
+        /// (ShareTP1CapitalGainsTables_ShareGains) reads it: proceeds (20), cost (23), outlays
+        /// (26) and units (2), each at the client's share (1); the spouse's share (0) goes to the
+        /// spouse's table. A share with no amounts removes its link.
         /// </summary>
         public static void CalcSlipIncome_CapGainsSlips(T12012Client T1Client, T12012Client T1Spouse, ref TCounter AClientCount, ref TCounter ASpouseCount)
         {
             for (int i = 0; i < T1Client.CapGainsTable.GroupCount; i++)
             {
                 TSingleGroup slip = T1Client.CapGainsTable[i];
-                if (slip.NCCount(1, 2, 3) > 0)
-                    CalcSlipIncome_CapGainsSlips_AssignIt(T1Client, slip, slip[1], slip[2], slip[3], slip[0], ref AClientCount);
-                else
-                    CalcSlipIncome_CapGainsSlips_UnAssignIt(T1Client, slip);
+                foreach (T12012Client owner in new[] { T1Client, T1Spouse })
+                {
+                    if (owner == null)
+                        continue;
+                    decimal share = (owner == T1Client ? slip[1] : slip[0]) / 100;
+                    decimal proceeds = MathUtil.CDollar(slip[20] * share), cost = MathUtil.CDollar(slip[23] * share), outlay = MathUtil.CDollar(slip[26] * share);
+                    if (proceeds != 0 || cost != 0 || outlay != 0)
+                        CalcSlipIncome_CapGainsSlips_AssignIt(owner, slip, proceeds, cost, outlay, MathUtil.CDollar(slip[2] * share), ref (owner == T1Client ? ref AClientCount : ref ASpouseCount));
+                    else
+                        CalcSlipIncome_CapGainsSlips_UnAssignIt(owner, slip);
+                }
             }
         }
 
         /// <summary>
-        /// Schedule 3: the gain of each qualified small business share (proceeds 3, cost 4,
-        /// outlays 5, gain 6; their totals on lines 106 and 107 in 1 and 2) and qualified farm
-        /// property (proceeds 2, cost 3, outlays 4, gain 5; lines 109 and 110 in 10 and 11), the
-        /// total gains (107) and the taxable half (108).
+        /// Schedule 3: the gain of each row of the tables CapGainLengths keeps (the column after
+        /// the proceeds, cost and outlays) and each section's proceeds and gains: qualified small
+        /// business shares (lines 106 and 107 in 1 and 2), qualified farm property (109 and 110 in
+        /// 10 and 11) and its mortgage foreclosures (123 and 124 in 20 and 21), shares with the
+        /// T5008 slips' proceeds and cost (CalculateS3_Columns2And3; 131 and 132 in 30 and 31),
+        /// real estate (136 and 138 in 40 and 41), bonds (151 and 153 in 50 and 51), other
+        /// mortgage foreclosures (154 and 155 in 60 and 61), personal-use property (its gains on
+        /// line 158 in 70) and listed personal property (its net gain on line 159 in 81); the
+        /// total gains (107), with the T1170 gains, and the taxable half (108).
         /// </summary>
         public static void CalcCapitalGains(T12012Client T1Client)
         {
             TSingleGroup s3 = T1Client.Schedule3;
-            s3.ClearReals(new[] { 1, 2, 10, 11 });
-            for (int i = 0; i < T1Client.S3QSBCSTable.GroupCount; i++)
+            decimal column2 = 0, column3 = 0, t1170 = 0;
+            CalculateS3_Columns2And3(T1Client, ref column2, ref column3);
+            s3.ClearReals(new[] { 1, 2, 10, 11, 20, 21, 40, 41, 50, 51, 60, 61, 70, 81 });
+            s3[30] = column2;
+            s3[31] = column2 - column3;
+            foreach (var (table, proceeds, line) in new[]
             {
-                TSingleGroup row = T1Client.S3QSBCSTable[i];
-                row[6] = row[3] - row[4] - row[5];
-                s3[1] += row[3];
-                s3[2] += row[6];
-            }
-            for (int i = 0; i < T1Client.S3QFPTable1.GroupCount; i++)
+                (T1Client.S3QSBCSTable, 3, 1), (T1Client.S3QFPTable1, 2, 10), (T1Client.S3QFPTable2, 2, 20),
+                (T1Client.S3SharesTable, 3, 30), (T1Client.S3RealEstateTable, 2, 40), (T1Client.S3BondsTable, 4, 50),
+                (T1Client.S3MortgageTable, 2, 60), (T1Client.S3PersonalPropertyTable, 2, 70), (T1Client.S3LPPTable, 2, 80),
+                (T1Client.T1170SharesTable, 2, 0), (T1Client.T1170BondsTable, 3, 0)
+            })
             {
-                TSingleGroup row = T1Client.S3QFPTable1[i];
-                row[5] = row[2] - row[3] - row[4];
-                s3[10] += row[2];
-                s3[11] += row[5];
+                for (int i = 0; i < table.GroupCount; i++)
+                {
+                    TSingleGroup row = table[i];
+                    row[proceeds + 3] = row[proceeds] - row[proceeds + 1] - row[proceeds + 2];
+                    if (line == 0)
+                        t1170 += row[proceeds + 3];
+                    else if (line == 70)
+                        s3[70] += MathUtil.CFindPos(row[5]);
+                    else
+                    {
+                        if (line != 80)
+                            s3[line] += row[proceeds];
+                        s3[line + 1] += row[proceeds + 3];
+                    }
+                }
             }
-            s3[107] = s3[2] + s3[11];
+            s3[81] = MathUtil.CFindPos(s3[81]);
+            s3[107] = s3.NCSum(2, 11, 21, 31, 41, 51, 61, 70, 81) + t1170;
             s3[108] = MathUtil.CDollar(s3[107] * 0.5M);
         }
 
@@ -262,12 +356,6 @@ namespace Intuit.Tax.Canada.T12012.Client
             else
                 owner[1] = MathUtil.CDollar(NetIncome * owner[0] / 100M);
             ClientForm[15] = owner[1];
-        }
-
-        private static void SumSlipTable(TExpandingGroup Table, TSingleGroup Summary)
-        {
-            for (int field = 0; field < Summary.R.Length; field++)
-                Summary[field] = Table.SumSlips(field);
         }
 
         #endregion
