@@ -160,16 +160,25 @@ namespace Intuit.Tax.Canada.T12011.Client
 
     /// <summary>
     /// Other employment income (line 107) from T1 line 104 plus the TP1 other employment income
-    /// table, the other pensions (line 122) from T1 line 115 plus the TP1 pensions table, and the
-    /// pension income eligible for the retirement amounts (Schedules B and Q) from the slips'.
+    /// table; the other pensions (line 122) from T1 line 115, the RL-2 box A pensions of the slips
+    /// no T4A is linked to (a linked slip's pension is the T4A's, already in line 115) and the TP1
+    /// pensions table; and the pension income eligible for the retirement amounts (Schedules B
+    /// and Q): the T4A pensions (box 16), those RL-2 pensions and the slips' pensions that line
+    /// 115 takes.
     /// </summary>
     public static void CalcTP1OtherIncome(T12011Client T1Client, T12011Client T1Spouse)
     {
       if (T1Client == null || T1Client.TP1Calc.B[2] == 0)
         return;
       T1Client.TP1[18] = T1Client.T1[22] + T1Client.TP1OtherIncEMPIncome.SumSlips(0);
-      T1Client.TP1[21] = T1Client.T1[26] + T1Client.TP1OtherIncPensions.SumSlips(0);
-      T1Client.TP1OtherIncome[9] = T1Client.T1OtherIncome[29];
+      decimal rl2Pensions = 0M;
+      for (int i = 0; i < T1Client.RL2Table.GroupCount; i++)
+      {
+        if (T1Client.RL2Table[i].FindLinkSingle(T1Client.T4ATable) == null)
+          rl2Pensions += T1Client.RL2Table[i][0];
+      }
+      T1Client.TP1[21] = T1Client.T1[26] + rl2Pensions + T1Client.TP1OtherIncPensions.SumSlips(0);
+      T1Client.TP1OtherIncome[9] = T1Client.T4ASummary[0] + rl2Pensions + T1Client.T1OtherIncome[29];
     }
 
     /// <summary>
