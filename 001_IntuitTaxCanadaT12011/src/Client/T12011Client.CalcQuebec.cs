@@ -224,13 +224,36 @@ namespace Intuit.Tax.Canada.T12011.Client
 
     /// <summary>
     /// Schedule P part B: the number of dependent children (CountQCDependantsClaimedOnTP1AOrChildAssistance)
-    /// of the filer, or of the spouse when the children are entered on the spouse's return.
+    /// of the filer, or of the spouse when the children are entered on the spouse's return. In
+    /// Quebec mode, unless the user typed the designated child's name (S[0]), the designated child
+    /// is the first of the children so counted: last name S[0], first name S[10] and SIN S[1], as
+    /// the TP1 XML files them (P50, P501, P51); none without children. Part E takes the rate
+    /// with children when S[0] names one.
     /// </summary>
     public static int CalcTP1SchedulePPartB(T12011Client T1Client, T12011Client T1Spouse)
     {
-      int count = CountQCDependantsClaimedOnTP1AOrChildAssistance(T1Client.T1DependantTable);
+      TExpandingGroup dependants = T1Client.T1DependantTable;
+      int count = CountQCDependantsClaimedOnTP1AOrChildAssistance(dependants);
       if (count == 0 && T1Spouse != null)
-        count = CountQCDependantsClaimedOnTP1AOrChildAssistance(T1Spouse.T1DependantTable);
+      {
+        dependants = T1Spouse.T1DependantTable;
+        count = CountQCDependantsClaimedOnTP1AOrChildAssistance(dependants);
+      }
+      TSingleGroup p = T1Client.TP1ScheduleP;
+      if (T1Client.TP1Calc.B[2] == 0 || (p.SF[0] & FieldFlags.HasUserEntry) == FieldFlags.HasUserEntry)
+        return count;
+      TSingleGroup child = null;
+      for (int i = 0; i < dependants.GroupCount && count > 0 && child == null; i++)
+      {
+        TSingleGroup dependant = dependants[i];
+        // The children CountQCDependantsClaimedOnTP1AOrChildAssistance counts.
+        if (IsDependantChild(dependant) && (dependant[1] < TaxConstants.DecemberFirstThisTaxYear && dependant[1] >= TaxConstants.Age18BirthDate
+            || dependant[1] < TaxConstants.Age18BirthDate && dependant[25] > 0M && (dependant[49] > 0M || dependant[52] > 0M)))
+          child = dependant;
+      }
+      p.S[0] = child == null ? string.Empty : child.S[2];
+      p.S[10] = child == null ? string.Empty : child.S[1];
+      p.S[1] = child == null ? string.Empty : child.S[0];
       return count;
     }
 
