@@ -294,12 +294,15 @@ namespace Intuit.Tax.Canada.T12012.Client
     /// The non-refundable credit amounts of the TP1 that no schedule posts: the basic amount
     /// (line 350, prorated by the days of residence like Schedule A) less line 358, the Schedule
     /// B amount (line 361), the severe impairment amount (line 376) and the medical expenses
-    /// above 3% of family income (line 381). A filer not eligible gets none of them.
+    /// above 3% of family income (line 381). A filer not eligible gets none of them. Also the
+    /// dividend tax credit (line 415): the taxable eligible dividends at TP1DividendTaxCreditRate3
+    /// and the other taxable dividends at TP1DividendTaxCreditRate2, as the tax plan takes them.
     /// </summary>
     public static void CalcTP1NonRefundableCredits(T12012Client T1Client, T12012Client T1Spouse, bool Resident)
     {
       if (T1Client == null || T1Client.TP1Calc.B[2] == 0)
         return;
+      T1Client.TP1[154] = MathUtil.CDollar(T1Client.TP1InvIncTDivsTable.SumSlips(0) * TaxConstants.TP1DividendTaxCreditRate3 / 100) + MathUtil.CDollar(T1Client.TP1InvIncOrdDivsTable.SumSlips(0) * TaxConstants.TP1DividendTaxCreditRate2 / 100);
       if (!Resident)
       {
         T1Client.TP1.ClearReals(new int[] { 49, 100, 101, 113, 116 });
