@@ -416,6 +416,9 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T1Client.TP1ScheduleP[8] = MathUtil.CFindPos(T1Client.TP1ScheduleP.NCSum(0, 2, 4, 57, 93));
                 T1Client.TP1ScheduleP[12] = T1Client.TP1[79];
                 T1Client.TP1ScheduleP[20] = MathUtil.CFindPos(T1Client.TP1ScheduleP[8] - T1Client.TP1ScheduleP[12]);
+                // Family income (line 54, which part E reads): net income (line 275) plus the spouse's, as
+                // Schedule K takes it.
+                T1Client.TP1ScheduleP[27] = T1Client.TP1[68] + (T1Client.TP1.B[4] == 2 ? T1Client.T1Info[8] : 0);
 
                 if (T1Spouse != null || T1Client.TP1.B[4] == 2)
                 {
