@@ -140,5 +140,19 @@ namespace Tests.T12011
             // Line 432: tax on 41,585 (42,630 less 1,045), 6,754.60, less 2,128 and 264.22.
             Assert.Equal(new[] { 264.22m, 264.22m, 4362.38m }, new[] { c.TP1[154], c.TP1[39], c.TP1[160] });
         }
+
+        [Fact]
+        public void IndemnityAdjustmentOfTP75206IsLine358()
+        {
+            var file = Quebecer(1970, 40000m);
+            var c = (T12011Client)file.GPClient;
+            // TP-752.0.6: yearly amounts 36,500 (0) and 73,000 (15), 50 (5), 60 (18), 100 days (28). Its line 41, the
+            // lesser of its two methods: 100 x 1.46 = 146 (line 40) against 100 x 28 (line 29).
+            foreach (var (line, amount) in new[] { (0, 36500m), (5, 50m), (15, 73000m), (18, 60m), (28, 100m) })
+                Enter(c.TP752006, line, amount);
+            Calculate(file);
+            // Line 358 = 146, so line 359 = 10,640 - 146.
+            Assert.Equal(new[] { 146m, 146m, 10494m }, new[] { c.TP752006[41], c.TP1[48], c.TP1[49] });
+        }
     }
 }

@@ -292,7 +292,8 @@ namespace Intuit.Tax.Canada.T12012.Client
 
     /// <summary>
     /// The non-refundable credit amounts of the TP1 that no schedule posts: the basic amount
-    /// (line 350, prorated by the days of residence like Schedule A) less line 358, the Schedule
+    /// (line 350, prorated by the days of residence like Schedule A) less line 358, the adjustment
+    /// for income replacement indemnities that form TP-752.0.6 works out (CalcTP752006), the Schedule
     /// B amount (line 361), the severe impairment amount (line 376) and the medical expenses
     /// above 3% of family income (line 381). A filer not eligible gets none of them. Also the
     /// dividend tax credit (line 415): the taxable eligible dividends at TP1DividendTaxCreditRate3
@@ -302,6 +303,8 @@ namespace Intuit.Tax.Canada.T12012.Client
     {
       if (T1Client == null || T1Client.TP1Calc.B[2] == 0)
         return;
+      CalcTP752006(T1Client);
+      T1Client.TP1[48] = T1Client.TP752006[41];
       T1Client.TP1[154] = MathUtil.CDollar(T1Client.TP1InvIncTDivsTable.SumSlips(0) * TaxConstants.TP1DividendTaxCreditRate3 / 100) + MathUtil.CDollar(T1Client.TP1InvIncOrdDivsTable.SumSlips(0) * TaxConstants.TP1DividendTaxCreditRate2 / 100);
       if (!Resident)
       {
