@@ -181,16 +181,25 @@ namespace Intuit.Tax.Canada.T12012.Client
 
     /// <summary>
     /// Other employment income (line 107) from T1 line 104 plus the TP1 other employment income
-    /// table, the other pensions (line 122) from T1 line 115 plus the TP1 pensions table, and the
-    /// pension income eligible for the retirement amounts (Schedules B and Q) from the slips'.
+    /// table; the other pensions (line 122) from T1 line 115, the RL-2 box A pensions of the slips
+    /// no T4A is linked to (a linked slip's pension is the T4A's, already in line 115) and the TP1
+    /// pensions table; and the pension income eligible for the retirement amounts (Schedules B
+    /// and Q): the T4A pensions (box 16), those RL-2 pensions and the slips' pensions that line
+    /// 115 takes.
     /// </summary>
     public static void CalcTP1OtherIncome(T12012Client T1Client, T12012Client T1Spouse)
     {
       if (T1Client == null || T1Client.TP1Calc.B[2] == 0)
         return;
       T1Client.TP1[18] = T1Client.T1[22] + T1Client.TP1OtherIncEMPIncome.SumSlips(0);
-      T1Client.TP1[21] = T1Client.T1[26] + T1Client.TP1OtherIncPensions.SumSlips(0);
-      T1Client.TP1OtherIncome[9] = T1Client.T1OtherIncome[29];
+      decimal rl2Pensions = 0M;
+      for (int i = 0; i < T1Client.RL2Table.GroupCount; i++)
+      {
+        if (T1Client.RL2Table[i].FindLinkSingle(T1Client.T4ATable) == null)
+          rl2Pensions += T1Client.RL2Table[i][0];
+      }
+      T1Client.TP1[21] = T1Client.T1[26] + rl2Pensions + T1Client.TP1OtherIncPensions.SumSlips(0);
+      T1Client.TP1OtherIncome[9] = T1Client.T4ASummary[0] + rl2Pensions + T1Client.T1OtherIncome[29];
     }
 
     /// <summary>
@@ -236,13 +245,36 @@ namespace Intuit.Tax.Canada.T12012.Client
 
     /// <summary>
     /// Schedule P part B: the number of dependent children (CountQCDependantsClaimedOnTP1AOrChildAssistance)
-    /// of the filer, or of the spouse when the children are entered on the spouse's return.
+    /// of the filer, or of the spouse when the children are entered on the spouse's return. In
+    /// Quebec mode, unless the user typed the designated child's name (S[0]), the designated child
+    /// is the first of the children so counted: last name S[0], first name S[10] and SIN S[1], as
+    /// the TP1 XML files them (P50, P501, P51); none without children. Part E takes the rate
+    /// with children when S[0] names one.
     /// </summary>
     public static int CalcTP1SchedulePPartB(T12012Client T1Client, T12012Client T1Spouse)
     {
-      int count = CountQCDependantsClaimedOnTP1AOrChildAssistance(T1Client.T1DependantTable);
+      TExpandingGroup dependants = T1Client.T1DependantTable;
+      int count = CountQCDependantsClaimedOnTP1AOrChildAssistance(dependants);
       if (count == 0 && T1Spouse != null)
-        count = CountQCDependantsClaimedOnTP1AOrChildAssistance(T1Spouse.T1DependantTable);
+      {
+        dependants = T1Spouse.T1DependantTable;
+        count = CountQCDependantsClaimedOnTP1AOrChildAssistance(dependants);
+      }
+      TSingleGroup p = T1Client.TP1ScheduleP;
+      if (T1Client.TP1Calc.B[2] == 0 || (p.SF[0] & FieldFlags.HasUserEntry) == FieldFlags.HasUserEntry)
+        return count;
+      TSingleGroup child = null;
+      for (int i = 0; i < dependants.GroupCount && count > 0 && child == null; i++)
+      {
+        TSingleGroup dependant = dependants[i];
+        // The children CountQCDependantsClaimedOnTP1AOrChildAssistance counts.
+        if (IsDependantChild(dependant) && (dependant[1] < TaxConstants.DecemberFirstThisTaxYear && dependant[1] >= TaxConstants.Age18BirthDate
+            || dependant[1] < TaxConstants.Age18BirthDate && dependant[25] > 0M && (dependant[49] > 0M || dependant[52] > 0M)))
+          child = dependant;
+      }
+      p.S[0] = child == null ? string.Empty : child.S[2];
+      p.S[10] = child == null ? string.Empty : child.S[1];
+      p.S[1] = child == null ? string.Empty : child.S[0];
       return count;
     }
 
@@ -260,14 +292,20 @@ namespace Intuit.Tax.Canada.T12012.Client
 
     /// <summary>
     /// The non-refundable credit amounts of the TP1 that no schedule posts: the basic amount
-    /// (line 350, prorated by the days of residence like Schedule A) less line 358, the Schedule
+    /// (line 350, prorated by the days of residence like Schedule A) less line 358, the adjustment
+    /// for income replacement indemnities that form TP-752.0.6 works out (CalcTP752006), the Schedule
     /// B amount (line 361), the severe impairment amount (line 376) and the medical expenses
-    /// above 3% of family income (line 381). A filer not eligible gets none of them.
+    /// above 3% of family income (line 381). A filer not eligible gets none of them. Also the
+    /// dividend tax credit (line 415): the taxable eligible dividends at TP1DividendTaxCreditRate3
+    /// and the other taxable dividends at TP1DividendTaxCreditRate2, as the tax plan takes them.
     /// </summary>
     public static void CalcTP1NonRefundableCredits(T12012Client T1Client, T12012Client T1Spouse, bool Resident)
     {
       if (T1Client == null || T1Client.TP1Calc.B[2] == 0)
         return;
+      CalcTP752006(T1Client);
+      T1Client.TP1[48] = T1Client.TP752006[41];
+      T1Client.TP1[154] = MathUtil.CDollar(T1Client.TP1InvIncTDivsTable.SumSlips(0) * TaxConstants.TP1DividendTaxCreditRate3 / 100) + MathUtil.CDollar(T1Client.TP1InvIncOrdDivsTable.SumSlips(0) * TaxConstants.TP1DividendTaxCreditRate2 / 100);
       if (!Resident)
       {
         T1Client.TP1.ClearReals(new int[] { 49, 100, 101, 113, 116 });
