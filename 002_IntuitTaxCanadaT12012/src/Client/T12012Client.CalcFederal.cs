@@ -100,14 +100,21 @@ namespace Intuit.Tax.Canada.T12012.Client
         #region Income
 
         /// <summary>
-        /// Other pensions (115), RRSP income (129) and other income (130) from the slips and the
-        /// other-income worksheet.
+        /// Other employment income (104), other pensions (115), RRSP income (129), other income
+        /// (130) and social assistance (145) from the slips and the other-income worksheet's three
+        /// tables. Line 115: T4A pensions, annuities and variable pension benefits (0, 4, 42), RRIF
+        /// income (T4RIF 1), the slips' pension income (T1OtherIncome 29). Line 130: the T4A lump
+        /// sums and the other T4A income (1, 5, 6, 30, 35; T778 and T929 add 30 and 35 to the
+        /// employment lines as other earned income), the businesses' other income (60, 61).
+        /// Line 145: the T5007 slips' social assistance (T5007Summary 1).
         /// </summary>
         public static void CalcOtherIncome(T12012Client T1Client)
         {
-            T1Client.T1[26] = MathUtil.CDollar(T1Client.T4ASummary[0] + T1Client.T4ASummary[4] + T1Client.T1OtherIncome[29]);
+            T1Client.T1[22] = MathUtil.CDollar(T1Client.T1OtherIncOtherEmploymentIncome.SumSlips(0));
+            T1Client.T1[26] = MathUtil.CDollar(T1Client.T4ASummary.NCSum(0, 4, 42) + T1Client.T4RIFSummary[1] + T1Client.T1OtherIncome[29] + T1Client.T1OtherIncOtherPensions.SumSlips(0));
             T1Client.T1[35] = MathUtil.CDollar(T1Client.T4RSPSummary.Sum(0, 5));
-            T1Client.T1[36] = MathUtil.CDollar(T1Client.T4ASummary[1] + T1Client.T1OtherIncome[60] + T1Client.T1OtherIncome[61]);
+            T1Client.T1[36] = MathUtil.CDollar(T1Client.T4ASummary.NCSum(1, 5, 6, 30, 35) + T1Client.T1OtherIncome[60] + T1Client.T1OtherIncome[61] + T1Client.T1OtherIncOtherIncome.SumSlips(0));
+            T1Client.T1[48] = MathUtil.CDollar(T1Client.T5007Summary[1]);
         }
 
         /// <summary>
