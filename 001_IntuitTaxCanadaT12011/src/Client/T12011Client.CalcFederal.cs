@@ -272,11 +272,20 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         /// <summary>
         /// The owner's share (owner row 0: percentage in 0, amount in 1) of a T2125 business's net
-        /// income (49), or of the partnership slip, becomes the owner's net income (15).
+        /// income (49), or of the partnership slip, becomes the owner's net income (15). As in the
+        /// TP-80 twin, the GST/HST rebate (10) is added and the business-use-of-home expenses
+        /// (27 to 32 and the other home expenses, at the business area 25 of the total area 26)
+        /// with last year's carry-forward (37) are claimed up to that net income; the rest
+        /// carries forward (40).
         /// </summary>
         public static void CalcBusiness_CalcT2125_PersonalT2125(T12011Client T1Client, TSingleGroup Form, TSingleGroup ClientForm, TExpandingGroup Owners, bool SumHomes, TSingleGroup T5013Slip, int ThisT5013Link, int OtherT5013Link, int ACopyNo)
         {
             CalcBusiness_PersonalShare(Form, ClientForm, Owners, Form[49], T5013Slip, ThisT5013Link, OtherT5013Link);
+            ClientForm[15] += ClientForm[10];
+            decimal home = MathUtil.CDollar((ClientForm.Sum(27, 32) + T1Client.T2125OtherHomeExpenses[ACopyNo].SumSlips(0)) * MathUtil.CSafeDivide(ClientForm[25], ClientForm[26])) + ClientForm[37];
+            decimal claim = MathUtil.CFindMin(home, MathUtil.CFindPos(ClientForm[15]));
+            ClientForm[40] = home - claim;
+            ClientForm[15] -= claim;
         }
 
         /// <summary>
