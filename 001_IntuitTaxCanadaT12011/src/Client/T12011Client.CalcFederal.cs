@@ -382,11 +382,15 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         /// <summary>
         /// Work-space-in-the-home expenses carried from last year (80) are deductible only against
-        /// employment income; what is left carries forward (85).
+        /// employment income; what is left carries forward (85). The T777 total (50) is the sum
+        /// of the expense lines the e-file record sends; it is an employment expense of line 229
+        /// (T1OtherDed 2, in the total that PreTotalIncome puts on the line).
         /// </summary>
         public static void CalcT777FromTotalIncome(T12011Client T1Client)
         {
             T1Client.T777[85] = MathUtil.CFindPos(T1Client.T777[80] - MathUtil.CFindPos(T1Client.T1.NCSum(20, 22)));
+            T1Client.T777[50] = T1Client.T777.NCSum(104, 105, 106, 30, 110, 112, 116, 32, 117, 118, 31, 119, 49);
+            T1Client.T1OtherDed[2] = T1Client.T777[50];
         }
 
         /// <summary>
