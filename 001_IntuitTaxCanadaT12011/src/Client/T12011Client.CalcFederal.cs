@@ -436,7 +436,10 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         /// <summary>
         /// The UCCB (total in 0) is reported by the spouse with the lower net income before
-        /// child care, the first named on a tie; T1 line 117 takes this person's part (1).
+        /// child care, the first named on a tie; T1 line 117 takes this person's part (1). The
+        /// net income is taken as DeductionsBeforeChildCare takes it (T1Calc 2), from the total
+        /// income of the loop's last pass less the UCCB that pass gave: on the first pass of a
+        /// new return the totals are still 0, and the loop runs again once line 100 is known.
         /// </summary>
         public static void CalcUCCB(T12011Client T1Client, T12011Client T1Spouse)
         {
@@ -447,7 +450,8 @@ namespace Intuit.Tax.Canada.T12011.Client
             }
             else
             {
-                bool first = T1Client.T1Calc[2] <= T1Spouse.T1Calc[2];
+                Func<T12011Client, decimal> net = person => person.T1[100] - person.T1[19] - person.T1.NCSum(103, 104, 105, 106, 108, 110, 111, 112, 113, 114, 115, 136, 116, 121, 135, 137) - person.T1.PeekR(134);
+                bool first = net(T1Client) <= net(T1Spouse);
                 T1Spouse.UCCB[0] = T1Client.UCCB[0];
                 StructUtil.Assign2Values(T1Client.UCCB, 1, T1Spouse.UCCB, 2, first ? T1Client.UCCB[0] : 0);
                 StructUtil.Assign2Values(T1Spouse.UCCB, 1, T1Client.UCCB, 2, first ? 0 : T1Client.UCCB[0]);
