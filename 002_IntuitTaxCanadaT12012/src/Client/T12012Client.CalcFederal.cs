@@ -100,18 +100,25 @@ namespace Intuit.Tax.Canada.T12012.Client
         #region Income
 
         /// <summary>
-        /// Other pensions (115), RRSP income (129) and other income (130) from the slips and the
-        /// other-income worksheet.
+        /// Other employment income (104), other pensions (115), RRSP income (129), other income
+        /// (130) and social assistance (145) from the slips and the other-income worksheet's three
+        /// tables. Line 115: T4A pensions, annuities and variable pension benefits (0, 4, 42), RRIF
+        /// income (T4RIF 1), the slips' pension income (T1OtherIncome 29). Line 130: the T4A lump
+        /// sums and the other T4A income (1, 5, 6, 30, 35; T778 and T929 add 30 and 35 to the
+        /// employment lines as other earned income), the businesses' other income (60, 61).
+        /// Line 145: the T5007 slips' social assistance (T5007Summary 1).
         /// </summary>
         public static void CalcOtherIncome(T12012Client T1Client)
         {
-            T1Client.T1[26] = MathUtil.CDollar(T1Client.T4ASummary[0] + T1Client.T4ASummary[4] + T1Client.T1OtherIncome[29]);
+            T1Client.T1[22] = MathUtil.CDollar(T1Client.T1OtherIncOtherEmploymentIncome.SumSlips(0));
+            T1Client.T1[26] = MathUtil.CDollar(T1Client.T4ASummary.NCSum(0, 4, 42) + T1Client.T4RIFSummary[1] + T1Client.T1OtherIncome[29] + T1Client.T1OtherIncOtherPensions.SumSlips(0));
             T1Client.T1[35] = MathUtil.CDollar(T1Client.T4RSPSummary.Sum(0, 5));
-            T1Client.T1[36] = MathUtil.CDollar(T1Client.T4ASummary[1] + T1Client.T1OtherIncome[60] + T1Client.T1OtherIncome[61]);
+            T1Client.T1[36] = MathUtil.CDollar(T1Client.T4ASummary.NCSum(1, 5, 6, 30, 35) + T1Client.T1OtherIncome[60] + T1Client.T1OtherIncome[61] + T1Client.T1OtherIncOtherIncome.SumSlips(0));
             // The T3 slips' other income, and the foreign slips' income that the foreign tax
             // credit takes as non-investment (5 less 10, 8, 9 and half of 13) at each slip's rate.
             T1Client.T1[36] += SumT3OtherIncome(T1Client) + MathUtil.CFindPos(SumForeignBox(T1Client, 5) - SumForeignBox(T1Client, 10))
                 + SumForeignBox(T1Client, 8) + SumForeignBox(T1Client, 9) + MathUtil.CDollar(SumForeignBox(T1Client, 13) * 0.5M);
+            T1Client.T1[48] = MathUtil.CDollar(T1Client.T5007Summary[1]);
         }
 
         /// <summary>
@@ -311,11 +318,20 @@ namespace Intuit.Tax.Canada.T12012.Client
 
         /// <summary>
         /// The owner's share (owner row 0: percentage in 0, amount in 1) of a T2125 business's net
-        /// income (49), or of the partnership slip, becomes the owner's net income (15).
+        /// income (49), or of the partnership slip, becomes the owner's net income (15). As in the
+        /// TP-80 twin, the GST/HST rebate (10) is added and the business-use-of-home expenses
+        /// (27 to 32 and the other home expenses, at the business area 25 of the total area 26)
+        /// with last year's carry-forward (37) are claimed up to that net income; the rest
+        /// carries forward (40).
         /// </summary>
         public static void CalcBusiness_CalcT2125_PersonalT2125(T12012Client T1Client, TSingleGroup Form, TSingleGroup ClientForm, TExpandingGroup Owners, bool SumHomes, TSingleGroup T5013Slip, int ThisT5013Link, int OtherT5013Link, int ACopyNo)
         {
             CalcBusiness_PersonalShare(Form, ClientForm, Owners, Form[49], T5013Slip, ThisT5013Link, OtherT5013Link);
+            ClientForm[15] += ClientForm[10];
+            decimal home = MathUtil.CDollar((ClientForm.Sum(27, 32) + T1Client.T2125OtherHomeExpenses[ACopyNo].SumSlips(0)) * MathUtil.CSafeDivide(ClientForm[25], ClientForm[26])) + ClientForm[37];
+            decimal claim = MathUtil.CFindMin(home, MathUtil.CFindPos(ClientForm[15]));
+            ClientForm[40] = home - claim;
+            ClientForm[15] -= claim;
         }
 
         /// <summary>
@@ -420,11 +436,15 @@ namespace Intuit.Tax.Canada.T12012.Client
 
         /// <summary>
         /// Work-space-in-the-home expenses carried from last year (80) are deductible only against
-        /// employment income; what is left carries forward (85).
+        /// employment income; what is left carries forward (85). The T777 total (50) is the sum
+        /// of the expense lines the e-file record sends; it is an employment expense of line 229
+        /// (T1OtherDed 2, in the total that PreTotalIncome puts on the line).
         /// </summary>
         public static void CalcT777FromTotalIncome(T12012Client T1Client)
         {
             T1Client.T777[85] = MathUtil.CFindPos(T1Client.T777[80] - MathUtil.CFindPos(T1Client.T1.NCSum(20, 22)));
+            T1Client.T777[50] = T1Client.T777.NCSum(104, 105, 106, 30, 110, 112, 116, 32, 170, 117, 118, 31, 119, 49);
+            T1Client.T1OtherDed[2] = T1Client.T777[50];
         }
 
         /// <summary>
@@ -499,7 +519,10 @@ namespace Intuit.Tax.Canada.T12012.Client
 
         /// <summary>
         /// The UCCB (total in 0) is reported by the spouse with the lower net income before
-        /// child care, the first named on a tie; T1 line 117 takes this person's part (1).
+        /// child care, the first named on a tie; T1 line 117 takes this person's part (1). The
+        /// net income is taken as DeductionsBeforeChildCare takes it (T1Calc 2), from the total
+        /// income of the loop's last pass less the UCCB that pass gave: on the first pass of a
+        /// new return the totals are still 0, and the loop runs again once line 100 is known.
         /// </summary>
         public static void CalcUCCB(T12012Client T1Client, T12012Client T1Spouse)
         {
@@ -510,7 +533,8 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
             else
             {
-                bool first = T1Client.T1Calc[2] <= T1Spouse.T1Calc[2];
+                Func<T12012Client, decimal> net = person => person.T1[100] - person.T1[19] - person.T1.NCSum(103, 104, 105, 106, 108, 110, 111, 112, 113, 114, 115, 136, 116, 121, 135, 137) - person.T1.PeekR(134);
+                bool first = net(T1Client) <= net(T1Spouse);
                 T1Spouse.UCCB[0] = T1Client.UCCB[0];
                 StructUtil.Assign2Values(T1Client.UCCB, 1, T1Spouse.UCCB, 2, first ? T1Client.UCCB[0] : 0);
                 StructUtil.Assign2Values(T1Spouse.UCCB, 1, T1Client.UCCB, 2, first ? 0 : T1Client.UCCB[0]);
