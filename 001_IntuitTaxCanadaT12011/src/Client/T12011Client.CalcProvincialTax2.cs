@@ -43,10 +43,11 @@ namespace Intuit.Tax.Canada.T12011.Client
             return C.T1.B[6] == (int)Province && C.T1Info.B[28] == 0 ? ProvincialFTC(C, C.T2203Income[T2203Row][4], Tax, MJ) : 0;
         }
 
-        // Adjusted family net income of the low-income reductions (lines 151 to 161).
-        private static void ProvincialFamilyIncome(T12011Client C, T12011Client S, TSingleGroup P)
+        // Adjusted family net income of the low-income reductions (lines 151 to 161), or with Id 1
+        // of MB479 (lines 1, 2, 75 to 82 and 3).
+        private static void ProvincialFamilyIncome(T12011Client C, T12011Client S, TSingleGroup P, int Id = 0)
         {
-            CalcIncomeForSalesTaxCredit(C, P, 0, C.Schedule2Income, C.T1[120], S != null ? S.T1[120] : C.T1Info[2], C.Bankrupt.NCSum(10, 20), 0,
+            CalcIncomeForSalesTaxCredit(C, P, Id, C.Schedule2Income, C.T1[120], S != null ? S.T1[120] : C.T1Info[2], C.Bankrupt.NCSum(10, 20), 0,
                 S != null ? S.Bankrupt.NCSum(10, 20) : 0, 0, C.T1[135], S != null ? S.T1[135] : 0, C.T1[19], S != null ? S.T1[19] : 0,
                 C.T1[363], S != null ? S.T1[363] : 0, C.T1[134], S != null ? S.T1[134] : 0, InitialAdjustNetIncome(C),
                 GetRC310IncomeAdjustment(C, S), S != null ? GetRC310IncomeAdjustment(S, C) : 0, S != null || C.T1Info[2] > 0, S != null);

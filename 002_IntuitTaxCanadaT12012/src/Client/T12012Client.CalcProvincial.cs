@@ -162,6 +162,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     case T1Province.MB:
                         CalcMB479Worksheet(T1Client.MB479WorksheetTable, T1Client.MB479Worksheet, TaxConstants.MBMaxCaregiverTaxCredit);
                         CalcT4164Credits(T1Client, mj);
+                        CalcMB479Credits(T1Client, T1Spouse, mj, ref line479);
                         break;
                     case T1Province.NS:
                         CalcNSCredits(T1Client, mj, ref line479);
@@ -207,6 +208,56 @@ namespace Intuit.Tax.Canada.T12012.Client
                 line479 += nu[6];
             else
                 T1Client.T1[326] = nu[6];
+        }
+
+        /// <summary>
+        /// Manitoba credits (MB479), on lines the e-file and the condensed form leave unread but the
+        /// education property tax credit advance (24): the family's adjusted net income (1, 2, 75 to
+        /// 82, 3). The personal tax credit: the basic (60), age (61, 65 or older), spouse (62),
+        /// spouse's age (63), equivalent-to-spouse (64, the eligible dependant), disability (65) and
+        /// spouse's disability (66) credits, the disabled dependants (67) and the children under 18
+        /// (69) at theirs (68, 70); their total (71) less 1% of the family's net income (72), never
+        /// below 0, is the credit (73) of a resident of Manitoba, claimed by the spouse with the
+        /// higher net income (the client on a tie). The education property tax credit: the rent paid
+        /// (40) at the rent rate (41) plus the property or school tax paid (42) is the occupancy cost
+        /// (43); up to the basic credit, less the base amount, it is the credit (44), less the advance
+        /// (45). With the primary caregiver credit of the worksheet (46), the total (47) is line 479.
+        /// </summary>
+        private static void CalcMB479Credits(T12012Client T1Client, T12012Client T1Spouse, bool MJ, ref decimal line479)
+        {
+            TaxConstantsBase tc = TaxConstants;
+            TSingleGroup P = T1Client.MB479;
+            bool resident = T1Client.T1.B[6] == (int)T1Province.MB;
+            bool married = IsByteInArray(T1Client.T1.B[3], new byte[] { 1, 2 });
+            ProvincialFamilyIncome(T1Client, T1Spouse, P, 1);
+            P[60] = tc.MBT1CBasicCredit;
+            P[61] = T1Client.T1Calc[0] >= 65 ? tc.MBT1CAgeCredit : 0;
+            P[62] = married ? tc.MBT1CSpouseCredit : 0;
+            P[63] = married && (T1Spouse != null ? T1Spouse.T1Calc[0] : T1Client.T1Calc[1]) >= 65 ? tc.MBT1CSpousalAgeCredit : 0;
+            P[64] = !married && T1Client.MB428NRTC[8] > 0 ? tc.MBT1CEquivToSpouseCredit : 0;
+            P[65] = T1Client.MB428NRTC[21] > 0 ? tc.MBT1CDisabilityCredit : 0;
+            P[66] = married && T1Spouse != null && T1Spouse.MB428NRTC[21] > 0 ? tc.MBT1CSpouseDisabilityCredit : 0;
+            P[67] = 0;
+            for (int i = 0; i < T1Client.MBCreditsDisabilityTransferTable.GroupCount; i++)
+                if (T1Client.MBCreditsDisabilityTransferTable[i][2] > 0)
+                    P[67]++;
+            P[68] = MathUtil.CDollar(P[67] * tc.MBT1CDisabledDependantCredit);
+            P[69] = ChildrenUnder18(T1Client, T1Spouse);
+            P[70] = MathUtil.CDollar(P[69] * tc.MBT1CDependantChildrenCredit);
+            P[71] = P.NCSum(60, 61, 62, 63, 64, 65, 66, 68, 70);
+            P[72] = MathUtil.CDollar(P[3] / 100);
+            P[73] = !resident || T1Spouse != null && (T1Client.T1[120] < T1Spouse.T1[120] || (T1Client.T1[120] == T1Spouse.T1[120] && T1Client.ClientNumber != 0))
+                ? 0 : MathUtil.CFindPos(P[71] - P[72]);
+            P[41] = MathUtil.CDollar(P[40] * tc.MBT1CRentRate);
+            P[43] = P[41] + P[42];
+            P[44] = resident ? MathUtil.CFindPos(MathUtil.CFindMin(P[43], tc.MBT1CPropertyTaxBasicCredit) - tc.MBT1CPropertyTaxBaseAmount) : 0;
+            P[45] = MathUtil.CFindPos(P[44] - P[24]);
+            P[46] = T1Client.MB479Worksheet[0];
+            P[47] = P.NCSum(73, 45, 46);
+            if (MJ)
+                line479 += P[47];
+            else
+                T1Client.T1[326] = P[47];
         }
 
         // SK and YT credits, in the order the other provinces' credit routines use.
