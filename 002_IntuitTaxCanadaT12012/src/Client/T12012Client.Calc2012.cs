@@ -5,15 +5,16 @@ using Intuit.Tax.ProfileSupport.Util;
 
 namespace Intuit.Tax.Canada.T12012.Client
 {
-    // The calculation steps that came in for 2012 and have no 2011 twin: the spouse amount of
-    // Schedule 5, the Quebec experienced workers credit (TP1 line 391), the provincial home
+    // The calculation steps that came in for 2012 and have no 2011 twin: the spouse and eligible
+    // dependant amounts of Schedule 5, the Quebec experienced workers credit (TP1 line 391), the provincial home
     // renovation credits (BC and Ontario Schedule 12) and the refund discounting statement (RC71).
     public partial class T12012Client
     {
         /// <summary>
         /// Schedule 5, spouse amount (line 303): the base for the days of the year (40) plus the
         /// family caregiver amount entered for an infirm spouse (41) gives 42; less the spouse's
-        /// net income (43, Schedule 2 line 15) it is the claim (44), Schedule 1 line 303.
+        /// net income (43, Schedule 2 line 15) it is the claim (44), Schedule 1 line 303. Not married
+        /// or common-law, the eligible dependant amount (Schedule 5 line 21, Schedule 1 line 305).
         /// </summary>
         public static void CalcT1Schedule5Spousal(T12012Client T1Client)
         {
@@ -29,6 +30,11 @@ namespace Intuit.Tax.Canada.T12012.Client
             else
                 s5.ClearReals(new[] { 40, 42, 43, 44 });
             T1Client.Schedule1[98] = s5[44];
+            // Otherwise the eligible dependant amount (305) for the dependant Schedule 5 names: its
+            // base and caregiver amount (47) less the dependant's net income (20) is line 21.
+            bool eligible = Convert.ToBoolean(T1Client.T1Calc.B[1]) && s5.B[2] == 1 && status != (byte)MaritalStatus.MarriedInCanada && status != (byte)MaritalStatus.CommonLaw;
+            s5[21] = eligible ? MathUtil.CFindPos(s5[47] - s5[20]) : 0;
+            T1Client.Schedule1[99] = s5[21];
         }
 
         /// <summary>

@@ -468,8 +468,11 @@ namespace Intuit.Tax.Canada.T12012.Client
         /// <summary>
         /// Deductions from net income (257) and taxable income (260). The loss tax is the credit
         /// base the loss application rests on; the losses to apply are the taxable income it does
-        /// not cover, which the infirm dependants' and caregiver amounts (Schedule 5) draw on, and
-        /// the dependants' tuition transfers next. The net capital losses applied (T1NetCapitalLosses
+        /// not cover, which the infirm dependants' and caregiver amounts (Schedule 5) draw on, then
+        /// the disability amounts transferred from dependants (318, the claims in
+        /// T1DisabilityTransferTable 2), the interest on student loans (319, T1Student 3: as entered,
+        /// or all that is available, 6), the tuition and education amounts of Schedule 11 (323),
+        /// and the dependants' tuition transfers next. The net capital losses applied (T1NetCapitalLosses
         /// 66) are spread over the years' balances.
         /// </summary>
         public static void CalcT1LossApplication(T12012Client T1Client, T12012Client T1Spouse, ref decimal LossesToApply, ref decimal LossTax, bool LowerNet, bool HasT691Amount)
@@ -479,7 +482,39 @@ namespace Intuit.Tax.Canada.T12012.Client
             LossTax = GetLossApplicationTax(T1Client);
             LossesToApply = MathUtil.CFindPos(T1Client.T1[133] - MathUtil.CMulDiv(LossTax, 100, TaxConstants.FederalTaxRates[0]));
             CalcT1Schedule5OtherDependants(T1Client, T1Spouse, ref LossesToApply, LowerNet);
+            T1Client.Schedule1[107] = MathUtil.CDollar(T1Client.T1DisabilityTransferTable.SumSlips(2));
+            LossesToApply = MathUtil.CFindPos(LossesToApply - T1Client.Schedule1[107]);
+            if (((int)T1Client.T1Student.RF[3] & 1) == 0)
+                T1Client.T1Student[3] = MathUtil.CFindMin(T1Client.T1Student[6], LossesToApply);
+            T1Client.Schedule1[108] = T1Client.T1Student[3];
+            LossesToApply = MathUtil.CFindPos(LossesToApply - T1Client.Schedule1[108]);
+            CalcT1LossApplication_Schedule11(T1Client, ref LossesToApply);
             CalcAdjustedNetCapLossesAppliedInTaxYear(T1Client);
+        }
+
+        /// <summary>
+        /// Schedule 11 from the T2202A slips: tuition (1, line 320), part-time months (12, line 321)
+        /// and full-time months (3, line 322); the education amounts (2) and textbook amounts (11)
+        /// of those months; this year's amounts (4). Claimed as far as the losses to apply go: the
+        /// unused amounts of earlier years (10) first (5), then this year's (13); the claim (8) is
+        /// Schedule 1 line 323. What is left (9) may be transferred, of this year's amounts up to
+        /// the maximum less what was claimed of them (25), or carried forward.
+        /// </summary>
+        private static void CalcT1LossApplication_Schedule11(T12012Client T1Client, ref decimal LossesToApply)
+        {
+            TSingleGroup s11 = T1Client.Schedule11;
+            s11[1] = MathUtil.CDollar(T1Client.T2202ATable.SumSlips(0));
+            s11[12] = T1Client.T2202ATable.SumSlips(1);
+            s11[3] = T1Client.T2202ATable.SumSlips(2);
+            s11[2] = MathUtil.CDollar(s11[12] * TaxConstants.PartTimeEducationAmount + s11[3] * TaxConstants.FullTimeEducationAmount);
+            s11[11] = MathUtil.CDollar(s11[12] * TaxConstants.PartTimeTextBookAmount + s11[3] * TaxConstants.FullTimeTextBookAmount);
+            s11[4] = s11.NCSum(1, 2, 11);
+            s11[5] = MathUtil.CFindMin(s11[10], LossesToApply);
+            s11[13] = MathUtil.CFindMin(s11[4], LossesToApply - s11[5]);
+            StructUtil.Assign2Values(T1Client.Schedule1, 109, s11, 8, s11[5] + s11[13]);
+            s11[9] = MathUtil.CFindPos(s11.NCSum(10, 4) - s11[8]);
+            s11[25] = MathUtil.CFindMin(s11[4] - s11[13], MathUtil.CFindPos(TaxConstants.EducationAmountMaximumTransfer - s11[13]));
+            LossesToApply = MathUtil.CFindPos(LossesToApply - s11[8]);
         }
 
         /// <summary>

@@ -285,7 +285,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             PublicTransitAmount(ProvNRTC, T1Client.Schedule1);
             // Pension income amount: federal line 314, up to the province's maximum.
             ProvNRTC[19] = MathUtil.CFindMin(T1Client.Schedule1[104], AProvincialAmounts.PensionIncomeAmount);
-            ProvNRTC[23] = T1Client.Schedule1[109];
+            ProvNRTC[23] = T1Client.Schedule1[108];
         }
 
         /// <summary>
@@ -405,22 +405,26 @@ namespace Intuit.Tax.Canada.T12012.Client
         }
 
         /// <summary>
-        /// Provincial Schedule 11: unused amounts from earlier years plus this year's tuition and
-        /// education amounts; the claim this year is what the remaining credits need, the rest can
-        /// be transferred (up to the maximum) or carried forward.
+        /// Provincial Schedule 11: unused amounts from earlier years (10) plus this year's tuition
+        /// and education amounts (the federal Schedule 11's tuition in 1, part-time months in 12 and
+        /// full-time months in 3, at the province's rates); the claim this year is what the remaining
+        /// credits need, the rest can be transferred (up to the maximum) or carried forward.
         /// </summary>
         public static void CalcProvincialTuitionEducation(T12012Client T1Client, TSingleGroup ProvNRTC, TSingleGroup ProvS11, ref decimal CreditsToApply, TProvincialAmounts AProvincialAmounts, T1Province Province)
         {
-            ProvS11[1] = ProvS11[10];
+            foreach (int line in new[] { 1, 12, 3 })
+                ProvS11[line] = T1Client.Schedule11[line];
+            decimal current = ProvS11[1] + MathUtil.CDollar(ProvS11[12] * (AProvincialAmounts.EducationPartTimeRate + AProvincialAmounts.TextBookPartTimeRate)
+                + ProvS11[3] * (AProvincialAmounts.EducationFullTimeRate + AProvincialAmounts.TextBookFullTimeRate));
             // Line 5: the taxable income, or above the lowest bracket the province's tax (the 428
             // line its credits are worked from) turned back into income at the lowest rate.
             var forms = ProvincialTuitionForms(T1Client, Province);
             ProvS11[5] = CalcProvincialTuitionEducation_CalcTaxableIncome(forms.Prov428, forms.TaxLine, forms.LowBracket, T1Client.T1[133], forms.LowRate);
-            ProvS11[9] = ProvS11.NCSum(1, 3, 12);
+            ProvS11[9] = ProvS11[10] + current;
             // Unused amounts of earlier years are claimed first, then this year's.
             ProvS11[17] = MathUtil.CFindMin(ProvS11[9], CreditsToApply);
             ProvS11[13] = MathUtil.CFindPos(ProvS11[9] - ProvS11[17]);
-            ProvS11[18] = MathUtil.CFindMin(ProvS11[18], MathUtil.CFindMin(AProvincialAmounts.EducationMaximumTransfer, MathUtil.CFindPos(ProvS11.NCSum(3, 12) - MathUtil.CFindPos(ProvS11[17] - ProvS11[1]))));
+            ProvS11[18] = MathUtil.CFindMin(ProvS11[18], MathUtil.CFindMin(AProvincialAmounts.EducationMaximumTransfer, MathUtil.CFindPos(current - MathUtil.CFindPos(ProvS11[17] - ProvS11[10]))));
             ProvNRTC[24] = ProvS11[17];
             CreditsToApply = MathUtil.CFindPos(CreditsToApply - ProvS11[17]);
         }
@@ -499,7 +503,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         // The credit lines of the summary, in the layout of the comparative credit table (0 to 19),
         // with the provincial form's line and the federal Schedule 1 line for each.
         private static readonly int[] SummaryProvLines = { 1, 2, 5, 8, 11, 16, 17, 18, 62, 19, 20, 21, 22, 23, 24, 25, 26, 34, 46, 49 };
-        private static readonly int[] SummaryFedLines = { 94, 95, 98, 99, 100, 101, 102, 103, 25, 104, 105, 106, 0, 109, 107, 110, 111, 116, 119, 0 };
+        private static readonly int[] SummaryFedLines = { 94, 95, 98, 99, 100, 101, 102, 103, 25, 104, 105, 106, 107, 108, 109, 110, 111, 116, 119, 0 };
 
         /// <summary>
         /// The non-refundable credits for summary printing: the federal amounts in FedSummary and the
