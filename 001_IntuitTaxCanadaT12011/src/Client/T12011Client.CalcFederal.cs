@@ -610,7 +610,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         /// <summary>
         /// Schedule 1: the credit amounts (335), the credits (338, 349 from Schedule 9, 350), federal tax on
-        /// taxable income (7), basic federal tax (429), federal tax (406), net federal tax (420,
+        /// taxable income (7), the dividend tax credit (425), basic federal tax (429), federal tax (406), net federal tax (420,
         /// T1 line 420), the minimum tax (T691 122) and, for Quebec residents, the abatement (440).
         /// T1Calc 7 and 8 keep the previous pass's 426 + 427 and 440 for the loop's settle test.
         /// </summary>
@@ -636,6 +636,9 @@ namespace Intuit.Tax.Canada.T12011.Client
             s1[7] = T1Client.Schedule1Toni.SumSlips(6);
             s1[9] = s1[7] + s1[8];
             s1[10] = s1[120];
+            // Dividend tax credit (425): the eligible dividends' taxable amount (line 120 less
+            // line 180) at the eligible rate, the other dividends' (180) at the other rate.
+            s1[11] = MathUtil.CDollar((T1Client.T1[28] - T1Client.T1[18]) * (decimal)TaxConstants.DividendTaxCredit2 + T1Client.T1[18] * (decimal)TaxConstants.DividendTaxCredit);
             s1[14] = s1.NCSum(10, 11, 12, 13);
             s1[15] = MathUtil.CFindPos(s1[9] - s1[14]);
             s1[32] = MathUtil.CFindPos(s1[15] + s1[16] - s1[30] - s1[31]);
