@@ -610,7 +610,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         /// <summary>
         /// Schedule 1: the credit amounts (335), the credits (338, 349 from Schedule 9, 350), federal tax on
-        /// taxable income (7), the dividend tax credit (425), basic federal tax (429), federal tax (406), net federal tax (420,
+        /// taxable income (7), the dividend tax credit (425), basic federal tax (429), the foreign tax credit (405, T2209), federal tax (406), net federal tax (420,
         /// T1 line 420), the minimum tax (T691 122) and, for Quebec residents, the abatement (440).
         /// T1Calc 7 and 8 keep the previous pass's 426 + 427 and 440 for the loop's settle test.
         /// </summary>
@@ -641,6 +641,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             s1[11] = MathUtil.CDollar((T1Client.T1[28] - T1Client.T1[18]) * (decimal)TaxConstants.DividendTaxCredit2 + T1Client.T1[18] * (decimal)TaxConstants.DividendTaxCredit);
             s1[14] = s1.NCSum(10, 11, 12, 13);
             s1[15] = MathUtil.CFindPos(s1[9] - s1[14]);
+            s1[30] = CalcT1JacketLine335toLine416_T2209(T1Client);
             s1[32] = MathUtil.CFindPos(s1[15] + s1[16] - s1[30] - s1[31]);
             s1[126] = s1.NCSum(122, 123, 27, 125);
             s1[127] = MathUtil.CFindPos(s1[32] - s1[126]);
@@ -653,6 +654,32 @@ namespace Intuit.Tax.Canada.T12011.Client
             s1[129] = s1[127] + s1[141] + s1[128] + T1Client.T691[122];
             T1Client.T1[310] = s1[129];
             T1Client.T1[318] = T1Client.T1.B[6] == 6 ? MathUtil.CDollar(s1[15] * TaxConstants.T2203RefundableQuebecAbatementRate / 100M) : 0;
+        }
+
+        /// <summary>
+        /// The federal foreign tax credit on non-business income (T2209 and T2036, a copy for each T1FTC copy):
+        /// the foreign tax paid (1: the T1FTC copy's non-business tax, 65 to 68, less the part
+        /// deducted, 25, 30 and 31), the net foreign non-business income (2: 15 to 18), net income
+        /// (3, less the lines the provincial T2036 leaves out too) and basic federal tax (5, line
+        /// 429) give the limit (4: 5 x 2 / 3); the credit (6) is the lesser of 1 and 4. Returns the
+        /// copies' credits, Schedule 1 line 405.
+        /// </summary>
+        private static decimal CalcT1JacketLine335toLine416_T2209(T12011Client T1Client)
+        {
+            for (int i = 0; i < T1Client.T1FTC.CopyCount; i++)
+            {
+                TSingleGroup ftc = T1Client.T1FTC[i], t2209 = T1Client.T2209[i];
+                // The provincial credit (ProvincialFTC) walks the T2036 copies beside these.
+                T1Client.T2036.Copy(i);
+                t2209[1] = MathUtil.CFindPos(ftc.NCSum(65, 66, 67, 68) - ftc.NCSum(25, 30, 31));
+                t2209[2] = ftc.NCSum(15, 16, 17, 18);
+                t2209[3] = MathUtil.CFindPos(T1Client.T1[120] + T1Client.T1OtherDed[12] - T1Client.T1.NCSum(122, 123, 124, 125, 128, 129)
+                    - T1Client.T1OtherDed.NCSum(16, 18, 50, 51, 52, 54, 55, 59, 61));
+                t2209[5] = T1Client.Schedule1[15];
+                t2209[4] = MathUtil.CSDDollar(t2209[2] * t2209[5], t2209[3]);
+                t2209[6] = MathUtil.CFindMin(t2209[1], t2209[4]);
+            }
+            return T1Client.T2209.SumForms(6);
         }
 
         /// <summary>
