@@ -241,8 +241,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         /// <summary>
         /// Part 1 of the provincial credits: the amounts that need no other return's tables (basic
-        /// personal, age, spouse, eligible dependant, CPP/EI, pension, interest on student loans and
-        /// the federal lines the provinces copy).
+        /// personal, age, spouse, eligible dependant, CPP/EI, pension, interest on student loans,
+        /// adoption expenses and the federal lines the provinces copy).
         /// </summary>
         public static void CalcProvincialNRTCPart1(T12011Client T1Client, T12011Client T1Spouse, TSingleGroup ProvNRTC, TSingleGroup ProvCredits, TProvincialAmounts AProvincialAmounts)
         {
@@ -275,6 +275,9 @@ namespace Intuit.Tax.Canada.T12011.Client
             // Pension income amount: federal line 314, up to the province's maximum.
             ProvNRTC[19] = MathUtil.CFindMin(T1Client.Schedule1[104], AProvincialAmounts.PensionIncomeAmount);
             ProvNRTC[23] = T1Client.Schedule1[108];
+            // Adoption expenses (ON 5833): the amount CalcAdoptionExpenses leaves in the credits' 103
+            // in the provinces that have the credit.
+            ProvNRTC[28] = Array.IndexOf(new[] { T1Client.ABCredits, T1Client.BCCredits, T1Client.MBCredits, T1Client.ONCredits, T1Client.NFCredits }, ProvCredits) >= 0 ? ProvCredits[103] : 0;
         }
 
         /// <summary>
