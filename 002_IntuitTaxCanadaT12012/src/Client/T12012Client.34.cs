@@ -19,8 +19,8 @@ namespace Intuit.Tax.Canada.T12012.Client
     {
       T1Client.T1OtherCredits[40] = SumT5013Table(T1Client, 18);
       T1Client.Schedule1.Assign2Values(121, T1Client.T1OtherCredits, 42, T1Client.T1OtherCredits.Sum(40, 41));
-      // The first 400 is taken at 0.75%, so this step never exceeds 3.
-      T1Client.T1OtherCredits[43] = (T1Client.T1OtherCredits[42].CFindMin(400) * .0075M).CDollar();
+      // The first 400 is taken at 75%, so this step never exceeds 300.
+      T1Client.T1OtherCredits[43] = (T1Client.T1OtherCredits[42].CFindMin(400) * .75M).CDollar();
       // The middle band covers only the 350 dollars between 400 and 750 at 50%, so this step adds
       // at most 175. Line 32 takes everything above 750 at one third.
       T1Client.T1OtherCredits[44] = ((T1Client.T1OtherCredits[42] - 400).FindPos().CFindMin(350) * .5M).CDollar();
