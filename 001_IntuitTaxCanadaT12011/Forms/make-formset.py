@@ -6,7 +6,8 @@ Forms folder from the generated ids in its src/Client/T1<year>Main.cs. Run it ag
 Format (read by the engine stand-in's TGPLanguageSet.OpenResource): one "<id><TAB><text>" line per string id,
 "signature<TAB><id>" for the French set,
 "@combination<TAB><id><TAB><group ids>" for the groups of a multi-copy form that are copied together (the business
-statements the family file couples: the form's groups, in the order T12011Client.CreateGroups makes them),
+statements the family file couples: the form's groups, in the order T12011Client.CreateGroups makes them; a foreign
+country's credit forms T1FTC, T2209 and T2036),
 "@enum<TAB><group id>.<index><TAB><choice>|<choice>..." for an enumerated field the code looks up (the province of
 the e-file record, T1EFILE B[20], whose choices follow T1Province), "@form<TAB><form id><TAB><unique name>" for each
 form id (fm<year>Schedule1 -> Schedule1, fm<year>T1ADJ -> T1ADJ, fmInvoice -> Invoice: the name
@@ -69,6 +70,9 @@ with open(os.path.join(HERE, '%sT1.GRS' % YEAR), 'w', encoding='utf-8', newline=
     for form in ('T776', 'T2042', 'T2121', 'T2125', 'T1164'):
         ids_ = [i for i, (kind, name) in enumerate(groups) if kind.startswith('TMulti') and name.startswith(form)]
         grs.write('@combination\t%d\t%s\n' % (ids_[0], ' '.join(map(str, ids_))))
+    # A foreign country's credit forms: T1FTC with its federal T2209 and provincial T2036, copied by the same index.
+    ids_ = [i for i, (kind, name) in enumerate(groups) if name in ('T1FTC', 'T2209', 'T2036')]
+    grs.write('@combination\t%d\t%s\n' % (ids_[0], ' '.join(map(str, ids_))))
     provinces = ['Not applicable', 'British Columbia', 'Alberta', 'Saskatchewan', 'Manitoba', 'Ontario', 'Quebec',
                  'New Brunswick', 'Nova Scotia', 'Prince Edward Island', 'Newfoundland and Labrador', 'Yukon',
                  'Northwest Territories', 'Non-resident', 'Deemed resident', 'Non-resident (section 216)',

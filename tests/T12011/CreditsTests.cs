@@ -3,6 +3,7 @@ using Intuit.Tax.Canada.T12011.Client;
 using Intuit.Tax.Engine.File;
 using Intuit.Tax.Engine.Group;
 using Intuit.Tax.ProfileSupport.Misc;
+using ProFileTL.Field;
 using Xunit;
 using static Tests.T12011.Returns;
 
@@ -103,7 +104,8 @@ namespace Tests.T12011
             var c = (T12011Client)file.GPClient;
             TSingleGroup income = c.Schedule4ForeignInvestmentIncomeTable.GetBlank();
             Enter(income, 0, "US bonds"); Enter(income, 0, 2000m);
-            TSingleGroup ftc = c.T1FTC[0];
+            // The country's T1FTC copy, added with its T2209 and T2036 copies (one combination).
+            TSingleGroup ftc = c.T1FTC[c.T1FTC.AddCombination(FieldFlags.None)];
             Enter(ftc, 0, "United States"); Enter(ftc, 0, 2000m); Enter(ftc, 45, 300m);
             file.Calculate();
             // 405: basic federal tax 7,490.51 x 2,000 / 57,000 = 262.8249 (less than the 300 paid); Alberta's credit the

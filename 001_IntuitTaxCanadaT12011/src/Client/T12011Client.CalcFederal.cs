@@ -610,9 +610,10 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         /// <summary>
         /// Schedule 1: the credit amounts (335), the credits (338, 349 from Schedule 9, 350), federal tax on
-        /// taxable income (7), the dividend tax credit (425), basic federal tax (429), the foreign tax credit (405, T2209), federal tax (406), net federal tax (420,
-        /// T1 line 420), the minimum tax (T691 122) and, for Quebec residents, the abatement (440).
-        /// T1Calc 7 and 8 keep the previous pass's 426 + 427 and 440 for the loop's settle test.
+        /// taxable income (7), the dividend tax credit (425), basic federal tax (429), the foreign tax
+        /// credit (405, T2209), federal tax (406), net federal tax (420, T1 line 420), the minimum tax
+        /// (T691 122) and, for Quebec residents, the abatement (440). T1Calc 7 and 8 keep the previous
+        /// pass's 426 + 427 and 440 for the loop's settle test.
         /// </summary>
         public static void CalcT1JacketLine335toLine416(T12011Client T1Client, T12011Client T1Spouse)
         {
@@ -657,8 +658,8 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
         /// <summary>
-        /// The federal foreign tax credit on non-business income (T2209 and T2036, a copy for each T1FTC copy):
-        /// the foreign tax paid (1: the T1FTC copy's non-business tax, 65 to 68, less the part
+        /// The federal foreign tax credit on non-business income (T2209, the copy of each T1FTC copy): the
+        /// foreign tax paid (1: the T1FTC copy's non-business tax, 65 to 68, less the part
         /// deducted, 25, 30 and 31), the net foreign non-business income (2: 15 to 18), net income
         /// (3, less the lines the provincial T2036 leaves out too) and basic federal tax (5, line
         /// 429) give the limit (4: 5 x 2 / 3); the credit (6) is the lesser of 1 and 4. Returns the
@@ -669,8 +670,6 @@ namespace Intuit.Tax.Canada.T12011.Client
             for (int i = 0; i < T1Client.T1FTC.CopyCount; i++)
             {
                 TSingleGroup ftc = T1Client.T1FTC[i], t2209 = T1Client.T2209[i];
-                // The provincial credit (ProvincialFTC) walks the T2036 copies beside these.
-                T1Client.T2036.Copy(i);
                 t2209[1] = MathUtil.CFindPos(ftc.NCSum(65, 66, 67, 68) - ftc.NCSum(25, 30, 31));
                 t2209[2] = ftc.NCSum(15, 16, 17, 18);
                 t2209[3] = MathUtil.CFindPos(T1Client.T1[120] + T1Client.T1OtherDed[12] - T1Client.T1.NCSum(122, 123, 124, 125, 128, 129)
