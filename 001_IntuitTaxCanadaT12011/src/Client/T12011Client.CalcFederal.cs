@@ -672,7 +672,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         /// <summary>
         /// The age amount (301) less its clawback on net income, the spouse's Schedule 2 amounts,
-        /// and the northern residents deduction (255) from the T2222.
+        /// the spouse amount (303) or eligible dependant amount (305), and the northern residents
+        /// deduction (255) from the T2222.
         /// </summary>
         public static void CalcAmountsAfterNetBeforeMedicalOptimization(T12011Client T1Client, T12011Client T1Spouse)
         {
@@ -692,6 +693,15 @@ namespace Intuit.Tax.Canada.T12011.Client
                 T1Spouse.Schedule2[31] = T1Client.Schedule1[95];
                 T1Spouse.Schedule2[4] = T1Client.Schedule1[136];
             }
+            // Spouse amount (303): married or common-law, the base for the days of the year less
+            // the spouse's net income (Schedule 2 line 15). Otherwise the eligible dependant amount
+            // (305, Schedule 5 line 21) for the dependant Schedule 5 names, less the dependant's
+            // net income (Schedule 5 20).
+            bool married = marriedAndCommonLawList.Contains((MaritalStatus)T1Client.T1.B[3]);
+            bool credits = Convert.ToBoolean(T1Client.T1Calc.B[1]);
+            T1Client.Schedule1[98] = credits && married ? MathUtil.CFindPos(MathUtil.CDollar(TaxConstants.SpousalAmountBase * T1Client.T1Calc[3] / TaxConstants.DaysInYear) - T1Client.Schedule2[15]) : 0;
+            StructUtil.Assign2Values(T1Client.Schedule1, 99, T1Client.Schedule5, 21, credits && !married && T1Client.Schedule5.B[2] == 1
+                ? MathUtil.CFindPos(MathUtil.CDollar(TaxConstants.EligibleDependantBase * T1Client.T1Calc[3] / TaxConstants.DaysInYear) - T1Client.Schedule5[20]) : 0);
             // Northern residents deduction: the residency deduction, up to 20 percent of net
             // income, plus the travel deduction.
             T1Client.T2222[58] = T1Client.T1[120];
@@ -710,9 +720,12 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// the taxable capital gains (127).
         /// Deductions from net income (257) and taxable income (260). The loss tax is the credit
         /// base the loss application rests on; the losses to apply are the taxable income it does
-        /// not cover, which the caregiver and infirm dependant amounts (Schedule 5) and then the
-        /// dependants' tuition transfers draw on. The net capital losses applied this year are
-        /// taken from each year's balance (T1NetCapitalLosses).
+        /// not cover, which the caregiver and infirm dependant amounts (Schedule 5), the disability
+        /// amounts transferred from dependants (318, the claims in T1DisabilityTransferTable 2), the
+        /// interest on student loans (319, T1Student 3: as entered, or all that is available, 6), the
+        /// tuition and education amounts of Schedule 11 (323) and then the dependants' tuition
+        /// transfers draw on. The net capital losses applied this year are taken from each year's
+        /// balance (T1NetCapitalLosses).
         /// </summary>
         public static void CalcT1LossApplication(T12011Client T1Client, T12011Client T1Spouse, ref decimal LossesToApply, ref decimal LossTax, bool LowerNet, bool HasT691Amount)
         {
@@ -724,14 +737,47 @@ namespace Intuit.Tax.Canada.T12011.Client
             LossTax = GetLossApplicationTax(T1Client);
             LossesToApply = MathUtil.CFindPos(T1Client.T1[133] - MathUtil.CMulDiv(LossTax, 100, TaxConstants.FederalTaxRates[0]));
             CalcT1Schedule5OtherDependants(T1Client, T1Spouse, ref LossesToApply, LowerNet);
+            T1Client.Schedule1[107] = MathUtil.CDollar(T1Client.T1DisabilityTransferTable.SumSlips(2));
+            LossesToApply = MathUtil.CFindPos(LossesToApply - T1Client.Schedule1[107]);
+            if (((int)T1Client.T1Student.RF[3] & 1) == 0)
+                T1Client.T1Student[3] = MathUtil.CFindMin(T1Client.T1Student[6], LossesToApply);
+            T1Client.Schedule1[108] = T1Client.T1Student[3];
+            LossesToApply = MathUtil.CFindPos(LossesToApply - T1Client.Schedule1[108]);
+            CalcT1LossApplication_Schedule11(T1Client, ref LossesToApply);
             CalcAdjustedNetCapLossesAppliedInTaxYear(T1Client);
         }
 
         /// <summary>
+        /// Schedule 11 from the T2202A slips: tuition (1, line 320), part-time months (12, line 321)
+        /// and full-time months (3, line 322); the education amounts (2) and textbook amounts (11)
+        /// of those months; this year's amounts (4). Claimed as far as the losses to apply go: the
+        /// unused amounts of earlier years (10) first (5), then this year's (13); the claim (8) is
+        /// Schedule 1 line 323. What is left (9) may be transferred, of this year's amounts up to
+        /// the maximum less what was claimed of them (25), or carried forward.
+        /// </summary>
+        private static void CalcT1LossApplication_Schedule11(T12011Client T1Client, ref decimal LossesToApply)
+        {
+            TSingleGroup s11 = T1Client.Schedule11;
+            s11[1] = MathUtil.CDollar(T1Client.T2202ATable.SumSlips(0));
+            s11[12] = T1Client.T2202ATable.SumSlips(1);
+            s11[3] = T1Client.T2202ATable.SumSlips(2);
+            s11[2] = MathUtil.CDollar(s11[12] * TaxConstants.PartTimeEducationAmount + s11[3] * TaxConstants.FullTimeEducationAmount);
+            s11[11] = MathUtil.CDollar(s11[12] * TaxConstants.PartTimeTextBookAmount + s11[3] * TaxConstants.FullTimeTextBookAmount);
+            s11[4] = s11.NCSum(1, 2, 11);
+            s11[5] = MathUtil.CFindMin(s11[10], LossesToApply);
+            s11[13] = MathUtil.CFindMin(s11[4], LossesToApply - s11[5]);
+            StructUtil.Assign2Values(T1Client.Schedule1, 109, s11, 8, s11[5] + s11[13]);
+            s11[9] = MathUtil.CFindPos(s11.NCSum(10, 4) - s11[8]);
+            s11[25] = MathUtil.CFindMin(s11[4] - s11[13], MathUtil.CFindPos(TaxConstants.EducationAmountMaximumTransfer - s11[13]));
+            LossesToApply = MathUtil.CFindPos(LossesToApply - s11[8]);
+        }
+
+        /// <summary>
         /// Schedule 1: the credit amounts (335), the credits (338, 349 from Schedule 9, 350), federal tax on
-        /// taxable income (7), basic federal tax (429), federal tax (406), net federal tax (420,
-        /// T1 line 420), the minimum tax (T691 122) and, for Quebec residents, the abatement (440).
-        /// T1Calc 7 and 8 keep the previous pass's 426 + 427 and 440 for the loop's settle test.
+        /// taxable income (7), the dividend tax credit (425), basic federal tax (429), the foreign tax
+        /// credit (405, T2209), federal tax (406), net federal tax (420, T1 line 420), the minimum tax
+        /// (T691 122) and, for Quebec residents, the abatement (440). T1Calc 7 and 8 keep the previous
+        /// pass's 426 + 427 and 440 for the loop's settle test.
         /// </summary>
         public static void CalcT1JacketLine335toLine416(T12011Client T1Client, T12011Client T1Spouse)
         {
@@ -755,8 +801,12 @@ namespace Intuit.Tax.Canada.T12011.Client
             s1[7] = T1Client.Schedule1Toni.SumSlips(6);
             s1[9] = s1[7] + s1[8];
             s1[10] = s1[120];
+            // Dividend tax credit (425): the eligible dividends' taxable amount (line 120 less
+            // line 180) at the eligible rate, the other dividends' (180) at the other rate.
+            s1[11] = MathUtil.CDollar((T1Client.T1[28] - T1Client.T1[18]) * (decimal)TaxConstants.DividendTaxCredit2 + T1Client.T1[18] * (decimal)TaxConstants.DividendTaxCredit);
             s1[14] = s1.NCSum(10, 11, 12, 13);
             s1[15] = MathUtil.CFindPos(s1[9] - s1[14]);
+            s1[30] = CalcT1JacketLine335toLine416_T2209(T1Client);
             s1[32] = MathUtil.CFindPos(s1[15] + s1[16] - s1[30] - s1[31]);
             s1[126] = s1.NCSum(122, 123, 27, 125);
             s1[127] = MathUtil.CFindPos(s1[32] - s1[126]);
@@ -769,6 +819,30 @@ namespace Intuit.Tax.Canada.T12011.Client
             s1[129] = s1[127] + s1[141] + s1[128] + T1Client.T691[122];
             T1Client.T1[310] = s1[129];
             T1Client.T1[318] = T1Client.T1.B[6] == 6 ? MathUtil.CDollar(s1[15] * TaxConstants.T2203RefundableQuebecAbatementRate / 100M) : 0;
+        }
+
+        /// <summary>
+        /// The federal foreign tax credit on non-business income (T2209, the copy of each T1FTC copy): the
+        /// foreign tax paid (1: the T1FTC copy's non-business tax, 65 to 68, less the part
+        /// deducted, 25, 30 and 31), the net foreign non-business income (2: 15 to 18), net income
+        /// (3, less the lines the provincial T2036 leaves out too) and basic federal tax (5, line
+        /// 429) give the limit (4: 5 x 2 / 3); the credit (6) is the lesser of 1 and 4. Returns the
+        /// copies' credits, Schedule 1 line 405.
+        /// </summary>
+        private static decimal CalcT1JacketLine335toLine416_T2209(T12011Client T1Client)
+        {
+            for (int i = 0; i < T1Client.T1FTC.CopyCount; i++)
+            {
+                TSingleGroup ftc = T1Client.T1FTC[i], t2209 = T1Client.T2209[i];
+                t2209[1] = MathUtil.CFindPos(ftc.NCSum(65, 66, 67, 68) - ftc.NCSum(25, 30, 31));
+                t2209[2] = ftc.NCSum(15, 16, 17, 18);
+                t2209[3] = MathUtil.CFindPos(T1Client.T1[120] + T1Client.T1OtherDed[12] - T1Client.T1.NCSum(122, 123, 124, 125, 128, 129)
+                    - T1Client.T1OtherDed.NCSum(16, 18, 50, 51, 52, 54, 55, 59, 61));
+                t2209[5] = T1Client.Schedule1[15];
+                t2209[4] = MathUtil.CSDDollar(t2209[2] * t2209[5], t2209[3]);
+                t2209[6] = MathUtil.CFindMin(t2209[1], t2209[4]);
+            }
+            return T1Client.T2209.SumForms(6);
         }
 
         /// <summary>
