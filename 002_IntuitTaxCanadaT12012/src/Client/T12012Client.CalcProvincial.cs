@@ -246,7 +246,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             P[70] = MathUtil.CDollar(P[69] * tc.MBT1CDependantChildrenCredit);
             P[71] = P.NCSum(60, 61, 62, 63, 64, 65, 66, 68, 70);
             P[72] = MathUtil.CDollar(P[3] / 100);
-            P[73] = !resident || T1Spouse != null && (T1Client.T1[120] < T1Spouse.T1[120] || (T1Client.T1[120] == T1Spouse.T1[120] && T1Client.ClientNumber != 0))
+            P[73] = !resident || HasLowerNetIncome(T1Client, T1Spouse)
                 ? 0 : MathUtil.CFindPos(P[71] - P[72]);
             P[41] = MathUtil.CDollar(P[40] * tc.MBT1CRentRate);
             P[43] = P[41] + P[42];
@@ -371,11 +371,16 @@ namespace Intuit.Tax.Canada.T12012.Client
             ProvNRTC[28] = Array.IndexOf(new[] { T1Client.ABCredits, T1Client.BCCredits, T1Client.MBCredits, T1Client.ONCredits, T1Client.NFCredits }, ProvCredits) >= 0 ? ProvCredits[103] : 0;
         }
 
+        // With a spouse, whether the person's net income is the lower (on a tie, whether the person is the
+        // spouse): the one with the higher net income claims the family's credits.
+        private static bool HasLowerNetIncome(T12012Client T1Client, T12012Client T1Spouse) =>
+            T1Spouse != null && (T1Client.T1[120] < T1Spouse.T1[120] || (T1Client.T1[120] == T1Spouse.T1[120] && T1Client.ClientNumber != 0));
+
         // The children under 18 at the end of the year living with the person; a child both spouses
         // list is counted by the one with the higher net income (the client on a tie).
         private static int ChildrenUnder18(T12012Client T1Client, T12012Client T1Spouse)
         {
-            bool lowerNet = T1Spouse != null && (T1Client.T1[120] < T1Spouse.T1[120] || (T1Client.T1[120] == T1Spouse.T1[120] && T1Client.ClientNumber != 0));
+            bool lowerNet = HasLowerNetIncome(T1Client, T1Spouse);
             int children = 0;
             for (int i = 0; i < T1Client.T1DependantTable.GroupCount; i++)
             {
@@ -656,7 +661,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             P[86] = P.NCSum(74, 75, 76, 77, 78, 79, 81, 83, 85);
             P[56] = T1Client.T1[120];
             P[87] = MathUtil.CDollar(P[56] * tc.MBNetIncomeTaxRate / 100);
-            P[88] = T1Spouse != null && (T1Client.T1[120] < T1Spouse.T1[120] || (T1Client.T1[120] == T1Spouse.T1[120] && T1Client.ClientNumber != 0))
+            P[88] = HasLowerNetIncome(T1Client, T1Spouse)
                 ? 0 : MathUtil.CFindPos(P[86] - P[87]);
             T1Client.MB428NRTC[60] = P[88];
         }
