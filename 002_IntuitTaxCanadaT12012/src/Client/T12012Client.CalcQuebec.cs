@@ -25,8 +25,9 @@ namespace Intuit.Tax.Canada.T12012.Client
     /// The relationship the Quebec schedules (A, C, H, O) record for each TDependantType, by
     /// degree: 1 child, 2 grandchild, 3 brother or sister, 4 aunt or uncle, 5 nephew or niece,
     /// 6 father or mother, 7 grandparent, 8 great-aunt or great-uncle, 9 child-in-law; 0 none.
+    /// Entry 21, after the types, is the spouse's (Schedule O's spouse line): 10, the next code.
     /// </summary>
-    public static readonly byte[] EDIRelation = { 0, 1, 1, 0, 7, 2, 3, 3, 4, 4, 5, 5, 0, 6, 6, 7, 7, 8, 8, 9, 9 };
+    public static readonly byte[] EDIRelation = { 0, 1, 1, 0, 7, 2, 3, 3, 4, 4, 5, 5, 0, 6, 6, 7, 7, 8, 8, 9, 9, 10 };
 
     /// <summary>The province names (English, French, abbreviation) by province code: the child benefit's list.</summary>
     public static readonly BilingualProvList[] BilingualProvListArray = new BilingualProvList[]
