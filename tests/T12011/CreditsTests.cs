@@ -60,6 +60,23 @@ namespace Tests.T12011
         }
 
         [Fact]
+        public void DisabilityAmountOfADisabledSpouseGoesToTheClient()
+        {
+            var file = Base(5);
+            var c = (T12011Client)file.GPClient;
+            file.AddSpouse();
+            var spouse = (T12011Client)file.GPSpouse;
+            // Married to an Ontario spouse with a T4 of 6,000 who is disabled (T1Info B0), filing here.
+            Enter(spouse.T1Info, 1, "193456787"); Enter(spouse.T1Info, 3, "Marie"); Enter(spouse.T1Info, 11, (byte)5);
+            Enter(spouse.T4Table.GetBlank(), 1, 6000m);
+            Enter(c.T1Info, 10, (byte)1); Enter(spouse.T1Info, 10, (byte)1); Enter(spouse.T1Info, 0, (byte)1);
+            file.Couple();
+            file.Calculate();
+            // Schedule 2 line 318: the spouse's 7,341; 420 less 15% of it, 428 less 5.05% of Ontario's 7,355 (5864).
+            Assert.Equal(new[] { 7341m, 5270.31m, 2990.92m }, new[] { c.Schedule2[32], c.T1[310], c.T1[313] });
+        }
+
+        [Fact]
         public void InterestOnStudentLoansIsClaimedFederallyAndAsAlbertaLine5852()
         {
             var file = Base();
