@@ -66,6 +66,26 @@ namespace Tests.T12012
         }
 
         [Fact]
+        public void DisabilityAmountOfADisabledSpouseGoesToTheClient()
+        {
+            var file = Base(5);
+            var c = (T12012Client)file.GPClient;
+            // Married (B10 = 1) in Ontario; the spouse files here with a T4 of 6,000 and is disabled (T1Info B0).
+            file.AddSpouse();
+            var spouse = (T12012Client)file.GPSpouse;
+            Enter(spouse.T1Info, 1, "193456787"); Enter(spouse.T1Info, 3, "Paul"); Enter(spouse.T1Info, 11, (byte)5);
+            Enter(spouse.T1Info, 3, new TDateTime(new DateTime(1977, 5, 5)));
+            TSingleGroup slip = spouse.T4Table.GetBlank();
+            Enter(slip, 0, (byte)5); Enter(slip, 1, 6000m);
+            Enter(c.T1Info, 10, (byte)1); Enter(spouse.T1Info, 0, (byte)1);
+            file.Couple();
+            file.Calculate();
+            // Schedule 2: the spouse's disability amount (316), 7,546, none of it needed by the spouse. 420: 6,188.61 (with
+            // the spouse amount, 10,822 less 6,000) less 15% of it; 428: 3,279.26 less 5.05% of Ontario's 7,598 (5864).
+            Assert.Equal(new[] { 7546m, 5056.71m, 2895.56m }, new[] { c.Schedule2[32], c.T1[310], c.T1[313] });
+        }
+
+        [Fact]
         public void InterestOnStudentLoansIsClaimedFederallyAndAsAlbertaLine5852()
         {
             var file = Base();
