@@ -108,5 +108,31 @@ namespace Tests.T12011
             Assert.Equal(3989m, client.SK428NRTC[5]);
             Assert.Equal(before - 438.79m, client.T1[313]);
         }
+
+        [Fact]
+        public void SpouseTransfersOntarioTuitionUpToTheMaximum()
+        {
+            // An Ontario couple (couples/tuition-spouse-ON-2011): the client earns 30,000 and 25,000, the spouse 6,000
+            // with a T2202A of 6,000 tuition and 8 full-time months, none of which she needs.
+            var file = NewReturn(5, 30000m, 4000m, 1000m, 500m, "ON");
+            var c = (T12011Client)file.GPClient;
+            TSingleGroup slip = c.T4Table.GetBlank();
+            Enter(slip, 0, (byte)5); Enter(slip, 1, 25000m); Enter(slip, 2, 900m); Enter(slip, 4, 400m); Enter(slip, 6, 3500m);
+            Enter(c.T1Info, 10, (byte)1);
+            file.AddSpouse();
+            var spouse = (T12011Client)file.GPSpouse;
+            Enter(spouse.T1Info, 1, "193456787"); Enter(spouse.T1Info, 3, "Marie"); Enter(spouse.T1Info, 11, (byte)5);
+            Enter(spouse.T1Info, 9, "ON");
+            slip = spouse.T4Table.GetBlank();
+            Enter(slip, 0, (byte)5); Enter(slip, 1, 6000m); Enter(slip, 2, 200m); Enter(slip, 4, 100m);
+            slip = spouse.T2202ATable.GetBlank();
+            Enter(slip, 0, 6000m); Enter(slip, 2, 8m);
+            file.Couple();
+            file.Calculate();
+            // Her ONS11: 9,920 of this year's amounts (6,000 + 8 x 490); 6,295, the Ontario maximum, goes across
+            // (ONS11 18, read by the client's ONS2 18): the client's 428 less 5.05% of it, 3,625 carries forward.
+            Assert.Equal(new[] { 6295m, 3625m }, new[] { spouse.ONS11[18], spouse.ONS11[16] });
+            Assert.Equal(3044.45m, c.T1[313]);
+        }
     }
 }

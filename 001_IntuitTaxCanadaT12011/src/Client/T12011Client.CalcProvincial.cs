@@ -517,7 +517,13 @@ namespace Intuit.Tax.Canada.T12011.Client
             // Unused amounts of earlier years are claimed first, then this year's.
             ProvS11[17] = MathUtil.CFindMin(ProvS11[9], CreditsToApply);
             ProvS11[13] = MathUtil.CFindPos(ProvS11[9] - ProvS11[17]);
-            ProvS11[18] = MathUtil.CFindMin(ProvS11[18], MathUtil.CFindMin(AProvincialAmounts.EducationMaximumTransfer, MathUtil.CFindPos(current - MathUtil.CFindPos(ProvS11[17] - ProvS11[10]))));
+            // Line 18, as the federal Schedule 11 line 25: this year's amounts left after the person's
+            // own claim of them, up to the maximum less that claim. With the spouse's return worked in
+            // this province (their Schedule 2 reads it) that is what goes across; an entry caps it.
+            decimal claimed = MathUtil.CFindPos(ProvS11[17] - ProvS11[10]);
+            decimal transferable = MathUtil.CFindMin(MathUtil.CFindPos(current - claimed), MathUtil.CFindPos(AProvincialAmounts.EducationMaximumTransfer - claimed));
+            bool toSpouse = T1Client.T1.B[6] == (int)Province && (T1Client.Spouse as T12011Client)?.T1.B[6] == (int)Province;
+            ProvS11[18] = toSpouse && ((int)ProvS11.RF[18] & 1) == 0 ? transferable : MathUtil.CFindMin(ProvS11[18], transferable);
             ProvNRTC[24] = ProvS11[17];
             CreditsToApply = MathUtil.CFindPos(CreditsToApply - ProvS11[17]);
         }
@@ -539,9 +545,10 @@ namespace Intuit.Tax.Canada.T12011.Client
             ProvS2[10] = SpouseProvNRTC[21];
             ProvS2[18] = SpouseProvS11[18];
             ProvS2[0] = ProvS2.NCSum(2, 3, 10, 18);
-            // What the spouse needs: their taxable income, less their own other credits.
+            // What the spouse needs: their taxable income, less their own other credits (their own
+            // tuition claim among them, as the federal Schedule 2 takes Schedule 11 line 8).
             ProvS2[4] = T1Client.Schedule2[13];
-            ProvS2[7] = SpouseProvNRTC.NCSum(1, 5, 8, 11, 16, 17, 18, 20, 22, 23, 25, 34, 62);
+            ProvS2[7] = SpouseProvNRTC.NCSum(1, 5, 8, 11, 16, 17, 18, 20, 22, 23, 24, 25, 34, 62);
             ProvS2[1] = MathUtil.CFindPos(ProvS2[4] - ProvS2[7]);
             ProvS2[5] = MathUtil.CFindPos(ProvS2[0] - ProvS2[1]);
             // Schedule 2A: what can be transferred (25), and the amount designated (15) when one is.
