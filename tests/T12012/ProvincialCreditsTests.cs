@@ -109,5 +109,29 @@ namespace Tests.T12012
             Assert.Equal(4437m, client.SK428NRTC[5]);
             Assert.Equal(before - 488.07m, client.T1[313]);
         }
+
+        [Fact]
+        public void SpouseTransfersProvincialTuitionToTheClient()
+        {
+            // An Ontario couple: the client with 55,000 of employment income, the spouse with 6,000, who then enters a
+            // T2202A of 6,000 tuition and 8 full-time months (10,048 at Ontario's 506 a month) and needs none of it.
+            var file = NewReturn(5, 55000m);
+            file.AddSpouse();
+            var spouse = (T12012Client)file.GPSpouse;
+            Enter(spouse.T1Info, 1, "193456787"); Enter(spouse.T1Info, 3, "Marie"); Enter(spouse.T1Info, 11, (byte)5);
+            Enter(spouse.T4Table.GetBlank(), 1, 6000m);
+            Enter(((T12012Client)file.GPClient).T1Info, 10, (byte)1); Enter(spouse.T1Info, 10, (byte)1);
+            file.Couple();
+            var before = CalculateBeforeAndAfter(file, c =>
+            {
+                TSingleGroup slip = spouse.T2202ATable.GetBlank();
+                Enter(slip, 0, 6000m); Enter(slip, 2, 8m);
+            });
+            var client = (T12012Client)file.GPClient;
+            // ONS11 18: Ontario's 6,503 maximum goes across; the 3,545 left carries forward (16). The client's 428 drops
+            // by 5.05% of it, 328.40, and the cent the credits' total rounds to.
+            Assert.Equal(new[] { 6503m, 3545m }, new[] { spouse.ONS11[18], spouse.ONS11[16] });
+            Assert.Equal(before - 328.41m, client.T1[313]);
+        }
     }
 }
