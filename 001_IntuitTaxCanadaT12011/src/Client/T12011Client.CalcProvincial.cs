@@ -517,13 +517,15 @@ namespace Intuit.Tax.Canada.T12011.Client
             // Unused amounts of earlier years are claimed first, then this year's.
             ProvS11[17] = MathUtil.CFindMin(ProvS11[9], CreditsToApply);
             ProvS11[13] = MathUtil.CFindPos(ProvS11[9] - ProvS11[17]);
-            // Line 18, as the federal Schedule 11 line 25: this year's amounts left after the person's
-            // own claim of them, up to the maximum less that claim. With the spouse's return worked in
-            // this province (their Schedule 2 reads it) that is what goes across; an entry caps it.
+            // Line 18, what the spouse's Schedule 2 takes: as the federal Schedule 11 line 25, this year's amounts
+            // left after the person's own claim of them, up to the maximum less that claim, when both spouses' returns
+            // are worked in this province; an entry caps it.
             decimal claimed = MathUtil.CFindPos(ProvS11[17] - ProvS11[10]);
             decimal transferable = MathUtil.CFindMin(MathUtil.CFindPos(current - claimed), MathUtil.CFindPos(AProvincialAmounts.EducationMaximumTransfer - claimed));
-            bool toSpouse = T1Client.T1.B[6] == (int)Province && (T1Client.Spouse as T12011Client)?.T1.B[6] == (int)Province;
-            ProvS11[18] = toSpouse && ((int)ProvS11.RF[18] & 1) == 0 ? transferable : MathUtil.CFindMin(ProvS11[18], transferable);
+            if (((int)ProvS11.RF[18] & 1) != 0)
+                ProvS11[18] = MathUtil.CFindMin(ProvS11[18], transferable);
+            else
+                ProvS11[18] = T1Client.T1.B[6] == (int)Province && (T1Client.Spouse as T12011Client)?.T1.B[6] == (int)Province ? transferable : 0;
             ProvNRTC[24] = ProvS11[17];
             CreditsToApply = MathUtil.CFindPos(CreditsToApply - ProvS11[17]);
         }

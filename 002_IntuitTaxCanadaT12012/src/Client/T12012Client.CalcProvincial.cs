@@ -558,9 +558,10 @@ namespace Intuit.Tax.Canada.T12012.Client
             ProvS2[10] = SpouseProvNRTC[21];
             ProvS2[18] = SpouseProvS11[18];
             ProvS2[0] = ProvS2.NCSum(2, 3, 10, 18);
-            // What the spouse needs: their taxable income, less their own other credits.
+            // What the spouse needs: their taxable income, less their own other credits (their own
+            // tuition claim among them, as the federal Schedule 2 takes Schedule 11 line 8).
             ProvS2[4] = T1Client.Schedule2[13];
-            ProvS2[7] = SpouseProvNRTC.NCSum(1, 5, 8, 11, 16, 17, 18, 20, 22, 23, 25, 34, 62);
+            ProvS2[7] = SpouseProvNRTC.NCSum(1, 5, 8, 11, 16, 17, 18, 20, 22, 23, 24, 25, 34, 62);
             ProvS2[1] = MathUtil.CFindPos(ProvS2[4] - ProvS2[7]);
             ProvS2[5] = MathUtil.CFindPos(ProvS2[0] - ProvS2[1]);
             // Schedule 2A: what can be transferred (25), and the amount designated (15) when one is.
