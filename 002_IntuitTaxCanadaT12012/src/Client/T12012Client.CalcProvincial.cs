@@ -237,10 +237,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             P[64] = !married && T1Client.MB428NRTC[8] > 0 ? tc.MBT1CEquivToSpouseCredit : 0;
             P[65] = T1Client.MB428NRTC[21] > 0 ? tc.MBT1CDisabilityCredit : 0;
             P[66] = married && T1Spouse != null && T1Spouse.MB428NRTC[21] > 0 ? tc.MBT1CSpouseDisabilityCredit : 0;
-            P[67] = 0;
-            for (int i = 0; i < T1Client.MBCreditsDisabilityTransferTable.GroupCount; i++)
-                if (T1Client.MBCreditsDisabilityTransferTable[i][2] > 0)
-                    P[67]++;
+            P[67] = MBDisabilityTransferClaims(T1Client);
             P[68] = MathUtil.CDollar(P[67] * tc.MBT1CDisabledDependantCredit);
             P[69] = ChildrenUnder18(T1Client, T1Spouse);
             P[70] = MathUtil.CDollar(P[69] * tc.MBT1CDependantChildrenCredit);
@@ -375,6 +372,16 @@ namespace Intuit.Tax.Canada.T12012.Client
         // spouse): the one with the higher net income claims the family's credits.
         private static bool HasLowerNetIncome(T12012Client T1Client, T12012Client T1Spouse) =>
             T1Spouse != null && (T1Client.T1[120] < T1Spouse.T1[120] || (T1Client.T1[120] == T1Spouse.T1[120] && T1Client.ClientNumber != 0));
+
+        // The dependants whose Manitoba disability amount the person claims (a claim above 0 in field 2).
+        private static int MBDisabilityTransferClaims(T12012Client T1Client)
+        {
+            int count = 0;
+            for (int i = 0; i < T1Client.MBCreditsDisabilityTransferTable.GroupCount; i++)
+                if (T1Client.MBCreditsDisabilityTransferTable[i][2] > 0)
+                    count++;
+            return count;
+        }
 
         // The children under 18 at the end of the year living with the person; a child both spouses
         // list is counted by the one with the higher net income (the client on a tie).
@@ -660,10 +667,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             P[77] = married && (T1Spouse != null ? T1Spouse.T1Calc[0] : T1Client.T1Calc[1]) >= 65 ? tc.MBTRAgeCredit : 0;
             P[80] = (T1Client.MB428NRTC[21] > 0 ? 1 : 0) + (T1Spouse != null && T1Spouse.MB428NRTC[21] > 0 ? 1 : 0);
             P[81] = MathUtil.CDollar(P[80] * tc.MBTRDisabilityCredit);
-            P[82] = 0;
-            for (int i = 0; i < T1Client.MBCreditsDisabilityTransferTable.GroupCount; i++)
-                if (T1Client.MBCreditsDisabilityTransferTable[i][2] > 0)
-                    P[82]++;
+            P[82] = MBDisabilityTransferClaims(T1Client);
             P[83] = MathUtil.CDollar(P[82] * tc.MBTRDisabledDependantCredit);
             P[84] = ChildrenUnder18(T1Client, T1Spouse);
             P[85] = MathUtil.CDollar(P[84] * tc.MBTRDependantCredit);
