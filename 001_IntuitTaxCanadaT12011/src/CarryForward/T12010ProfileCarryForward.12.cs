@@ -562,8 +562,8 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
          {
             ISingleGroup ToolsPerIn = LastT777DetailsCCATable.Group(Index);
             TSingleGroup NewToolPer = null;
-            // Only tool rows with a nonzero field 10 create a new row. NewToolPer stays null
-            // otherwise, but the Quebec link lookup below still runs with it.
+            // Only tool rows with a nonzero field 10 create a new row here. Otherwise a blank row
+            // is created below only when a linked Quebec row needs it.
             if (ToolsPerIn[10] != 0.0m)
             {
                NewToolPer = T1Client.T777DetailsCCATable.GetBlank();
@@ -576,6 +576,8 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                {
                   if (TP7842[10] != 0.0m)
                   {
+                     if (NewToolPer == null)
+                        NewToolPer = T1Client.T777DetailsCCATable.GetBlank();
                      TSingleGroup newlink = T1TaxUtil.CreateLink(NewToolPer, T1Client.TP784CCATable);
                      T1TaxUtil.IfDifReal(newlink, 2, TP7842[10], ToolsPerIn[10]);
                      // The Quebec field 0 is carried when field 2 was marked overridden or when
@@ -767,11 +769,11 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                   ISingleGroup TP662 = LastTP66[Index];
                   TSingleGroup TP66 = T1Client.TP66[(int)((TPrimativeGroup)TL2).CopyNo];
                   T1TaxUtil.CopyTableRow(TP66, TP662, new int[0], new int[] { 10, 11, 12, 13, 21 }, new int[] { 21, 24, 25 });
-                  // When the federal answer differs from the Quebec one, it overwrites the Quebec
-                  // value and marks it with flag 1.
-                  if (TP66.B[9] != Source.B[6])
+                  // When last year's Quebec answer differs from the federal one, it is taken and
+                  // marked with flag 1.
+                  if (TP662.B[9] != Source.B[6])
                   {
-                     TP66.B[9] = Source.B[6];
+                     TP66.B[9] = TP662.B[9];
                      TP66.AndOrBF(9, unchecked((ProFileTL.Field.FieldFlags)(-1)), (ProFileTL.Field.FieldFlags)1);
                   }
                }
