@@ -1168,15 +1168,14 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                     // (field 5 × 0.375) is non-zero.
                     if (T1219Last[16] - Amount[0] - Amount[1] - Amount[2] - Amount[3] - Amount[4] != decimal.Zero || T691TableLast[5] * 0.375m != decimal.Zero)
                     {
-                        // Amount[0] and Amount[1] are overwritten here. The expression on the
-                        // following lines takes away these new values, not the shares worked out
-                        // above.
-                        Amount[0] = MathUtil.CFindPos(T1219Last[16] - Amount[0] - Amount[1] - Amount[2] - Amount[3] - Amount[4]);
+                        // The remainder after the shares worked out above is compared with the
+                        // last cap, and the smaller of the two goes to field 1.
+                        decimal remainder = MathUtil.CFindPos(T1219Last[16] - Amount[0] - Amount[1] - Amount[2] - Amount[3] - Amount[4]);
 
-                        Amount[1] = T691TableLast[20] * 0.375m;
-                        if (Amount[0] < Amount[1])
+                        decimal cap = T691TableLast[5] * 0.375m;
+                        if (remainder < cap)
                         {
-                            T1Client.T1219Table[1] = MathUtil.CFindPos(T1219Last[16] - Amount[0] - Amount[1] - Amount[2] - Amount[3] - Amount[4]);
+                            T1Client.T1219Table[1] = remainder;
                         }
                         else
                         {
@@ -1213,7 +1212,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
             // from T1172 fields 0 + 5, and TP1129 field 5 is positive.
             if (TP1CalcLast.B[2] > 0 && TP1129Last[11] + TP1129Last[2] != T1172Last[0] + T1172Last[5] && TP1129Last[5] > decimal.Zero)
             {
-                T1TaxUtil.IfDifReal(T1Client.TP1129, 11, TP1129Last.NCSum(new[] { 2, 11 }), T1170Last.NCSum(new[] { 0, 5 }));
+                T1TaxUtil.IfDifReal(T1Client.TP1129, 11, TP1129Last.NCSum(new[] { 2, 11 }), T1172Last.NCSum(new[] { 0, 5 }));
             }
         }
     }
