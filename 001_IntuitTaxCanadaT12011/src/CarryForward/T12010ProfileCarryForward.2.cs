@@ -22,9 +22,9 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                 ProFileTL.Group.IMultiSingle LastYearTP_80 = (ProFileTL.Group.IMultiSingle)LastYear.GetGroup("TP_80");
                 ProFileTL.Group.IMultiSingle LastYearTP_80Client = (ProFileTL.Group.IMultiSingle)LastYear.GetGroup("TP_80Client");
                 ProFileTL.Group.IMultiSingle LastYearTP_80CEC = (ProFileTL.Group.IMultiSingle)LastYear.GetGroup("TP_80CEC");
-                // This reads the "TP_80CEC" group again, not a "TP_80CECClient" group, so
-                // lyTP_80CEC_Client below comes from the same group as lyTP_80CEC.
-                ProFileTL.Group.IMultiSingle LastYearTP_80CECClient = (ProFileTL.Group.IMultiSingle)LastYear.GetGroup("TP_80CEC");
+                // This reads the "TP_80CECClient" group, so lyTP_80CEC_Client below comes from
+                // the Client sibling of lyTP_80CEC.
+                ProFileTL.Group.IMultiSingle LastYearTP_80CECClient = (ProFileTL.Group.IMultiSingle)LastYear.GetGroup("TP_80CECClient");
                 ProFileTL.Group.IMultiSingle LastYearT2125 = (ProFileTL.Group.IMultiSingle)LastYear.GetGroup("T2125");
                 ProFileTL.Group.IMultiSingle LastYearT2125CEC = (ProFileTL.Group.IMultiSingle)LastYear.GetGroup("T2125CEC");
                 ProFileTL.Group.IMultiSingle LastYearT2125CECClient = (ProFileTL.Group.IMultiSingle)LastYear.GetGroup("T2125CECClient");
