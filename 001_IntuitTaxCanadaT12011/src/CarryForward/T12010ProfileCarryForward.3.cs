@@ -35,9 +35,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
          IMultiSingle iMultiSingle = (IMultiSingle) LastYear.GetGroup("T2125");
          IMultiSingle iMultiSingle2 = (IMultiSingle) LastYear.GetGroup("T2125Client");
          IMultiSingle iMultiSingle3 = (IMultiSingle) LastYear.GetGroup("T2125CEC");
-         // This reads the same "T2125CEC" group as iMultiSingle3, so iSingleGroup5 and
-         // iSingleGroup6 point at the same prior-year copy.
-         IMultiSingle iMultiSingle4 = (IMultiSingle) LastYear.GetGroup("T2125CEC");
+         IMultiSingle iMultiSingle4 = (IMultiSingle) LastYear.GetGroup("T2125CECClient");
          IMultiSingle iMultiSingle5 = (IMultiSingle) LastYear.GetGroup("T2125CCASummary");
          IMultiExpanding iMultiExpanding = (IMultiExpanding) LastYear.GetGroup("T2125Owners");
          IMultiExpanding iMultiExpanding2 = (IMultiExpanding) LastYear.GetGroup("T2125OtherIncomeTable");
@@ -165,7 +163,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                      // Clears the spouse's owners table at the same copy number before it is
                      // refilled, so no rows from an earlier run remain.
                      T1Spouse.T2125Owners[tSingleGroup.CopyNo].ChangeMode = FieldFlags.Clear;
-                     T12010ProfileCarryForward.DoBusinessOwnersTables(tExpandingGroup, T1Spouse.T2125Owners[tSingleGroup.CopyNo], iExpandingGroup3, iMultiExpanding12[i], blank);
+                     T12010ProfileCarryForward.DoBusinessOwnersTables(tExpandingGroup, T1Spouse.T2125Owners[tSingleGroup.CopyNo], iExpandingGroup3, iMultiExpanding12 == null ? null : iMultiExpanding12[i], blank);
                   }
 
                   T12010ProfileCarryForward.DoReserves(tSingleGroup2, iSingleGroup3, iMultiSingle, iMultiSingle7, iMultiSingle8, i);
@@ -269,12 +267,12 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                      T12010ProfileCarryForward.ProFileCCACarryForward(T1Client, T1Client.T2125CCAClass[tSingleGroup.CopyNo], T1Client.T2125CCAAsset[tSingleGroup.CopyNo], iMultiExpanding7[i], iMultiExpanding10[i], iSingleGroup.B[2] > 0, iMultiSingle[i].R[2]);
                   }
 
-                  // The partner CCA tables here are indexed by tSingleGroup.CopyNo, not by i, in
-                  // both the source and the target. The three flags choose what DoCCAAutoTransfer
+                  // The partner CCA target tables here are indexed by tSingleGroup.CopyNo, and the
+                  // source tables by i. The three flags choose what DoCCAAutoTransfer
                   // carries: the first is the field 79 case, the second is the Quebec case where
                   // VD358 field 72 is positive, and the third is the case where field 80 is set
                   // and field 79 is zero.
-                  T12010ProfileCarryForward.DoCCAAutoTransfer(T1Client, T1Client.T2125PartnerCCAClass8[tSingleGroup.CopyNo], iMultiExpanding6[tSingleGroup.CopyNo], T1Client.T2125PartnerCCAAuto[tSingleGroup.CopyNo], iMultiExpanding11[tSingleGroup.CopyNo], iSingleGroup4.B[1] == 1 && iSingleGroup4[79] > Decimal.Zero && iSingleGroup3.B[0] == 0, iSingleGroup.B[2] > 0 && iSingleGroup2[72] > Decimal.Zero, iSingleGroup4.B[1] == 1 && iSingleGroup4[79] == Decimal.Zero && iSingleGroup4[80] > Decimal.Zero && iSingleGroup3.B[0] == 0);
+                  T12010ProfileCarryForward.DoCCAAutoTransfer(T1Client, T1Client.T2125PartnerCCAClass8[tSingleGroup.CopyNo], iMultiExpanding6[i], T1Client.T2125PartnerCCAAuto[tSingleGroup.CopyNo], iMultiExpanding11[i], iSingleGroup4.B[1] == 1 && iSingleGroup4[79] > Decimal.Zero && iSingleGroup3.B[0] == 0, iSingleGroup.B[2] > 0 && iSingleGroup2[72] > Decimal.Zero, iSingleGroup4.B[1] == 1 && iSingleGroup4[79] == Decimal.Zero && iSingleGroup4[80] > Decimal.Zero && iSingleGroup3.B[0] == 0);
                   // Bit 1 of RF[9] marks a CCA summary override last year. That override is
                   // carried only as a memo on field 9, not as a value.
                   if ((iSingleGroup7.RF[9] & 1) != 0)
@@ -368,7 +366,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                   iSingleGroup6 = iMultiSingle4[i];
                   T1Client.T2125PartnerCCAClass8[tSingleGroup.CopyNo].ChangeMode = FieldFlags.Clear;
                   T1Client.T2125PartnerCCAAuto[tSingleGroup.CopyNo].ChangeMode = FieldFlags.Clear;
-                  T12010ProfileCarryForward.DoCCAAutoTransfer(T1Client, T1Client.T2125PartnerCCAClass8[tSingleGroup.CopyNo], iMultiExpanding6[tSingleGroup.CopyNo], T1Client.T2125PartnerCCAAuto[tSingleGroup.CopyNo], iMultiExpanding11[tSingleGroup.CopyNo], iMultiSingle2[i].B[1] == 1 && iMultiSingle2[i].R[79] > Decimal.Zero && iMultiSingle[i].B[0] == 0, iSingleGroup.B[2] > 0 && iSingleGroup2[72] > Decimal.Zero, iMultiSingle2[i].B[1] == 1 && iMultiSingle2[i].R[79] == Decimal.Zero && iMultiSingle2[i].R[80] > Decimal.Zero && iMultiSingle[i].B[0] == 0);
+                  T12010ProfileCarryForward.DoCCAAutoTransfer(T1Client, T1Client.T2125PartnerCCAClass8[tSingleGroup.CopyNo], iMultiExpanding6[i], T1Client.T2125PartnerCCAAuto[tSingleGroup.CopyNo], iMultiExpanding11[i], iMultiSingle2[i].B[1] == 1 && iMultiSingle2[i].R[79] > Decimal.Zero && iMultiSingle[i].B[0] == 0, iSingleGroup.B[2] > 0 && iSingleGroup2[72] > Decimal.Zero, iMultiSingle2[i].B[1] == 1 && iMultiSingle2[i].R[79] == Decimal.Zero && iMultiSingle2[i].R[80] > Decimal.Zero && iMultiSingle[i].B[0] == 0);
                   T12010ProfileCarryForward.DoReserves(tSingleGroup6, iSingleGroup3, iMultiSingle, iMultiSingle7, iMultiSingle8, i);
                   if (iSingleGroup3.B[1] == 3)
                   {
