@@ -213,7 +213,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
 								else
 								{
 									T1Spouse.T1164Owners[T1164InfoNew.CopyNo].ChangeMode = FieldFlags.cmbComparativeLoad;
-									DoT1164BusinessOwnersTable(T1164OwnersNew, T1Spouse.T1164Owners[T1164InfoNew.CopyNo], (IExpandingGroup) T1164OwnersPrev, T1164OwnersSpouse[j], null);
+									DoT1164BusinessOwnersTable(T1164OwnersNew, T1Spouse.T1164Owners[T1164InfoNew.CopyNo], (IExpandingGroup) T1164OwnersPrev, T1164OwnersSpouse != null ? T1164OwnersSpouse[j] : null, null);
 								}
 
 								if (T112011InfoNew.B[30] == 1)
@@ -258,7 +258,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
 										T1TaxUtil.CopyExpandableTable(T1Client.T1164NonEligibleExpenses[T1164InfoNew.CopyNo], gmT1164NonEligibleExpenses[FCurrentCNo], new int[0], new int[] {0}, new int[0]);
 										T1TaxUtil.CopyExpandableTable(T1Client.T1164OtherDeductions[T1164InfoNew.CopyNo], gmT1164OtherDeductions[FCurrentCNo], new int[0], new int[] {0}, new int[0]);
 
-										T1164InfoNew[26] = T1164Prev[1][26];
+										T1164InfoNew[26] = T1164PrevLink[26];
 
 										if (gmT1164Client[FCurrentCNo].B[0] == 1)
 										{
@@ -312,7 +312,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
 								}
 
 								//Special Copy
-								DoCCAAutoTransfer(T1Client, T1Client.T1164PartnerCCAClass8[T1164InfoNew.CopyNo], gmT1164PartnerCCAClass8[T1164InfoNew.CopyNo], T1Client.T1164PartnerCCAAuto[T1164InfoNew.CopyNo], gmT1164PartnerCCAAuto[T1164InfoNew.CopyNo],
+								DoCCAAutoTransfer(T1Client, T1Client.T1164PartnerCCAClass8[T1164InfoNew.CopyNo], gmT1164PartnerCCAClass8[j], T1Client.T1164PartnerCCAAuto[T1164InfoNew.CopyNo], gmT1164PartnerCCAAuto[j],
 									T1164ClientPrev.B[1] == 1 && T1164ClientPrev[79] > 0 && T1164PrevAll.B[5] == 0,
 									T1TP1Prev.B[2] > 0 && gmVD358[72] > 0,
 									T1164ClientPrev.B[1] == 1 && T1164ClientPrev[79] == 0 && T1164ClientPrev[80] > 0 && T1164PrevAll.B[5] == 0);
@@ -377,7 +377,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
 								T1Client.T1164PartnerCCAAuto[T1164InfoNew.CopyNo].ChangeMode = FieldFlags.cmbComparativeLoad;
 
 								//Special Copy
-								DoCCAAutoTransfer(T1Client, T1Client.T1164PartnerCCAClass8[T1164InfoNew.CopyNo], gmT1164PartnerCCAClass8[T1164InfoNew.CopyNo], T1Client.T1164PartnerCCAAuto[T1164InfoNew.CopyNo], gmT1164PartnerCCAAuto[T1164InfoNew.CopyNo],
+								DoCCAAutoTransfer(T1Client, T1Client.T1164PartnerCCAClass8[T1164InfoNew.CopyNo], gmT1164PartnerCCAClass8[j], T1Client.T1164PartnerCCAAuto[T1164InfoNew.CopyNo], gmT1164PartnerCCAAuto[j],
 									gmT1164Client[j].B[1] == 1 && gmT1164Client[j].R[79] > 0 && T1164Prev[j].B[5] == 0,
 									T1TP1Prev.B[2] > 0 && gmVD358[72] > 0,
 									gmT1164Client[j].B[1] == 1 && gmT1164Client[j].R[79] == 0 && gmT1164Client[j].R[80] > 0 && T1164Prev[j].B[5] == 0);
