@@ -49,8 +49,8 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
 			var LastTP1FarmingComparative5Year = (IMultiExpanding)LastYear.GetGroup("TP1FarmingComparative5Year");
 			var LastT2042CECClientTaxPayer = (IMultiSingle)LastYear.GetGroup("T2042CECClient");
 			// The spouse's tables stay null when there is no spouse return for last year. Only the
-			// CCA branch below checks LastYearSpouse before indexing them, so the owners call also
-			// depends on T1Spouse and LastYearSpouse being present together.
+			// CCA branch and the owners call below check for them before indexing, and pass null
+			// for the spouse's owners table when it is absent.
 			IMultiExpanding LastT2042OwnersSpouse = null;
 			IMultiExpanding LastT2042CCAClassSpouse = null;
 			IMultiExpanding LastT2042CCAAssetSpouse = null;
@@ -147,7 +147,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
 							// are filled. The spouse path sets copies Busy in the same way before
 							// writing to them.
 							T1Spouse.T2042Owners[T2042.CopyNo].ChangeMode = VeryBusyUInt32.Busy;
-							DoBusinessOwnersTables(T2042Owners, T1Spouse.T2042Owners[T2042.CopyNo], LastT2042OwnersExpanding, LastT2042OwnersSpouse[i], T5013Table);
+							DoBusinessOwnersTables(T2042Owners, T1Spouse.T2042Owners[T2042.CopyNo], LastT2042OwnersExpanding, LastT2042OwnersSpouse != null ? LastT2042OwnersSpouse[i] : null, T5013Table);
 						}
 						DoReserves(T2042Client, LastT2042Descriptive, LastT2042, LastT1139, LastTP801Farming, i);
 						DoBusinessComparative(T1Client.T2042Comparative5Year[T2042.CopyNo], LastComparative5Year[i], LastT2035Expanding, new int[] { 33, 70});
@@ -212,10 +212,10 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
 								(LastTP1Calc.B[2] > 0), LastT2042Descriptive.R[2]);
 						}
 
-						// The partner CCA tables are indexed last year by the new CopyNo, not by
-						// i. The three flags come from last year's client B[1], fields 79 and 80,
+						// Last year's partner CCA tables are read from copy i, and written to the
+						// new CopyNo. The three flags come from last year's client B[1], fields 79 and 80,
 						// and VD358 field 72.
-						DoCCAAutoTransfer(T1Client, T1Client.T2042PartnerCCAClass8[T2042.CopyNo], LastT2042PartnerCCAClass8[T2042.CopyNo], T1Client.T2042PartnerCCAAuto[T2042.CopyNo], LastT2042PartnerCCAAuto[T2042.CopyNo],
+						DoCCAAutoTransfer(T1Client, T1Client.T2042PartnerCCAClass8[T2042.CopyNo], LastT2042PartnerCCAClass8[i], T1Client.T2042PartnerCCAAuto[T2042.CopyNo], LastT2042PartnerCCAAuto[i],
 							(LastT2042ClientDescriptive.B[1] == 1 && LastT2042ClientDescriptive[79] > 0 && LastT2042Descriptive.B[0] == 0), 
 							(LastTP1Calc.B[2] > 0 && LastVD358[72] > 0), 
 							(LastT2042ClientDescriptive.B[1] == 1 && LastT2042ClientDescriptive[79] == 0 && LastT2042ClientDescriptive[80] > 0 && LastT2042Descriptive.B[0] == 0));
@@ -304,8 +304,8 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
 						T1Client.T2042PartnerCCAClass8[T2042.CopyNo].ChangeMode = VeryBusyUInt32.Busy;
 						T1Client.T2042PartnerCCAAuto[T2042.CopyNo].ChangeMode = VeryBusyUInt32.Busy;
 
-						DoCCAAutoTransfer(T1Client, T1Client.T2042PartnerCCAClass8[T2042.CopyNo], LastT2042PartnerCCAClass8[T2042.CopyNo], 
-							T1Client.T2042PartnerCCAAuto[T2042.CopyNo], LastT2042PartnerCCAAuto[T2042.CopyNo], (LastT2042Client[i].B[1] == 1 && 
+						DoCCAAutoTransfer(T1Client, T1Client.T2042PartnerCCAClass8[T2042.CopyNo], LastT2042PartnerCCAClass8[i], 
+							T1Client.T2042PartnerCCAAuto[T2042.CopyNo], LastT2042PartnerCCAAuto[i], (LastT2042Client[i].B[1] == 1 && 
 							LastT2042Client[i].R[79] > 0 && LastT2042Descriptive.B[0] == 0), 
 							(LastTP1Calc.B[2] > 0 && LastVD358[72] > 0), 
 							(LastT2042Client[i].B[1] == 1 && LastT2042Client[i].R[79] == 0 
