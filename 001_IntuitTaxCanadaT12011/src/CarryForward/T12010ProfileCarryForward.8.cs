@@ -167,7 +167,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                                         AT776OwnersGroup,
                                         T1Spouse.T776Owners[AT776.CopyNo],
                                         LastYearT776OwnersGroup,
-                                        OwnersSection[i],
+                                        OwnersSection != null ? OwnersSection[i] : null,
                                         null
                                     );
                             }
@@ -235,8 +235,6 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                                             false
                                         );
                             }
-
-                            j++;
                         }
                         else
                         {
@@ -335,8 +333,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                             }
                         }
                         // Counts every carried copy so j keeps pointing at the next this-year T776
-                        // slot; on the taxpayer pass j is bumped here as well as above, so each
-                        // carried copy moves j by two.
+                        // slot; each carried copy moves j by one.
                         j++;
                         continue;
                     }
