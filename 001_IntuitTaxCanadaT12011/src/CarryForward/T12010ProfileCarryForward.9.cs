@@ -309,7 +309,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
             // For the spouse, a B[24] that differs from the spouse's own prior value keeps last
             // year's T1Info value and is flagged as forwarded. In every other case B[24] is taken
             // from last year's T1 B[1].
-            if( TaxPayer == false && T1InfoSpouse_LastYear.B[24] != T1Info_LastYear.B[24] )
+            if( TaxPayer == false && T1InfoSpouse_LastYear != null && T1InfoSpouse_LastYear.B[24] != T1Info_LastYear.B[24] )
             {
                 T1Client.T1Info.B[24] = T1Info_LastYear.B[24];
                 T1Client.T1Info.AndOrBF( 24, unchecked( ( FieldFlags )( ~( ( byte )FieldFlags.fForwarded ) ) ), FieldFlags.fForwarded );
