@@ -399,9 +399,9 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                         DoCCAAutoTransfer(
                             T1Client,
                             T1Client.T2121PartnerCCAClass8[(int) aT2121.CopyNo],
-                            lastYearT2121PartnerCCAClass8[(int) aT2121.CopyNo],
+                            lastYearT2121PartnerCCAClass8[i],
                             T1Client.T2121PartnerCCAAuto[(int) aT2121.CopyNo],
-                            lastYearT2121PartnerCCAAuto[(int) aT2121.CopyNo],
+                            lastYearT2121PartnerCCAAuto[i],
                             lastYearT2121ClientField.B[1] == 1 && lastYearT2121ClientField[79] > 0.0M && lastYearT2121Field.B[0] == 0,
                             LastYearTP1Calc.B[2] > 0 && lastYearVD358[72] > 0.0M,
                             lastYearT2121ClientField.B[1] == 1 && lastYearT2121ClientField[79] == 0.0M && lastYearT2121ClientField[80] > 0.0M && 
@@ -512,9 +512,9 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                         DoCCAAutoTransfer(
                             T1Client,
                             T1Client.T2121PartnerCCAClass8[(int) aT2121.CopyNo],
-                            lastYearT2121PartnerCCAClass8[(int) aT2121.CopyNo],
+                            lastYearT2121PartnerCCAClass8[i],
                             T1Client.T2121PartnerCCAAuto[(int) aT2121.CopyNo],
-                            lastYearT2121PartnerCCAAuto[(int) aT2121.CopyNo],
+                            lastYearT2121PartnerCCAAuto[i],
                             lastYearT2121Client[i].B[1] == 1 && lastYearT2121Client[i].R[79] > 0.0M &&
                             lastYearT2121Field.B[0] == 0,
                             LastYearTP1Calc.B[2] > 0 && lastYearVD358[72] > 0.0M,
