@@ -382,7 +382,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             VolunteerFireFightersMaxClaim = 1000.0m;
 
             // BC
-            BCTaxIncomeThreshold = new int[] { 0, 37103, 74028, 84993, 103205 };
+            BCTaxIncomeThreshold = new int[] { 0, 37013, 74028, 84993, 103205 };
             BCTaxTaxOnIncomeThreshold = new int[] { 0, 1873, 4723, 5874, 8112 };
             BCTaxRates = new decimal[] { 5.06m, 7.7m, 10.5m, 12.29m, 14.7m };
             BCTaxReduction = new decimal[] { 394.0m, 17493.0m, 3.2m };
@@ -596,7 +596,7 @@ namespace Intuit.Tax.Canada.T12011.Client
      
             // SK
             SKTaxIncomeThreshold = new int[] { 0, 42065, 120185 };
-            SKTaxTaxOnIncomeThreshold = new int[] { 0, 4267, 14783 };
+            SKTaxTaxOnIncomeThreshold = new int[] { 0, 4627, 14783 };
             SKTaxRates = new decimal[] { 11.00m, 13.00m, 15.0m };
 
             SKDividendTaxCreditRate = 4.0m;
