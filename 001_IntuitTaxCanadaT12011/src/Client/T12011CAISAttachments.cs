@@ -46,8 +46,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         public static readonly TCAISInventoryItem[] CAISInventoryArray = {
             new TCAISInventoryItem(10000, 50000),
-            new TCAISInventoryItem(10014, 50014),
-            new TCAISInventoryItem(10016, 50016),
+            new TCAISInventoryItem(10001, 50001),
+            new TCAISInventoryItem(10002, 50002),
             new TCAISInventoryItem(10003, 50003),
             new TCAISInventoryItem(10004, 50004),
             new TCAISInventoryItem(10005, 50005),
@@ -294,8 +294,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 CAISDesc = new TLineList();
                 CAISDesc.Sorted = true;
                 ISparseStrings strings = GPFormSet.GetLanguageSet(LanguageType.English).Strings;
-                // Every array entry is added, including repeated ones; the array lists 10014 and
-                // 10016 twice, so each of those codes yields two English entries.
+                // Every array entry is added, each code yielding one English entry.
                 for (int i = 0; i < T12011CAISAttachments.CAISInventoryArray.Length; i++)
                 {
                     // Items in ExclusionListSection8 (for example 10542 and 10732) are left out
