@@ -317,7 +317,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 					ClientGroup.RemoveLink(T1Client.T2042);
 					if (SpouseGroup != null)
 					{
-						SpouseGroup.RemoveLink(T1Client.T2042);
+						SpouseGroup.RemoveLink(T1Spouse.T2042);
 					}
 				}
 			}
@@ -434,7 +434,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 					ClientGroup.RemoveLink(T1Client.T2121);
 					if (SpouseGroup != null)
 					{
-						SpouseGroup.RemoveLink(T1Client.T2121);
+						SpouseGroup.RemoveLink(T1Spouse.T2121);
 					}
 				}
 			}
@@ -528,7 +528,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 					ClientGroup.RemoveLink(T1Client.T1164);
 					if (SpouseGroup != null)
 					{
-						SpouseGroup.RemoveLink(T1Client.T1164);
+						SpouseGroup.RemoveLink(T1Spouse.T1164);
 					}
 				}
 			}
