@@ -279,9 +279,9 @@ namespace Intuit.Tax.Canada.T12011.Client
           else
             CalcTP1Business_TP1CalcCCA(T1Client, T1Spouse, Changed.T2042CCAClass[ACopyNo], Changed.TP1FarmingCCATable[ACopyNo], cFarmCCASummary, UnChanged.T2042CCAClass[ACopyNo], UnChanged.TP1FarmingCCATable[ACopyNo], ucFarmCCASummary, cTP1Farm[1], cTP1Farm[2], CCAProRate);
           CalcTP1Business_DoAdditionsAndDispositions(Changed.T2042CCAClass[ACopyNo], Changed.T2042CCAAsset[ACopyNo], cTP1FarmCCASummary, Changed.TP1FarmingCCATable[ACopyNo], Changed.TP1FarmingEquipmentAdditions[ACopyNo], Changed.TP1FarmingEquipmentDispositions[ACopyNo], Changed.TP1FarmingBuildingAdditions[ACopyNo], Changed.TP1FarmingBuildingDispositions[ACopyNo], Changed.T2042CCABefore[ACopyNo], Changed.TP1FarmingCCABefore[ACopyNo]);
-          // The spouse's pass reuses Changed's T2042CCABefore as the before-table source.
+          // The spouse's pass uses the spouse's own T2042CCABefore as the before-table source.
           if (UnChanged != null)
-            CalcTP1Business_DoAdditionsAndDispositions(UnChanged.T2042CCAClass[ACopyNo], UnChanged.T2042CCAAsset[ACopyNo], ucTP1FarmCCASummary, UnChanged.TP1FarmingCCATable[ACopyNo], UnChanged.TP1FarmingEquipmentAdditions[ACopyNo], UnChanged.TP1FarmingEquipmentDispositions[ACopyNo], UnChanged.TP1FarmingBuildingAdditions[ACopyNo], UnChanged.TP1FarmingBuildingDispositions[ACopyNo], Changed.T2042CCABefore[ACopyNo], UnChanged.TP1FarmingCCABefore[ACopyNo]);
+            CalcTP1Business_DoAdditionsAndDispositions(UnChanged.T2042CCAClass[ACopyNo], UnChanged.T2042CCAAsset[ACopyNo], ucTP1FarmCCASummary, UnChanged.TP1FarmingCCATable[ACopyNo], UnChanged.TP1FarmingEquipmentAdditions[ACopyNo], UnChanged.TP1FarmingEquipmentDispositions[ACopyNo], UnChanged.TP1FarmingBuildingAdditions[ACopyNo], UnChanged.TP1FarmingBuildingDispositions[ACopyNo], UnChanged.T2042CCABefore[ACopyNo], UnChanged.TP1FarmingCCABefore[ACopyNo]);
           Intuit.Tax.Engine.Group.TExpandingGroup ChangedTP1FarmingCCATable = Changed.TP1FarmingCCATable[ACopyNo];
           if (UnChanged != null)
           {
