@@ -430,11 +430,11 @@ namespace Intuit.Tax.Canada.T12011.Client
 					// 0.50 = 250. Each slip is rounded to the dollar before it is added.
 					if (rl16Slip[17] > 0m)
 					{
-						rl16Total += (MathUtil.CDollar(rl16Slip[41] * (rl16Slip[6] / 100m) * (rl16Slip[17] / 10000m)));
+						rl16Total += (MathUtil.CDollar((rl16Slip[40] + rl16Slip[41]) * (rl16Slip[6] / 100m) * (rl16Slip[17] / 10000m)));
 					}
 					else
 					{
-						rl16Total += (MathUtil.CDollar(rl16Slip[41] * (rl16Slip[6] / 100m)));
+						rl16Total += (MathUtil.CDollar((rl16Slip[40] + rl16Slip[41]) * (rl16Slip[6] / 100m)));
 					}
 				}
 
