@@ -484,7 +484,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             // Qualifies when all of these hold: the dependant is 18 or older, the reduced amount
             // plus Reduction stays below the base amount, line 23 is positive, lines 49 and 52 are
             // empty, and B[0] is 1.
-            return MathUtil.FindAge(TaxConstants.EndOfTaxYear, aDependant[1], 17) >= (decimal)(18) && MathUtil.CDollar(MathUtil.CFindPos(aDependant.NCSum(new int[] { 10, 24 }) - aDependant[25]) * TaxConstants.TP1ScheduleAPartCRate) + (decimal)Reduction < TaxConstants.TP1ScheduleAOtherDependantsBaseAmount && aDependant[23] > (decimal)(0.0M) && aDependant.IsEmptyIncludes(new int[] { 49, 52 }, new int[] { }, new int[] { }) && aDependant.B[0] == (byte)(1);
+            return MathUtil.FindAge(TaxConstants.EndOfTaxYear, aDependant[1], 17) >= (decimal)(18) && MathUtil.CDollar(MathUtil.CFindPos(aDependant.NCSum(new int[] { 10, 24 }) - aDependant[45]) * TaxConstants.TP1ScheduleAPartCRate) + (decimal)Reduction < TaxConstants.TP1ScheduleAOtherDependantsBaseAmount && aDependant[23] > (decimal)(0.0M) && aDependant.IsEmptyIncludes(new int[] { 49, 52 }, new int[] { }, new int[] { }) && aDependant.B[0] == (byte)(1);
         }
 
         public static void ScheduleAOtherDependants(T12011Client T1Client)
