@@ -210,7 +210,7 @@ else
 {
     // The -4 mask clears the flag bit with value 2 on these fields and sets no new flag.
     T1Client.TP1ScheduleB.AndOrRFList(new int[] {54, 56, 60}, unchecked((FieldFlags)((-4))), FieldFlags.NONE);
-    T1Client.TP1ScheduleB[71] = T1Client.TP1[216];
+    T1Client.TP1ScheduleB[71] = 0;
 }
 }
 else
