@@ -44,8 +44,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 else
                 {
                     // Text from position 7 on is read as the copy number, so "T2125 #3" gives 3;
-                    // text that is not a number gives 0 here, where the conversion below would
-                    // throw.
+                    // text that is not a number gives 0.
                     int iT2125CopyNo = StrUtil.DelphiStrToIntDef(StrUtil.DelphiSubstring(T4Slip.S[3], 7, T4Slip.S[3].Length), 0);
                     // A manual entry of a copy number relinks the slip to that copy when it is not
                     // already linked there; CopyNo counts from zero, so entry 3 means
@@ -62,7 +61,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     }
                     else
                     {
-                        iT2125CopyNo = Convert.ToInt32(StrUtil.DelphiSubstring(T4Slip.S[3], 7, T4Slip.S[3].Length));
+                        iT2125CopyNo = StrUtil.DelphiStrToIntDef(StrUtil.DelphiSubstring(T4Slip.S[3], 7, T4Slip.S[3].Length), 0);
                         if (iT2125CopyNo > 0)
                         {
                             objT2125 = T4Slip.FindLinkSingle(T2125Group) as TSingleGroup;
