@@ -659,9 +659,9 @@ namespace Intuit.Tax.Canada.T12011.Client
                             else
                             {
                                 temp101Value = MathUtil.CSDDollar(Class10Point1MinimumValue * Asset[8],
-                                    AssetTransfers.T1ExemptAdditions + AssetTransfers.T1NormalAdditions);
+                                    Asset[8]);
                                 tempPartner101Value = MathUtil.CSDDollar(Class10Point1MinimumValue * Asset[28],
-                                    AssetTransfers.TP1ExemptAdditions + AssetTransfers.TP1NormalAdditions);
+                                    Asset[28]);
                             }
 
                             temp101Value = temp101Value * (100 - Asset[1]) / 100;
