@@ -58,7 +58,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 CalcDebug.SetDebug(Changed, UnChanged, false);
                 // A class number entered by hand (SetManual) is not overwritten. Otherwise field
                 // 20 takes the class from field 0 for both copies.
-                if (((int)CCA.RF[0] & (int)FieldFlags.SetManual) != (int)FieldFlags.SetManual) StructUtil.Spouse2Values(CCA, ucCCA, 20, CCA[0]);
+                if (((int)CCA.RF[20] & (int)FieldFlags.SetManual) != (int)FieldFlags.SetManual) StructUtil.Spouse2Values(CCA, ucCCA, 20, CCA[0]);
                 if (Recurse) CalcDebug.SetDebug(Changed, UnChanged, true);
 
                 ClassFound = false;
