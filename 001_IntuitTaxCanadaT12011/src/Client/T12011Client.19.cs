@@ -425,11 +425,11 @@ namespace Intuit.Tax.Canada.T12011.Client
                     if (ChangedCCAClass[iOwner2].B[1] == 0)
                     {
                         // A single class 13 row claims the positive part of R[42] capped by its
-                        // own balance, and is not limited by MaximumCCA. With balance 800 and
+                        // own balance and by MaximumCCA. With balance 800 and
                         // R[42] 1000 the claim is 800.
                         if (Count == 1 && (ChangedCCAClass[iOwner2].R[9]) > 0)
                         {
-                            ChangedCCAClass[iOwner2].R[13] = MathUtil.CFindMin(MathUtil.CFindPos(ChangedCCAClass[iOwner2].R[42]), ChangedCCAClass[iOwner2].R[9]);
+                            ChangedCCAClass[iOwner2].R[13] = MathUtil.CFindMinList(new decimal[] { MathUtil.CFindPos(ChangedCCAClass[iOwner2].R[42]), ChangedCCAClass[iOwner2].R[9], MaximumCCA });
                         }
                         else if (Count > 1)
                         {
