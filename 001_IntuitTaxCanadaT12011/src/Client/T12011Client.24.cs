@@ -120,11 +120,11 @@ namespace Intuit.Tax.Canada.T12011.Client {
                 // calc net income for the prior years, copies 1-4
                 for (int i = 1; i <= 4; i++) {
                     // Prior-year rows 1 to 4 are checked before they are read. Their net income
-                    // leaves out R[51], which row 0 adds in. Example for row 0: R[0]=1000,
+                    // includes R[51], as row 0 does. Example for row 0: R[0]=1000,
                     // R[1]=200, R[49]=50, R[51]=25, R[2]=300, R[3]=0, R[48]=0 gives R[4] = 1275 -
-                    // 300 = 975. A prior-year row with the same inputs gives 950.
+                    // 300 = 975. A prior-year row with the same inputs also gives 975.
                     l21255YearGroup.CheckGroup(i);
-                    ((Intuit.Tax.Engine.Group.TSingleGroup)(l21255YearGroup[i])).R[4] = ((Intuit.Tax.Engine.Group.TSingleGroup)(l21255YearGroup[i])).NCSum(0, 1, 49)
+                    ((Intuit.Tax.Engine.Group.TSingleGroup)(l21255YearGroup[i])).R[4] = ((Intuit.Tax.Engine.Group.TSingleGroup)(l21255YearGroup[i])).NCSum(0, 1, 49, 51)
                         - ((Intuit.Tax.Engine.Group.TSingleGroup)(l21255YearGroup[i])).NCSum(2, 3, 48);   // H
                     ((Intuit.Tax.Engine.Group.TSingleGroup)(l21255YearGroup[i])).R[7] = ((Intuit.Tax.Engine.Group.TSingleGroup)(l21255YearGroup[i])).Sum(4, 6);            // O
 
