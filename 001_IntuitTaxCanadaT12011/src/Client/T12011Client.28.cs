@@ -202,7 +202,7 @@ public partial class T12011Client : T1Client, IGPClient, IGPClient2, IGPClient4,
             if (T2121_Spouse != null)
                 StructUtil.Spouse2Values(T2121, T2121_Spouse, 10,
                     T2121.SumLinks(_T1Client.T4Table, [24])
-                    + T2121_Spouse.SumLinks(_T1Client.T4Table, [24]));
+                    + T2121_Spouse.SumLinks(_T1Spouse.T4Table, [24]));
             else
                 StructUtil.Spouse2Values(T2121, T2121_Spouse, 10, T2121.SumLinks(_T1Client.T4Table, [24]));
             // Fraction of a year the business ran, clamped to 0..1; for example, start day 1 and
