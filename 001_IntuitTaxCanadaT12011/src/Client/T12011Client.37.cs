@@ -39,7 +39,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 				if (flag)
 				{
 					// Line 11 and line 17 both receive premiums deducted; outside Quebec slip
-					// fields 25 and 43 are added as well.
+					// fields 25 and 42 are added as well.
 					StructUtil.Assign2Values(T1Client.T2204, 11, T1Client.T2204, 17, T1Client.T4Summary[4] + T1Client.Bankrupt[15]);
 				}
 				else
@@ -51,7 +51,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 					}) + T1Client.Bankrupt.NCSum(new int[]
 					{
 						15,
-						43
+						42
 					}));
 				}
 				// Example: capped earnings of 2,500 give 500 on line 15; earnings of 2,000 or less
