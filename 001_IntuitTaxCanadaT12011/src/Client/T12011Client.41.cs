@@ -498,8 +498,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 			decimal t_allowable_expenses_measured_by_family_net_income_client =
 				MathUtil.CFindPos(MathUtil.CFindPos(T1Client.T1[120] - T1Client.T1[122] - T1Client.T1[123] - T1Client.T1[124] - T1Client.T1[125]) - T1Client.Schedule1.NCSum(new int[] { 25, 94, 95, 98, 99, 101, 102, 103, 104, 106, 131, 132, 133, 134, 135, 148, 149 }));
 			decimal d_allowable_expenses_measured_by_family_net_income_spouse;
-			// The client's three capped terms are limited to 5000 each, while the spouse's
-			// matching terms below have no cap. Keep the two in step if either is changed.
+			// The client's three capped terms are limited to 5000 each, as are the spouse's
+			// matching terms below. Keep the two in step if either is changed.
 			decimal t_total_family_medical_expenses_client =
 				MathUtil.CFindPos(T1Client.T1MedicalExpenses.NCSum(new[] { 0, 1, 2, 3, 4, 5, 6 }) - (T1Client.T1[120] * 0.03m))
 				+ MathUtil.CFindMin(T1Client.T1MedicalExpenses[9] - T1Client.T1MedicalExpenses[10], 5000m)
@@ -524,9 +524,9 @@ namespace Intuit.Tax.Canada.T12011.Client
 			d_allowable_expenses_measured_by_family_net_income_spouse = MathUtil.CFindPos(MathUtil.CFindPos(T1Spouse.T1[120] - T1Spouse.T1[122] - T1Spouse.T1[123] - T1Spouse.T1[124] - T1Spouse.T1[125]) - T1Spouse.Schedule1.NCSum(new int[] { 25, 94, 95, 98, 99, 101, 102, 103, 104, 106, 131, 132, 133, 134, 135, 148, 149 }));
 			t_total_family_medical_expenses_spouse =
 				MathUtil.CFindPos(T1Spouse.T1MedicalExpenses.NCSum(new[] { 0, 1, 2, 3, 4, 5, 6 }) - (T1Spouse.T1[120] * 0.03m))
-				+ (T1Spouse.T1MedicalExpenses[9] - T1Spouse.T1MedicalExpenses[10])
-				+ (T1Spouse.T1MedicalExpenses[13] - T1Spouse.T1MedicalExpenses[14])
-				+ (T1Spouse.T1MedicalExpenses[17] - T1Spouse.T1MedicalExpenses[18]);
+				+ MathUtil.CFindMin(T1Spouse.T1MedicalExpenses[9] - T1Spouse.T1MedicalExpenses[10], 5000m)
+				+ MathUtil.CFindMin(T1Spouse.T1MedicalExpenses[13] - T1Spouse.T1MedicalExpenses[14], 5000m)
+				+ MathUtil.CFindMin(T1Spouse.T1MedicalExpenses[17] - T1Spouse.T1MedicalExpenses[18], 5000m);
 
 			bool OK;
 
