@@ -92,10 +92,10 @@ namespace Intuit.Tax.Canada.T12011.Client
 							Schedule5DependantDetail[3] = 0m;
 						}
 						Schedule5DependantDetail[6] = amounttoapply;
-						// Stores the share actually claimed as a percentage of the amount applied,
+						// Stores the share actually claimed as a percentage of the room,
 						// kept to one decimal place and capped at 100. For example, applying 2,000
 						// of a 4,000 room gives 50.0.
-						T1Dependant[3] = MathUtil.CFindMin(MathUtil.CSDInt(Schedule5DependantDetail[6] * 1000m, amounttoapply) / 10m, 100m);
+						T1Dependant[3] = MathUtil.CFindMin(MathUtil.CSDInt(Schedule5DependantDetail[6] * 1000m, maxAmount) / 10m, 100m);
 					}
 					// LossesToApply is passed by reference and shrinks by each claim, so the later
 					// dependant rows, and the tuition step that takes the same value, see only
@@ -163,7 +163,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 						}
 						
 						Schedule5DependantDetail[5] = amounttoapply;
-						// Unlike the caregiver share, this percentage is taken against maxAmount,
+						// Like the caregiver share, this percentage is taken against maxAmount,
 						// so a claim reduced by the spouse's part or by the loss limit shows as
 						// less than 100.
 						T1Dependant[0] =MathUtil.CFindMin((MathUtil.CSDInt((Schedule5DependantDetail[5]) * 1000m, maxAmount)) / 10m, 100m);
