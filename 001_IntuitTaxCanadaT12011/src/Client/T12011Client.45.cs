@@ -333,6 +333,10 @@ namespace Intuit.Tax.Canada.T12011.Client
                         T1Client.T1284[1] = 0;
                     }
                 } //end if T1284.B[8] -> [10] == 1           
+                else
+                {
+                    T1Client.T1284[1] = 0;
+                }
 
                 //Calculate Provincial Tools Tax Credit
                 if (T1Client.T1284.B[8] == 1 && T1Client.T1284.B[9] == 1)
