@@ -76,22 +76,22 @@ namespace Intuit.Tax.Canada.T12011.Client
                 {
                     CalcDependantTuitionTransfer(T1Client, T1Spouse, T1Client.MB428NRTC,
                     T1Client.MBCreditsTuitionEducationTable,
-                    T1Spouse.BCCreditsTuitionEducationTable, TaxConstants.MBAmounts,
+                    T1Spouse.MBCreditsTuitionEducationTable, TaxConstants.MBAmounts,
                     ref TIAClient, false);
                     CalcDependantTuitionTransfer(T1Spouse, T1Client, T1Spouse.MB428NRTC,
                     T1Spouse.MBCreditsTuitionEducationTable,
-                    T1Client.BCCreditsTuitionEducationTable,
+                    T1Client.MBCreditsTuitionEducationTable,
                     TaxConstants.MBAmounts, ref TIASpouse, true);
                 }
                 else
                 {
                     CalcDependantTuitionTransfer(T1Spouse, T1Client, T1Spouse.MB428NRTC,
                     T1Spouse.MBCreditsTuitionEducationTable,
-                    T1Client.BCCreditsTuitionEducationTable,
+                    T1Client.MBCreditsTuitionEducationTable,
                     TaxConstants.MBAmounts, ref TIASpouse, false);
                     CalcDependantTuitionTransfer(T1Client, T1Spouse, T1Client.MB428NRTC,
                     T1Client.MBCreditsTuitionEducationTable,
-                    T1Spouse.BCCreditsTuitionEducationTable,
+                    T1Spouse.MBCreditsTuitionEducationTable,
                     TaxConstants.MBAmounts, ref TIAClient, true);
                 }
 
@@ -395,7 +395,6 @@ namespace Intuit.Tax.Canada.T12011.Client
                 T1Client.MB428[59] = T1Client.T1256[6];
                 T1Client.MB428[58] = MathUtil.CFindPos(T1Client.MB428[107] - T1Client.MB428[59]);
 
-                CalcManitobaT1241(T1Client, false);
                 // T12561 reads MB428[58], which is set just above, so it must come after the T1256
                 // step.
                 CalcManitobaT12561(T1Client, false);
@@ -403,9 +402,10 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // it.
                 CalcManitobaT1299(T1Client, true);
 
-                T1Client.MB428[108] = T1Client.T1241[6];
                 T1Client.MB428[168] = T1Client.T12561[3];
                 T1Client.MB428[169] = MathUtil.CFindPos(T1Client.MB428[58] - T1Client.MB428[168]);
+                CalcManitobaT1241(T1Client, false);
+                T1Client.MB428[108] = T1Client.T1241[6];
                 T1Client.MB428[121] = MathUtil.CFindPos(T1Client.MB428[169] - T1Client.MB428[108]);
 
                 // T1005 reads MB428[121], so it must come after line 121 is set.
