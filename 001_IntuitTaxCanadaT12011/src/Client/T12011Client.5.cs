@@ -540,8 +540,8 @@ namespace Intuit.Tax.Canada.T12011.Client
                     GetCombinedTaxRateRet = gst + pst + MathUtil.CMulDiv(gst, pst, 100);
                     break;
                 case T1Province.ON:
-                    // For ON the third term is gst divided by pst.
-                    GetCombinedTaxRateRet = gst + pst + MathUtil.CSafeDivide(gst, pst);
+                    // For ON the two rates are simply added.
+                    GetCombinedTaxRateRet = gst + pst;
                     break;
                 default:
                     GetCombinedTaxRateRet = gst + pst;
