@@ -209,7 +209,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             }
             // T1285 is recalculated before its line 6 is read into NS428MJ[71] below.
             CalcT1285(T1Client, true);
-            T1Client.NS428MJ.R[149] = T1Client.NS428.R[138];
+            T1Client.NS428MJ.R[149] = T1Client.NS428MJ.R[138];
             T1Client.NS428MJ.R[150] = MathUtil.CFindPos(T1Client.NS428MJ.R[49] - T1Client.NS428MJ.R[149]);
             T1Client.NS428MJ[71] = T1Client.T1285[6];
             T1Client.NS428MJ[72] = MathUtil.CFindPos(T1Client.NS428MJ[150] - T1Client.NS428MJ[71]);
