@@ -258,11 +258,11 @@ namespace Intuit.Tax.Canada.T12011.Client
                     StructUtil.ValueRef(T1Client.BC428, 86),
                     StructUtil.ValueRef(T1Client.BC428MJ, 42)
                 }, MathUtil.CFindMin(T1Client.T5006[32], MathUtil.CFindMin(MathUtil.CFindPos(T1Client.BC428MJ[40] - T1Client.BC428MJ[41]), MathUtil.CFindPos(2000 - T1Client.BC428MJ[41]))));
-                // The remainder is floored at zero before T5006[35] is subtracted, so this step
-                // can go below zero. The result is further limited by T5006[24] × 0.15 and by
+                // T5006[35] is subtracted before the remainder is floored at zero, so this step
+                // cannot go below zero. The result is further limited by T5006[24] × 0.15 and by
                 // 2000. For example, with [24] at 5,000 and [23] and [28] at zero, [35] at 300
                 // gives min(750, 450, 2000) = 450.
-                T1Client.T5006[38] = MathUtil.CFindMin(T1Client.T5006[24] * 0.15M, MathUtil.CFindMin(MathUtil.FindPos(T1Client.T5006.NCSum(23, 24) * 0.15M + T1Client.T5006[28]) - T1Client.T5006[35], 2000));
+                T1Client.T5006[38] = MathUtil.CFindMin(T1Client.T5006[24] * 0.15M, MathUtil.CFindMin(MathUtil.FindPos(T1Client.T5006.NCSum(23, 24) * 0.15M + T1Client.T5006[28] - T1Client.T5006[35]), 2000));
             }
             else
             {
