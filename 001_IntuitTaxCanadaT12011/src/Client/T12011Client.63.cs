@@ -157,7 +157,16 @@ namespace Intuit.Tax.Canada.T12011.Client
           T1Client.TP1SOTableA.GroupCount = TableLineItemCount + 1;
           CalcTP1ScheduleO_PopulateEligibleDependant(T1Client, SecondYoungestEligibleDependant,
             T1Client.TP1SOTableA[TableLineItemCount],SecondYoungestAge);
+          TableLineItemCount++;
         }
+      }
+
+      // Drop the lines an earlier calculation filled that this one did not, keeping at least one
+      // line; a line the user typed stays.
+      while (T1Client.TP1SOTableA.GroupCount > Math.Max(TableLineItemCount, 1)
+        && (T1Client.TP1SOTableA[T1Client.TP1SOTableA.GroupCount - 1].SF[0] & (FieldFlags.Skip | FieldFlags.Exclude)) != 0)
+      {
+        T1Client.TP1SOTableA.GroupCount--;
       }
 
       // The printing flag is set only when the table has more than one line, for example spouse
