@@ -727,7 +727,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             // TP22-R34
             T1Client.TP22[34] = T1Client.TP22.Sum(32, 33);
             // TP22-R35
-            T1Client.TP22[35] = T1Client.TP22[31] - T1Client.TP22[34];
+            T1Client.TP22[35] = MathUtil.CFindPos(T1Client.TP22[31] - T1Client.TP22[34]);
             // TP22-R36
             T1Client.TP22[36] = T1Client.TP22[28];
             // TP22-R37
