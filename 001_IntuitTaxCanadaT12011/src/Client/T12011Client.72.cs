@@ -381,9 +381,9 @@ namespace Intuit.Tax.Canada.T12011.Client
                             TP1EFILE [93] = Convert.ToInt64(TempGroup [20]);
                             TExpandingGroup TempExpandingGroup2;
                             if (L < K) {
-                                // The auto group is indexed by L here, while the allowance rows
-                                // below use the slip's CopyNo.
-                                TempExpandingGroup2 = T1Client.TP_80Auto [L];
+                                // The auto group is indexed by the slip's CopyNo, like the
+                                // allowance rows below.
+                                TempExpandingGroup2 = T1Client.TP_80Auto [(int)(B.CopyNo)];
                             } else {
                                 TempExpandingGroup2 = null;
                             }
@@ -531,7 +531,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                             // B is switched to the matching TP_801 copy, so the reads below come
                             // from that group, not from the TP_80 slip.
                             if (L < K) {
-                                B = T1Client.TP_801 [L];
+                                B = T1Client.TP_801 [(int)(B.CopyNo)];
                             }
                             // S[29] is filled only when B[12] or B[22] is positive. Otherwise it
                             // is set empty.
