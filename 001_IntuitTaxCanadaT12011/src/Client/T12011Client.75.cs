@@ -284,9 +284,9 @@ namespace Intuit.Tax.Canada.T12011.Client
 			T1Client.EndingCF[39] = T1Client.T1Resource.Sum(85, 86);
 			// EndingCF[0] is recomputed from every other slot, so it must stay the last step; a
 			// slot added above is not counted until it is listed here. Slot 10 of the ending side
-			// is added as an amount rather than counted, and slots 9, 11, 12, 22, 29, 42, 43 and
+			// is counted like the other slots, and slots 9, 11, 12, 22, 29, 42, 43 and
 			// 46 to 51 are never counted.
-			T1Client.EndingCF[0] = T1Client.BeginningCF.NCCount(new int[]{1, 2, 3, 4, 5, 6, 7, 8, 10}) + T1Client.BeginningCF.Count(13, 21) + T1Client.BeginningCF.Count(23, 28) + T1Client.BeginningCF.NCCount(new int[]{30, 31, 32, 33, 34, 35, 36, 37, 38, 39, 40, 41, 44, 45}) + T1Client.EndingCF.Count(1, 8) + T1Client.EndingCF[10] + T1Client.EndingCF.Count(13, 21) + T1Client.EndingCF.Count(23, 28) + T1Client.EndingCF.Count(30, 41) + T1Client.EndingCF.Count(44, 45);
+			T1Client.EndingCF[0] = T1Client.BeginningCF.NCCount(new int[]{1, 2, 3, 4, 5, 6, 7, 8, 10}) + T1Client.BeginningCF.Count(13, 21) + T1Client.BeginningCF.Count(23, 28) + T1Client.BeginningCF.NCCount(new int[]{30, 31, 32, 33, 34, 35, 36, 37, 38, 39, 40, 41, 44, 45}) + T1Client.EndingCF.Count(1, 8) + T1Client.EndingCF.NCCount(new int[]{10}) + T1Client.EndingCF.Count(13, 21) + T1Client.EndingCF.Count(23, 28) + T1Client.EndingCF.Count(30, 41) + T1Client.EndingCF.Count(44, 45);
 		} // T12011Client.CalcCarryForwardBalance
 
 		/// <summary>
