@@ -1322,7 +1322,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         {
 
-            sk479[37] = TaxConstants.SK479MaximumEligibleTuitionAmount;
+            sk479[37] = TaxConstants.SK479LifeTimeLimit;
 
             sk479[40] = (sk479[37] - sk479[38]).CFindPos();
 
