@@ -191,7 +191,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     // is no spouse data, leaving any spouse links as they were.
                     decimal proceedsShare = MathUtil.CDollar(capGainsRow[20] * (shareInterest / 100));
                     decimal ACBShare = MathUtil.CDollar(capGainsRow[23] * (shareInterest / 100));
-                    decimal outlayShare = MathUtil.CDollar(capGainsRow[TPF1YStringLengthMax] * (shareInterest / 100));
+                    decimal outlayShare = MathUtil.CDollar(capGainsRow[26] * (shareInterest / 100));
                     decimal sharesShare = MathUtil.CDollar(capGainsRow[2] * (shareInterest / 100));
                     if (proceedsShare != decimal.Zero || ACBShare != decimal.Zero || outlayShare != decimal.Zero)
                         ShareTP1CapitalGainsTables_AssignIt(SpouseData, capGainsRow, proceedsShare, ACBShare, outlayShare, sharesShare);
