@@ -103,7 +103,9 @@ namespace Intuit.Tax.Canada.T12011.Client
                     T1TaxUtil.CheckGainType(T1Spouse.CapGainsTable, T1Client.CapGainsTable, T1Spouse.TP1CapitalQSBCSTable, TGainType.QSBCS);
                     T1TaxUtil.RemoveUnlinkedGroups(new TExpandingGroup[] { T1Spouse.CapGainsTable, T1Client.CapGainsTable }, T1Spouse.TP1CapitalQSBCSTable);
                     T1TaxUtil.CheckGainType(T1Spouse.CapGainsTable, T1Client.CapGainsTable, T1Spouse.TP1CapitalQFPTable, new TGainType[] { TGainType.QFP, TGainType.QSBCSQFP });
-                    T1TaxUtil.RemoveUnlinkedGroups(new TExpandingGroup[] { T1Spouse.CapGainsTable, T1Client.CapGainsTable }, T1Spouse.TP1CapitalQFPTable);
+                    T1TaxUtil.RemoveUnlinkedGroupsAndFormsNew(new TExpandingGroup[] { T1Spouse.CapGainsTable, T1Client.CapGainsTable },
+                                                              new TMultiExpanding[] { T1Spouse.TP_80AssetList, T1Spouse.TP1FarmingAssetList, T1Spouse.TP1FishingAssetList, T1Spouse.T1164AssetList, T1Spouse.TP128AssetList}, new TMultiForm[0],
+                                                              T1Spouse.TP1CapitalQFPTable);
                     T1TaxUtil.CheckGainType(T1Spouse.CapGainsTable, T1Client.CapGainsTable, T1Spouse.TP1CapitalSharesTable, TGainType.Shares);
                     T1TaxUtil.RemoveUnlinkedGroups(new TExpandingGroup[] { T1Spouse.CapGainsTable, T1Client.CapGainsTable }, T1Spouse.TP1CapitalSharesTable);
                     T1TaxUtil.CheckGainType(T1Spouse.CapGainsTable, T1Client.CapGainsTable, T1Spouse.TP1CapitalResourceTable, TGainType.Resource);
@@ -241,11 +243,11 @@ namespace Intuit.Tax.Canada.T12011.Client
                 T1Client.TP784[5] = T1Client.T777Details.Sum(116, 118);
                 T1Client.TP784[6] = T1Client.T777Details.Sum(119, 121);
                 T1Client.TP784[7] = T1Client.T777Details[124];
-                // Only the first T777 CCA group is copied. An empty T777 table skips this step,
+                // Each T777 CCA group is copied. An empty T777 table skips this step,
                 // and the prune below then clears the TP784 table.
-                if (T1Client.T777DetailsCCATable.GroupCount > 0)
+                for (int i = 0; i < T1Client.T777DetailsCCATable.GroupCount; i++)
                 {
-                    TSingleGroup detail = (TSingleGroup)((T1Client.T777DetailsCCATable)[0]);
+                    TSingleGroup detail = (TSingleGroup)((T1Client.T777DetailsCCATable)[i]);
                     TSingleGroup cca = T1TaxUtil.CreateLink(detail, T1Client.TP784CCATable);
                     // CreateLink may return null. In that case no values are copied and the group
                     // is left to the prune below.
