@@ -171,6 +171,10 @@ namespace Intuit.Tax.Canada.T12011.Client
         {
           if (T1Client.T2200.CopyCount > 0)
           {
+            if (FT2200 != null)
+            {
+              ((TPrimativeGroup)T1Client.TP752).RemoveLink(FT2200);
+            }
             FT2200 = T1Client.T2200[0];
             ((TPrimativeGroup)FT2200).AddLink(T1Client.TP752);
           }
