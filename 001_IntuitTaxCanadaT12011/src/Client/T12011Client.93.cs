@@ -302,9 +302,9 @@ namespace Intuit.Tax.Canada.T12011.Client
 			T1Client.TP1LPP[23] = T1Client.TP1012A[55];
 			T1Client.TP1LPP[24] = T1Client.TP1LPP.NCSum(new int[] {1, 5, 8, 11, 14, 17, 20});
 			T1Client.TP1LPP[25] = T1Client.TP1LPP.NCSum(new int[] {2, 6, 9, 12, 15, 18, 21});
-			// Adds the remaining columns 7 to 22 in steps of 3, which skips column 3, the first
+			// Adds the remaining columns 7 to 22 in steps of 3, plus column 3, the first
 			// row's remainder, then adds TP1012A[55] through column 23.
-			T1Client.TP1LPP[26] = T1Client.TP1LPP.Sum(7, 23, 3) + T1Client.TP1LPP[23];
+			T1Client.TP1LPP[26] = T1Client.TP1LPP.Sum(7, 23, 3) + T1Client.TP1LPP[3] + T1Client.TP1LPP[23];
 		}
 	}
 }
