@@ -51,7 +51,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     // the cap.
                     ProRateClass = CurrentClass_CCAClass.B[6] == 0 || CurrentClass_CCAClass[20] == 10.1m || CurrentClass_CCAClass[20] == 90m;
 
-                    if (CurrentClass_CCAClass[0] == 10 || CurrentClass_CCAClass[0] == 10.1m)
+                    if (CurrentClass_CCAClass[20] == 10 || CurrentClass_CCAClass[20] == 10.1m)
                     {
                         if (CurrentClass_CCAClass.B[2] == 1)
                         {
@@ -356,7 +356,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     // in this first pass. The second pass then skips those rows and only subtracts
                     // what is already there.
                     if (ProRateClass || ((int)ChangedCCALease[ichange_CCALease].RF[11] & 1) != 0)
-                        tTP1Business_CalcCCS_MaximumCCS = tTP1Business_CalcCCS_MaximumCCS - ChangedCCALease[ichange_CCALease].R[10];
+                        tTP1Business_CalcCCS_MaximumCCS = tTP1Business_CalcCCS_MaximumCCS - ChangedCCALease[ichange_CCALease].R[11];
 
                     if (ChangedCCALease[ichange_CCALease].R[0] > 0.0m)
                     {
