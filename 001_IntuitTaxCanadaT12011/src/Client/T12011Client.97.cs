@@ -215,10 +215,11 @@ namespace Intuit.Tax.Canada.T12011.Client
                     T1TaxUtil.RemoveUnlinkedGroups(new TExpandingGroup[1]
                     {
             lOPEDCopyExpanding
-                    }, new TSingleGroup[3]
+                    }, new TSingleGroup[4]
                     {
             TP_80AutoCopy0[0],
             t2125ClientCECSingle,
+            T2125ClientTableCopy0.GroupCount > 0 ? T2125ClientTableCopy0[0] : t2125ClientSingle,
             t2125ClientSingle
                     }, TP_80PartnerExpenseCopy2);
             }
@@ -237,9 +238,10 @@ namespace Intuit.Tax.Canada.T12011.Client
                 T1TaxUtil.RemoveUnlinkedGroups(new TExpandingGroup[1]
                 {
           lOPEDCopyExpanding
-                }, new TSingleGroup[2]
+                }, new TSingleGroup[3]
                 {
           t2125ClientCECSingle,
+                    T2125ClientTableCopy0.GroupCount > 0 ? T2125ClientTableCopy0[0] : t2125ClientSingle,
                     t2125ClientSingle
                 }, lCopyPartnerExpense);
 
