@@ -408,9 +408,9 @@ namespace Intuit.Tax.Canada.T12011.Client
 								AssetRow.AndOrRF(19, (FieldFlags)(-1), FieldFlags.ClearField);
 								if (T1Client.TP1License && T1Client.TP1Calc.B[2]>0)
 								{
-									if (AssetRow[5] != AssetRow.PeekR(25))
+									if (AssetSourceRow[5] != AssetSourceRow.PeekR(25))
 									{
-										AssetRow[25] = AssetRow.PeekR(25);
+										AssetRow[25] = AssetSourceRow.PeekR(25);
 										AssetRow.AndOrRF(25, (FieldFlags)(-1), FieldFlags.Modified);
 									}
 									else
@@ -419,7 +419,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 										AssetRow.AndOrRF(25, (FieldFlags)(~(FieldFlags.Modified|FieldFlags.Recalc)), 0);
 									}
 
-									if (AssetRow[12] != MathUtil.CFindPos(AssetSourceRow.PeekR(12) + AssetSourceRow.PeekR(6) - AssetSourceRow.PeekR(9)))
+									if (AssetRow[12] != MathUtil.CFindPos(AssetSourceRow.PeekR(32) + AssetSourceRow.PeekR(26) - AssetSourceRow.PeekR(29)))
 									{
 										AssetRow[32] = MathUtil.CFindPos(AssetSourceRow.PeekR(32) + AssetSourceRow.PeekR(26) - AssetSourceRow.PeekR(29));
 										AssetRow.AndOrRF(32, (FieldFlags)(-1), FieldFlags.ClearField);
@@ -428,7 +428,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 									if (AssetRow[13] != MathUtil.CFindPos(AssetSourceRow.PeekR(33) + AssetSourceRow.PeekR(27) - AssetSourceRow.PeekR(30)))
 									{
 										AssetRow[33] = MathUtil.CFindPos(AssetSourceRow.PeekR(33) + AssetSourceRow.PeekR(27) - AssetSourceRow.PeekR(30));
-										AssetRow.AndOrRF(33, FieldFlags.ClearField, 0);
+										AssetRow.AndOrRF(33, (FieldFlags)(-1), FieldFlags.ClearField);
 									}
 									if (AssetRow[19] != AssetRow.PeekR(29))
 									{
