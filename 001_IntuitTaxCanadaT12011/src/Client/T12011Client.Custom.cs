@@ -104,9 +104,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 				RL15SlipNet = RL15Slip.R[47];
 				RL15SlipLoss = RL15Slip.R[46];
 				// ClientIncome, ClientLoss, SpouseIncome and SpouseLoss are passed by ref and
-				// never reset inside the loop, so each RL15 slip sees totals carried over from
-				// earlier slips. Any change to reset them per slip changes the amounts linked
-				// below.
+				// set afresh by GetT5013Values for each slip, so each RL15 slip sees only its own
+				// amounts.
 				GetT5013Values(RL15Slip[0], RL15SlipNet, RL15SlipLoss, ref ClientIncome, ref ClientLoss);
 				GetT5013Values(RL15Slip[2], RL15SlipNet, RL15SlipLoss, ref SpouseIncome, ref SpouseLoss);
 				// A slip is linked to the client's partnership list when it gives the spouse
@@ -367,7 +366,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 			{
 				decimal MiscellaneousSimple = MathUtil.CFindPos(TP128ClientSlip[13]);
 
-				CCAClassTable = T1Client.T776CCAClass[ACopyNo];
+				CCAClassTable = PrimeClient.T776CCAClass[ACopyNo];
 				int ClientIdx = 0;
 				while (ClientIdx < CCAClassTable.GroupCount)
 				{
