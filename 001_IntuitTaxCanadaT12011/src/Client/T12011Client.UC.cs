@@ -569,7 +569,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 else {
                     T2091.ClearReals(new int[] { 24, 25, 26, 27, 28, 29, 30, 31, 32 });
                 }
-                if ((T2091.B[1] == 1) && (T2091[2] != T2091[4])) {
+                if ((T2091.B[1] == 1) && (T2091[2] != T2091[5])) {
                     T2091[33] = T2091[7];
                     // Amount 34 is set to zero when the proceeds are below field 11.
                     if (T2091[33] < T2091[11])
