@@ -68,14 +68,13 @@ namespace Intuit.Tax.Canada.T12011.Client {
 
             // With only one tax-summary group there is no prior year to compare, so the else
             // branch clears both review groups.
-            if (ATaxSummary.GroupCount > 1) {
+            if (ATaxSummary.GroupCount > 1 && vGPFormSet != null) {
                 vCurrentTable = ATaxSummary[0];
                 vPreviousTable = ATaxSummary[1];
                 vReviewTable = AReview[0];
                 vPercentageTable = AReview[1];
 
-                // This loop uses vGPFormSet without a null check, so it depends on the form set
-                // having been present above.
+                // This loop uses vGPFormSet, which the condition above has checked.
                 for (I = 0; I < vCurrentTable.RealCount; I++) {
                     // We can't make the GroupID a Retained local because
                     // expanding groups change their GroupID. (Well, actually
