@@ -231,7 +231,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 					T1Client.TP1EFILE.B[17] = 0;
 		
 				// 29. Other medical expenses entered
-                if ((T1Client.TP1SAOtherTable.GroupCount > 0) && (T1Client.TP1ScheduleA[0] > (((TSingleGroup)T1Client.TP1SAOtherTable[0]).R[7] + ((TSingleGroup)T1Client.TP1SAOtherTable[1]).R[7] + ((TSingleGroup)T1Client.TP1SAOtherTable[2]).R[7])))
+                if ((T1Client.TP1SAOtherTable.GroupCount > 0) && (T1Client.TP1ScheduleA[0] > (((TSingleGroup)T1Client.TP1SAOtherTable[0]).R[7] + (T1Client.TP1SAOtherTable.GroupCount > 1 ? ((TSingleGroup)T1Client.TP1SAOtherTable[1]).R[7] : 0) + (T1Client.TP1SAOtherTable.GroupCount > 2 ? ((TSingleGroup)T1Client.TP1SAOtherTable[2]).R[7] : 0))))
 					T1Client.TP1EFILE.B[21] = 1;
 				else
 					T1Client.TP1EFILE.B[21] = 0;
