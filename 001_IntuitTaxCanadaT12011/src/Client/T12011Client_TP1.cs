@@ -168,7 +168,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // Only the sum of the listed fields is floored at zero by CFindPos. The
                 // TP1OtherIncTable1 slip total is added afterward, so it can bring the result
                 // below zero.
-                T1Client.TP1OtherIncome[68] = MathUtil.CFindPos(T1Client.TP1OtherIncome.NCSum(new int[37]
+                T1Client.TP1OtherIncome[68] = MathUtil.CFindPos(T1Client.TP1OtherIncome.NCSum(new int[38]
                 {
                   12,
                   14,
@@ -186,6 +186,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                   44,
                   45,
                   46,
+                  47,
                   50,
                   51,
                   52,
