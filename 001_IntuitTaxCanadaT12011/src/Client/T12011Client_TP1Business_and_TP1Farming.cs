@@ -85,7 +85,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     // The slip was not linked from this return, so it is looked up from the
                     // spouse's return. The two field indexes are then swapped so that
                     // GetT5013Values reads the client and business-number fields from that side.
-                    uT5013 = uTP1Farming.FindLinkSingle(UnChanged.RL15Table);
+                    uT5013 = (uTP1Farming != null) ? uTP1Farming.FindLinkSingle(UnChanged.RL15Table) : null;
 
                     // Flip the condition direction of the CECClient
                     icmpCECClient1 = 46;
@@ -402,7 +402,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 
                 if (UnChanged != null)
                 {
-                    CalcTP1Business_DoT1086FarmingAndFishing(UnChanged, UnChanged.TP1Farm1086[ACopyNo], uTP1Farm1086RecipientTable, uTP1FarmingOwners, uTP1Farming[1], uTP1Farming[2], uTP1FarmingClient.S[2], sgTP1Farming.S[12], string.Empty, sgTP1Farming.S[3], sgTP1Farming.S[5] + " " + sgTP1Farming.S[15].Trim(), uTP1Farming.S[6]);
+                    string sSpouseBusinessAddress = sgTP1Farming.S[4];
+                    CalcTP1Business_DoT1086FarmingAndFishing(UnChanged, UnChanged.TP1Farm1086[ACopyNo], uTP1Farm1086RecipientTable, uTP1FarmingOwners, uTP1Farming[1], uTP1Farming[2], uTP1FarmingClient.S[2], sgTP1Farming.S[12], StrUtil.GetAddressNumber(ref sSpouseBusinessAddress), sSpouseBusinessAddress, sgTP1Farming.S[5] + " " + sgTP1Farming.S[15].Trim(), uTP1Farming.S[6]);
                 }
             }
         }
