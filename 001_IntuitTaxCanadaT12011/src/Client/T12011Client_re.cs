@@ -440,7 +440,18 @@ namespace Intuit.Tax.Canada.T12011.Client
                                 49,
                                 50,
                                 52,
-                                54});
+                                54,
+                                88});
+                T1Client.TP1ScheduleP.ClearReals(new int[] {
+                                78,
+                                80,
+                                81,
+                                82,
+                                83,
+                                85,
+                                87,
+                                89,
+                                90});
             }
         }
         public static void CalcTP1SchedulePPartF(T12011Client T1Client) {
