@@ -190,7 +190,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         {
             T12011Client client = (T12011Client)AGPClient;
             FLineList = new TLineList();
-            TExpandingGroup table = client.T4Table;
+            TExpandingGroup table = client.T4ATable;
             int[] columns = new int[] { 2, 28 };
             // SlipNo must point at an existing slip and that slip's columns 2 and 28 must sum
             // above zero; otherwise the list holds only the "not available" text.
