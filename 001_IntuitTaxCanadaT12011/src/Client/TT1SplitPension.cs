@@ -426,7 +426,7 @@ namespace Intuit.Tax.Canada.T12011.Client {
                                 NextOne(AGPClient, T12011Client.SplitPensionCalc9, T12011Client.SplitPensionCalc8, T12011Client.T1, null, Loop, T12011Client.SplitPensionZeroTransfer[3], ref IdealTransfer, ref ZeroTransferCombinedTotalPayable, ref TPPayable, ref SPPayable, ref TPRefund, ref SPRefund);
                             }
 
-                            T12011Client.SplitPensionLowestPayable2[0] = IdealTransfer;
+                            T12011Client.SplitPensionLowestPayable2[0] = ZeroTransferCombinedTotalPayable < T12011Client.SplitPensionZeroTransfer[3] ? IdealTransfer : 0;
                             T12011Client.SplitPensionLowestPayable2[1] = TPPayable;
                             T12011Client.SplitPensionLowestPayable2[2] = SPPayable;
                             T12011Client.SplitPensionLowestPayable2[3] = T12011Client.SplitPensionLowestPayable2.Sum(1, 2);
@@ -450,7 +450,7 @@ namespace Intuit.Tax.Canada.T12011.Client {
                             // result groups are swapped through a temporary copy.
                             // SplitPensionLowestPayable therefore always holds the overall best,
                             // which is what menu action 1 applies and what GetVerbCount checks.
-                            if (T12011Client.SplitPensionLowestPayable2[3] < T12011Client.SplitPensionLowestPayable[3]) {
+                            if (T12011Client.SplitPensionLowestPayable2[0] != 0 && T12011Client.SplitPensionLowestPayable2[3] < T12011Client.SplitPensionLowestPayable[3]) {
                                 TSingleGroup tempGroup = new TSingleGroup((TGPClient)null, String.Empty, T12011Client.SplitPensionLowestPayable.RealCount, T12011Client.SplitPensionLowestPayable.StringCount, T12011Client.SplitPensionLowestPayable.ByteCount);
                                 tempGroup.CopyGroup(T12011Client.SplitPensionLowestPayable2);
                                 T12011Client.SplitPensionLowestPayable2.CopyGroup(T12011Client.SplitPensionLowestPayable);
