@@ -411,10 +411,10 @@ namespace Intuit.Tax.Canada.T12011.Client
                 (TaxClient.RetirementIncomeTransferCalc2[i]).R[1] = System.Math.Truncate(((TaxClient.RetirementIncomeTransferCalc2[0]).R[1]) + ((((TaxClient.RetirementIncomeTransferCalc2[SplitCount]).R[1]) - ((TaxClient.RetirementIncomeTransferCalc2[0]).R[1])) * (decimal)i) / new decimal(10));
               }
 
-              TPPayable = decimal.Zero;
-              SPPayable = decimal.Zero;
-              TPRefund = decimal.Zero;
-              SPRefund = decimal.Zero;
+              TPPayable = TaxClient.RetirementIncomeTransferZeroTransfer[1];
+              SPPayable = TaxClient.RetirementIncomeTransferZeroTransfer[2];
+              TPRefund = TaxClient.RetirementIncomeTransferZeroTransfer[4];
+              SPRefund = TaxClient.RetirementIncomeTransferZeroTransfer[5];
 
               // Resets the baseline so the second search is judged only against the zero transfer,
               // not against the first search's best.
