@@ -887,12 +887,12 @@ namespace Intuit.Tax.Canada.T12011.EFile
             if (t1273ReturnRecord != null)
             {
                 // FSD: this is technically an optional field
-                if (!returnRecord.CAISDistrictName.Equals("0000000000000000"))
+                if (!t1273ReturnRecord.CAISDistrictName.Equals("0000000000000000"))
                 {
                     forms1273.DistrictCountyMunicipalityName.Value = t1273ReturnRecord.CAISDistrictName;
                 }
                 // pad out 1, 2 or 3 character district number for CRA purposes
-                if (!returnRecord.CAISDistrictNumber.Equals("000"))
+                if (!t1273ReturnRecord.CAISDistrictNumber.Equals("000"))
                 {
                     forms1273.DistrictCountyMunicipalityNumber = t1273ReturnRecord.CAISDistrictNumber.PadLeft(3, '0');
                 }
