@@ -45,6 +45,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
                             return T1Province.New_Brunswick;
 
                         case 'F':
+                        case 'L':
                             return T1Province.Newfoundland;
 
                         case 'S':
