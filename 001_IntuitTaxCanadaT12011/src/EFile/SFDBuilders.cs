@@ -296,7 +296,8 @@ namespace Intuit.Tax.Canada.T12011.EFile
 
             // Don't create an SFD if conditions are met:
             // 1) Form is set to partnership
-            // 2) Not from a CCPC or ACSII, and Owner Share is 0, and the line105 is 0
+            // 2) Not from a CCPC or ACSII, and Owner Share is 0
+            // 3) The line105 allocation is 0
             if (tempT5013.B[3] == 1 || ((tempT5013.B[1] == 2 || tempT5013.B[1] == 11 || tempT5013[0] == 0) && tempT5013[2] == 0 || line105 == 0))
                 return null;
             client.AddSFDForm("T5013", (byte)copyNo);
@@ -635,7 +636,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
             // is.
             if (t1163Form.B[31] != 1)
             {
-                t1163Form = FindFirstFarmCopyNo(client);
+                t1163Form = FindFirstFarmCopyNo(client) ?? t1163Form;
             }
             sfdRecord.NISAContactFirstName = t1163Form.S[5];
             sfdRecord.NISAContactLastName = t1163Form.S[6];
@@ -749,7 +750,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
             {
                 decimal wholePart = Math.Truncate(aVar);
                 decimal decimalPart = Math.Abs(aVar - wholePart);
-                string decimalPartStr = StrUtil.FloatToStrF(decimalPart, TFloatFormat.ffFixed, 3, 3);
+                string decimalPartStr = StrUtil.FloatToStrF(decimalPart, TFloatFormat.ffFixed, decimals, decimals);
                 // Substring(2) drops the leading "0." of the fixed-format fraction, so a fraction
                 // of 0.5 gives "500". A zero fraction gives an empty string here and is padded
                 // below.
@@ -820,7 +821,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
                     newSFDRecord.PartnershipIDNumber = farmInForm.S[4];
                 if (t1163Form.B[31] != 1)
                 {
-                    t1163Form = FindFirstFarmCopyNo(client);
+                    t1163Form = FindFirstFarmCopyNo(client) ?? t1163Form;
                     // caisForm may be null after this, which is why the PIN fields below test for
                     // null.
                     caisForm = FindFirstFarmT1CAISCopyNo(client);
