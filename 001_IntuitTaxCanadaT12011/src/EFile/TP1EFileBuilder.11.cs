@@ -223,25 +223,25 @@ namespace Intuit.Tax.Canada.T12011.EFile
                     if (t1Client.TP643AllowanceTable[0].GroupCount > 0)
                     {
                         tp643.AddCurrencyValue("Y6C11", t1Client.TP643AllowanceTable[0][0].R[1]);
-                        if (t1Client.TP643AllowanceTable.CopyCount > 1)
+                        if (t1Client.TP643AllowanceTable.CopyCount > 1 && t1Client.TP643AllowanceTable[1].GroupCount > 0)
                         {
                             tp643.AddCurrencyValue("Y6C12", t1Client.TP643AllowanceTable[1][0].R[1]);
                         }
 
                         tp643.AddCurrencyValue("Y6C21", t1Client.TP643AllowanceTable[0][0].R[2]);
-                        if (t1Client.TP643AllowanceTable.CopyCount > 1)
+                        if (t1Client.TP643AllowanceTable.CopyCount > 1 && t1Client.TP643AllowanceTable[1].GroupCount > 0)
                         {
                             tp643.AddCurrencyValue("Y6C22", t1Client.TP643AllowanceTable[1][0].R[2]);
                         }
 
                         tp643.AddCurrencyValue("Y6C31", t1Client.TP643AllowanceTable[0][0].R[3]);
-                        if (t1Client.TP643AllowanceTable.CopyCount > 1)
+                        if (t1Client.TP643AllowanceTable.CopyCount > 1 && t1Client.TP643AllowanceTable[1].GroupCount > 0)
                         {
                             tp643.AddCurrencyValue("Y6C32", t1Client.TP643AllowanceTable[1][0].R[3]);
                         }
 
                         tp643.AddStringValue("Y6C1A", t1Client.TP643AllowanceTable[0][0].S[0]);
-                        if (t1Client.TP643AllowanceTable.CopyCount > 1)
+                        if (t1Client.TP643AllowanceTable.CopyCount > 1 && t1Client.TP643AllowanceTable[1].GroupCount > 0)
                         {
                             tp643.AddStringValue("Y6C1B", t1Client.TP643AllowanceTable[1][0].S[0]);
                         }
