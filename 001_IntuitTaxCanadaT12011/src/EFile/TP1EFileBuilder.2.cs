@@ -84,6 +84,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
                     // This runs before owner rows 1 to 5 are read below. Keep it ahead of those
                     // reads.
                     tP_80Owners.CheckGroup(6);
+                    t2125Owners.CheckGroup(6);
                     // U46A is written only when co-owner row 1 has a share above zero. U46B to
                     // U46E are always written. Rows 1 to 5 fill slots A to E, and row 0 is the
                     // share already tested above.
