@@ -79,15 +79,15 @@ namespace Intuit.Tax.Canada.T12011.EFile
                         tp128Element.AddNumberValue("Z40", 2, true);
                     }
 
+                    // This is called with 6 before any owner row above 0 is indexed. Row 6 is the
+                    // highest row the slots below can reach, when the start is 2.
+                    tp128Owners.CheckGroup(6);
+
                     // Partner slots start at owner row 1 when that row has a positive R[0].
                     // Otherwise row 1 is skipped and they start at row 2. The five slot pairs
                     // below read rows start through start + 4, which is rows 1 to 5 or rows 2 to
                     // 6.
                     int tp128PartnerIndex = tp128Owners[1].R[0] > 0 ? 1 : 2;
-
-                    // This is called with 6 before any owner row above 1 is indexed. Row 6 is the
-                    // highest row the slots below can reach, when the start is 2.
-                    tp128Owners.CheckGroup(6);
                     tp128Element.AddStringValue("Z50", Intuit.Tax.ProfileSupport.Util.StrUtil.StripSpacesAndHyphens(tp128Owners[tp128PartnerIndex].S[2]), true);
                     tp128Element.AddCurrencyValue("Z51", tp128Owners[tp128PartnerIndex].R[0], true);
 
@@ -297,51 +297,51 @@ namespace Intuit.Tax.Canada.T12011.EFile
                     // thirteenth row goes through the expanding helper at V91D.
                     if (tp1086Recipients.GroupCount > 0)
                     {
-                        fi.AddStringValue("V911", FormatIdentificationNumber(tp1086Recipients[0].S[4]), true);
+                        fi.AddStringValue("V911", FormatIdentificationNumber(tp1086Recipients[0].S[4]), addTP1086);
                     }
                     if (tp1086Recipients.GroupCount > 1)
                     {
-                        fi.AddStringValue("V912", FormatIdentificationNumber(tp1086Recipients[1].S[4]), true);
+                        fi.AddStringValue("V912", FormatIdentificationNumber(tp1086Recipients[1].S[4]), addTP1086);
                     }
                     if (tp1086Recipients.GroupCount > 2)
                     {
-                        fi.AddStringValue("V913", FormatIdentificationNumber(tp1086Recipients[2].S[4]), true);
+                        fi.AddStringValue("V913", FormatIdentificationNumber(tp1086Recipients[2].S[4]), addTP1086);
                     }
                     if (tp1086Recipients.GroupCount > 3)
                     {
-                        fi.AddStringValue("V914", FormatIdentificationNumber(tp1086Recipients[3].S[4]), true);
+                        fi.AddStringValue("V914", FormatIdentificationNumber(tp1086Recipients[3].S[4]), addTP1086);
                     }
                     if (tp1086Recipients.GroupCount > 4)
                     {
-                        fi.AddStringValue("V915", FormatIdentificationNumber(tp1086Recipients[4].S[4]), true);
+                        fi.AddStringValue("V915", FormatIdentificationNumber(tp1086Recipients[4].S[4]), addTP1086);
                     }
                     if (tp1086Recipients.GroupCount > 5)
                     {
-                        fi.AddStringValue("V916", FormatIdentificationNumber(tp1086Recipients[5].S[4]), true);
+                        fi.AddStringValue("V916", FormatIdentificationNumber(tp1086Recipients[5].S[4]), addTP1086);
                     }
                     if (tp1086Recipients.GroupCount > 6)
                     {
-                        fi.AddStringValue("V917", FormatIdentificationNumber(tp1086Recipients[6].S[4]), true);
+                        fi.AddStringValue("V917", FormatIdentificationNumber(tp1086Recipients[6].S[4]), addTP1086);
                     }
                     if (tp1086Recipients.GroupCount > 7)
                     {
-                        fi.AddStringValue("V918", FormatIdentificationNumber(tp1086Recipients[7].S[4]), true);
+                        fi.AddStringValue("V918", FormatIdentificationNumber(tp1086Recipients[7].S[4]), addTP1086);
                     }
                     if (tp1086Recipients.GroupCount > 8)
                     {
-                        fi.AddStringValue("V919", FormatIdentificationNumber(tp1086Recipients[8].S[4]), true);
+                        fi.AddStringValue("V919", FormatIdentificationNumber(tp1086Recipients[8].S[4]), addTP1086);
                     }
                     if (tp1086Recipients.GroupCount > 9)
                     {
-                        fi.AddStringValue("V91A", FormatIdentificationNumber(tp1086Recipients[9].S[4]), true);
+                        fi.AddStringValue("V91A", FormatIdentificationNumber(tp1086Recipients[9].S[4]), addTP1086);
                     }
                     if (tp1086Recipients.GroupCount > 10)
                     {
-                        fi.AddStringValue("V91B", FormatIdentificationNumber(tp1086Recipients[10].S[4]), true);
+                        fi.AddStringValue("V91B", FormatIdentificationNumber(tp1086Recipients[10].S[4]), addTP1086);
                     }
                     if (tp1086Recipients.GroupCount > 11)
                     {
-                        fi.AddStringValue("V91C", FormatIdentificationNumber(tp1086Recipients[11].S[4]), true);
+                        fi.AddStringValue("V91C", FormatIdentificationNumber(tp1086Recipients[11].S[4]), addTP1086);
                     }
                     fi.AddExpandingStringValue("V91D", tp1086Recipients, 12, 4, addTP1086);
 
