@@ -128,7 +128,7 @@ namespace Intuit.Tax.Canada.T12011.EFile {
                     XElement relevesElement = element.Element("Releves") ?? element.AddElement(new XElement("Releves"));
                     parentNode = relevesElement.AddElement(new XElement("Releve1"));
                 }
-                parentNode.GetBoxNode(boxNodeName).AddCurrencyValue(nodeName, currencyValue);
+                parentNode.GetBoxNode(boxNodeName).AddCurrencyValue(nodeName, currencyValue, mandatory: mandatory);
             }
             return element;
         }
