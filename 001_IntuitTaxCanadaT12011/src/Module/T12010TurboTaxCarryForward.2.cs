@@ -327,7 +327,10 @@ namespace Intuit.Tax.Canada.T12011.Module
                     for (int k = 0; k < at2124FoundFormArray.Length; k++)
                     {
                         if (at2124FoundFormArray[k] == i)
+                        {
                             i++;
+                            k = -1;
+                        }
                     }
 
                 }
