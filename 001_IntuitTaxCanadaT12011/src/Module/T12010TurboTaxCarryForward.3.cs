@@ -58,13 +58,14 @@ namespace Intuit.Tax.Canada.T12011.Module
                 if (retType == 0) // CRA
                 {
                     // A slot already claimed by the partner link of an earlier load is skipped by
-                    // advancing formIndex. Only one step is taken per match, so two consecutive
-                    // claimed slots are not both skipped.
+                    // advancing formIndex. The scan restarts after each step, so every claimed
+                    // slot is skipped whatever the order of the claims.
                     for (var foundIndex = 0; foundIndex < aFoundFormArray.Length; foundIndex++)
                     {
                         if (aFoundFormArray[foundIndex] == formIndex)
                         {
                             formIndex = formIndex + 1;
+                            foundIndex = -1;
                         }
                     }
                 }
@@ -252,8 +253,8 @@ namespace Intuit.Tax.Canada.T12011.Module
                                 spouseTp80Group.ChangeMode = FieldFlags.InitVal;
                                 // The spouse's short-term amount comes from the TP80 slot of the
                                 // linked form, not of the current one.
-                                tp80Form = tp80Forms[linkedIndex];
-                                spouseTp80Group.SetR(47, Convert.ToDecimal(_adapter.GetFieldValue(0, tp80Form, _adapter.GetFormFieldName("TP80") + "_534")));
+                                tp80Form = _adapter.GetFormName(tp80Forms[linkedIndex]);
+                                spouseTp80Group.SetR(47, Convert.ToDecimal(_adapter.GetFieldValue(0, tp80Form, _adapter.GetFormFieldName(tp80Form) + "_534")));
                             }
                             LoadT2032DoCommon(spouseClientGroup, formName, tp80Start, "T1139P", tp801Start, 0, formIndex);
                         }
@@ -316,12 +317,13 @@ namespace Intuit.Tax.Canada.T12011.Module
                 if (retType == 0) // CRA
                 {
                     int i1 = formIndex;
-                    // A slot claimed by an earlier partner link is skipped by moving one slot
-                    // forward, as in LoadT2032.
-                    if (aFoundFormArray.Any(t => t == i1))
+                    // Slots claimed by an earlier partner link are skipped by moving forward
+                    // until an unclaimed slot is reached, as in LoadT2032.
+                    while (aFoundFormArray.Any(t => t == i1))
                     {
-                        formIndex = formIndex + 1;
+                        i1 = i1 + 1;
                     }
+                    formIndex = i1;
                 }
 
                 if (formIndex >= formStarts.Length)
