@@ -52,8 +52,9 @@ namespace Intuit.Tax.Canada.T12011.Module
 				{
 					// The lambda gets a copy because i may be incremented inside this iteration.
 					int jj = i;
-					if (aFoundFormArray.Any(t => t == jj))
-						i = i + 1;
+					while (aFoundFormArray.Any(t => t == jj))
+						jj = jj + 1;
+					i = jj;
 				}
 
 				// The skip above can push i past the last form, so the method stops here rather
@@ -307,7 +308,7 @@ namespace Intuit.Tax.Canada.T12011.Module
 						if (aFoundFormArray[count] == i)
 						{
 							i++;
-							break;
+							count = -1;
 						}
 					}
 				}
@@ -395,7 +396,7 @@ namespace Intuit.Tax.Canada.T12011.Module
 							// client's form, which keeps the two linked.
 							TExpandingGroup spouseCurrentCcaClass = at1Spouse.T776CCAClass[currentCcaClass.CopyNo];
 							spouseCurrentCcaClass.ChangeMode = FieldFlags.Mark;
-							DoT776Cca(i, at1Client, spouseCurrentCcaClass, 0, formName);
+							DoT776Cca(nPartner, at1Spouse, spouseCurrentCcaClass, 0, formName);
 
 						}
 					}
