@@ -586,7 +586,8 @@ namespace Intuit.Tax.Canada.T12011.Module
             if (curRet.TP1License && curRet.TP347.Any())
             {
                 // Pass 0 reads TP348 and pass 1 reads TP348x2 (the name is built as "TP348x" + (i
-                // + 1)). The results go into the existing TP347 copies at index i.
+                // + 1)). The results go into the existing TP347 copies at index i; a pass with no
+                // copy at its index is skipped.
                 for (int i = 0; i <= 1; i++)
                 {
                     if (i == 0)
@@ -600,7 +601,7 @@ namespace Intuit.Tax.Canada.T12011.Module
                         // relies only on the > 0 test below.
                         quebecAmount = MathUtil.CFindPos(Convert.ToDecimal(_adapter.GetFieldValue(retType, "TP348x" + (i + 1), "TP348_22") - _adapter.GetFieldValue(retType, "TP348x" + (i + 1), "TP348_24")));
                     }
-                    if (quebecAmount > 0)
+                    if (quebecAmount > 0 && curRet.TP347.Count() > i)
                     {
                         TSingleGroup movingExpenseDetails = curRet.TP347[i];
                         movingExpenseDetails.SetR(12, quebecAmount);
