@@ -124,7 +124,7 @@ namespace Intuit.Tax.Canada.T12011.Module
                     }
                     else
                     {
-                        additions = Convert.ToDecimal(_adapter.GetFieldValue(retType, start[0], _adapter.GetFormFieldName((ucc2 + currentProvidedField.ToString() + "A"))));
+                        additions = Convert.ToDecimal(_adapter.GetFieldValue(retType, start[0], ucc2 + currentProvidedField.ToString() + "A"));
                     }
 
                     ccaClassRow.SetR((int)T1.SparseCCA.Additions, additions);
