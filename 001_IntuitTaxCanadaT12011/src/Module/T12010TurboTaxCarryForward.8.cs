@@ -163,8 +163,8 @@ namespace Intuit.Tax.Canada.T12011.Module
             else
             {
                 // Only the first character of T1_MARITAL is read as the status number, and a
-                // non-digit falls back to Single. An empty T1_MARITAL makes Substring throw.
-                t1Client.T1Info.SetB(T1InfoCode.MaritalStatus, (byte)StrUtil.StrToIntDef(tempStr.Substring(0, 1), (int)MaritalStatus.Single));
+                // non-digit falls back to Single. An empty T1_MARITAL also falls back to Single.
+                t1Client.T1Info.SetB(T1InfoCode.MaritalStatus, (byte)(string.IsNullOrEmpty(tempStr) ? (int)MaritalStatus.Single : StrUtil.StrToIntDef(tempStr.Substring(0, 1), (int)MaritalStatus.Single)));
             }
 
             t1Client.T1Info.SetS(T1InfoCode.SIN, StrUtil.StripSpacesAndHyphens(_adapter.GetFieldText(retType, "T1", "T1_SIN")));
