@@ -424,7 +424,7 @@ namespace Intuit.Tax.Canada.T12011.Module
                         // A form counts as the spouse's matching copy when its identifying text
                         // (name, vessel or address, depending on the form) equals the taxpayer's
                         // exactly. The first match in start[0..maxElement] wins.
-                        if (_adapter.GetFieldText(retType, formspouse, corpname)
+                        if (_adapter.GetFieldText(IsSpouse, formspouse, corpname)
                             .CompareTo(corporationName) == 0)
                         {
                             // The spouse partner is written to row 1. The j-- cancels the j++ that
@@ -819,7 +819,7 @@ namespace Intuit.Tax.Canada.T12011.Module
                              returnFormInfo, "T1175_CCA1H", "T1175_MV_CCA1A", retType, 4, 0);
 
                 //Deal with the spouse
-                if (t1Spouse != null)
+                if (t1Spouse != null && retType == IsTaxp && partnerFormIndex != -1)
                 {
                     LoadCcaTable(t1Spouse, t1Spouse.T1164CCAClass[currentT1163Row],
                                  t1Spouse.T1164CCAAsset[currentT1163Row], returnFormInfo, "T1175_CCA1H",
