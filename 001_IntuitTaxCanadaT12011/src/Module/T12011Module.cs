@@ -692,6 +692,7 @@ public class T12011Module : T1Module
             // This method looks up the spouse again from the client object instead of using
             // T1Spouse. Its results are still read through T1Spouse further down.
             T12011Client clientSpouse = baseClient.Spouse != null ? (T12011Client)baseClient.Spouse : null;
+            decimal savedAmount = Client.TP1ScheduleQ[21];
 
             // calculate without any transfer
             AssignRetirementIncomeTransfer(Client, clientSpouse, 0);
@@ -752,6 +753,7 @@ public class T12011Module : T1Module
             row.S[3] = string.Format("{0:C}", ProfileSupport.Util.MathUtil.CFindPos(-row[6]));
             row.S[4] = string.Format("{0:C}", ProfileSupport.Util.MathUtil.CFindPos(row[6]));
 
+            AssignRetirementIncomeTransfer(Client, clientSpouse, savedAmount);
             Client.SplitPensionIncome.B[1] = 0;
         }
     }
