@@ -199,7 +199,7 @@ namespace Intuit.Tax.Canada.T12012.CarryForward
 									T1164Owners,
 									T1Spouse.T1164Owners[(int)T1164_TaxPayer.CopyNo],
 									Owners,
-									lastYearSpouse_Owners[Copy],
+									LastYearSpouse == null ? null : lastYearSpouse_Owners[Copy],
 									null /*Partners*/);
 							}
 							// Farm program inventories, valuations, receivables and payables are
@@ -291,9 +291,9 @@ namespace Intuit.Tax.Canada.T12012.CarryForward
 							DoCCAAutoTransfer(
 								T1Client,
 								T1Client.T1164PartnerCCAClass8[(int)T1164_TaxPayer.CopyNo],
-								lastYear_CCAClass8s[(int)T1164_TaxPayer.CopyNo],
+								lastYear_CCAClass8s[Copy],
 								T1Client.T1164PartnerCCAAuto[(int)T1164_TaxPayer.CopyNo],
-								lastYear_CCAAutos[(int)T1164_TaxPayer.CopyNo],
+								lastYear_CCAAutos[Copy],
 								(T1164Client.B[1] == 1 && T1164Client[79] > 0 && T1164.B[5] == 0), //Reverse autos switch
 								(lastYear_TP1Calcs.B[2] > 0 && lastYear_VD358s[72] > 0), //Make Autos S8
 								(T1164Client.B[1] == 1 && T1164Client[79] == 0 && T1164Client[80] > 0 && T1164.B[5] == 0)); //Write off car cost
@@ -355,9 +355,9 @@ namespace Intuit.Tax.Canada.T12012.CarryForward
 							DoCCAAutoTransfer(
 								T1Client,
 								T1Client.T1164PartnerCCAClass8[(int)T1164_TaxPayer.CopyNo],
-								lastYear_CCAClass8s[(int)T1164_TaxPayer.CopyNo],
+								lastYear_CCAClass8s[Copy],
 								T1Client.T1164PartnerCCAAuto[(int)T1164_TaxPayer.CopyNo],
-								lastYear_CCAAutos[(int)T1164_TaxPayer.CopyNo],
+								lastYear_CCAAutos[Copy],
 								(lastYear_T1164s_client[Copy].B[1] == 1 && lastYear_T1164s_client[Copy][79] > 0 && lastYear_T1164s[Copy].B[5] == 0), //Reverse autos switch
 								(lastYear_TP1Calcs.B[2] > 0 && lastYear_VD358s[72] > 0), //Make Autos S8
 								(lastYear_T1164s_client[Copy].B[1] == 1 && lastYear_T1164s_client[Copy][79] == 0 && lastYear_T1164s_client[Copy][80] > 0 && lastYear_T1164s[Copy].B[5] == 0)); //Write off car cost
