@@ -30,13 +30,13 @@ namespace Intuit.Tax.Canada.T12012.Client
 			Age18TP1Dependant = DateConst.Dec01of2012;
 			Age18TP1DSecondHalf = DateConst.Jun01of1996;
 			Age18TP1DFirstHalf = DateConst.Jul01of1995;
-			Jul01ofTaxYear = DateConst.Jul01of2012;
-			Jun30ofTaxYear = DateConst.Jun30of2012;
+			Jul01ofTaxYear = DateConst.Jul01of2013;
+			Jun30ofTaxYear = DateConst.Jun30of2013;
 			S8EligibilityDate = DateConst.Dec31of2012;
 			CTBCutoffDate = DateConst.Jun30of2013;
 			EIOverpaymentExpirationDate = DateConst.Dec31of2015;
 			MonthsInAYear = 12;
-			DecemberFirstThisTaxYear = DateConst.Dec01of2012;
+			DecemberFirstThisTaxYear = DateConst.Dec01of2013;
 			Age19BirthDate = DateConst.Jan01of1995;
 			TP1ScheduleKNetFederalSupplementsThreshold = 5102.0m;
 			TP1ScheduleKNetFederalSupplementsThreshold2 = 7783.0m;
@@ -204,7 +204,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			TP1029836TaxCreditPre2011 = new decimal[] { .00m, 2000.00m, 2000.00m, 3000.00m, 3000.00m, 4000.00m, 8000.00m, .00m, .00m };
 			TP1029836TaxCreditTY2011_A = new decimal[] { .00m, 1500.00m, 1500.00m, 3000.00m, 3000.00m, 4000.00m, 8000.00m, .00m, .00m };
 			TP1029836TaxCredit = new decimal[] { .00m, 1500.00m, 1500.00m, 7769.00m, 7769.00m, 4000.00m, 8000.00m, 7769.00m, 8000.00m };
-			Nov30ofCurrentTaxYear = DateConst.Nov30of2011;
+			Nov30ofCurrentTaxYear = DateConst.Nov30of2013;
 			BasicPersonalAmount = 11038.0m;
 			CECIncomeinclusionRate = 66.6667m;
 			DonationsLimit = 200.0m;
@@ -1854,7 +1854,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			TP7267BasicReduction = 375000.0m;
 			TP7267CapitalGainsDeductionAmount = 250000.0m;
 			TP1AcceleratedRefundDate = DateConst.May01of2013;
-			TP1AcceleratedRefundDateSelfEmployed = DateConst.Jun15of2012;
+			TP1AcceleratedRefundDateSelfEmployed = DateConst.Jun15of2013;
 			TP1DeductionForWorkers = 1100.0m;
 			TP1DividendTaxCreditRate2 = 8.0m;
 			TP1DividendTaxCreditRate3 = 11.9m;

@@ -8,6 +8,7 @@ namespace Intuit.Tax.Engine.Misc
         public const int Dec01of1994 = 34669;
         public const int Dec01of2011 = 40878;
         public const int Dec01of2012 = 41244;
+        public const int Dec01of2013 = 41609;
         public const int Dec31of1992 = 33969;
         public const int Dec31of2008 = 39813;
         public const int Dec31of2010 = 40543;
@@ -42,9 +43,11 @@ namespace Intuit.Tax.Engine.Misc
         public const int Jul01of2006 = 38899;
         public const int Jul01of2011 = 40725;
         public const int Jul01of2012 = 41091;
+        public const int Jul01of2013 = 41456;
         public const int Jun01of1995 = 34851;
         public const int Jun01of1996 = 35217;
         public const int Jun15of2012 = 41075;
+        public const int Jun15of2013 = 41440;
         public const int Jun30of2006 = 38898;
         public const int Jun30of2007 = 39263;
         public const int Jun30of2011 = 40724;
@@ -56,6 +59,7 @@ namespace Intuit.Tax.Engine.Misc
         public const int May01of2012 = 41030;
         public const int May01of2013 = 41395;
         public const int Nov30of2011 = 40877;
+        public const int Nov30of2013 = 41608;
         public const int Oct18of2000 = 36817;
     }
 }
