@@ -362,7 +362,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
 						tpf1yGroup[93] = System.Convert.ToInt64(Client[20]);
 						Intuit.Tax.Engine.Group.TExpandingGroup AutoDets;
 						if ((j < h)) {
-							AutoDets = T1Client.TP_80Auto[j];
+							AutoDets = T1Client.TP_80Auto[(int)((Intuit.Tax.Engine.Group.TPrimativeGroup)Detail).CopyNo];
 						}
 						else {
 							AutoDets = null;
@@ -508,7 +508,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
 						tpf1yGroup[151] = System.Convert.ToInt64(Client[51]);
 						Intuit.Tax.Engine.Group.TSingleGroup tp801Group = Detail;
 						if ((j < h)) {
-							tp801Group = T1Client.TP_801[j];
+							tp801Group = T1Client.TP_801[(int)((Intuit.Tax.Engine.Group.TPrimativeGroup)Detail).CopyNo];
 						}
 						// The name is keyed only when field 12 or 22 is positive. Otherwise it is
 						// blanked.
