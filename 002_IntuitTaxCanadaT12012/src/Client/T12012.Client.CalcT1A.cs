@@ -273,6 +273,10 @@ namespace Intuit.Tax.Canada.T12012.Client
 							T1Spouse.T1EFILE[66] = T1Client.T1[33];
 						}
 					}
+					else
+					{
+						T1Spouse.T1EFILE[66] = 0m;
+					}
 				}
 				else if (T1Client.Schedule3[61] <= 0m)
 				{
@@ -549,6 +553,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				}
 				break;
 			case 4:
+			case 13:
 				if (CapGain.FindLinkSingle(Client.S3RealEstateTable) != null)
 				{
 					CapGain.RemoveLink(Client.S3RealEstateTable);
