@@ -308,7 +308,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 		CalcTP1Business_DoAdditionsAndDispositions(Changed.T2042CCAClass[ACopyNo], Changed.T2042CCAAsset[ACopyNo], cTP1FarmCCASummary, Changed.TP1FarmingCCATable[ACopyNo], Changed.TP1FarmingEquipmentAdditions[ACopyNo], Changed.TP1FarmingEquipmentDispositions[ACopyNo], Changed.TP1FarmingBuildingAdditions[ACopyNo], Changed.TP1FarmingBuildingDispositions[ACopyNo], Changed.T2042CCABefore[ACopyNo], Changed.TP1FarmingCCABefore[ACopyNo]);
 		if (UnChanged != null)
 		{
-			CalcTP1Business_DoAdditionsAndDispositions(UnChanged.T2042CCAClass[ACopyNo], UnChanged.T2042CCAAsset[ACopyNo], ucTP1FarmCCASummary, UnChanged.TP1FarmingCCATable[ACopyNo], UnChanged.TP1FarmingEquipmentAdditions[ACopyNo], UnChanged.TP1FarmingEquipmentDispositions[ACopyNo], UnChanged.TP1FarmingBuildingAdditions[ACopyNo], UnChanged.TP1FarmingBuildingDispositions[ACopyNo], Changed.T2042CCABefore[ACopyNo], UnChanged.TP1FarmingCCABefore[ACopyNo]);
+			CalcTP1Business_DoAdditionsAndDispositions(UnChanged.T2042CCAClass[ACopyNo], UnChanged.T2042CCAAsset[ACopyNo], ucTP1FarmCCASummary, UnChanged.TP1FarmingCCATable[ACopyNo], UnChanged.TP1FarmingEquipmentAdditions[ACopyNo], UnChanged.TP1FarmingEquipmentDispositions[ACopyNo], UnChanged.TP1FarmingBuildingAdditions[ACopyNo], UnChanged.TP1FarmingBuildingDispositions[ACopyNo], UnChanged.T2042CCABefore[ACopyNo], UnChanged.TP1FarmingCCABefore[ACopyNo]);
 		}
 		TExpandingGroup changedTable = Changed.TP1FarmingCCATable[ACopyNo];
 		if (UnChanged != null)
