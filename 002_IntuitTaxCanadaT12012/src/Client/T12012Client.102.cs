@@ -33,6 +33,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             TExpandingGroup ownersSpouse;
             TExpandingGroup recipientsSpouse;
             int index;
+            decimal terminalLoss = default(decimal);
             // With no spouse return, every spouse group stays null, so later spouse reads must sit
             // behind an UnChanged check.
             if (UnChanged != null)
@@ -120,6 +121,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 CalcTP1Business_CalcTP1Farming_DoTP1FarmingCCA(T1Client, T1Spouse, Changed, UnChanged, farming, farmingSpouse, owners, ownersSpouse, ccaSummary, ccaSummarySpouse, yearFraction, ACopyNo);
                 decimal ccaRecapture = Changed.T2042CCAClass[ACopyNo].SumSlips(35);
                 decimal ccaTerminalLoss = Changed.T2042CCAClass[ACopyNo].SumSlips(36);
+                terminalLoss = ccaTerminalLoss + autoTerminalLoss;
                 // The steps must run in this order. 85 feeds 42, and 42 falls inside the 20..42
                 // range summed into 43.
                 StructUtil.Spouse2Values(farming, farmingSpouse, 85, ccaRecapture + cecAmount + autoRecapture);
@@ -185,14 +187,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                 StructUtil.Spouse2Values(farming, farmingSpouse, 59, t2042[59]);
                 StructUtil.Spouse2Values(farming, farmingSpouse, 71, t2042[71]);
                 StructUtil.Spouse2Values(farming, farmingSpouse, 70, t2042[70]);
-                StructUtil.Spouse2Values(farming, farmingSpouse, 122, ccaTerminalLossTotal(Changed, ACopyNo) + 0m == 0m ? 0m : 0m);
+                StructUtil.Spouse2Values(farming, farmingSpouse, 122, terminalLoss);
             }
-        }
-
-        // The terminal losses of a farm copy's CCA classes (column 36), as the farm schedule totals them.
-        private static decimal ccaTerminalLossTotal(T12012Client client, int copyNo)
-        {
-            return client.T2042CCAClass[copyNo].SumSlips(36);
         }
     }
 }
