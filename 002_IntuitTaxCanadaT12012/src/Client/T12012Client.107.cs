@@ -338,7 +338,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                             else
                             {
                                 T1Client.TP1ScheduleB.AndOrRFList(new int[] { 54, 56, 60 }, ~(FieldFlags.FlagForce | FieldFlags.FlagCalculated), default(FieldFlags));
-                                T1Client.TP1ScheduleB[71] = T1Client.TP1[216];
+                                T1Client.TP1ScheduleB[71] = 0;
                             }
                         }
                         else
