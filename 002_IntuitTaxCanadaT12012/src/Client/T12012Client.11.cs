@@ -244,7 +244,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                         {
                             // With no earnings entered, the earnings are derived back from the
                             // premium in field 25.
-                            RL1Slip[13] = slip[25] / TaxConstants.PPIPPayableOnEmploymentIncomeRate;
+                            RL1Slip[13] = slip[25] * 100 / TaxConstants.PPIPPayableOnEmploymentIncomeRate;
                             slip[TPF1YStringLengthMax] = RL1Slip[13];
                         }
                         else
