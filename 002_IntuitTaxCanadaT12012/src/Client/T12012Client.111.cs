@@ -195,6 +195,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     && !SetUtil.IsIn(
                                 (BankruptStatus)(int)T1Client.Bankrupt.B[1],
                                 BankruptStatus.FilledAssignment,
+                                BankruptStatus.AssignmentOffer,
                                 BankruptStatus.Bankrupt))
             {
                 // The single-person computation requires TP1.B[4] == 1, age 18 or over or a
@@ -288,7 +289,8 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
             else
             {
-                T1Client.TP1ScheduleP.ClearReals(43, 45, 47, 48, 49, 50, 52, 54);
+                T1Client.TP1ScheduleP.ClearReals(43, 45, 47, 48, 49, 50, 52, 54, 88);
+                T1Client.TP1ScheduleP.ClearReals(78, 80, 81, 82, 83, 85, 87, 89, 90);
             }
         }
 
