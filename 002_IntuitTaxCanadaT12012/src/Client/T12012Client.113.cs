@@ -356,9 +356,9 @@ namespace Intuit.Tax.Canada.T12012.Client
                         _T2222RemoteAreaTable.S[3] = _T2222NewResidenceTable.S[0];
                         _T2222RemoteAreaTable.B[1] = _T2222NewResidenceTable.B[1];
                     }
-                    else if (_TP72621RemoteAreaTable != null)
+                    else if (_T2222RemoteAreaTable != null)
                     {
-                        _TP72621RemoteAreaTable.RemoveLink(_T2222NewResidenceTable);
+                        _T2222RemoteAreaTable.RemoveLink(_T2222NewResidenceTable);
                     }
                 }
 
