@@ -37,11 +37,11 @@ namespace Intuit.Tax.Canada.T12012.Client
         {
             // Adds into the caller's running totals and never resets them, so the caller must zero
             // Value and NonEligibleValue before the first of a chain of calls. Only copies with
-            // B[1] equal to 1 contribute. OtherAmountsDeductible is read at the same index i, so
-            // it needs at least as many copies as Client.
+            // B[1] equal to 1 (B[0] for T1164) contribute. OtherAmountsDeductible is read at the
+            // same index i, so it needs at least as many copies as Client.
             for (int i = Client.CopyCount - 1; i >= 0; i--)
             {
-                if (Client[i].B[1] == 1) // did file a T776
+                if (Client[i].B[IsT1164 ? 0 : 1] == 1) // did file a T776
                 {
                     decimal CCAOtherAmounts = GetCCAOtherAmounts(T1Client, OtherAmountsDeductible[i]);
                     if (IsT1164)
