@@ -49,9 +49,9 @@ namespace Intuit.Tax.Canada.T12012.Client
 				tgReview1 = AReview[1];
 				for(int i1 = 0; i1 < tgTaxSummary0.RealCount; i1++)
 				{
-          IFieldDictionaryItem fd0 = fs.FindFieldDictionaryItem(TGPClient.GetFieldCode(ATaxSummary.GroupID, 0, 0, (short)i1, 0));
-          IFieldDictionaryItem fd1 = fs.FindFieldDictionaryItem(TGPClient.GetFieldCode(ATaxSummary.GroupID, 0, 1, (short)i1, 0));
-          IFieldDictionaryItem fd2 = fs.FindFieldDictionaryItem(TGPClient.GetFieldCode(AReview.GroupID, 0, 0, (short)i1, 0));
+          IFieldDictionaryItem fd0 = (fs != null) ? fs.FindFieldDictionaryItem(TGPClient.GetFieldCode(ATaxSummary.GroupID, 0, 0, (short)i1, 0)) : null;
+          IFieldDictionaryItem fd1 = (fs != null) ? fs.FindFieldDictionaryItem(TGPClient.GetFieldCode(ATaxSummary.GroupID, 0, 1, (short)i1, 0)) : null;
+          IFieldDictionaryItem fd2 = (fs != null) ? fs.FindFieldDictionaryItem(TGPClient.GetFieldCode(AReview.GroupID, 0, 0, (short)i1, 0)) : null;
 					if(((fd0 != null) && (fd0.FieldMode != HTMLFieldMode.Invisible) && (fd0.FieldMode != HTMLFieldMode.Disabled)) || ((fd1 != null) && (fd1.FieldMode != HTMLFieldMode.Invisible) && (fd1.FieldMode != HTMLFieldMode.Disabled)))
 					{
 						if((fd2 != null) && (fd2.FieldMode != HTMLFieldMode.Invisible) && (fd2.FieldMode != HTMLFieldMode.Disabled))
