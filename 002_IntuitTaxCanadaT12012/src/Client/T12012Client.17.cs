@@ -411,9 +411,9 @@ namespace Intuit.Tax.Canada.T12012.Client {
 
                 if (T1Client.TP1License && T1Client.TP1Calc.B[2] > 0)
                 {
-                  if (CCAAssetRow[5] != CCAAssetRow.PeekR(25))
+                  if (CCAAssetRow[5] != CCAStubClassLinkRow.PeekR(25))
                   {
-                    CCAAssetRow[25] = CCAAssetRow.PeekR(25);
+                    CCAAssetRow[25] = CCAStubClassLinkRow.PeekR(25);
                     CCAAssetRow.AndOrRF(25, ~FieldFlags.NONE, FieldFlags.OVERRIDE);
                   }
                   else
@@ -421,7 +421,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
                     CCAAssetRow[25] = CCAAssetRow.PeekR(5);
                     CCAAssetRow.AndOrRF(25, ~(FieldFlags.OVERRIDE|FieldFlags.EDITED), 0);
                   }
-                  if (CCAAssetRow[12] != MathUtil.CFindPos(CCAStubClassLinkRow.PeekR(12) + CCAStubClassLinkRow.PeekR(6) - CCAStubClassLinkRow.PeekR(9)))
+                  if (CCAAssetRow[12] != MathUtil.CFindPos(CCAStubClassLinkRow.PeekR(32) + CCAStubClassLinkRow.PeekR(TPF1YStringLengthMax) - CCAStubClassLinkRow.PeekR(29)))
                   {
                     CCAAssetRow[32] = MathUtil.CFindPos(CCAStubClassLinkRow.PeekR(32) + CCAStubClassLinkRow.PeekR(TPF1YStringLengthMax) - CCAStubClassLinkRow.PeekR(29));
                     CCAAssetRow.AndOrRF(32, ~FieldFlags.NONE, FieldFlags.READONLY);
@@ -430,7 +430,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
                   if (CCAAssetRow[13] != MathUtil.CFindPos(CCAStubClassLinkRow.PeekR(33) + CCAStubClassLinkRow.PeekR(27) - CCAStubClassLinkRow.PeekR(30)))
                   {
                     CCAAssetRow[33] = MathUtil.CFindPos(CCAStubClassLinkRow.PeekR(33) + CCAStubClassLinkRow.PeekR(27) - CCAStubClassLinkRow.PeekR(30));
-                    CCAAssetRow.AndOrRF(33, FieldFlags.READONLY, 0);
+                    CCAAssetRow.AndOrRF(33, ~FieldFlags.NONE, FieldFlags.READONLY);
                   }
                   if (CCAAssetRow[19] != CCAAssetRow.PeekR(29))
                   {
