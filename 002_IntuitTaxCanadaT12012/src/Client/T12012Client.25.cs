@@ -160,7 +160,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 // Field 10 is the total of field 24 over the T4 slips linked to each copy.
                 if (otherBusiness != null)
-                    StructUtil.Spouse2Values(business, otherBusiness, 10, business.SumLinks(primary.T4Table, new int[] { 24 }) + otherBusiness.SumLinks(primary.T4Table, new int[] { 24 }));
+                    StructUtil.Spouse2Values(business, otherBusiness, 10, business.SumLinks(primary.T4Table, new int[] { 24 }) + otherBusiness.SumLinks(other.T4Table, new int[] { 24 }));
                 else
                     StructUtil.Spouse2Values(business, otherBusiness, 10, business.SumLinks(primary.T4Table, new int[] { 24 }));
 
