@@ -44,7 +44,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 else
                 {
-                    StructUtil.Assign2Values(T1Client.T2204, 11, T1Client.T2204, 17, T1Client.T4Summary[4] + T1Client.T1Calc[16] + T1Client.Bankrupt.NCSum(15, 43));
+                    StructUtil.Assign2Values(T1Client.T2204, 11, T1Client.T2204, 17, T1Client.T4Summary[4] + T1Client.T1Calc[16] + T1Client.Bankrupt.NCSum(15, 42));
                 }
                 T1Client.T2204[7] = T1Client.Schedule13[8];
                 T1Client.T2204[8] = T1Client.T2204[10] + T1Client.T2204[7];
