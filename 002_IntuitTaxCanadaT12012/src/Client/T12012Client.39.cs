@@ -146,6 +146,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     if ((T1DependantItem.RF[3] & EntryFlag.RealValid) == EntryFlag.RealValid)
                     {
                         Schedule5CaregiverItem[7] = MathUtil.CDollar(decNetAmount * T1DependantItem[3] / 100);
+                        decCPP = Schedule5CaregiverItem[7];
                     }
                     else
                     {
@@ -258,6 +259,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     if ((T1DependantItem.RF[0] & EntryFlag.RealValid) == EntryFlag.RealValid)
                     {
                         Schedule5CaregiverItem[5] = MathUtil.CDollar(decNetAmount * T1DependantItem[0] / 100);
+                        decCPP = Schedule5CaregiverItem[5];
                     }
                     else
                     {
