@@ -545,7 +545,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     combinedTaxValue = gst + pst + (MathUtil.CMulDiv(gst, pst, 100));
                     break;
                 case T1Province.PE:
-                    combinedTaxValue = gst + pst + MathUtil.CSafeDivide(gst, pst);
+                    combinedTaxValue = gst + pst + (MathUtil.CMulDiv(gst, pst, 100));
                     break;
                 default:
                     combinedTaxValue = gst + pst;
