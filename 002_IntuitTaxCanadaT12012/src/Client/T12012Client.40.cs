@@ -155,7 +155,18 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 if (ProvMedicalExpenses.GroupCount >= 1)
                 {
-                    ProvMedicalExpenses.DeleteGroup(0);
+                    if (String.IsNullOrEmpty(T1Client.T1MedicalTableDependantsOther[1].S[0]) && String.IsNullOrEmpty(T1Client.T1MedicalTableDependantsOther[2].S[0]))
+                    {
+                        ProvMedicalExpenses.DeleteGroup(0);
+                    }
+                    else
+                    {
+                        ProvMedicalExpenses[0].S[0] = "";
+                        ProvMedicalExpenses[0][0] = 0;
+                        ProvMedicalExpenses[0][1] = 0;
+                        ProvMedicalExpenses[0][2] = 0;
+                        ProvMedicalExpenses[0][3] = 0;
+                    }
                 }
                 ProvMedical = null;
             }
