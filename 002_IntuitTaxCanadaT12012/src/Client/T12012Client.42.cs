@@ -378,6 +378,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                     else
                         T1Client.T1284[1] = 0;
                 }
+                else
+                    T1Client.T1284[1] = 0;
 
                 if (T1Client.T1284.B[8] == 1 && T1Client.T1284.B[9] == 1)
                 {
