@@ -437,7 +437,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			T1Client.NF428[165] = MathUtil.CFindPos(T1Client.NF428[163] - T1Client.NF428[164]);
 			T1Spouse.NF428[163] = T1Spouse.NF428[53];
 			T1Spouse.NF428[164] = T1Spouse.NF428.PeekR(117);
-			T1Spouse.NF428[165] = MathUtil.CFindPos(T1Spouse.NF428[163] - T1Client.NF428[164]);
+			T1Spouse.NF428[165] = MathUtil.CFindPos(T1Spouse.NF428[163] - T1Spouse.NF428[164]);
 			T1Spouse.NF428[40] = T1Client.NF428[165];
 			T1Spouse.NF428[41] = MathUtil.CFindPos(T1Spouse.NF428.PeekR(117) - T1Spouse.NF428[40]);
 		}
