@@ -594,7 +594,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             // T1285 slot 6 is read a few lines below, so this call has to come first.
             CalcT1285(T1Client, true);
             // Line 385
-            T1Client.NS428MJ.R[149] = T1Client.NS428[138];
+            T1Client.NS428MJ.R[149] = T1Client.NS428MJ[138];
             // Line 386
             T1Client.NS428MJ.R[150] = MathUtil.CFindPos(T1Client.NS428MJ.R[49] - T1Client.NS428MJ.R[149]);
             // Line 420
