@@ -138,9 +138,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				 MathUtil.CSafeDivide(T1Client.NB428MJ[44], 100));
 			//calc
 			T1Client.NB428MJ[46] =
-				MathUtil.CFindMax(
-					MathUtil.CFindPos(T1Client.NB428MJ[38] - T1Client.NB428MJ[45]),
-					T1Client.NB428MJ[34]);
+				MathUtil.CFindPos(T1Client.NB428MJ[38] - T1Client.NB428MJ[45]);
 			//calc
 			T1Client.NB428MJ[47] =
 				MathUtil.CFindPos(T1Client.NB428MJ[136] - T1Client.NB428MJ[46]);
@@ -444,8 +442,8 @@ namespace Intuit.Tax.Canada.T12012.Client
 										MathUtil.CFindMin(T1Client.T5006[32],
 											T1Client.MB428MJ[52]));
 				// Takes 15% of [24] (at most 1800) and subtracts whatever part of [35] goes beyond
-				// the two capped parts. Example: 600, with [35] at 1000 against 400 + 600, gives
-				// 600.
+				// the capped parts of [23], [28] and [26]. Example: with [35] at 1000 against 400 + 0,
+				// 600 - 600 gives 0.
 				T1Client.T5006[38] =
 					MathUtil.CFindMin(T1Client.T5006[24]*.15M, 1800) -
 					MathUtil.FindPos(T1Client.T5006[35] -
