@@ -169,7 +169,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         {
             // Overrides are cleared on these fields so the values copied below replace any amounts
             // typed by the user.
-            Dest.Schedule2.AndOrRFList(new int[] { 1, 2, 3, 33, 6, 9, 38, 39, 10, 21, 22, 23, 56, 57, 0, 49, 51, 57, 61, 63 }, ~FieldFlags.None, FieldFlags.Overridden);
+            Dest.Schedule2.AndOrRFList(new int[] { 1, 2, 3, 33, 6, 9, 38, 39, 10, 21, 22, 23, 56, 57, 0, 49, 51, 64, 61, 63 }, ~FieldFlags.None, FieldFlags.Overridden);
             Dest.Schedule2.AndOrBF(0, ~FieldFlags.None, FieldFlags.Overridden);
             Dest.Schedule11.AndOrRF(17, ~FieldFlags.None, FieldFlags.Overridden);
 
@@ -452,21 +452,10 @@ namespace Intuit.Tax.Canada.T12012.Client
         public static void SwapYesNoFields(TSingleGroup ClientGroup, TSingleGroup SpouseGroup, int index, byte yes, byte no)
         {
             // Whichever side is calculated is set from the other side. If the spouse field carries
-            // Calculated or CalculatedLocked, the client is set from the spouse; otherwise the
-            // spouse is set from the client. Any value other than yes, including 0, maps to yes:
+            // Calculated or CalculatedLocked, the spouse is set from the client; otherwise the
+            // client is set from the spouse. Any value other than yes, including 0, maps to yes:
             // with yes=1 and no=2, a 0 on one side sets the other to 1.
             if ((SpouseGroup.BF[index] & (FieldFlags.CalculatedLocked | FieldFlags.Calculated)) != 0)
-            {
-                if (SpouseGroup.B[index] == yes)
-                {
-                    ClientGroup.SetBDirect(index, no);
-                }
-                else
-                {
-                    ClientGroup.SetBDirect(index, yes);
-                }
-            }
-            else
             {
                 if (ClientGroup.B[index] == yes)
                 {
@@ -475,6 +464,17 @@ namespace Intuit.Tax.Canada.T12012.Client
                 else
                 {
                     SpouseGroup.SetBDirect(index, yes);
+                }
+            }
+            else
+            {
+                if (SpouseGroup.B[index] == yes)
+                {
+                    ClientGroup.SetBDirect(index, no);
+                }
+                else
+                {
+                    ClientGroup.SetBDirect(index, yes);
                 }
             }
         }
