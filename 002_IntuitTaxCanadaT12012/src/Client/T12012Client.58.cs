@@ -176,7 +176,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				}
 				else
 				{
-					client.TP10298[7] = 0m;
+					client.TP10298[8] = 0m;
 					spouse.TP10298[8] = 0m;
 				}
 			}
