@@ -413,9 +413,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
             }
 
-            // B[56] is cleared only when MD-5 copies exist and fewer than four have amounts; with
-            // no copies at all the earlier value is left as it was.
-            if (hasMd5Copies && md5Count < 4)
+            // B[56] is cleared when there are no MD-5 copies or fewer than four have amounts.
+            if (!hasMd5Copies || md5Count < 4)
             {
                 T1Client.TP1EFILE.B[56] = 0;
             }
