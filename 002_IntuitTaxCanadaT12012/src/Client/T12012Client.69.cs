@@ -533,6 +533,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 else if (T1Client.T1Info.B[11] == (byte)T1Province.BritishColumbia)
                 {
+                        T1Client.Invoice[524] = Decimal.Zero;
                         T1Client.Invoice[526] = lPricingSchedule[526] * T1Client.UsedFormCount(T12012Main.fm2012BCS12);
                 }
                 else
