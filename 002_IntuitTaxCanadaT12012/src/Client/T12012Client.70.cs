@@ -145,9 +145,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                     individualDataSet[16] = individualDataSet[7];
                     individualDataSet[17] = individualDataSet.Sum(15, 16);
                     // The room is the enhanced maximum less the sum of fields 15 and 16. If that
-                    // sum is higher than the maximum, the result is negative, and the minimum
-                    // taken at line 128 is negative too.
-                    individualDataSet[18] = individualDataSet[27] - individualDataSet[17];
+                    // sum is higher than the maximum, the room is zero.
+                    individualDataSet[18] = MathUtil.CFindPos(individualDataSet[27] - individualDataSet[17]);
                     individualDataSet[19] = individualDataSet[7];
                     individualDataSet[20] = TaxConstants.BC10142EnhancedTaxCreditBasicRate;
                     individualDataSet[21] = MathUtil.CDollar(MathUtil.CMulDiv(individualDataSet[19], individualDataSet[20], 100));
@@ -165,7 +164,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 
             // The totals on the return are written only when all three conditions hold: the
             // bankrupt flag is Yes, the years-completed value is zero, and the status is not
-            // Somtime. In every other case the earlier totals are left as they were.
+            // Somtime. In every other case those totals are cleared.
             if (client.T1Info.B[t1infoIndex.bankrupt] == (byte)YesNo.Yes &&
                 client.T1Info[t1infoIndex.taxYearsCompleted] == 0 &&
               !SetUtil.IsIn((BankruptStatus)client.Bankrupt.B[optionsIndex.status], BankruptStatus.Somtime)) 
@@ -178,6 +177,10 @@ namespace Intuit.Tax.Canada.T12012.Client
                 client.T10142[3] = client.T10142.Sum(0, 2);
 
                 client.T10142[5] = client.T1Info[7];
+            }
+            else
+            {
+                client.T10142.ClearReals(0, 1, 2, 3, 5);
             }
         }
 
