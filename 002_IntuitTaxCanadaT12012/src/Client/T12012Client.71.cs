@@ -133,7 +133,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
             else
             {
-                data[37] = TaxConstants.SK479MaximumEligibleTuitionAmount;
+                data[37] = TaxConstants.SK479LifeTimeLimit;
                 data[40] = MathUtil.CFindPos(data[37] - data[38]);
                 data.Assign2Values(22, data, 23, CalcSK479Worksheet(data, client.SK479ActiveFamilyBenefitTable, client.T1DependantTable, TaxConstants.SK479MaximumActiveFamiliesBenefitClaimAmount, TaxConstants.EndOfTaxYear, client.T1Info[6] != 0));
                 // These clears leave 21 as it was, and the Part2 call below copies it into 39, so
@@ -220,9 +220,8 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
             else
             {
-                // Only these three are cleared; 47 keeps its last value and still feeds 37 and the
-                // form.
-                YT479.ClearReals(43, 15, 1);
+                // These credit lines are cleared, including 47, which feeds 37 and the form.
+                YT479.ClearReals(43, 15, 1, 47);
             }
             YTCreditsForm[118] = YT479[1];
             YTCreditsForm[119] = YT479[47];
