@@ -39,7 +39,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             condensedFields.Add(new T1CondensedField { Prefix = "5830", Value = T1Client.T1CForms[24] }); 
             condensedFields.Add(new T1CondensedField { Prefix = "5831", Value = T1Client.T1CForms[25] });
 
-            condensedFields.Add(new T1CondensedField { Prefix = "5832", Value = T1Client.T1CForms[TPF1YStringLengthMax], IsGlyphVisible = true });
+            condensedFields.Add(new T1CondensedField { Prefix = "5832", Value = T1Client.T1CForms[26], IsGlyphVisible = true });
             condensedFields.Add(new T1CondensedField { Prefix = "5833", Value = T1Client.T1CForms[27] }); 
             condensedFields.Add(new T1CondensedField { Prefix = "5834", Value = T1Client.T1CForms[28] }); 
             condensedFields.Add(new T1CondensedField { Prefix = "5835", Value = T1Client.T1CForms[29] }); 
