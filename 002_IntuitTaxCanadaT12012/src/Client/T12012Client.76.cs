@@ -456,6 +456,9 @@ namespace Intuit.Tax.Canada.T12012.Client
             // found, either because the search failed or because no spouse identifier is set.
             if (!String.IsNullOrEmpty(T1Info.S[21]))
             {
+                if (AClientOwnerShip[1].S[2] == T1Info.S[21])
+                    return;
+
                 lIdx = AClientOwnerShip.GroupCount - 1;
                 while (lIdx > 1 && AClientOwnerShip[lIdx].S[2] != T1Info.S[21])
                     lIdx--;
