@@ -170,13 +170,13 @@ namespace Intuit.Tax.Canada.T12012.Client
                 decimal TaxableAmtIn = 0;
                 for (int j = 0; j <= Taxable.GetUpperBound(0); j++)
                 {
-                    // Gross-up applies to both the taxable and the actual sums. Example: 1,000
+                    // Gross-up applies to the taxable sum only. Example: 1,000
                     // with GrossUp 1.38 gives 1,380.
                     TaxableAmtIn += T22000Income[Taxable[j]] * GrossUp;
                 }
                 for (int j = 0; j <= Actual.GetUpperBound(0); j++)
                 {
-                    ActualAmtIn += T22000Income[Actual[j]] * GrossUp;
+                    ActualAmtIn += T22000Income[Actual[j]];
                 }
 
                 decimal PercentDecimal;
