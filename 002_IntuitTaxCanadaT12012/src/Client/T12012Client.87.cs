@@ -125,7 +125,10 @@ namespace Intuit.Tax.Canada.T12012.Client
                     Intuit.Tax.Canada.T1.Util.T1TaxUtil.RemoveUnlinkedGroups(new TExpandingGroup[] { T1Spouse.CapGainsTable, T1Client.CapGainsTable }, T1Spouse.TP1CapitalQSBCSTable);
 
                     Intuit.Tax.Canada.T1.Util.T1TaxUtil.CheckGainType(T1Spouse.CapGainsTable, T1Client.CapGainsTable, T1Spouse.TP1CapitalQFPTable, new Intuit.Tax.Canada.T1.Util.TGainType[] { Intuit.Tax.Canada.T1.Util.TGainType.TP1QFP, Intuit.Tax.Canada.T1.Util.TGainType.TP1STAV });
-                    Intuit.Tax.Canada.T1.Util.T1TaxUtil.RemoveUnlinkedGroups(new TExpandingGroup[] { T1Spouse.CapGainsTable, T1Client.CapGainsTable }, T1Spouse.TP1CapitalQFPTable);
+                    Intuit.Tax.Canada.T1.Util.T1TaxUtil.RemoveUnlinkedGroupsAndFormsNew(new TExpandingGroup[] { T1Spouse.CapGainsTable, T1Client.CapGainsTable }
+                                                                            , new TMultiExpanding[] { T1Spouse.TP_80AssetList, T1Spouse.TP1FarmingAssetList, T1Spouse.TP1FishingAssetList, T1Spouse.T1164AssetList, T1Spouse.TP128AssetList }
+                                                                            , new TMultiForm[] { }
+                                                                            , T1Spouse.TP1CapitalQFPTable);
 
                     Intuit.Tax.Canada.T1.Util.T1TaxUtil.CheckGainType(T1Spouse.CapGainsTable, T1Client.CapGainsTable, T1Spouse.TP1CapitalSharesTable, new Intuit.Tax.Canada.T1.Util.TGainType[] { Intuit.Tax.Canada.T1.Util.TGainType.TP1SHARES });
                     Intuit.Tax.Canada.T1.Util.T1TaxUtil.RemoveUnlinkedGroups(new TExpandingGroup[] { T1Spouse.CapGainsTable, T1Client.CapGainsTable }, T1Spouse.TP1CapitalSharesTable);
@@ -274,11 +277,10 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T1Client.TP784[5] = T1Client.T777Details.Sum(116, (118));
                 T1Client.TP784[6] = T1Client.T777Details.Sum(119, (121));
                 T1Client.TP784[7] = T1Client.T777Details[124];
-                // Only the first row of T777DetailsCCATable is copied into TP784CCATable. Any
-                // further rows get no link here.
-                if (T1Client.T777DetailsCCATable.GroupCount > 0)
+                // Each row of T777DetailsCCATable is copied into TP784CCATable.
+                for (int i = 0; i < T1Client.T777DetailsCCATable.GroupCount; i++)
                 {
-                    TSingleGroup R777CC = T1Client.T777DetailsCCATable[0];
+                    TSingleGroup R777CC = T1Client.T777DetailsCCATable[i];
                     TSingleGroup TP784CC = Intuit.Tax.Canada.T1.Util.T1TaxUtil.CreateLink(R777CC, T1Client.TP784CCATable);
                     // If CreateLink returns null, nothing is copied, but the removal and totals
                     // below still run.
