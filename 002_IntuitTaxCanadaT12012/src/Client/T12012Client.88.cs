@@ -174,6 +174,10 @@ namespace Intuit.Tax.Canada.T12012.Client
                 {
                     if (T1Client.T2200.CopyCount > 0)
                     {
+                        if (lf != null)
+                        {
+                            ((TPrimativeGroup) T1Client.TP752).RemoveLink((TPrimativeGroup) lf);
+                        }
                         lf = T1Client.T2200[0];
                         ((TPrimativeGroup) lf).AddLink((TPrimativeGroup) T1Client.TP752);
                     }
