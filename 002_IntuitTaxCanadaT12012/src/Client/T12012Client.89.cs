@@ -324,7 +324,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             DestG_TP1LPP[23] = SrcG_TP1012A[55];
             DestG_TP1LPP[24] = DestG_TP1LPP.NCSum(new int[] { 1, 5, 8, 11, 14, 17, 20 });
             DestG_TP1LPP[25] = DestG_TP1LPP.NCSum(new int[] { 2, 6, 9, 12, 15, 18, 21 });
-            DestG_TP1LPP[26] = DestG_TP1LPP.Sum(7, 23, 3) + DestG_TP1LPP[23];
+            DestG_TP1LPP[26] = DestG_TP1LPP[3] + DestG_TP1LPP.Sum(7, 23, 3) + DestG_TP1LPP[23];
         }
 
         #endregion CalcTP1TotalIncome_CalcScheduleG
