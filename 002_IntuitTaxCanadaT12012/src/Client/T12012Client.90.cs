@@ -299,6 +299,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			displayRow.R[ 2 ] = T1Client.TP1CapitalSummary[ 36 ];
 			displayRow.R[ 3 ] = T1Client.TP1CapitalSummary[ 37 ];
 			displayRow.R[ 4 ] = T1Client.TP1CapitalSummary[ 38 ];
+			displayRow.R[ 5 ] = T1Client.TP1CapitalSummary[ 39 ];
 			// The summary label shows only when a combined amount is positive. Otherwise the label
 			// is cleared while the zero amounts stay.
 			if( displayRow.R[ 2 ] > 0 || displayRow.R[ 3 ] > 0 || displayRow.R[ 4 ] > 0 )
