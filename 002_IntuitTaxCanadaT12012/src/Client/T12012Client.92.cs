@@ -77,7 +77,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     // MaximumCCA.
                     AdjustOnly = ChangedCCASummaryClass.B[6] == 0 || (ChangedCCASummaryClass[20] == 10.1M || ChangedCCASummaryClass[20] == 90);
 
-                    if (ChangedCCASummaryClass[0] == 10M || ChangedCCASummaryClass[0] == 10.1M)
+                    if (ChangedCCASummaryClass[20] == 10M || ChangedCCASummaryClass[20] == 10.1M)
                     {
                         if (ChangedCCASummaryClass.B[2] == 1)
                         {
@@ -384,7 +384,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     // sized.
                     if (AutoCalcProperty || (((TSingleGroup)ChangedCCALease[i]).RF[11] & RState.Property) != 0)
                     {
-                        maxCCAc = maxCCAc - ((TSingleGroup)ChangedCCALease[i]).R[10];
+                        maxCCAc = maxCCAc - ((TSingleGroup)ChangedCCALease[i]).R[11];
                     }
                     if (((TSingleGroup)ChangedCCALease[i]).R[0] > 0)
                     {
@@ -419,7 +419,10 @@ namespace Intuit.Tax.Canada.T12012.Client
                         }
                         // Running limits are reduced after each row, so rows earlier in the group
                         // get first claim on the remaining room.
-                        maxCCAc = MathUtil.CFindPos(maxCCAc - ((TSingleGroup)ChangedCCALease[i]).R[11]);
+                        if ((((TSingleGroup)ChangedCCALease[i]).RF[11] & RState.Property) == 0)
+                        {
+                            maxCCAc = MathUtil.CFindPos(maxCCAc - ((TSingleGroup)ChangedCCALease[i]).R[11]);
+                        }
 
                         AccLimit = AccLimit - ((TSingleGroup)ChangedCCALease[i]).R[11];
                     }
