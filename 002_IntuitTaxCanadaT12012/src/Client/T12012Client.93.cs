@@ -227,7 +227,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			);
 			
 			CalcTP1Business_DoAdditionsAndDispositions_SharePartXVII(ChangedPartXVII, TPChangedPartXVII);
-			ChangedCCASummary[8] = ChangedPartXVII.SumSlips(4);
+			ChangedCCASummary[8] = TPChangedPartXVII.SumSlips(4);
 			ChangedCCASummary[11] = ChangedEquipAdd.SumSlips(4);
 			ChangedCCASummary[12] = ChangedBuildingAdd.SumSlips(4);
 			ChangedCCASummary[13] = ChangedEquipDis.SumSlips(4);
@@ -799,7 +799,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			CECClient[10] = MathUtil.CDollar(CECClient[31] * CECClient[9] / 100);
 			CECClient[11] = CECClient.NCSum(new int[]{5,10});
 			CECClient.R[25] = MathUtil.CFindMin(CECClient.R[21], MathUtil.CDollar(MathUtil.CSafeDivide(CECClient.R[24], CECClient.R[29]) * 100));
-			CECClient.R[TPF1YStringLengthMax] = MathUtil.CFindPos(CECClient.R[21] - CECClient.R[25]);
+			CECClient.R[26] = MathUtil.CFindPos(CECClient.R[21] - CECClient.R[25]);
 
 			// This replaces the caller's value rather than adding to it. With zero ownership, the
 			// caller's value is left as it was.
