@@ -249,7 +249,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 else
                 {
                     T1TaxUtil.RemoveUnlinkedGroups(new TExpandingGroup[] { otherAmountsDeductible },
-                        new TSingleGroup[] { ATP_80Auto[0], CECClientGroup, T125ClientGroup },
+                        new TSingleGroup[] { ATP_80Auto[0], CECClientGroup, t2125ClientTable.GroupCount > 0 ? t2125ClientTable[0] : T125ClientGroup, T125ClientGroup },
                         ATP_80PartnerExpense);
                 }
             }
@@ -262,7 +262,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             else
             {
                 T1TaxUtil.RemoveUnlinkedGroups(new TExpandingGroup[] { otherAmountsDeductible },
-                        new TSingleGroup[] { CECClientGroup, T125ClientGroup },
+                        new TSingleGroup[] { CECClientGroup, t2125ClientTable.GroupCount > 0 ? t2125ClientTable[0] : T125ClientGroup, T125ClientGroup },
                         ATP_80PartnerExpense);
             }
 
@@ -548,7 +548,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 if (ucTP_80ClientGroup.RF[9].HasFlag(FieldFlags.OVL) == false)
                 {
                     StructUtil.AssignValues(new StructUtil.TValueRef[] { StructUtil.ValueRef(ucT125ClientGroup, 11), StructUtil.ValueRef(ucT125ClientGroup, 25), StructUtil.ValueRef(ucTP_80ClientGroup, 9) },
-                        ucTP_80ClientGroup[10] - ucTP_80ClientGroup[11]);
+                        MathUtil.CFindPos(ucTP_80ClientGroup[10] - ucTP_80ClientGroup[11]));
                 }
                 ucTP_80ClientGroup.B[0] = Convert.ToByte(ucTP_80ClientGroup[9] > Decimal.Zero || UnChanged.T2125CCAClass[ACopyNo].SumSlips(37) != Decimal.Zero || ucBusinessCCALink.GroupCount > 0);
             }
