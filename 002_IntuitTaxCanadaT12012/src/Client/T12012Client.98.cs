@@ -69,7 +69,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
 				TP128sRecord.AssignR( 24, TP776Record, 52, mUtil.CDollar( TP128sRecord[23]*ownership ) );
 				TP128sRecord[25] = TP776Record[55];
 				TP128sRecord.AssignR( 26, TP776Record, 56, mUtil.CDollar( TP128sRecord[25]*ownership ) );
-				TP128sRecord[27] = mUtil.CDollar( mUtil.CSafeDivide( TP776Record[43], (100 - TP128sRecord[2])/100 ) );
+				TP128sRecord[27] = mUtil.CDollar( mUtil.CSafeDivide( TP776Record[43], ownership ) );
 				TP128sRecord[28] = mUtil.CDollar( TP128sRecord[27]*ownership );
 				TP128sRecord[29] = TP776Record[45];
 				TP128sRecord.AssignR( 30, TP776Record, 46, mUtil.CDollar( TP128sRecord[29]*ownership ) );
