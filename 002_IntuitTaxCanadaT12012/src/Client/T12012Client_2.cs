@@ -397,7 +397,9 @@ namespace Intuit.Tax.Canada.T12012.Client
 					if (T1Client.TP1ScheduleJExpensesTable.GroupCount > 0)
 					{
 						T1Client.TPF1X[382] = T1Client.TP1ScheduleJ[161];
-						for (i = 1; i < T1Client.TP1ScheduleJExpensesTable.GroupCount; i++)
+						T1Client.TPF1X.ClearReals(fxm);
+						T1Client.TPF1X.ClearReals(fxr);
+						for (i = 1; i < T1Client.TP1ScheduleJExpensesTable.GroupCount && i <= fxm.Length; i++)
 						{
 							T1Client.TPF1X[fxm[i - 1]] = ((TSingleGroup)T1Client.TP1ScheduleJExpensesTable[i])[0];
 							T1Client.TPF1X[fxr[i - 1]] = ((TSingleGroup)T1Client.TP1ScheduleJExpensesTable[i])[7];
