@@ -831,10 +831,10 @@ namespace Intuit.Tax.Canada.T12012.EFile
             }
 
             // When this copy is not marked by box 31, contact details come from the first copy
-            // that is. If no copy is marked, FindFirstFarmCopyNo returns null.
+            // that is. If no copy is marked, this copy's own details are used.
             if (t1163.B[31] != 1)
             {
-                t1163 = FindFirstFarmCopyNo(client);
+                t1163 = FindFirstFarmCopyNo(client) ?? t1163;
             }
             sfdRecord.NISAContactFirstName = t1163.S[5];
             sfdRecord.NISAContactLastName = t1163.S[6];
@@ -1039,7 +1039,7 @@ namespace Intuit.Tax.Canada.T12012.EFile
                 // The fraction is taken as an absolute value, so the sign appears only once, from
                 // the whole part.
                 decimal fdecimals = Math.Abs(aVar - fpc);
-                result = StrUtil.FloatToStrF(fdecimals, TFloatFormat.ffFixed, 3, 3);
+                result = StrUtil.FloatToStrF(fdecimals, TFloatFormat.ffFixed, decimals, decimals);
                 // Substring(2) drops the leading "0." from the fixed-format text. For example,
                 // "0.500" becomes "500".
                 result = fdecimals == decimal.Zero ? "" : result.Substring(2);
@@ -1106,11 +1106,11 @@ namespace Intuit.Tax.Canada.T12012.EFile
             {
                 sfdRecord.PartnershipIDNumber = t1164.S[4];
             }
-            // Contact and PIN data are replaced together from the first marked farm. Either
-            // replacement can be null when no copy is marked.
+            // Contact and PIN data are replaced together from the first marked farm. When no
+            // copy is marked, the contact data stays this copy's and the PIN data is null.
             if (t1163.B[31] != 1)
             {
-                t1163 = FindFirstFarmCopyNo(client);
+                t1163 = FindFirstFarmCopyNo(client) ?? t1163;
                 t1CAIS = FindFirstFarmT1CAISCopyNo(client);
             }
 
