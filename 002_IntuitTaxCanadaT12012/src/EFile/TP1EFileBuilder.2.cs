@@ -73,6 +73,7 @@ namespace Intuit.Tax.Canada.T12012.EFile
                 tp80Element.AddNumberValue("U50", (owners[0].R[0] == 100m) ? 1 : form.B[5]);
                 // Runs before rows 1 to 5 of owners and t2125Owners are read below.
                 owners.CheckGroup(6);
+                t2125Owners.CheckGroup(6);
                 // Row 1 of t2125Owners decides the layout of the owner slots. When its share is
                 // not positive, every later owner shifts down one slot, so row 2 fills A, row 3
                 // fills B, and so on. This leaves only four slots, which is why U46E, U478 and
