@@ -83,11 +83,10 @@ namespace Intuit.Tax.Canada.T12012.EFile
 
                     // The five owner rows read below start at index k. They cover rows 1 to 5 when
                     // row 1 has a positive share, otherwise rows 2 to 6.
-                    int k = tp128Owners[1].R[0] > 0 ? 1 : 2;
-                    
                     //Check to make sure the TExpandingGroup array is size of 6
                     tp128Owners.CheckGroup(6);
-
+                    int k = tp128Owners[1].R[0] > 0 ? 1 : 2;
+                    
                     // Z51 to Z67 take column R[0] from five consecutive owner rows, starting at
                     // row k.
                     XElementExtension.AddStringValue(tp128Element, "Z50", tp128Owners[k].S[2].StripSpacesAndHyphens())
@@ -261,43 +260,43 @@ namespace Intuit.Tax.Canada.T12012.EFile
                     if (tp1086RecipientTable.GroupCount > 12)
                         tp1x.AddStringValue("V90D", tp1086RecipientTable[12].S[3].StripSpacesAndHyphens(), b1086ClientParticipant);
 
-                    // Recipient numbers V911 to V91C are not gated on the 1086 participant flag.
-                    // Only V91D, through the expanding helper, takes that flag.
+                    // Recipient numbers V911 to V91C, like V91D below, depend on the 1086
+                    // participant flag.
                     if (tp1086RecipientTable.GroupCount > 0)
-                        tp1x.AddStringValue("V911", FormatIdentificationNumber(tp1086RecipientTable[0].S[4]));
+                        tp1x.AddStringValue("V911", FormatIdentificationNumber(tp1086RecipientTable[0].S[4]), b1086ClientParticipant);
 
                     if (tp1086RecipientTable.GroupCount > 1)
-                        tp1x.AddStringValue("V912", FormatIdentificationNumber(tp1086RecipientTable[1].S[4]));
+                        tp1x.AddStringValue("V912", FormatIdentificationNumber(tp1086RecipientTable[1].S[4]), b1086ClientParticipant);
 
                     if (tp1086RecipientTable.GroupCount > 2)
-                        tp1x.AddStringValue("V913", FormatIdentificationNumber(tp1086RecipientTable[2].S[4]));
+                        tp1x.AddStringValue("V913", FormatIdentificationNumber(tp1086RecipientTable[2].S[4]), b1086ClientParticipant);
 
                     if (tp1086RecipientTable.GroupCount > 3)
-                        tp1x.AddStringValue("V914", FormatIdentificationNumber(tp1086RecipientTable[3].S[4]));
+                        tp1x.AddStringValue("V914", FormatIdentificationNumber(tp1086RecipientTable[3].S[4]), b1086ClientParticipant);
 
                     if (tp1086RecipientTable.GroupCount > 4)
-                        tp1x.AddStringValue("V915", FormatIdentificationNumber(tp1086RecipientTable[4].S[4]));
+                        tp1x.AddStringValue("V915", FormatIdentificationNumber(tp1086RecipientTable[4].S[4]), b1086ClientParticipant);
 
                     if (tp1086RecipientTable.GroupCount > 5)
-                        tp1x.AddStringValue("V916", FormatIdentificationNumber(tp1086RecipientTable[5].S[4]));
+                        tp1x.AddStringValue("V916", FormatIdentificationNumber(tp1086RecipientTable[5].S[4]), b1086ClientParticipant);
 
                     if (tp1086RecipientTable.GroupCount > 6)
-                        tp1x.AddStringValue("V917", FormatIdentificationNumber(tp1086RecipientTable[6].S[4]));
+                        tp1x.AddStringValue("V917", FormatIdentificationNumber(tp1086RecipientTable[6].S[4]), b1086ClientParticipant);
 
                     if (tp1086RecipientTable.GroupCount > 7)
-                        tp1x.AddStringValue("V918", FormatIdentificationNumber(tp1086RecipientTable[7].S[4]));
+                        tp1x.AddStringValue("V918", FormatIdentificationNumber(tp1086RecipientTable[7].S[4]), b1086ClientParticipant);
 
                     if (tp1086RecipientTable.GroupCount > 8)
-                        tp1x.AddStringValue("V919", FormatIdentificationNumber(tp1086RecipientTable[8].S[4]));
+                        tp1x.AddStringValue("V919", FormatIdentificationNumber(tp1086RecipientTable[8].S[4]), b1086ClientParticipant);
 
                     if (tp1086RecipientTable.GroupCount > 9)
-                        tp1x.AddStringValue("V91A", FormatIdentificationNumber(tp1086RecipientTable[9].S[4]));
+                        tp1x.AddStringValue("V91A", FormatIdentificationNumber(tp1086RecipientTable[9].S[4]), b1086ClientParticipant);
 
                     if (tp1086RecipientTable.GroupCount > 10)
-                        tp1x.AddStringValue("V91B", FormatIdentificationNumber(tp1086RecipientTable[10].S[4]));
+                        tp1x.AddStringValue("V91B", FormatIdentificationNumber(tp1086RecipientTable[10].S[4]), b1086ClientParticipant);
 
                     if (tp1086RecipientTable.GroupCount > 11)
-                        tp1x.AddStringValue("V91C", FormatIdentificationNumber(tp1086RecipientTable[11].S[4]));
+                        tp1x.AddStringValue("V91C", FormatIdentificationNumber(tp1086RecipientTable[11].S[4]), b1086ClientParticipant);
 
                     // V91D covers recipient row 12, and V921 to V92D carry column 0 of rows 0 to
                     // 12. All of them, like V950, depend on the 1086 participant flag.
