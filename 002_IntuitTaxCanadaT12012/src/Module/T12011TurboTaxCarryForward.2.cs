@@ -360,8 +360,7 @@ namespace Intuit.Tax.Canada.T12012.Module
          for (int i = 0; i <= 3; i++)
          {
             // On the spouse pass, i jumps past indexes already claimed in at2124FoundFormArray.
-            // The scan runs in array order, so claims are only skipped correctly when they appear
-            // in ascending order.
+            // The scan restarts after each skip, so claims are skipped in any order.
             if (retType == 0) // Only do this for the only case where we need it - QT->TT
             {
                // scan all array items but only inc where we need to.
@@ -370,6 +369,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                   if (at2124FoundFormArray[ii] == i)
                   {
                      i++;
+                     ii = -1;
                   }
                }
             }
