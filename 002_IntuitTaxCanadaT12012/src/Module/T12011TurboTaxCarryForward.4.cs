@@ -492,7 +492,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                         temp = Convert.ToDecimal(_adapter.GetFieldValue(retType, "TP348", "TP348_22")) - Convert.ToDecimal(_adapter.GetFieldValue(retType, "TP348", "TP348_24"));
                     else
                         temp = MathUtil.CFindPos(Convert.ToDecimal(_adapter.GetFieldValue(retType, "TP348x" + Convert.ToString(i + 1), "TP348_22") - _adapter.GetFieldValue(retType, "TP348x" + Convert.ToString(i + 1), "TP348_24")));
-                    if (temp > 0)
+                    if (temp > 0 && curRet.TP347.Count() > i)
                     {
                         singleGroup = (TSingleGroup)curRet.TP347[i];
                         singleGroup.SetR(12, temp);
@@ -554,13 +554,13 @@ namespace Intuit.Tax.Canada.T12012.Module
             for (int i = 0; i <= 15; i++)
             {
                 form = i >= 8 ? "T777x2" : "T777";
-                ccaH = Convert.ToDecimal(_adapter.GetFieldValue(retType, form, "T777_CCA" + Convert.ToString(i >= 8 ? altindex : i + 1) + "H"));
+                ccaH = Convert.ToDecimal(_adapter.GetFieldValue(retType, form, "T777_CCA" + Convert.ToString(i >= 8 ? altindex++ : i + 1) + "H"));
                 if (ccaH > 0)
                 {
-                    // altindex is post-incremented while the class number is read. After this line
-                    // it is one past the slot just read, which is why the Quebec reads below use
-                    // altindex - 1.
-                    classNum = Convert.ToDecimal(_adapter.GetFieldValue(retType, form, "T777_CCA" + Convert.ToString(i >= 8 ? altindex++ : i + 1) + "A"));
+                    // altindex was post-incremented when the half-year amount was read. It is now
+                    // one past the slot just read, which is why this read and the Quebec reads
+                    // below use altindex - 1.
+                    classNum = Convert.ToDecimal(_adapter.GetFieldValue(retType, form, "T777_CCA" + Convert.ToString(i >= 8 ? altindex - 1 : i + 1) + "A"));
                     // Only classes 10 and 10.1 are carried into T777AutoCCA. The test is an exact
                     // decimal compare, so a class read as 10.10 still matches 10.1, but 10.11 does
                     // not.
