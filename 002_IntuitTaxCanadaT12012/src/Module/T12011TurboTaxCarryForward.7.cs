@@ -152,7 +152,7 @@ namespace Intuit.Tax.Canada.T12012.Module
             {
                 // 6 is passed as the default for when the first character of the marital text is
                 // not a number.
-                t1Client.T1Info.SetB(10, (byte)StrUtil.StrToIntDef(maritalStatus.Substring(0, 1), 6));
+                t1Client.T1Info.SetB(10, (byte)(string.IsNullOrEmpty(maritalStatus) ? 6 : StrUtil.StrToIntDef(maritalStatus.Substring(0, 1), 6)));
             }
 
             t1Client.T1Info.SetS(1, StrUtil.StripSpacesAndHyphens(_adapter.GetFieldText(retType, "T1", "T1_SIN")));
