@@ -57,11 +57,13 @@ namespace Intuit.Tax.Canada.T12012.Module
                 {
                     for (int y = 0; y < aFoundFormArray.Length; ++y)
                     {
-                        // Each match moves x forward by one, so two matches can move it two
-                        // places. The bound check below stops an index past the array.
+                        // Each match moves x forward by one and restarts the scan, so every
+                        // claimed copy is skipped whatever the order of the claims. The bound
+                        // check below stops an index past the array.
                         if (aFoundFormArray[y] == x)
                         {
                             ++x;
+                            y = -1;
                         }
                     }
                 }
@@ -102,9 +104,9 @@ namespace Intuit.Tax.Canada.T12012.Module
                         TSingleGroup tClientGE2 = t1Client.T2125Client[nGECopyNo];
                         TExpandingGroup etClientGE = t1Client.T2125Owners[nGECopyNo];
 
-                        // The new fiscal period starts the day after last year's end and lasts 365
-                        // days. For example, an end of Dec 31 gives Jan 1 to Dec 31 of the next
-                        // year.
+                        // The new fiscal period starts the day after last year's end and lasts the
+                        // days in the tax year. For example, an end of Dec 31 gives Jan 1 to Dec 31
+                        // of the next year.
                         TDateTime fiscalEnd = (TDateTime)this._adapter.GetGeneralTurboTaxItem(retType, OS_START_FORM, startingName + "_TO", out _);
                         if (fiscalEnd > 0)
                         {
@@ -120,7 +122,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                                 tClientGE.SetB(1, (byte)1);
                             }
                             tClientGE[1] = fiscalEnd + 1;
-                            tClientGE[2] = fiscalEnd + 365;
+                            tClientGE[2] = fiscalEnd + TaxYearConstants.CurrentYearTaxConstants.DaysInYear;
                         }
                         tClientGE.B[4] = (byte)1;
                         tClientGE.SetS(3, this._adapter.GetFieldText(retType, OS_START_FORM, startingName + "_NAME"));
@@ -239,10 +241,10 @@ namespace Intuit.Tax.Canada.T12012.Module
                                     TSingleGroup TSGE = t1Spouse.TP_80Client[nGECopyNo];
                                     TSGE.ChangeMode = FieldFlags.fIgnoreChangeAfterInit;
 
-                                    String spouseT1130FormName = ccT1130FormForX[found];
+                                    String spouseT1130FormName = this._adapter.GetFormName(ccT1130FormForX[found]);
                                     // This reads return 0 using the spouse's matched form, not
                                     // form x.
-                                    TSGE.SetR(47, Convert.ToDecimal(this._adapter.GetFieldValue(0, spouseT1130FormName, this._adapter.GetFormFieldName("TP80") + "_534")));
+                                    TSGE.SetR(47, Convert.ToDecimal(this._adapter.GetFieldValue(0, spouseT1130FormName, this._adapter.GetFormFieldName(spouseT1130FormName) + "_534")));
                                 }
 
                                 LoadT2032DoCommon(tSpouseGE, OS_START_FORM, T1130FormName, "T1139P", T1139PFormName, 0, x);
@@ -295,10 +297,11 @@ namespace Intuit.Tax.Canada.T12012.Module
                 if (retType == (int)ReturnType.joint)
                 {
                     int tempX = x;
-                    if (aFoundFormArray.Any(t => t == tempX))
+                    while (aFoundFormArray.Any(t => t == tempX))
                     {
-                        x++;
+                        tempX++;
                     }
+                    x = tempX;
                 }
 
                 if (x >= ccStartFormForX.Length)
@@ -464,10 +467,11 @@ namespace Intuit.Tax.Canada.T12012.Module
                 if (retType == (int)ReturnType.joint)
                 {
                     int tempX = x;
-                    if (aFoundFormArray.Any(t => t == tempX))
+                    while (aFoundFormArray.Any(t => t == tempX))
                     {
-                        x++;
+                        tempX++;
                     }
+                    x = tempX;
 
                 }
 
