@@ -153,6 +153,13 @@ namespace ProfileModuleManager
             if (txtLocation.Text == "")
                 return;
 
+            // A new folder starts from fresh checkboxes and empty lists.
+            Loaded = false;
+            listModuleToInstall.Clear();
+            listModuleToRemove.Clear();
+            foreach (var box in new Control[] { groupBoxT1, groupBoxT2, groupBoxT3, groupBoxFx })
+                foreach (var panel in box.Controls.OfType<FlowLayoutPanel>().ToList())
+                    panel.Dispose();
             LoadZipContent();
             FindModuleAndCheck("T1*.dll");
             FindModuleAndCheck("T2*.dll");
