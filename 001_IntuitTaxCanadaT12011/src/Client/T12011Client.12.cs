@@ -214,11 +214,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 							if (T4[25] > 0)
 						{
 							// With no earnings in boxes 1 or 15, insurable earnings are worked
-							// back from the premium. For example, a premium of 100 at a rate of
-							// 0.5 gives 200. This divides by the rate as it stands, while the
-							// Schedule 1 calculation below divides the rate by 100, so the two
-							// expect the constant in different units.
-							RL1Slip[13] = T4[25] / TaxConstants.PPIPPayableOnEmploymentIncomeRate;
+							// back from the premium at the rate, a percentage.
+							RL1Slip[13] = T4[25] * 100 / TaxConstants.PPIPPayableOnEmploymentIncomeRate;
 							T4[TPF1YStringLengthMax] = RL1Slip[13];
 						}
 						else
