@@ -303,9 +303,9 @@ namespace Intuit.Tax.Canada.T12011.Client
 						matchingRemoteArea.S[3] = residence.S[0];
 						matchingRemoteArea.B[1] = residence.B[1];
 					}
-					else if (currentRemoteArea != null)
+					else if (matchingRemoteArea != null)
 					{
-						((TPrimativeGroup)currentRemoteArea).RemoveLink(residence);
+						((TPrimativeGroup)matchingRemoteArea).RemoveLink(residence);
 					}
 				}
 				T1TaxUtil.RemoveUnlinkedGroups(new TExpandingGroup[1] { T1Client.T2222NewResidenceTable }, T1Client.TP72621RemoteAreaTable);
