@@ -160,7 +160,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         /// <summary>
         /// Adds to Value and NonEligibleValue through ref, so callers can collect totals from
-        /// several schedules. Only copies with B[1] == 1 count. Each copy's index is also used to
+        /// several schedules. Only copies with B[1] == 1 (B[0] for T1164) count. Each copy's index is also used to
         /// pick its OtherAmountsDeductible group, so the two collections must line up by copy.
         /// </summary>
         public static void CalculateValues(T12011Client T1Client, ref decimal Value, ref decimal NonEligibleValue, TMultiSingle Client, TMultiExpanding OtherAmountsDeductible, bool IsT1164)
@@ -168,7 +168,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             // The loop runs in reverse, but it only adds, so the order does not change the result.
             for (int iCount = (Client.CopyCount - 1); iCount >= 0; iCount--)
             {
-                if (Client[iCount].B[1] == 1)
+                if (Client[iCount].B[IsT1164 ? 0 : 1] == 1)
                 {
                     decimal OtherAmounts = GetCCAOtherAmounts(T1Client, OtherAmountsDeductible[iCount]);
 
