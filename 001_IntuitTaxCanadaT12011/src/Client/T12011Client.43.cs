@@ -182,7 +182,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             ProvNRTC[32] = MathUtil.CFindPos(ProvNRTC[30] - ProvNRTC[31]);
             TSingleGroup ProvNRTCLine;
             // There are exactly three dependant slots, each mapped to a fixed group index from 0
-            // to 2. When a slot has no name, its group is deleted so that no stale amounts remain.
+            // to 2. When a slot has no name, its group is deleted (or blanked) so that no stale amounts remain.
             if (T1Client.T1MedicalTableDependantsOther[0].S[0] != "")
             {
                 if (ProvMedicalExpenses.GroupCount >= 1)
@@ -198,9 +198,20 @@ namespace Intuit.Tax.Canada.T12011.Client
             {
                 if (ProvMedicalExpenses.GroupCount >= 1)
                 {
-                    // Deleting group 0 moves any later groups down one place. The checks on
-                    // GroupCount that follow then use the new count.
-                    ProvMedicalExpenses.DeleteGroup(0);
+                    // Deleting group 0 would move the later dependants' groups down one place,
+                    // so it is only blanked while a later slot is named.
+                    if (string.IsNullOrEmpty(T1Client.T1MedicalTableDependantsOther[1].S[0]) && string.IsNullOrEmpty(T1Client.T1MedicalTableDependantsOther[2].S[0]))
+                    {
+                        ProvMedicalExpenses.DeleteGroup(0);
+                    }
+                    else
+                    {
+                        ProvMedicalExpenses[0].S[0] = "";
+                        ProvMedicalExpenses[0][0] = 0;
+                        ProvMedicalExpenses[0][1] = 0;
+                        ProvMedicalExpenses[0][2] = 0;
+                        ProvMedicalExpenses[0][3] = 0;
+                    }
                 }
                 ProvNRTCLine = null;
             }
