@@ -256,7 +256,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             TP1029836TaxCreditPre2011 = new decimal[] { 0.00m, 2000.00m, 2000.00m, 3000.00m, 3000.00m, 4000.00m, 8000.00m, 0.00m, 0.00m };
             TP1029836TaxCreditTY2011_A = new decimal[] { 0.00m, 1500.00m, 1500.00m, 3000.00m, 3000.00m, 4000.00m, 8000.00m, 0.00m, 0.00m };
             TP1029836TaxCredit         = new decimal[] { 0.00m, 1500.00m, 1500.00m, 7769.00m, 7769.00m, 4000.00m, 8000.00m, 7769.00m, 8000.00m };
-            Nov30ofCurrentTaxYear = DateConst.Nov30of2011;
+            Nov30ofCurrentTaxYear = DateConst.Nov30of2012;
 
             // Federal
 

@@ -59,6 +59,7 @@ namespace Intuit.Tax.Engine.Misc
         public const int May01of2012 = 41030;
         public const int May01of2013 = 41395;
         public const int Nov30of2011 = 40877;
+        public const int Nov30of2012 = 41243;
         public const int Nov30of2013 = 41608;
         public const int Oct18of2000 = 36817;
     }
