@@ -183,8 +183,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             // current-year constants are then used unchanged.
             TaxPlanConstants.NumberOfYears = Convert.ToInt32(MathUtil.CFindPos(FutureYear - CurrentYear));
             // Bracket 3, the age threshold and the other constants assigned above are indexed only
-            // inside this block. FVBracket3 is never indexed, so the top bracket keeps its
-            // current-year value.
+            // inside this block. FVBracket3 is indexed here along with the lower brackets.
             if (TaxPlanConstants.NumberOfYears > 0)
             {
                 // Each constant is grown at CPI percent for NumberOfYears with no payments: FV =
@@ -193,6 +192,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 // with its sign reversed.
                 TaxPlanConstants.FVBracket1 = Math.Abs(CalcPlan_SetupTaxPlanConstants_ExFutureValue(CPI / 100, TaxPlanConstants.NumberOfYears, 0, TaxPlanConstants.FVBracket1, MathUtil.TPaymentTime.AtEndOfPeriod));
                 TaxPlanConstants.FVBracket2 = Math.Abs(CalcPlan_SetupTaxPlanConstants_ExFutureValue(CPI / 100, TaxPlanConstants.NumberOfYears, 0, TaxPlanConstants.FVBracket2, MathUtil.TPaymentTime.AtEndOfPeriod));
+                TaxPlanConstants.FVBracket3 = Math.Abs(CalcPlan_SetupTaxPlanConstants_ExFutureValue(CPI / 100, TaxPlanConstants.NumberOfYears, 0, TaxPlanConstants.FVBracket3, MathUtil.TPaymentTime.AtEndOfPeriod));
                 TaxPlanConstants.FVBasicDeduction = Math.Abs(CalcPlan_SetupTaxPlanConstants_ExFutureValue(CPI / 100, TaxPlanConstants.NumberOfYears, 0, TaxPlanConstants.FVBasicDeduction, MathUtil.TPaymentTime.AtEndOfPeriod));
                 TaxPlanConstants.FVSpousalAmount = Math.Abs(CalcPlan_SetupTaxPlanConstants_ExFutureValue(CPI / 100, TaxPlanConstants.NumberOfYears, 0, TaxPlanConstants.FVSpousalAmount, MathUtil.TPaymentTime.AtEndOfPeriod));
                 TaxPlanConstants.FVMaximumSpousalAmount = Math.Abs(CalcPlan_SetupTaxPlanConstants_ExFutureValue(CPI / 100, TaxPlanConstants.NumberOfYears, 0, TaxPlanConstants.FVMaximumSpousalAmount, MathUtil.TPaymentTime.AtEndOfPeriod));
@@ -356,7 +356,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             else
                 TP[100] = MathUtil.CDollar(TP[317] * (TP[316] / 100));
             if (TP[15] > 0)
-                TP[25] = (PlanConstants.EIMaximumEarnings - TP[1]) * PlanConstants.EIPremiumRate;
+                TP[25] = MathUtil.CFindPos((PlanConstants.EIMaximumEarnings - TP[1]) * PlanConstants.EIPremiumRate);
             else
                 TP[25] = 0;
             TP[28] = TP[25];
@@ -370,7 +370,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 TP[467] = 0;
             // From age 65, slot 14 counts toward the pension amount as well. Below that age only
             // slots 4 and 512 count, and all of them are capped at the pension maximum.
-            if ((TaxYear - MathUtil.FindYear(TP[290])) >= 65)
+            if (((TaxYear - MathUtil.FindYear(TP[290])) >= 65) && (TP[290] != 0))
                 TP[101] = MathUtil.CFindMin(TP[327], TP[4] + TP[512] + TP[14]);
             else
                 TP[101] = MathUtil.CFindMin(TP[327], TP[4] + TP[512]);
