@@ -240,11 +240,11 @@ namespace Intuit.Tax.Canada.T12012.Client
 						// Field 17 is divided by 10000.00. For example, field 41 = 1000, field 6 =
 						// 50 and field 17 = 5000 give 1000 × 0.50 × 0.50 = 250. When field 17 is
 						// not positive, that factor is dropped.
-						rl16Total += Tax.ProfileSupport.Util.MathUtil.CDollar(rl16Slip[41] * (rl16Slip[6] / new decimal(100)) * (rl16Slip[17] / new decimal(1000000, 0, 0, false, 2)));
+						rl16Total += Tax.ProfileSupport.Util.MathUtil.CDollar((rl16Slip[40] + rl16Slip[41]) * (rl16Slip[6] / new decimal(100)) * (rl16Slip[17] / new decimal(1000000, 0, 0, false, 2)));
 					}
 					else
 					{
-						rl16Total += Tax.ProfileSupport.Util.MathUtil.CDollar(rl16Slip[41] * (rl16Slip[6] / new decimal(100)));
+						rl16Total += Tax.ProfileSupport.Util.MathUtil.CDollar((rl16Slip[40] + rl16Slip[41]) * (rl16Slip[6] / new decimal(100)));
 					}
 				}
 				// Schedule G line 49 adds three amounts: the rounded CEC total, column 62 of the
