@@ -504,7 +504,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			// reads it only right after a call that returned true.
 			return MathUtil.FindAge(TaxConstants.EndOfTaxYear, aDependant[ (int) T12012Client.T1DependantFields.BirthDateD ], 17) >= 18 && 
 				MathUtil.CDollar(MathUtil.CFindPos(aDependant.NCSum(10, 24) - 
-				aDependant[ (int) T12012Client.T1DependantFields.SPSchoolMinorP ]) * TaxConstants.TP1ScheduleAPartCRate) + Reduction < 
+				aDependant[ (int) T12012Client.T1DependantFields.NPEarnedAfterSecondarySchooling ]) * TaxConstants.TP1ScheduleAPartCRate) + Reduction < 
 				TaxConstants.TP1ScheduleAOtherDependantsBaseAmount && 
 				aDependant[ (int) T12012Client.T1DependantFields.CBSupportPercentage ] > 0 && 
 				aDependant.IsEmptyIncludes(new int[] {49, 52}, new int[0], new int[0]) && 
