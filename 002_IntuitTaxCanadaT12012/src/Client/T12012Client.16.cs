@@ -626,8 +626,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                         }
                         else
                         {
-                            LNormalAdditions = MathUtil.CSDDollar(Class10Point1MinimumValue * T1[8], AssetTransfers.T1ExemptAdditions + AssetTransfers.T1NormalAdditions);
-                            LExemptAdditions = MathUtil.CSDDollar(Class10Point1MinimumValue * T1[28], AssetTransfers.TP1ExemptAdditions + AssetTransfers.TP1NormalAdditions);
+                            LNormalAdditions = MathUtil.CSDDollar(Class10Point1MinimumValue * T1[8], T1[8]);
+                            LExemptAdditions = MathUtil.CSDDollar(Class10Point1MinimumValue * T1[28], T1[28]);
                         }
 
                         // Both amounts are reduced by the percentage in field 1. For example, 20
