@@ -540,15 +540,15 @@ namespace Intuit.Tax.Canada.T12012.Client
                 {
                     if (ChangedCCAClass[i].B[1] == 0)
                     {
-                        // With a single row, the claim is R42 (floored at zero) limited to R9.
-                        // MaximumCCA does not limit it, although it is still reduced afterwards.
+                        // With a single row, the claim is R42 (floored at zero) limited to R9
+                        // and to MaximumCCA.
                         if (CCACLZeroCount == 1 &&
                             ChangedCCAClass[i].R[9] > decimal.Zero)
                         {
                             ChangedCCAClass[i].R[13] =
-                                MathUtil.CFindMin(
+                                MathUtil.CFindMinList(
                                     MathUtil.CFindPos(ChangedCCAClass[i]
-                                        .R[42]), ChangedCCAClass[i].R[9]);
+                                        .R[42]), ChangedCCAClass[i].R[9], MaximumCCA);
                         }
                         else if (CCACLZeroCount > 1)
                         {
