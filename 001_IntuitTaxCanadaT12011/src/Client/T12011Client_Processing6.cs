@@ -313,11 +313,11 @@ namespace Intuit.Tax.Canada.T12011.Client
                 {
                     if (A.B[6] == 0)
                     {
-                        // A lone class 13 row claims at most its own addition amount A[29], and
-                        // nothing if that amount is zero or negative.
+                        // A lone class 13 row claims at most its own addition amount A[29] and
+                        // MaximumCCA, and nothing if that amount is zero or negative.
                         if (Class13Count == 1 && A[29] > 0)
                         {
-                            A[33] = MathUtil.CFindMin(MathUtil.CFindPos(A[62]), A[29]);
+                            A[33] = MathUtil.CFindMinList(new decimal[] { MathUtil.CFindPos(A[62]), A[29], MaximumCCA });
                         }
                         else if (Class13Count > 1)
                         {

@@ -312,10 +312,10 @@ namespace Intuit.Tax.Canada.T12012.Client
                 {
                     if (Class.B[(int)IndT2CCAClass.CCRRegularRateOfDepreciation100PctUCCBaseElection] == 0)
                     {
-                        // A single row is capped at its balance but not at MaximumCCA. A single
+                        // A single row is capped at its balance and at MaximumCCA. A single
                         // row with a zero or negative balance gets 0.
                         if (Count == 1 && Class[(int)IndT2CCAClass.OpeningBalanceAtEndOfYear] > 0)
-                            Class[(int)IndT2CCAClass.CCRRegularRateOfDepreciation100PctUCCBase] = MathUtil.CFindMin(MathUtil.CFindPos(Class[(int)IndT2CCAClass.CCAEntitlement]), Class[(int)IndT2CCAClass.OpeningBalanceAtEndOfYear]);
+                            Class[(int)IndT2CCAClass.CCRRegularRateOfDepreciation100PctUCCBase] = MathUtil.CFindMinList(MathUtil.CFindPos(Class[(int)IndT2CCAClass.CCAEntitlement]), Class[(int)IndT2CCAClass.OpeningBalanceAtEndOfYear], MaximumCCA);
                         else if (Count > 1)
                         {
                             // When entitlements exceed the pooled balance, each row is capped by
