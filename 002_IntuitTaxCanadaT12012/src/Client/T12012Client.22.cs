@@ -249,7 +249,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                         }
                         if (stS != null)
                         {
-                            Intuit.Tax.Engine.Util.StructUtil.Spouse2Values(stC, stS, 3, ((TPrimativeGroup) (stC)).SumLinks(T1_0.T4ATable, new int[] {28}) + ((TPrimativeGroup) (stS)).SumLinks(T1_0.T4ATable, new int[] {28}) + dT2125Commission);
+                            Intuit.Tax.Engine.Util.StructUtil.Spouse2Values(stC, stS, 3, ((TPrimativeGroup) (stC)).SumLinks(T1_0.T4ATable, new int[] {28}) + ((TPrimativeGroup) (stS)).SumLinks(T1Spouse_0.T4ATable, new int[] {28}) + dT2125Commission);
                         }
                         else
                         {
@@ -264,7 +264,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     if (stS != null)
                     {
                         // Field 11 sums the linked T4 slip fields 31 to 33.
-                        Intuit.Tax.Engine.Util.StructUtil.Spouse2Values(stC, stS, 11, ((TPrimativeGroup) (stC)).SumLinks(T1_0.T4Table, new int[] {31, 32, 33}) + ((TPrimativeGroup) (stS)).SumLinks(T1_0.T4Table, new int[] {31, 32, 33}));
+                        Intuit.Tax.Engine.Util.StructUtil.Spouse2Values(stC, stS, 11, ((TPrimativeGroup) (stC)).SumLinks(T1_0.T4Table, new int[] {31, 32, 33}) + ((TPrimativeGroup) (stS)).SumLinks(T1Spouse_0.T4Table, new int[] {31, 32, 33}));
                     }
                     else
                     {
@@ -291,7 +291,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     }
                     if (stS != null)
                     {
-                        Intuit.Tax.Engine.Util.StructUtil.Spouse2Values(stC, stS, 44, ((TPrimativeGroup) (stC)).SumLinks(T1_0.T4ATable, new int[] {29}) + ((TPrimativeGroup) (stS)).SumLinks(T1_0.T4ATable, new int[] {29}) + dT2125Commission);
+                        Intuit.Tax.Engine.Util.StructUtil.Spouse2Values(stC, stS, 44, ((TPrimativeGroup) (stC)).SumLinks(T1_0.T4ATable, new int[] {29}) + ((TPrimativeGroup) (stS)).SumLinks(T1Spouse_0.T4ATable, new int[] {29}) + dT2125Commission);
                     }
                     else
                     {
