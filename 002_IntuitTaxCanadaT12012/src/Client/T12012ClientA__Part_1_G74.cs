@@ -572,8 +572,8 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
 
             decimal tNetIncome = MathUtil.CFindPos(MathUtil.CFindPos(T1Client.T1[120] - T1Client.T1[122] - T1Client.T1[123] - T1Client.T1[124] - T1Client.T1[125]) - T1Client.Schedule1.NCSum(25, 94, 95, 98, 99, 101, 102, 103, 104, 106, 131, 132, 133, 134, 135, 148, 149));
-            // The client's three lines 9 − 10, 13 − 14 and 17 − 18 are each capped at 5000. The
-            // spouse's lines below are not capped.
+            // The client's three lines 9 − 10, 13 − 14 and 17 − 18 are each capped at 5000, as
+            // are the spouse's lines below.
             decimal tAdjustTotal = MathUtil.CFindPos(T1Client.T1MedicalExpenses.NCSum(0, 1, 2, 3, 4, 5, 6) - (T1Client.T1[120] * 0.03M)) + MathUtil.CFindMin(T1Client.T1MedicalExpenses[9] - T1Client.T1MedicalExpenses[10], 5000) + MathUtil.CFindMin(T1Client.T1MedicalExpenses[13] - T1Client.T1MedicalExpenses[14], 5000) + MathUtil.CFindMin(T1Client.T1MedicalExpenses[17] - T1Client.T1MedicalExpenses[18], 5000);
 
             if (T1Spouse.T1.NCSum(1, 2) == 0 && T1Spouse.T1Calc[0] >= 18 && IsByteInArray(T1Spouse.T1Info.B[28], new byte[] { 0, 2 }))
@@ -586,7 +586,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
 
             decimal tNetIncomeSpouse = MathUtil.CFindPos(MathUtil.CFindPos(T1Spouse.T1[120] - T1Spouse.T1[122] - T1Spouse.T1[123] - T1Spouse.T1[124] - T1Spouse.T1[125]) - T1Spouse.Schedule1.NCSum(25, 94, 95, 98, 99, 101, 102, 103, 104, 106, 131, 132, 133, 134, 135, 148, 149));
-            decimal tAdjustTotalSpouse = MathUtil.CFindPos(T1Spouse.T1MedicalExpenses.NCSum(0, 1, 2, 3, 4, 5, 6) - (T1Spouse.T1[120] * 0.03M)) + (T1Spouse.T1MedicalExpenses[9] - T1Spouse.T1MedicalExpenses[10]) + (T1Spouse.T1MedicalExpenses[13] - T1Spouse.T1MedicalExpenses[14]) + (T1Spouse.T1MedicalExpenses[17] - T1Spouse.T1MedicalExpenses[18]);
+            decimal tAdjustTotalSpouse = MathUtil.CFindPos(T1Spouse.T1MedicalExpenses.NCSum(0, 1, 2, 3, 4, 5, 6) - (T1Spouse.T1[120] * 0.03M)) + MathUtil.CFindMin(T1Spouse.T1MedicalExpenses[9] - T1Spouse.T1MedicalExpenses[10], 5000) + MathUtil.CFindMin(T1Spouse.T1MedicalExpenses[13] - T1Spouse.T1MedicalExpenses[14], 5000) + MathUtil.CFindMin(T1Spouse.T1MedicalExpenses[17] - T1Spouse.T1MedicalExpenses[18], 5000);
 
             bool fUseParent;
             // When only one spouse's T4DividendTax reaches the Schedule 10 minimum and family net
