@@ -213,13 +213,13 @@ namespace Intuit.Tax.Canada.T12012.Client
                 // client goes first.
                 if (nRTCLimit >= nRTCLimit2)
                 {
-                    CalcDependantTuitionTransfer(Client, T1Spouse, Client.MB428NRTC, Client.MBCreditsTuitionEducationTable, T1Spouse.BCCreditsTuitionEducationTable, mBTaxCons.MBAmounts, ref nRTCLimit, false);
-                    CalcDependantTuitionTransfer(T1Spouse, Client, T1Spouse.MB428NRTC, T1Spouse.MBCreditsTuitionEducationTable, Client.BCCreditsTuitionEducationTable, mBTaxCons.MBAmounts, ref nRTCLimit2, true);
+                    CalcDependantTuitionTransfer(Client, T1Spouse, Client.MB428NRTC, Client.MBCreditsTuitionEducationTable, T1Spouse.MBCreditsTuitionEducationTable, mBTaxCons.MBAmounts, ref nRTCLimit, false);
+                    CalcDependantTuitionTransfer(T1Spouse, Client, T1Spouse.MB428NRTC, T1Spouse.MBCreditsTuitionEducationTable, Client.MBCreditsTuitionEducationTable, mBTaxCons.MBAmounts, ref nRTCLimit2, true);
                 }
                 else
                 {
-                    CalcDependantTuitionTransfer(T1Spouse, Client, T1Spouse.MB428NRTC, T1Spouse.MBCreditsTuitionEducationTable, Client.BCCreditsTuitionEducationTable, mBTaxCons.MBAmounts, ref nRTCLimit2, false);
-                    CalcDependantTuitionTransfer(Client, T1Spouse, Client.MB428NRTC, Client.MBCreditsTuitionEducationTable, T1Spouse.BCCreditsTuitionEducationTable, mBTaxCons.MBAmounts, ref nRTCLimit, true);
+                    CalcDependantTuitionTransfer(T1Spouse, Client, T1Spouse.MB428NRTC, T1Spouse.MBCreditsTuitionEducationTable, Client.MBCreditsTuitionEducationTable, mBTaxCons.MBAmounts, ref nRTCLimit2, false);
+                    CalcDependantTuitionTransfer(Client, T1Spouse, Client.MB428NRTC, Client.MBCreditsTuitionEducationTable, T1Spouse.MBCreditsTuitionEducationTable, mBTaxCons.MBAmounts, ref nRTCLimit, true);
                 }
                 CalcProvincialTuitionEducation(Client, Client.MB428NRTC, Client.MBS11, ref nRTCLimit, mBTaxCons.MBAmounts, T1Province.MB);
                 CalcProvincialTuitionEducation(T1Spouse, T1Spouse.MB428NRTC, T1Spouse.MBS11, ref nRTCLimit2, mBTaxCons.MBAmounts, T1Province.MB);
