@@ -77,12 +77,12 @@ namespace Intuit.Tax.Canada.T12012.Client
             CalcManitobaT1256(T1Client, false);
             T1Client.MB428[59] = T1Client.T1256[6];
             T1Client.MB428[58] = MathUtil.CFindPos(T1Client.MB428[107] - T1Client.MB428[59]);
-            CalcManitobaT1241(T1Client, false);
             CalcManitobaT12561(T1Client, false);
             CalcManitobaT1299(T1Client, true);
-            T1Client.MB428[108] = T1Client.T1241[6];
             T1Client.MB428[168] = T1Client.T12561[3];
             T1Client.MB428[169] = MathUtil.CFindPos(T1Client.MB428[58] - T1Client.MB428[168]);
+            CalcManitobaT1241(T1Client, false);
+            T1Client.MB428[108] = T1Client.T1241[6];
             T1Client.MB428[121] = MathUtil.CFindPos(T1Client.MB428[169] - T1Client.MB428[108]);
             CalcManitobaT1005(T1Client, false);
             T1Client.MB428[122] = T1Client.T1005[7];
