@@ -280,7 +280,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     // and the room left under the 2000 cap after line 85. Both targets get the
                     // same value.
                     StructUtil.Assign2Values(T1Client.T5006, 35, T1Client.BC428, 86, MathUtil.CFindMin(T1Client.T5006[32], MathUtil.CFindMin(MathUtil.CFindPos(T1Client.BC428[84] - T1Client.BC428[85]), MathUtil.CFindPos(2000m - T1Client.BC428[85]))));
-                    T1Client.T5006[38] = MathUtil.CFindMin(T1Client.T5006[24] * 15 / 100, MathUtil.CFindMin(MathUtil.FindPos(T1Client.T5006.NCSum(new int[] { 23, 24 }) * 15 / 100 + T1Client.T5006[28]) - T1Client.T5006[35], 2000m));
+                    T1Client.T5006[38] = MathUtil.CFindMin(T1Client.T5006[24] * 15 / 100, MathUtil.CFindMin(MathUtil.FindPos(T1Client.T5006.NCSum(new int[] { 23, 24 }) * 15 / 100 + T1Client.T5006[28] - T1Client.T5006[35]), 2000m));
 				}
             }
 

@@ -41,7 +41,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     StructUtil.Assign2Values(T1Client.T5006, 35, T1Client.BC428, 86, CFindMin(T1Client.T5006[32], CFindMin(CFindPos(T1Client.BC428[84] - T1Client.BC428[85]), CFindPos(2000 - T1Client.BC428[85]))));
                     // Carry-forward is the part of the credit not used in [35], limited to 15% of
                     // [24] and to 2000.
-                    T1Client.T5006[38] = CFindMin(T1Client.T5006[24] * 0.15M, CFindMin((FindPos(T1Client.T5006.NCSum(23, 24) * 0.15M + T1Client.T5006[28]) - T1Client.T5006[35]), 2000));
+                    T1Client.T5006[38] = CFindMin(T1Client.T5006[24] * 0.15M, CFindMin(FindPos(T1Client.T5006.NCSum(23, 24) * 0.15M + T1Client.T5006[28] - T1Client.T5006[35]), 2000));
                 }
             }
             // When T2203[6] is nonzero, BC428[87] and [89] are not written here.

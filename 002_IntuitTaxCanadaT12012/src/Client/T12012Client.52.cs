@@ -84,7 +84,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T1Client.T5006[38] = MathUtil.CFindMin
                 (
 					T1Client.T5006[24] * 0.15m, 
-					MathUtil.CFindMin(MathUtil.FindPos(T1Client.T5006.NCSum(23, 24) * 0.15m + T1Client.T5006[28]) - T1Client.T5006[35], 2000)
+					MathUtil.CFindMin(MathUtil.FindPos(T1Client.T5006.NCSum(23, 24) * 0.15m + T1Client.T5006[28] - T1Client.T5006[35]), 2000)
                 );
             }
             else
