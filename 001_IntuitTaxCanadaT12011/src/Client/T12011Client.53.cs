@@ -304,8 +304,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.NB428MJ[43] = MathUtil.CFindPos(T1Client.NB428MJ[117] - T1Client.NB428MJ[42]);
             T1Client.NB428MJ[44] = TaxConstants.NBLowIncomeRate;
             T1Client.NB428MJ[45] = MathUtil.CDollar(T1Client.NB428MJ[43] * MathUtil.CSafeDivide(T1Client.NB428MJ[44], 100));
-            // The reduction is the larger of the income-tested amount and line 34.
-            T1Client.NB428MJ[46] = MathUtil.CFindMax(MathUtil.CFindPos(T1Client.NB428MJ[38] - T1Client.NB428MJ[45]), T1Client.NB428MJ[34]);
+            T1Client.NB428MJ[46] = MathUtil.CFindPos(T1Client.NB428MJ[38] - T1Client.NB428MJ[45]);
             T1Client.NB428MJ[47] = MathUtil.CFindPos(T1Client.NB428MJ[136] - T1Client.NB428MJ[46]);
             // Only the largest value across the three NBCreditsPolitical rows is used for each
             // column.

@@ -434,9 +434,8 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// <param name="Dest"></param>
         public static void CoupledSpousePrep(T12011Client Source, T12011Client Dest)
         {
-            // Marks the Schedule2 lines filled from the other spouse's return with XVR; 57 appears
-            // twice in the list.
-            Dest.Schedule2.AndOrRFList(new int[] { 1, 2, 3, 33, 6, 9, 38, 39, 10, 21, 22, 23, 56, 57, 0, 49, 51, 57, 61, 63 }, unchecked((FieldFlags)~FieldFlags.None), FieldFlags.XVR);
+            // Marks the Schedule2 lines filled from the other spouse's return with XVR.
+            Dest.Schedule2.AndOrRFList(new int[] { 1, 2, 3, 33, 6, 9, 38, 39, 10, 21, 22, 23, 56, 57, 0, 49, 51, 64, 61, 63 }, unchecked((FieldFlags)~FieldFlags.None), FieldFlags.XVR);
             Dest.Schedule2.AndOrBF(0, unchecked((FieldFlags)~FieldFlags.None), FieldFlags.XVR);
             Dest.Schedule11.AndOrRF(17, unchecked((FieldFlags)~FieldFlags.None), FieldFlags.XVR);
             Dest.Schedule2.B[0] = 1;
