@@ -188,7 +188,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                         {
                         // Outside those conditions, both sides of the split are zeroed so that no
                         // stale claim carries over.
-                        client.TP10298[7/*InfertilityTreatmentTaxCreditForYou*/] = 0;
+                        client.TP10298[8/*InfertilityTreatmentTaxCreditForSpouse*/] = 0;
                         spouse.TP10298[8/*InfertilityTreatmentTaxCreditForSpouse*/] = 0;
                     }
                 }
