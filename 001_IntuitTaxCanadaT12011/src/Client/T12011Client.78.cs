@@ -95,8 +95,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 			}
 			else
 			{
-				// Cleared so that values from an earlier run cannot reach YTCredits[118].
-				client.YT479.ClearReals(43, 15, 1);
+				// Cleared so that values from an earlier run cannot reach YTCredits[118] and [119].
+				client.YT479.ClearReals(43, 15, 1, 47);
 			}
 			client.YTCredits[118] = client.YT479[1];
 			client.YTCredits[119] = client.YT479[47];
