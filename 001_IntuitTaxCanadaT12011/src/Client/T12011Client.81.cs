@@ -425,6 +425,8 @@ namespace Intuit.Tax.Canada.T12011.Client
           AClientOwnerShip.ExchangeSlips(index1, 0);
         // With no S[21], index2 starts at 1 and the search below is skipped, which counts as "no
         // match".
+        if (!string.IsNullOrEmpty(this.T1Info.S[21]) && ((TSingleGroup) AClientOwnerShip[1]).S[2] == this.T1Info.S[21])
+          return;
         int index2 = string.IsNullOrEmpty(this.T1Info.S[21]) ? 1 : AClientOwnerShip.GroupCount - 1;
         while (index2 > 1 && ((TSingleGroup) AClientOwnerShip[index2]).S[2] != this.T1Info.S[21])
           --index2;
