@@ -373,11 +373,11 @@ namespace Intuit.Tax.Canada.T12011.Client
             {
                 RL1 = RLTable[x];
                 TaxableTotal = 0;
-                // Both totals are scaled by GrossUp before the exchange rate and percentage are
-                // applied.
+                // The taxable total is scaled by GrossUp before the exchange rate and percentage
+                // are applied.
                 for (y = 0; y <= Taxable.GetUpperBound(0); y++) TaxableTotal += RL1[Taxable[y]] * GrossUp;
                 ActualTotal = 0;
-                for (y = 0; y <= Actual.GetUpperBound(0); y++) ActualTotal += RL1[Actual[y]] * GrossUp;
+                for (y = 0; y <= Actual.GetUpperBound(0); y++) ActualTotal += RL1[Actual[y]];
                 // A negative Percent index means the whole amount is used, 100 percent.
                 if (Percent >= 0) PercentUse = RL1[Percent];
                 else PercentUse = 100;
