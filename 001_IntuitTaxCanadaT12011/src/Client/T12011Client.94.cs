@@ -424,6 +424,7 @@ namespace Intuit.Tax.Canada.T12011.Client {
       TP1SGShares[2] = T1Client.TP1CapitalSummary[36];
       TP1SGShares[3] = T1Client.TP1CapitalSummary[37];
       TP1SGShares[4] = T1Client.TP1CapitalSummary[38];
+      TP1SGShares[5] = T1Client.TP1CapitalSummary[39];
       // The label is shown only when at least one of the three combined amounts is positive.
       // Otherwise it is cleared.
       if (((TP1SGShares[2] > 0) || (TP1SGShares[3] > 0) || (TP1SGShares[4] > 0))) {
