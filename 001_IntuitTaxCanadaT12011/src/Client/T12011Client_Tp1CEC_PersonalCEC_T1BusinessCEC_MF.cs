@@ -145,7 +145,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 		{
 			T12011Client.CalcTP1Business_DoAdditionsAndDispositions_BuildAdditionsAndDispositions(ChangedCCAAsset, ChangedEquipAdd, ChangedEquipDis, ChangedBuildingAdd, ChangedBuildingDis);
 			T12011Client.CalcTP1Business_DoAdditionsAndDispositions_SharePartXVII(ChangedPartXVII, TPChangedPartXVII);
-			ChangedCCASummary[8] = ChangedPartXVII.SumSlips(4);
+			ChangedCCASummary[8] = TPChangedPartXVII.SumSlips(4);
 			ChangedCCASummary[11] = ChangedEquipAdd.SumSlips(4);
 			ChangedCCASummary[12] = ChangedBuildingAdd.SumSlips(4);
 			ChangedCCASummary[13] = ChangedEquipDis.SumSlips(4);
