@@ -93,11 +93,10 @@ namespace Intuit.Tax.Canada.T12011.Client
         tsingleGroup2[25] = T7761[55];
         Factor = MathUtil.CDollar(tsingleGroup2[25] * d);
         tsingleGroup2.AssignR(26, T7761, 56, Factor);
-        // Line 27 grosses the joint-use figure T7761[43] back up to the whole property by dividing
-        // by the remaining share. Example: 600 at personal share 40 gives 600 / 0.60 = 1,000 here,
-        // and line 28 then takes 400. At a 100 percent personal share the divisor is zero and
-        // CSafeDivide handles it.
-        tsingleGroup2[27] = MathUtil.CDollar(MathUtil.CSafeDivide(T7761[43], (new decimal(100) - tsingleGroup2[2]) / new decimal(100)));
+        // Line 27 grosses the share T7761[43] back up to the whole property by dividing by the
+        // share. Example: 600 at a share of 40 gives 600 / 0.40 = 1,500 here, and line 28 then
+        // takes 600. At a zero share the divisor is zero and CSafeDivide handles it.
+        tsingleGroup2[27] = MathUtil.CDollar(MathUtil.CSafeDivide(T7761[43], d));
         tsingleGroup2[28] = MathUtil.CDollar(tsingleGroup2[27] * d);
         tsingleGroup2[29] = T7761[45];
         Factor = MathUtil.CDollar(tsingleGroup2[29] * d);
