@@ -10,6 +10,16 @@ namespace Tests.T12012
     public class CalculationTests
     {
         [Fact]
+        public void SaskatchewanTaxAboveTheFirstBracketStartsFromTheTaxAtItsBound()
+        {
+            // 60,000 of taxable income: 11% of the first 42,065 (4,627) and 13% of the 17,935 above it (2,331.55).
+            var file = NewReturn(3, 60000m);
+            file.Calculate();
+            var c = (T12012Client)file.GPClient;
+            Assert.Equal(new[] { 60000m, 6958.55m }, new[] { c.SK428[1], c.SK428[38] });
+        }
+
+        [Fact]
         public void OntarioReturnGivesFederalTaxAndTheBalance()
         {
             var file = NewReturn(5, 52000m, 9000m);
