@@ -14,6 +14,19 @@ namespace Tests.T12011
     public class ProvincialStepsTests
     {
         [Fact]
+        public void ManitobaMiningCreditIsLimitedByTheTaxOfThisCalculation()
+        {
+            // A T101 with 5,000 of Manitoba mining exploration (14): the T1241 credit is 30% of it, 1,500, within the
+            // tax left on MB428 line 169 as this calculation sets it, and comes off the tax on line 108.
+            var file = NewReturn(4, 60000m);
+            var c = (T12011Client)file.GPClient;
+            Enter(c.T101Table.GetBlank(), 14, 5000m);
+            file.Calculate();
+            Assert.True(c.MB428[169] > 1500m);
+            Assert.Equal(new[] { c.MB428[169], 1500m, 1500m }, new[] { c.T1241[5], c.T1241[6], c.MB428[108] });
+        }
+
+        [Fact]
         public void BritishColumbiaFamilyBonusFormIsWorkedForTheBenefitRecipient()
         {
             // The child tax benefit recipient (T1ChildTaxBenefit B0, set on a new file) with one child on the benefit
