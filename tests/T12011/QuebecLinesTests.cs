@@ -65,6 +65,20 @@ namespace Tests.T12011
         }
 
         [Fact]
+        public void AdultDependantOfScheduleAPartCIsTakenOnTheIncomeItsRowUses()
+        {
+            // A son of 21 living with her (B 0), wholly supported (23), 6,000 of income (10) of which 5,000 earned after
+            // secondary school (45): the row's amount, 2,855 less 80% of the 1,000 left (line 16, 800), is 2,055.
+            var file = Quebecer(1970, 40000m);
+            var c = (T12011Client)file.GPClient;
+            TSingleGroup son = c.T1DependantTable.GetBlank();
+            Enter(son, 1, new TDateTime(new DateTime(1990, 3, 1))); Enter(son, 10, 6000m); Enter(son, 45, 5000m);
+            Enter(son, 23, 100m); Enter(son, 0, (byte)1); Enter(son, 1, (byte)T12011Client.TDependantType.dtSon);
+            Calculate(file);
+            Assert.Equal(new[] { 800m, 2055m }, new[] { c.TP1SAOtherTable[0][16], c.TP1SAOtherTable[0][7] });
+        }
+
+        [Fact]
         public void T4APensionGivesTheScheduleBPensionAmount()
         {
             // 71, living alone (T1Info B20), a T4A pension (box 16) of 20,000: line 361 = the age amount 2,290, the
