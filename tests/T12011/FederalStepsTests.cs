@@ -81,6 +81,20 @@ namespace Tests.T12011
         }
 
         [Fact]
+        public void BusinessInvestmentLossCarriedForwardCountsAsOneBalance()
+        {
+            var file = NewReturn(5, 52000m, 9000m, cpp: 2217.60m, ei: 786.76m);
+            var c = (T12011Client)file.GPClient;
+            file.Calculate();
+            decimal count = c.EndingCF[0];
+            // A T1139 with 5,000 carried forward (field 21): slot 10 of the ending balances holds it, and the count of
+            // balances carried forward grows by one, not by the amount.
+            Enter(c.T1139[0], 21, 5000m);
+            file.Calculate();
+            Assert.Equal(new[] { 5000m, count + 1 }, new[] { c.EndingCF[10], c.EndingCF[0] });
+        }
+
+        [Fact]
         public void ReturnWithoutItsPostalCodeGetsNoBarCode()
         {
             var file = NewReturn(5, 52000m, 9000m, cpp: 2217.60m, ei: 786.76m);
