@@ -86,5 +86,15 @@ namespace Tests.T12011
             Assert.Equal(new[] { 1, 1 }, new[] { c.T2125.CopyCount, c.TP_80.CopyCount });
             Assert.Equal(50000m, c.TP1[33]);
         }
+
+        [Fact]
+        public void OtherIncomeLine154TotalsEveryCodedAmount()
+        {
+            // 1,000 in other-income field 47 alone: line 154 (field 68) takes it, under code 05 with field 46.
+            var file = NewReturn(6, 45000m);
+            Enter(((T12011Client)file.GPClient).TP1OtherIncome, 47, 1000m);
+            var c = CalculateTP1(file);
+            Assert.Equal(new[] { 1000m, 5m }, new[] { c.TP1OtherIncome[68], c.TP1OtherIncome[0] });
+        }
     }
 }
