@@ -96,5 +96,16 @@ namespace Tests.T12011
             var c = CalculateTP1(file);
             Assert.Equal(new[] { 1000m, 5m }, new[] { c.TP1OtherIncome[68], c.TP1OtherIncome[0] });
         }
+
+        [Fact]
+        public void LossesOfPriorYearsNotAppliedStayInTheBalanceCarriedForward()
+        {
+            // 5,000 of listed-personal-property losses carried in (T1LPP 1) and no gain to apply them to: all 5,000
+            // remain (TP1LPP 26), for next year's carry-forward (TP1EndingCF 8).
+            var file = NewReturn(6, 45000m);
+            Enter(((T12011Client)file.GPClient).T1LPP, 1, 5000m);
+            var c = CalculateTP1(file);
+            Assert.Equal(new[] { 5000m, 5000m }, new[] { c.TP1LPP[26], c.TP1EndingCF[8] });
+        }
     }
 }
