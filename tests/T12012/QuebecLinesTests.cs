@@ -162,5 +162,19 @@ namespace Tests.T12012
             // Line 358 = 146, so line 359 = 10,925 - 146.
             Assert.Equal(new[] { 146m, 146m, 10779m }, new[] { c.TP752006[41], c.TP1[48], c.TP1[49] });
         }
+
+        [Fact]
+        public void QPIPEarningsAreWorkedBackFromThePremiumAsAPercentage()
+        {
+            // A Quebec T4 (B 0 = 6) with no earnings, only the QPIP premium (25) of 279.50: the QPIP earnings are
+            // 279.50 / 0.559% = 50,000, so the premium paid is credited in full (Schedule 1 line 375).
+            var file = Quebecer(1970);
+            var c = (T12012Client)file.GPClient;
+            TSingleGroup slip = c.T4Table.GetBlank();
+            Enter(slip, 0, (byte)6); Enter(slip, 25, 279.50m);
+            Calculate(file);
+            Assert.Equal(new[] { 50000m, 279.50m }, new[] { c.Schedule10[2], c.Schedule1[133] });
+        }
+
     }
 }
