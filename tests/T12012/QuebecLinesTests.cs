@@ -176,5 +176,18 @@ namespace Tests.T12012
             Assert.Equal(new[] { 50000m, 279.50m }, new[] { c.Schedule10[2], c.Schedule1[133] });
         }
 
+        [Fact]
+        public void SpousePensionAmountWithoutTheSpousesReturnTakesNoneOfTheClientsOwnPension()
+        {
+            // Married (T1Info B10 1), 70, no spouse return: the pension split from the spouse (TP1 216) 5,000 and the
+            // spouse's pension income typed on Schedule B line 54, 3,000. The spouse's line 62 holds none of the
+            // client's amounts, so line 68 is 2,090, the most it can be.
+            var file = Quebecer(1942, 0m, 1);
+            var c = (T12012Client)file.GPClient;
+            Enter(c.TP1, 216, 5000m);
+            Enter(c.TP1ScheduleB, 54, 3000m);
+            Calculate(file);
+            Assert.Equal(new[] { 0m, 0m, 2090m }, new[] { c.TP1ScheduleB[71], c.TP1ScheduleB[62], c.TP1ScheduleB[68] });
+        }
     }
 }
