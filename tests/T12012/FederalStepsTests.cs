@@ -45,6 +45,20 @@ namespace Tests.T12012
         }
 
         [Fact]
+        public void PostBankruptcyInsurableEarningsAreNoEIPremiumsDeducted()
+        {
+            // A bankrupt in the year (Bankrupt B 1 = 2) with a T4 of 30,000 and 549 of EI premiums (1.83%), and 5,000 of
+            // insurable earnings after the bankruptcy (Bankrupt 43) with no premiums: nothing was overpaid (line 450).
+            var file = NewReturn(2, 30000m, 4000m);
+            var c = (T12012Client)file.GPClient;
+            Enter(c.T4Table[0], 4, 549m);
+            Enter(c.Bankrupt, 1, (byte)2);
+            Enter(c.Bankrupt, 43, 5000m);
+            file.Calculate();
+            Assert.Equal(new[] { 549m, 0m }, new[] { c.T2204[17], c.T1[320] });
+        }
+
+        [Fact]
         public void OtherDependantsGiveTheCaregiverAndInfirmDependantAmounts()
         {
             var file = NewReturn(2, 60000m);
