@@ -34,6 +34,22 @@ namespace Tests.T12012
         }
 
         [Fact]
+        public void BCEnhancedTrainingCreditRoomUsedUpGivesNoNegativeCredit()
+        {
+            // The enhanced T1014-2 credit (B1 Yes) with prior claims (15) of 9,000, above the 7,875 maximum: the room
+            // (18) is zero, not -3,125, so the enhanced credit (26) is nil and the basic 2,000 still reaches line 479.
+            var bc = NewReturn(1, 30000m);
+            var b = (T12012Client)bc.GPClient;
+            b.T10142Worksheet.AddCombination(FieldFlags.None);
+            Enter(b.T10142Worksheet[0], 4, 10000m);
+            Enter(b.T10142Worksheet[0], 1, (byte)1);
+            Enter(b.T10142Worksheet[0], 15, 9000m);
+            bc.Calculate();
+            Assert.Equal(new[] { 0m, 0m, 2000m }, new[] { b.T10142Worksheet[0][18], b.T10142Worksheet[0][26], b.T10142[3] });
+            Assert.Equal(2000m, b.T1[326]);
+        }
+
+        [Fact]
         public void ManitobaCaregiverWorksheetIsWorked()
         {
             // MB479 primary caregiver worksheet: each row's days (0) give the 1,275 maximum over 365 days (1), the
