@@ -28,6 +28,17 @@ namespace Tests.T12012
         }
 
         [Fact]
+        public void HomeBuyersPlanReversalIsInTheOtherIncomeTotal()
+        {
+            // 1,000 of home buyers' plan income reversal (other income 47) is in code 5 and so in the total (68) that
+            // line 154 (TP1 31) takes.
+            var file = NewReturn(6, 45000m);
+            Enter(((T12012Client)file.GPClient).TP1OtherIncome, 47, 1000m);
+            var c = CalculateTP1(file);
+            Assert.Equal(new[] { 1000m, 1000m }, new[] { c.TP1OtherIncome[68], c.TP1[31] });
+        }
+
+        [Fact]
         public void ScheduleKPremiumFollowsItsExemptionAndTheDependentChildren()
         {
             var file = NewReturn(6, 45000m);
