@@ -39,6 +39,17 @@ namespace Tests.T12012
         }
 
         [Fact]
+        public void UnappliedListedPersonalPropertyLossIsInTheBalance()
+        {
+            // 2,500 of listed personal property losses from earlier years (T1LPP 1) and no gain to apply them to: all of
+            // it is left (TP1LPP 3) and is the balance carried forward (26).
+            var file = NewReturn(6, 45000m);
+            Enter(((T12012Client)file.GPClient).T1LPP, 1, 2500m);
+            var c = CalculateTP1(file);
+            Assert.Equal(new[] { 2500m, 2500m }, new[] { c.TP1LPP[3], c.TP1LPP[26] });
+        }
+
+        [Fact]
         public void ScheduleKPremiumFollowsItsExemptionAndTheDependentChildren()
         {
             var file = NewReturn(6, 45000m);
