@@ -36,5 +36,27 @@ namespace Tests.T12012
             Assert.Equal(new[] { 9371m, 12000m, 9662m, 2500m }, new[] { income[0][0], income[0][1], expenses[0][0], expenses[0][1] });
             Assert.Equal(new[] { "Wheat", "Fertilizers and lime" }, new[] { income[0].S[0], expenses[0].S[0] });
         }
+
+        [Fact]
+        public void EFileOfAFarmSendsTheCropYearEndPriceWithTwoDecimals()
+        {
+            var file = Returns.NewReturn(5, 52000m);                                      // Ontario, T4 box 14
+            var client = (T12012Client)file.GPClient;
+            int copy = client.T1164.AddCombination(FieldFlags.None);
+            Returns.Enter(client.T1164[copy], 3, "Farm");
+            TSingleGroup wheat = client.T1164QualifyingIncome[copy].GetBlank();
+            Returns.Enter(wheat, 0, 9371m);                                               // wheat
+            Returns.Enter(wheat, 1, 12000m);
+            Returns.Enter(client.T1163[copy], 30, (byte)1);                               // the T1274 asked for
+            TSingleGroup crop = client.T1CAISCropInventory[copy].GetBlank();
+            Returns.Enter(crop, 0, 9371m);                                                // wheat, 80 acres,
+            Returns.Enter(crop, 2, 80m);
+            Returns.Enter(crop, 12, 12.5m);                                               // at $12.50 at year end
+            file.Calculate();
+            int[] errors = new int[0];
+            string xml = string.Empty;
+            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            Assert.Contains("<sfd:CropYearEndPriceAmount>1250</sfd:CropYearEndPriceAmount>", xml);
+        }
     }
 }
