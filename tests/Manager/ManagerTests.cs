@@ -94,6 +94,22 @@ namespace Tests.Manager
         }
 
         [Fact]
+        public void ChoosingAnotherFolderListsTheModulesOnceAndQueuesNone()
+        {
+            string first = NewFolder(), second = NewFolder();
+            File.WriteAllText(Path.Combine(second, "T12011.dll"), "");
+            using (var form = new Form1())
+            {
+                ChooseFolder(form, first);
+                ChooseFolder(form, second);
+                var boxes = Boxes(form, "groupBoxT1").OrderBy(b => b.Name).ToArray();
+                Assert.Equal(new[] { "T12011.dll", "T12012.dll" }, boxes.Select(b => b.Name));
+                Assert.Equal(new[] { true, false }, boxes.Select(b => b.Checked));
+                Assert.Empty((System.Collections.IList)Member(form, "listModuleToInstall"));
+            }
+        }
+
+        [Fact]
         public void InstallCopiesTheTickedModulesAndRegistersThem()
         {
             string folder = NewFolder();
