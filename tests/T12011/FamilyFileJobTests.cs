@@ -115,6 +115,19 @@ namespace Tests.T12011
             Assert.Contains("<F236>52000.00</F236>", client.GetEFileBuilder(true).BuildXML(client).ToString());
         }
 
+        [Fact]
+        public void EFileSendsAResidenceProvinceEnteredAsNLAsNewfoundland()
+        {
+            var file = Family();
+            var client = (T12011Client)file.GPClient;
+            client.T1.S[32] = "NL";                     // the province of residence, where it is not the mailing one
+            file.Calculate();
+            int[] errors = new int[0];
+            string xml = string.Empty;
+            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            Assert.Contains("<tp:TaxpayerCurrentResidenceProvinceCode>NL</tp:TaxpayerCurrentResidenceProvinceCode>", xml);
+        }
+
         [Theory]
         [InlineData("Quebec", T1Province.Quebec)]   // a choice of the form set's province field
         [InlineData("NS", T1Province.NS)]           // else an e-file province code
