@@ -346,8 +346,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 					{
                         by = by + 1;
                         // The loop stops at the third copy with a positive value in field 2, 3 or
-                        // 11. Copies after that are never examined, and the flag is only ever set
-                        // to 1 here.
+                        // 11. Copies after that are never examined; with fewer, the flag is
+                        // cleared below.
                         if (by == 3)
                         {
                             T1Client.TP1EFILE.B[56] = 1;
@@ -355,6 +355,8 @@ namespace Intuit.Tax.Canada.T12011.Client
                         }
 					}
 				}
+                if (by < 3)
+                    T1Client.TP1EFILE.B[56] = 0;
 
 
 				//Table 10- Partnership lines
