@@ -471,13 +471,13 @@ namespace Intuit.Tax.Canada.T12011.Client
                         // copied row by row: the loop starts at row 1.
                         T1Client.TPF1X[382] = T1Client.TP1ScheduleJ[161];
                         // Row i (from 1) goes to array slot i-1, so row 1 fills fields 383 and
-                        // 333. The arrays hold 12 slots, so more than 13 rows would index past
-                        // their end.
-                        for (i = 1; i < T1Client.TP1ScheduleJExpensesTable.GroupCount; i++)
+                        // 333. The arrays hold 12 slots, so rows past the 13th are not written.
+                        T1Client.TPF1X.ClearReals(tf1434h_line_columns);
+                        T1Client.TPF1X.ClearReals(tf1434h_amount_columns);
+                        for (i = 1; i < T1Client.TP1ScheduleJExpensesTable.GroupCount && i <= tf1434h_line_columns.Length; i++)
                         {
-                            // Only rows that exist are written. Slots past the last row keep their
-                            // earlier values, because they are cleared only when the table is
-                            // empty.
+                            // Only rows that exist are written. Slots past the last row are
+                            // cleared above.
                             T1Client.TPF1X[tf1434h_line_columns[i - 1]] = ((TSingleGroup)T1Client.TP1ScheduleJExpensesTable[i])[0];
                             T1Client.TPF1X[tf1434h_amount_columns[i - 1]] = ((TSingleGroup)T1Client.TP1ScheduleJExpensesTable[i])[7];
                         }
