@@ -242,7 +242,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				}
 				else
 				{
-					T1Client.TPF1X.ClearReals(new int[] { 63, 64, 65, 66, 67, 68, 69, 70, 71, 72, 73, 74, 75, 76, 77, 78, 80, 81, 82, 186, 83, 88, 90, 91, 226, 227, 228, 247, 230, 231 });
+					T1Client.TPF1X.ClearReals(new int[] { 63, 64, 65, 66, 67, 68, 69, 70, 71, 72, 73, 74, 75, 76, 77, 78, 79, 80, 81, 82, 186, 83, 88, 90, 91, 226, 227, 228, 247, 230, 231 });
 					T1Client.TPF1X.ClearStrings(new int[] { 20, 21, 22, 23, 24, 25, 26, 27, 45, 83, 84, 85, 86, 87, 88, 89 });
 				}
 				//Schedule E Information
@@ -578,7 +578,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				else
 				{
 					T1Client.TPF1X.ClearReals(new int[] { 237, 239, 240, 241, 250, 252, 253, 257, 295 });
-					T1Client.TPF1X.ClearReals(new int[] { 435, 436, 439, 440, 441, 442, 443, 444 });
+					T1Client.TPF1X.ClearReals(new int[] { 435, 436, 437, 438, 439, 440, 441, 442, 443, 444 });
 					T1Client.TPF1X.ClearStrings(new int[] { 73, 74 });
 				}
 				// Schedule Q Information
