@@ -115,5 +115,27 @@ namespace Tests.T12012
             Assert.Empty(Incomplete("003", "12345", "1234567"));
             Assert.Empty(Incomplete());
         }
+
+        [Fact]
+        public void ScheduleOLosesTheLineOfADependantNoLongerClaimed()
+        {
+            // A spouse line (T1Info byte 42) and a son of 22 claimed as a dependant (byte 3): Schedule O lists both and
+            // is printed with its second line.
+            var file = NewReturn(6, 45000m);
+            var client = (T12012Client)file.GPClient;
+            Enter(client.T1Info, 42, (byte)1);
+            TSingleGroup son = client.T1DependantTable.GetBlank();
+            Enter(son, 2, "Leo");
+            Enter(son, 0, "Roy");
+            Enter(son, 1, (byte)T12012Client.TDependantType.dtSon);
+            Enter(son, 1, new TDateTime(new DateTime(1990, 3, 1)));
+            Enter(son, 3, (byte)1);
+            var c = CalculateTP1(file);
+            Assert.Equal(new[] { 2, 1 }, new[] { c.TP1SOTableA.GroupCount, (int)c.TP1SOPrinting.B[0] });
+            // The son no longer claimed: the next calculation leaves the spouse line alone.
+            Enter(son, 3, (byte)0);
+            c = CalculateTP1(file);
+            Assert.Equal(new[] { 1, 0 }, new[] { c.TP1SOTableA.GroupCount, (int)c.TP1SOPrinting.B[0] });
+        }
     }
 }

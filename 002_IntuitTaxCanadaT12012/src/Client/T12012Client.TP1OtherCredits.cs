@@ -159,8 +159,12 @@ namespace Intuit.Tax.Canada.T12012.Client
           T1Client.TP1SOTableA.GroupCount = TableLineItemCount + 1;
           CalcTP1ScheduleO_PopulateEligibleDependant(T1Client, SecondYoungestEligibleDependant,
             T1Client.TP1SOTableA[TableLineItemCount],SecondYoungestAge);
+          TableLineItemCount++;
         }
       }
+
+      // Drop any lines left over from an earlier calculation, keeping at least one line.
+      T1Client.TP1SOTableA.GroupCount = Math.Max(TableLineItemCount, 1);
 
       // The printing flag is set only when the table has more than one line, for example spouse
       // plus dependant, or two dependants.
