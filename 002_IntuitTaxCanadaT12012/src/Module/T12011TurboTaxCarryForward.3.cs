@@ -42,7 +42,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                         }
 
                         x++;
-                        break;
+                        j = -1;
                     }
                 }
 
@@ -138,7 +138,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                             // Reassigning form is only safe here because nothing later in this
                             // iteration reads it.
                             form = tt[partnerFormIndex];
-                            DoT776Cca(x, at1Client, spouseT776CCAOwner, 0, form);
+                            DoT776Cca(partnerFormIndex, at1Spouse, spouseT776CCAOwner, 0, form);
                         } // end partner
                     } // end f2154==0 f2155!=1
                 } // end filled f2132!=2 f2161!=1
