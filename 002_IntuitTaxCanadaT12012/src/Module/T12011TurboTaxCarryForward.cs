@@ -354,7 +354,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                                 pfirstname = formfield + "_ADD1";
                             else
                                 pfirstname = formfield + "_NAME";
-                            if (_adapter.GetFieldText(retType, fname, pfirstname).CompareTo(partnerKey) == 0)
+                            if (_adapter.GetFieldText(IsSpouse, fname, pfirstname).CompareTo(partnerKey) == 0)
                             {
 
                                 ownerGroup = ownersGroup[1];
