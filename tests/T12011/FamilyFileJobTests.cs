@@ -1,4 +1,5 @@
 using System.IO;
+using Intuit.Tax.Canada.T1.Util;
 using Intuit.Tax.Canada.T12011.Client;
 using Intuit.Tax.Canada.T12011.File;
 using Intuit.Tax.Canada.T12011.Module;
@@ -82,6 +83,19 @@ namespace Tests.T12011
             var lastYear = Family();
             ((T12011Client)lastYear.GPClient).T2125[0][12] = 0m;
             Assert.Equal(0, ((T12011Client)((TGPFile)Module.CarryForwardData(lastYear)).GPClient).T2125.CopyCount);
+        }
+
+        [Fact]
+        public void CarryForwardGivesTheLastMinimumTaxRowWhatIsLeftAfterTheEarlierRows()
+        {
+            var lastYear = Family();
+            var c = (T12011Client)lastYear.GPClient;
+            c.T1219[16] = 1000m;                 // minimum tax carryover available
+            c.T1219[21] = 1m;                    // differs from T691 169, so the carryover is split
+            c.T691Table[20] = 800m;              // first cap 300
+            c.T691Table[5] = 4000m;              // last cap 1,500
+            var client = (T12011Client)((TGPFile)Module.CarryForwardData(lastYear)).GPClient;
+            Assert.Equal(new[] { 300m, 700m }, new[] { client.T1219Table[17], client.T1219Table[1] });
         }
 
         [Fact]
