@@ -99,6 +99,18 @@ namespace Tests.T12011
         }
 
         [Fact]
+        public void CarryForwardKeepsAQuebecToolRowWhoseFederalRowIsEmpty()
+        {
+            var lastYear = Family();
+            var c = (T12011Client)lastYear.GPClient;
+            c.TP1Calc.B[2] = 1;                  // the TP1 was filed
+            TSingleGroup tools = c.T777DetailsCCATable.GetBlank();
+            T1TaxUtil.CreateLink(tools, c.TP784CCATable)[10] = 500m;
+            var client = (T12011Client)((TGPFile)Module.CarryForwardData(lastYear)).GPClient;
+            Assert.Equal(500m, client.T777DetailsCCATable[0].FindLinkSingle(client.TP784CCATable)[2]);
+        }
+
+        [Fact]
         public void OtherVendorCarryForwardReadsTheTaxpayerAndBusiness()
         {
             string path = Path.GetTempFileName();
