@@ -111,6 +111,17 @@ namespace Tests.T12011
         }
 
         [Fact]
+        public void OtherVendorCarryForwardTakesAnEmptyMaritalStatusAsSingle()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, "T1\tT1_SIN\t046-454-286\nPINFO\tFIRSTNAME\tAnne\nT1\tT1_TPPROV\tON\nT1\tT1_RESIDE_NOW\tON\n");
+            var file = (T12011File)Module.CreateGPFile(true, false);
+            new T12010TurboTaxCarryForward().CalcCarryForward(file, path);
+            File.Delete(path);
+            Assert.Equal((byte)Intuit.Tax.Canada.MaritalStatus.Single, ((T12011Client)file.GPClient).T1Info.B[10]);
+        }
+
+        [Fact]
         public void OtherVendorCarryForwardReadsTheTaxpayerAndBusiness()
         {
             string path = Path.GetTempFileName();
