@@ -26,5 +26,19 @@ namespace Tests.T12012
             Assert.Equal(new[] { "046454286", "Anne", "Leo", "Maple Software Inc." }, new[] { n.T1Info.S[1], n.T1Info.S[3], n.T1DependantTable[0].S[1], n.T4Table[0].S[0] });
             Assert.Equal(new[] { 25705m, 5m, 0m }, new[] { n.T1Info.R[3], n.T1Info.B[11], n.T4Table[0][1] });
         }
+
+        [Fact]
+        public void FarmPartnerClass8IsTakenFromTheSameStatementWhenAnEarlierOneIsDropped()
+        {
+            var lastYear = NewReturn(5, 52000m);
+            var c = (T12011Client)lastYear.GPClient;
+            c.T1164[c.T1164.AddCombination(FieldFlags.None)].B[1] = 2;                  // deleted: not carried
+            c.T1164[c.T1164.AddCombination(FieldFlags.None)][13] = 30000m;              // carried, as this year's first
+            c.T1164PartnerCCAClass8[1].GroupCount = 1;
+            c.T1164PartnerCCAClass8[1][0][9] = 5000m;                                   // partner class 8 closing UCC
+            var n = (T12012Client)((TGPFile)new T12012Module().CarryForwardData(lastYear)).GPClient;
+            Assert.Equal(new[] { 1, 1 }, new[] { n.T1164.CopyCount, n.T1164PartnerCCAClass8[0].GroupCount });
+            Assert.Equal(5000m, n.T1164PartnerCCAClass8[0][0][1]);
+        }
     }
 }
