@@ -122,6 +122,24 @@ namespace Tests.T12011
         }
 
         [Fact]
+        public void OtherVendorCarryForwardLoadsEachJointBusinessOnceWhenTheSpousesListThemInOtherOrders()
+        {
+            string path = Path.GetTempFileName();
+            // Anne's two statements are Paul's second and first; each names Paul as her partner.
+            File.WriteAllText(path, "PINFO\tSIN\t046454286\nT1\tT1_SIN\t046454286\nT1\tT1_SIN_SP\t193456787\nT1\tT1_MARITAL\t1\n"
+                + "T2124\tT2124_NAME\tAlpha\nT2124\tT2124_INDID\t541510\nT2124\tT2124_PARTNER1_SIN\t193456787\nT2124\tT2124_PARTNER1_LN\tMartin\n"
+                + "T2124x2\tT2124_NAME\tBeta\nT2124x2\tT2124_INDID\t541510\nT2124x2\tT2124_PARTNER1_SIN\t193456787\nT2124x2\tT2124_PARTNER1_LN\tMartin\n"
+                + "SPOUSE\nPINFO\tSIN\t193456787\nT1\tT1_SIN\t193456787\nT1\tT1_MARITAL\t1\n"
+                + "T2124\tT2124_NAME\tBeta\nT2124\tT2124_INDID\t541510\nT2124x2\tT2124_NAME\tAlpha\nT2124x2\tT2124_INDID\t541510\n");
+            var file = (T12011File)Module.CreateGPFile(true, false);
+            new T12010TurboTaxCarryForward().CalcCarryForward(file, path);
+            File.Delete(path);
+            var client = (T12011Client)file.GPClient;
+            var spouse = (T12011Client)file.GPSpouse;
+            Assert.Equal(new[] { 2, 0 }, new[] { client.T2125.CopyCount, spouse.T2125.CopyCount });
+        }
+
+        [Fact]
         public void OtherVendorCarryForwardReadsTheTaxpayerAndBusiness()
         {
             string path = Path.GetTempFileName();
