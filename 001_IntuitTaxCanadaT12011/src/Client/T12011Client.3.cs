@@ -233,8 +233,9 @@ namespace Intuit.Tax.Canada.T12011.Client
 				{
 					num1++;
 				}
-				// Indices 13 to 16 and the no-match value 17 all fall to 0 here, so only a match
-				// at indices 1 to 12 becomes the province. Reading ProvinceAbbreviations[16]
+				// Indices 13 to 16 fall to 0 here, so only a match at indices 1 to 12 becomes the
+				// province; the no-match value 17 is kept, as it is Nunavut (T1Province.NU), whose
+				// abbreviation the loop does not compare. Reading ProvinceAbbreviations[16]
 				// requires the array to hold at least 17 entries.
 				if (num1 > 12 && num1 != 17)
 				{
