@@ -1,4 +1,4 @@
-// The 2012 copy of 001's T12011Client.63.cs (Quebec schedule O, other credits, RL-17, RL-10, income tax part II):
+// The 2012 copy of 001's T12011Client.TP1OtherCredits.cs (Quebec schedule O, other credits, RL-17, RL-10, income tax part II):
 // these are typed on T12012Client, whose groups they read, so 001's, typed on T12011Client, cannot serve.
 using System;
 using System.Collections;
