@@ -7,7 +7,7 @@ using ProFileTL.Group;
 
 namespace Intuit.Tax.Canada.T12011.CarryForward
 {
-    // Two steps CalcCarryForward calls that no file of the project held.
+    // Two steps of CalcCarryForward: the employment-use vehicles (T777) and the federal Schedule 11 balance.
     internal static partial class T12010ProfileCarryForward
     {
         /// <summary>

@@ -323,7 +323,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
             // final value.
             T1TaxUtil.ShowAsCForward( T1Client.T1Info, Convert.ToByte( OFDType.Send ), 24 );
 
-            // Per TTP#17673 (story), this will copy the General Options from last year to the current year (new return)
+            // Copies the General Options from last year to the current year (new return)
             //   <General Option check box name="Copy Authorization to File"/>
             if( T1Client.GPFormSet.GlobalOptions != null && T1Client.GPFormSet.Get_GeneralOptionCheckBox( T12011Module.AuthorizationKey ) )
                 T1Client.T1Info.B[15] = T1Info_LastYear.B[15];

@@ -12,7 +12,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 {
     public partial class T12011Client : T1Client, IGPClient, IGPClientTaxConstants, IGPClient4, IGPClient2, IClientT1013Batch, IGPClientTP1XMLBuilder
     {
-        //T12011-3021 Alberta 428
+        // Alberta 428
         public static void CalcABTax2(T12011Client T1Client, bool AMultipleJurisdictions)
         {
             T1Client.AB428[162] = T1Client.AB428NRTC[47];
@@ -117,7 +117,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
 
 
-        //T12011-3800 Saskatchewan 428MJ
+        // Saskatchewan 428MJ
         public static void CalcSK428MJTaxOnTaxableIncome(T12011Client T1Client, T1Province Province)
         {
             // The multiple-jurisdiction table starts from the same taxable income as SK428[1], so
@@ -131,7 +131,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.SK428MJ[1] = T1Client.SK428MJToni.SumSlips(6);
         }
 
-        //T12011-3800 Saskatchewan farm and small business capital gains tax credit
+        // Saskatchewan farm and small business capital gains tax credit
         public static bool CalcSKFarmAndSmallBusinessCapitalGainsTaxCredit(T12011Client T1Client, bool MultipleJurisdictions)
         {
             T1Client.T1237[1] = TaxConstants.TaxYear;
@@ -234,7 +234,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             return outbool;
         }
 
-        //T12011-3800 Saskatchewan 428
+        // Saskatchewan 428
         public static void CalcSKTax1(T12011Client T1Client, bool MultipleJurisdictions)
         {
             T1Client.SK428[1] = T1Client.T1[133];
@@ -270,7 +270,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         }
 
 
-        //T12011-3800 Saskatchewan T1284
+        // Saskatchewan T1284
         public static void CalcSKT1284(T12011Client T1Client)
         {
             //Check Residents of Saskatchewan
@@ -384,7 +384,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             }
         }
 
-        //T12011-3800 Saskatchewan 428
+        // Saskatchewan 428
         public static void CalcSKTax2(T12011Client T1Client, bool AMultipleJurisdictions)
         {
             T1Client.SK428[41] = T1Client.SK428NRTC[47];
@@ -530,7 +530,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             }
         }
 
-        // T12011-0300 Manitoba
+        // Manitoba
         public static void CalcMBTax1(T12011Client T1Client)
         {
             T1Client.MB428[1] = T1Client.T1[133];

@@ -419,19 +419,19 @@ namespace Intuit.Tax.Canada.T12011.Client
 					T1Client.TP1EFILE.B[26] = 0;
 
 
-				//New EFILE Requirement #37552 - Line 5840 is greater than Minor Dependent Age Amounts for each child
+				// Line 5840 is greater than Minor Dependent Age Amounts for each child
                 if ((T1Client.TP1SAMinorDepenTable.GroupCount > 0) && (T1Client.TP1ScheduleA[1] > T1Client.TP1SAMinorDepenTable.SumSlips(8)))
 					T1Client.TP1EFILE.B[38] = 1;
 				else
 					T1Client.TP1EFILE.B[38] = 0;
 
-				//New EFILE Requirement #37552 - Line 5830 is greater than Transfer for each child
+				// Line 5830 is greater than Transfer for each child
 				if ((T1Client.TP1SAMinorDepenTable.GroupCount>0) && (T1Client.TP1ScheduleA[2] > T1Client.TP1SATransferTable.SumSlips(1)))
 					T1Client.TP1EFILE.B[46] = 1;
 				else
 					T1Client.TP1EFILE.B[46] = 0;
 
-				//New EFILE Requirement #37552 - Line 5870 is greater than D for each child
+				// Line 5870 is greater than D for each child
                 if ((T1Client.TP1SASectionDTable.GroupCount > 0) && (T1Client.TP1ScheduleA[34] > T1Client.TP1SASectionDTable.SumSlips(1)))
 					T1Client.TP1EFILE.B[57] = 1;
 				else

@@ -309,7 +309,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             // Repayments are included in SumSlips, so they are subtracted twice: once to take them
             // back out, and once more to act as a reduction. For example, expenses of 500 that
             // include a repayment of 100 give 300.
-            ATP_80Client[23] = TP_80PartnerExpenseCopy2.SumSlips(0) - (lVaue4 * 2); //#Defect#3216
+            ATP_80Client[23] = TP_80PartnerExpenseCopy2.SumSlips(0) - (lVaue4 * 2);
             ATP_80Client[14] = ATP_80Client[23];
             // Net income for owner 0 is the allocated gross profit plus the client adjustment,
             // less the partnership expenses.
@@ -344,10 +344,10 @@ namespace Intuit.Tax.Canada.T12011.Client
             // Home expenses from lines 35 to 39 get the same personal-use reduction as [30].
             ATP_80Client[40] = ATP_80Client.Sum(35, 39);
             ATP_80Client[41] = MathUtil.CDollar(ATP_80Client[40] * (1M - MathUtil.CSafeDivide(t2125ClientTableSingle[25], t2125ClientTableSingle[TPF1YStringLengthMax])));
-            ATP_80Client[42] = MathUtil.CFindPos(ATP_80Client[40] - ATP_80Client[41]);  //#Defect#2830 Sch 4 line 72
+            ATP_80Client[42] = MathUtil.CFindPos(ATP_80Client[40] - ATP_80Client[41]);  // Schedule 4 line 72
             // When B[0] is 1, the whole amount is carried. Otherwise half is carried, never below
             // zero. For example, 250.01 becomes 125.00 or 125.01, depending on CDollar's rounding.
-            if (ATP_80Client.B[0] == 1) //#Defect#2830 Sch 4 line 73//slip 
+            if (ATP_80Client.B[0] == 1) // Schedule 4 line 73
                 ATP_80Client[45] = ATP_80Client[42];
             else
                 ATP_80Client[45] = MathUtil.CDollar(MathUtil.CFindPos(ATP_80Client[42] / 2M));
@@ -359,7 +359,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             ATP_80Client[49] = MathUtil.CFindPos(ATP_80Client[15]);
             ATP_80Client[50] = MathUtil.CFindPos(ATP_80Client[48] - ATP_80Client[49]);
             ATP_80Client[51] = MathUtil.CFindMin(ATP_80Client[48], ATP_80Client[49]);
-            ATP_80Client[16] = ATP_80Client[51];  //This was added for CRA Space issue 
+            ATP_80Client[16] = ATP_80Client[51];
 
             // Final net income is net income less the capped home-use claim.
             ATP_80Client[20] = ATP_80Client[15] - ATP_80Client[16];

@@ -116,7 +116,6 @@ namespace Intuit.Tax.Canada.T12011.Client
 
 		public static decimal InitialAdjustNetIncome(
 				T12011Client client)
-			// Bug #223 & #108
 			// Moved here from the Tp1Table, so that it is calculated only once.
 		{
 			// Three cases: line 33 negative and line 100 negative but above it goes through
@@ -424,8 +423,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 			/// 
 			/// Audit:
 			/// If the class is 10.1 and it was sold this year then throw the Audit
-			/// Revision History: 
-			/// November 13, 2007 -- Bug 312. Creating function.  This is copied from the Pascal Code.  Audit does not require date checking.
+			/// This is copied from the Pascal Code.  Audit does not require date checking.
 			/// Revision History: November 21, 2007 -- Override for using  add audit instead of just throwing in some static text
 			/// </remarks>
 
@@ -479,7 +477,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 		public static void CalcTP1Audit_ValidateRL15Links(T12011Client T1Client, TMultiSingle Business, int Index)
 		{
 			/// <summary>
-			/// Bug 354 - Bug 329 -- Audit 14 has the wrong business number "2". This is actually the Transitional Business Number.
+			/// Audit 14 has the wrong business number "2". This is actually the Transitional Business Number.
 			/// Fixed in build 630
 			/// Included in the T1044DataFixUpForm and in Structure Group of Form package.
 			/// This will nail down the RL-15 links properly after processing.
@@ -492,7 +490,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 				// Only copies whose business number type is the bn2 kind get the audit; Index
 				// picks which copy the audit text refers to.
 				if (slip.B[6] == (int)BusinessNumberType.bn2BusinessNumber)
-					// Feb 11, 2008 -- Fix for bug 343, Changed Programming of Audit.  The ModuleNumber "Index" identifies which copy for
+					// The ModuleNumber "Index" identifies which copy for
 					//                 AddAudit.  Was "TaxConstants.NumBusinessCode-2" with a default of 0 assigned.
 					T1Client.AddAudit2(T12011Main.adInvalidRL15Link, slip, OFDType.odNonOriginalField, Index);  //controls the Module Text replacement parameters
 			}//end copyCount loop
@@ -570,8 +568,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 			// On every field of the new row, the OnlyIn2009 bit is cleared and the mode bits are
 			// set.
 			for (i = 0; i < shadowRow.RealCount; i++)
-				// Bug #33979. Jan, 4-2010. To fix the bug we need to put the ~OnlyIn2009
-				// constant as a mask and and it.
+				// The ~OnlyIn2009 constant is put in as a mask and and-ed.
 				shadowRow.AndOrRF(i, ~(FieldFlags.OnlyIn2009), mode);
 			for (i = 0; i < shadowRow.StringCount; i++)
 				shadowRow.AndOrSF(i, ~(FieldFlags.OnlyIn2009), mode);
@@ -595,8 +592,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 			// Only the listed indexes get the mode; GetUpperBound on an empty array is -1, so an
 			// empty list touches nothing.
 			for (i = 0; i <= reals.GetUpperBound(0); i++)
-				// Bug #33979. Jan, 4-2010. To fix the bug we need to put the ~OnlyIn2009
-				// constant as a mask and and it.
+				// The ~OnlyIn2009 constant is put in as a mask and and-ed.
 				shadowRow.AndOrRF(reals[i], ~(FieldFlags.OnlyIn2009), mode);
 			for (i = 0; i <= strings.GetUpperBound(0); i++)
 				shadowRow.AndOrSF(strings[i], ~(FieldFlags.OnlyIn2009), mode);
