@@ -39,8 +39,8 @@ namespace Intuit.Tax.Canada.T12011.Client
                 sourceClient = T1Client;
                 targetClient = T1Spouse;
             }
-            sourceGroup = (TSingleGroup) sourceClient.T2121[ACopyNo];
-            targetGroup = (TSingleGroup) targetClient.T2121[ACopyNo];
+            sourceGroup = sourceClient.T2121[ACopyNo];
+            targetGroup = targetClient.T2121[ACopyNo];
             ShareBusiness_ShareOwners(sourceClient.T2121Owners[ACopyNo], targetClient.T2121Owners[ACopyNo], OwnerCount);
             int i = 0;
             while (i <= 1)
@@ -165,8 +165,8 @@ namespace Intuit.Tax.Canada.T12011.Client
                 sourceClient = T1Client;
                 targetClient = T1Spouse;
             }
-            grThis = (TSingleGroup) sourceClient.T1164[ACopyNo];
-            grOther = (TSingleGroup) targetClient.T1164[ACopyNo];
+            grThis = sourceClient.T1164[ACopyNo];
+            grOther = targetClient.T1164[ACopyNo];
             ShareBusiness_ShareOwners(sourceClient.T1164Owners[ACopyNo], targetClient.T1164Owners[ACopyNo], OwnerCount);
             // Byte 1 is shared before the owner loop so that the B[1] tests further down see the
             // same period on both returns.

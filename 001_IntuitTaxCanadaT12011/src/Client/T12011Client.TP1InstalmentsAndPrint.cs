@@ -263,7 +263,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             for (Index = 0; Index < T1Client.TP1086.CopyCount; Index++)
             {
                 HasRecipients = false;
-                Group = (TSingleGroup)T1Client.TP1086[Index];
+                Group = T1Client.TP1086[Index];
                 // The recipient tables are indexed with the same copy index as their parent form,
                 // so the two collections must keep matching copy counts.
                 expGroup = (TExpandingGroup)T1Client.TP1086RecipientTable[Index];
@@ -280,37 +280,37 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.TP1CapitalSummary.B[0] = Convert.ToByte((T1Client.TP1CapitalSummary.NCSum(3, 7, 11, 15, 19, 23, 27, 31) != 0));
             for (Index = 0; Index < T1Client.TP_80Auto.CopyCount; Index++)
             {
-                Group = (TSingleGroup)T1Client.TP_80[Index];
+                Group = T1Client.TP_80[Index];
                 expGroup = (TExpandingGroup)T1Client.TP_80Auto[Index];
                 Group.Bytes[3] = Convert.ToByte((expGroup.SumSlips(20) > 0));
             };
             for (Index = 0; Index < T1Client.TP_801086.CopyCount; Index++)
             {
-                Group = (TSingleGroup)T1Client.TP_801086[Index];
+                Group = T1Client.TP_801086[Index];
                 expGroup = (TExpandingGroup)T1Client.TP_801086RecipientTable[Index];
                 Group.B[1] = Convert.ToByte((expGroup.SumSlips(0) > 0));
             };
             for (Index = 0; Index < T1Client.TP1FishingAuto.CopyCount; Index++)
             {
-                Group = (TSingleGroup)T1Client.TP1Fishing[Index];
+                Group = T1Client.TP1Fishing[Index];
                 expGroup = (TExpandingGroup)T1Client.TP1FishingAuto[Index];
                 Group.Bytes[2] = Convert.ToByte((expGroup.SumSlips(21) > 0));
             };
             for (Index = 0; Index < T1Client.TP1Fish1086.CopyCount; Index++)
             {
-                Group = (TSingleGroup)T1Client.TP1Fish1086[Index];
+                Group = T1Client.TP1Fish1086[Index];
                 expGroup = (TExpandingGroup)T1Client.TP1Fish1086RecipientTable[Index];
                 Group.B[1] = Convert.ToByte((expGroup.SumSlips(0) > 0));
             };
             for (Index = 0; Index < T1Client.TP1FarmingAuto.CopyCount; Index++)
             {
-                Group = (TSingleGroup)T1Client.TP1Farming[Index];
+                Group = T1Client.TP1Farming[Index];
                 expGroup = (TExpandingGroup)T1Client.TP1FarmingAuto[Index];
                 Group.Bytes[3] = Convert.ToByte((expGroup.SumSlips(21) > 0));
             };
             for (Index = 0; Index < T1Client.TP1Farm1086.CopyCount; Index++)
             {
-                Group = (TSingleGroup)T1Client.TP1Farm1086[Index];
+                Group = T1Client.TP1Farm1086[Index];
                 expGroup = (TExpandingGroup)T1Client.TP1Farm1086RecipientTable[Index];
                 Group.B[1] = Convert.ToByte((expGroup.SumSlips(0) > 0));
             };
@@ -323,7 +323,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 (T1Client.TP1QPPContributions[21] > 0));
             for (Index = 0; Index < T1Client.TP1R.CopyCount; Index++)
             {
-                var Group3 = (TSingleGroup)T1Client.TP1R[Index];
+                var Group3 = T1Client.TP1R[Index];
                 var expGroup3 = (TExpandingGroup)T1Client.TP1RTable[Index];
                 Group3.B[1] = Convert.ToByte(expGroup3.SumSlips(1) != 0);
             };
