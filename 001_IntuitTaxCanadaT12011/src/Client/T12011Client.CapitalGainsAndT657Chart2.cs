@@ -32,23 +32,23 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.T657[160] = T1TaxUtil.CalcCapGainsCFWDYear(T1Client.T657CFWDTable, new string[] { "1985", "1986", "1987" }, 3);
             T1Client.T657[162] = T1TaxUtil.CalcCapGainsCFWDYear(T1Client.T657CFWDTable, new string[] { "1988", "1989" }, 3);
             // T657[163] is a quarter of T657[162]. For example, 4,000 gives 1,000.
-            T1Client.T657[163] = MathUtil.CDollar((decimal) (T1Client.T657[162] * new decimal(25, 0, 0, false, 2)));
+            T1Client.T657[163] = MathUtil.CDollar(T1Client.T657[162] * new decimal(25, 0, 0, false, 2));
             // This reads T657[164] but does not compute it here, so T657[164] must hold its value
             // before this runs. The result is T657[164] / 3.0; for example, 900 gives 300.
-            T1Client.T657[161] = MathUtil.CDollar((decimal) (T1Client.T657[164] / new decimal(30, 0, 0, false, 1)));
+            T1Client.T657[161] = MathUtil.CDollar(T1Client.T657[164] / new decimal(30, 0, 0, false, 1));
             T1Client.T657[165] = T1TaxUtil.CalcCapGainsCFWDYear(T1Client.T657CFWDTable, new string[] { "1990", "1991", "1992", "1993", "1994", "1995", "1996", "1997", "1998", "1999" }, 3);
             // T657[104] is T657[165] / 3.0, rounded to dollars.
-            T1Client.T657[104] = MathUtil.CDollar((decimal) (T1Client.T657[165] / new decimal(30, 0, 0, false, 1)));
+            T1Client.T657[104] = MathUtil.CDollar(T1Client.T657[165] / new decimal(30, 0, 0, false, 1));
             T1Client.T657[168] = T1TaxUtil.CalcCapGainsCFWDYear(T1Client.T657CFWDTable, new string[] { "2000" }, 3);
             // T657[168] is scaled by 1 - 100.0 / (2.0 * T657[119]). With T657[119] = 75 the factor
             // is 1 - 100/150, about 0.3333, so 3,000 becomes 1,000. When T657[119] is zero the
             // divisor is zero, and the outcome depends on ESafeDivide.
-            T1Client.T657[169] = MathUtil.CDollar((decimal) (T1Client.T657[168] * (new decimal(10, 0, 0, false, 1) - Convert.ToDecimal(MathUtil.ESafeDivide(new decimal(0x3e8, 0, 0, false, 1), (decimal) (new decimal(20, 0, 0, false, 1) * T1Client.T657[119]))))));
+            T1Client.T657[169] = MathUtil.CDollar(T1Client.T657[168] * (new decimal(10, 0, 0, false, 1) - Convert.ToDecimal(MathUtil.ESafeDivide(new decimal(0x3e8, 0, 0, false, 1), new decimal(20, 0, 0, false, 1) * T1Client.T657[119]))));
             T1Client.T657[57] = T1TaxUtil.CalcCapGainsCFWDYear(T1Client.T657CFWDTable, new string[] { "2001", "2002", "2003", "2004", "2005", "2006", "2007", "2008", "2009", "2010" }, 3);
             // Both T657[166] and T657[17] receive the same total. It is the sum of fields 57, 160,
             // 162, 164, 165 and 168, less fields 161, 163, 104 and 169, floored at zero. A
             // negative net therefore shows as 0 and never carries through.
-            StructUtil.AssignValues(new StructUtil.TValueRef[] { StructUtil.ValueRef(T1Client.T657, 0xa6), StructUtil.ValueRef(T1Client.T657, 0x11) }, MathUtil.CDollar(MathUtil.CFindPos((decimal) (T1Client.T657.NCSum(new int[] { 0x39, 160, 0xa2, 0xa4, 0xa5, 0xa8 }) - T1Client.T657.NCSum(new int[] { 0xa1, 0xa3, 0x68, 0xa9 })))));
+            StructUtil.AssignValues(new StructUtil.TValueRef[] { StructUtil.ValueRef(T1Client.T657, 0xa6), StructUtil.ValueRef(T1Client.T657, 0x11) }, MathUtil.CDollar(MathUtil.CFindPos(T1Client.T657.NCSum(new int[] { 0x39, 160, 0xa2, 0xa4, 0xa5, 0xa8 }) - T1Client.T657.NCSum(new int[] { 0xa1, 0xa3, 0x68, 0xa9 }))));
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 T1ABIL = T1Client.T1ABILTable[index];
                 // The line result is fields 4 + 5 - 3, floored at zero. For example, 10,000 + 500
                 // - 2,000 = 8,500, and a larger field 3 gives 0.
-                T1ABIL[6] = MathUtil.CFindPos((decimal) ((T1ABIL[4] + T1ABIL[5]) - T1ABIL[3]));
+                T1ABIL[6] = MathUtil.CFindPos((T1ABIL[4] + T1ABIL[5]) - T1ABIL[3]);
                 num = T1ABIL[2];
                 // A zero or blank date is not checked. Only a date outside the tax year raises the
                 // audit.
@@ -84,16 +84,16 @@ namespace Intuit.Tax.Canada.T12011.Client
             // field 109.
             StructUtil.Assign2Values(T1Client.T1ABIL, 8, T1Client.T1, 0x6d, T1Client.T1ABILTable.SumSlips(6) + T1Client.T1ABIL[7]);
             T1Client.T1ABIL[10] = T1Client.T657[160];
-            T1Client.T1ABIL[11] = MathUtil.CDollar((decimal) (T1Client.T1ABIL[10] * 2));
+            T1Client.T1ABIL[11] = MathUtil.CDollar(T1Client.T1ABIL[10] * 2);
             T1Client.T1ABIL[12] = T1Client.T657[162];
             // Each ratio grosses up a T657 amount. The 162 amount is multiplied by 3/2, so 1,000
             // becomes 1,500. Amounts 164 and 165 are multiplied by 4/3, so 3,000 becomes 4,000.
             // Amount 160 is multiplied by 2.
-            T1Client.T1ABIL[13] = MathUtil.CDollar((decimal) ((T1Client.T1ABIL[12] * new decimal(3)) / new decimal(2)));
+            T1Client.T1ABIL[13] = MathUtil.CDollar((T1Client.T1ABIL[12] * new decimal(3)) / new decimal(2));
             T1Client.T1ABIL[14] = T1Client.T657[0xa4];
-            T1Client.T1ABIL[15] = MathUtil.CDollar((decimal) ((T1Client.T1ABIL[14] * new decimal(4)) / new decimal(3)));
+            T1Client.T1ABIL[15] = MathUtil.CDollar((T1Client.T1ABIL[14] * new decimal(4)) / new decimal(3));
             T1Client.T1ABIL[0x10] = T1Client.T657[0xa5];
-            T1Client.T1ABIL[0x11] = MathUtil.CDollar((decimal) ((T1Client.T1ABIL[0x10] * new decimal(4)) / new decimal(3)));
+            T1Client.T1ABIL[0x11] = MathUtil.CDollar((T1Client.T1ABIL[0x10] * new decimal(4)) / new decimal(3));
             T1Client.T1ABIL[0x1b] = T1Client.T657[0xa8];
             // CMulDiv computes [27] * 100 / [28], using a percentage held in field 28.
             T1Client.T1ABIL[0x1d] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.T1ABIL[0x1b], new decimal(100), T1Client.T1ABIL[0x1c]));
@@ -102,11 +102,11 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.T1ABIL[0x12] = T1Client.T1ABIL.NCSum(new int[] { 2, 11, 13, 15, 0x11, 0x1d });
             // Both steps are floored at zero. [31] is what remains of the summed amounts after
             // field 30, and [32] is the part of the total left after that.
-            T1Client.T1ABIL[0x1f] = MathUtil.CFindPos((decimal) (T1Client.T1ABIL[0x12] - T1Client.T1ABIL[30]));
-            T1Client.T1ABIL[0x20] = MathUtil.CFindPos((decimal) (T1Client.T1ABIL[8] - T1Client.T1ABIL[0x1f]));
+            T1Client.T1ABIL[0x1f] = MathUtil.CFindPos(T1Client.T1ABIL[0x12] - T1Client.T1ABIL[30]);
+            T1Client.T1ABIL[0x20] = MathUtil.CFindPos(T1Client.T1ABIL[8] - T1Client.T1ABIL[0x1f]);
             // Half of [32] goes to both T1ABIL[33] and T1 field 110. For example, 7,000 gives
             // 3,500.
-            StructUtil.Assign2Values(T1Client.T1ABIL, 0x21, T1Client.T1, 110, MathUtil.CDollar(MathUtil.CDollar((decimal) (T1Client.T1ABIL[0x20] * new decimal(5, 0, 0, false, 1)))));
+            StructUtil.Assign2Values(T1Client.T1ABIL, 0x21, T1Client.T1, 110, MathUtil.CDollar(MathUtil.CDollar(T1Client.T1ABIL[0x20] * new decimal(5, 0, 0, false, 1))));
             // The smaller of the total and [31] goes to Schedule 3 field 102.
             StructUtil.Assign2Values(T1Client.T1ABIL, 0x22, T1Client.Schedule3, 0x66, MathUtil.CFindPos(MathUtil.CFindMin(T1Client.T1ABIL[8], T1Client.T1ABIL[0x1f])));
             // Keeps a blank row available at the end of the ABIL table for entry.
@@ -131,7 +131,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 {
                     // The exchange rate is stored multiplied by 10,000.00, so 13,250 means 1.325.
                     // A stored zero is treated as a rate of 1.0.
-                    double num2 = Convert.ToDouble((decimal) (T5008[2] / new decimal(1000000, 0, 0, false, 2)));
+                    double num2 = Convert.ToDouble(T5008[2] / new decimal(1000000, 0, 0, false, 2));
                     if (num2 == 0.0)
                     {
                         num2 = 1.0;
@@ -143,13 +143,13 @@ namespace Intuit.Tax.Canada.T12011.Client
                         // Each amount is multiplied by the rate and by the percentage in field 8,
                         // then rounded to dollars per slip. For example, 1,000 at rate 1.325 and
                         // 50% gives 662.50 before rounding.
-                        Column2 += MathUtil.CDollar((decimal) ((T5008[3] * ((decimal) num2)) * (T5008[8] / new decimal(100L))));
+                        Column2 += MathUtil.CDollar((T5008[3] * ((decimal) num2)) * (T5008[8] / new decimal(100L)));
                     }
                     else
                     {
-                        Column3 += MathUtil.CDollar((decimal) ((Math.Abs(T5008[3]) * ((decimal) num2)) * (T5008[8] / new decimal(100L))));
+                        Column3 += MathUtil.CDollar((Math.Abs(T5008[3]) * ((decimal) num2)) * (T5008[8] / new decimal(100L)));
                     }
-                    Column3 += MathUtil.CDollar((decimal) ((T5008[4] * ((decimal) num2)) * (T5008[8] / new decimal(100L))));
+                    Column3 += MathUtil.CDollar((T5008[4] * ((decimal) num2)) * (T5008[8] / new decimal(100L)));
                 }
                 index++;
             }
@@ -162,7 +162,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     T5008 = Spouse.T5008Table[index];
                     if (T5008.B[1] == 1)
                     {
-                        double num3 = Convert.ToDouble((decimal) (T5008[2] / new decimal(1000000, 0, 0, false, 2)));
+                        double num3 = Convert.ToDouble(T5008[2] / new decimal(1000000, 0, 0, false, 2));
                         if (num3 == 0.0)
                         {
                             num3 = 1.0;
@@ -175,9 +175,9 @@ namespace Intuit.Tax.Canada.T12011.Client
                         }
                         else
                         {
-                            Column3 += MathUtil.CDollar((decimal) ((Math.Abs(T5008[3]) * ((decimal) num3)) * (T5008[1] / new decimal(100L))));
+                            Column3 += MathUtil.CDollar((Math.Abs(T5008[3]) * ((decimal) num3)) * (T5008[1] / new decimal(100L)));
                         }
-                        Column3 += MathUtil.CDollar((decimal) ((T5008[4] * ((decimal) num3)) * (T5008[1] / new decimal(100L))));
+                        Column3 += MathUtil.CDollar((T5008[4] * ((decimal) num3)) * (T5008[1] / new decimal(100L)));
                     }
                     index++;
                 }
@@ -199,12 +199,12 @@ namespace Intuit.Tax.Canada.T12011.Client
                 T5008 = T1Client.T5008Table[index];
                 if (T5008.B[1] == 1)
                 {
-                    double num2 = Convert.ToDouble((decimal) (T5008[2] / new decimal(1000000, 0, 0, false, 2)));
+                    double num2 = Convert.ToDouble(T5008[2] / new decimal(1000000, 0, 0, false, 2));
                     if (num2 == 0.0)
                     {
                         num2 = 1.0;
                     }
-                    num += MathUtil.CDollar((decimal) ((T5008[Box] * ((decimal) num2)) * (T5008[8] / new decimal(100L))));
+                    num += MathUtil.CDollar((T5008[Box] * ((decimal) num2)) * (T5008[8] / new decimal(100L)));
                 }
                 index++;
             }
@@ -217,7 +217,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     T5008 = Spouse.T5008Table[index];
                     if (T5008.B[1] == 1)
                     {
-                        double num3 = Convert.ToDouble((decimal) (T5008[2] / new decimal(1000000, 0, 0, false, 2)));
+                        double num3 = Convert.ToDouble(T5008[2] / new decimal(1000000, 0, 0, false, 2));
                         if (num3 == 0.0)
                         {
                             num3 = 1.0;
@@ -239,7 +239,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         {
             T1A[100] = MathUtil.CFindPos(-Schedule3[108]);
             T1A[0x17] = T1A.NCSum(new int[] { 0x65, 0x66, 0x67 });
-            T1A[0x69] = MathUtil.CFindPos((decimal) (T1A[100] - T1A[0x17]));
+            T1A[0x69] = MathUtil.CFindPos(T1A[100] - T1A[0x17]);
             NetCapitalLosses[0x2f] = T1A[0x69];
         }
 
@@ -253,7 +253,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             decimal num;
             if ((GPClient.T1Info[4] >= (decimal) TaxConstants.StartOfTaxYear) && (GPClient.T1Info[4] <= (decimal) TaxConstants.EndOfTaxYear))
             {
-                num = MathUtil.CFindPos((decimal) (GPClient.T1A[0x69] - GPClient.T1NetCapitalLosses.PeekR(0x4b)));
+                num = MathUtil.CFindPos(GPClient.T1A[0x69] - GPClient.T1NetCapitalLosses.PeekR(0x4b));
             }
             else
             {
@@ -428,7 +428,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             {
                 return 1.0;
             }
-            return Convert.ToDouble((decimal) (Value / new decimal(1000000, 0, 0, false, 2)));
+            return Convert.ToDouble(Value / new decimal(1000000, 0, 0, false, 2));
         }
 
         /// <summary>

@@ -72,7 +72,7 @@ public partial class T12011Client : Intuit.Tax.Canada.T1.Client.T1Client, ProFil
     // Fields 37 and 40 both receive the non-negative difference 10 − 34. The same pattern repeats
     // for 38/41 with 11 − 35 and for 39/42 with 12 − 36. Each source sum must already be computed
     // before its difference is taken.
-    Intuit.Tax.Engine.Util.StructUtil.Assign2Values(client.T1Instalments, 37, client.T1Instalments, 40, Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos((decimal)(client.T1Instalments[10] - client.T1Instalments[34])));
+    Intuit.Tax.Engine.Util.StructUtil.Assign2Values(client.T1Instalments, 37, client.T1Instalments, 40, Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos(client.T1Instalments[10] - client.T1Instalments[34]));
     client.T1Instalments[46] = client.T1Instalments.NCSum(40, 43);
     // The second column (fields 2 to 47) is filled from the T1 return itself. Field 46 in the
     // first column is summed before field 44 exists. Field 47 is summed only after field 44 is
@@ -88,7 +88,7 @@ public partial class T12011Client : Intuit.Tax.Canada.T1.Client.T1Client, ProFil
     client.T1Instalments[26] = client.T1[322];
     client.T1Instalments[32] = client.T1[326];
     client.T1Instalments[35] = client.T1Instalments.NCSum(14, 17, 20, 23, 26, 32);
-    Intuit.Tax.Engine.Util.StructUtil.Assign2Values(client.T1Instalments, 38, client.T1Instalments, 41, Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos((decimal)(client.T1Instalments[11] - client.T1Instalments[35])));
+    Intuit.Tax.Engine.Util.StructUtil.Assign2Values(client.T1Instalments, 38, client.T1Instalments, 41, Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos(client.T1Instalments[11] - client.T1Instalments[35]));
     // Field 44 is forced to zero when T1Calc[0] is at least 70 or T4APSummary fields 1 to 6 sum
     // above zero. Otherwise it takes T1 line 311.
     if (client.T1Calc[0] >= 70.00m || (client.T4APSummary.NCSum(6, 1) > 0.00m))
@@ -98,7 +98,7 @@ public partial class T12011Client : Intuit.Tax.Canada.T1.Client.T1Client, ProFil
     client.T1Instalments[47] = client.T1Instalments.NCSum(41, 44);
     client.T1Instalments[12] = client.T1Instalments.NCSum(3, 6, 9);
     client.T1Instalments[36] = client.T1Instalments.NCSum(15, 18, 21, 24, 27, 33);
-    Intuit.Tax.Engine.Util.StructUtil.Assign2Values(client.T1Instalments, 39, client.T1Instalments, 42, Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos((decimal)(client.T1Instalments[12] - client.T1Instalments[36])));
+    Intuit.Tax.Engine.Util.StructUtil.Assign2Values(client.T1Instalments, 39, client.T1Instalments, 42, Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos(client.T1Instalments[12] - client.T1Instalments[36]));
     client.T1Instalments[48] = client.T1Instalments.NCSum(42, 45);
 
     decimal Inst;
@@ -184,8 +184,8 @@ public partial class T12011Client : Intuit.Tax.Canada.T1.Client.T1Client, ProFil
         // 48, and the last two split whatever is left of field 47 after those two. For example,
         // with 48 = 1,000 and 47 = 3,000, fields 50 and 51 get 250 each and fields 52 and 53 get
         // 1,250 each. CFindPos keeps the remainder from going below zero.
-        client.T1Instalments[52] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar(Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos((decimal)(client.T1Instalments[47] - client.T1Instalments.Sum(50, 51))) / 2);
-        client.T1Instalments[53] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar(Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos((decimal)(client.T1Instalments[47] - client.T1Instalments.Sum(50, 51))) / 2);
+        client.T1Instalments[52] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar(Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos(client.T1Instalments[47] - client.T1Instalments.Sum(50, 51)) / 2);
+        client.T1Instalments[53] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar(Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos(client.T1Instalments[47] - client.T1Instalments.Sum(50, 51)) / 2);
         client.T1Instalments[55] = 0.00m;
         break;
       case 4:
@@ -194,7 +194,7 @@ public partial class T12011Client : Intuit.Tax.Canada.T1.Client.T1Client, ProFil
         // amount. When field 10 is positive, the base is the smaller of fields 46 and 47. For
         // example, with 46 = 900 and 47 = 1,200, field 55 = 600.
         if (client.T1Instalments[10] > 0.00m)
-          client.T1Instalments[55] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar((Intuit.Tax.ProfileSupport.Util.MathUtil.CFindMin((decimal)(client.T1Instalments[46]), (decimal)(client.T1Instalments[47])) * 2) / 3);
+          client.T1Instalments[55] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar((Intuit.Tax.ProfileSupport.Util.MathUtil.CFindMin(client.T1Instalments[46], client.T1Instalments[47]) * 2) / 3);
         else
           client.T1Instalments[55] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar((client.T1Instalments[47] * 2) / 3);
         break;
@@ -556,7 +556,7 @@ public partial class T12011Client : Intuit.Tax.Canada.T1.Client.T1Client, ProFil
     // Field 15 is the sum of fields 17 and 18, and field 16 is what remains of field 9 after it,
     // never below zero. For example, 9 = 5,000 and 15 = 3,000 gives 2,000.
     ProvS11[15] = ProvS11.Sum(17, 18);
-    ProvS11[16] = Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos((decimal)(ProvS11[9] - ProvS11[15]));
+    ProvS11[16] = Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos(ProvS11[9] - ProvS11[15]);
   }
 
 

@@ -113,7 +113,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 					num = num + MathUtil.CFindPos(item1[4]);
 				}
 			}
-			decimal item2 = (decimal)t1Client.T1OtherIncome[14];
+			decimal item2 = t1Client.T1OtherIncome[14];
 			for (int j = t1Client.T4ATable.GroupCount - 1; j >= 0; j--)
 			{
 				TSingleGroup item3 = t1Client.T4ATable[j];

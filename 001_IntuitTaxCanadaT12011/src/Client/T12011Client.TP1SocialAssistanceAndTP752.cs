@@ -87,7 +87,7 @@ namespace Intuit.Tax.Canada.T12011.Client
       T1Client.TP752[10] = TaxConstants.TP752EligibleToolExpenseRate;
       // Field 9 times the rate percentage, rounded to dollars. For example, 40,000 at a rate of 3
       // gives 1,200.
-      T1Client.TP752[11] = (decimal)(MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP752[9], T1Client.TP752[10], 100)));
+      T1Client.TP752[11] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP752[9], T1Client.TP752[10], 100));
       // The percentage amount acts as a floor. The fixed apprentice amount replaces it whenever
       // that amount is larger.
       T1Client.TP752[15] = MathUtil.CFindMax(T1Client.TP752[11], TaxConstants.TP752EligibleToolLimitApprenticeMechanic);
@@ -140,9 +140,9 @@ namespace Intuit.Tax.Canada.T12011.Client
       }
       // Each section is a ratio, amount times numerator over denominator, rounded to dollars. A
       // cleared section contributes zero through these products.
-      T1Client.TP752[29] = (decimal)(MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP752[TPF1YStringLengthMax], T1Client.TP752[27], T1Client.TP752[28])));
-      T1Client.TP752[33] = (decimal)(MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP752[30], T1Client.TP752[31], T1Client.TP752[32])));
-      T1Client.TP752[37] = (decimal)(MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP752[34], T1Client.TP752[35], T1Client.TP752[36])));
+      T1Client.TP752[29] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP752[TPF1YStringLengthMax], T1Client.TP752[27], T1Client.TP752[28]));
+      T1Client.TP752[33] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP752[30], T1Client.TP752[31], T1Client.TP752[32]));
+      T1Client.TP752[37] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP752[34], T1Client.TP752[35], T1Client.TP752[36]));
       T1Client.TP752[23] = T1Client.TP752.NCSum(new[] { 29, 33, 37 });
       T1Client.TP752[24] = MathUtil.CFindPos(T1Client.TP752[22] - T1Client.TP752[23]);
       T1Client.TP752[25] = MathUtil.CFindPos(T1Client.TP752[21] - T1Client.TP752[24]);
@@ -245,7 +245,7 @@ namespace Intuit.Tax.Canada.T12011.Client
       }
       // Half of field 8, rounded to dollars. For example, 1,235 gives 617 or 618, depending on how
       // CDollar rounds.
-      T1Client.TP59n[9] = (decimal)(MathUtil.CDollar(T1Client.TP59n[8] * 0.5m));
+      T1Client.TP59n[9] = MathUtil.CDollar(T1Client.TP59n[8] * 0.5m);
       // Both CCA class tables are emptied before the loop rebuilds them, so rows from vehicles
       // that were removed do not linger.
       T1Client.TP59CCAClass101.GroupCount = 0;
@@ -458,7 +458,7 @@ namespace Intuit.Tax.Canada.T12011.Client
       T1Client.TP59n[50] = T1Client.TP59CCAClass10.SumSlips(9) + T1Client.TP59CCAClass101.SumSlips(9); //9 in each
       T1Client.TP59n[10] = T1Client.TP59n[46];
       T1Client.TP59n[11] = T1Client.T777Details[231];
-      T1Client.TP59n[12] = (decimal)(MathUtil.CDollar(T1Client.TP59n[11] * 0.5m));
+      T1Client.TP59n[12] = MathUtil.CDollar(T1Client.TP59n[11] * 0.5m);
       T1Client.TP59n[13] = T1Client.T777Details[233] + TP59BusMktDeductMax;
       T1Client.TP59n[14] = T1Client.T777Details[234];
       T1Client.TP59n[15] = TP59BusUseOfHomeMax;

@@ -215,7 +215,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 						break;
 					case 1 :
 						LeadDonationClient . TP1Donations[1] = LeadAmount + FollowAmount;
-						if ( FollowDonationClient . TP1Donations . PeekB(1) != (int) 2 )
+						if ( FollowDonationClient . TP1Donations . PeekB(1) != 2 )
 						{
 							FollowDonationClient . TP1Donations . B[1] = ( byte ) 2;
 						}
@@ -391,7 +391,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 			// The carry-forward claim is capped by Value, and a negative Value is treated as zero.
 			T1Client . TP1ScheduleM[8] = MathUtil . CFindMin(T1Client . TP1ScheduleM[7], MathUtil . CFindPos(Value));
 			// When Bankrupt B[1] is 1, nothing is carried forward.
-			if ( T1Client . Bankrupt . B[1] == (int) 1 )
+			if ( T1Client . Bankrupt . B[1] == 1 )
 			{
 				T1Client . TP1ScheduleM[9] = 0;
 			}
