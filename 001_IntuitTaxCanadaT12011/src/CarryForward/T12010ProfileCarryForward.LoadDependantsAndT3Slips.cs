@@ -127,10 +127,10 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                         // A dependant's eligibility flag (B[2]) is carried only when the
                         // relationship still qualifies. Parent and grandparent types always keep
                         // it. Son, daughter, grandchild, brother and sister keep it only if
-                        // UnderAge(TaxDates[4], birth date, 0x13) holds or B[4] was 1. Every other
+                        // UnderAge(TaxDates[4], birth date, 19) holds or B[4] was 1. Every other
                         // type is reset to 0. The spouse branch below applies the same test with
                         // the sense inverted, so change both together.
-                        if (!new ArrayList(new T12011Client.TDependantType[] { T12011Client.TDependantType.dtNotUsed2, T12011Client.TDependantType.dtGrandparent, T12011Client.TDependantType.dtFather, T12011Client.TDependantType.dtMother, T12011Client.TDependantType.dtGrandFather, T12011Client.TDependantType.dtGrandMother }).Contains((T12011Client.TDependantType) lastYearDependant.B[1]) && (!new ArrayList(new T12011Client.TDependantType[] { T12011Client.TDependantType.dtSon, T12011Client.TDependantType.dtDaughter, T12011Client.TDependantType.dtGrandchild, T12011Client.TDependantType.dtBrother, T12011Client.TDependantType.dtSister }).Contains((T12011Client.TDependantType) lastYearDependant.B[1]) || (!MathUtil.UnderAge(TaxDates[4], lastYearDependant[1], 0x13) && (lastYearDependant.B[4] != 1))))
+                        if (!new ArrayList(new T12011Client.TDependantType[] { T12011Client.TDependantType.dtNotUsed2, T12011Client.TDependantType.dtGrandparent, T12011Client.TDependantType.dtFather, T12011Client.TDependantType.dtMother, T12011Client.TDependantType.dtGrandFather, T12011Client.TDependantType.dtGrandMother }).Contains((T12011Client.TDependantType) lastYearDependant.B[1]) && (!new ArrayList(new T12011Client.TDependantType[] { T12011Client.TDependantType.dtSon, T12011Client.TDependantType.dtDaughter, T12011Client.TDependantType.dtGrandchild, T12011Client.TDependantType.dtBrother, T12011Client.TDependantType.dtSister }).Contains((T12011Client.TDependantType) lastYearDependant.B[1]) || (!MathUtil.UnderAge(TaxDates[4], lastYearDependant[1], 19) && (lastYearDependant.B[4] != 1))))
                         {
                             dependant.B[2] = 0;
                         }
@@ -144,11 +144,11 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                         decimal fullTimeAmount = 400M;
                         decimal partTimeTextbook = 20M;
                         decimal fullTimeTextbook = 65M;
-                        // Federal education amount rebuilt from last year's inputs: field 0x15
+                        // Federal education amount rebuilt from last year's inputs: field 21
                         // plus field 7, plus part-time months (field 8) times 140 (120 + 20
                         // textbook), plus full-time months (field 6) times 465 (400 + 65). For
                         // example, 4 full-time months with nothing else gives 4 * 465 = 1860.
-                        decimal educationAmount = ((lastYearDependant[0x15] + lastYearDependant[7]) + (lastYearDependant[8] * (partTimeAmount + partTimeTextbook))) + (lastYearDependant[6] * (fullTimeAmount + fullTimeTextbook));
+                        decimal educationAmount = ((lastYearDependant[21] + lastYearDependant[7]) + (lastYearDependant[8] * (partTimeAmount + partTimeTextbook))) + (lastYearDependant[6] * (fullTimeAmount + fullTimeTextbook));
                         ISingleGroup lastYearTuition = ((IPrimativeGroup) lastYearDependant).FindLinkISingle((IPrimativeGroup) tuitionTable);
                         // The spouse's dependant is looked up at the same index as the taxpayer's,
                         // so this pairing relies on both returns listing dependants in the same
@@ -177,12 +177,12 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                         }
                         // Carried federal amount: the rebuilt amount less the unused amount less
                         // the transfer, through CFindPos. For example, 1860 - 500 - 300 = 1060.
-                        dependant[0x15] = MathUtil.CFindPos((educationAmount - unusedAmount) - transferAmount);
+                        dependant[21] = MathUtil.CFindPos((educationAmount - unusedAmount) - transferAmount);
                         // A non-zero carried amount gets a memo asking the user to verify the
                         // tuition carryforward.
-                        if (dependant[0x15] != decimal.Zero)
+                        if (dependant[21] != decimal.Zero)
                         {
-                            dependant.AppendMemo(OFDType.Default, 0x15, string.Format(T1Client.GPFormSet.Strings[T12011Main.mstPleaseVerifyTuitionCarryforward], 0x7d5), false);
+                            dependant.AppendMemo(OFDType.Default, 21, string.Format(T1Client.GPFormSet.Strings[T12011Main.mstPleaseVerifyTuitionCarryforward], 2005), false);
                         }
                         // Each province sets its own monthly rates and picks the matching
                         // provincial tuition tables for last year and the spouse. Only Yukon keeps
@@ -497,7 +497,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                         }
                         if (dependant[9] != decimal.Zero)
                         {
-                            dependant.AppendMemo(OFDType.Default, 9, string.Format(T1Client.GPFormSet.Strings[T12011Main.mstPleaseVerifyTuitionCarryforward], 0x7d5), false);
+                            dependant.AppendMemo(OFDType.Default, 9, string.Format(T1Client.GPFormSet.Strings[T12011Main.mstPleaseVerifyTuitionCarryforward], 2005), false);
                         }
                         targetIndex++;
                     }
@@ -519,7 +519,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                     TSingleGroup dependant = T1Client.T1DependantTable[targetIndex];
                     // The same eligibility test as in the taxpayer branch, written positively:
                     // qualifying relationship types carry B[2], and all others get 0.
-                    if (new ArrayList(new T12011Client.TDependantType[] { T12011Client.TDependantType.dtNotUsed2, T12011Client.TDependantType.dtGrandparent, T12011Client.TDependantType.dtFather, T12011Client.TDependantType.dtMother, T12011Client.TDependantType.dtGrandFather, T12011Client.TDependantType.dtGrandMother }).Contains((T12011Client.TDependantType) lastYearDependant.B[1]) || (new ArrayList(new T12011Client.TDependantType[] { T12011Client.TDependantType.dtSon, T12011Client.TDependantType.dtDaughter, T12011Client.TDependantType.dtGrandchild, T12011Client.TDependantType.dtBrother, T12011Client.TDependantType.dtSister }).Contains((T12011Client.TDependantType) lastYearDependant.B[1]) && (MathUtil.UnderAge(TaxDates[4], lastYearDependant[1], 0x13) || (lastYearDependant.B[4] == 1))))
+                    if (new ArrayList(new T12011Client.TDependantType[] { T12011Client.TDependantType.dtNotUsed2, T12011Client.TDependantType.dtGrandparent, T12011Client.TDependantType.dtFather, T12011Client.TDependantType.dtMother, T12011Client.TDependantType.dtGrandFather, T12011Client.TDependantType.dtGrandMother }).Contains((T12011Client.TDependantType) lastYearDependant.B[1]) || (new ArrayList(new T12011Client.TDependantType[] { T12011Client.TDependantType.dtSon, T12011Client.TDependantType.dtDaughter, T12011Client.TDependantType.dtGrandchild, T12011Client.TDependantType.dtBrother, T12011Client.TDependantType.dtSister }).Contains((T12011Client.TDependantType) lastYearDependant.B[1]) && (MathUtil.UnderAge(TaxDates[4], lastYearDependant[1], 19) || (lastYearDependant.B[4] == 1))))
                     {
                         dependant.B[2] = lastYearDependant.B[2];
                     }
@@ -554,15 +554,15 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                 {
                     target = T1Client.T3Table.GetBlank();
                     T1TaxUtil.CopyStrings(target, lastYearSlip, new int[] { 0, 1 });
-                    // Fields 0x26 and 0x27 are merged into field 0x27 on the new slip.
-                    target[0x27] = lastYearSlip.Sum(new int[] { 0x26, 0x27 });
+                    // Fields 38 and 39 are merged into field 39 on the new slip.
+                    target[39] = lastYearSlip.Sum(new int[] { 38, 39 });
                     T1TaxUtil.CopyReals(target, lastYearSlip, new int[1]);
-                    // Field 0x13 is carried only when its flag has bit 1 set and the value is
+                    // Field 19 is carried only when its flag has bit 1 set and the value is
                     // above zero. It is then marked FULL and CHECK.
-                    if ((((int) lastYearSlip.RF[0x13] & 1) != 0) && (lastYearSlip[0x13] > decimal.Zero))
+                    if ((((int) lastYearSlip.RF[19] & 1) != 0) && (lastYearSlip[19] > decimal.Zero))
                     {
-                        T1TaxUtil.CopyReals(target, lastYearSlip, new int[] { 0x13 });
-                        target.AndOrRF(0x13, FieldFlags.FULL, FieldFlags.CHECK);
+                        T1TaxUtil.CopyReals(target, lastYearSlip, new int[] { 19 });
+                        target.AndOrRF(19, FieldFlags.FULL, FieldFlags.CHECK);
                     }
                     if (tp1Calc.B[2] > 0)
                     {
@@ -573,12 +573,12 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                         {
                             TSingleGroup rl16Slip = T1Client.RL16Table.GetBlank();
                             ((TPrimativeGroup) target).AddLink(rl16Slip);
-                            // Fields 0x2c and 0x2d are summed into field 0x2d when either of them
+                            // Fields 44 and 45 are summed into field 45 when either of them
                             // was flagged last year.
-                            if ((((int) lastYearRl16.RF[0x2c] & 1) != 0) || (((int) lastYearRl16.RF[0x2d] & 1) != 0))
+                            if ((((int) lastYearRl16.RF[44] & 1) != 0) || (((int) lastYearRl16.RF[45] & 1) != 0))
                             {
-                                rl16Slip[0x2d] = lastYearRl16.Sum(new int[] { 0x2c, 0x2d });
-                                rl16Slip.AndOrRF(0x2d, FieldFlags.FULL, FieldFlags.CHECK);
+                                rl16Slip[45] = lastYearRl16.Sum(new int[] { 44, 45 });
+                                rl16Slip.AndOrRF(45, FieldFlags.FULL, FieldFlags.CHECK);
                             }
                         }
                     }

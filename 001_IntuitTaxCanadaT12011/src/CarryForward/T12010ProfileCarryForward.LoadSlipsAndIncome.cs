@@ -210,12 +210,12 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                     }
                     ICounter++;
                 }
-                // Amounts from the prior-year T5006 at 0x25 and 0x27 go into current fields 27 and
+                // Amounts from the prior-year T5006 at 37 and 39 go into current fields 27 and
                 // 40; the first is floored at zero.
-                T1Client.T5006[27] = MathUtil.CFindPos(singleGroup4[0x25]);
-                T1Client.T5006[40] = singleGroup4[0x27];
+                T1Client.T5006[27] = MathUtil.CFindPos(singleGroup4[37]);
+                T1Client.T5006[40] = singleGroup4[39];
                 // Which T5006 credit carryovers apply depends on the code in the prior T1's B[6];
-                // the listed codes get 0x26 and zero, and every other code zeroes both.
+                // the listed codes get 38 and zero, and every other code zeroes both.
                 switch (singleGroup5.B[6])
                 {
                     case 5:
@@ -230,14 +230,14 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                             }
                         }
                         num2 *= T12011Client.TaxConstants.ONLSIF;
-                        // ON428[0x4e] / 0.1 scales that amount by ten; for example 0x4d = 500 and
-                        // 0x4e = 20 give 500 − 200 = 300. The result is floored at zero, capped by
-                        // the sum of T5006 0x16 and 0x18, then multiplied by ONROIF. CSafeDivide
+                        // ON428[78] / 0.1 scales that amount by ten; for example 77 = 500 and
+                        // 78 = 20 give 500 − 200 = 300. The result is floored at zero, capped by
+                        // the sum of T5006 22 and 24, then multiplied by ONROIF. CSafeDivide
                         // is used for the division.
-                        T1Client.T5006[0x1c] = MathUtil.CFindMin(MathUtil.CFindPos(ON428[0x4d] - MathUtil.CSafeDivide(ON428[0x4e], 0.1M)), singleGroup4.NCSum(new[] { 0x16, 0x18 })) * T12011Client.TaxConstants.ONROIF;
-                        // Field 30 takes the smallest of three amounts: the ON428 0x70 × ONLSIF −
-                        // 0x71 figure floored at zero, the flagged-shares total, and T5006 R[3].
-                        T1Client.T5006[30] = MathUtil.CFindMinList(new[] { MathUtil.CFindPos((ON428.R[0x70] * T12011Client.TaxConstants.ONLSIF) - ON428.R[0x71]), num2, singleGroup4.R[3] });
+                        T1Client.T5006[28] = MathUtil.CFindMin(MathUtil.CFindPos(ON428[77] - MathUtil.CSafeDivide(ON428[78], 0.1M)), singleGroup4.NCSum(new[] { 22, 24 })) * T12011Client.TaxConstants.ONROIF;
+                        // Field 30 takes the smallest of three amounts: the ON428 112 × ONLSIF −
+                        // 113 figure floored at zero, the flagged-shares total, and T5006 R[3].
+                        T1Client.T5006[30] = MathUtil.CFindMinList(new[] { MathUtil.CFindPos((ON428.R[112] * T12011Client.TaxConstants.ONLSIF) - ON428.R[113]), num2, singleGroup4.R[3] });
                         break;
 
                     case 1:
@@ -247,28 +247,28 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                     case 8:
                     case 10:
                     case 11:
-                        T1Client.T5006[0x1c] = singleGroup4[0x26];
+                        T1Client.T5006[28] = singleGroup4[38];
                         T1Client.T5006[30] = decimal.Zero;
                         break;
 
                     default:
-                        T1Client.T5006[0x1c] = decimal.Zero;
+                        T1Client.T5006[28] = decimal.Zero;
                         T1Client.T5006[30] = decimal.Zero;
                         break;
                 }
                 if (singleGroup.B[2] > 0)
                 {
-                    T1Client.RL10.R[20] = singleGroup6[0x30];
-                    T1Client.RL10.R[0x15] = singleGroup6[0x31];
+                    T1Client.RL10.R[20] = singleGroup6[48];
+                    T1Client.RL10.R[21] = singleGroup6[49];
                     // Any nonzero RL10 amount carried over gets a memo asking for its allocation
                     // to be checked; zero amounts get no memo.
                     if (T1Client.RL10.R[20] != decimal.Zero)
                     {
                         T1Client.RL10.AppendMemo(OFDType.CreateUserDefinedField, 20, T1Client.ResourceStrings[T12011Main.mstT5006CheckAllocation], false);
                     }
-                    if (T1Client.RL10.R[0x15] != decimal.Zero)
+                    if (T1Client.RL10.R[21] != decimal.Zero)
                     {
-                        T1Client.RL10.AppendMemo(OFDType.CreateUserDefinedField, 0x15, T1Client.ResourceStrings[T12011Main.mstT5006CheckAllocation], false);
+                        T1Client.RL10.AppendMemo(OFDType.CreateUserDefinedField, 21, T1Client.ResourceStrings[T12011Main.mstT5006CheckAllocation], false);
                     }
                 }
                 ICounter6 = 0;

@@ -739,8 +739,8 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
             var flag = false;
             var numArray = new[]
                               {
-                                  0x199, 0x1d2, 0x1be, 0x1bd, 0x1da, 0x1dc, 0x1b1, 0x1b0, 0x1d8, 0x1b2, 0x1a1, 0x1a7, 0x1a8,
-                                  0x1c7
+                                  409, 466, 446, 445, 474, 476, 433, 432, 472, 434, 417, 423, 424,
+                                  455
                               };
             // The loop bound 13 assumes the table has exactly 14 entries. It has to change if
             // entries are added or removed.

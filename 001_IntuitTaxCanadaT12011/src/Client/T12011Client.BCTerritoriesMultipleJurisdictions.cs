@@ -485,9 +485,9 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.YT428MJ[56] = MathUtil.CDollar(T1Client.YT428MJ[54] * T1Client.YT428MJ[55] / 100);
 
             //Line 69
-            if (T1Client.T1Info.B[0x0B] == 11)
+            if (T1Client.T1Info.B[11] == 11)
             {
-                // Only when B[0x0B] is 11 is the line 68 amount subtracted from the allocated tax,
+                // Only when B[11] is 11 is the line 68 amount subtracted from the allocated tax,
                 // and it is floored at zero. For example, 3,000 less 3,200 gives 0, not -200. Line
                 // 68 is the line 66 credit scaled by 100 minus index 30, so it shrinks as index 30
                 // grows.
@@ -528,7 +528,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.YT428MJ[39] = MathUtil.CFindPos(T1Client.YT428MJ[37] - T1Client.YT428MJ[38]);
 
             //Line 78
-            if (T1Client.T1Info.B[0x0B] == 11)
+            if (T1Client.T1Info.B[11] == 11)
             {
                 //Line 78
                 T1Client.YT428MJ[116] = T1Client.T1[120];
@@ -548,7 +548,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             else
             {
                 // These five slots are cleared so that values left over from an earlier pass, when
-                // B[0x0B] was 11, do not stay on the form. The same condition guards the block
+                // B[11] was 11, do not stay on the form. The same condition guards the block
                 // above.
                 T1Client.YT428MJ.ClearReals(58, 116, 117, 118, 119);
             }

@@ -43,12 +43,12 @@ namespace Intuit.Tax.Canada.T12011.Client
             // T657[168] is scaled by 1 - 100.0 / (2.0 * T657[119]). With T657[119] = 75 the factor
             // is 1 - 100/150, about 0.3333, so 3,000 becomes 1,000. When T657[119] is zero the
             // divisor is zero, and the outcome depends on ESafeDivide.
-            T1Client.T657[169] = MathUtil.CDollar(T1Client.T657[168] * (new decimal(10, 0, 0, false, 1) - Convert.ToDecimal(MathUtil.ESafeDivide(new decimal(0x3e8, 0, 0, false, 1), new decimal(20, 0, 0, false, 1) * T1Client.T657[119]))));
+            T1Client.T657[169] = MathUtil.CDollar(T1Client.T657[168] * (new decimal(10, 0, 0, false, 1) - Convert.ToDecimal(MathUtil.ESafeDivide(new decimal(1000, 0, 0, false, 1), new decimal(20, 0, 0, false, 1) * T1Client.T657[119]))));
             T1Client.T657[57] = T1TaxUtil.CalcCapGainsCFWDYear(T1Client.T657CFWDTable, new string[] { "2001", "2002", "2003", "2004", "2005", "2006", "2007", "2008", "2009", "2010" }, 3);
             // Both T657[166] and T657[17] receive the same total. It is the sum of fields 57, 160,
             // 162, 164, 165 and 168, less fields 161, 163, 104 and 169, floored at zero. A
             // negative net therefore shows as 0 and never carries through.
-            StructUtil.AssignValues(new StructUtil.TValueRef[] { StructUtil.ValueRef(T1Client.T657, 0xa6), StructUtil.ValueRef(T1Client.T657, 0x11) }, MathUtil.CDollar(MathUtil.CFindPos(T1Client.T657.NCSum(new int[] { 0x39, 160, 0xa2, 0xa4, 0xa5, 0xa8 }) - T1Client.T657.NCSum(new int[] { 0xa1, 0xa3, 0x68, 0xa9 }))));
+            StructUtil.AssignValues(new StructUtil.TValueRef[] { StructUtil.ValueRef(T1Client.T657, 166), StructUtil.ValueRef(T1Client.T657, 17) }, MathUtil.CDollar(MathUtil.CFindPos(T1Client.T657.NCSum(new int[] { 57, 160, 162, 164, 165, 168 }) - T1Client.T657.NCSum(new int[] { 161, 163, 104, 169 }))));
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.T1ABIL[7] = SumT5013Table(T1Client, 11);
             // The total of the line results plus the T5013 amount goes both to T1ABIL[8] and to T1
             // field 109.
-            StructUtil.Assign2Values(T1Client.T1ABIL, 8, T1Client.T1, 0x6d, T1Client.T1ABILTable.SumSlips(6) + T1Client.T1ABIL[7]);
+            StructUtil.Assign2Values(T1Client.T1ABIL, 8, T1Client.T1, 109, T1Client.T1ABILTable.SumSlips(6) + T1Client.T1ABIL[7]);
             T1Client.T1ABIL[10] = T1Client.T657[160];
             T1Client.T1ABIL[11] = MathUtil.CDollar(T1Client.T1ABIL[10] * 2);
             T1Client.T1ABIL[12] = T1Client.T657[162];
@@ -90,25 +90,25 @@ namespace Intuit.Tax.Canada.T12011.Client
             // becomes 1,500. Amounts 164 and 165 are multiplied by 4/3, so 3,000 becomes 4,000.
             // Amount 160 is multiplied by 2.
             T1Client.T1ABIL[13] = MathUtil.CDollar((T1Client.T1ABIL[12] * new decimal(3)) / new decimal(2));
-            T1Client.T1ABIL[14] = T1Client.T657[0xa4];
+            T1Client.T1ABIL[14] = T1Client.T657[164];
             T1Client.T1ABIL[15] = MathUtil.CDollar((T1Client.T1ABIL[14] * new decimal(4)) / new decimal(3));
-            T1Client.T1ABIL[0x10] = T1Client.T657[0xa5];
-            T1Client.T1ABIL[0x11] = MathUtil.CDollar((T1Client.T1ABIL[0x10] * new decimal(4)) / new decimal(3));
-            T1Client.T1ABIL[0x1b] = T1Client.T657[0xa8];
+            T1Client.T1ABIL[16] = T1Client.T657[165];
+            T1Client.T1ABIL[17] = MathUtil.CDollar((T1Client.T1ABIL[16] * new decimal(4)) / new decimal(3));
+            T1Client.T1ABIL[27] = T1Client.T657[168];
             // CMulDiv computes [27] * 100 / [28], using a percentage held in field 28.
-            T1Client.T1ABIL[0x1d] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.T1ABIL[0x1b], new decimal(100), T1Client.T1ABIL[0x1c]));
-            T1Client.T1ABIL[1] = T1Client.T657[0x39];
+            T1Client.T1ABIL[29] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.T1ABIL[27], new decimal(100), T1Client.T1ABIL[28]));
+            T1Client.T1ABIL[1] = T1Client.T657[57];
             T1Client.T1ABIL[2] = T1Client.T1ABIL[1] * new decimal(2);
-            T1Client.T1ABIL[0x12] = T1Client.T1ABIL.NCSum(new int[] { 2, 11, 13, 15, 0x11, 0x1d });
+            T1Client.T1ABIL[18] = T1Client.T1ABIL.NCSum(new int[] { 2, 11, 13, 15, 17, 29 });
             // Both steps are floored at zero. [31] is what remains of the summed amounts after
             // field 30, and [32] is the part of the total left after that.
-            T1Client.T1ABIL[0x1f] = MathUtil.CFindPos(T1Client.T1ABIL[0x12] - T1Client.T1ABIL[30]);
-            T1Client.T1ABIL[0x20] = MathUtil.CFindPos(T1Client.T1ABIL[8] - T1Client.T1ABIL[0x1f]);
+            T1Client.T1ABIL[31] = MathUtil.CFindPos(T1Client.T1ABIL[18] - T1Client.T1ABIL[30]);
+            T1Client.T1ABIL[32] = MathUtil.CFindPos(T1Client.T1ABIL[8] - T1Client.T1ABIL[31]);
             // Half of [32] goes to both T1ABIL[33] and T1 field 110. For example, 7,000 gives
             // 3,500.
-            StructUtil.Assign2Values(T1Client.T1ABIL, 0x21, T1Client.T1, 110, MathUtil.CDollar(MathUtil.CDollar(T1Client.T1ABIL[0x20] * new decimal(5, 0, 0, false, 1))));
+            StructUtil.Assign2Values(T1Client.T1ABIL, 33, T1Client.T1, 110, MathUtil.CDollar(MathUtil.CDollar(T1Client.T1ABIL[32] * new decimal(5, 0, 0, false, 1))));
             // The smaller of the total and [31] goes to Schedule 3 field 102.
-            StructUtil.Assign2Values(T1Client.T1ABIL, 0x22, T1Client.Schedule3, 0x66, MathUtil.CFindPos(MathUtil.CFindMin(T1Client.T1ABIL[8], T1Client.T1ABIL[0x1f])));
+            StructUtil.Assign2Values(T1Client.T1ABIL, 34, T1Client.Schedule3, 102, MathUtil.CFindPos(MathUtil.CFindMin(T1Client.T1ABIL[8], T1Client.T1ABIL[31])));
             // Keeps a blank row available at the end of the ABIL table for entry.
             T1Client.T1ABILTable.AddBlankLine(new int[] { 1, 2, 3, 4, 5, 6 }, new int[] { 1 }, new int[1]);
         }
@@ -238,9 +238,9 @@ namespace Intuit.Tax.Canada.T12011.Client
         public static void CalcT1ANetCapitalLossAvailableForCarryForward(TSingleGroup T1A, TSingleGroup Schedule3, TSingleGroup RC310, TSingleGroup NetCapitalLosses)
         {
             T1A[100] = MathUtil.CFindPos(-Schedule3[108]);
-            T1A[0x17] = T1A.NCSum(new int[] { 0x65, 0x66, 0x67 });
-            T1A[0x69] = MathUtil.CFindPos(T1A[100] - T1A[0x17]);
-            NetCapitalLosses[0x2f] = T1A[0x69];
+            T1A[23] = T1A.NCSum(new int[] { 101, 102, 103 });
+            T1A[105] = MathUtil.CFindPos(T1A[100] - T1A[23]);
+            NetCapitalLosses[47] = T1A[105];
         }
 
         /// <summary>
@@ -253,7 +253,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             decimal num;
             if ((GPClient.T1Info[4] >= (decimal) TaxConstants.StartOfTaxYear) && (GPClient.T1Info[4] <= (decimal) TaxConstants.EndOfTaxYear))
             {
-                num = MathUtil.CFindPos(GPClient.T1A[0x69] - GPClient.T1NetCapitalLosses.PeekR(0x4b));
+                num = MathUtil.CFindPos(GPClient.T1A[105] - GPClient.T1NetCapitalLosses.PeekR(75));
             }
             else
             {
@@ -261,11 +261,11 @@ namespace Intuit.Tax.Canada.T12011.Client
             }
             if (num > decimal.Zero)
             {
-                GPClient.T1[0x21] = -num;
+                GPClient.T1[33] = -num;
             }
             else
             {
-                GPClient.T1[0x21] = MathUtil.CFindPos(GPClient.Schedule3[0x6c]);
+                GPClient.T1[33] = MathUtil.CFindPos(GPClient.Schedule3[108]);
             }
         }
 
@@ -276,41 +276,41 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         public static void CapitalGainsFromMortgageEFILE(T12011Client T1Client, T12011Client T1Spouse)
         {
-            if (T1Client.T1[0x21] > decimal.Zero)
+            if (T1Client.T1[33] > decimal.Zero)
             {
-                if (T1Client.Schedule3[0x15] <= decimal.Zero)
+                if (T1Client.Schedule3[21] <= decimal.Zero)
                 {
-                    if (T1Client.Schedule3[0x3d] <= decimal.Zero)
+                    if (T1Client.Schedule3[61] <= decimal.Zero)
                     {
                         T1Client.T1Calc[9] = decimal.Zero;
                     }
-                    else if ((T1Client.Schedule3[0x3d] * new decimal(5, 0, 0, false, 1)) < T1Client.T1[0x21])
+                    else if ((T1Client.Schedule3[61] * new decimal(5, 0, 0, false, 1)) < T1Client.T1[33])
                     {
-                        T1Client.T1Calc[9] = T1Client.Schedule3[0x3d] * new decimal(5, 0, 0, false, 1);
+                        T1Client.T1Calc[9] = T1Client.Schedule3[61] * new decimal(5, 0, 0, false, 1);
                     }
                     else
                     {
-                        T1Client.T1Calc[9] = T1Client.T1[0x21];
+                        T1Client.T1Calc[9] = T1Client.T1[33];
                     }
                 }
-                else if (T1Client.Schedule3[0x3d] <= decimal.Zero)
+                else if (T1Client.Schedule3[61] <= decimal.Zero)
                 {
-                    if ((T1Client.Schedule3[0x15] * new decimal(5, 0, 0, false, 1)) < T1Client.T1[0x21])
+                    if ((T1Client.Schedule3[21] * new decimal(5, 0, 0, false, 1)) < T1Client.T1[33])
                     {
-                        T1Client.T1Calc[9] = T1Client.Schedule3[0x15] * new decimal(5, 0, 0, false, 1);
+                        T1Client.T1Calc[9] = T1Client.Schedule3[21] * new decimal(5, 0, 0, false, 1);
                     }
                     else
                     {
-                        T1Client.T1Calc[9] = T1Client.T1[0x21];
+                        T1Client.T1Calc[9] = T1Client.T1[33];
                     }
                 }
-                else if ((T1Client.Schedule3.NCSum(new int[] { 0x3d, 0x15 }) * new decimal(5, 0, 0, false, 1)) < T1Client.T1[0x21])
+                else if ((T1Client.Schedule3.NCSum(new int[] { 61, 21 }) * new decimal(5, 0, 0, false, 1)) < T1Client.T1[33])
                 {
-                    T1Client.T1Calc[9] = T1Client.Schedule3.NCSum(new int[] { 0x3d, 0x15 }) * new decimal(5, 0, 0, false, 1);
+                    T1Client.T1Calc[9] = T1Client.Schedule3.NCSum(new int[] { 61, 21 }) * new decimal(5, 0, 0, false, 1);
                 }
                 else
                 {
-                    T1Client.T1Calc[9] = T1Client.T1[0x21];
+                    T1Client.T1Calc[9] = T1Client.T1[33];
                 }
             }
             else
@@ -321,58 +321,58 @@ namespace Intuit.Tax.Canada.T12011.Client
             {
                 // The spouse's field 66 is marked derived before its value is set. The value
                 // copies the filer's result, worked out from the filer's own figures.
-                T1Spouse.T1EFILE.AndOrRF(0x42, KeepAllFieldFlags, DerivedFieldFlag);
-                if (T1Client.T1[0x21] > decimal.Zero)
+                T1Spouse.T1EFILE.AndOrRF(66, KeepAllFieldFlags, DerivedFieldFlag);
+                if (T1Client.T1[33] > decimal.Zero)
                 {
-                    if (T1Client.Schedule3[0x15] <= decimal.Zero)
+                    if (T1Client.Schedule3[21] <= decimal.Zero)
                     {
-                        if (T1Client.Schedule3[0x3d] <= decimal.Zero)
+                        if (T1Client.Schedule3[61] <= decimal.Zero)
                         {
-                            T1Spouse.T1EFILE[0x42] = decimal.Zero;
+                            T1Spouse.T1EFILE[66] = decimal.Zero;
                         }
-                        else if ((T1Client.Schedule3[0x3d] * new decimal(5, 0, 0, false, 1)) < T1Client.T1[0x21])
+                        else if ((T1Client.Schedule3[61] * new decimal(5, 0, 0, false, 1)) < T1Client.T1[33])
                         {
-                            T1Spouse.T1EFILE[0x42] = T1Client.Schedule3[0x3d] * new decimal(5, 0, 0, false, 1);
+                            T1Spouse.T1EFILE[66] = T1Client.Schedule3[61] * new decimal(5, 0, 0, false, 1);
                         }
                         else
                         {
-                            T1Spouse.T1EFILE[0x42] = T1Client.T1[0x21];
+                            T1Spouse.T1EFILE[66] = T1Client.T1[33];
                         }
                     }
-                    else if (T1Client.Schedule3[0x3d] <= decimal.Zero)
+                    else if (T1Client.Schedule3[61] <= decimal.Zero)
                     {
-                        if ((T1Client.Schedule3[0x15] * new decimal(5, 0, 0, false, 1)) < T1Client.T1[0x21])
+                        if ((T1Client.Schedule3[21] * new decimal(5, 0, 0, false, 1)) < T1Client.T1[33])
                         {
-                            T1Spouse.T1EFILE[0x42] = T1Client.Schedule3[0x15] * new decimal(5, 0, 0, false, 1);
+                            T1Spouse.T1EFILE[66] = T1Client.Schedule3[21] * new decimal(5, 0, 0, false, 1);
                         }
                         else
                         {
-                            T1Spouse.T1EFILE[0x42] = T1Client.T1[0x21];
+                            T1Spouse.T1EFILE[66] = T1Client.T1[33];
                         }
                     }
-                    else if ((T1Client.Schedule3.NCSum(new int[] { 0x3d, 0x15 }) * new decimal(5, 0, 0, false, 1)) < T1Client.T1[0x21])
+                    else if ((T1Client.Schedule3.NCSum(new int[] { 61, 21 }) * new decimal(5, 0, 0, false, 1)) < T1Client.T1[33])
                     {
-                        T1Spouse.T1EFILE[0x42] = T1Client.Schedule3.NCSum(new int[] { 0x3d, 0x15 }) * new decimal(5, 0, 0, false, 1);
+                        T1Spouse.T1EFILE[66] = T1Client.Schedule3.NCSum(new int[] { 61, 21 }) * new decimal(5, 0, 0, false, 1);
                     }
                     else
                     {
-                        T1Spouse.T1EFILE[0x42] = T1Client.T1[0x21];
+                        T1Spouse.T1EFILE[66] = T1Client.T1[33];
                     }
                 }
                 else
                 {
-                    T1Spouse.T1EFILE[0x42] = decimal.Zero;
+                    T1Spouse.T1EFILE[66] = decimal.Zero;
                 }
             }
             else
             {
                 // With no spouse, a value carrying flag bit 1 is cleared to zero. Flag bits 1 and
                 // 2 are then removed, so no stale value stays on the return.
-                if (((int) T1Client.T1EFILE.RF[0x42] & 1) != 0)
+                if (((int) T1Client.T1EFILE.RF[66] & 1) != 0)
                 {
-                    T1Client.T1EFILE[0x42] = decimal.Zero;
+                    T1Client.T1EFILE[66] = decimal.Zero;
                 }
-                T1Client.T1EFILE.AndOrRF(0x42, ~OverrideAndDerivedFieldFlags, 0);
+                T1Client.T1EFILE.AndOrRF(66, ~OverrideAndDerivedFieldFlags, 0);
             }
         }
 
@@ -575,7 +575,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                         Link[2] = Proceeds;
                         Link[3] = ACB;
                         Link[4] = Outlay;
-                        Link[6] = CapGain[0x20];
+                        Link[6] = CapGain[32];
                     }
                     return;
 
@@ -590,7 +590,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                         Link[3] = Proceeds;
                         Link[4] = ACB;
                         Link[5] = Outlay;
-                        Link[7] = CapGain[0x20];
+                        Link[7] = CapGain[32];
                     }
                     return;
 

@@ -19,12 +19,12 @@ namespace Intuit.Tax.Canada.T12011.Client
             TSingleGroup targetGroup = null;
             TSingleGroup t5013Group = null;
             short[] firstPeriodValues = new short[] {
-                11, 12, 13, 14, 15, 20, 0x15, 0x16, 0x17, 0x18, 0x19, 0x1a, 0x1b, 0x1d, 0x1f, 0x20,
-                0x21, 0x22, 0x23, 0x25, 80, 0x51, 0x52, 0x66, 0x68, 0x69, 0x6a, 0x6c, 0x6d, 110
+                11, 12, 13, 14, 15, 20, 21, 22, 23, 24, 25, 26, 27, 29, 31, 32,
+                33, 34, 35, 37, 80, 81, 82, 102, 104, 105, 106, 108, 109, 110
             };
             short[] laterPeriodValues = new short[] {
-                11, 12, 13, 14, 15, 20, 0x15, 0x16, 0x17, 0x18, 0x19, 0x1a, 0x1b, 0x1d, 0x1f, 0x20,
-                0x21, 0x22, 0x23, 0x25, 80, 0x51, 0x52, 0x66, 0x68, 0x69, 0x6a, 0x6c, 0x6d, 110
+                11, 12, 13, 14, 15, 20, 21, 22, 23, 24, 25, 26, 27, 29, 31, 32,
+                33, 34, 35, 37, 80, 81, 82, 102, 104, 105, 106, 108, 109, 110
             };
             // The spouse's return is the source when its combination-change mask has bit 0x40 set
             // or its T2121 copy already links to a T5013 slip. Otherwise this client's return is
@@ -141,18 +141,18 @@ namespace Intuit.Tax.Canada.T12011.Client
             TSingleGroup grThis = null;
             TSingleGroup grOther = null;
             short[] firstPeriodValues = new short[] {
-                0x79, 11, 12, 13, 14, 15, 0x10, 0x11, 0x12, 0x13, 0x7a, 20, 40, 0x29, 0x2a, 0x2b,
-                0x2c, 0x2d, 0x2e, 0x2f, 0x30, 0x31, 50, 0x33, 0x34, 0x35, 0x36, 0x37, 0x38, 0x39, 0x3a, 0x7b, 60,
-                0x3d, 0x3e, 0x3f, 0x40, 5, 6, 70, 0x47, 0x48, 0x49, 0x4a, 0x4c, 0x4d, 0x4e, 0x53, 0x54,
-                0x55, 0x7d, 0x97
+                121, 11, 12, 13, 14, 15, 16, 17, 18, 19, 122, 20, 40, 41, 42, 43,
+                44, 45, 46, 47, 48, 49, 50, 51, 52, 53, 54, 55, 56, 57, 58, 123, 60,
+                61, 62, 63, 64, 5, 6, 70, 71, 72, 73, 74, 76, 77, 78, 83, 84,
+                85, 125, 151
             };
-            // Unlike the first-period list, this one drops fields 0x79 and 0x7d and uses 0x43
+            // Unlike the first-period list, this one drops fields 121 and 125 and uses 67
             // where the first-period list has 6.
             short[] laterPeriodValues = new short[] {
-                11, 11, 12, 13, 14, 15, 0x10, 0x11, 0x12, 0x13, 0x7a, 20, 40, 0x29, 0x2a, 0x2b,
-                0x2c, 0x2d, 0x2e, 0x2f, 0x30, 0x31, 50, 0x33, 0x34, 0x35, 0x36, 0x37, 0x38, 0x39, 0x3a, 0x7b, 60,
-                0x3d, 0x3e, 0x3f, 0x40, 5, 0x43, 70, 0x47, 0x48, 0x49, 0x4a, 0x4c, 0x4d, 0x4e, 0x53, 0x54,
-                0x55, 0x97
+                11, 11, 12, 13, 14, 15, 16, 17, 18, 19, 122, 20, 40, 41, 42, 43,
+                44, 45, 46, 47, 48, 49, 50, 51, 52, 53, 54, 55, 56, 57, 58, 123, 60,
+                61, 62, 63, 64, 5, 67, 70, 71, 72, 73, 74, 76, 77, 78, 83, 84,
+                85, 151
             };
             int fieldIndex;
             if ((T1Spouse.T1164.CombinationChanges(ACopyNo) & 0x40) != 0)

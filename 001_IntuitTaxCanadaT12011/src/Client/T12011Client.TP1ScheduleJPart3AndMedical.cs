@@ -30,7 +30,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             // nonzero birth date, who is not bankrupt, whose T1Info.B[11] equals 6, and who is a
             // resident or part-year resident. If any test fails, the fall-through at the end
             // clears the results.
-            if (((T1Client.T1Info[3] < TaxConstants.Age70BirthDate) && !(T1Client.T1Info[3] <= 0M)) && (!new ArrayList(new Intuit.Tax.Canada.T1.Client.BankruptStatus[] { Intuit.Tax.Canada.T1.Client.BankruptStatus.Bankrupt }).Contains((Intuit.Tax.Canada.T1.Client.BankruptStatus)T1Client.Bankrupt.B[1]) && ((T1Client.T1Info.B[11] == 6) && new ArrayList(new TResidencyStatus[] { TResidencyStatus.Resident, TResidencyStatus.PartYear }).Contains((TResidencyStatus)T1Client.T1Info.B[0x1c]))))
+            if (((T1Client.T1Info[3] < TaxConstants.Age70BirthDate) && !(T1Client.T1Info[3] <= 0M)) && (!new ArrayList(new Intuit.Tax.Canada.T1.Client.BankruptStatus[] { Intuit.Tax.Canada.T1.Client.BankruptStatus.Bankrupt }).Contains((Intuit.Tax.Canada.T1.Client.BankruptStatus)T1Client.Bankrupt.B[1]) && ((T1Client.T1Info.B[11] == 6) && new ArrayList(new TResidencyStatus[] { TResidencyStatus.Resident, TResidencyStatus.PartYear }).Contains((TResidencyStatus)T1Client.T1Info.B[28]))))
             {
                 // Both T1Info[5] and T1Info[6] must be zero to compute. Otherwise the else branch
                 // clears the same outputs as the ineligible path.
@@ -41,37 +41,37 @@ namespace Intuit.Tax.Canada.T12011.Client
                         decimal maxAmount;
                         if (T1Spouse != null)
                         {
-                            // Marks field 0xa8 as app-set before copying the spouse's expense
+                            // Marks field 168 as app-set before copying the spouse's expense
                             // total. The reset branch below uses this flag to tell app-filled
                             // values from user-entered ones.
-                            T1Client.TP1ScheduleJ.AndOrRF(0xa8, ~((FieldFlags)0L), FieldFlags.App);
-                            T1Client.TP1ScheduleJ[0xa8] = T1Spouse.TP1ScheduleJExpenseTotals[6];
+                            T1Client.TP1ScheduleJ.AndOrRF(168, ~((FieldFlags)0L), FieldFlags.App);
+                            T1Client.TP1ScheduleJ[168] = T1Spouse.TP1ScheduleJExpenseTotals[6];
                         }
-                        else if (T1Client.TP1ScheduleJ.RF[0xa8] == FieldFlags.App)
+                        else if (T1Client.TP1ScheduleJ.RF[168] == FieldFlags.App)
                         {
                             // Only a value the app placed is cleared when there is no spouse. A
                             // user-entered amount keeps its flags and stays.
-                            T1Client.TP1ScheduleJ[0xa8] = 0M;
-                            T1Client.TP1ScheduleJ.AndOrRF(0xa8, ~((FieldFlags)3L), (FieldFlags)0L);
+                            T1Client.TP1ScheduleJ[168] = 0M;
+                            T1Client.TP1ScheduleJ.AndOrRF(168, ~((FieldFlags)3L), (FieldFlags)0L);
                         }
-                        // Writes the combined couple expense total into both 0xa9 and 170, so both
+                        // Writes the combined couple expense total into both 169 and 170, so both
                         // fields always match.
-                        StructUtil.Assign2Values(T1Client.TP1ScheduleJ, 0xa9, T1Client.TP1ScheduleJ, 170, T1Client.TP1ScheduleJExpenseTotals[6] + T1Client.TP1ScheduleJ[0xa8]);
+                        StructUtil.Assign2Values(T1Client.TP1ScheduleJ, 169, T1Client.TP1ScheduleJ, 170, T1Client.TP1ScheduleJExpenseTotals[6] + T1Client.TP1ScheduleJ[168]);
                         // Each rent share is rounded to dollars before it is multiplied by its
                         // month count on the next lines. Rounding the monthly figure first keeps
                         // results matching a hand-filled form.
-                        T1Client.TP1ScheduleJ[0x7d] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP1ScheduleJ[0x7a], T1Client.TP1ScheduleJ[0x7c], 100.0M));
-                        T1Client.TP1ScheduleJ[0x7e] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP1ScheduleJ[0x7b], T1Client.TP1ScheduleJ[0x7c], 100.0M));
-                        T1Client.TP1ScheduleJ[0x81] = MathUtil.CDollar(T1Client.TP1ScheduleJ[0x7d] * T1Client.TP1ScheduleJ[0x7f]);
-                        T1Client.TP1ScheduleJ[130] = MathUtil.CDollar(T1Client.TP1ScheduleJ[0x7e] * T1Client.TP1ScheduleJ[0x80]);
-                        decimal rentTotal = T1Client.TP1ScheduleJ.Sum(0x81, 130);
+                        T1Client.TP1ScheduleJ[125] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP1ScheduleJ[122], T1Client.TP1ScheduleJ[124], 100.0M));
+                        T1Client.TP1ScheduleJ[126] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP1ScheduleJ[123], T1Client.TP1ScheduleJ[124], 100.0M));
+                        T1Client.TP1ScheduleJ[129] = MathUtil.CDollar(T1Client.TP1ScheduleJ[125] * T1Client.TP1ScheduleJ[127]);
+                        T1Client.TP1ScheduleJ[130] = MathUtil.CDollar(T1Client.TP1ScheduleJ[126] * T1Client.TP1ScheduleJ[128]);
+                        decimal rentTotal = T1Client.TP1ScheduleJ.Sum(129, 130);
                         // Caps the yearly housing amount at the maximum rent times the housing
                         // rate percent, rounded, times 12. For example, a max rent of 1000 at 30%
                         // gives 300 a month and 3600 a year.
                         maxAmount = MathUtil.CDollar(MathUtil.CMulDiv(TaxConstants.TP1JApartmentBuildingMaxRent, (decimal)TaxConstants.TP1JHousingCreditRate, 100.0M) * TaxConstants.MonthsInAYear);
-                        T1Client.TP1ScheduleJ[0x83] = MathUtil.CFindMin(rentTotal, maxAmount);
-                        T1Client.TP1ScheduleJ[0x85] = ((TMultiForm)T1Client.TP1029MD5).SumForms(12);
-                        T1Client.TP1ScheduleJ[0x92] = T1Client.TP1ScheduleJ.Sum(0x8e, 0x91);
+                        T1Client.TP1ScheduleJ[131] = MathUtil.CFindMin(rentTotal, maxAmount);
+                        T1Client.TP1ScheduleJ[133] = ((TMultiForm)T1Client.TP1029MD5).SumForms(12);
+                        T1Client.TP1ScheduleJ[146] = T1Client.TP1ScheduleJ.Sum(142, 145);
                         // B[8] selects the home-support expense ceiling for the household's
                         // autonomy situation. 0 and any unknown value give a zero cap, so no
                         // expenses qualify.
@@ -106,59 +106,59 @@ namespace Intuit.Tax.Canada.T12011.Client
                                 break;
                         }
                         // Eligible expenses are the sum of the four expense lines, capped at the
-                        // chosen ceiling. The result goes into both 0x93 and 0x9a.
-                        StructUtil.Assign2Values(T1Client.TP1ScheduleJ, 0x93, T1Client.TP1ScheduleJ, 0x9a, MathUtil.CFindMin(T1Client.TP1ScheduleJ.NCSum(new int[] { 170, 0x83, 0x85, 0x92 }), maxAmount));
+                        // chosen ceiling. The result goes into both 147 and 154.
+                        StructUtil.Assign2Values(T1Client.TP1ScheduleJ, 147, T1Client.TP1ScheduleJ, 154, MathUtil.CFindMin(T1Client.TP1ScheduleJ.NCSum(new int[] { 170, 131, 133, 146 }), maxAmount));
                         // Family income starts with the client's TP1 line plus the
                         // bankruptcy-period amount. When TP1.B[4] is 2, the spouse's figure is
-                        // added in 0x95 below.
-                        T1Client.TP1ScheduleJ[0x94] = T1Client.TP1[0x44] + T1Client.Bankrupt[30];
+                        // added in 149 below.
+                        T1Client.TP1ScheduleJ[148] = T1Client.TP1[68] + T1Client.Bankrupt[30];
                         if (T1Client.TP1.B[4] == 2)
                         {
-                            T1Client.TP1ScheduleJ.AndOrRF(0x95, ~((FieldFlags)0L), FieldFlags.App);
+                            T1Client.TP1ScheduleJ.AndOrRF(149, ~((FieldFlags)0L), FieldFlags.App);
                             if (T1Spouse != null)
                             {
-                                T1Client.TP1ScheduleJ[0x95] = T1Spouse.TP1[0x44] + T1Spouse.Bankrupt[30];
+                                T1Client.TP1ScheduleJ[149] = T1Spouse.TP1[68] + T1Spouse.Bankrupt[30];
                             }
                             else
                             {
                                 // With no linked spouse return, the spouse income is taken from
                                 // T1Info[8].
-                                T1Client.TP1ScheduleJ[0x95] = T1Client.T1Info[8];
+                                T1Client.TP1ScheduleJ[149] = T1Client.T1Info[8];
                             }
                         }
-                        else if (T1Client.TP1ScheduleJ.RF[0x95] == FieldFlags.App)
+                        else if (T1Client.TP1ScheduleJ.RF[149] == FieldFlags.App)
                         {
-                            T1Client.TP1ScheduleJ[0x95] = 0M;
-                            T1Client.TP1ScheduleJ.AndOrRF(0x95, ~((FieldFlags)3L), (FieldFlags)0L);
+                            T1Client.TP1ScheduleJ[149] = 0M;
+                            T1Client.TP1ScheduleJ.AndOrRF(149, ~((FieldFlags)3L), (FieldFlags)0L);
                         }
-                        T1Client.TP1ScheduleJ[150] = T1Client.TP1ScheduleJ.Sum(0x94, 0x95);
+                        T1Client.TP1ScheduleJ[150] = T1Client.TP1ScheduleJ.Sum(148, 149);
                         // The income above the threshold is never negative. It is written to both
-                        // 0x98 and 0x9e, and 0x9e drives the reduction at 160.
-                        StructUtil.Assign2Values(T1Client.TP1ScheduleJ, 0x98, T1Client.TP1ScheduleJ, 0x9e, MathUtil.CFindPos(T1Client.TP1ScheduleJ[150] - T1Client.TP1ScheduleJ[0x97]));
-                        // This must run before line 107, which reads 0x9c, the rate that may
+                        // 152 and 158, and 158 drives the reduction at 160.
+                        StructUtil.Assign2Values(T1Client.TP1ScheduleJ, 152, T1Client.TP1ScheduleJ, 158, MathUtil.CFindPos(T1Client.TP1ScheduleJ[150] - T1Client.TP1ScheduleJ[151]));
+                        // This must run before line 107, which reads 156, the rate that may
                         // depend on the autonomy status.
                         CalcTP1ScheduleJ_CalcAutonomyStatus(T1Client);
-                        T1Client.TP1ScheduleJ[0x9d] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP1ScheduleJ[0x9a], T1Client.TP1ScheduleJ[0x9c], 100.0M));
-                        T1Client.TP1ScheduleJ[160] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP1ScheduleJ[0x9e], T1Client.TP1ScheduleJ[0x9f], 100.0M));
-                        T1Client.TP1ScheduleJ[0xae] = T1Client.TP1ScheduleJ2ReceiptsTable.SumSlips(0);
-                        // B[7] equal to 2 suppresses the advance payments at 0xa1. Only B[7] equal
-                        // to 1 produces a credit at 0x18, floored at zero after the income
+                        T1Client.TP1ScheduleJ[157] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP1ScheduleJ[154], T1Client.TP1ScheduleJ[156], 100.0M));
+                        T1Client.TP1ScheduleJ[160] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP1ScheduleJ[158], T1Client.TP1ScheduleJ[159], 100.0M));
+                        T1Client.TP1ScheduleJ[174] = T1Client.TP1ScheduleJ2ReceiptsTable.SumSlips(0);
+                        // B[7] equal to 2 suppresses the advance payments at 161. Only B[7] equal
+                        // to 1 produces a credit at 24, floored at zero after the income
                         // reduction.
                         if (T1Client.TP1ScheduleJ.B[7] == 2)
                         {
-                            T1Client.TP1ScheduleJ[0xa1] = 0M;
+                            T1Client.TP1ScheduleJ[161] = 0M;
                         }
                         else
                         {
-                            T1Client.TP1ScheduleJ[0xa1] = T1Client.TP1ScheduleJ[0xae];
+                            T1Client.TP1ScheduleJ[161] = T1Client.TP1ScheduleJ[174];
                         }
                         if (T1Client.TP1ScheduleJ.B[7] == 1)
                         {
-                            T1Client.TP1ScheduleJ[0x18] = MathUtil.CFindPos(T1Client.TP1ScheduleJ[0x9d] - T1Client.TP1ScheduleJ[160]);
+                            T1Client.TP1ScheduleJ[24] = MathUtil.CFindPos(T1Client.TP1ScheduleJ[157] - T1Client.TP1ScheduleJ[160]);
                         }
                         else
                         {
-                            T1Client.TP1ScheduleJ[0x18] = 0M;
+                            T1Client.TP1ScheduleJ[24] = 0M;
                         }
                     }
                     // This is reached also when TP1Calc.B[2] is 0. In that case prior results are
@@ -167,30 +167,30 @@ namespace Intuit.Tax.Canada.T12011.Client
                 }
                 else
                 {
-                    T1Client.TP1ScheduleJ.ClearReals(new int[] { 0xa9, 170, 0x7d, 0x7e, 130, 0x83, 0x85, 0x92, 0x93, 0x9a, 0x94, 150, 0x98, 0x9e, 0x9d, 160, 0x18 });
-                    if (T1Client.TP1ScheduleJ.RF[0x95] == FieldFlags.App)
+                    T1Client.TP1ScheduleJ.ClearReals(new int[] { 169, 170, 125, 126, 130, 131, 133, 146, 147, 154, 148, 150, 152, 158, 157, 160, 24 });
+                    if (T1Client.TP1ScheduleJ.RF[149] == FieldFlags.App)
                     {
-                        T1Client.TP1ScheduleJ[0x95] = 0M;
-                        T1Client.TP1ScheduleJ.AndOrRF(0x95, ~((FieldFlags)3L), (FieldFlags)0L);
+                        T1Client.TP1ScheduleJ[149] = 0M;
+                        T1Client.TP1ScheduleJ.AndOrRF(149, ~((FieldFlags)3L), (FieldFlags)0L);
                     }
-                    if (T1Client.TP1ScheduleJ.RF[0xa8] == FieldFlags.App)
+                    if (T1Client.TP1ScheduleJ.RF[168] == FieldFlags.App)
                     {
-                        T1Client.TP1ScheduleJ[0xa8] = 0M;
-                        T1Client.TP1ScheduleJ.AndOrRF(0xa8, ~((FieldFlags)3L), (FieldFlags)0L);
+                        T1Client.TP1ScheduleJ[168] = 0M;
+                        T1Client.TP1ScheduleJ.AndOrRF(168, ~((FieldFlags)3L), (FieldFlags)0L);
                     }
                     return;
                 }
             }
-            T1Client.TP1ScheduleJ.ClearReals(new int[] { 0xa9, 170, 0x7d, 0x7e, 130, 0x83, 0x85, 0x92, 0x93, 0x9a, 0x94, 150, 0x98, 0x9e, 0x9d, 160, 0x18 });
-            if (T1Client.TP1ScheduleJ.RF[0x95] == FieldFlags.App)
+            T1Client.TP1ScheduleJ.ClearReals(new int[] { 169, 170, 125, 126, 130, 131, 133, 146, 147, 154, 148, 150, 152, 158, 157, 160, 24 });
+            if (T1Client.TP1ScheduleJ.RF[149] == FieldFlags.App)
             {
-                T1Client.TP1ScheduleJ[0x95] = 0M;
-                T1Client.TP1ScheduleJ.AndOrRF(0x95, ~((FieldFlags)3L), (FieldFlags)0L);
+                T1Client.TP1ScheduleJ[149] = 0M;
+                T1Client.TP1ScheduleJ.AndOrRF(149, ~((FieldFlags)3L), (FieldFlags)0L);
             }
-            if (T1Client.TP1ScheduleJ.RF[0xa8] == FieldFlags.App)
+            if (T1Client.TP1ScheduleJ.RF[168] == FieldFlags.App)
             {
-                T1Client.TP1ScheduleJ[0xa8] = 0M;
-                T1Client.TP1ScheduleJ.AndOrRF(0xa8, ~((FieldFlags)3L), (FieldFlags)0L);
+                T1Client.TP1ScheduleJ[168] = 0M;
+                T1Client.TP1ScheduleJ.AndOrRF(168, ~((FieldFlags)3L), (FieldFlags)0L);
             }
         }
 
@@ -230,7 +230,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         public static bool TP1KApplies(T12011Client T1Client)
         {
-            if (T1Client.T1Info.B[0x16] != 1)
+            if (T1Client.T1Info.B[22] != 1)
             {
                 return !TP1KExempt(T1Client);
             }
@@ -239,7 +239,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         public static bool TP1KExempt(T12011Client T1Client)
         {
-            return (T1Client.TP1ScheduleK.B[12] == 1) || (T1Client.TP1ScheduleK.B[13] == 1) || (T1Client.TP1ScheduleK.B[14] == 1) || (T1Client.TP1ScheduleK.B[0x1b] == 1) || (T1Client.TP1ScheduleK.B[0x1c] == 1) || (T1Client.TP1ScheduleK.B[0x1d] == 1) || (T1Client.TP1ScheduleK.B[40] == 1) || (T1Client.TP1ScheduleK.B[43] == 1) || (T1Client.TP1ScheduleK.B[0x2c] == 1) || (T1Client.TP1ScheduleK.B[0x39] == 1) || (T1Client.TP1ScheduleK.B[0x3a] == 1) || (T1Client.TP1ScheduleK.B[80] == 1) || (T1Client.TP1ScheduleK.B[81] == 1);
+            return (T1Client.TP1ScheduleK.B[12] == 1) || (T1Client.TP1ScheduleK.B[13] == 1) || (T1Client.TP1ScheduleK.B[14] == 1) || (T1Client.TP1ScheduleK.B[27] == 1) || (T1Client.TP1ScheduleK.B[28] == 1) || (T1Client.TP1ScheduleK.B[29] == 1) || (T1Client.TP1ScheduleK.B[40] == 1) || (T1Client.TP1ScheduleK.B[43] == 1) || (T1Client.TP1ScheduleK.B[44] == 1) || (T1Client.TP1ScheduleK.B[57] == 1) || (T1Client.TP1ScheduleK.B[58] == 1) || (T1Client.TP1ScheduleK.B[80] == 1) || (T1Client.TP1ScheduleK.B[81] == 1);
         }
 
         /// <summary>
@@ -399,46 +399,46 @@ namespace Intuit.Tax.Canada.T12011.Client
         public static void CalcTP1Medical(T12011Client T1Client, T12011Client T1Spouse)
         {
             T1Client.TP1Medical[2] = T1Client.TP1MedicalTable.SumSlips(2);
-            T1Client.TP1Medical[5] = T1Client.T1MedicalExpenses[1] + T1Client.T1MedicalExpenses[0x23];
-            T1Client.TP1Medical[14] = T1Client.T1MedicalExpenses[4] + T1Client.T1MedicalExpenses[0x24];
-            T1Client.TP1Medical[12] = ((T1TaxUtil.SumBusinessForm(T1Client.T2125, T1Client.T2125Owners, 0x3a, true) + T1TaxUtil.SumBusinessForm(T1Client.T2121, T1Client.T2121Owners, 110, true)) + T1TaxUtil.SumBusinessForm(T1Client.T2042, T1Client.T2042Owners, 0x80, true));
+            T1Client.TP1Medical[5] = T1Client.T1MedicalExpenses[1] + T1Client.T1MedicalExpenses[35];
+            T1Client.TP1Medical[14] = T1Client.T1MedicalExpenses[4] + T1Client.T1MedicalExpenses[36];
+            T1Client.TP1Medical[12] = ((T1TaxUtil.SumBusinessForm(T1Client.T2125, T1Client.T2125Owners, 58, true) + T1TaxUtil.SumBusinessForm(T1Client.T2121, T1Client.T2121Owners, 110, true)) + T1TaxUtil.SumBusinessForm(T1Client.T2042, T1Client.T2042Owners, 128, true));
             if (T1Spouse != null)
             {
-                T1Client.TP1Medical[15] = ((T1TaxUtil.SumBusinessForm(T1Spouse.T2125, T1Spouse.T2125Owners, 0x3a, true) + T1TaxUtil.SumBusinessForm(T1Spouse.T2121, T1Spouse.T2121Owners, 110, true)) + T1TaxUtil.SumBusinessForm(T1Spouse.T2042, T1Spouse.T2042Owners, 0x80, true));
+                T1Client.TP1Medical[15] = ((T1TaxUtil.SumBusinessForm(T1Spouse.T2125, T1Spouse.T2125Owners, 58, true) + T1TaxUtil.SumBusinessForm(T1Spouse.T2121, T1Spouse.T2121Owners, 110, true)) + T1TaxUtil.SumBusinessForm(T1Spouse.T2042, T1Spouse.T2042Owners, 128, true));
             }
             else
             {
                 T1Client.TP1Medical[15] = 0M;
             }
-            T1Client.TP1Medical[13] = T1Client.TP1ScheduleK[0x66];
+            T1Client.TP1Medical[13] = T1Client.TP1ScheduleK[102];
             if (T1Spouse != null)
             {
-                T1Client.TP1Medical[0x10] = T1Spouse.TP1ScheduleK[0x66];
+                T1Client.TP1Medical[16] = T1Spouse.TP1ScheduleK[102];
             }
             else
             {
-                T1Client.TP1Medical[0x10] = 0M;
+                T1Client.TP1Medical[16] = 0M;
             }
-            T1Client.TP1Medical[3] = T1Client.RL1Summary[0x15];
+            T1Client.TP1Medical[3] = T1Client.RL1Summary[21];
             if (T1Spouse != null)
             {
-                T1Client.TP1Medical[0x11] = T1Spouse.RL1Summary[0x15];
+                T1Client.TP1Medical[17] = T1Spouse.RL1Summary[21];
             }
             else
             {
-                T1Client.TP1Medical[0x11] = 0M;
+                T1Client.TP1Medical[17] = 0M;
             }
             T1Client.TP1Medical[4] = T1Client.RL22Summary[1];
             if (T1Spouse != null)
             {
-                T1Client.TP1Medical[0x12] = T1Spouse.RL22Summary[1];
+                T1Client.TP1Medical[18] = T1Spouse.RL22Summary[1];
             }
             else
             {
-                T1Client.TP1Medical[0x12] = 0M;
+                T1Client.TP1Medical[18] = 0M;
             }
-            T1Client.TP1Medical[0x13] = T1Client.TP1Medical.NCSum(new int[] { 5, 12, 13, 3, 4, 14, 15, 0x10, 0x11, 0x12 });
-            T1Client.TP1Medical[6] = T1Client.TP1Medical.NCSum(new int[] { 2, 0x13 });
+            T1Client.TP1Medical[19] = T1Client.TP1Medical.NCSum(new int[] { 5, 12, 13, 3, 4, 14, 15, 16, 17, 18 });
+            T1Client.TP1Medical[6] = T1Client.TP1Medical.NCSum(new int[] { 2, 19 });
             // B[0] picks how the total is split. 0 claims all of it, 1 claims none, and 2 claims
             // the percentage held in field 8. For example, 2000 at 40 gives 800. Any other value
             // leaves field 20 unchanged.
@@ -462,7 +462,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         public static bool ClassSubjectTo50PercentRule(int ClassNumber)
         {
             bool result = true;
-            if (IsIntInArray(ClassNumber, new int[] { 13, 14, 15, 0x34 }))
+            if (IsIntInArray(ClassNumber, new int[] { 13, 14, 15, 52 }))
             {
                 result = false;
             }
@@ -515,7 +515,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             int index;
             decimal endMonth = 0M;
             decimal eligibleMonths = 12M;
-            decimal months = MathUtil.FindAge(TaxConstants.S8EligibilityDate, T1Client.T1[5], 0x15);
+            decimal months = MathUtil.FindAge(TaxConstants.S8EligibilityDate, T1Client.T1[5], 21);
             // Under the pension condition, the person is 70 or older or has a positive T4AP amount
             // at 6, and T4Summary[3] is zero while T4Summary[2] is positive.
             bool pensionCondition = ((T1Client.T1Calc[0] >= 70M) || (T1Client.T4APSummary[6] > 0M)) && ((T1Client.T4Summary[3] == 0M) && (T1Client.T4Summary[2] > 0M));
