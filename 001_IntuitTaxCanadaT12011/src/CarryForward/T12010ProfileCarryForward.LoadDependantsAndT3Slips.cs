@@ -155,8 +155,8 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                         // order.
                         ISingleGroup spouseTuition = (LastYearSpouse != null) ? ((IPrimativeGroup) spouseDependantTable.Group(index)).FindLinkISingle((IPrimativeGroup) spouseTuitionTable) : null;
                         TSingleGroup provincialTuition;
-                        decimal unusedAmount = new decimal();
-                        decimal transferAmount = new decimal();
+                        decimal unusedAmount = 0M;
+                        decimal transferAmount = 0M;
                         if (lastYearTuition != null)
                         {
                             // Last year's unused amount is field 4 less fields 5, 6 and 7 on the
@@ -172,8 +172,8 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                         }
                         else
                         {
-                            unusedAmount = new decimal();
-                            transferAmount = new decimal();
+                            unusedAmount = 0M;
+                            transferAmount = 0M;
                         }
                         // Carried federal amount: the rebuilt amount less the unused amount less
                         // the transfer, through CFindPos. For example, 1860 - 500 - 300 = 1060.
@@ -487,8 +487,8 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                         }
                         else
                         {
-                            unusedAmount = new decimal();
-                            transferAmount = new decimal();
+                            unusedAmount = 0M;
+                            transferAmount = 0M;
                         }
                         // Quebec returns do not get field 9 written here.
                         if (((T1Province) T1Client.T1Info.B[11]) != T1Province.QC)

@@ -306,17 +306,17 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         internal void Clear()
         {
-            T1Class = new Decimal();
-            TP1Class = new Decimal();
-            T1NormalAdditions = new Decimal();
-            TP1NormalAdditions = new Decimal();
-            T1ExemptAdditions = new Decimal();
-            TP1ExemptAdditions = new Decimal();
-            T1Dispositions = new Decimal();
-            TP1Dispositions = new Decimal();
-            T1CapitalCost = new Decimal();
-            TP1CapitalCost = new Decimal();
-            DateAcquired = new Decimal();
+            T1Class = 0m;
+            TP1Class = 0m;
+            T1NormalAdditions = 0m;
+            TP1NormalAdditions = 0m;
+            T1ExemptAdditions = 0m;
+            TP1ExemptAdditions = 0m;
+            T1Dispositions = 0m;
+            TP1Dispositions = 0m;
+            T1CapitalCost = 0m;
+            TP1CapitalCost = 0m;
+            DateAcquired = 0m;
         }
     }
 

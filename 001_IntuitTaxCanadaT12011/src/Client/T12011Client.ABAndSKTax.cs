@@ -22,7 +22,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                                                              T1Province.Alberta,
                                                              TaxConstants.ABDividendTaxCreditRate,
                                                              TaxConstants.ABDividendTaxCreditRate2,
-                                                             new decimal(0, 0, 0, false, 1));
+                                                             0.0m);
             T1Client.AB428[37] = CalcOverseasTaxCredit(T1Client, T1Province.Alberta);
             T1Client.AB428[38] = TaxConstants.ABOverseasEmploymentTaxCreditRate;
             // The rate is a percentage; with 20,000 on line 37 and a rate of 10 the credit is
@@ -393,7 +393,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                                                              T1Province.Saskatchewan,
                                                              TaxConstants.SKDividendTaxCreditRate,
                                                              TaxConstants.SKDividendTaxCreditRate2,
-                                                             new decimal(0, 0, 0, false, 1));
+                                                             0.0m);
             T1Client.SK428[46] = CalcOverseasTaxCredit(T1Client, T1Province.Saskatchewan);
             T1Client.SK428[47] = TaxConstants.SKOverseasEmploymentTaxCreditRate;
             T1Client.SK428[48] = MathUtil.CDollar(T1Client.SK428[46] * (T1Client.SK428[47] / 100));

@@ -35,7 +35,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         private static bool CheckTaxableCapitalGains(T12011Client GPClient)
         {
-            Decimal gains = new Decimal(0);
+            Decimal gains = 0m;
             if (GPClient.T1Info.R[4] >= (decimal)TaxConstants.StartOfTaxYear && GPClient.T1Info.R[4] <= (decimal)TaxConstants.EndOfTaxYear)
             {
                 // CFindPos turns a negative difference into 0, so a loss larger than the gain
@@ -43,7 +43,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 gains = MathUtil.CFindPos(GPClient.T1A.R[105] - GPClient.T1NetCapitalLosses.PeekR(75));
             }
             bool result;
-            if (gains > new Decimal(0))
+            if (gains > 0m)
             {
                 result = (GPClient.T1.R[33] != -gains);
             }
@@ -62,7 +62,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         public static byte CalcAddress_ChooseLetter(T12011Client client, bool coupled)
         {
             byte result;
-            if (client.T1Info[4] != new Decimal(0))
+            if (client.T1Info[4] != 0m)
             {
                 result = 2;
             }
@@ -410,7 +410,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // again. Only the first flagged box is checked.
                 if (((int)slip.RF[28] & 64) == 64)
                 {
-                    if (slip[28] > new Decimal(0))
+                    if (slip[28] > 0m)
                     {
                         slip.AndOrRF(29, unchecked((FieldFlags)(-1)), (FieldFlags)4);
                     }
@@ -421,7 +421,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 }
                 else if (((int)slip.RF[29] & 64) == 64)
                 {
-                    if (slip[29] > new Decimal(0))
+                    if (slip[29] > 0m)
                     {
                         slip.AndOrRF(28, unchecked((FieldFlags)(-1)), (FieldFlags)4);
                     }
@@ -430,7 +430,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                         slip.AndOrRF(28, unchecked((FieldFlags)(-5)), 0);
                     }
                 }
-                if (slip[28] > new Decimal(0) || slip[29] > new Decimal(0))
+                if (slip[28] > 0m || slip[29] > 0m)
                 {
                     TSingleGroup business;
                     if (slip.PeekS(1) == "")
@@ -456,7 +456,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                                 // Line 28 needs a statement with bytes 4 and 2 both 0, and line 29
                                 // needs byte 4 equal to 1. A linked statement of the wrong kind is
                                 // dropped so that a matching one is found or created.
-                                if ((slip[28] > new Decimal(0) && (business.PeekB(4) != 0 || business.PeekB(2) != 0)) || (slip[29] > new Decimal(0) && business.PeekB(4) != 1))
+                                if ((slip[28] > 0m && (business.PeekB(4) != 0 || business.PeekB(2) != 0)) || (slip[29] > 0m && business.PeekB(4) != 1))
                                 {
                                     business = null;
                                     T12011Client.LinkT4AtoT2125_CleanUpT4ALink(T1Client.T2125, slip, slip.PeekS(3));
@@ -482,7 +482,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                         int copyNo = StrUtil.DelphiStrToIntDef(StrUtil.DelphiSubstring(slip.PeekS(1), 7, slip.PeekS(1).Length), 0);
                         if (copyNo > 0 && copyNo <= ((TMultiForm)T1Client.T2125).CopyCount)
                         {
-                            if ((slip[28] > new Decimal(0) && T1Client.T2125[copyNo - 1].PeekB(4) == 0 && T1Client.T2125[copyNo - 1].PeekB(2) == 0) || (slip[29] > new Decimal(0) && T1Client.T2125[copyNo - 1].PeekB(4) == 1))
+                            if ((slip[28] > 0m && T1Client.T2125[copyNo - 1].PeekB(4) == 0 && T1Client.T2125[copyNo - 1].PeekB(2) == 0) || (slip[29] > 0m && T1Client.T2125[copyNo - 1].PeekB(4) == 1))
                             {
                                 business = T1Client.T2125[copyNo - 1];
                                 slip.AddLink(business);
@@ -490,7 +490,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                                 // itself and back on right after. Every such write in this method
                                 // is bracketed the same way.
                                 T1Client.Debugging = false;
-                                if (slip[28] > new Decimal(0))
+                                if (slip[28] > 0m)
                                 {
                                     business.B[2] = 0;
                                     business.B[4] = 0;
@@ -513,7 +513,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                         // CopyCount, which means a new copy is needed.
                         for (copyNo = 0; copyNo < ((TMultiForm)T1Client.T2125).CopyCount; copyNo++)
                         {
-                            if (T1Client.T2125Owners[copyNo].GroupCount != 0 && ((TSingleGroup)T1Client.T2125Owners[copyNo][0]).PeekR(0) != new Decimal(0) && T1Client.T2125[copyNo].PeekB(3) == 0 && ((slip[28] <= new Decimal(0) || (T1Client.T2125[copyNo].PeekB(2) == 0 && T1Client.T2125[copyNo].PeekB(4) == 0)) && (slip[29] <= new Decimal(0) || T1Client.T2125[copyNo].PeekB(4) == 1)))
+                            if (T1Client.T2125Owners[copyNo].GroupCount != 0 && ((TSingleGroup)T1Client.T2125Owners[copyNo][0]).PeekR(0) != 0m && T1Client.T2125[copyNo].PeekB(3) == 0 && ((slip[28] <= 0m || (T1Client.T2125[copyNo].PeekB(2) == 0 && T1Client.T2125[copyNo].PeekB(4) == 0)) && (slip[29] <= 0m || T1Client.T2125[copyNo].PeekB(4) == 1)))
                             {
                                 break;
                             }
@@ -529,7 +529,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                             ((TSingleGroup)T1Client.T2125Owners[copyNo][0]).R[0] = 1;
                             T1Client.Debugging = true;
                             T1Client.Debugging = false;
-                            if (slip[28] > new Decimal(0))
+                            if (slip[28] > 0m)
                             {
                                 T1Client.T2125[copyNo].B[2] = 0;
                                 T1Client.T2125[copyNo].B[4] = 0;
@@ -564,7 +564,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 }
                 // Commission income in slip field 2 links through text field 3. The commission
                 // statement kind is byte 2 equal to 1 and byte 4 equal to 0.
-                if (slip[2] > new Decimal(0))
+                if (slip[2] > 0m)
                 {
                     TSingleGroup business;
                     if (slip.PeekS(3) == "")
@@ -618,7 +618,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                         int copyNo;
                         for (copyNo = 0; copyNo < ((TMultiForm)T1Client.T2125).CopyCount; copyNo++)
                         {
-                            if (T1Client.T2125Owners[copyNo].GroupCount != 0 && ((TSingleGroup)T1Client.T2125Owners[copyNo][0]).PeekR(0) != new Decimal(0) && (T1Client.T2125[copyNo].PeekB(3) == 0 && T1Client.T2125[copyNo].PeekB(2) == 1 && T1Client.T2125[copyNo].PeekB(4) == 0))
+                            if (T1Client.T2125Owners[copyNo].GroupCount != 0 && ((TSingleGroup)T1Client.T2125Owners[copyNo][0]).PeekR(0) != 0m && (T1Client.T2125[copyNo].PeekB(3) == 0 && T1Client.T2125[copyNo].PeekB(2) == 1 && T1Client.T2125[copyNo].PeekB(4) == 0))
                             {
                                 break;
                             }

@@ -126,7 +126,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 }
                 else
                 {
-                    var Block = default(decimal);
+                    var Block = 0M;
                     for (int Index1 = 0; Index1 < T1Client.T4RSPTable.GroupCount; Index1 += 1)
                     {
                         if (((TSingleGroup)T1Client.T4RSPTable[Index1]).B[0] > 0)
@@ -142,8 +142,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 
             T1Client.T1OtherCredits[23] = T1Client.T1OtherDed.NCSum(new int[] { 51, 54, 18, 55 });
             T1Client.T1OtherCredits[24] = T1Client.T1OtherIncome[100];
-            var StaticBlock = default(decimal);
-            var ATotal = default(decimal);
+            var StaticBlock = 0M;
+            var ATotal = 0M;
             for (int Index1 = 0; Index1 < T1Client.T4RIFTable.GroupCount; Index1 += 1)
             {
                 TSingleGroup T4RIFRow = T1Client.T4RIFTable[Index1];
@@ -197,7 +197,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 T1Client.T1OtherCredits[116] = T1Client.T4Summary[42] + T1Client.T4E[6];
                 T1Client.T1EFILE[12] = T1Client.T1OtherCredits[116];
 
-                var ACommQCamt = default(decimal);
+                var ACommQCamt = 0M;
                 foreach (TExpandingGroupRow Row1 in T1Client.T4ETable)
                 {
                     // Only T4E rows with a positive amount at 6 add their field 1 to the figure
@@ -214,7 +214,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// <returns></returns>
         private static decimal GetIncomeTaxForVariablePensionBenefit(T12011Client T1Client)
         {
-            var Result = default(decimal);
+            var Result = 0M;
             foreach (TExpandingGroupRow Row1 in T1Client.T4ATable)
             {
                 if (((TSingleGroup)Row1)[42] > 0)

@@ -200,33 +200,33 @@ namespace Intuit.Tax.Canada.T12011.Client
 
             // A partial owner takes the income inclusion rate constant, and a full owner takes 100
             // percent.
-            if ( Ownership < new decimal( 100 ) )
+            if ( Ownership < 100M )
                 ACEC.R[ 36 ] = TaxConstants.CECIncomeinclusionRate;
             else
-                ACEC.R[ 36 ] = new decimal( 100 );
+                ACEC.R[ 36 ] = 100M;
             // The owner's amount is scaled by the rate. For example, 900 at a rate of 50 becomes
             // 450.
-            ACECClient.R[ 8 ] = MathUtil.CDollar( ACECClient.R[ 7 ] * ACEC.R[ 36 ] / new decimal( 100 ) );
-            ACECClient.R[ 9 ] = MathUtil.CDollar( ACEC.R[ 37 ] * Ownership / new decimal( 100 ) );
+            ACECClient.R[ 8 ] = MathUtil.CDollar( ACECClient.R[ 7 ] * ACEC.R[ 36 ] / 100M );
+            ACECClient.R[ 9 ] = MathUtil.CDollar( ACEC.R[ 37 ] * Ownership / 100M );
             ACECClient.R[ 10 ] = MathUtil.CFindMin( ACECClient.R[ 8 ], ACECClient.R[ 9 ] );
             // The rate is divided back out to find how much of the owner's amount was used, capped
             // at that amount.
-            ACECClient.R[ 11 ] = MathUtil.CFindMin( ACECClient.R[ 7 ], MathUtil.CDollar( MathUtil.CMulDiv( ACECClient.R[ 10 ], new decimal( 100 ), ACEC.R[ 36 ] ) ) );
+            ACECClient.R[ 11 ] = MathUtil.CFindMin( ACECClient.R[ 7 ], MathUtil.CDollar( MathUtil.CMulDiv( ACECClient.R[ 10 ], 100M, ACEC.R[ 36 ] ) ) );
             ACECClient.R[ 12 ] = MathUtil.CFindPos( ACECClient.R[ 7 ] - ACECClient.R[ 11 ] );
             // The limited amount goes to field 38 only for a full owner and to field 40 only for a
             // partial owner with a share above zero. A zero share leaves both fields at zero.
-            if ( Ownership == new decimal( 100 ) )
+            if ( Ownership == 100M )
             {
                 ACEC.R[ 38 ] = ACECClient.R[ 10 ];
-                ACEC.R[ 40 ] = new decimal( 0 );
+                ACEC.R[ 40 ] = 0M;
             }
             else
             {
-                ACEC.R[ 38 ] = new decimal( 0 );
-                if ( Ownership > new decimal( 0 ) )
+                ACEC.R[ 38 ] = 0M;
+                if ( Ownership > 0M )
                     ACEC.R[ 40 ] = ACECClient.R[ 10 ];
                 else
-                    ACEC.R[ 40 ] = new decimal( 0 );
+                    ACEC.R[ 40 ] = 0M;
             }
             ACEC.R[ 39 ] = MathUtil.CFindPos( ACEC.R[ 27 ] - ACEC.R[ 38 ] );
             ACEC[ 29 ] = TaxConstants.CECIncomeinclusionRate;
@@ -317,7 +317,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             StructUtil.Spouse2Values( ChangedCEC, UnChangedCEC, 27, MathUtil.CFindPos( ChangedCEC[ 10 ] - ChangedCEC[ 25 ] - MathUtil.CDollar( ChangedCEC[ 11 ] * 0.5M ) ) );
             if ( UnChangedCEC != null )
                 StructUtil.Share2Values( ChangedCEC, 32, UnChangedCEC, 32 );
-            if ( ChangedOwnership == new decimal( 100 ) )
+            if ( ChangedOwnership == 100M )
             {
                 StructUtil.Spouse2Values( ChangedCEC, UnChangedCEC, 37, ChangedCEC[ 27 ] );
             }
@@ -444,7 +444,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         {
             if ( Class8Table.GroupCount > 0 )
             {
-                ( (TSingleGroup)Class8Table[ 0 ] ).R[ 0 ] = new decimal( 8 );
+                ( (TSingleGroup)Class8Table[ 0 ] ).R[ 0 ] = 8M;
                 CalcBusiness_CalcCapitalCostAllowance_CalcPartnerCCARow( Changed, (TSingleGroup)Class8Table[ 0 ], (decimal)ProRate );
             }
             for ( int index = 0; index < Class10sTable.GroupCount; ++index )

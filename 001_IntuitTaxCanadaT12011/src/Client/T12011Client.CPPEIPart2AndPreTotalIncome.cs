@@ -19,7 +19,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 		{
 			// Earnings at or below this amount get no premium computed; above it, only the excess
 			// counts toward the overpayment test on T2204 line 15.
-			decimal num = new decimal(2000, 0, 0, false, 0);
+			decimal num = 2000m;
 			decimal num2;
 			// Flag marks the Quebec case; Quebec uses its own premium rate and maximum, and a
 			// filled Schedule10 replaces the T2204 calculation entirely.
@@ -78,7 +78,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 				}
 				else
 				{
-					num2 = default(decimal);
+					num2 = 0m;
 				}
 				T1Client.T2204.R[14] = num2;
 				// An overpayment of one dollar or less is not carried to T1 line 320.
@@ -172,13 +172,13 @@ namespace Intuit.Tax.Canada.T12011.Client
 
 		public static decimal SumForeignBox(T12011Client T1Client, int Box)
 		{
-			decimal result = default(decimal);
+			decimal result = 0m;
 			for (int i = 0; i < T1Client.ForeignTable.GroupCount; i++)
 			{
 				TSingleGroup tSingleGroup = T1Client.ForeignTable[i];
 				// Field 1 holds the rate scaled by 10,000; a stored 13,500 gives 1.35. A zero or
 				// blank rate is read as 1, so the amount is taken unconverted.
-				decimal d = tSingleGroup[1] / new decimal(1000000, 0, 0, false, 2);
+				decimal d = tSingleGroup[1] / 10000.00m;
 				if (d == decimal.Zero)
 				{
 					d = decimal.One;
@@ -191,13 +191,13 @@ namespace Intuit.Tax.Canada.T12011.Client
 		}
 		public static decimal SumT3OtherIncome(T12011Client T1Client)
 		{
-			decimal result = default(decimal);
+			decimal result = 0m;
 			for (int i = 0; i < T1Client.T3Table.GroupCount; i++)
 			{
 				TSingleGroup tSingleGroup = T1Client.T3Table[i];
 				// Same scaled rate as the foreign table, passed through double; zero again means
 				// no conversion.
-				double num = Convert.ToDouble(tSingleGroup[21] / new decimal(1000000, 0, 0, false, 2));
+				double num = Convert.ToDouble(tSingleGroup[21] / 10000.00m);
 				if (num == 0.0)
 				{
 					num = 1.0;
@@ -214,7 +214,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 					13,
 					14,
 					15
-				})) * Convert.ToDecimal(num) * (tSingleGroup[19] / new decimal(100)));
+				})) * Convert.ToDecimal(num) * (tSingleGroup[19] / 100m));
 			}
 			T12011Client spouseClient = (T12011Client)T1Client.Spouse;
 			if (spouseClient != null)
@@ -222,7 +222,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 				for (int i = 0; i < spouseClient.T3Table.GroupCount; i++)
 				{
 					TSingleGroup tSingleGroup2 = spouseClient.T3Table[i];
-					double num2 = Convert.ToDouble(tSingleGroup2[21] / new decimal(1000000, 0, 0, false, 2));
+					double num2 = Convert.ToDouble(tSingleGroup2[21] / 10000.00m);
 					if (num2 == 0.0)
 					{
 						num2 = 1.0;
@@ -238,7 +238,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 						13,
 						14,
 						15
-					})) * Convert.ToDecimal(num2) * (tSingleGroup2[0] / new decimal(100)));
+					})) * Convert.ToDecimal(num2) * (tSingleGroup2[0] / 100m));
 				}
 			}
 			return result;
@@ -247,7 +247,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
 		public static decimal GetGSTRebateForPartners(T12011Client T1Client)
 		{
-			decimal result = default(decimal);
+			decimal result = 0m;
 			// Rebate amounts are summed over every copy of each business, professional, farming
 			// and rental form; the field index differs per form.
 			for (int i = 0; i < T1Client.T2125Client.CopyCount; i++)
@@ -353,7 +353,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 			GPClient.RC269[13] = GPClient.RC269.Sum(11, 12);
 			GPClient.RC269[15] = MathUtil.CDollar(GPClient.RC269[14] * TaxConstants.RC269DeductionPercentage / 100);
 			// Half of the purchase limit caps the deduction on line 17.
-			GPClient.RC269[16] = MathUtil.CDollar(TaxConstants.RC269PurchaseLimit * new decimal(5, 0, 0, false, 1));
+			GPClient.RC269[16] = MathUtil.CDollar(TaxConstants.RC269PurchaseLimit * 0.5m);
 			GPClient.RC269[17] = MathUtil.CFindMinList(new decimal[]
 			{
 				GPClient.RC269[13],
@@ -379,22 +379,22 @@ namespace Intuit.Tax.Canada.T12011.Client
 				// B[1] of 12 also brings in CCA and business income.
 				if (string.IsNullOrEmpty(tSingleGroup.S[1]) && new List<int>(new int[]{0, 1, 3 }).Contains(tSingleGroup.B[2]))
 				{
-					RentalIncome += MathUtil.CDollar(MathUtil.CFindPos(tSingleGroup[2]) * (tSingleGroup[PercentField] / new decimal(100)));
+					RentalIncome += MathUtil.CDollar(MathUtil.CFindPos(tSingleGroup[2]) * (tSingleGroup[PercentField] / 100m));
 					if (tSingleGroup.B[1] == 12)
 					{
-						RentalCCA += MathUtil.CDollar(tSingleGroup[14] * (tSingleGroup[PercentField] / new decimal(100)));
-						RentalIncome += MathUtil.CDollar(MathUtil.CFindPos(tSingleGroup[0]) * (tSingleGroup[PercentField] / new decimal(100)));
+						RentalCCA += MathUtil.CDollar(tSingleGroup[14] * (tSingleGroup[PercentField] / 100m));
+						RentalIncome += MathUtil.CDollar(MathUtil.CFindPos(tSingleGroup[0]) * (tSingleGroup[PercentField] / 100m));
 					}
 				}
 				if (!string.IsNullOrEmpty(tSingleGroup.S[1]) || new List<int>(new int[]{ 0, 1, 3 }).Contains(tSingleGroup.B[2]))
 				{
 					// Only negative amounts become losses, taken as positive and scaled by the
 					// partner's percentage.
-					LimitedPartnershipLosses = LimitedPartnershipLosses + MathUtil.CDollar(MathUtil.CFindPos(-tSingleGroup[0]) * (tSingleGroup[PercentField] / new decimal(100))) + MathUtil.CDollar(MathUtil.CFindPos(-tSingleGroup[2]) * (tSingleGroup[PercentField] / new decimal(100)));
+					LimitedPartnershipLosses = LimitedPartnershipLosses + MathUtil.CDollar(MathUtil.CFindPos(-tSingleGroup[0]) * (tSingleGroup[PercentField] / 100m)) + MathUtil.CDollar(MathUtil.CFindPos(-tSingleGroup[2]) * (tSingleGroup[PercentField] / 100m));
 				}
 				if (!string.IsNullOrEmpty(tSingleGroup.S[1]))
 				{
-					TaxShelterCarryingCharges += MathUtil.CDollar(tSingleGroup[14] * (tSingleGroup[PercentField] / new decimal(100)));
+					TaxShelterCarryingCharges += MathUtil.CDollar(tSingleGroup[14] * (tSingleGroup[PercentField] / 100m));
 				}
 			}
 		}
@@ -435,7 +435,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 				tSingleGroup.S[2] = T1Client.T1Info.S[1];
 				tSingleGroup.S[3] = T1Client.T1Calc.S[4];
 				tSingleGroup[13] = T1Client.T1Info[7];
-				decimal d = default(decimal);
+				decimal d = 0m;
 				for (int j = 0; j < T1Client.T4Table.GroupCount; j++)
 				{
 					// Only T4 slips linked to this copy contribute to field 12.
@@ -447,7 +447,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 				tSingleGroup[12] = d;
 				// Example: 9,000 on field 1 gives 3,000 on field 2, compared with months times the
 				// monthly allowance.
-				tSingleGroup[2] = MathUtil.CDollar(tSingleGroup[1] / new decimal(3));
+				tSingleGroup[2] = MathUtil.CDollar(tSingleGroup[1] / 3m);
 				tSingleGroup[4] = tSingleGroup[3] * TaxConstants.T1223MonthlyAllowanceAmount;
 				tSingleGroup[5] = MathUtil.CFindMax(tSingleGroup[2], tSingleGroup[4]);
 				tSingleGroup[8] = MathUtil.CFindPos(tSingleGroup[6] - tSingleGroup[7]);
@@ -492,12 +492,12 @@ namespace Intuit.Tax.Canada.T12011.Client
 			T1Client.T929[10] = T1Client.T929[6];
 			T1Client.T929[11] = MathUtil.CFindPos(T1Client.T929[9] - T1Client.T929[10]);
 			// 375 per unit of field 12, the whole limited to 15,000 and to the available income.
-			T1Client.T929[14] = MathUtil.CDollar(T1Client.T929[12] * new decimal(375));
+			T1Client.T929[14] = MathUtil.CDollar(T1Client.T929[12] * 375m);
 			T1Client.T929[15] = MathUtil.CFindMinList(new decimal[]
 			{
 				T1Client.T929[11],
 				T1Client.T929[14],
-				new decimal(15000)
+				15000m
 			});
 			T1Client.T929[13] = T1Client.T929.NCSum(new int[]
 			{

@@ -48,9 +48,9 @@ namespace Intuit.Tax.Canada.T12011.Client {
 			// Every other row applies the rate to the sum of I-2 and I-1, as in 1,000 + 500 at 80,
 			// which gives 1,200.
 			if (I + 1 == 157) {
-				StructUtil.Spouse2Values( ChangedInv, UnChangedInv, I + 1, ( MathUtil.CDollar( ChangedInv[I - 3] * ChangedInv[I] / (new decimal(100)) )));
+				StructUtil.Spouse2Values( ChangedInv, UnChangedInv, I + 1, ( MathUtil.CDollar( ChangedInv[I - 3] * ChangedInv[I] / (100m) )));
 			} else {
-				StructUtil.Spouse2Values( ChangedInv, UnChangedInv, I + 1, ( MathUtil.CDollar( ChangedInv.Sum(I - 2, I - 1 ) * ChangedInv[I] / (new decimal(100)) ) ) );
+				StructUtil.Spouse2Values( ChangedInv, UnChangedInv, I + 1, ( MathUtil.CDollar( ChangedInv.Sum(I - 2, I - 1 ) * ChangedInv[I] / (100m) ) ) );
 			}
 			// The adjustment defaults to the lower of the base amount and the value.
 			StructUtil.Spouse2Values( ChangedInv, UnChangedInv, I + 2, ( MathUtil.CFindMin( ChangedInv[I - 3] , ChangedInv[I + 1] ) ) );
@@ -153,7 +153,7 @@ namespace Intuit.Tax.Canada.T12011.Client {
 		int FieldOffset;
 		int ldRevenueOffset;
 		int I;
-		Result = default(decimal);
+		Result = 0m;
 		Result = (decimal)0;
 		CCAotherAdditions = (decimal)0;
 		CCAotherDispositions = (decimal)0;
@@ -295,7 +295,7 @@ namespace Intuit.Tax.Canada.T12011.Client {
 		if ( ( ( SmallBus.B[3] ) == 0) ) {
 			// The portion of the year in business is the day count over 365, clamped to 0..1. For
 			// example, Jul 1 to Dec 31 gives 184/365 ≈ 0.504.
-			ProportionOfYearInBusiness = System.Convert.ToDouble( MathUtil.EFindMinMax( System.Convert.ToDouble( ( SmallBus[2] - SmallBus[1] + (decimal)1.0m ) / (new decimal(365)) ) , (double)0 , (double)1 ) );
+			ProportionOfYearInBusiness = System.Convert.ToDouble( MathUtil.EFindMinMax( System.Convert.ToDouble( ( SmallBus[2] - SmallBus[1] + (decimal)1.0m ) / (365m) ) , (double)0 , (double)1 ) );
 			PAC = (decimal)0;
 			OtherPAC = (decimal)0;
 			if ( Spouse == null ) {
@@ -350,7 +350,7 @@ namespace Intuit.Tax.Canada.T12011.Client {
 		}
 		// The designated rate starts at 100 and drops by up to 30 points with the days in the
 		// period. For example, a full 365 days gives 70, and 182 days gives 100 - 14.96 = 85.04.
-		Opening = (new decimal(100)) - MathUtil.CDollar( (new decimal(30)) * MathUtil.CFindMin( SmallBus[2] - SmallBus[1] + (decimal)1.0m , (new decimal(365)) ) / (new decimal(365)) ) ;
+		Opening = (100m) - MathUtil.CDollar( (30m) * MathUtil.CFindMin( SmallBus[2] - SmallBus[1] + (decimal)1.0m , (365m) ) / (365m) ) ;
 		// The inventory adjustment must run after field 76 is final and before field 79 sums 76 to
 		// 78.
 		MandatoryInventoryAdjustment(INVClient, INVBig, SmallBus, BigBus, Opening, System.Convert.ToBoolean( ((TSingleGroup)(OwnersSmall[0])).PeekR(0) > (decimal)0 ), System.Convert.ToBoolean( BigBus != null && ((TSingleGroup)(OwnersBig[0])).PeekR(0) > (decimal)0 ) );
@@ -360,9 +360,9 @@ namespace Intuit.Tax.Canada.T12011.Client {
 			// Each owner from index 2 on gets field 79 times their percentage over 100. Index 1 is
 			// set on the client only, and index 0 is not set here.
 			for (I = OwnersSmall.GroupCount - 1; I >= 2; I--) {
-				StructUtil.Spouse2Values( (TSingleGroup)(OwnersSmall[I]), OwnersBig, I, 1, ( MathUtil.CDollar( SmallBus[79] * ((TSingleGroup)(OwnersSmall[I])).R[0] / (new decimal(100)) ) ) );
+				StructUtil.Spouse2Values( (TSingleGroup)(OwnersSmall[I]), OwnersBig, I, 1, ( MathUtil.CDollar( SmallBus[79] * ((TSingleGroup)(OwnersSmall[I])).R[0] / (100m) ) ) );
 			}
-			((TSingleGroup)(OwnersSmall[1])).R[1] = MathUtil.CDollar( SmallBus[79] * ((TSingleGroup)(OwnersSmall[1])).R[0] / (new decimal(100)) );
+			((TSingleGroup)(OwnersSmall[1])).R[1] = MathUtil.CDollar( SmallBus[79] * ((TSingleGroup)(OwnersSmall[1])).R[0] / (100m) );
 			((TSingleGroup)(OwnersSmall[1])).AndOrRF( 0 , ~(FieldFlags.NonResident | FieldFlags.Protected) ,  (FieldFlags)0 );
 		} else {
 			for (I = OwnersSmall.GroupCount - 1; I >= 2; I--) {

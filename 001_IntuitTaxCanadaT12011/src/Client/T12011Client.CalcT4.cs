@@ -41,8 +41,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 			TSingleGroup T1223Slip = null;
 			int X = 0, i = 0;
 			int CopyNo = 0;
-			decimal TempD = new decimal(0);
-			decimal TempD2 = new decimal(0);
+			decimal TempD = 0m;
+			decimal TempD2 = 0m;
 			string TempS;
 
 			i = (int)T1Client.T4ATable.GroupCount - 1;

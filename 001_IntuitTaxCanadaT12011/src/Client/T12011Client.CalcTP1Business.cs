@@ -198,10 +198,10 @@ namespace Intuit.Tax.Canada.T12011.Client
 
 				TSingleGroup ccaClass = null;
 
-				decimal clientIncome = default(decimal);
-				decimal spouseIncome = default(decimal);
-				decimal clientScratch = default(decimal);
-				decimal spouseScratch = default(decimal);
+				decimal clientIncome = 0m;
+				decimal spouseIncome = 0m;
+				decimal clientScratch = 0m;
+				decimal spouseScratch = 0m;
 				int i = T1Client.TP128.CopyCount;
 				for (int j = 0; j < i; j++)
 				{
@@ -395,7 +395,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
 				// Cumulative eligible capital amounts from all three sources are summed unrounded
 				// and rounded once to the dollar on line 392.
-				decimal cecTotal = default(decimal);
+				decimal cecTotal = 0m;
 
 				int index = T1Client.T1164CEC.CopyCount - 1;
 				while (index >= 0)
@@ -420,7 +420,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
 				TSingleGroup rl16Slip = null;
 
-				decimal rl16Total = default(decimal);
+				decimal rl16Total = 0m;
 
 				for (int slipIndex = 0; slipIndex < T1Client.RL16Table.GroupCount; slipIndex++)
 				{

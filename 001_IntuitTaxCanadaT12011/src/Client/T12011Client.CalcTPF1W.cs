@@ -300,7 +300,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 				{
 					if (T1Client.TPF1X.B[2] > 0)
 					{
-						T1Client.TPF1W[151] = new decimal(3);
+						T1Client.TPF1W[151] = 3m;
 					}
 					else
 					{
@@ -309,7 +309,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 				}
 				else if (T1Client.TPF1X.B[2] > 0)
 				{
-					T1Client.TPF1W[151] = new decimal(2);
+					T1Client.TPF1W[151] = 2m;
 				}
 				else
 				{

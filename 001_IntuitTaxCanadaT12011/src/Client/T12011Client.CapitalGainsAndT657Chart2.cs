@@ -32,18 +32,18 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.T657[160] = T1TaxUtil.CalcCapGainsCFWDYear(T1Client.T657CFWDTable, new string[] { "1985", "1986", "1987" }, 3);
             T1Client.T657[162] = T1TaxUtil.CalcCapGainsCFWDYear(T1Client.T657CFWDTable, new string[] { "1988", "1989" }, 3);
             // T657[163] is a quarter of T657[162]. For example, 4,000 gives 1,000.
-            T1Client.T657[163] = MathUtil.CDollar(T1Client.T657[162] * new decimal(25, 0, 0, false, 2));
+            T1Client.T657[163] = MathUtil.CDollar(T1Client.T657[162] * 0.25m);
             // This reads T657[164] but does not compute it here, so T657[164] must hold its value
             // before this runs. The result is T657[164] / 3.0; for example, 900 gives 300.
-            T1Client.T657[161] = MathUtil.CDollar(T1Client.T657[164] / new decimal(30, 0, 0, false, 1));
+            T1Client.T657[161] = MathUtil.CDollar(T1Client.T657[164] / 3.0m);
             T1Client.T657[165] = T1TaxUtil.CalcCapGainsCFWDYear(T1Client.T657CFWDTable, new string[] { "1990", "1991", "1992", "1993", "1994", "1995", "1996", "1997", "1998", "1999" }, 3);
             // T657[104] is T657[165] / 3.0, rounded to dollars.
-            T1Client.T657[104] = MathUtil.CDollar(T1Client.T657[165] / new decimal(30, 0, 0, false, 1));
+            T1Client.T657[104] = MathUtil.CDollar(T1Client.T657[165] / 3.0m);
             T1Client.T657[168] = T1TaxUtil.CalcCapGainsCFWDYear(T1Client.T657CFWDTable, new string[] { "2000" }, 3);
             // T657[168] is scaled by 1 - 100.0 / (2.0 * T657[119]). With T657[119] = 75 the factor
             // is 1 - 100/150, about 0.3333, so 3,000 becomes 1,000. When T657[119] is zero the
             // divisor is zero, and the outcome depends on ESafeDivide.
-            T1Client.T657[169] = MathUtil.CDollar(T1Client.T657[168] * (new decimal(10, 0, 0, false, 1) - Convert.ToDecimal(MathUtil.ESafeDivide(new decimal(1000, 0, 0, false, 1), new decimal(20, 0, 0, false, 1) * T1Client.T657[119]))));
+            T1Client.T657[169] = MathUtil.CDollar(T1Client.T657[168] * (1.0m - Convert.ToDecimal(MathUtil.ESafeDivide(100.0m, 2.0m * T1Client.T657[119]))));
             T1Client.T657[57] = T1TaxUtil.CalcCapGainsCFWDYear(T1Client.T657CFWDTable, new string[] { "2001", "2002", "2003", "2004", "2005", "2006", "2007", "2008", "2009", "2010" }, 3);
             // Both T657[166] and T657[17] receive the same total. It is the sum of fields 57, 160,
             // 162, 164, 165 and 168, less fields 161, 163, 104 and 169, floored at zero. A
@@ -89,16 +89,16 @@ namespace Intuit.Tax.Canada.T12011.Client
             // Each ratio grosses up a T657 amount. The 162 amount is multiplied by 3/2, so 1,000
             // becomes 1,500. Amounts 164 and 165 are multiplied by 4/3, so 3,000 becomes 4,000.
             // Amount 160 is multiplied by 2.
-            T1Client.T1ABIL[13] = MathUtil.CDollar((T1Client.T1ABIL[12] * new decimal(3)) / new decimal(2));
+            T1Client.T1ABIL[13] = MathUtil.CDollar((T1Client.T1ABIL[12] * 3m) / 2m);
             T1Client.T1ABIL[14] = T1Client.T657[164];
-            T1Client.T1ABIL[15] = MathUtil.CDollar((T1Client.T1ABIL[14] * new decimal(4)) / new decimal(3));
+            T1Client.T1ABIL[15] = MathUtil.CDollar((T1Client.T1ABIL[14] * 4m) / 3m);
             T1Client.T1ABIL[16] = T1Client.T657[165];
-            T1Client.T1ABIL[17] = MathUtil.CDollar((T1Client.T1ABIL[16] * new decimal(4)) / new decimal(3));
+            T1Client.T1ABIL[17] = MathUtil.CDollar((T1Client.T1ABIL[16] * 4m) / 3m);
             T1Client.T1ABIL[27] = T1Client.T657[168];
             // CMulDiv computes [27] * 100 / [28], using a percentage held in field 28.
-            T1Client.T1ABIL[29] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.T1ABIL[27], new decimal(100), T1Client.T1ABIL[28]));
+            T1Client.T1ABIL[29] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.T1ABIL[27], 100m, T1Client.T1ABIL[28]));
             T1Client.T1ABIL[1] = T1Client.T657[57];
-            T1Client.T1ABIL[2] = T1Client.T1ABIL[1] * new decimal(2);
+            T1Client.T1ABIL[2] = T1Client.T1ABIL[1] * 2m;
             T1Client.T1ABIL[18] = T1Client.T1ABIL.NCSum(new int[] { 2, 11, 13, 15, 17, 29 });
             // Both steps are floored at zero. [31] is what remains of the summed amounts after
             // field 30, and [32] is the part of the total left after that.
@@ -106,7 +106,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.T1ABIL[32] = MathUtil.CFindPos(T1Client.T1ABIL[8] - T1Client.T1ABIL[31]);
             // Half of [32] goes to both T1ABIL[33] and T1 field 110. For example, 7,000 gives
             // 3,500.
-            StructUtil.Assign2Values(T1Client.T1ABIL, 33, T1Client.T1, 110, MathUtil.CDollar(MathUtil.CDollar(T1Client.T1ABIL[32] * new decimal(5, 0, 0, false, 1))));
+            StructUtil.Assign2Values(T1Client.T1ABIL, 33, T1Client.T1, 110, MathUtil.CDollar(MathUtil.CDollar(T1Client.T1ABIL[32] * 0.5m)));
             // The smaller of the total and [31] goes to Schedule 3 field 102.
             StructUtil.Assign2Values(T1Client.T1ABIL, 34, T1Client.Schedule3, 102, MathUtil.CFindPos(MathUtil.CFindMin(T1Client.T1ABIL[8], T1Client.T1ABIL[31])));
             // Keeps a blank row available at the end of the ABIL table for entry.
@@ -121,8 +121,8 @@ namespace Intuit.Tax.Canada.T12011.Client
         {
             TSingleGroup T5008 = null;
             T12011Client Spouse = null;
-            Column2 = new decimal();
-            Column3 = new decimal();
+            Column2 = 0m;
+            Column3 = 0m;
             int index = 0;
             while (index < T1Client.T5008Table.GroupCount)
             {
@@ -131,7 +131,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 {
                     // The exchange rate is stored multiplied by 10,000.00, so 13,250 means 1.325.
                     // A stored zero is treated as a rate of 1.0.
-                    double num2 = Convert.ToDouble(T5008[2] / new decimal(1000000, 0, 0, false, 2));
+                    double num2 = Convert.ToDouble(T5008[2] / 10000.00m);
                     if (num2 == 0.0)
                     {
                         num2 = 1.0;
@@ -143,13 +143,13 @@ namespace Intuit.Tax.Canada.T12011.Client
                         // Each amount is multiplied by the rate and by the percentage in field 8,
                         // then rounded to dollars per slip. For example, 1,000 at rate 1.325 and
                         // 50% gives 662.50 before rounding.
-                        Column2 += MathUtil.CDollar((T5008[3] * ((decimal) num2)) * (T5008[8] / new decimal(100L)));
+                        Column2 += MathUtil.CDollar((T5008[3] * ((decimal) num2)) * (T5008[8] / 100m));
                     }
                     else
                     {
-                        Column3 += MathUtil.CDollar((Math.Abs(T5008[3]) * ((decimal) num2)) * (T5008[8] / new decimal(100L)));
+                        Column3 += MathUtil.CDollar((Math.Abs(T5008[3]) * ((decimal) num2)) * (T5008[8] / 100m));
                     }
-                    Column3 += MathUtil.CDollar((T5008[4] * ((decimal) num2)) * (T5008[8] / new decimal(100L)));
+                    Column3 += MathUtil.CDollar((T5008[4] * ((decimal) num2)) * (T5008[8] / 100m));
                 }
                 index++;
             }
@@ -162,7 +162,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     T5008 = Spouse.T5008Table[index];
                     if (T5008.B[1] == 1)
                     {
-                        double num3 = Convert.ToDouble(T5008[2] / new decimal(1000000, 0, 0, false, 2));
+                        double num3 = Convert.ToDouble(T5008[2] / 10000.00m);
                         if (num3 == 0.0)
                         {
                             num3 = 1.0;
@@ -171,13 +171,13 @@ namespace Intuit.Tax.Canada.T12011.Client
                         {
                             // Slips from the spouse's table take their percentage from field 1,
                             // not field 8.
-                            Column2 += MathUtil.CDollar(T5008[3] * ((decimal) num3) * (T5008[1] / new decimal(100)));
+                            Column2 += MathUtil.CDollar(T5008[3] * ((decimal) num3) * (T5008[1] / 100m));
                         }
                         else
                         {
-                            Column3 += MathUtil.CDollar((Math.Abs(T5008[3]) * ((decimal) num3)) * (T5008[1] / new decimal(100L)));
+                            Column3 += MathUtil.CDollar((Math.Abs(T5008[3]) * ((decimal) num3)) * (T5008[1] / 100m));
                         }
-                        Column3 += MathUtil.CDollar((T5008[4] * ((decimal) num3)) * (T5008[1] / new decimal(100L)));
+                        Column3 += MathUtil.CDollar((T5008[4] * ((decimal) num3)) * (T5008[1] / 100m));
                     }
                     index++;
                 }
@@ -192,19 +192,19 @@ namespace Intuit.Tax.Canada.T12011.Client
         {
             TSingleGroup T5008 = null;
             T12011Client Spouse = null;
-            decimal num = new decimal();
+            decimal num = 0m;
             int index = 0;
             while (index < T1Client.T5008Table.GroupCount)
             {
                 T5008 = T1Client.T5008Table[index];
                 if (T5008.B[1] == 1)
                 {
-                    double num2 = Convert.ToDouble(T5008[2] / new decimal(1000000, 0, 0, false, 2));
+                    double num2 = Convert.ToDouble(T5008[2] / 10000.00m);
                     if (num2 == 0.0)
                     {
                         num2 = 1.0;
                     }
-                    num += MathUtil.CDollar((T5008[Box] * ((decimal) num2)) * (T5008[8] / new decimal(100L)));
+                    num += MathUtil.CDollar((T5008[Box] * ((decimal) num2)) * (T5008[8] / 100m));
                 }
                 index++;
             }
@@ -217,12 +217,12 @@ namespace Intuit.Tax.Canada.T12011.Client
                     T5008 = Spouse.T5008Table[index];
                     if (T5008.B[1] == 1)
                     {
-                        double num3 = Convert.ToDouble(T5008[2] / new decimal(1000000, 0, 0, false, 2));
+                        double num3 = Convert.ToDouble(T5008[2] / 10000.00m);
                         if (num3 == 0.0)
                         {
                             num3 = 1.0;
                         }
-                        num += MathUtil.CDollar(T5008[Box] * ((decimal) num3) * (T5008[1] / new decimal(100)));
+                        num += MathUtil.CDollar(T5008[Box] * ((decimal) num3) * (T5008[1] / 100m));
                     }
                     index++;
                 }
@@ -257,7 +257,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             }
             else
             {
-                num = new decimal();
+                num = 0m;
             }
             if (num > decimal.Zero)
             {
@@ -284,9 +284,9 @@ namespace Intuit.Tax.Canada.T12011.Client
                     {
                         T1Client.T1Calc[9] = decimal.Zero;
                     }
-                    else if ((T1Client.Schedule3[61] * new decimal(5, 0, 0, false, 1)) < T1Client.T1[33])
+                    else if ((T1Client.Schedule3[61] * 0.5m) < T1Client.T1[33])
                     {
-                        T1Client.T1Calc[9] = T1Client.Schedule3[61] * new decimal(5, 0, 0, false, 1);
+                        T1Client.T1Calc[9] = T1Client.Schedule3[61] * 0.5m;
                     }
                     else
                     {
@@ -295,18 +295,18 @@ namespace Intuit.Tax.Canada.T12011.Client
                 }
                 else if (T1Client.Schedule3[61] <= decimal.Zero)
                 {
-                    if ((T1Client.Schedule3[21] * new decimal(5, 0, 0, false, 1)) < T1Client.T1[33])
+                    if ((T1Client.Schedule3[21] * 0.5m) < T1Client.T1[33])
                     {
-                        T1Client.T1Calc[9] = T1Client.Schedule3[21] * new decimal(5, 0, 0, false, 1);
+                        T1Client.T1Calc[9] = T1Client.Schedule3[21] * 0.5m;
                     }
                     else
                     {
                         T1Client.T1Calc[9] = T1Client.T1[33];
                     }
                 }
-                else if ((T1Client.Schedule3.NCSum(new int[] { 61, 21 }) * new decimal(5, 0, 0, false, 1)) < T1Client.T1[33])
+                else if ((T1Client.Schedule3.NCSum(new int[] { 61, 21 }) * 0.5m) < T1Client.T1[33])
                 {
-                    T1Client.T1Calc[9] = T1Client.Schedule3.NCSum(new int[] { 61, 21 }) * new decimal(5, 0, 0, false, 1);
+                    T1Client.T1Calc[9] = T1Client.Schedule3.NCSum(new int[] { 61, 21 }) * 0.5m;
                 }
                 else
                 {
@@ -330,9 +330,9 @@ namespace Intuit.Tax.Canada.T12011.Client
                         {
                             T1Spouse.T1EFILE[66] = decimal.Zero;
                         }
-                        else if ((T1Client.Schedule3[61] * new decimal(5, 0, 0, false, 1)) < T1Client.T1[33])
+                        else if ((T1Client.Schedule3[61] * 0.5m) < T1Client.T1[33])
                         {
-                            T1Spouse.T1EFILE[66] = T1Client.Schedule3[61] * new decimal(5, 0, 0, false, 1);
+                            T1Spouse.T1EFILE[66] = T1Client.Schedule3[61] * 0.5m;
                         }
                         else
                         {
@@ -341,18 +341,18 @@ namespace Intuit.Tax.Canada.T12011.Client
                     }
                     else if (T1Client.Schedule3[61] <= decimal.Zero)
                     {
-                        if ((T1Client.Schedule3[21] * new decimal(5, 0, 0, false, 1)) < T1Client.T1[33])
+                        if ((T1Client.Schedule3[21] * 0.5m) < T1Client.T1[33])
                         {
-                            T1Spouse.T1EFILE[66] = T1Client.Schedule3[21] * new decimal(5, 0, 0, false, 1);
+                            T1Spouse.T1EFILE[66] = T1Client.Schedule3[21] * 0.5m;
                         }
                         else
                         {
                             T1Spouse.T1EFILE[66] = T1Client.T1[33];
                         }
                     }
-                    else if ((T1Client.Schedule3.NCSum(new int[] { 61, 21 }) * new decimal(5, 0, 0, false, 1)) < T1Client.T1[33])
+                    else if ((T1Client.Schedule3.NCSum(new int[] { 61, 21 }) * 0.5m) < T1Client.T1[33])
                     {
-                        T1Spouse.T1EFILE[66] = T1Client.Schedule3.NCSum(new int[] { 61, 21 }) * new decimal(5, 0, 0, false, 1);
+                        T1Spouse.T1EFILE[66] = T1Client.Schedule3.NCSum(new int[] { 61, 21 }) * 0.5m;
                     }
                     else
                     {
@@ -384,7 +384,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         public static string CalcSlipIncome_PercentOf(T12011Client T1Spouse, decimal AOriginal, double AConversion, string ACurrency, decimal APercent, bool AOwnSlip, string SPercentOf)
         {
             string str2;
-            if ((APercent == new decimal(100)) & (AConversion == 1.0))
+            if ((APercent == 100m) & (AConversion == 1.0))
             {
                 return "";
             }
@@ -400,7 +400,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 {
                     ACurrency = " " + ACurrency;
                 }
-                if (APercent == new decimal(100))
+                if (APercent == 100m)
                 {
                     str2 = " (" + MathUtil.FormatCurr("0.00", AOriginal) + ACurrency + " * " + MathUtil.FormatFloat("0.0000####", Convert.ToDecimal(AConversion)) + ")";
                 }
@@ -411,7 +411,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             }
             // " **" marks a partial share from a slip that is not the filer's own, and only when a
             // spouse exists.
-            if (((T1Spouse != null) & (APercent != new decimal(100))) && !AOwnSlip)
+            if (((T1Spouse != null) & (APercent != 100m)) && !AOwnSlip)
             {
                 str2 = str2 + " **";
             }
@@ -428,7 +428,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             {
                 return 1.0;
             }
-            return Convert.ToDouble(Value / new decimal(1000000, 0, 0, false, 2));
+            return Convert.ToDouble(Value / 10000.00m);
         }
 
         /// <summary>

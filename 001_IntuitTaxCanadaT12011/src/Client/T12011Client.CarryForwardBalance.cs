@@ -22,7 +22,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
 			T1Client.BeginningCF[1] = MathUtil.CFindPos(T1Client.T1RRSPDeduction[45]);
 			T1Client.EndingCF[1] = MathUtil.CFindPos(T1Client.T1RRSPLimit[48]);
-			decimal RRSPCEarned = default(decimal);
+			decimal RRSPCEarned = 0m;
 			{
 				int tv0 = T1Client.T1RRSPContributionTable.GroupCount - 1;
 				for (int Year = tv0; Year >= 0; Year--)

@@ -166,7 +166,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.T1256[0] = TaxConstants.TaxYear;
 
             T1Client.T1256[3] = T1Client.T1256.NCSum(new int[] { 1, 2 });
-            T1Client.T1256[4] = MathUtil.CFindMin(T1Client.T1256[3], new decimal(9000));
+            T1Client.T1256[4] = MathUtil.CFindMin(T1Client.T1256[3], 9000m);
 
             // With multiple jurisdictions the tax limit comes from MB428MJ; otherwise it comes
             // from MB428[107].
@@ -330,7 +330,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
             // Tax Credit - Overseas
             T1Client.MB428[66] = CalcOverseasTaxCredit(T1Client, T1Province.MB);
-            T1Client.MB428[65] = CalculateProvincialDividends(T1Client, T1Client.MBCredits, T1Province.MB, TaxConstants.MBDividendTaxCreditRate, TaxConstants.MBDividendTaxCreditRate2, new decimal(0));
+            T1Client.MB428[65] = CalculateProvincialDividends(T1Client, T1Client.MBCredits, T1Province.MB, TaxConstants.MBDividendTaxCreditRate, TaxConstants.MBDividendTaxCreditRate2, 0m);
 
             T1Client.MB428[67] = TaxConstants.MBOverseasEmploymentTaxCreditRate;
             T1Client.MB428[68] = MathUtil.CDollar(T1Client.MB428[66] * (T1Client.MB428[67] / 100));
@@ -368,12 +368,12 @@ namespace Intuit.Tax.Canada.T12011.Client
             if (T1Client.T1.B[6] == (int)T1Province.MB && T1Client.T1Info.B[28] == 0 &&
                 T1Client.T2203[6] == 0)
             {
-                decimal Temp1 = MathUtil.CFindMin(T1Client.T5006[28] + new decimal(0.15) * T1Client.T5006[23], 750) + MathUtil.CDollar(new decimal(0.15) * (T1Client.T5006[24] + T1Client.T5006[26]));
+                decimal Temp1 = MathUtil.CFindMin(T1Client.T5006[28] + 0.15m * T1Client.T5006[23], 750) + MathUtil.CDollar(0.15m * (T1Client.T5006[24] + T1Client.T5006[26]));
                 T1Client.T5006[32] = MathUtil.CFindMin(1800, Temp1);
                 // The credit is limited to the tax left at line 99, so it cannot make tax
                 // negative.
                 StructUtil.Assign2Values(T1Client.T5006, 35, T1Client.MB428, 100, MathUtil.CFindMin(T1Client.T5006[32], T1Client.MB428[99]));
-                T1Client.T5006[38] = MathUtil.CFindMin(T1Client.T5006[24] * new decimal(0.15), 1800) - MathUtil.FindPos(T1Client.T5006[35] - MathUtil.FindPos(MathUtil.CFindMin(T1Client.T5006[23] * new decimal(0.15) + T1Client.T5006[28], 750) + MathUtil.CFindMin(T1Client.T5006[26] * new decimal(0.15), 1800)));
+                T1Client.T5006[38] = MathUtil.CFindMin(T1Client.T5006[24] * 0.15m, 1800) - MathUtil.FindPos(T1Client.T5006[35] - MathUtil.FindPos(MathUtil.CFindMin(T1Client.T5006[23] * 0.15m + T1Client.T5006[28], 750) + MathUtil.CFindMin(T1Client.T5006[26] * 0.15m, 1800)));
             }
 
             // These lines are computed only when T2203[6] is 0. With multiple jurisdictions they

@@ -25,7 +25,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
             T1Client.ON428[40] = CalculateProvincialDividends(T1Client,
                                                                                                             T1Client.ONCredits, Province.T1Province.Ontario, TaxConstants.ONDividendTaxCreditRate,
-                                                                                                            TaxConstants.ONDividendTaxCreditRate2, new decimal(0.1));
+                                                                                                            TaxConstants.ONDividendTaxCreditRate2, 0.1M);
 
             T1Client.ON428[41] = CalcOverseasTaxCredit(T1Client, Intuit.Tax.ProfileSupport.Province.T1Province.Ontario);
 
@@ -89,7 +89,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                             }
                             else
                             {
-                                applicableSchoolDayCareAmount = new decimal();
+                                applicableSchoolDayCareAmount = 0M;
                             }
                             TSingleGroup d = ((TPrimativeGroup)ss).FindLinkSingle(T1Client.ONCreditsTable);
                             if (d != null)
@@ -119,7 +119,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                                 }
                                 else
                                 {
-                                    applicableSchoolDayCareAmount = new decimal();
+                                    applicableSchoolDayCareAmount = 0M;
                                 }
                                 d = ((TPrimativeGroup)ed).FindLinkSingle(T1Spouse.ONCreditsTable);
                                 if (d != null)

@@ -538,7 +538,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.NF428[18] = Util.MathUtil.CFindPos(T1Client.NF428[41]- T1Client.NF428[53]);
             if (!AMultipleJurisdictions)
             {
-                decimal c = new decimal(100);
+                decimal c = 100M;
                 decimal calc2 = ProvincialSplitLine428(T1Client, T1Province.NF, T1Client.NF428[68], ((TSingleGroup)T1Client.T1206RateTable[10]).R[1],
                     T1Client.NF428[87], T1Client.NF428[18], c);
                 T1Client.T1[313] = calc2;

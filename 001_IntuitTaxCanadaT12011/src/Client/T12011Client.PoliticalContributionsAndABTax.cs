@@ -266,11 +266,10 @@ namespace Intuit.Tax.Canada.T12011.Client
             // is 0. Otherwise T5006[32] keeps its earlier value.
             if (T1Client.T1.B[6] == 1 && T1Client.T1Info.B[28] == 0)
             {
-                // BCVCMax grosses up line 28 by dividing it by 0.15, which is what new decimal(15,
-                // 0, 0, false, 2) builds, so that 15% of the total is applied once. For example,
-                // 23 + 24 = 1000 and 28 = 30 give 1000 + 200 = 1200, and 15% of that is 180. The
-                // credit is then capped at 2000.
-                var BCVCMax = T1Client.T5006.Sum(23, 24) + MathUtil.CSafeDivide(T1Client.T5006[28], new decimal(15, 0, 0, false, 2));
+                // BCVCMax grosses up line 28 by dividing it by 0.15, so that 15% of the total is
+                // applied once. For example, 23 + 24 = 1000 and 28 = 30 give 1000 + 200 = 1200,
+                // and 15% of that is 180. The credit is then capped at 2000.
+                var BCVCMax = T1Client.T5006.Sum(23, 24) + MathUtil.CSafeDivide(T1Client.T5006[28], 0.15m);
                 T1Client.T5006[32] = MathUtil.CFindPos(MathUtil.CFindMin(MathUtil.CDollar(BCVCMax * 15 / 100), 2000m));
 
                 if (T1Client.T2203[6] == 0)

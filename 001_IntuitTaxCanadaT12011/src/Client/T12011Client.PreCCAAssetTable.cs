@@ -276,10 +276,10 @@ namespace Intuit.Tax.Canada.T12011.Client
                       // pass 0 uses fields 6-19 and flags 2, pass 1 uses fields 26-39 and flags 7.
                       // The business-use share is field 1 as a percentage, so with a cost of 1,000
                       // and field 1 at 30 this gives 300 and the next line gives 700.
-                      Spouse2Values(assetRow, ucAssetRow, j * 20 + 7, MathUtil.CDollar(assetRow[j * 20 + 6] * assetRow[1] / new decimal(100)));
+                      Spouse2Values(assetRow, ucAssetRow, j * 20 + 7, MathUtil.CDollar(assetRow[j * 20 + 6] * assetRow[1] / 100M));
                       Spouse2Values(assetRow, ucAssetRow, j * 20 + 8, MathUtil.CFindPos(assetRow[j * 20 + 6] - assetRow[j * 20 + 7]));
 
-                      Spouse2Values(assetRow, ucAssetRow, j * 20 + 10, MathUtil.CDollar(assetRow[j * 20 + 9] * assetRow[1] / new decimal(100)));
+                      Spouse2Values(assetRow, ucAssetRow, j * 20 + 10, MathUtil.CDollar(assetRow[j * 20 + 9] * assetRow[1] / 100M));
                       Spouse2Values(assetRow, ucAssetRow, j * 20 + 11, MathUtil.CFindPos(assetRow[j * 20 + 9] - assetRow[j * 20 + 10]));
 
                       Spouse2Values(assetRow, ucAssetRow, j * 20 + 14, MathUtil.CFindPos(assetRow[j * 20 + 12] - assetRow[j * 20 + 13]));

@@ -223,7 +223,7 @@ public partial class T12011Client : Intuit.Tax.Canada.T1.Client.T1Client, ProFil
   {
     Intuit.Tax.Engine.Group.TSingleGroup ChildT3;
     decimal TPF1Y;
-    decimal SumT3Box = default(decimal);
+    decimal SumT3Box = 0m;
 
     for (int i = client.T3Table.GroupCount - 1; i >= 0; i--)
     {

@@ -51,7 +51,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 			T1Client.TP752006[23] = MathUtil.CFindPos(T1Client.TP752006[21] - T1Client.TP752006[22]);
 
 			// Line 24 is the percentage not covered by line 5. Example: 100 - 30 = 70.
-			T1Client.TP752006[24] = MathUtil.CDollar(new decimal(100) - T1Client.TP752006[5]);
+			T1Client.TP752006[24] = MathUtil.CDollar(100m - T1Client.TP752006[5]);
 			T1Client.TP752006[25] = MathUtil.CDollar((T1Client.TP752006[23] * T1Client.TP752006[24]) / (decimal)100);
 			// This slot is written here and read on the next line. Both lines must use the same
 			// index expression.
@@ -91,9 +91,9 @@ namespace Intuit.Tax.Canada.T12011.Client
 			{
 				// At age 18, or when T4APSummary line 1 is positive, the amount is prorated by
 				// eligible months. Example: 1,200 with 6 eligible months gives 600.
-				if (IndAt1Jan == new decimal(18) || T1Client.T4APSummary[1] > 0)
+				if (IndAt1Jan == 18m || T1Client.T4APSummary[1] > 0)
 				{
-					T1Client.TP1QPPContributions.R[0] = MathUtil.CFindPos(MathUtil.CDollar((T1Client.TP1ScheduleL.R[9] + T1Client.Bankrupt.R[36]) * MonthsAbsentEligible / new decimal(12)));
+					T1Client.TP1QPPContributions.R[0] = MathUtil.CFindPos(MathUtil.CDollar((T1Client.TP1ScheduleL.R[9] + T1Client.Bankrupt.R[36]) * MonthsAbsentEligible / 12m));
 				}
 				else
 				{
@@ -125,10 +125,10 @@ namespace Intuit.Tax.Canada.T12011.Client
 			T1Client.TP1QPPContributions[4] = MathUtil.CDollar(T1Client.TP1QPPContributions[2] / TaxConstants.TP1QPPRate1);
 
 			//Hard coded IndAt1Jan to 70 (UT-92)
-			if (T1Client.T4APSummary.R[1] > 0 || T1Client.T1[6] > 0 || IndAt1Jan == new decimal(18) || (IndAt1Jan == new decimal(70) && T1Client.TP1QPPContributions.R[0] == 0 && HasWorkedOutsideQuebec(T1Client)))
+			if (T1Client.T4APSummary.R[1] > 0 || T1Client.T1[6] > 0 || IndAt1Jan == 18m || (IndAt1Jan == 70m && T1Client.TP1QPPContributions.R[0] == 0 && HasWorkedOutsideQuebec(T1Client)))
 			{
-				T1Client.TP1QPPContributions.R[5] = MathUtil.CDollar(TaxConstants.TP1QPPExemptionbaseAmount * (MonthsAbsentEligible / new decimal(12)));
-				T1Client.TP1QPPContributions.R[10] = MathUtil.CDollar(TaxConstants.TP1QPPExemptionbaseAmount * (MonthsAbsentEligible / new decimal(12)));
+				T1Client.TP1QPPContributions.R[5] = MathUtil.CDollar(TaxConstants.TP1QPPExemptionbaseAmount * (MonthsAbsentEligible / 12m));
+				T1Client.TP1QPPContributions.R[10] = MathUtil.CDollar(TaxConstants.TP1QPPExemptionbaseAmount * (MonthsAbsentEligible / 12m));
 			}
 			else
 			{
@@ -175,7 +175,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 			}
 
 			//Hard coded IndAt1Jan and (70) (UT-92)
-			if (IndAt1Jan < new decimal(18))
+			if (IndAt1Jan < 18m)
 			{
 				T1Client.TP1QPPContributions.R[7] = 0;
 			}
@@ -184,11 +184,11 @@ namespace Intuit.Tax.Canada.T12011.Client
 				//Hard coded Bankrupt to Indiviudal (UT-93)
 				if (T1Client.Bankrupt.B[1] == (short)2)
 				{
-					T1Client.TP1QPPContributions.R[7] = MathUtil.CFindMin(MathUtil.CDollar(TaxConstants.TP1QPPExemptionLimit * (MonthsAbsentEligible / new decimal(12))), OtherComp) + EmployComp + T1Client.T1212[4] + T1Client.Bankrupt[35];
+					T1Client.TP1QPPContributions.R[7] = MathUtil.CFindMin(MathUtil.CDollar(TaxConstants.TP1QPPExemptionLimit * (MonthsAbsentEligible / 12m)), OtherComp) + EmployComp + T1Client.T1212[4] + T1Client.Bankrupt[35];
 				}
 				else
 				{
-					T1Client.TP1QPPContributions.R[7] = MathUtil.CFindMin(MathUtil.CDollar(TaxConstants.TP1QPPExemptionLimit * (MonthsAbsentEligible / new decimal(12))), OtherComp) + EmployComp + T1Client.T1212[4];
+					T1Client.TP1QPPContributions.R[7] = MathUtil.CFindMin(MathUtil.CDollar(TaxConstants.TP1QPPExemptionLimit * (MonthsAbsentEligible / 12m)), OtherComp) + EmployComp + T1Client.T1212[4];
 				}
 			}
 			else
@@ -211,9 +211,9 @@ namespace Intuit.Tax.Canada.T12011.Client
 			T1Client.TP1QPPContributions.R[39] = MathUtil.CFindPos(T1Client.TP1QPPContributions.R[7] - T1Client.TP1QPPContributions.R[42]);
 			T1Client.TP1QPPContributions[8] = MathUtil.CFindMin(T1Client.TP1QPPContributions[6], T1Client.TP1QPPContributions[39]);
 			//Hard coded IndAt1Jan (Important)
-			if (IndAt1Jan == new decimal(18) || T1Client.T4APSummary.R[2] > (decimal)0 || (IndAt1Jan == new decimal(70) && T1Client.T4Table.SumSlips((byte)TT4Page.PageSlip.PensionPlanContributions) > (decimal)0 && T1Client.T4Table.SumSlips((byte)TT4Page.PageSlip.EmployeeCotribPensionPlan) == (decimal)0 && T1Client.TP1QPPContributions.R[0] == (decimal)0))
+			if (IndAt1Jan == 18m || T1Client.T4APSummary.R[2] > (decimal)0 || (IndAt1Jan == 70m && T1Client.T4Table.SumSlips((byte)TT4Page.PageSlip.PensionPlanContributions) > (decimal)0 && T1Client.T4Table.SumSlips((byte)TT4Page.PageSlip.EmployeeCotribPensionPlan) == (decimal)0 && T1Client.TP1QPPContributions.R[0] == (decimal)0))
 			{
-				T1Client.TP1QPPContributions.R[9] = MathUtil.CFindMin(MathUtil.CDollar(TaxConstants.TP1QPPExemptionLimit * (MonthsAbsentEligible / new decimal(12))), MathUtil.CDollar(T1Client.TP1QPPContributions.NCSum(new byte[] { (byte)0, (byte)1, (byte)8 })));
+				T1Client.TP1QPPContributions.R[9] = MathUtil.CFindMin(MathUtil.CDollar(TaxConstants.TP1QPPExemptionLimit * (MonthsAbsentEligible / 12m)), MathUtil.CDollar(T1Client.TP1QPPContributions.NCSum(new byte[] { (byte)0, (byte)1, (byte)8 })));
 			}
 			else
 			{
@@ -221,11 +221,11 @@ namespace Intuit.Tax.Canada.T12011.Client
 			}
 			T1Client.TP1QPPContributions[11] = MathUtil.CFindPos(T1Client.TP1QPPContributions[9] - T1Client.TP1QPPContributions[10]);
 			T1Client.TP1QPPContributions[12] = TaxConstants.TP1QPPRate2;
-			T1Client.TP1QPPContributions[13] = MathUtil.CDollar(T1Client.TP1QPPContributions[11] * (T1Client.TP1QPPContributions[12] / new decimal(100)));
+			T1Client.TP1QPPContributions[13] = MathUtil.CDollar(T1Client.TP1QPPContributions[11] * (T1Client.TP1QPPContributions[12] / 100m));
 			T1Client.TP1QPPContributions.R[14] = T1Client.TP1QPPContributions.R[2];
 			// Line 15 doubles the contributions already reported on line 14 before they are set
 			// against line 13.
-			T1Client.TP1QPPContributions[15] = T1Client.TP1QPPContributions.R[14] * new decimal(2);
+			T1Client.TP1QPPContributions[15] = T1Client.TP1QPPContributions.R[14] * 2m;
 
 			//Hard coded BankruptsStatus(UT-93)
 			if (!new ArrayList(new BankruptStatus[] { BankruptStatus.BankruptedSpouse }).Contains((BankruptStatus)T1Client.Bankrupt.B[1]))
@@ -247,7 +247,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 			}
 
 			T1Client.TP1QPPContributions[40] = TaxConstants.TP1QPPContributionsRate;
-			T1Client.TP1QPPContributions[34] = MathUtil.CDollar(T1Client.TP1QPPContributions[32] * T1Client.TP1QPPContributions[40] / new decimal(100));
+			T1Client.TP1QPPContributions[34] = MathUtil.CDollar(T1Client.TP1QPPContributions[32] * T1Client.TP1QPPContributions[40] / 100m);
 		}
 
 		/// <summary>
@@ -351,8 +351,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 			T1Client.TP35801[17] = T1Client.T929[12];
 			// Example: with line 17 at 2, line 18 is 750. Line 19 is then the smallest of line 16,
 			// 750 and 15,000.
-			T1Client.TP35801[18] = T1Client.TP35801[17] * new decimal(375);
-			T1Client.TP35801[19] = MathUtil.CFindMinList(new decimal[] { T1Client.TP35801[16], T1Client.TP35801[18], new decimal(15000) });
+			T1Client.TP35801[18] = T1Client.TP35801[17] * 375m;
+			T1Client.TP35801[19] = MathUtil.CFindMinList(new decimal[] { T1Client.TP35801[16], T1Client.TP35801[18], 15000m });
 			if (T1Client.T929[12] > 0)
 			{
 				T1Client.TP35801[20] = T1Client.TP35801[7];
@@ -536,7 +536,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
 				// Line 44 can be non-zero only when line 5 (line 3 less line 4, never negative) is
 				// over 39. Otherwise all of line 42 goes to line 45.
-				if (TPLink[5] > new decimal(39))
+				if (TPLink[5] > 39m)
 				{
 					TPLink[44] = MathUtil.CFindMin(TPLink[42], TPLink[43]);
 				}

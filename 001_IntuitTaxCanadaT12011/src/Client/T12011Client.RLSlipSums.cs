@@ -413,7 +413,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         {
             // Adds the RL3 rows of the client and of the spouse, filtered by country unless
             // Country is empty. The country check ignores case.
-            decimal aValue = default(decimal);
+            decimal aValue = 0M;
             T12011Client aSpouse;
             TSingleGroup aRL3TableEntry;
             decimal aExchangeRate;
@@ -472,7 +472,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         public static decimal SumRL1Box(T12011Client T1Client, int Box)
         {
-            decimal aValue = default(decimal);
+            decimal aValue = 0M;
             int index = 0;
             while (index < T1Client.RL1Table.GroupCount)
             {
@@ -490,7 +490,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         public static decimal SumRL1BenefitsIncomeToExclude(T12011Client T1Client)
         {
-            decimal aValue = default(decimal);
+            decimal aValue = 0M;
             decimal aCriteriaValue;
             TSingleGroup aRL1TableEntry;
 
@@ -512,7 +512,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         public static decimal SumRL18Box(T12011Client T1Client, int Box)
         {
-            decimal aValue = default(decimal);
+            decimal aValue = 0M;
             T12011Client aSpouse;
             TSingleGroup aRL18TableEntry;
             decimal aExchangeRate;
@@ -565,7 +565,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             // field 17's rate (scaled by 1,000,000, zero meaning 1). The result is rounded by
             // CDollar and only then multiplied by Rate, so the final value can have cents. The
             // client uses percentage field 6 and the spouse field 0.
-            decimal aValue = default(decimal);
+            decimal aValue = 0M;
             T12011Client aSpouse;
             TSingleGroup aRL16TableEntry;
             decimal aExchangeRate;
@@ -579,7 +579,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     aExchangeRate = aRL16TableEntry[17] / 1000000.00M;
                     if (aExchangeRate == decimal.Zero)
                         aExchangeRate = 1.0M;
-                    aBoxAmount = default(decimal);
+                    aBoxAmount = 0M;
                     for (i = 0; i <= Box.GetUpperBound(0); i++)
                         aBoxAmount = aBoxAmount + aRL16TableEntry[Box[i]];
                     aValue = aValue + MathUtil.CDollar(aBoxAmount * aExchangeRate * (aRL16TableEntry[6] / 100.0m)) * Rate;
@@ -597,7 +597,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                         aExchangeRate = aRL16TableEntry[17] / 1000000.00M;
                         if (aExchangeRate == decimal.Zero)
                             aExchangeRate = 1.0M;
-                        aBoxAmount = default(decimal);
+                        aBoxAmount = 0M;
                         for (i = 0; i <= Box.GetUpperBound(0); i++)
                             aBoxAmount = aBoxAmount + aRL16TableEntry[Box[i]];
                         aValue = aValue + MathUtil.CDollar(aBoxAmount * aExchangeRate * (aRL16TableEntry[0] / 100.0m)) * Rate;
@@ -641,7 +641,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         public static decimal SumRL15Box(T12011Client T1Client, int Box, int Question, bool QFlag)
         {
-            decimal aValue = default(decimal);
+            decimal aValue = 0M;
 
             for (int index = 0, loopTo = T1Client.RL15Table.GroupCount - 1; index <= loopTo; index++)
             {
@@ -666,7 +666,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         public static decimal SumRL15Table(T12011Client T1Client, int Box)
         {
-            decimal aValue = default(decimal);
+            decimal aValue = 0M;
 
             for (int index = 0, loopTo = T1Client.RL15Table.GroupCount - 1; index <= loopTo; index++)
             {
@@ -690,7 +690,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         public static decimal SumRL15Table(T12011Client T1Client, int[] Box)
         {
-            decimal aValue = default(decimal);
+            decimal aValue = 0M;
             T12011Client aSpouse;
             TSingleGroup aRL15TableEntry;
             int i;
@@ -719,7 +719,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         public static decimal SumFTCRL15Box(T12011Client T1Client, int Box, string Country)
         {
-            decimal aValue = default(decimal);
+            decimal aValue = 0M;
             T12011Client aSpouse;
             TSingleGroup aRL15TableEntry;
             for (int index = 0, loopTo = T1Client.RL15Table.GroupCount - 1; index <= loopTo; index++)
@@ -757,7 +757,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         public static decimal SumFTCRL15Box(T12011Client T1Client, int Box, int[] ConditionArray, string Country)
         {
-            decimal aValue = default(decimal);
+            decimal aValue = 0M;
             int i, j;
             T12011Client aSpouse;
             TSingleGroup aRL15TableEntry;
@@ -815,7 +815,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         public static decimal SumRL11Box(TExpandingGroup Sourcegroup, int Box, int Question, bool QFlag)
         {
-            decimal aValue = default(decimal);
+            decimal aValue = 0M;
 
             for (int index = 0, loopTo = Sourcegroup.GroupCount - 1; index <= loopTo; index++)
             {
@@ -829,7 +829,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         public static decimal SumRL25Box(T12011Client T1Client, int Box, string Country, decimal Rate)
         {
-            decimal aValue = default(decimal);
+            decimal aValue = 0M;
             for (int index = 0, loopTo = T1Client.RL25Table.GroupCount - 1; index <= loopTo; index++)
             {
                 TSingleGroup aRL25TableEntry = T1Client.RL25Table[index];
@@ -844,7 +844,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         public static decimal SumTP1ForeignBox(T12011Client T1Client, int Box)
         {
-            decimal aValue = default(decimal);
+            decimal aValue = 0M;
             decimal aExchangeRate;
 
             for (int index = 0, loopTo = T1Client.TP1ForeignTable.GroupCount - 1; index <= loopTo; index++)

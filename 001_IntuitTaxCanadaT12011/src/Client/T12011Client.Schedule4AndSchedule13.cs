@@ -135,8 +135,8 @@ public static bool WorkedInQuebec(T12011Client T1Client, bool Exclusive)
 }
 public static decimal FindEligibleMonths(T12011Client T1Client)
 {
-  var Result = new decimal(12);
-  const decimal Zero = default(decimal);
+  var Result = 12m;
+  const decimal Zero = 0m;
   // Age is measured at the S8 eligibility date from the birth date in T1[5].
   var Age = MathUtil.FindAge(TaxConstants.S8EligibilityDate, T1Client.T1[5], 21);
   var QWorker = T1Client.T1.B[6] == 6;
@@ -245,7 +245,7 @@ public static decimal FindEligibleMonths(T12011Client T1Client)
 }
 public static decimal GetT4PPTotals(T12011Client T1Client, bool GetQuebec)
 {
-  var Result = default(decimal);
+  var Result = 0m;
   for (var i = 0; i < T1Client.T4Table.GroupCount; i++)
   {
     if (GetQuebec)

@@ -1410,7 +1410,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 						// The comparison value is decimal zero with one decimal place, so any
 						// positive Ontario top-up counts. A zero result leaves both the flag and
 						// the slot counter unchanged.
-						if (CalcMedicalExpensesPart1_MedicalClaimOntario(T1Client, T1MedicalExpenses, medicalRow, attendantCalc, attendantVisible, attendantCount, TaxConstants.AttendantCareFederalAmount, TaxConstants.AttendantCareONAmount, claimIndex, maxCount) > new decimal(0, 0, 0, false, 1))
+						if (CalcMedicalExpensesPart1_MedicalClaimOntario(T1Client, T1MedicalExpenses, medicalRow, attendantCalc, attendantVisible, attendantCount, TaxConstants.AttendantCareFederalAmount, TaxConstants.AttendantCareONAmount, claimIndex, maxCount) > 0.0m)
 						{
 							T1Client.T1MedicalExpenses.B[flagIndex] = 1;
 							attendantCount++;
@@ -1418,7 +1418,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 						break;
 					case 3:
 						medicalRow[2] = MathUtil.CFindMin(medicalRow[1], TaxConstants.AttendantCareVanFederalAmount);
-						if (CalcMedicalExpensesPart1_MedicalClaimOntario(T1Client, T1MedicalExpenses, medicalRow, vanCalc, vanVisible, vanCount, TaxConstants.AttendantCareVanFederalAmount, TaxConstants.AttendantCareVanONAmount, claimIndex, maxCount) > new decimal(0, 0, 0, false, 1))
+						if (CalcMedicalExpensesPart1_MedicalClaimOntario(T1Client, T1MedicalExpenses, medicalRow, vanCalc, vanVisible, vanCount, TaxConstants.AttendantCareVanFederalAmount, TaxConstants.AttendantCareVanONAmount, claimIndex, maxCount) > 0.0m)
 						{
 							T1Client.T1MedicalExpenses.B[flagIndex] = 1;
 							vanCount++;
@@ -1426,7 +1426,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 						break;
 					case 4:
 						medicalRow[2] = MathUtil.CFindMin(medicalRow[1], TaxConstants.AttendantCareMovingFederalAmount);
-						if (CalcMedicalExpensesPart1_MedicalClaimOntario(T1Client, T1MedicalExpenses, medicalRow, movingCalc, movingVisible, movingCount, TaxConstants.AttendantCareMovingFederalAmount, TaxConstants.AttendantCareMovingONAmount, claimIndex, maxCount) > new decimal(0, 0, 0, false, 1))
+						if (CalcMedicalExpensesPart1_MedicalClaimOntario(T1Client, T1MedicalExpenses, medicalRow, movingCalc, movingVisible, movingCount, TaxConstants.AttendantCareMovingFederalAmount, TaxConstants.AttendantCareMovingONAmount, claimIndex, maxCount) > 0.0m)
 						{
 							T1Client.T1MedicalExpenses.B[flagIndex] = 1;
 							movingCount++;
@@ -1479,7 +1479,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 					T1Client.T1MedicalExpenses[46] = T1Client.T1MedicalExpenses.Sum(37, 45);
 					// The percentage becomes a fraction here, so a claimPercent of 40 and a total
 					// of 500 give 200.
-					T1Client.T1MedicalExpenses[47] = T1Client.T1MedicalExpenses[46] * MathUtil.CSafeDivide(claimPercent, new decimal(100));
+					T1Client.T1MedicalExpenses[47] = T1Client.T1MedicalExpenses[46] * MathUtil.CSafeDivide(claimPercent, 100m);
 					return;
 				}
 			}

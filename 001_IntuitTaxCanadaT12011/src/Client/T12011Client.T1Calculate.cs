@@ -123,7 +123,7 @@ namespace Intuit.Tax.Canada.T12011.Client
       if (client.T1Info.B[11] == 6 || client.T2203Income.GroupCount > 5 && (((TSingleGroup) client.T2203Income[5]).PeekR(1) > 0M || ((TSingleGroup) client.T2203Income[5]).PeekR(2) > 0M))
       {
         int residency = client.T1Info.B[28];
-        clientEligible = residency == 0 || residency == 2 || residency == 4 && client.NonResident[6] >= new Decimal(90) || residency == 1 && client.NonResident[3] >= new Decimal(90);
+        clientEligible = residency == 0 || residency == 2 || residency == 4 && client.NonResident[6] >= 90M || residency == 1 && client.NonResident[3] >= 90M;
       }
       else
         clientEligible = false;
@@ -133,7 +133,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         if (spouse.T1Info.B[11] == 6 || spouse.T2203Income.GroupCount > 5 && (((TSingleGroup) spouse.T2203Income[5]).PeekR(1) > 0M || ((TSingleGroup) spouse.T2203Income[5]).PeekR(2) > 0M))
         {
           int residency = spouse.T1Info.B[28];
-          spouseEligible = residency == 0 || residency == 2 || residency == 4 && spouse.NonResident[6] >= new Decimal(90) || residency == 1 && spouse.NonResident[3] >= new Decimal(90);
+          spouseEligible = residency == 0 || residency == 2 || residency == 4 && spouse.NonResident[6] >= 90M || residency == 1 && spouse.NonResident[3] >= 90M;
         }
         else
           spouseEligible = false;
@@ -1263,9 +1263,9 @@ namespace Intuit.Tax.Canada.T12011.Client
         // This recomputes the expected T1Calc.B[1] value: 0 for residency code 3, and 0 for code 1
         // with NonResident[3] below 90; 1 otherwise. A mismatch with the stored byte means
         // residency changed during this pass.
-        bool residencyChanged = client != null && client.T1Calc.B[1] != Convert.ToByte(client.T1Info.B[28] != 3 && (client.T1Info.B[28] != 1 || !(client.NonResident.PeekR(3) < new Decimal(90))));
+        bool residencyChanged = client != null && client.T1Calc.B[1] != Convert.ToByte(client.T1Info.B[28] != 3 && (client.T1Info.B[28] != 1 || !(client.NonResident.PeekR(3) < 90M)));
         if (spouse != null && !residencyChanged)
-          residencyChanged = spouse.T1Calc.B[1] != Convert.ToByte(spouse.T1Info.B[28] != 3 && (spouse.T1Info.B[28] != 1 || !(spouse.NonResident.PeekR(3) < new Decimal(90))));
+          residencyChanged = spouse.T1Calc.B[1] != Convert.ToByte(spouse.T1Info.B[28] != 3 && (spouse.T1Info.B[28] != 1 || !(spouse.NonResident.PeekR(3) < 90M)));
         // Taxable capital gains, on either return, also force the second pass.
         bool hasTaxableCapitalGains = T12011Client.CheckTaxableCapitalGains(client);
         if (spouse != null && !hasTaxableCapitalGains)

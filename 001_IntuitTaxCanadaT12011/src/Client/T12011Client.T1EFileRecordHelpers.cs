@@ -30,7 +30,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 				// A business return needs an address only when it has an owner and at least one of
 				// the three amounts is non-zero. The address is judged missing if either string
 				// field is blank after trimming. The first failing copy ends the whole check.
-				if (((TSingleGroup)t1Return.T2042Owners[i][0])[0] > 0 && (item[43] != new decimal(0) || item[76] != new decimal(0) || t1Return.T2042Client[i].R[13] != new decimal(0)) && (string.IsNullOrEmpty(item.S[4].Trim()) || string.IsNullOrEmpty(item.S[6].Trim())))
+				if (((TSingleGroup)t1Return.T2042Owners[i][0])[0] > 0 && (item[43] != 0m || item[76] != 0m || t1Return.T2042Client[i].R[13] != 0m) && (string.IsNullOrEmpty(item.S[4].Trim()) || string.IsNullOrEmpty(item.S[6].Trim())))
 				{
 					return true;
 				}
@@ -38,7 +38,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 			for (int j = 0; j < ((TMultiForm)t1Return.T2125).CopyCount; j++)
 			{
 				TSingleGroup tSingleGroup = t1Return.T2125[j];
-				if (((TSingleGroup)t1Return.T2125Owners[j][0])[0] > 0 && (tSingleGroup[12] != new decimal(0) || tSingleGroup[49] != new decimal(0) || t1Return.T2125Client[j].R[13] != new decimal(0)) && (string.IsNullOrEmpty(tSingleGroup.S[5].Trim()) || string.IsNullOrEmpty(tSingleGroup.S[8].Trim())))
+				if (((TSingleGroup)t1Return.T2125Owners[j][0])[0] > 0 && (tSingleGroup[12] != 0m || tSingleGroup[49] != 0m || t1Return.T2125Client[j].R[13] != 0m) && (string.IsNullOrEmpty(tSingleGroup.S[5].Trim()) || string.IsNullOrEmpty(tSingleGroup.S[8].Trim())))
 				{
 					return true;
 				}
@@ -46,7 +46,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 			for (int k = 0; k < ((TMultiForm)t1Return.T1164).CopyCount; k++)
 			{
 				TSingleGroup item1 = t1Return.T1164[k];
-				if (((TSingleGroup)t1Return.T1164Owners[k][0])[0] > 0 && (item1[25] != new decimal(0) || item1[97] != new decimal(0) || t1Return.T1164Client[k].R[13] != new decimal(0)) && (string.IsNullOrEmpty(item1.S[3].Trim()) || string.IsNullOrEmpty(item1.S[23].Trim())))
+				if (((TSingleGroup)t1Return.T1164Owners[k][0])[0] > 0 && (item1[25] != 0m || item1[97] != 0m || t1Return.T1164Client[k].R[13] != 0m) && (string.IsNullOrEmpty(item1.S[3].Trim()) || string.IsNullOrEmpty(item1.S[23].Trim())))
 				{
 					return true;
 				}
@@ -58,7 +58,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 				t1Return.T776IncomeTable[l].CheckGroup(0);
 				// Unlike the other loops, this loop does not trim, so a field holding only spaces
 				// counts as filled in.
-				if ((t1Return.T776[l][60] != new decimal(0) || ((TSingleGroup)t1Return.T776IncomeTable[l][0]).R[1] > 0) && (string.IsNullOrEmpty(((TSingleGroup)t1Return.T776IncomeTable[l][0]).S[0]) || string.IsNullOrEmpty(((TSingleGroup)t1Return.T776IncomeTable[l][0]).S[1]) || string.IsNullOrEmpty(((TSingleGroup)t1Return.T776IncomeTable[l][0]).S[2]) || string.IsNullOrEmpty(((TSingleGroup)t1Return.T776IncomeTable[l][0]).S[3])))
+				if ((t1Return.T776[l][60] != 0m || ((TSingleGroup)t1Return.T776IncomeTable[l][0]).R[1] > 0) && (string.IsNullOrEmpty(((TSingleGroup)t1Return.T776IncomeTable[l][0]).S[0]) || string.IsNullOrEmpty(((TSingleGroup)t1Return.T776IncomeTable[l][0]).S[1]) || string.IsNullOrEmpty(((TSingleGroup)t1Return.T776IncomeTable[l][0]).S[2]) || string.IsNullOrEmpty(((TSingleGroup)t1Return.T776IncomeTable[l][0]).S[3])))
 				{
 					return true;
 				}
@@ -94,7 +94,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
 		private static decimal OtherIncomeReported(T12011Client t1Client)
 		{
-			decimal num = new decimal(0);
+			decimal num = 0m;
 			// Slips with a zero or negative value in field 5 add nothing. The age test reads
 			// T1Calc.R[0] against 65.
 			for (int i = t1Client.T4RIFTable.GroupCount - 1; i >= 0; i--)
@@ -104,7 +104,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 				{
 					num = num + item1[2];
 				}
-				if (t1Client.T1Calc.R[0] < new decimal(65) && item1.B[0] == 0)
+				if (t1Client.T1Calc.R[0] < 65m && item1.B[0] == 0)
 				{
 					num = num + item1[3] + item1[1];
 				}
@@ -129,12 +129,12 @@ namespace Intuit.Tax.Canada.T12011.Client
 					item2 = MathUtil.CFindPos(item2 - item3[23]);
 					// Subtracts at most 500 of field 32, even though field 32 is also part of the
 					// NCSum above.
-					num = num - MathUtil.CFindMin(item3[32], new decimal(500));
-					if (t1Client.T1Calc[0] < new decimal(65) && item3.B[0] == 0)
+					num = num - MathUtil.CFindMin(item3[32], 500m);
+					if (t1Client.T1Calc[0] < 65m && item3.B[0] == 0)
 					{
 						num = num + item3[4];
 					}
-					if (t1Client.T1Calc[0] < new decimal(65) && item3.B[2] == 0)
+					if (t1Client.T1Calc[0] < 65m && item3.B[2] == 0)
 					{
 						num = num + item3[42];
 					}
@@ -172,7 +172,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 		{
 			// Returns 1 only when there is a claim on either schedule, the marital status is in
 			// marriedAndCommonLawList, T1Info[0] is non-zero and efile B[33] equals 1.
-			if ((schedule1.R[99] > 0 || t1428NRTC.R[8] > 0) && marriedAndCommonLawList.Contains((MaritalStatus)t1.B[3]) && t1Info[0] != new decimal(0))
+			if ((schedule1.R[99] > 0 || t1428NRTC.R[8] > 0) && marriedAndCommonLawList.Contains((MaritalStatus)t1.B[3]) && t1Info[0] != 0m)
 			{
 				if (efile.B[33] == 1)
 				{
@@ -188,7 +188,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 			{
 				// Returns 0 once T1Info[2] is at least 1, or when there is no claim and the client
 				// is not married or common-law. Otherwise it returns 7.
-				if (T1Info[2] >= new decimal(1) || (Schedule1[98] <= 0 && T1428NRTC[5] <= 0 && !marriedAndCommonLawList.Contains((MaritalStatus)T1.B[3])))
+				if (T1Info[2] >= 1m || (Schedule1[98] <= 0 && T1428NRTC[5] <= 0 && !marriedAndCommonLawList.Contains((MaritalStatus)T1.B[3])))
 				{
 					return 0;
 				}
@@ -196,7 +196,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 			}
 			// Other mode ignores T1428NRTC. The && binds tighter than ||, so this is T1Info[2] >=
 			// 1 || (no Schedule1 claim && not married).
-			if (T1Info[2] >= new decimal(1) || Schedule1[98] <= 0 && !marriedAndCommonLawList.Contains((MaritalStatus)T1.B[3]))
+			if (T1Info[2] >= 1m || Schedule1[98] <= 0 && !marriedAndCommonLawList.Contains((MaritalStatus)T1.B[3]))
 			{
 				return 0;
 			}
@@ -275,9 +275,9 @@ namespace Intuit.Tax.Canada.T12011.Client
 
 		private static void FFDollar(TT1ReturnRecord record, int lineNumber, decimal amount, List<int> efileErrors)
 		{
-			// new decimal(0, 0, 0, false, 1) is zero at scale one (0.0); it compares equal to any
+			// 0.0m is zero at scale one (0.0); it compares equal to any
 			// zero, so a zero amount writes no line and raises no error.
-			if (amount == new decimal(0, 0, 0, false, 1))
+			if (amount == 0.0m)
 			{
 				return;
 			}
@@ -291,7 +291,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 		{
 			// Only the integer part is tested, so an amount strictly between -1 and 1, such as
 			// 0.75, is treated as empty and no line is written.
-			if (Math.Truncate(amount) == new decimal(0))
+			if (Math.Truncate(amount) == 0m)
 			{
 				return;
 			}
@@ -306,15 +306,15 @@ namespace Intuit.Tax.Canada.T12011.Client
 			// The pair is written together or not at all. If either amount is non-zero, a side
 			// whose whole part is zero is raised to 1.0 (10 at scale one), so it passes FFNumber's
 			// truncate test. For example, 0 and 250 become 1.0 and 250.
-			if (amount1 != new decimal(0, 0, 0, false, 1) || amount2 != new decimal(0, 0, 0, false, 1))
+			if (amount1 != 0.0m || amount2 != 0.0m)
 			{
-				if (Math.Floor(amount1) == new decimal(0))
+				if (Math.Floor(amount1) == 0m)
 				{
-					amount1 = new decimal(10, 0, 0, false, 1);
+					amount1 = 1.0m;
 				}
-				if (Math.Floor(amount2) == new decimal(0))
+				if (Math.Floor(amount2) == 0m)
 				{
-					amount2 = new decimal(10, 0, 0, false, 1);
+					amount2 = 1.0m;
 				}
 				T12011Client.FFNumber(record, lineNumber1, amount1, true, efileErrors);
 				T12011Client.FFNumber(record, lineNumber2, amount2, true, efileErrors);
@@ -323,18 +323,18 @@ namespace Intuit.Tax.Canada.T12011.Client
 
 		private static void FFSupportingFields(TT1ReturnRecord record, int supportingLineNumber, decimal supportingAmount, int lineNumber, decimal amount, List<int> efileErrors)
 		{
-			if (amount != new decimal(0, 0, 0, false, 1) || supportingAmount != new decimal(0, 0, 0, false, 1))
+			if (amount != 0.0m || supportingAmount != 0.0m)
 			{
 				// Same rule as FFDependantFields, with the supporting line written before the main
 				// line. A supporting amount of 0.4 becomes 1.0, so the main line never goes out
 				// without its partner.
-				if (Math.Floor(supportingAmount) == new decimal(0))
+				if (Math.Floor(supportingAmount) == 0m)
 				{
-					supportingAmount = new decimal(10, 0, 0, false, 1);
+					supportingAmount = 1.0m;
 				}
-				if (Math.Floor(amount) == new decimal(0))
+				if (Math.Floor(amount) == 0m)
 				{
-					amount = new decimal(10, 0, 0, false, 1);
+					amount = 1.0m;
 				}
 				T12011Client.FFNumber(record, supportingLineNumber, supportingAmount, true, efileErrors);
 				T12011Client.FFNumber(record, lineNumber, amount, true, efileErrors);
@@ -396,35 +396,35 @@ namespace Intuit.Tax.Canada.T12011.Client
 				// Line 5912 takes the first usable value: field 4 if it exceeds field 7 with no
 				// transfer, then field 7 if it is at least 1, then a floor of 1, so the line is
 				// never empty.
-				if (ProvS2[4] - ProvS2[7] > 0 && ProvS2[8] == new decimal(0))
+				if (ProvS2[4] - ProvS2[7] > 0 && ProvS2[8] == 0m)
 				{
 					T12011Client.FFNumber(tt1Return, 5912, ProvS2[4], true, efileErrors);
 				}
-				else if (ProvS2[7] >= new decimal(1))
+				else if (ProvS2[7] >= 1m)
 				{
 					T12011Client.FFNumber(tt1Return, 5912, ProvS2[7], true, efileErrors);
 				}
 				else
 				{
-					T12011Client.FFNumber(tt1Return, 5912, new decimal(1), true, efileErrors);
+					T12011Client.FFNumber(tt1Return, 5912, 1m, true, efileErrors);
 				}
 			}
-			if (ProvS2[8] > 0 && client.Schedule2[37] == new decimal(0) && ProvS2[1] > 0)
+			if (ProvS2[8] > 0 && client.Schedule2[37] == 0m && ProvS2[1] > 0)
 			{
 				// The federal lines 355 and 351 follow the same fallback order as 5905 and 5912,
 				// taken from Schedule2 fields 35, 25 and then 1.
 				T12011Client.FFNumber(tt1Return, 355, client.Schedule2[34], true, efileErrors);
-				if (client.Schedule2[35] - client.Schedule2[25] > 0 && client.Schedule2[37] == new decimal(0))
+				if (client.Schedule2[35] - client.Schedule2[25] > 0 && client.Schedule2[37] == 0m)
 				{
 					T12011Client.FFNumber(tt1Return, 351, client.Schedule2[35], true, efileErrors);
 				}
-				else if (client.Schedule2[25] >= new decimal(1))
+				else if (client.Schedule2[25] >= 1m)
 				{
 					T12011Client.FFNumber(tt1Return, 351, client.Schedule2[25], true, efileErrors);
 				}
 				else
 				{
-					T12011Client.FFNumber(tt1Return, 351, new decimal(1), true, efileErrors);
+					T12011Client.FFNumber(tt1Return, 351, 1m, true, efileErrors);
 				}
 			}
 			if (ProvS2[8] > 0)

@@ -146,7 +146,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     T2042Comparative5Year_0[GroupCount].R[68] = T2042Comparative5Year_0[GroupCount].NCSum( new int[] { 65, 66, 67 });//cPartBBusinessIncome, cOtherIncome, cUnclaimedNonLimitedPartner
 
                     //business.allocatedIncome
-                    T2042Comparative5Year_0[GroupCount].R[70] = MathUtil.CSafeDivide((T2042Comparative5Year_0[GroupCount].R[68] * T2042Comparative5Year_0[GroupCount].R[69]), new decimal(100));
+                    T2042Comparative5Year_0[GroupCount].R[70] = MathUtil.CSafeDivide((T2042Comparative5Year_0[GroupCount].R[68] * T2042Comparative5Year_0[GroupCount].R[69]), 100m);
 
                     // Net after adjustments is the allocated income plus R[77], minus R[71] and
                     // R[72]. For example, 1500 + 200 - 100 - 50 gives 1550.

@@ -201,7 +201,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 		/// </summary>
 		public static decimal CalcTP1Business_LinkTP1BusinessAutoCCA(T12011Client Changed, T12011Client UnChanged, TSingleGroup Business, TExpandingGroup CCaSummary, TExpandingGroup ucCCaSummary, ref decimal TerminalLoss, ref decimal Recapture, bool SplitPersonalUse)
 		{
-			decimal result = default(decimal);
+			decimal result = 0m;
 			for (int copyIndex = 0; copyIndex < Changed.AutoBusiness.CopyCount; copyIndex++)
 			{
 				TSingleGroup allocation = Business.FindLinkSingle(Changed.AutoAllocationBusiness[copyIndex]);
@@ -479,7 +479,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 		}
 		public static decimal CalcTP1Business_AddCCSToTable(TExpandingGroup DestGroup, TExpandingGroup LeaseGroup, TExpandingGroup FranchiseGroup, ref decimal TLoss)
 		{
-			decimal result = default(decimal);
+			decimal result = 0m;
 			for (int groupIndex = 0; groupIndex < LeaseGroup.GroupCount; groupIndex++)
 			{
 				TSingleGroup sourceLine = LeaseGroup[groupIndex];

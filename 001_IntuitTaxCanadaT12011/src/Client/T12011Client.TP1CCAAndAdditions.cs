@@ -15,8 +15,8 @@ namespace Intuit.Tax.Canada.T12011.Client
             Intuit.Tax.Canada.T1.TT1CCACollection OrderedList_CCAClass;
             decimal tTP1Business_TP1CCAPart2_notAssigned;
             decimal tTP1Business_CalcTP1Class8Pre50;
-            tTP1Business_TP1CCAPart2_notAssigned = default(decimal);
-            tTP1Business_CalcTP1Class8Pre50 = default(decimal);
+            tTP1Business_TP1CCAPart2_notAssigned = 0m;
+            tTP1Business_CalcTP1Class8Pre50 = 0m;
             double ClassProRate;
             Intuit.Tax.Engine.Group.TSingleGroup CurrentClass_CCAClass, C_Class;
             bool ProRateClass;

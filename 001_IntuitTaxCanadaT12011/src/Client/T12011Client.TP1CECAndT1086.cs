@@ -21,7 +21,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
         public static void CalcTP1Business_CalcCEC(TSingleGroup ChangedCEC, TSingleGroup ChangedCECClient, TSingleGroup UnChangedCEC, TSingleGroup UnChangedCECClient, TSingleGroup ChangedT2125CEC, TSingleGroup ChangedT2125CECClient, TSingleGroup UnChangedT2125CEC, TSingleGroup UnChangedT2125CECClient, decimal ChangedOwnership, decimal UnChangedOwnership, decimal YearEnd, bool LastYear, double ProRate, ref decimal CECRecapture, bool FarmingOrFishing)
         {
-            CECRecapture = default(decimal);
+            CECRecapture = 0m;
             // Spouse2Values writes each slot through both groups. Both groups therefore hold the
             // same business-level figures before the per-person split below.
             StructUtil.Spouse2Values(ChangedCEC, UnChangedCEC, 1, ChangedT2125CEC[1]);
@@ -292,7 +292,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         public static decimal CalcTP1Business_GetCCSRecapture(TExpandingGroup CCSCCATable, int Index)
         {
-            decimal result = default(decimal);
+            decimal result = 0m;
             int lastIndex = CCSCCATable.GroupCount - 1;
             int i;
             for (i = lastIndex; i >= 0; i += -1)

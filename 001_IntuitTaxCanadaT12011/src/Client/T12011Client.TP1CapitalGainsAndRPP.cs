@@ -156,11 +156,11 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // The 5500 limit is written into lines 12, 23 and 32, and line 14 multiplies the
                 // same amount by line 13. Changing one occurrence without the others gives caps
                 // that disagree.
-                T1Client.TP1RPP[12] = new decimal(5500);
+                T1Client.TP1RPP[12] = 5500m;
                 T1Client.TP1RPP[13] = T1Client.T1RPP[13];
                 // Example: with 2 on line 13, line 14 is 11000. If line 15 is 3000, line 16 is
                 // 8000.
-                T1Client.TP1RPP[14] = T1Client.TP1RPP[13] * new decimal(5500);
+                T1Client.TP1RPP[14] = T1Client.TP1RPP[13] * 5500m;
                 T1Client.TP1RPP[16] = MathUtil.CFindPos(T1Client.TP1RPP[14] - T1Client.TP1RPP[15]);
                 // When TP1[8] is on or after the start of the tax year, line 17 takes line 11
                 // uncapped. Otherwise it is the least of lines 11, 12 and 16.
@@ -174,7 +174,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 }
                 T1Client.TP1RPP[36] = T1Client.TP1RPP[4];
                 T1Client.TP1RPP[31] = T1Client.TP1RPP.NCSum(new int[] { 30, 36 });
-                T1Client.TP1RPP[32] = new decimal(5500);
+                T1Client.TP1RPP[32] = 5500m;
                 T1Client.TP1RPP[37] = T1Client.TP1RPP[5];
                 T1Client.TP1RPP[38] = T1Client.TP1RPP[17];
                 T1Client.TP1RPP[33] = T1Client.TP1RPP.Sum(37, 38);
@@ -190,7 +190,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     T1Client.TP1RPP[35] = MathUtil.CFindMin(T1Client.TP1RPP[31], T1Client.TP1RPP[34]);
                 }
                 T1Client.TP1RPP[22] = T1Client.TP1RPP[20] - T1Client.TP1RPP[21];
-                T1Client.TP1RPP[23] = new decimal(5500);
+                T1Client.TP1RPP[23] = 5500m;
                 T1Client.TP1RPP[24] = T1Client.TP1RPP[5];
                 T1Client.TP1RPP[25] = T1Client.TP1RPP[17];
                 // TPF1YStringLengthMax is used as the index of line 26 here, and line 27 sums
@@ -261,7 +261,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                         cca[5] = cca[2] + cca[3] - cca[4];
                         // Only half of the net additions count in the year, rounded to dollars.
                         // Example: 1000 of additions and 400 of disposals give 300.
-                        cca[6] = MathUtil.CDollar(MathUtil.CFindPos(cca[3] - cca[4]) * new decimal(0.50));
+                        cca[6] = MathUtil.CDollar(MathUtil.CFindPos(cca[3] - cca[4]) * 0.5m);
                         cca[7] = cca[5] - cca[6];
                         // A negative undepreciated balance is taken whole as line 9, so line 10
                         // becomes zero.

@@ -60,7 +60,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.TP1ScheduleR[17] = MathUtil.CFindMin(T1Client.TP1ScheduleR[13], T1Client.TP1ScheduleR[16]);
             // The PPIP premium on employment income is charged only when employment income plus
             // self-employment income exceeds 2000; at exactly 2000 line 19 is cleared.
-            if (T1Client.TP1ScheduleR.NCSum(new[] { 13, 15 }) + T1Client.TP1ScheduleL[9] + T1Client.Bankrupt[36] > new decimal(2000))
+            if (T1Client.TP1ScheduleR.NCSum(new[] { 13, 15 }) + T1Client.TP1ScheduleL[9] + T1Client.Bankrupt[36] > 2000m)
             {
                 T1Client.TP1ScheduleR[19] = MathUtil.CDollar(MathUtil.CMulDiv((T1Client.TP1ScheduleR[17]), (T1Client.TP1ScheduleR[18]), TaxConstants.Percent100));
             }
@@ -80,7 +80,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.TP1ScheduleR[9] = TaxConstants.PPIPDeductionForSelfEmploymentIncomeRate;
             // Uses >= 2000 where the employment test uses > 2000, so at exactly 2000
             // self-employment income is still taken into line 0 while line 19 is cleared.
-            if (T1Client.T1Info.B[11] == 6 && T1Client.T1Info.B[28] == 0 && T1Client.Bankrupt.B[1] != 1 && T1Client.TP1ScheduleR.NCSum(new[] { 13, 15 }) + T1Client.TP1ScheduleL[9] + T1Client.Bankrupt[36] >= new decimal(2000))
+            if (T1Client.T1Info.B[11] == 6 && T1Client.T1Info.B[28] == 0 && T1Client.Bankrupt.B[1] != 1 && T1Client.TP1ScheduleR.NCSum(new[] { 13, 15 }) + T1Client.TP1ScheduleL[9] + T1Client.Bankrupt[36] >= 2000m)
             {
                 T1Client.TP1ScheduleR[0] = MathUtil.CFindPos(T1Client.TP1ScheduleL[9]) + T1Client.Bankrupt[36];
             }
@@ -178,12 +178,12 @@ namespace Intuit.Tax.Canada.T12011.Client
                         // Each amount is floored at zero before it is weighted. Example: with 1000
                         // in field 28 and nothing in field 51, 0.30 of it adds 300, rounded to the
                         // dollar before the share percentage is applied.
-                        r22qAmount = MathUtil.CFindPos(t15[4] - t15[50]) - MathUtil.CFindPos(t15[35] - t15[53]) + MathUtil.CDollar(MathUtil.CFindPos(t15[28] - t15[51]) * new decimal(0.30)) + MathUtil.CDollar(MathUtil.CFindPos(t15[29] - t15[52]) * new decimal(0.10)) + MathUtil.CDollar((t15[30]) * new decimal(0.10));
+                        r22qAmount = MathUtil.CFindPos(t15[4] - t15[50]) - MathUtil.CFindPos(t15[35] - t15[53]) + MathUtil.CDollar(MathUtil.CFindPos(t15[28] - t15[51]) * 0.3m) + MathUtil.CDollar(MathUtil.CFindPos(t15[29] - t15[52]) * 0.1m) + MathUtil.CDollar((t15[30]) * 0.1m);
                         r22cAmount = r22cAmount + MathUtil.CDollar(r22qAmount * ((t15[47]) / TaxConstants.Percent100));
                     }
                     else
                     {
-                        r22qAmount = MathUtil.CFindPos(t15[4] - t15[50]) - MathUtil.CFindPos(t15[35] - t15[53]) + MathUtil.CDollar(MathUtil.CFindPos(t15[28] - t15[51]) * new decimal(0.30)) + MathUtil.CDollar(MathUtil.CFindPos(t15[29] - t15[52]) * new decimal(0.10)) + MathUtil.CDollar((t15[30]) * new decimal(0.10));
+                        r22qAmount = MathUtil.CFindPos(t15[4] - t15[50]) - MathUtil.CFindPos(t15[35] - t15[53]) + MathUtil.CDollar(MathUtil.CFindPos(t15[28] - t15[51]) * 0.3m) + MathUtil.CDollar(MathUtil.CFindPos(t15[29] - t15[52]) * 0.1m) + MathUtil.CDollar((t15[30]) * 0.1m);
                         r22gAmount = r22gAmount + MathUtil.CDollar(r22qAmount * ((t15[47]) / TaxConstants.Percent100));
                     }
 
@@ -202,12 +202,12 @@ namespace Intuit.Tax.Canada.T12011.Client
                         t15 = T1Spouse.RL15Table[i];
                         if (t15.B[2] == 2)
                         {
-                            r22qAmount = MathUtil.CFindPos(t15[4] - t15[50]) - MathUtil.CFindPos(t15[35] - t15[53]) + MathUtil.CDollar(MathUtil.CFindPos(t15[28] - t15[51]) * new decimal(0.30)) + MathUtil.CDollar(MathUtil.CFindPos(t15[29] - t15[52]) * new decimal(0.10)) + MathUtil.CDollar((t15[30]) * new decimal(0.10));
+                            r22qAmount = MathUtil.CFindPos(t15[4] - t15[50]) - MathUtil.CFindPos(t15[35] - t15[53]) + MathUtil.CDollar(MathUtil.CFindPos(t15[28] - t15[51]) * 0.3m) + MathUtil.CDollar(MathUtil.CFindPos(t15[29] - t15[52]) * 0.1m) + MathUtil.CDollar((t15[30]) * 0.1m);
                             r22cAmount = r22cAmount + MathUtil.CDollar(r22qAmount * ((t15[46]) / TaxConstants.Percent100));
                         }
                         else
                         {
-                            r22qAmount = MathUtil.CFindPos(t15[4] - t15[50]) - MathUtil.CFindPos(t15[35] - t15[53]) + MathUtil.CDollar(MathUtil.CFindPos(t15[28] - t15[51]) * new decimal(0.30)) + MathUtil.CDollar(MathUtil.CFindPos(t15[29] - t15[52]) * new decimal(0.10)) + MathUtil.CDollar((t15[30]) * new decimal(0.10));
+                            r22qAmount = MathUtil.CFindPos(t15[4] - t15[50]) - MathUtil.CFindPos(t15[35] - t15[53]) + MathUtil.CDollar(MathUtil.CFindPos(t15[28] - t15[51]) * 0.3m) + MathUtil.CDollar(MathUtil.CFindPos(t15[29] - t15[52]) * 0.1m) + MathUtil.CDollar((t15[30]) * 0.1m);
                             r22gAmount = r22gAmount + MathUtil.CDollar(r22qAmount * ((t15[46]) / TaxConstants.Percent100));
                         }
 
@@ -222,7 +222,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // This total is overwritten further down before anything in this method reads it,
                 // so changes here have no effect on the final value unless that later assignment
                 // is removed.
-                T1Client.TP1[64] = T1Client.T1229ResourceExpenses.SumSlips(0) + MathUtil.CFindPos(T1Client.RL11Summary[1] - MathUtil.CFindPos(T1Client.RL11Summary[6] - T1Client.RL11Summary[12]) - T1Client.RL11Summary[10]) + MathUtil.CDollar(MathUtil.CFindPos(T1Client.RL11Summary[2] - T1Client.RL11Summary[11]) * new decimal(0.30)) + r22gAmount + r22nAmount + MathUtil.CDollar(r22uAmount * new decimal(0.30));
+                T1Client.TP1[64] = T1Client.T1229ResourceExpenses.SumSlips(0) + MathUtil.CFindPos(T1Client.RL11Summary[1] - MathUtil.CFindPos(T1Client.RL11Summary[6] - T1Client.RL11Summary[12]) - T1Client.RL11Summary[10]) + MathUtil.CDollar(MathUtil.CFindPos(T1Client.RL11Summary[2] - T1Client.RL11Summary[11]) * 0.3m) + r22gAmount + r22nAmount + MathUtil.CDollar(r22uAmount * 0.3m);
                 T1Client.TP1OtherDed[81] = T1Client.TP1Copyright[13];
                 T1Client.TP1OtherDed[93] = T1Client.RL6Summary[1];
                 T1Client.TP1OtherDed[131] = T1Client.T1OtherDed[92];
@@ -270,7 +270,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // from Schedule R line 10.
                 if (T1Client.T1Info.B[28] == 0)
                 {
-                    if (T1Client.T1.B[6] != 6 && (T1Client.T4APSummary[6] > decimal.Zero || T1Client.T1Calc[0] > new decimal(69)))
+                    if (T1Client.T1.B[6] != 6 && (T1Client.T4APSummary[6] > decimal.Zero || T1Client.T1Calc[0] > 69m))
                     {
                         T1Client.TP1[205] = T1Client.T1[121];
                     }
@@ -307,10 +307,10 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // This replaces the line 64 total computed earlier from r22nAmount and r22uAmount
                 // with one built from the RL15 summary amounts, so the spouse's share added in the
                 // loop no longer reaches this line; only r22gAmount carries over.
-                T1Client.TP1[64] = T1Client.T1229ResourceExpenses.SumSlips(0) + MathUtil.CFindPos(T1Client.RL11Summary[1] - MathUtil.CFindPos(T1Client.RL11Summary[6] - T1Client.RL11Summary[12]) - T1Client.RL11Summary[10]) + MathUtil.CDollar(MathUtil.CFindPos(T1Client.RL11Summary[2] - T1Client.RL11Summary[11]) * new decimal(0.30)) + r22gAmount + MathUtil.CFindPos(T1Client.RL15Summary[54] - MathUtil.CFindPos(T1Client.RL15Summary[56] - T1Client.RL15Summary[49]) - T1Client.RL15Summary[58]) + MathUtil.CDollar(MathUtil.CFindPos(T1Client.RL15Summary[55] - T1Client.RL15Summary[59]) * new decimal(0.30));
+                T1Client.TP1[64] = T1Client.T1229ResourceExpenses.SumSlips(0) + MathUtil.CFindPos(T1Client.RL11Summary[1] - MathUtil.CFindPos(T1Client.RL11Summary[6] - T1Client.RL11Summary[12]) - T1Client.RL11Summary[10]) + MathUtil.CDollar(MathUtil.CFindPos(T1Client.RL11Summary[2] - T1Client.RL11Summary[11]) * 0.3m) + r22gAmount + MathUtil.CFindPos(T1Client.RL15Summary[54] - MathUtil.CFindPos(T1Client.RL15Summary[56] - T1Client.RL15Summary[49]) - T1Client.RL15Summary[58]) + MathUtil.CDollar(MathUtil.CFindPos(T1Client.RL15Summary[55] - T1Client.RL15Summary[59]) * 0.3m);
                 // The same total is assigned twice in a row; the second assignment is the one that
                 // stands, and both overwrite the value set earlier from the per-slip sums.
-                T1Client.TP1[64] = T1Client.T1229ResourceExpenses.SumSlips(0) + MathUtil.CFindPos(T1Client.RL11Summary[1] - MathUtil.CFindPos(T1Client.RL11Summary[6] - T1Client.RL11Summary[12]) - T1Client.RL11Summary[10]) + MathUtil.CDollar(MathUtil.CFindPos(T1Client.RL11Summary[2] - T1Client.RL11Summary[11]) * new decimal(0.30)) + r22gAmount + MathUtil.CFindPos(T1Client.RL15Summary[54] - MathUtil.CFindPos(T1Client.RL15Summary[56] - T1Client.RL15Summary[49]) - T1Client.RL15Summary[58]) + MathUtil.CDollar(MathUtil.CFindPos(T1Client.RL15Summary[55] - T1Client.RL15Summary[59]) * new decimal(0.30));
+                T1Client.TP1[64] = T1Client.T1229ResourceExpenses.SumSlips(0) + MathUtil.CFindPos(T1Client.RL11Summary[1] - MathUtil.CFindPos(T1Client.RL11Summary[6] - T1Client.RL11Summary[12]) - T1Client.RL11Summary[10]) + MathUtil.CDollar(MathUtil.CFindPos(T1Client.RL11Summary[2] - T1Client.RL11Summary[11]) * 0.3m) + r22gAmount + MathUtil.CFindPos(T1Client.RL15Summary[54] - MathUtil.CFindPos(T1Client.RL15Summary[56] - T1Client.RL15Summary[49]) - T1Client.RL15Summary[58]) + MathUtil.CDollar(MathUtil.CFindPos(T1Client.RL15Summary[55] - T1Client.RL15Summary[59]) * 0.3m);
                 // Any field left out of this list is missing from line 35 even if it appears in a
                 // code group below; each code group should add up to a field listed here.
                 T1Client.TP1OtherDed[35] = T1Client.TP1OtherDed.NCSum(new[] { 7, 20, 21, 68, 89, 69, 22, 50, 51, 52, 53, 54, 23, 25, 59, 67, 24, 28, 29, 11, 73, 30, 48, 31, 32, 33, 57, 81, 91, 93, 117, 123, 124, 131, 132, 111 }) + T1Client.TP1OtherDedOther.SumSlips(0);
@@ -395,7 +395,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 }).Contains((BankruptStatus)T1Client.Bankrupt.B[1])
                     && T1Client.T1Info[6] == decimal.Zero)
                 {
-                    T1Client.TP1QPPContributions[21] = MathUtil.CDollar(T1Client.TP1QPPContributions[19] * (T1Client.TP1QPPContributions[20] / TaxConstants.Percent100) - new decimal(0.001));
+                    T1Client.TP1QPPContributions[21] = MathUtil.CDollar(T1Client.TP1QPPContributions[19] * (T1Client.TP1QPPContributions[20] / TaxConstants.Percent100) - 0.001m);
                 }
                 else
                 {
@@ -405,7 +405,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // Lines 22 to 28 are filled only for clients over 17 at year end with at least one
                 // eligible month; otherwise they are zeroed and lines 24 and 26 become zero.
                 decimal r23b_aged = MathUtil.FindAge(TaxConstants.EndOfTaxYear, T1Client.T1[5], 18);
-                if (r23b_aged > new decimal(17)
+                if (r23b_aged > 17m
                     && TP1FindEligibleMonths(T1Client, false) != decimal.Zero)
                 {
                     decimal r23a = TP1FindEligibleMonths(T1Client, true);
@@ -442,7 +442,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
                 T1Client.TP1QPPContributions[24] = MathUtil.CFindPos(T1Client.TP1QPPContributions[22] - T1Client.TP1QPPContributions[23]);
                 T1Client.TP1QPPContributions[26] = MathUtil.CDollar(T1Client.TP1QPPContributions[24] * (T1Client.TP1QPPContributions[25] / TaxConstants.Percent100));
-                if (r23b_aged > new decimal(17)
+                if (r23b_aged > 17m
                     && TP1FindEligibleMonths(T1Client, false) != decimal.Zero)
                 {
                     // A client bankrupt during the year takes the computed line 26 instead of the

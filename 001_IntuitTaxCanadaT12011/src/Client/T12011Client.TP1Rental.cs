@@ -62,7 +62,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         // d is the percentage in field 2 turned into a fraction, so 25 becomes 0.25. Every pair
         // below puts a total in the even field and a cents-rounded share of it in the next field,
         // so the odd and even fields must stay paired.
-        decimal d = tsingleGroup2[2] / new decimal(100);
+        decimal d = tsingleGroup2[2] / 100m;
         tsingleGroup2[8] = T7761[31];
         tsingleGroup2[9] = T7761[33];
         decimal Factor = MathUtil.CDollar(tsingleGroup2[9] * d);
@@ -127,8 +127,8 @@ namespace Intuit.Tax.Canada.T12011.Client
         // With the co-ownership flag B[2] set, the first owner's net share is line 38 scaled by
         // their percentage. Example: 10,000 at 60 gives 6,000. At 100 percent or more, or with the
         // flag clear, the full amount is kept.
-        if (tsingleGroup2.B[2] == 1 && decimal.Compare(((TSingleGroup) tp1288Owner[0]).R[0], new decimal(100)) < 0)
-          ((TSingleGroup) tp1288Owner[0]).R[1] = MathUtil.CDollar(tsingleGroup2[38] * (((TSingleGroup) tp1288Owner[0]).R[0] / new decimal(100)));
+        if (tsingleGroup2.B[2] == 1 && decimal.Compare(((TSingleGroup) tp1288Owner[0]).R[0], 100m) < 0)
+          ((TSingleGroup) tp1288Owner[0]).R[1] = MathUtil.CDollar(tsingleGroup2[38] * (((TSingleGroup) tp1288Owner[0]).R[0] / 100m));
         else
           ((TSingleGroup) tp1288Owner[0]).R[1] = tsingleGroup2[38];
         // The amount in field 12 is carried over from the T776 client group only for co-owned
@@ -237,7 +237,7 @@ namespace Intuit.Tax.Canada.T12011.Client
           ((TSingleGroup) teg[0]).R[index1] = MathUtil.CRound(T7761[num1]);
           num1 += 2;
         }
-        decimal num4 = new decimal();
+        decimal num4 = 0m;
         int index2 = 0;
         int num5 = tTeg59.GroupCount - 1;
         while (index2 <= num5)
@@ -284,14 +284,14 @@ namespace Intuit.Tax.Canada.T12011.Client
           if (((TSingleGroup) teg[index1]).B[1] == 0)
             ((TSingleGroup) teg[index1]).R[16] = ((TSingleGroup) teg[index1]).R[15];
           else
-            ((TSingleGroup) teg[index1]).R[16] = MathUtil.CRound(MathUtil.CSafeDivide(((TSingleGroup) teg[index1]).R[15] * ((TSingleGroup) teg[index1]).R[0], new decimal(100)));
+            ((TSingleGroup) teg[index1]).R[16] = MathUtil.CRound(MathUtil.CSafeDivide(((TSingleGroup) teg[index1]).R[15] * ((TSingleGroup) teg[index1]).R[0], 100m));
           ((TSingleGroup) teg[index1]).R[18] = MathUtil.CRound(((TSingleGroup) teg[index1]).R[16] - ((TSingleGroup) teg[index1]).R[17]);
           ((TSingleGroup) teg[index1]).R[21] = MathUtil.CRound(((TSingleGroup) teg[index1]).NCSum(18, 19) - ((TSingleGroup) teg[index1]).R[20]);
           ((TSingleGroup) teg[index1]).R[23] = MathUtil.CRound(((TSingleGroup) teg[index1]).R[21] - ((TSingleGroup) teg[index1]).R[22]);
           if (((TSingleGroup) teg[index1]).B[1] == 1)
             ((TSingleGroup) teg[index1]).R[24] = MathUtil.CRound(((TSingleGroup) teg[index1]).R[23]);
           else
-            ((TSingleGroup) teg[index1]).R[24] = MathUtil.CRound(MathUtil.CSafeDivide(((TSingleGroup) teg[index1]).R[23] * ((TSingleGroup) teg[index1]).R[0], new decimal(100)));
+            ((TSingleGroup) teg[index1]).R[24] = MathUtil.CRound(MathUtil.CSafeDivide(((TSingleGroup) teg[index1]).R[23] * ((TSingleGroup) teg[index1]).R[0], 100m));
           ((TSingleGroup) teg[index1]).R[26] = MathUtil.CRound(((TSingleGroup) teg[index1]).R[24] - ((TSingleGroup) teg[index1]).R[25]);
         }
         bool flag = false;
@@ -398,7 +398,7 @@ namespace Intuit.Tax.Canada.T12011.Client
       }
       else
       {
-        Recapture = new decimal();
+        Recapture = 0m;
       }
       CalcTP1Business_AddCCAToTable(tTeg101, Changed.T776CCAClass[ACopyNo], false);
       tsingleGroup3[9] = T1TaxUtil.SumTP80CCA(Changed.TP128CCATable[ACopyNo], false);
@@ -423,11 +423,11 @@ namespace Intuit.Tax.Canada.T12011.Client
       // fills it for that case.
       if (tsingleGroup1.B[2] != 1)
       {
-        num2 = MathUtil.CDollar(tsingleGroup2[20] * (((TSingleGroup) tp128Owners[0]).R[0] / new decimal(100)));
+        num2 = MathUtil.CDollar(tsingleGroup2[20] * (((TSingleGroup) tp128Owners[0]).R[0] / 100m));
       }
       else
       {
-        num2 = new decimal();
+        num2 = 0m;
       }
       tsingleGroup2[21] = num2;
       tsingleGroup2[22] = tsingleGroup4[20];
@@ -437,7 +437,7 @@ namespace Intuit.Tax.Canada.T12011.Client
       for (int Indx = tp128Owners.GroupCount - 1; Indx >= 1; --Indx)
       {
         TSingleGroup TP128Owner = tp128Owners[Indx];
-        TP128Owner[1] = MathUtil.CDollar(tsingleGroup1[38] * TP128Owner[0] / new decimal(100));
+        TP128Owner[1] = MathUtil.CDollar(tsingleGroup1[38] * TP128Owner[0] / 100m);
       }
       // The CCA summary is flagged in use when CCA was claimed or any class row exists.
       tsingleGroup3.B[0] = Convert.ToByte((decimal.Compare(tsingleGroup3[9], decimal.Zero) != 0) || (tTeg101.GroupCount > 0));
@@ -446,11 +446,11 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static void CalcTP1Business_CalcRentalPart2_PersonalTP128(T12011Client T1Client, TSingleGroup ATP128Client, TExpandingGroup ATP128Owners, TSingleGroup AT776Client, int ACopyNo)
     {
       // This assumes ATP128Owners has at least two rows, because row 1 is indexed.
-      ATP128Client[21] = MathUtil.CDollar(ATP128Client[20] * (((TSingleGroup) ATP128Owners[0]).R[0] / new decimal(100)));
+      ATP128Client[21] = MathUtil.CDollar(ATP128Client[20] * (((TSingleGroup) ATP128Owners[0]).R[0] / 100m));
       // Field 22 is T776 field 20 less field 50.
       ATP128Client.R[22] = AT776Client.R[20] - AT776Client.R[50];
       ATP128Client[23] = ATP128Client[21] - ATP128Client[22];
-      ((TSingleGroup) ATP128Owners[1]).R[1] = MathUtil.CDollar(ATP128Client[20] * ((TSingleGroup) ATP128Owners[1]).R[0] / new decimal(100));
+      ((TSingleGroup) ATP128Owners[1]).R[1] = MathUtil.CDollar(ATP128Client[20] * ((TSingleGroup) ATP128Owners[1]).R[0] / 100m);
     }
   }
 }

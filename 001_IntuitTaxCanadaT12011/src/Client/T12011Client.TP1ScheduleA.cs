@@ -28,20 +28,20 @@ namespace Intuit.Tax.Canada.T12011.Client
                 T1Client.TP10298ND[14] = T1Client.TP1.NCSum(new int[] { 49, 101, 107, 111 });
                 // This is 20% of the sum of TP1 lines 49, 101, 107 and 111. For example, a sum of
                 // 10,000 gives 2,000.
-                T1Client.TP10298ND[15] = MathUtil.CDollar(T1Client.TP10298ND[14] * (decimal)(0.2M));
+                T1Client.TP10298ND[15] = MathUtil.CDollar(T1Client.TP10298ND[14] * 0.2M);
                 // Line 16 is line 13 less that 20%, floored at zero, so it is never negative.
                 T1Client.TP10298ND[16] = MathUtil.CFindPos(T1Client.TP10298ND[13] - T1Client.TP10298ND[15]);
-                T1Client.TP10298ND[5] = (decimal)(40);
+                T1Client.TP10298ND[5] = 40M;
                 // This is 40% of line 4, capped at 8000. For example, 25,000 gives 10,000, which
                 // is then held to 8,000.
-                T1Client.TP10298ND[6] = MathUtil.CFindMin(MathUtil.CDollar(T1Client.TP10298ND[4] * (decimal)(0.40M)), (decimal)(8000));
-                T1Client.TP10298ND[8] = (decimal)(8000);
+                T1Client.TP10298ND[6] = MathUtil.CFindMin(MathUtil.CDollar(T1Client.TP10298ND[4] * 0.40M), 8000M);
+                T1Client.TP10298ND[8] = 8000M;
                 // This is 8000 less line 9, floored at zero. If line 9 exceeds 8000, line 10
                 // becomes zero and the credit below is zero.
                 T1Client.TP10298ND[10] = MathUtil.CFindPos(T1Client.TP10298ND[8] - T1Client.TP10298ND[9]);
                 // The credit is the smallest of lines 6, 10 and 16 and 3000, so it never exceeds
                 // 3000. For example, lines 6 = 8000, 10 = 5000 and 16 = 2500 give 2500.
-                T1Client.TP10298ND[11] = MathUtil.CFindMinList(new decimal[] { T1Client.TP10298ND[6], T1Client.TP10298ND[10], T1Client.TP10298ND[16], (decimal)(3000) });
+                T1Client.TP10298ND[11] = MathUtil.CFindMinList(new decimal[] { T1Client.TP10298ND[6], T1Client.TP10298ND[10], T1Client.TP10298ND[16], 3000M });
                 T1Client.TP1[208] = T1Client.TP10298ND[11];
             }
         }
@@ -191,7 +191,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 TDependantType.dtNiece,
                 TDependantType.dtSonInLaw,
                 TDependantType.dtDaughterInLaw
-            }) && MathUtil.FindAge(TaxConstants.EndOfTaxYear, dependant[1], 18) < (decimal)(18) && dependant[1] <= (decimal)(TaxConstants.EndOfTaxYear) && dependant[25] > MathUtil.CDollar(MathUtil.CFindPos(dependant.NCSum(new int[] { 10, 24 }) - dependant[45]) * (decimal)(0.8M)) && dependant[23] > (decimal)(0.0M);
+            }) && MathUtil.FindAge(TaxConstants.EndOfTaxYear, dependant[1], 18) < 18M && dependant[1] <= (decimal)(TaxConstants.EndOfTaxYear) && dependant[25] > MathUtil.CDollar(MathUtil.CFindPos(dependant.NCSum(new int[] { 10, 24 }) - dependant[45]) * 0.8M) && dependant[23] > 0.0M;
             return result;
         }
 
@@ -274,7 +274,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     // The amount is reduced by line 7 and floored at zero, then scaled by this
                     // taxpayer's share in line 23. For example, line 1 = 3,000, line 7 = 1,000 and
                     // a share of 50 give 1,000.
-                    aDepGrp[8] = MathUtil.CDollar(MathUtil.CFindPos(aDepGrp[1] - aDepGrp[7]) * (dependantGrp[23] / (decimal)(100)));
+                    aDepGrp[8] = MathUtil.CDollar(MathUtil.CFindPos(aDepGrp[1] - aDepGrp[7]) * (dependantGrp[23] / 100M));
                     // EDIRelation is indexed by the relationship byte copied just above, so that
                     // copy must come first.
                     aDepGrp.B[1] = EDIRelation[aDepGrp.B[0]];
@@ -289,7 +289,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         {
             bool result = default(bool);
 
-            result = MathUtil.FindAge(TaxConstants.EndOfTaxYear, aDependant[1], 17) >= (decimal)(18) && aDependant[49] > (decimal)(0);
+            result = MathUtil.FindAge(TaxConstants.EndOfTaxYear, aDependant[1], 17) >= 18M && aDependant[49] > 0M;
             return result;
         }
 
@@ -357,7 +357,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         {
             bool result = default(bool);
 
-            result = aDependant[51] > (decimal)(0.00M);
+            result = aDependant[51] > 0.00M;
             return result;
         }
 
@@ -454,9 +454,9 @@ namespace Intuit.Tax.Canada.T12011.Client
                 TSingleGroup dependantBGroup = ClientB.T1DependantTable[i];
                 // Writes only when the value differs, which avoids raising a change on the other
                 // return.
-                if ((dependantBGroup.PeekR(23) != MathUtil.CFindMax(((decimal)(100)) - dependantAGroup[23], (decimal)(0))))
+                if ((dependantBGroup.PeekR(23) != MathUtil.CFindMax(100M - dependantAGroup[23], 0M)))
                 {
-                    StructUtil.InitializeValues(MathUtil.CFindMax(((decimal)(100)) - dependantAGroup[23], (decimal)(0)), new StructUtil.TValueRef[] { StructUtil.ValueRef(dependantBGroup, 23) });
+                    StructUtil.InitializeValues(MathUtil.CFindMax(100M - dependantAGroup[23], 0M), new StructUtil.TValueRef[] { StructUtil.ValueRef(dependantBGroup, 23) });
                 }
             }
         }
@@ -468,33 +468,33 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         public static bool ScheduleAOtherDependants_TP1APartCValidDep(TSingleGroup aDependant, ref decimal Reduction)
         {
-            decimal decAge = default(decimal);
+            decimal decAge = 0M;
 
             decAge = MathUtil.FindAge(TaxConstants.EndOfTaxYear, aDependant[1], 0);
 
             if ((decAge == (18)))
             {
-                Reduction = MathUtil.CDollar(MathUtil.CMulDiv(TaxConstants.TP1ScheduleAOtherDependantsBaseAmount, MathUtil.FindMonth(aDependant[1]), (decimal)(12)));
+                Reduction = MathUtil.CDollar(MathUtil.CMulDiv(TaxConstants.TP1ScheduleAOtherDependantsBaseAmount, MathUtil.FindMonth(aDependant[1]), 12M));
             }
             else
             {
-                Reduction = (decimal)(0);
+                Reduction = 0M;
             }
 
             // Qualifies when all of these hold: the dependant is 18 or older, the reduced amount
             // plus Reduction stays below the base amount, line 23 is positive, lines 49 and 52 are
             // empty, and B[0] is 1.
-            return MathUtil.FindAge(TaxConstants.EndOfTaxYear, aDependant[1], 17) >= (decimal)(18) && MathUtil.CDollar(MathUtil.CFindPos(aDependant.NCSum(new int[] { 10, 24 }) - aDependant[45]) * TaxConstants.TP1ScheduleAPartCRate) + (decimal)Reduction < TaxConstants.TP1ScheduleAOtherDependantsBaseAmount && aDependant[23] > (decimal)(0.0M) && aDependant.IsEmptyIncludes(new int[] { 49, 52 }, new int[] { }, new int[] { }) && aDependant.B[0] == (byte)(1);
+            return MathUtil.FindAge(TaxConstants.EndOfTaxYear, aDependant[1], 17) >= 18M && MathUtil.CDollar(MathUtil.CFindPos(aDependant.NCSum(new int[] { 10, 24 }) - aDependant[45]) * TaxConstants.TP1ScheduleAPartCRate) + (decimal)Reduction < TaxConstants.TP1ScheduleAOtherDependantsBaseAmount && aDependant[23] > 0.0M && aDependant.IsEmptyIncludes(new int[] { 49, 52 }, new int[] { }, new int[] { }) && aDependant.B[0] == (byte)(1);
         }
 
         public static void ScheduleAOtherDependants(T12011Client T1Client)
         {
             int i = default(int);
-            decimal Reduction = default(decimal);
+            decimal Reduction = 0M;
             TSingleGroup dependantGrp = default(TSingleGroup);
             TSingleGroup aDepGrp = default(TSingleGroup);
 
-            Reduction = (decimal)(0);
+            Reduction = 0M;
             for (i = T1Client.TP1SAOtherTable.GroupCount - 1; i >= 0; i--)
             {
                 aDepGrp = T1Client.TP1SAOtherTable[i];
@@ -557,7 +557,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     aDepGrp[16] = MathUtil.CDollar(aDepGrp[15] * TaxConstants.TP1ScheduleAPartCRate);
                     // CSafeDivide is used for the share, and the result is scaled like Part A. For
                     // example, line 11 = 2,000, line 16 = 500 and a share of 100 give 1,500.
-                    aDepGrp[7] = MathUtil.CDollar(MathUtil.CFindPos(aDepGrp[11] - aDepGrp[16]) * MathUtil.CSafeDivide(dependantGrp[23], (decimal)(100)));
+                    aDepGrp[7] = MathUtil.CDollar(MathUtil.CFindPos(aDepGrp[11] - aDepGrp[16]) * MathUtil.CSafeDivide(dependantGrp[23], 100M));
                     aDepGrp.B[0] = EDIRelation[aDepGrp.B[1]];
                 }
             }
@@ -567,7 +567,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             T1Client.TP1SAOtherTable.CheckGroup(2);
             for (i = 0; i <= 2; i++)
             {
-                if (((TSingleGroup)T1Client.TP1SAOtherTable[i]).PeekR(2) == (decimal)(0))
+                if (((TSingleGroup)T1Client.TP1SAOtherTable[i]).PeekR(2) == 0M)
                 {
                     ((TSingleGroup)T1Client.TP1SAOtherTable[i]).R[2] = TaxConstants.TP1ScheduleAOtherDependantsBaseAmount;
                 }
@@ -585,7 +585,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             {
                 if (T1Spouse != null)
                 {
-                    if (T1Client.TP1ScheduleA[1] > (decimal)(0) && T1Spouse.TP1ScheduleA[1] > (decimal)(0))
+                    if (T1Client.TP1ScheduleA[1] > 0M && T1Spouse.TP1ScheduleA[1] > 0M)
                     {
                         T1Client.TP1ScheduleA.S[5] = T1Client.T1Info.S[21];
                         T1Spouse.TP1ScheduleA.S[5] = T1Spouse.T1Info.S[21];
@@ -598,7 +598,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                         T1Spouse.TP1ScheduleA.AndOrSF(5, unchecked((ProFileTL.Field.FieldFlags)(-4)), (ProFileTL.Field.FieldFlags)(0));
                     }
 
-                    if (T1Client.TP1ScheduleA[0] > (decimal)(0) && T1Spouse.TP1ScheduleA[0] > (decimal)(0))
+                    if (T1Client.TP1ScheduleA[0] > 0M && T1Spouse.TP1ScheduleA[0] > 0M)
                     {
                         T1Client.TP1ScheduleA.S[6] = T1Client.T1Info.S[21];
                         T1Spouse.TP1ScheduleA.S[6] = T1Spouse.T1Info.S[21];
@@ -697,7 +697,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 else
                 {
                     // A non-resident gets zero, whatever the schedule totals are.
-                    T1Client.TP1[107] = (decimal)(0);
+                    T1Client.TP1[107] = 0M;
                 }
             }
         }

@@ -97,7 +97,7 @@ T1Client.TP1OtherCredits[75] = T1Client.TP1OtherCredits.Sum(73, 74);
 public static decimal CalcScheduleB_TP1BPartBValidDep(T12011Client T1Client)
 {
 decimal TP1BPartBValidDep;
-TP1BPartBValidDep = default(decimal);
+TP1BPartBValidDep = 0M;
 int i;
 decimal Age;
 TSingleGroup T1DependantT12016;

@@ -485,7 +485,7 @@ namespace Intuit.Tax.Canada.T12011.Client {
       T1Client.TP1ScheduleG[91] = T1Client.Schedule3[99];
       T1Client.TP1ScheduleG[93] = T1Client.TP1ScheduleG[50] - T1Client.TP1ScheduleG[91];
       // Line 94 shows the rate as a percentage. For example, a rate of 0.5 would show as 50.
-      T1Client.TP1ScheduleG[94] = TaxConstants.TP1CapitalGainsRate * new decimal(100);
+      T1Client.TP1ScheduleG[94] = TaxConstants.TP1CapitalGainsRate * 100m;
       // Line 95 is line 93 times the rate, rounded by CDollar. For example, 1,000 at 0.5 gives
       // 500.
       T1Client.TP1ScheduleG[95] = MathUtil.CDollar(T1Client.TP1ScheduleG[93] * TaxConstants.TP1CapitalGainsRate);
@@ -564,7 +564,7 @@ namespace Intuit.Tax.Canada.T12011.Client {
         TP76[2] = T1223[1];
         TP76[3] = TP76[2];
         // One third of line 2, rounded by CDollar. For example, 9,000 gives 3,000.
-        TP76[4] = MathUtil.CDollar(TP76[3] / new decimal(3));
+        TP76[4] = MathUtil.CDollar(TP76[3] / 3m);
         TP76[5] = T1223[3];
         // The month count times the monthly allowance. For example, 4 months at 100 gives 400.
         TP76[6] = TP76[5] * TaxConstants.TP76MonthlyAllowanceAmount;
@@ -635,7 +635,7 @@ namespace Intuit.Tax.Canada.T12011.Client {
       // The difference is floored at zero.
       T1Client.TP1OtherDed[135] = MathUtil.CFindPos(T1Client.TP1OtherDed[133] - T1Client.TP1OtherDed[134]);
       // Half of line 135, rounded. For example, 1,001 gives CDollar(500.5).
-      T1Client.TP1OtherDed[94] = MathUtil.CDollar(T1Client.TP1OtherDed[135] / new decimal(2));
+      T1Client.TP1OtherDed[94] = MathUtil.CDollar(T1Client.TP1OtherDed[135] / 2m);
       T1TaxUtil.LinkAndCopyTables(T1Client.T1OtherDedEmploymentExpenses, T1Client.TP1OtherDedEmployment, new int[] {
               0}, new int[] {
               0}, new int[] {

@@ -56,7 +56,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             // before the start, the count is 0.
             if (T1Client.TP1ScheduleH[48] > decimal.Zero && T1Client.TP1ScheduleH[49] > decimal.Zero && (T1Client.TP1ScheduleH[49] >= T1Client.TP1ScheduleH[48]))
             {
-                T1Client.TP1ScheduleH[50] = MathUtil.CFindMin(T1Client.TP1ScheduleH[49]- T1Client.TP1ScheduleH[48]+ decimal.One , new decimal(365));
+                T1Client.TP1ScheduleH[50] = MathUtil.CFindMin(T1Client.TP1ScheduleH[49]- T1Client.TP1ScheduleH[48]+ decimal.One , 365m);
             }
             else
             {
@@ -65,7 +65,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
             if (T1Client.TP1ScheduleH[51] > decimal.Zero && T1Client.TP1ScheduleH[52] > decimal.Zero && (T1Client.TP1ScheduleH[52] >= T1Client.TP1ScheduleH[51]))
             {
-                T1Client.TP1ScheduleH[53] = MathUtil.CFindMin(T1Client.TP1ScheduleH[52]- T1Client.TP1ScheduleH[51]+ decimal.One , new decimal(365));
+                T1Client.TP1ScheduleH[53] = MathUtil.CFindMin(T1Client.TP1ScheduleH[52]- T1Client.TP1ScheduleH[51]+ decimal.One , 365m);
             }
             else
             {
@@ -74,7 +74,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
             if (T1Client.TP1ScheduleH[54] > decimal.Zero && T1Client.TP1ScheduleH[55] > decimal.Zero && (T1Client.TP1ScheduleH[55] >= T1Client.TP1ScheduleH[54]))
             {
-                T1Client.TP1ScheduleH[56] = MathUtil.CFindMin(T1Client.TP1ScheduleH[55]- T1Client.TP1ScheduleH[54]+ decimal.One , new decimal(365));
+                T1Client.TP1ScheduleH[56] = MathUtil.CFindMin(T1Client.TP1ScheduleH[55]- T1Client.TP1ScheduleH[54]+ decimal.One , 365m);
             }
             else
             {
@@ -255,7 +255,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             if (fDependFound[0] == true && T1Client.TP1ScheduleH[3] > decimal.Zero &&
                 T1Client.TP1ScheduleH[4] > decimal.Zero && (T1Client.TP1ScheduleH[4] >=  T1Client.TP1ScheduleH[3]))
             {
-                T1Client.TP1ScheduleH[5] = MathUtil.CFindMin(T1Client.TP1ScheduleH[4]- T1Client.TP1ScheduleH[3]+ decimal.One , new decimal(365));
+                T1Client.TP1ScheduleH[5] = MathUtil.CFindMin(T1Client.TP1ScheduleH[4]- T1Client.TP1ScheduleH[3]+ decimal.One , 365m);
             }
             else
             {
@@ -264,7 +264,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
             if (fDependFound[1] == true && T1Client.TP1ScheduleH[0] > decimal.Zero && T1Client.TP1ScheduleH[9] > decimal.Zero && (T1Client.TP1ScheduleH[9] >= T1Client.TP1ScheduleH[0]))
             {
-                T1Client.TP1ScheduleH[13] = MathUtil.CFindMin(T1Client.TP1ScheduleH[9]- T1Client.TP1ScheduleH[0]+ decimal.One , new decimal(365));
+                T1Client.TP1ScheduleH[13] = MathUtil.CFindMin(T1Client.TP1ScheduleH[9]- T1Client.TP1ScheduleH[0]+ decimal.One , 365m);
             }
             else
             {
@@ -274,7 +274,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             if (fDependFound[0] == true && T1Client.TP1ScheduleH[6] > decimal.Zero &&
                 T1Client.TP1ScheduleH[7] > decimal.Zero && (T1Client.TP1ScheduleH[7] >= T1Client.TP1ScheduleH[6]))
             {
-                T1Client.TP1ScheduleH[8] = MathUtil.CFindMin(T1Client.TP1ScheduleH[7]- T1Client.TP1ScheduleH[6]+ decimal.One , new decimal(365));
+                T1Client.TP1ScheduleH[8] = MathUtil.CFindMin(T1Client.TP1ScheduleH[7]- T1Client.TP1ScheduleH[6]+ decimal.One , 365m);
             }
             else
             {
@@ -283,7 +283,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
             if (fDependFound[1] == true && T1Client.TP1ScheduleH[14] > decimal.Zero && T1Client.TP1ScheduleH[17] > decimal.Zero && (T1Client.TP1ScheduleH[17] >= T1Client.TP1ScheduleH[14]))
             {
-                T1Client.TP1ScheduleH[18] = MathUtil.CFindMin(T1Client.TP1ScheduleH[17]- T1Client.TP1ScheduleH[14]+ decimal.One , new decimal(365));
+                T1Client.TP1ScheduleH[18] = MathUtil.CFindMin(T1Client.TP1ScheduleH[17]- T1Client.TP1ScheduleH[14]+ decimal.One , 365m);
             }
             else
             {
@@ -377,7 +377,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
             T1Client.TP1ScheduleH[29] = TaxConstants.TP1HPercent;
 
-            T1Client.TP1ScheduleH[30] = MathUtil.CMulDiv(T1Client.TP1ScheduleH[28], T1Client.TP1ScheduleH[29], new decimal(100));
+            T1Client.TP1ScheduleH[30] = MathUtil.CMulDiv(T1Client.TP1ScheduleH[28], T1Client.TP1ScheduleH[29], 100m);
 
             T1Client.TP1ScheduleH[31] = MathUtil.CFindMin(T1Client.TP1ScheduleH[30],TaxConstants.TP1HCreditLimit);
 
@@ -445,7 +445,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
             T1Client.TP1ScheduleH[41] = TaxConstants.TP1HPercent;
 
-            T1Client.TP1ScheduleH[42] = MathUtil.CMulDiv(T1Client.TP1ScheduleH[40], T1Client.TP1ScheduleH[41], new decimal(100));
+            T1Client.TP1ScheduleH[42] = MathUtil.CMulDiv(T1Client.TP1ScheduleH[40], T1Client.TP1ScheduleH[41], 100m);
 
             T1Client.TP1ScheduleH[43] = MathUtil.CFindMin(T1Client.TP1ScheduleH[42],TaxConstants.TP1HCreditLimit);
 
@@ -568,7 +568,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             // Dependants under 18, or a missing EligibleDependant, fall through to the clearing
             // branch below. That branch runs only when the table row was filled by an earlier
             // call, which is what its Skip flag shows.
-            if (EligibleDependant != null && Age >= new decimal(18))
+            if (EligibleDependant != null && Age >= 18m)
             {
                 // Reset all of the fields
 

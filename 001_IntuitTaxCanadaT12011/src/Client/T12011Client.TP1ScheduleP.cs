@@ -133,7 +133,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                             BankruptStatus.Bankrupted,
                             BankruptStatus.DidNotFile}).Contains((BankruptStatus)T1Client.Bankrupt.B[1])))) 
                         && ((T1Client.TP1.B[4] == 1) 
-                            || (MathUtil.FindAge(TaxConstants.EndOfTaxYear, T1Client.T1Info[3], 18) >= new decimal(18)) 
+                            || (MathUtil.FindAge(TaxConstants.EndOfTaxYear, T1Client.T1Info[3], 18) >= 18m) 
                             || (NumberOfDependants > 0)) 
                         && (T1Client.TP1ScheduleP[20] > TaxConstants.TP1PWithoutSpouseConst2) 
                         && (T1Client.TP1STransfer.SumSlips(0) == decimal.Zero)) {
@@ -187,12 +187,12 @@ namespace Intuit.Tax.Canada.T12011.Client
                         }
                         // The amount over the threshold is taken at a percentage rate and passed
                         // through CDollar. For example, 10,000 at 7 gives 700.
-                        T1Client.TP1ScheduleP[34] = MathUtil.CDollar((T1Client.TP1ScheduleP[32] * (T1Client.TP1ScheduleP[33] / new decimal(100))));
+                        T1Client.TP1ScheduleP[34] = MathUtil.CDollar((T1Client.TP1ScheduleP[32] * (T1Client.TP1ScheduleP[33] / 100m)));
                         T1Client.TP1ScheduleP[35] = T1Client.TP1ScheduleP[27];
                         // The reduction is based on line 27 over line 36. For example, line 27 of
                         // 40,000 less 30,000 at 10 gives 1,000.
                         T1Client.TP1ScheduleP[37] = MathUtil.CFindPos(T1Client.TP1ScheduleP[35] - T1Client.TP1ScheduleP[36]);
-                        T1Client.TP1ScheduleP[39] = MathUtil.CDollar((T1Client.TP1ScheduleP[37] * (T1Client.TP1ScheduleP[38] / new decimal(100))));
+                        T1Client.TP1ScheduleP[39] = MathUtil.CDollar((T1Client.TP1ScheduleP[37] * (T1Client.TP1ScheduleP[38] / 100m)));
                         // The net credit is floored at zero. For example, 700 − 1,000 gives 0, not
                         // −300.
                         T1Client.TP1ScheduleP[75] = MathUtil.CFindPos((T1Client.TP1ScheduleP[34] - T1Client.TP1ScheduleP[39]));
@@ -213,10 +213,10 @@ namespace Intuit.Tax.Canada.T12011.Client
                         }
                         // CMulDiv multiplies first and then divides by 100. The standard path
                         // instead divides the rate by 100 before multiplying.
-                        T1Client.TP1ScheduleP[69] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP1ScheduleP[67], T1Client.TP1ScheduleP[68], new decimal(100)));
+                        T1Client.TP1ScheduleP[69] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP1ScheduleP[67], T1Client.TP1ScheduleP[68], 100m));
                         T1Client.TP1ScheduleP[70] = T1Client.TP1ScheduleP[27];
                         T1Client.TP1ScheduleP[72] = MathUtil.CFindPos(T1Client.TP1ScheduleP[70] - T1Client.TP1ScheduleP[71]);
-                        T1Client.TP1ScheduleP[74] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP1ScheduleP[72], T1Client.TP1ScheduleP[73], new decimal(100)));
+                        T1Client.TP1ScheduleP[74] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP1ScheduleP[72], T1Client.TP1ScheduleP[73], 100m));
                         T1Client.TP1ScheduleP[76] = MathUtil.CFindPos((T1Client.TP1ScheduleP[69] - T1Client.TP1ScheduleP[74]));
                     }
                     else {
@@ -342,7 +342,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // The amounts are only for a filer with B[4] == 1 who is 18 or older at year end
                 // or has dependants, with no transfer slips.
                 if ((T1Client.TP1.B[4] == 1) 
-                            && (((MathUtil.FindAge(TaxConstants.EndOfTaxYear, T1Client.T1Info[3], 18) >= new decimal(18)) 
+                            && (((MathUtil.FindAge(TaxConstants.EndOfTaxYear, T1Client.T1Info[3], 18) >= 18m) 
                                 || (NumberOfDependants > 0)) 
                             && (T1Client.TP1STransfer.SumSlips(0) == decimal.Zero))) {
                     T1Client.TP1ScheduleP[43] = T1Client.TP1ScheduleP[20];
@@ -363,9 +363,9 @@ namespace Intuit.Tax.Canada.T12011.Client
                             // used instead of the with-spouse rates.
                             T1Client.TP1ScheduleP[48] = TaxConstants.TP1PSingleHasKidsRate;
                         }
-                        T1Client.TP1ScheduleP[49] = MathUtil.CDollar((T1Client.TP1ScheduleP[47] * (T1Client.TP1ScheduleP[48] / new decimal(100))));
+                        T1Client.TP1ScheduleP[49] = MathUtil.CDollar((T1Client.TP1ScheduleP[47] * (T1Client.TP1ScheduleP[48] / 100m)));
                         T1Client.TP1ScheduleP[52] = MathUtil.CFindPos(T1Client.TP1ScheduleP[50] - T1Client.TP1ScheduleP[51]);
-                        T1Client.TP1ScheduleP[54] = MathUtil.CDollar((T1Client.TP1ScheduleP[52] * (T1Client.TP1ScheduleP[53] / new decimal(100))));
+                        T1Client.TP1ScheduleP[54] = MathUtil.CDollar((T1Client.TP1ScheduleP[52] * (T1Client.TP1ScheduleP[53] / 100m)));
                         // The result is floored at zero, as on the with-spouse side.
                         T1Client.TP1ScheduleP[88] = MathUtil.CFindPos((T1Client.TP1ScheduleP[49] - T1Client.TP1ScheduleP[54]));
                     }
@@ -388,10 +388,10 @@ namespace Intuit.Tax.Canada.T12011.Client
                         else {
                             T1Client.TP1ScheduleP[81] = TaxConstants.TP1PSingleHasKidsRateAdapted;
                         }
-                        T1Client.TP1ScheduleP[82] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP1ScheduleP[80], T1Client.TP1ScheduleP[81], new decimal(100)));
+                        T1Client.TP1ScheduleP[82] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP1ScheduleP[80], T1Client.TP1ScheduleP[81], 100m));
                         T1Client.TP1ScheduleP[83] = T1Client.TP1ScheduleP[27];
                         T1Client.TP1ScheduleP[85] = MathUtil.CFindPos(T1Client.TP1ScheduleP[83] - T1Client.TP1ScheduleP[84]);
-                        T1Client.TP1ScheduleP[87] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP1ScheduleP[85], T1Client.TP1ScheduleP[86], new decimal(100)));
+                        T1Client.TP1ScheduleP[87] = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.TP1ScheduleP[85], T1Client.TP1ScheduleP[86], 100m));
                         T1Client.TP1ScheduleP[89] = MathUtil.CFindPos((T1Client.TP1ScheduleP[82] - T1Client.TP1ScheduleP[87]));
                     }
                     else {

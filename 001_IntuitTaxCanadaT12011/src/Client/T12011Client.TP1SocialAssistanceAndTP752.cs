@@ -25,7 +25,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     /// </summary>
     public static decimal FindHSTandNonEligibleExpense(string English, string French, TExpandingGroup Table)
     {
-      var result = default(decimal);
+      var result = 0m;
       for (int c = 0; c < Table.GroupCount; c++)
       {
         // Both labels are lower-cased with the current culture before the ordinal-style CompareTo,
@@ -45,7 +45,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     public static decimal CalcTP1TotalIncome_SocialAssistance(TExpandingGroup SourceGroup)
     {
       Decimal TP89SSISlipIncomeMonth;
-      var result = default(decimal);
+      var result = 0m;
       // The loop runs backwards, but only addition happens inside it, so the order does not change
       // the result.
       for (var LoopIndex = SourceGroup.GroupCount - 1; LoopIndex >= 0; LoopIndex--)
@@ -250,7 +250,7 @@ namespace Intuit.Tax.Canada.T12011.Client
       // that were removed do not linger.
       T1Client.TP59CCAClass101.GroupCount = 0;
       T1Client.TP59CCAClass10.GroupCount = 0;
-      var TP59TotalCapFeesDrive = default(decimal);
+      var TP59TotalCapFeesDrive = 0m;
       Decimal TP59TotalCapFeesLease = Decimal.Zero;
       Decimal TP59TotalGasDrive = Decimal.Zero;
       Decimal TP59TotalGasLease = Decimal.Zero;
@@ -261,9 +261,9 @@ namespace Intuit.Tax.Canada.T12011.Client
       Decimal TP59EndCapCostNewVehicles = Decimal.Zero;
       Decimal TP59TotalEndCapCost = Decimal.Zero;
       var Vehicles = 0;
-      var CCAClass = default(decimal);
-      var Make = default(decimal);
-      var Model = default(decimal);
+      var CCAClass = 0m;
+      var Make = 0m;
+      var Model = 0m;
       String TempMake = String.Empty;
       String TempModel = String.Empty;
       int TPDate_Year = 0;

@@ -359,7 +359,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         if (T1Client.TP1.B[9] == 0
             && T1Client.Bankrupt.B[1] == 0
             && T1Client.T1Info[4] == 0
-            && T1Client.TP1[191] <= new decimal(3000)
+            && T1Client.TP1[191] <= 3000m
             && T1Client.TP1[192] == 0
             && T1Client.TP1[193] > 0
             && T1Client.T1Info.B[3] != 1

@@ -98,7 +98,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 T1Return.TP77642[64] = MathUtil.CFindPos(T1Return.TP77642[61]);
                 T1Return.TP77642[65] = MathUtil.CFindPos(T1Return.TP77642[63] - T1Return.TP77642[64]);
                 decimal TP77642LossTotal;
-                TP77642LossTotal = new decimal();
+                TP77642LossTotal = 0m;
                 for (int J_4 = T1Return.TP1NetPartnershipIncTable.GroupCount - 1; J_4 >= 0; J_4--)
                 {
                     TSingleGroup T1NetPartnershipIncTable1 = T1Return.TP1NetPartnershipIncTable[J_4];
@@ -113,9 +113,9 @@ namespace Intuit.Tax.Canada.T12011.Client
                     TP77642LossTotal = TP77642LossTotal + T1Return.TP1OtherDed[73];
                 }
                 decimal TPF1Y_NonAmountField;
-                TPF1Y_NonAmountField = new decimal();
+                TPF1Y_NonAmountField = 0m;
                 decimal TPF1YStringOverflow;
-                TPF1YStringOverflow = new decimal();
+                TPF1YStringOverflow = 0m;
                 for (int J_8 = T1Return.RL15Table.GroupCount - 1; J_8 >= 0; J_8--)
                 {
                     TSingleGroup RL15Table1 = T1Return.RL15Table[J_8];
@@ -198,7 +198,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 T1Return.TP77642[97] = MathUtil.CFindPos(TPF1YStringOverflow - T1Return.TP77642[73]);
                 T1Return.TP77642[98] = T1Return.TP77642.Sum(96, 97);
                 decimal TPF1YStringLengthMaxOverflow;
-                TPF1YStringLengthMaxOverflow = new decimal();
+                TPF1YStringLengthMaxOverflow = 0m;
                 for (int J_25 = T1Return.TP128.CopyCount - 1; J_25 >= 0; J_25--)
                 {
                     TSingleGroup TP1281 = T1Return.TP128[J_25];

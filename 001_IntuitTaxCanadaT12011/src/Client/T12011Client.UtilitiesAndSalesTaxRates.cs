@@ -430,7 +430,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             if (!string.IsNullOrEmpty(aCurrency) && tempCurrency.Find(aCurrency, ref xCtr))
                 GetExchangeRateRet = (decimal)tempCurrency[xCtr].ExchangeRate;
             else
-                GetExchangeRateRet = default(decimal);
+                GetExchangeRateRet = 0m;
             return GetExchangeRateRet;
         }
 
@@ -599,7 +599,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             if (SpousePercent > 0)
                 SpouseValue = MathUtil.CDollar(Value * (SpousePercent / 100m));
             else
-                SpouseValue = default(decimal);
+                SpouseValue = 0m;
 
             // When the two shares sum to exactly 100, the client takes the remainder after the
             // rounded spouse share, so the split adds back to the whole value without a rounding
@@ -630,7 +630,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                         SpouseValue += ValueToUse;
                     }
                     else
-                        ValueToUse = default(decimal);
+                        ValueToUse = 0m;
 
                     if (100 - ClientPercent - SpousePercent == 0)
                     {

@@ -99,7 +99,7 @@ namespace Intuit.Tax.Canada.T12011.Client {
                 case 0:
                 {
                     T12011Client T12011Client = (T12011Client)AGPClient.ObjectPointer;
-                    decimal ZeroTransferCombinedTotalPayable = new decimal();
+                    decimal ZeroTransferCombinedTotalPayable = 0m;
 
                     // The search runs only when B[0] of T1032 is 1. GetVerb shows the transferee
                     // wording in the other case, and choosing it just records feature usage.

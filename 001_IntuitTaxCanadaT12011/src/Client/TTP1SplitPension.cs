@@ -31,7 +31,7 @@ namespace Intuit.Tax.Canada.T12011.Client
       // first refinement, these amounts are not truncated, so later tables can hold cents.
       for (int i = 1; i <= (LoopCnt - 1); i++)
       {
-        (SplitTable[i]).R[1] = ((SplitTable[0]).R[1]) + ((((SplitTable[LoopCnt]).R[1]) - ((SplitTable[0]).R[1])) * (decimal)i) / new decimal(10);
+        (SplitTable[i]).R[1] = ((SplitTable[0]).R[1]) + ((((SplitTable[LoopCnt]).R[1]) - ((SplitTable[0]).R[1])) * (decimal)i) / 10m;
       }
 
       for (int i = 0; i <= LoopCnt; i++)
@@ -72,7 +72,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         // A row wins only if it is strictly below the current best and at least 0.05 below the
         // zero-transfer total. This means rounding-level gains never replace zero, and among equal
         // totals the first (smallest) transfer is kept.
-        if (((SplitTable[i]).R[2] < LowestTotalPayable) && (((ControlCombinedTotalPayable) - ((SplitTable[i]).R[2])) > new decimal(5, 0, 0, false, 2)))
+        if (((SplitTable[i]).R[2] < LowestTotalPayable) && (((ControlCombinedTotalPayable) - ((SplitTable[i]).R[2])) > 0.05m))
         {
           LowestTotalPayable = (SplitTable[i]).R[2];
           OptimalTransfer = (SplitTable[i]).R[1];
@@ -138,22 +138,22 @@ namespace Intuit.Tax.Canada.T12011.Client
                 {
                   // Prorated by the months from the month on TP1[2] to year end. For example, with
                   // 20000 and month 4, 20000 × 9 / 12 = 15000, and half of that is 7500.
-                  TaxClient.RetirementIncomeTransfer[1] = MathUtil.CDollar((MathUtil.CMulDiv((TaxClient.TP1ScheduleQ[5]), (13 - MathUtil.FindMonth(TaxClient.TP1[2])), new decimal(12))) * new decimal(5, 0, 0, false, 1));
+                  TaxClient.RetirementIncomeTransfer[1] = MathUtil.CDollar((MathUtil.CMulDiv((TaxClient.TP1ScheduleQ[5]), (13 - MathUtil.FindMonth(TaxClient.TP1[2])), 12m)) * 0.5m);
                 }
                 else
                 {
-                  TaxClient.RetirementIncomeTransfer[1] = MathUtil.CDollar((TaxClient.TP1ScheduleQ[5]) * new decimal(5, 0, 0, false, 1));
+                  TaxClient.RetirementIncomeTransfer[1] = MathUtil.CDollar((TaxClient.TP1ScheduleQ[5]) * 0.5m);
                 }
               }
               else
               {
                 if (TaxClient.TP1[2] != decimal.Zero)
                 {
-                  TaxClient.RetirementIncomeTransfer[1] = MathUtil.CDollar((MathUtil.CMulDiv((TaxClient.TP1ScheduleQ[14]), (13 - MathUtil.FindMonth(TaxClient.TP1[2])), new decimal(12))) * new decimal(5, 0, 0, false, 1));
+                  TaxClient.RetirementIncomeTransfer[1] = MathUtil.CDollar((MathUtil.CMulDiv((TaxClient.TP1ScheduleQ[14]), (13 - MathUtil.FindMonth(TaxClient.TP1[2])), 12m)) * 0.5m);
                 }
                 else
                 {
-                  TaxClient.RetirementIncomeTransfer[1] = MathUtil.CDollar((TaxClient.TP1ScheduleQ[14]) * new decimal(5, 0, 0, false, 1));
+                  TaxClient.RetirementIncomeTransfer[1] = MathUtil.CDollar((TaxClient.TP1ScheduleQ[14]) * 0.5m);
                 }
               }
             }
@@ -242,7 +242,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             // refine around zero.
             for (int i = 0; i < TaxClient.RetirementIncomeTransferCalc.GroupCount; i++)
             {
-              if (((TaxClient.RetirementIncomeTransferCalc[i]).R[2] < LowestTotalPayable) && ((TaxClient.RetirementIncomeTransferZeroTransfer[3]) - ((TaxClient.RetirementIncomeTransferCalc[i]).R[2]) > new decimal(5, 0, 0, false, 2)))
+              if (((TaxClient.RetirementIncomeTransferCalc[i]).R[2] < LowestTotalPayable) && ((TaxClient.RetirementIncomeTransferZeroTransfer[3]) - ((TaxClient.RetirementIncomeTransferCalc[i]).R[2]) > 0.05m))
               {
                 LowestTotalPayable = (TaxClient.RetirementIncomeTransferCalc[i]).R[2];
                 RetirementIncomeMinimum = (TaxClient.RetirementIncomeTransferCalc[i]).R[1];
@@ -277,7 +277,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             (TaxClient.RetirementIncomeTransferCalc2[SplitCount]).R[1] = MathUtil.CFindMin(((TaxClient.RetirementIncomeTransferCalc[defaultSplitCount]).R[1]), (RetirementIncomeMinimum) + (((TaxClient.RetirementIncomeTransferCalc[1]).R[1])));
             for (int i = 1; i <= (SplitCount - 1); i++)
             {
-              (TaxClient.RetirementIncomeTransferCalc2[i]).R[1] = System.Math.Truncate(((TaxClient.RetirementIncomeTransferCalc2[0]).R[1]) + ((((TaxClient.RetirementIncomeTransferCalc2[SplitCount]).R[1]) - ((TaxClient.RetirementIncomeTransferCalc2[0]).R[1])) * (decimal)i) / new decimal(10));
+              (TaxClient.RetirementIncomeTransferCalc2[i]).R[1] = System.Math.Truncate(((TaxClient.RetirementIncomeTransferCalc2[0]).R[1]) + ((((TaxClient.RetirementIncomeTransferCalc2[SplitCount]).R[1]) - ((TaxClient.RetirementIncomeTransferCalc2[0]).R[1])) * (decimal)i) / 10m);
             }
 
             for (int i = 0; i <= SplitCount; i++)
@@ -312,7 +312,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
             for (int i = 0; i < TaxClient.RetirementIncomeTransferCalc2.GroupCount; i++)
             {
-              if (((TaxClient.RetirementIncomeTransferCalc2[i]).R[2] < LowestTotalPayable) && ((TaxClient.RetirementIncomeTransferZeroTransfer[3]) - ((TaxClient.RetirementIncomeTransferCalc2[i]).R[2]) > new decimal(5, 0, 0, false, 2)))
+              if (((TaxClient.RetirementIncomeTransferCalc2[i]).R[2] < LowestTotalPayable) && ((TaxClient.RetirementIncomeTransferZeroTransfer[3]) - ((TaxClient.RetirementIncomeTransferCalc2[i]).R[2]) > 0.05m))
               {
                 LowestTotalPayable = (TaxClient.RetirementIncomeTransferCalc2[i]).R[2];
                 RetirementIncomeMinimum = (TaxClient.RetirementIncomeTransferCalc2[i]).R[1];
@@ -388,7 +388,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             // best's. "Close" means the two ratios, zero-transfer total over each payable, differ
             // by less than 0.0025. For example, 10000/8000 = 1.25 and 10000/8010 ≈ 1.2484 differ
             // by 0.0016, so the search runs.
-            if ((SecondItem.LowestTotalPayable != decimal.Zero) && (SecondItem.Transfer != decimal.Zero) && (Math.Abs(MathUtil.CSafeDivide((TaxClient.RetirementIncomeTransferZeroTransfer[3]), (LowestTotalPayable)) - MathUtil.CSafeDivide((TaxClient.RetirementIncomeTransferZeroTransfer[3]), (SecondItem.LowestTotalPayable))) < new decimal(25, 0, 0, false, 4)))
+            if ((SecondItem.LowestTotalPayable != decimal.Zero) && (SecondItem.Transfer != decimal.Zero) && (Math.Abs(MathUtil.CSafeDivide((TaxClient.RetirementIncomeTransferZeroTransfer[3]), (LowestTotalPayable)) - MathUtil.CSafeDivide((TaxClient.RetirementIncomeTransferZeroTransfer[3]), (SecondItem.LowestTotalPayable))) < 0.0025m))
             {
               // Clears the refinement tables so the second search starts empty.
               TaxClient.RetirementIncomeTransferCalc2.Clear();
@@ -408,7 +408,7 @@ namespace Intuit.Tax.Canada.T12011.Client
               (TaxClient.RetirementIncomeTransferCalc2[SplitCount]).R[1] = MathUtil.CFindMin(((TaxClient.RetirementIncomeTransferCalc[defaultSplitCount]).R[1]), (RetirementIncomeMinimum) + (((TaxClient.RetirementIncomeTransferCalc[1]).R[1])));
               for (int i = 1; i <= (SplitCount - 1); i++)
               {
-                (TaxClient.RetirementIncomeTransferCalc2[i]).R[1] = System.Math.Truncate(((TaxClient.RetirementIncomeTransferCalc2[0]).R[1]) + ((((TaxClient.RetirementIncomeTransferCalc2[SplitCount]).R[1]) - ((TaxClient.RetirementIncomeTransferCalc2[0]).R[1])) * (decimal)i) / new decimal(10));
+                (TaxClient.RetirementIncomeTransferCalc2[i]).R[1] = System.Math.Truncate(((TaxClient.RetirementIncomeTransferCalc2[0]).R[1]) + ((((TaxClient.RetirementIncomeTransferCalc2[SplitCount]).R[1]) - ((TaxClient.RetirementIncomeTransferCalc2[0]).R[1])) * (decimal)i) / 10m);
               }
 
               TPPayable = TaxClient.RetirementIncomeTransferZeroTransfer[1];
@@ -452,7 +452,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
               for (int i = 0; i < TaxClient.RetirementIncomeTransferCalc2.GroupCount; i++)
               {
-                if (((TaxClient.RetirementIncomeTransferCalc2[i]).R[2] < LowestTotalPayable) && ((TaxClient.RetirementIncomeTransferZeroTransfer[3]) - ((TaxClient.RetirementIncomeTransferCalc2[i]).R[2]) > new decimal(5, 0, 0, false, 2)))
+                if (((TaxClient.RetirementIncomeTransferCalc2[i]).R[2] < LowestTotalPayable) && ((TaxClient.RetirementIncomeTransferZeroTransfer[3]) - ((TaxClient.RetirementIncomeTransferCalc2[i]).R[2]) > 0.05m))
                 {
                   LowestTotalPayable = (TaxClient.RetirementIncomeTransferCalc2[i]).R[2];
                   RetirementIncomeMinimum = (TaxClient.RetirementIncomeTransferCalc2[i]).R[1];

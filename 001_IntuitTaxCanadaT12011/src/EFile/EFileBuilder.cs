@@ -584,7 +584,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
             {
                 // The stored share is a fraction: 0.5 becomes 50, then "0050". The value is padded
                 // to four characters and rounded with decimal midpoint rounding, which is to even.
-                businessActivityData.BusinessOwnershipPercent = Math.Round((returnRecord.PercentShareOfBusiness * new decimal(100.0))).ToString("F0").PadLeft(4, '0');
+                businessActivityData.BusinessOwnershipPercent = Math.Round((returnRecord.PercentShareOfBusiness * 100m)).ToString("F0").PadLeft(4, '0');
             }
 
             businessActivityData.FinalBusinessYearIndicator = returnRecord.FinalYearOfBusiness.ToString();
@@ -653,7 +653,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
 
             if (returnRecord.PercentShareOfBusiness != decimal.Zero)
             {
-                businessActivityData.BusinessOwnershipPercent = Math.Round((returnRecord.PercentShareOfBusiness * new decimal(100.0))).ToString("F0").PadLeft(4, '0');
+                businessActivityData.BusinessOwnershipPercent = Math.Round((returnRecord.PercentShareOfBusiness * 100m)).ToString("F0").PadLeft(4, '0');
             }
             businessActivityData.FinalBusinessYearIndicator = returnRecord.FinalYearOfBusiness.ToString();
             
@@ -692,7 +692,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
 
             if (returnRecord.PercentShareOfBusiness != decimal.Zero)
             {
-                professionalActivityData.BusinessOwnershipPercent = Math.Round((returnRecord.PercentShareOfBusiness * new decimal(100.0))).ToString("F0").PadLeft(4, '0');
+                professionalActivityData.BusinessOwnershipPercent = Math.Round((returnRecord.PercentShareOfBusiness * 100m)).ToString("F0").PadLeft(4, '0');
             }
 
             professionalActivityData.FinalBusinessYearIndicator = returnRecord.FinalYearOfBusiness.ToString();
@@ -726,7 +726,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
 
             if (returnRecord.PercentShareOfBusiness != decimal.Zero)
             {
-                fishingActivityData.BusinessOwnershipPercent = Math.Round((returnRecord.PercentShareOfBusiness * new decimal(100.0))).ToString("F0").PadLeft(4, '0');
+                fishingActivityData.BusinessOwnershipPercent = Math.Round((returnRecord.PercentShareOfBusiness * 100m)).ToString("F0").PadLeft(4, '0');
             }
             fishingActivityData.FinalBusinessYearIndicator = returnRecord.FinalYearOfBusiness.ToString();
 
@@ -769,7 +769,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
 
             if (returnRecord.PercentShareOfBusiness != decimal.Zero)
             {
-                farmingActivityData.BusinessOwnershipPercent = Math.Round((returnRecord.PercentShareOfBusiness * new decimal(100.0))).ToString("F0").PadLeft(4, '0');
+                farmingActivityData.BusinessOwnershipPercent = Math.Round((returnRecord.PercentShareOfBusiness * 100m)).ToString("F0").PadLeft(4, '0');
             }
             farmingActivityData.FinalBusinessYearIndicator = returnRecord.FinalYearOfBusiness.ToString();
 
@@ -821,7 +821,7 @@ namespace Intuit.Tax.Canada.T12011.EFile
 
             if (returnRecord.PercentShareOfBusiness != decimal.Zero)
             {
-                forms1273.BusinessOwnershipPercent = Math.Round((returnRecord.PercentShareOfBusiness * new decimal(100.0))).ToString("F0").PadLeft(4, '0');
+                forms1273.BusinessOwnershipPercent = Math.Round((returnRecord.PercentShareOfBusiness * 100m)).ToString("F0").PadLeft(4, '0');
             }
             forms1273.FinalBusinessYearIndicator = returnRecord.FinalYearOfBusiness.ToString();
 
