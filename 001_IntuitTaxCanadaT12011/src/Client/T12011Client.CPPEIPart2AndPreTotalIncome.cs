@@ -19,14 +19,14 @@ namespace Intuit.Tax.Canada.T12011.Client
 		{
 			// Earnings at or below this amount get no premium computed; above it, only the excess
 			// counts toward the overpayment test on T2204 line 15.
-			decimal num = 2000m;
-			decimal num2;
-			// Flag marks the Quebec case; Quebec uses its own premium rate and maximum, and a
+			decimal eiEarningsThreshold = 2000m;
+			decimal overpayment;
+			// isQuebec marks the Quebec case; Quebec uses its own premium rate and maximum, and a
 			// filled Schedule10 replaces the T2204 calculation entirely.
-			bool flag = T1Client.T1Info.B[11] == 6;
-			if (!flag || T1Client.Schedule10.B[0] == 0)
+			bool isQuebec = T1Client.T1Info.B[11] == 6;
+			if (!isQuebec || T1Client.Schedule10.B[0] == 0)
 			{
-				if (T1Client.T4Summary.R[7] + T1Client.Bankrupt.R[16] <= num)
+				if (T1Client.T4Summary.R[7] + T1Client.Bankrupt.R[16] <= eiEarningsThreshold)
 				{
 					T1Client.T2204.R[10] = decimal.Zero;
 				}
@@ -36,7 +36,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 					// added to slip earnings before the cap.
 					T1Client.T2204.R[10] = MathUtil.CFindMin(T1Client.T4Summary.R[7] + T1Client.Bankrupt.R[16], TaxConstants.EIMaximumEarnings);
 				}
-				if (flag)
+				if (isQuebec)
 				{
 					// Line 11 and line 17 both receive premiums deducted; outside Quebec slip
 					// fields 25 and 42 are added as well.
@@ -56,9 +56,9 @@ namespace Intuit.Tax.Canada.T12011.Client
 				}
 				// Example: capped earnings of 2,500 give 500 on line 15; earnings of 2,000 or less
 				// give zero.
-				T1Client.T2204.R[15] = MathUtil.CFindPos(T1Client.T2204.R[10] - num);
+				T1Client.T2204.R[15] = MathUtil.CFindPos(T1Client.T2204.R[10] - eiEarningsThreshold);
 				T1Client.T2204.R[16] = MathUtil.CFindPos(T1Client.T2204.R[11] - T1Client.T2204.R[15]);
-				if (flag)
+				if (isQuebec)
 				{
 					// Premium payable is earnings times rate rounded to the dollar, never above
 					// the maximum premium.
@@ -74,17 +74,17 @@ namespace Intuit.Tax.Canada.T12011.Client
 				if (T1Client.Bankrupt.B[1] != 1)
 				{
 					// When Bankrupt.B[1] is 1 no overpayment is reported.
-					num2 = MathUtil.CFindMax(T1Client.T2204.R[16], T1Client.T2204.R[13]);
+					overpayment = MathUtil.CFindMax(T1Client.T2204.R[16], T1Client.T2204.R[13]);
 				}
 				else
 				{
-					num2 = 0m;
+					overpayment = 0m;
 				}
-				T1Client.T2204.R[14] = num2;
+				T1Client.T2204.R[14] = overpayment;
 				// An overpayment of one dollar or less is not carried to T1 line 320.
-				if (num2 > decimal.One)
+				if (overpayment > decimal.One)
 				{
-					T1Client.T1.R[320] = num2;
+					T1Client.T1.R[320] = overpayment;
 				}
 				else
 				{
@@ -110,7 +110,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 			// post-bankruptcy part below; otherwise lines 20 to 22 are cleared.
 			if (T1Client.Bankrupt.B[1] != 2)
 			{
-				if (!flag || T1Client.Schedule10.B[0] == 0)
+				if (!isQuebec || T1Client.Schedule10.B[0] == 0)
 				{
 					// The credit is the smallest of the excess earnings, premiums deducted and
 					// premium payable.
@@ -141,11 +141,11 @@ namespace Intuit.Tax.Canada.T12011.Client
 				T1Client.T2204.R[17],
 				T1Client.T2204.R[12]
 			});
-			if (flag)
+			if (isQuebec)
 			{
 				T1Client.T2204.R[21] = MathUtil.CFindMinList(new decimal[]
 				{
-					MathUtil.CFindPos(MathUtil.CFindMin(T1Client.Bankrupt.R[16], TaxConstants.QCEIMaximumEarnings) - num),
+					MathUtil.CFindPos(MathUtil.CFindMin(T1Client.Bankrupt.R[16], TaxConstants.QCEIMaximumEarnings) - eiEarningsThreshold),
 					T1Client.Bankrupt.R[15],
 					MathUtil.CFindMin(T1Client.Bankrupt.R[16] * TaxConstants.QCEIPremiumRate, TaxConstants.QCEIMaximumPremiums)
 				});
@@ -154,7 +154,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 			{
 				T1Client.T2204.R[21] = MathUtil.CFindMinList(new decimal[]
 				{
-					MathUtil.CFindPos(MathUtil.CFindMin(T1Client.Bankrupt.R[16], TaxConstants.EIMaximumEarnings) - num),
+					MathUtil.CFindPos(MathUtil.CFindMin(T1Client.Bankrupt.R[16], TaxConstants.EIMaximumEarnings) - eiEarningsThreshold),
 					T1Client.Bankrupt.NCSum(new int[]
 					{
 						15,
@@ -175,17 +175,17 @@ namespace Intuit.Tax.Canada.T12011.Client
 			decimal result = 0m;
 			for (int i = 0; i < T1Client.ForeignTable.GroupCount; i++)
 			{
-				TSingleGroup tSingleGroup = T1Client.ForeignTable[i];
+				TSingleGroup foreignRow = T1Client.ForeignTable[i];
 				// Field 1 holds the rate scaled by 10,000; a stored 13,500 gives 1.35. A zero or
 				// blank rate is read as 1, so the amount is taken unconverted.
-				decimal d = tSingleGroup[1] / 10000.00m;
-				if (d == decimal.Zero)
+				decimal exchangeRate = foreignRow[1] / 10000.00m;
+				if (exchangeRate == decimal.Zero)
 				{
-					d = decimal.One;
+					exchangeRate = decimal.One;
 				}
 				// Each row is rounded to the dollar before summing, so the total can differ from
 				// rounding the sum once.
-				result += MathUtil.CDollar(tSingleGroup[Box] * d);
+				result += MathUtil.CDollar(foreignRow[Box] * exchangeRate);
 			}
 			return result;
 		}
@@ -194,51 +194,51 @@ namespace Intuit.Tax.Canada.T12011.Client
 			decimal result = 0m;
 			for (int i = 0; i < T1Client.T3Table.GroupCount; i++)
 			{
-				TSingleGroup tSingleGroup = T1Client.T3Table[i];
+				TSingleGroup t3 = T1Client.T3Table[i];
 				// Same scaled rate as the foreign table, passed through double; zero again means
 				// no conversion.
-				double num = Convert.ToDouble(tSingleGroup[21] / 10000.00m);
-				if (num == 0.0)
+				double exchangeRate = Convert.ToDouble(t3[21] / 10000.00m);
+				if (exchangeRate == 0.0)
 				{
-					num = 1.0;
+					exchangeRate = 1.0;
 				}
 				// Income is net of fields 9, 13, 14 and 15, floored at zero, then converted and
 				// multiplied by the ownership percentage in field 19.
-				result += MathUtil.CDollar(MathUtil.CFindPos(tSingleGroup.NCSum(new int[]
+				result += MathUtil.CDollar(MathUtil.CFindPos(t3.NCSum(new int[]
 				{
 					6,
 					20
-				}) - tSingleGroup.NCSum(new int[]
+				}) - t3.NCSum(new int[]
 				{
 					9,
 					13,
 					14,
 					15
-				})) * Convert.ToDecimal(num) * (tSingleGroup[19] / 100m));
+				})) * Convert.ToDecimal(exchangeRate) * (t3[19] / 100m));
 			}
 			T12011Client spouseClient = (T12011Client)T1Client.Spouse;
 			if (spouseClient != null)
 			{
 				for (int i = 0; i < spouseClient.T3Table.GroupCount; i++)
 				{
-					TSingleGroup tSingleGroup2 = spouseClient.T3Table[i];
-					double num2 = Convert.ToDouble(tSingleGroup2[21] / 10000.00m);
-					if (num2 == 0.0)
+					TSingleGroup spouseT3 = spouseClient.T3Table[i];
+					double exchangeRate = Convert.ToDouble(spouseT3[21] / 10000.00m);
+					if (exchangeRate == 0.0)
 					{
-						num2 = 1.0;
+						exchangeRate = 1.0;
 					}
 					// For spouse rows the percentage comes from field 0, not field 19.
-					result += MathUtil.CDollar(MathUtil.CFindPos(tSingleGroup2.NCSum(new int[]
+					result += MathUtil.CDollar(MathUtil.CFindPos(spouseT3.NCSum(new int[]
 					{
 						6,
 						20
-					}) - tSingleGroup2.NCSum(new int[]
+					}) - spouseT3.NCSum(new int[]
 					{
 						9,
 						13,
 						14,
 						15
-					})) * Convert.ToDecimal(num2) * (tSingleGroup2[0] / 100m));
+					})) * Convert.ToDecimal(exchangeRate) * (spouseT3[0] / 100m));
 				}
 			}
 			return result;
@@ -271,7 +271,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 		public static void CalcPensionAdjustment(T12011Client GPClient)
 		{
 			// RC268 lines checked for the smallest positive amount that sets line 15.
-			int[] array = new int[]
+			int[] rc268Lines = new int[]
 			{
 				8,
 				10,
@@ -309,40 +309,40 @@ namespace Intuit.Tax.Canada.T12011.Client
 			GPClient.RC268[13] = MathUtil.CDollar(GPClient.RC268[12] * TaxConstants.RC268AmountPercentage / 100);
 			GPClient.RC268[14] = MathUtil.CFindMax(GPClient.RC268[11], GPClient.RC268[13]);
 			// Starts at the purchase limit so the loop only lowers it; zero entries are skipped.
-			decimal num = TaxConstants.RC268PurchaseLimit;
-			if (!GPClient.RC268.IsEmptyIncludes(array, new int[0], new int[0]))
+			decimal smallestAmount = TaxConstants.RC268PurchaseLimit;
+			if (!GPClient.RC268.IsEmptyIncludes(rc268Lines, new int[0], new int[0]))
 			{
-				for (int i = 0; i <= array.GetUpperBound(0); i++)
+				for (int i = 0; i <= rc268Lines.GetUpperBound(0); i++)
 				{
-					if (GPClient.RC268[array[i]] > decimal.Zero && MathUtil.CFindMin(GPClient.RC268[7], GPClient.RC268[array[i]]) < num)
+					if (GPClient.RC268[rc268Lines[i]] > decimal.Zero && MathUtil.CFindMin(GPClient.RC268[7], GPClient.RC268[rc268Lines[i]]) < smallestAmount)
 					{
-						num = MathUtil.CFindMin(GPClient.RC268[7], GPClient.RC268[array[i]]);
+						smallestAmount = MathUtil.CFindMin(GPClient.RC268[7], GPClient.RC268[rc268Lines[i]]);
 					}
 				}
-				GPClient.RC268[15] = num;
+				GPClient.RC268[15] = smallestAmount;
 			}
 			else
 			{
 				// All three lines empty gives zero rather than the limit.
 				GPClient.RC268[15] = 0m;
 			}
-			decimal d;
+			decimal eligibleMonths;
 			// Quebec residents use the Quebec eligible-months rule.
 			if (GPClient.T1.B[6] == 6)
 			{
-				d = TP1FindEligibleMonths(GPClient, true);
+				eligibleMonths = TP1FindEligibleMonths(GPClient, true);
 			}
 			else
 			{
-				d = FindEligibleMonths(GPClient);
+				eligibleMonths = FindEligibleMonths(GPClient);
 			}
 			GPClient.RC269[32] = TaxConstants.RC269DeductionPercentage;
 			GPClient.RC269[33] = TaxConstants.RC269PensionPercentage;
 			// The CPP maximum and basic exemption are prorated by eligible months; with 6 months,
 			// half of each applies.
-			GPClient.RC269[0] = MathUtil.CFindMin(GPClient.T4Summary[8] + GPClient.Bankrupt[13], MathUtil.CDollar(TaxConstants.CPPMaxEarnings * (d / TaxConstants.MonthsInAYear)));
+			GPClient.RC269[0] = MathUtil.CFindMin(GPClient.T4Summary[8] + GPClient.Bankrupt[13], MathUtil.CDollar(TaxConstants.CPPMaxEarnings * (eligibleMonths / TaxConstants.MonthsInAYear)));
 			GPClient.RC269[2] = MathUtil.CFindMin(GPClient.RC269.Sum(0, 1), TaxConstants.CPPMaxEarnings);
-			GPClient.RC269[3] = MathUtil.CDollar(TaxConstants.CPPBasicExemption * (d / TaxConstants.MonthsInAYear));
+			GPClient.RC269[3] = MathUtil.CDollar(TaxConstants.CPPBasicExemption * (eligibleMonths / TaxConstants.MonthsInAYear));
 			GPClient.RC269[4] = MathUtil.CFindPos(GPClient.RC269[2] - GPClient.RC269[3]);
 			GPClient.RC269[5] = TaxConstants.RC269ContributionRatePercentage;
 			GPClient.RC269[6] = MathUtil.CDollar(GPClient.RC269[4] * GPClient.RC269[5] / 100);
@@ -374,27 +374,27 @@ namespace Intuit.Tax.Canada.T12011.Client
 			// Every row adds to the running totals; the caller's values are not reset first.
 			for (int i = T1Client.T5013Table.GroupCount - 1; i >= 0; i--)
 			{
-				TSingleGroup tSingleGroup = T1Client.T5013Table[i];
+				TSingleGroup t5013 = T1Client.T5013Table[i];
 				// Rows without a shelter identifier and with B[2] of 0, 1 or 3 count as rental;
 				// B[1] of 12 also brings in CCA and business income.
-				if (string.IsNullOrEmpty(tSingleGroup.S[1]) && new List<int>(new int[]{0, 1, 3 }).Contains(tSingleGroup.B[2]))
+				if (string.IsNullOrEmpty(t5013.S[1]) && new List<int>(new int[]{0, 1, 3 }).Contains(t5013.B[2]))
 				{
-					RentalIncome += MathUtil.CDollar(MathUtil.CFindPos(tSingleGroup[2]) * (tSingleGroup[PercentField] / 100m));
-					if (tSingleGroup.B[1] == 12)
+					RentalIncome += MathUtil.CDollar(MathUtil.CFindPos(t5013[2]) * (t5013[PercentField] / 100m));
+					if (t5013.B[1] == 12)
 					{
-						RentalCCA += MathUtil.CDollar(tSingleGroup[14] * (tSingleGroup[PercentField] / 100m));
-						RentalIncome += MathUtil.CDollar(MathUtil.CFindPos(tSingleGroup[0]) * (tSingleGroup[PercentField] / 100m));
+						RentalCCA += MathUtil.CDollar(t5013[14] * (t5013[PercentField] / 100m));
+						RentalIncome += MathUtil.CDollar(MathUtil.CFindPos(t5013[0]) * (t5013[PercentField] / 100m));
 					}
 				}
-				if (!string.IsNullOrEmpty(tSingleGroup.S[1]) || new List<int>(new int[]{ 0, 1, 3 }).Contains(tSingleGroup.B[2]))
+				if (!string.IsNullOrEmpty(t5013.S[1]) || new List<int>(new int[]{ 0, 1, 3 }).Contains(t5013.B[2]))
 				{
 					// Only negative amounts become losses, taken as positive and scaled by the
 					// partner's percentage.
-					LimitedPartnershipLosses = LimitedPartnershipLosses + MathUtil.CDollar(MathUtil.CFindPos(-tSingleGroup[0]) * (tSingleGroup[PercentField] / 100m)) + MathUtil.CDollar(MathUtil.CFindPos(-tSingleGroup[2]) * (tSingleGroup[PercentField] / 100m));
+					LimitedPartnershipLosses = LimitedPartnershipLosses + MathUtil.CDollar(MathUtil.CFindPos(-t5013[0]) * (t5013[PercentField] / 100m)) + MathUtil.CDollar(MathUtil.CFindPos(-t5013[2]) * (t5013[PercentField] / 100m));
 				}
-				if (!string.IsNullOrEmpty(tSingleGroup.S[1]))
+				if (!string.IsNullOrEmpty(t5013.S[1]))
 				{
-					TaxShelterCarryingCharges += MathUtil.CDollar(tSingleGroup[14] * (tSingleGroup[PercentField] / 100m));
+					TaxShelterCarryingCharges += MathUtil.CDollar(t5013[14] * (t5013[PercentField] / 100m));
 				}
 			}
 		}
@@ -426,34 +426,34 @@ namespace Intuit.Tax.Canada.T12011.Client
 			}, new int[0]);
 			for (int i = 0; i < T1Client.T1223.CopyCount; i++)
 			{
-				TSingleGroup tSingleGroup = T1Client.T1223[i];
+				TSingleGroup t1223 = T1Client.T1223[i];
 				// Each T1223 copy is refreshed from taxpayer information every pass, overwriting
 				// edits to these fields.
-				tSingleGroup.S[0] = T1Client.T1Info.S[4];
-				tSingleGroup.S[1] = T1Client.T1Info.S[3];
-				tSingleGroup[14] = TaxConstants.TaxYear;
-				tSingleGroup.S[2] = T1Client.T1Info.S[1];
-				tSingleGroup.S[3] = T1Client.T1Calc.S[4];
-				tSingleGroup[13] = T1Client.T1Info[7];
-				decimal d = 0m;
+				t1223.S[0] = T1Client.T1Info.S[4];
+				t1223.S[1] = T1Client.T1Info.S[3];
+				t1223[14] = TaxConstants.TaxYear;
+				t1223.S[2] = T1Client.T1Info.S[1];
+				t1223.S[3] = T1Client.T1Calc.S[4];
+				t1223[13] = T1Client.T1Info[7];
+				decimal linkedT4Total = 0m;
 				for (int j = 0; j < T1Client.T4Table.GroupCount; j++)
 				{
 					// Only T4 slips linked to this copy contribute to field 12.
-					if (T1Client.T4Table[j].FindLinkSingle(tSingleGroup) != null)
+					if (T1Client.T4Table[j].FindLinkSingle(t1223) != null)
 					{
-						d += T1Client.T4Table[j].R[20];
+						linkedT4Total += T1Client.T4Table[j].R[20];
 					}
 				}
-				tSingleGroup[12] = d;
+				t1223[12] = linkedT4Total;
 				// Example: 9,000 on field 1 gives 3,000 on field 2, compared with months times the
 				// monthly allowance.
-				tSingleGroup[2] = MathUtil.CDollar(tSingleGroup[1] / 3m);
-				tSingleGroup[4] = tSingleGroup[3] * TaxConstants.T1223MonthlyAllowanceAmount;
-				tSingleGroup[5] = MathUtil.CFindMax(tSingleGroup[2], tSingleGroup[4]);
-				tSingleGroup[8] = MathUtil.CFindPos(tSingleGroup[6] - tSingleGroup[7]);
-				tSingleGroup[9] = MathUtil.CFindMin(tSingleGroup[5], tSingleGroup[8]);
-				tSingleGroup[10] = MathUtil.CFindMin(tSingleGroup[6], tSingleGroup[9]);
-				tSingleGroup[11] = MathUtil.CFindMin(tSingleGroup[1], tSingleGroup[10]);
+				t1223[2] = MathUtil.CDollar(t1223[1] / 3m);
+				t1223[4] = t1223[3] * TaxConstants.T1223MonthlyAllowanceAmount;
+				t1223[5] = MathUtil.CFindMax(t1223[2], t1223[4]);
+				t1223[8] = MathUtil.CFindPos(t1223[6] - t1223[7]);
+				t1223[9] = MathUtil.CFindMin(t1223[5], t1223[8]);
+				t1223[10] = MathUtil.CFindMin(t1223[6], t1223[9]);
+				t1223[11] = MathUtil.CFindMin(t1223[1], t1223[10]);
 			}
 			// With no allowable amount on field 11, only field 12 goes to T1 line 136.
 			if (T1Client.T1223.SumForms(11) > decimal.Zero)

@@ -62,17 +62,17 @@ namespace Intuit.Tax.Canada.T12011.Client
             // Walks the lines from last to first. An empty table skips the loop.
             while (index >= 0)
             {
-                decimal num;
+                decimal date;
                 T1ABIL = T1Client.T1ABILTable[index];
                 // The line result is fields 4 + 5 - 3, floored at zero. For example, 10,000 + 500
                 // - 2,000 = 8,500, and a larger field 3 gives 0.
                 T1ABIL[6] = MathUtil.CFindPos((T1ABIL[4] + T1ABIL[5]) - T1ABIL[3]);
-                num = T1ABIL[2];
+                date = T1ABIL[2];
                 // A zero or blank date is not checked. Only a date outside the tax year raises the
                 // audit.
-                if (num > decimal.Zero)
+                if (date > decimal.Zero)
                 {
-                    if ((num < (decimal) TaxConstants.StartOfTaxYear) || (num > (decimal) TaxConstants.EndOfTaxYear))
+                    if ((date < (decimal) TaxConstants.StartOfTaxYear) || (date > (decimal) TaxConstants.EndOfTaxYear))
                     {
                         T1Client.AddAudit2(T12011Main.adABILInvalidDate, T1ABIL, default(OFDType), 2);
                     }
@@ -131,10 +131,10 @@ namespace Intuit.Tax.Canada.T12011.Client
                 {
                     // The exchange rate is stored multiplied by 10,000.00, so 13,250 means 1.325.
                     // A stored zero is treated as a rate of 1.0.
-                    double num2 = Convert.ToDouble(T5008[2] / 10000.00m);
-                    if (num2 == 0.0)
+                    double exchangeRate = Convert.ToDouble(T5008[2] / 10000.00m);
+                    if (exchangeRate == 0.0)
                     {
-                        num2 = 1.0;
+                        exchangeRate = 1.0;
                     }
                     // A positive box 3 adds to Column2. A zero or negative box 3 adds its absolute
                     // value to Column3. Box 4 always adds to Column3.
@@ -143,13 +143,13 @@ namespace Intuit.Tax.Canada.T12011.Client
                         // Each amount is multiplied by the rate and by the percentage in field 8,
                         // then rounded to dollars per slip. For example, 1,000 at rate 1.325 and
                         // 50% gives 662.50 before rounding.
-                        Column2 += MathUtil.CDollar((T5008[3] * ((decimal) num2)) * (T5008[8] / 100m));
+                        Column2 += MathUtil.CDollar((T5008[3] * ((decimal) exchangeRate)) * (T5008[8] / 100m));
                     }
                     else
                     {
-                        Column3 += MathUtil.CDollar((Math.Abs(T5008[3]) * ((decimal) num2)) * (T5008[8] / 100m));
+                        Column3 += MathUtil.CDollar((Math.Abs(T5008[3]) * ((decimal) exchangeRate)) * (T5008[8] / 100m));
                     }
-                    Column3 += MathUtil.CDollar((T5008[4] * ((decimal) num2)) * (T5008[8] / 100m));
+                    Column3 += MathUtil.CDollar((T5008[4] * ((decimal) exchangeRate)) * (T5008[8] / 100m));
                 }
                 index++;
             }
@@ -162,22 +162,22 @@ namespace Intuit.Tax.Canada.T12011.Client
                     T5008 = Spouse.T5008Table[index];
                     if (T5008.B[1] == 1)
                     {
-                        double num3 = Convert.ToDouble(T5008[2] / 10000.00m);
-                        if (num3 == 0.0)
+                        double exchangeRate = Convert.ToDouble(T5008[2] / 10000.00m);
+                        if (exchangeRate == 0.0)
                         {
-                            num3 = 1.0;
+                            exchangeRate = 1.0;
                         }
                         if (T5008[3] > decimal.Zero)
                         {
                             // Slips from the spouse's table take their percentage from field 1,
                             // not field 8.
-                            Column2 += MathUtil.CDollar(T5008[3] * ((decimal) num3) * (T5008[1] / 100m));
+                            Column2 += MathUtil.CDollar(T5008[3] * ((decimal) exchangeRate) * (T5008[1] / 100m));
                         }
                         else
                         {
-                            Column3 += MathUtil.CDollar((Math.Abs(T5008[3]) * ((decimal) num3)) * (T5008[1] / 100m));
+                            Column3 += MathUtil.CDollar((Math.Abs(T5008[3]) * ((decimal) exchangeRate)) * (T5008[1] / 100m));
                         }
-                        Column3 += MathUtil.CDollar((T5008[4] * ((decimal) num3)) * (T5008[1] / 100m));
+                        Column3 += MathUtil.CDollar((T5008[4] * ((decimal) exchangeRate)) * (T5008[1] / 100m));
                     }
                     index++;
                 }
@@ -192,19 +192,19 @@ namespace Intuit.Tax.Canada.T12011.Client
         {
             TSingleGroup T5008 = null;
             T12011Client Spouse = null;
-            decimal num = 0m;
+            decimal total = 0m;
             int index = 0;
             while (index < T1Client.T5008Table.GroupCount)
             {
                 T5008 = T1Client.T5008Table[index];
                 if (T5008.B[1] == 1)
                 {
-                    double num2 = Convert.ToDouble(T5008[2] / 10000.00m);
-                    if (num2 == 0.0)
+                    double exchangeRate = Convert.ToDouble(T5008[2] / 10000.00m);
+                    if (exchangeRate == 0.0)
                     {
-                        num2 = 1.0;
+                        exchangeRate = 1.0;
                     }
-                    num += MathUtil.CDollar((T5008[Box] * ((decimal) num2)) * (T5008[8] / 100m));
+                    total += MathUtil.CDollar((T5008[Box] * ((decimal) exchangeRate)) * (T5008[8] / 100m));
                 }
                 index++;
             }
@@ -217,17 +217,17 @@ namespace Intuit.Tax.Canada.T12011.Client
                     T5008 = Spouse.T5008Table[index];
                     if (T5008.B[1] == 1)
                     {
-                        double num3 = Convert.ToDouble(T5008[2] / 10000.00m);
-                        if (num3 == 0.0)
+                        double exchangeRate = Convert.ToDouble(T5008[2] / 10000.00m);
+                        if (exchangeRate == 0.0)
                         {
-                            num3 = 1.0;
+                            exchangeRate = 1.0;
                         }
-                        num += MathUtil.CDollar(T5008[Box] * ((decimal) num3) * (T5008[1] / 100m));
+                        total += MathUtil.CDollar(T5008[Box] * ((decimal) exchangeRate) * (T5008[1] / 100m));
                     }
                     index++;
                 }
             }
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -250,18 +250,18 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         public static void CalcTaxableCapitalGains(T12011Client GPClient)
         {
-            decimal num;
+            decimal unusedLoss;
             if ((GPClient.T1Info[4] >= (decimal) TaxConstants.StartOfTaxYear) && (GPClient.T1Info[4] <= (decimal) TaxConstants.EndOfTaxYear))
             {
-                num = MathUtil.CFindPos(GPClient.T1A[105] - GPClient.T1NetCapitalLosses.PeekR(75));
+                unusedLoss = MathUtil.CFindPos(GPClient.T1A[105] - GPClient.T1NetCapitalLosses.PeekR(75));
             }
             else
             {
-                num = 0m;
+                unusedLoss = 0m;
             }
-            if (num > decimal.Zero)
+            if (unusedLoss > decimal.Zero)
             {
-                GPClient.T1[33] = -num;
+                GPClient.T1[33] = -unusedLoss;
             }
             else
             {

@@ -26,27 +26,27 @@ namespace Intuit.Tax.Canada.T12011.Client
 		{
 			for (int i = 0; i < ((TMultiForm)t1Return.T2042).CopyCount; i++)
 			{
-				TSingleGroup item = t1Return.T2042[i];
+				TSingleGroup t2042 = t1Return.T2042[i];
 				// A business return needs an address only when it has an owner and at least one of
 				// the three amounts is non-zero. The address is judged missing if either string
 				// field is blank after trimming. The first failing copy ends the whole check.
-				if (((TSingleGroup)t1Return.T2042Owners[i][0])[0] > 0 && (item[43] != 0m || item[76] != 0m || t1Return.T2042Client[i].R[13] != 0m) && (string.IsNullOrEmpty(item.S[4].Trim()) || string.IsNullOrEmpty(item.S[6].Trim())))
+				if (((TSingleGroup)t1Return.T2042Owners[i][0])[0] > 0 && (t2042[43] != 0m || t2042[76] != 0m || t1Return.T2042Client[i].R[13] != 0m) && (string.IsNullOrEmpty(t2042.S[4].Trim()) || string.IsNullOrEmpty(t2042.S[6].Trim())))
 				{
 					return true;
 				}
 			}
 			for (int j = 0; j < ((TMultiForm)t1Return.T2125).CopyCount; j++)
 			{
-				TSingleGroup tSingleGroup = t1Return.T2125[j];
-				if (((TSingleGroup)t1Return.T2125Owners[j][0])[0] > 0 && (tSingleGroup[12] != 0m || tSingleGroup[49] != 0m || t1Return.T2125Client[j].R[13] != 0m) && (string.IsNullOrEmpty(tSingleGroup.S[5].Trim()) || string.IsNullOrEmpty(tSingleGroup.S[8].Trim())))
+				TSingleGroup t2125 = t1Return.T2125[j];
+				if (((TSingleGroup)t1Return.T2125Owners[j][0])[0] > 0 && (t2125[12] != 0m || t2125[49] != 0m || t1Return.T2125Client[j].R[13] != 0m) && (string.IsNullOrEmpty(t2125.S[5].Trim()) || string.IsNullOrEmpty(t2125.S[8].Trim())))
 				{
 					return true;
 				}
 			}
 			for (int k = 0; k < ((TMultiForm)t1Return.T1164).CopyCount; k++)
 			{
-				TSingleGroup item1 = t1Return.T1164[k];
-				if (((TSingleGroup)t1Return.T1164Owners[k][0])[0] > 0 && (item1[25] != 0m || item1[97] != 0m || t1Return.T1164Client[k].R[13] != 0m) && (string.IsNullOrEmpty(item1.S[3].Trim()) || string.IsNullOrEmpty(item1.S[23].Trim())))
+				TSingleGroup t1164 = t1Return.T1164[k];
+				if (((TSingleGroup)t1Return.T1164Owners[k][0])[0] > 0 && (t1164[25] != 0m || t1164[97] != 0m || t1Return.T1164Client[k].R[13] != 0m) && (string.IsNullOrEmpty(t1164.S[3].Trim()) || string.IsNullOrEmpty(t1164.S[23].Trim())))
 				{
 					return true;
 				}
@@ -94,49 +94,49 @@ namespace Intuit.Tax.Canada.T12011.Client
 
 		private static decimal OtherIncomeReported(T12011Client t1Client)
 		{
-			decimal num = 0m;
+			decimal otherIncome = 0m;
 			// Slips with a zero or negative value in field 5 add nothing. The age test reads
 			// T1Calc.R[0] against 65.
 			for (int i = t1Client.T4RIFTable.GroupCount - 1; i >= 0; i--)
 			{
-				TSingleGroup item1 = t1Client.T4RIFTable[i];
-				if (item1[5] > 0)
+				TSingleGroup t4rif = t1Client.T4RIFTable[i];
+				if (t4rif[5] > 0)
 				{
-					num = num + item1[2];
+					otherIncome = otherIncome + t4rif[2];
 				}
-				if (t1Client.T1Calc.R[0] < 65m && item1.B[0] == 0)
+				if (t1Client.T1Calc.R[0] < 65m && t4rif.B[0] == 0)
 				{
-					num = num + item1[3] + item1[1];
+					otherIncome = otherIncome + t4rif[3] + t4rif[1];
 				}
-				if (item1.B[2] == 0)
+				if (t4rif.B[2] == 0)
 				{
-					num = num + MathUtil.CFindPos(item1[4]);
+					otherIncome = otherIncome + MathUtil.CFindPos(t4rif[4]);
 				}
 			}
-			decimal item2 = t1Client.T1OtherIncome[14];
+			decimal remainingAllowance = t1Client.T1OtherIncome[14];
 			for (int j = t1Client.T4ATable.GroupCount - 1; j >= 0; j--)
 			{
-				TSingleGroup item3 = t1Client.T4ATable[j];
-				if (item3[3] > 0)
+				TSingleGroup t4a = t1Client.T4ATable[j];
+				if (t4a[3] > 0)
 				{
-					num = num + item3.NCSum(new int[] { 1, 2, 5, 6, 7, 9, 10, 11, 12, 14, 15, 16, 18, 19, 30, 32, 33, 34, 35, 41, 43, 44 });
-					// item2 is an allowance taken from T1OtherIncome[14] and shared across slips.
+					otherIncome = otherIncome + t4a.NCSum(new int[] { 1, 2, 5, 6, 7, 9, 10, 11, 12, 14, 15, 16, 18, 19, 30, 32, 33, 34, 35, 41, 43, 44 });
+					// remainingAllowance is taken from T1OtherIncome[14] and shared across slips.
 					// Each slip adds only what its field 23 exceeds the remaining allowance by,
 					// then uses up that much of it. For example, with an allowance of 300 and
 					// slips of 200 and 250, the first adds 0 (leaving 100) and the second adds
 					// 150.
-					num = num + MathUtil.CFindPos(item3[23] - item2);
-					item2 = MathUtil.CFindPos(item2 - item3[23]);
+					otherIncome = otherIncome + MathUtil.CFindPos(t4a[23] - remainingAllowance);
+					remainingAllowance = MathUtil.CFindPos(remainingAllowance - t4a[23]);
 					// Subtracts at most 500 of field 32, even though field 32 is also part of the
 					// NCSum above.
-					num = num - MathUtil.CFindMin(item3[32], 500m);
-					if (t1Client.T1Calc[0] < 65m && item3.B[0] == 0)
+					otherIncome = otherIncome - MathUtil.CFindMin(t4a[32], 500m);
+					if (t1Client.T1Calc[0] < 65m && t4a.B[0] == 0)
 					{
-						num = num + item3[4];
+						otherIncome = otherIncome + t4a[4];
 					}
-					if (t1Client.T1Calc[0] < 65m && item3.B[2] == 0)
+					if (t1Client.T1Calc[0] < 65m && t4a.B[2] == 0)
 					{
-						num = num + item3[42];
+						otherIncome = otherIncome + t4a[42];
 					}
 				}
 			}
@@ -144,26 +144,26 @@ namespace Intuit.Tax.Canada.T12011.Client
 			{
 				if (((TSingleGroup)t1Client.T4Table[k]).R[6] > 0)
 				{
-					num = num + ((TSingleGroup)t1Client.T4Table[k]).R[24] + ((TSingleGroup)t1Client.T4Table[k]).R[31] + ((TSingleGroup)t1Client.T4Table[k]).R[32] + ((TSingleGroup)t1Client.T4Table[k]).R[33] + ((TSingleGroup)t1Client.T4Table[k]).R[34] + ((TSingleGroup)t1Client.T4Table[k]).R[35];
+					otherIncome = otherIncome + ((TSingleGroup)t1Client.T4Table[k]).R[24] + ((TSingleGroup)t1Client.T4Table[k]).R[31] + ((TSingleGroup)t1Client.T4Table[k]).R[32] + ((TSingleGroup)t1Client.T4Table[k]).R[33] + ((TSingleGroup)t1Client.T4Table[k]).R[34] + ((TSingleGroup)t1Client.T4Table[k]).R[35];
 				}
 			}
 			for (int l = t1Client.T5013Table.GroupCount - 1; l >= 0; l--)
 			{
-				TSingleGroup tSingleGroup = t1Client.T5013Table[l];
+				TSingleGroup t5013 = t1Client.T5013Table[l];
 				// Only slips whose code B[1] is in the listed set contribute field 0.
-				if (tSingleGroup[12] > 0 && (new List<int>(new int[] { 2, 3, 4, 5, 6, 7, 9 })).Contains((int)tSingleGroup.B[1]))
+				if (t5013[12] > 0 && (new List<int>(new int[] { 2, 3, 4, 5, 6, 7, 9 })).Contains((int)t5013.B[1]))
 				{
-					num = num + tSingleGroup[0];
+					otherIncome = otherIncome + t5013[0];
 				}
 			}
 			for (int m = 0; m < t1Client.T4ARCATable.GroupCount; m++)
 			{
 				if (((TSingleGroup)t1Client.T4ARCATable[m]).R[5] > 0)
 				{
-					num = num + ((TSingleGroup)t1Client.T4ARCATable[m]).R[1] + ((TSingleGroup)t1Client.T4ARCATable[m]).R[2] + ((TSingleGroup)t1Client.T4ARCATable[m]).R[3] + ((TSingleGroup)t1Client.T4ARCATable[m]).R[4];
+					otherIncome = otherIncome + ((TSingleGroup)t1Client.T4ARCATable[m]).R[1] + ((TSingleGroup)t1Client.T4ARCATable[m]).R[2] + ((TSingleGroup)t1Client.T4ARCATable[m]).R[3] + ((TSingleGroup)t1Client.T4ARCATable[m]).R[4];
 				}
 			}
-			return num;
+			return otherIncome;
 		}
 
 		private static readonly List<MaritalStatus> marriedAndCommonLawList = new List<MaritalStatus> { MaritalStatus.MarriedInCanada, MaritalStatus.CommonLaw };
@@ -211,56 +211,56 @@ namespace Intuit.Tax.Canada.T12011.Client
 		public T1Province CalcProvince(T12011Client clientReturn)
 		{
 			IFieldDictionaryItem fieldDictionaryItem = GPFormSet.FindFieldDictionaryItem(TGPClient.GetFieldCode(T1EFILE.GroupID, 0, 0, 20, FieldData.Enumerated));
-			int num = StrUtil.FindEnumeratedString(fieldDictionaryItem.Items, clientReturn.T1.S[6]);
+			int province = StrUtil.FindEnumeratedString(fieldDictionaryItem.Items, clientReturn.T1.S[6]);
 			// The enumerated lookup is tried again against the English language set, so a value
 			// saved under the other language can still resolve.
-			if (num < 0)
+			if (province < 0)
 			{
 				fieldDictionaryItem = base.GPFormSet.GetLanguageSet(LanguageType.English).FindIFieldDictionaryItem(TGPClient.GetFieldCode(T1EFILE.GroupID, 0, 0, 20, FieldData.Enumerated));
 				if (fieldDictionaryItem != null)
 				{
-					num = StrUtil.FindEnumeratedString(fieldDictionaryItem.Items, clientReturn.T1.S[6]);
+					province = StrUtil.FindEnumeratedString(fieldDictionaryItem.Items, clientReturn.T1.S[6]);
 				}
 			}
-			if (num < 0)
+			if (province < 0)
 			{
-				int num1 = 1;
+				int abbreviationIndex = 1;
 				// Fallback when the text in T1.S[6] matches no enumerated item in the current
 				// language or in English. The loop looks for an exact, case-sensitive match in
-				// ProvinceAbbreviations from index 1 through 16. If nothing matches, num1 ends at
+				// ProvinceAbbreviations from index 1 through 16. If nothing matches, abbreviationIndex ends at
 				// 17.
-				while (num1 < 17 && !clientReturn.T1.S[6].Equals(T12011Client.ProvinceAbbreviations[num1], StringComparison.InvariantCulture))
+				while (abbreviationIndex < 17 && !clientReturn.T1.S[6].Equals(T12011Client.ProvinceAbbreviations[abbreviationIndex], StringComparison.InvariantCulture))
 				{
-					num1++;
+					abbreviationIndex++;
 				}
 				// Indices 13 to 16 fall to 0 here, so only a match at indices 1 to 12 becomes the
 				// province; the no-match value 17 is kept, as it is Nunavut (T1Province.NU), whose
 				// abbreviation the loop does not compare. Reading ProvinceAbbreviations[16]
 				// requires the array to hold at least 17 entries.
-				if (num1 > 12 && num1 != 17)
+				if (abbreviationIndex > 12 && abbreviationIndex != 17)
 				{
-					num = 0;
+					province = 0;
 				}
 				else
 				{
-					num = num1;
+					province = abbreviationIndex;
 				}
 			}
-			return (T1Province)((short)num);
+			return (T1Province)((short)province);
 		}
 
 		private static void AddExclusions(T12011Client t1Return, List<int> efileErrors)
 		{
 			int[] eFILEExclusion = T12011Client.EFILEExclusion;
-			for (int i = 0; i < (int)eFILEExclusion.Length; i++)
+			for (int i = 0; i < eFILEExclusion.Length; i++)
 			{
-				int num = eFILEExclusion[i];
+				int exclusionCode = eFILEExclusion[i];
 				// Each exclusion code is mapped to its flag by subtracting 1010, so code 1015
 				// reads T1EFILE.B[5]. Every entry in EFILEExclusion must therefore be at least
 				// 1010.
-				if (t1Return.T1EFILE.B[num - 1010] > 0)
+				if (t1Return.T1EFILE.B[exclusionCode - 1010] > 0)
 				{
-					T12011Client.AddError(num, efileErrors);
+					T12011Client.AddError(exclusionCode, efileErrors);
 				}
 			}
 			if (t1Return.T1EFILE.B[28] == 1)
