@@ -293,13 +293,13 @@ namespace Intuit.Tax.Canada.T12011.Client
                 lCopyPartnerPrintingSingle3[0] = lCopyPartnerExpenseSingle[0];
             }
             //1. Part four - Repayment received sum value
-            decimal lVaue4 = 0;
+            decimal repaymentsReceived = 0;
             for (int i = 0; i < lCopyPartnerExpense.GroupCount; i++)
             {
                 // Repayment rows are matched by their resource label, ignoring case, so a user row
                 // with the same description is counted as well.
                 if (((TSingleGroup)lCopyPartnerExpense[i]).S[0].ToLower().CompareTo(Changed.ResourceStrings[T12011Main.mstRepaymentsReceived].ToLower()) == 0)
-                    lVaue4 = lVaue4 + ((TSingleGroup)lCopyPartnerExpense[i]).R[0];
+                    repaymentsReceived = repaymentsReceived + ((TSingleGroup)lCopyPartnerExpense[i]).R[0];
             }
             #endregion Package 2 - Finish building the Partnership Expense table for printing
             TSingleGroup t2125ClientTableSingle = Changed.T2125Client[ACopyNo];
@@ -309,7 +309,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             // Repayments are included in SumSlips, so they are subtracted twice: once to take them
             // back out, and once more to act as a reduction. For example, expenses of 500 that
             // include a repayment of 100 give 300.
-            ATP_80Client[23] = TP_80PartnerExpenseCopy2.SumSlips(0) - (lVaue4 * 2);
+            ATP_80Client[23] = TP_80PartnerExpenseCopy2.SumSlips(0) - (repaymentsReceived * 2);
             ATP_80Client[14] = ATP_80Client[23];
             // Net income for owner 0 is the allocated gross profit plus the client adjustment,
             // less the partnership expenses.

@@ -201,11 +201,11 @@ namespace Intuit.Tax.Canada.T12011.Client
     {
       for (int index = 0; index < ((TMultiForm) T1Client.TP1285Year).CopyCount; ++index)
       {
-        TExpandingGroup teg = T1Client.TP1285Year[index];
-        TSingleGroup T7761 = T1Client.TP128[index];
+        TExpandingGroup fiveYear = T1Client.TP1285Year[index];
+        TSingleGroup tp128 = T1Client.TP128[index];
         TExpandingGroup T776Income = T1Client.T776IncomeTable[index];
-        TExpandingGroup tTeg58 = T1Client.TP128Owners[index];
-        TExpandingGroup tTeg59 = T1Client.TP128OtherExpenses[index];
+        TExpandingGroup owners = T1Client.TP128Owners[index];
+        TExpandingGroup otherExpenses = T1Client.TP128OtherExpenses[index];
         TSingleGroup TP128Client = T1Client.TP128Client[index];
         TSingleGroup TP128Comparative = T1Client.TP128Comparative[index];
         // License flag 0 means the 3-year comparative; anything else means the 5-year one. The
@@ -221,96 +221,88 @@ namespace Intuit.Tax.Canada.T12011.Client
           TP128Comparative.S[1] = "TP128 - Comparatif 5 années";
         }
         // Row 0 of both tables must exist before being indexed below.
-        teg.CheckGroup(0);
+        fiveYear.CheckGroup(0);
         T776Income.CheckGroup(0);
-        ((TSingleGroup) teg[0]).S[0] = T7761.S[3] + " " + T7761.S[4] + " " + T7761.S[5]  + " " + T7761.S[6] + " " + T7761.S[7].Trim();
-        ((TSingleGroup) teg[0]).B[1] = T7761.B[2];
-        ((TSingleGroup) teg[0]).R[0] = ((TSingleGroup) tTeg58[0]).R[0];
-        ((TSingleGroup) teg[0]).R[1] = MathUtil.CRound(T7761[8]);
-        int num1 = 9;
-        int num2 = 2;
-        int num3 = 10;
+        ((TSingleGroup) fiveYear[0]).S[0] = tp128.S[3] + " " + tp128.S[4] + " " + tp128.S[5]  + " " + tp128.S[6] + " " + tp128.S[7].Trim();
+        ((TSingleGroup) fiveYear[0]).B[1] = tp128.B[2];
+        ((TSingleGroup) fiveYear[0]).R[0] = ((TSingleGroup) owners[0]).R[0];
+        ((TSingleGroup) fiveYear[0]).R[1] = MathUtil.CRound(tp128[8]);
+        int expenseField = 9;
         // Comparative fields 2 to 10 take the odd TP128 expense totals 9, 11, ... 25, so the
         // source index steps by 2.
-        for (int index1 = num2; index1 <= num3; ++index1)
+        for (int index1 = 2; index1 <= 10; ++index1)
         {
-          ((TSingleGroup) teg[0]).R[index1] = MathUtil.CRound(T7761[num1]);
-          num1 += 2;
+          ((TSingleGroup) fiveYear[0]).R[index1] = MathUtil.CRound(tp128[expenseField]);
+          expenseField += 2;
         }
-        decimal num4 = 0m;
+        decimal otherExpensesTotal = 0m;
         int index2 = 0;
-        int num5 = tTeg59.GroupCount - 1;
-        while (index2 <= num5)
+        int lastRow = otherExpenses.GroupCount - 1;
+        while (index2 <= lastRow)
         {
-          num4 += ((TSingleGroup) tTeg59[index2]).R[0];
+          otherExpensesTotal += ((TSingleGroup) otherExpenses[index2]).R[0];
           checked { ++index2; }
         }
-        ((TSingleGroup) teg[0]).R[11] = MathUtil.CRound(num4 + T7761[27] + T7761[29] + T7761[31]);
-        int num6 = 35;
-        int num7 = 12;
-        int num8 = 15;
+        ((TSingleGroup) fiveYear[0]).R[11] = MathUtil.CRound(otherExpensesTotal + tp128[27] + tp128[29] + tp128[31]);
+        int sourceField = 35;
         // Comparative fields 12 to 15 copy TP128 fields 35 to 38 in a row.
-        for (int index1 = num7; index1 <= num8; ++index1)
+        for (int index1 = 12; index1 <= 15; ++index1)
         {
-          ((TSingleGroup) teg[0]).R[index1] = MathUtil.CRound(T7761[num6]);
-          checked { ++num6; }
+          ((TSingleGroup) fiveYear[0]).R[index1] = MathUtil.CRound(tp128[sourceField]);
+          checked { ++sourceField; }
         }
-        ((TSingleGroup) teg[0]).R[16] = MathUtil.CRound(((TSingleGroup) tTeg58[0]).R[1]);
-        ((TSingleGroup) teg[0]).R[17] = MathUtil.CRound(TP128Client[12]);
-        ((TSingleGroup) teg[0]).R[18] = MathUtil.CRound(TP128Client[13]);
-        ((TSingleGroup) teg[0]).R[19] = MathUtil.CRound(TP128Client[14]);
-        ((TSingleGroup) teg[0]).R[20] = MathUtil.CRound(TP128Client[16]);
-        ((TSingleGroup) teg[0]).R[21] = MathUtil.CRound(TP128Client[17]);
-        ((TSingleGroup) teg[0]).R[22] = MathUtil.CRound(TP128Client[19]);
-        ((TSingleGroup) teg[0]).R[23] = MathUtil.CRound(TP128Client[20]);
-        ((TSingleGroup) teg[0]).R[24] = MathUtil.CRound(TP128Client[21]);
-        ((TSingleGroup) teg[0]).R[25] = MathUtil.CRound(TP128Client[22]);
-        ((TSingleGroup) teg[0]).R[26] = MathUtil.CRound(TP128Client[23]);
-        ((TSingleGroup) teg[0]).R[27] = MathUtil.CRound(TP128Client[30]);
+        ((TSingleGroup) fiveYear[0]).R[16] = MathUtil.CRound(((TSingleGroup) owners[0]).R[1]);
+        ((TSingleGroup) fiveYear[0]).R[17] = MathUtil.CRound(TP128Client[12]);
+        ((TSingleGroup) fiveYear[0]).R[18] = MathUtil.CRound(TP128Client[13]);
+        ((TSingleGroup) fiveYear[0]).R[19] = MathUtil.CRound(TP128Client[14]);
+        ((TSingleGroup) fiveYear[0]).R[20] = MathUtil.CRound(TP128Client[16]);
+        ((TSingleGroup) fiveYear[0]).R[21] = MathUtil.CRound(TP128Client[17]);
+        ((TSingleGroup) fiveYear[0]).R[22] = MathUtil.CRound(TP128Client[19]);
+        ((TSingleGroup) fiveYear[0]).R[23] = MathUtil.CRound(TP128Client[20]);
+        ((TSingleGroup) fiveYear[0]).R[24] = MathUtil.CRound(TP128Client[21]);
+        ((TSingleGroup) fiveYear[0]).R[25] = MathUtil.CRound(TP128Client[22]);
+        ((TSingleGroup) fiveYear[0]).R[26] = MathUtil.CRound(TP128Client[23]);
+        ((TSingleGroup) fiveYear[0]).R[27] = MathUtil.CRound(TP128Client[30]);
         // Rows 1 to 4 hold prior years. Only the flag and percentage come from T7765Year; the
         // totals are recomputed from the entered values in the row.
-        int num9 = 1;
-        int num10 = 4;
-        for (int index1 = num9; index1 <= num10; ++index1)
+        for (int index1 = 1; index1 <= 4; ++index1)
         {
-          teg.CheckGroup(index1);
-          ((TSingleGroup) teg[index1]).B[1] = ((TSingleGroup) T1Client.T7765Year[index][index1]).B[1];
-          ((TSingleGroup) teg[index1]).R[0] = ((TSingleGroup) T1Client.T7765Year[index][index1]).R[0];
-          ((TSingleGroup) teg[index1]).R[12] = MathUtil.CRound(((TSingleGroup) teg[index1]).Sum(2, 11));
-          ((TSingleGroup) teg[index1]).R[14] = MathUtil.CRound(((TSingleGroup) teg[index1]).R[12] - ((TSingleGroup) teg[index1]).R[13]);
-          ((TSingleGroup) teg[index1]).R[15] = MathUtil.CRound(((TSingleGroup) teg[index1]).R[1] - ((TSingleGroup) teg[index1]).R[14]);
+          fiveYear.CheckGroup(index1);
+          ((TSingleGroup) fiveYear[index1]).B[1] = ((TSingleGroup) T1Client.T7765Year[index][index1]).B[1];
+          ((TSingleGroup) fiveYear[index1]).R[0] = ((TSingleGroup) T1Client.T7765Year[index][index1]).R[0];
+          ((TSingleGroup) fiveYear[index1]).R[12] = MathUtil.CRound(((TSingleGroup) fiveYear[index1]).Sum(2, 11));
+          ((TSingleGroup) fiveYear[index1]).R[14] = MathUtil.CRound(((TSingleGroup) fiveYear[index1]).R[12] - ((TSingleGroup) fiveYear[index1]).R[13]);
+          ((TSingleGroup) fiveYear[index1]).R[15] = MathUtil.CRound(((TSingleGroup) fiveYear[index1]).R[1] - ((TSingleGroup) fiveYear[index1]).R[14]);
           // Here B[1] == 0 keeps the full net amount. The test at line 265 is the other way round
           // (== 1 keeps it), so the two cannot be merged without checking the flag's meaning.
-          if (((TSingleGroup) teg[index1]).B[1] == 0)
-            ((TSingleGroup) teg[index1]).R[16] = ((TSingleGroup) teg[index1]).R[15];
+          if (((TSingleGroup) fiveYear[index1]).B[1] == 0)
+            ((TSingleGroup) fiveYear[index1]).R[16] = ((TSingleGroup) fiveYear[index1]).R[15];
           else
-            ((TSingleGroup) teg[index1]).R[16] = MathUtil.CRound(MathUtil.CSafeDivide(((TSingleGroup) teg[index1]).R[15] * ((TSingleGroup) teg[index1]).R[0], 100m));
-          ((TSingleGroup) teg[index1]).R[18] = MathUtil.CRound(((TSingleGroup) teg[index1]).R[16] - ((TSingleGroup) teg[index1]).R[17]);
-          ((TSingleGroup) teg[index1]).R[21] = MathUtil.CRound(((TSingleGroup) teg[index1]).NCSum(18, 19) - ((TSingleGroup) teg[index1]).R[20]);
-          ((TSingleGroup) teg[index1]).R[23] = MathUtil.CRound(((TSingleGroup) teg[index1]).R[21] - ((TSingleGroup) teg[index1]).R[22]);
-          if (((TSingleGroup) teg[index1]).B[1] == 1)
-            ((TSingleGroup) teg[index1]).R[24] = MathUtil.CRound(((TSingleGroup) teg[index1]).R[23]);
+            ((TSingleGroup) fiveYear[index1]).R[16] = MathUtil.CRound(MathUtil.CSafeDivide(((TSingleGroup) fiveYear[index1]).R[15] * ((TSingleGroup) fiveYear[index1]).R[0], 100m));
+          ((TSingleGroup) fiveYear[index1]).R[18] = MathUtil.CRound(((TSingleGroup) fiveYear[index1]).R[16] - ((TSingleGroup) fiveYear[index1]).R[17]);
+          ((TSingleGroup) fiveYear[index1]).R[21] = MathUtil.CRound(((TSingleGroup) fiveYear[index1]).NCSum(18, 19) - ((TSingleGroup) fiveYear[index1]).R[20]);
+          ((TSingleGroup) fiveYear[index1]).R[23] = MathUtil.CRound(((TSingleGroup) fiveYear[index1]).R[21] - ((TSingleGroup) fiveYear[index1]).R[22]);
+          if (((TSingleGroup) fiveYear[index1]).B[1] == 1)
+            ((TSingleGroup) fiveYear[index1]).R[24] = MathUtil.CRound(((TSingleGroup) fiveYear[index1]).R[23]);
           else
-            ((TSingleGroup) teg[index1]).R[24] = MathUtil.CRound(MathUtil.CSafeDivide(((TSingleGroup) teg[index1]).R[23] * ((TSingleGroup) teg[index1]).R[0], 100m));
-          ((TSingleGroup) teg[index1]).R[26] = MathUtil.CRound(((TSingleGroup) teg[index1]).R[24] - ((TSingleGroup) teg[index1]).R[25]);
+            ((TSingleGroup) fiveYear[index1]).R[24] = MathUtil.CRound(MathUtil.CSafeDivide(((TSingleGroup) fiveYear[index1]).R[23] * ((TSingleGroup) fiveYear[index1]).R[0], 100m));
+          ((TSingleGroup) fiveYear[index1]).R[26] = MathUtil.CRound(((TSingleGroup) fiveYear[index1]).R[24] - ((TSingleGroup) fiveYear[index1]).R[25]);
         }
-        bool flag = false;
-        int num11 = 1;
-        int num12 = 4;
-        for (int index1 = num11; index1 <= num12; ++index1)
+        bool hasPriorYear = false;
+        for (int index1 = 1; index1 <= 4; ++index1)
         {
           // The comparative is shown when any prior year has gross rent or total expenses. A
           // non-short-circuit | is harmless here because both sides are pure compares.
-          if (decimal.Compare(((TSingleGroup) teg[index1]).R[1], decimal.Zero) != 0 | decimal.Compare(((TSingleGroup) teg[index1]).R[12], decimal.Zero) != 0)
+          if (decimal.Compare(((TSingleGroup) fiveYear[index1]).R[1], decimal.Zero) != 0 | decimal.Compare(((TSingleGroup) fiveYear[index1]).R[12], decimal.Zero) != 0)
           {
-            flag = true;
+            hasPriorYear = true;
             break;
           }
         }
-        if (flag)
-          ((TSingleGroup) teg[0]).B[0] = 1;
+        if (hasPriorYear)
+          ((TSingleGroup) fiveYear[0]).B[0] = 1;
         else
-          ((TSingleGroup) teg[0]).B[0] = 0;
+          ((TSingleGroup) fiveYear[0]).B[0] = 0;
       }
     }
 

@@ -99,12 +99,12 @@ namespace Intuit.Tax.Canada.T12011.Client
                 T1Return.TP77642[65] = MathUtil.CFindPos(T1Return.TP77642[63] - T1Return.TP77642[64]);
                 decimal TP77642LossTotal;
                 TP77642LossTotal = 0m;
-                for (int J_4 = T1Return.TP1NetPartnershipIncTable.GroupCount - 1; J_4 >= 0; J_4--)
+                for (int index = T1Return.TP1NetPartnershipIncTable.GroupCount - 1; index >= 0; index--)
                 {
-                    TSingleGroup T1NetPartnershipIncTable1 = T1Return.TP1NetPartnershipIncTable[J_4];
+                    TSingleGroup partnership = T1Return.TP1NetPartnershipIncTable[index];
                     // Only losses are added, as positive amounts. R[0] of -1,200 adds 1,200, and a
                     // positive R[0] adds nothing.
-                    TP77642LossTotal = TP77642LossTotal + MathUtil.CFindPos(-T1NetPartnershipIncTable1.R[0]);
+                    TP77642LossTotal = TP77642LossTotal + MathUtil.CFindPos(-partnership.R[0]);
                 }
                 // TP1OtherDed[73] goes into the loss total only when TP1InvestIncome[14] is
                 // negative. Line 141 sends it to line 80 otherwise, so it is never counted twice.
@@ -112,24 +112,24 @@ namespace Intuit.Tax.Canada.T12011.Client
                 {
                     TP77642LossTotal = TP77642LossTotal + T1Return.TP1OtherDed[73];
                 }
-                decimal TPF1Y_NonAmountField;
-                TPF1Y_NonAmountField = 0m;
-                decimal TPF1YStringOverflow;
-                TPF1YStringOverflow = 0m;
-                for (int J_8 = T1Return.RL15Table.GroupCount - 1; J_8 >= 0; J_8--)
+                decimal Line69_712;
+                Line69_712 = 0m;
+                decimal Line71_712;
+                Line71_712 = 0m;
+                for (int index = T1Return.RL15Table.GroupCount - 1; index >= 0; index--)
                 {
-                    TSingleGroup RL15Table1 = T1Return.RL15Table[J_8];
-                    if (RL15Table1.B[1] == 6 && RL15Table1.B[2] != 2 && RL15Table1.R[2] + RL15Table1.R[0] < 0.00m)
+                    TSingleGroup rl15 = T1Return.RL15Table[index];
+                    if (rl15.B[1] == 6 && rl15.B[2] != 2 && rl15.R[2] + rl15.R[0] < 0.00m)
                     {
-                        TPF1Y_NonAmountField = TPF1Y_NonAmountField + MathUtil.CFindPos(-RL15Table1.R[2] + RL15Table1.R[0]);
+                        Line69_712 = Line69_712 + MathUtil.CFindPos(-rl15.R[2] + rl15.R[0]);
                     }
-                    else if (RL15Table1.B[1] == 7)
+                    else if (rl15.B[1] == 7)
                     {
-                        TPF1YStringOverflow = TPF1YStringOverflow + MathUtil.CFindPos(RL15Table1.R[14]);
+                        Line71_712 = Line71_712 + MathUtil.CFindPos(rl15.R[14]);
                     }
-                    if (RL15Table1.B[1] == 6 && RL15Table1.R[0] < 0.00m)
+                    if (rl15.B[1] == 6 && rl15.R[0] < 0.00m)
                     {
-                        TP77642LossTotal = TP77642LossTotal + MathUtil.CFindPos(-RL15Table1.R[0]);
+                        TP77642LossTotal = TP77642LossTotal + MathUtil.CFindPos(-rl15.R[0]);
                     }
                 }
                 T1Return.TP77642[66] = MathUtil.CFindPos(-T1Return.TP1InvestIncome[13]) + MathUtil.CFindPos(-T1Return.TP1InvestIncome[14]) + TP77642LossTotal;
@@ -137,22 +137,22 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // TP128, TP128Client and TP128Owners are read with the same index, so the copies
                 // line up one to one. Owners[0].R[0] is a percentage. With TP128[13] = 10,000,
                 // [14] = 4,000 and a share of 25, the amount added is 1,500.
-                for (int J_13 = T1Return.TP128.CopyCount - 1; J_13 >= 0; J_13--)
+                for (int index = T1Return.TP128.CopyCount - 1; index >= 0; index--)
                 {
-                    TSingleGroup TP1281 = T1Return.TP128[J_13];
-                    TSingleGroup TP128Client1 = T1Return.TP128Client[J_13];
-                    TExpandingGroup TP128Owners1 = T1Return.TP128Owners[J_13];
-                    if (TP1281.B[2] == 0 && TP1281.S[10].Length > 0 && TP128Client1[23] < 0.00m)
+                    TSingleGroup tp128 = T1Return.TP128[index];
+                    TSingleGroup tp128Client = T1Return.TP128Client[index];
+                    TExpandingGroup tp128Owners = T1Return.TP128Owners[index];
+                    if (tp128.B[2] == 0 && tp128.S[10].Length > 0 && tp128Client[23] < 0.00m)
                     {
-                        TPF1Y_NonAmountField = TPF1Y_NonAmountField + MathUtil.CFindPos(-TP128Client1[23]);
+                        Line69_712 = Line69_712 + MathUtil.CFindPos(-tp128Client[23]);
                     }
                     else
                     {
-                        TPF1YStringOverflow = TPF1YStringOverflow + MathUtil.CDollar((TP1281[13] - TP1281[14]) * (TP128Owners1[0].R[0] / 100.00m));
+                        Line71_712 = Line71_712 + MathUtil.CDollar((tp128[13] - tp128[14]) * (tp128Owners[0].R[0] / 100.00m));
                     }
                 }
-                T1Return.TP77642[69] = TPF1Y_NonAmountField;
-                T1Return.TP77642[96] = TPF1YStringOverflow;
+                T1Return.TP77642[69] = Line69_712;
+                T1Return.TP77642[96] = Line71_712;
                 T1Return.TP77642[72] = T1Return.TP77642.Sum(70, 71);
                 T1Return.TP77642[73] = MathUtil.CFindPos(T1Return.TP77642[69] - T1Return.TP77642[72]);
                 T1Return.TP77642[75] = T1Return.TP77642.NCSum(new int[] { 68, 73, 74 });
@@ -176,50 +176,50 @@ namespace Intuit.Tax.Canada.T12011.Client
                 T1Return.TP77642[94] = T1Return.TP77642.Sum(92, 93);
                 T1Return.TP77642[95] = MathUtil.CFindPos(T1Return.TP77642[91] - T1Return.TP77642[94]);
                 // The accumulator is reused here and starts again from zero for a second pass.
-                TPF1YStringOverflow = 0.00m;
-                for (int J_19 = T1Return.TP128.CopyCount - 1; J_19 >= 0; J_19--)
+                Line71_712 = 0.00m;
+                for (int index = T1Return.TP128.CopyCount - 1; index >= 0; index--)
                 {
-                    TSingleGroup TP1281 = T1Return.TP128[J_19];
-                    TSingleGroup TP128Client1 = T1Return.TP128Client[J_19];
-                    TExpandingGroup TP128Owners1 = T1Return.TP128Owners[J_19];
-                    if (TP1281.B[2] == 0 && TP1281.S[10] != null && TP1281.S[10] != "" && TP128Client1[23] < 0.00m)
+                    TSingleGroup tp128 = T1Return.TP128[index];
+                    TSingleGroup tp128Client = T1Return.TP128Client[index];
+                    TExpandingGroup tp128Owners = T1Return.TP128Owners[index];
+                    if (tp128.B[2] == 0 && tp128.S[10] != null && tp128.S[10] != "" && tp128Client[23] < 0.00m)
                     {
-                        TPF1YStringOverflow = TPF1YStringOverflow + MathUtil.CDollar((TP1281[13] - TP1281[14]) * (TP128Owners1[0].R[0] / 100.00m));
+                        Line71_712 = Line71_712 + MathUtil.CDollar((tp128[13] - tp128[14]) * (tp128Owners[0].R[0] / 100.00m));
                     }
                 }
-                for (int J_21 = T1Return.RL15Table.GroupCount - 1; J_21 >= 0; J_21--)
+                for (int index = T1Return.RL15Table.GroupCount - 1; index >= 0; index--)
                 {
-                    TSingleGroup RL15Table1 = T1Return.RL15Table[J_21];
-                    if (RL15Table1.B[1] == 6 && RL15Table1.B[2] != 2 && RL15Table1.R[2] + RL15Table1.R[0] < 0.00m)
+                    TSingleGroup rl15 = T1Return.RL15Table[index];
+                    if (rl15.B[1] == 6 && rl15.B[2] != 2 && rl15.R[2] + rl15.R[0] < 0.00m)
                     {
-                        TPF1YStringOverflow = TPF1YStringOverflow + MathUtil.CFindPos(-RL15Table1.R[2] + RL15Table1.R[0]);
+                        Line71_712 = Line71_712 + MathUtil.CFindPos(-rl15.R[2] + rl15.R[0]);
                     }
                 }
-                T1Return.TP77642[97] = MathUtil.CFindPos(TPF1YStringOverflow - T1Return.TP77642[73]);
+                T1Return.TP77642[97] = MathUtil.CFindPos(Line71_712 - T1Return.TP77642[73]);
                 T1Return.TP77642[98] = T1Return.TP77642.Sum(96, 97);
-                decimal TPF1YStringLengthMaxOverflow;
-                TPF1YStringLengthMaxOverflow = 0m;
-                for (int J_25 = T1Return.TP128.CopyCount - 1; J_25 >= 0; J_25--)
+                decimal Line72_712;
+                Line72_712 = 0m;
+                for (int index = T1Return.TP128.CopyCount - 1; index >= 0; index--)
                 {
-                    TSingleGroup TP1281 = T1Return.TP128[J_25];
-                    TSingleGroup TP128Client1 = T1Return.TP128Client[J_25];
-                    TExpandingGroup TP128Owners1 = T1Return.TP128Owners[J_25];
+                    TSingleGroup tp128 = T1Return.TP128[index];
+                    TSingleGroup tp128Client = T1Return.TP128Client[index];
+                    TExpandingGroup tp128Owners = T1Return.TP128Owners[index];
                     // This test is the exact opposite of the one at line 164. Each TP128 copy
                     // therefore feeds either line 97's total or line 99's total, never both.
-                    if (TP1281.B[2] != 0 || TP1281.S[10] == null || TP1281.S[10] == "" || TP128Client1[23] >= 0.00m)
+                    if (tp128.B[2] != 0 || tp128.S[10] == null || tp128.S[10] == "" || tp128Client[23] >= 0.00m)
                     {
-                        TPF1YStringLengthMaxOverflow = TPF1YStringLengthMaxOverflow + MathUtil.CFindPos((TP1281[13] - TP1281[14]) * (TP128Owners1[0].R[0] / 100.00m));
+                        Line72_712 = Line72_712 + MathUtil.CFindPos((tp128[13] - tp128[14]) * (tp128Owners[0].R[0] / 100.00m));
                     }
                 }
-                for (int J_26 = T1Return.RL15Table.GroupCount - 1; J_26 >= 0; J_26--)
+                for (int index = T1Return.RL15Table.GroupCount - 1; index >= 0; index--)
                 {
-                    TSingleGroup RL15Table1 = T1Return.RL15Table[J_26];
-                    if (RL15Table1.B[1] == 7)
+                    TSingleGroup rl15 = T1Return.RL15Table[index];
+                    if (rl15.B[1] == 7)
                     {
-                        TPF1YStringLengthMaxOverflow = TPF1YStringLengthMaxOverflow + MathUtil.CFindPos(RL15Table1.NCSum(new int[] { 2, 14 }));
+                        Line72_712 = Line72_712 + MathUtil.CFindPos(rl15.NCSum(new int[] { 2, 14 }));
                     }
                 }
-                T1Return.TP77642[99] = MathUtil.CFindPos(TPF1YStringLengthMaxOverflow);
+                T1Return.TP77642[99] = MathUtil.CFindPos(Line72_712);
                 T1Return.TP77642[100] = MathUtil.CFindPos(T1Return.TP77642[98] - T1Return.TP77642[99]);
                 T1Return.TP77642[214] = T1Return.TP1OtherDed[113];
                 T1Return.TP77642[104] = T1Return.TP1OtherDed[115];
@@ -232,8 +232,8 @@ namespace Intuit.Tax.Canada.T12011.Client
                 T1Return.TP77642[117] = T1Return.RL7Summary[8];
                 T1Return.TP77642[119] = T1Return.TP1[22];
                 // The same local is reused here, holding TP1[203] + TP1[217] for line 190.
-                TPF1YStringLengthMaxOverflow = T1Return.TP1[203] + T1Return.TP1[217];
-                T1Return.TP77642[190] = TPF1YStringLengthMaxOverflow;
+                Line72_712 = T1Return.TP1[203] + T1Return.TP1[217];
+                T1Return.TP77642[190] = Line72_712;
                 T1Return.TP77642[191] = MathUtil.CFindPos(T1Return.TP77642[119] - T1Return.TP77642[190]);
                 T1Return.TP77642[120] = T1Return.TP1[62];
                 T1Return.TP77642[122] = T1Return.TP1[77];
@@ -320,9 +320,9 @@ namespace Intuit.Tax.Canada.T12011.Client
                 T1Return.TP77642[21] = MathUtil.CFindPos(T1Return.TP77642[18] - T1Return.TP77642[20]);
                 T1Return.TP77642[22] = TaxConstants.TP1AMTRate;
                 // Line 21 = 10,000 at a rate of 16 gives 1,600 after rounding.
-                TPF1YStringLengthMaxOverflow = T1Return.TP77642[21] * (T1Return.TP77642[22] / 100.00m);
-                TPF1YStringLengthMaxOverflow = MathUtil.CDollar(TPF1YStringLengthMaxOverflow);
-                T1Return.TP77642[23] = TPF1YStringLengthMaxOverflow;
+                Line72_712 = T1Return.TP77642[21] * (T1Return.TP77642[22] / 100.00m);
+                Line72_712 = MathUtil.CDollar(Line72_712);
+                T1Return.TP77642[23] = Line72_712;
                 T1Return.TP77642[212] = T1Return.TP77642.NCSum(new int[] { 23, 211 });
                 T1Return.TP77642[27] = T1Return.TP1[124];
                 T1Return.TP77642[223] = T1Return.TP1[222];
@@ -389,17 +389,17 @@ namespace Intuit.Tax.Canada.T12011.Client
                 T1Return.TP77642Table[2] = MathUtil.CFindMin(TP77642NCSum, T1Return.TP77642Table[1]);
                 TP77642NCSum = TP77642NCSum - T1Return.TP77642Table[2];
                 T1Return.TP77642Table[3] = MathUtil.CFindPos(T1Return.TP77642Table[1] - T1Return.TP77642Table[2]);
-                // J_64 steps 6, 9, 12, 15, 18, 21. The available amount sits one below it and the
+                // usedIndex steps 6, 9, 12, 15, 18, 21. The available amount sits one below it and the
                 // remainder one above. With line 39 = 500, Table[1] = 300 and Table[5] = 400, the
                 // result is Table[2] = 300, Table[6] = 200 and Table[7] = 200. All later used
                 // amounts are zero.
-                int J_64 = 6;
-                for (int J_63 = 1; J_63 <= 6; J_63++)
+                int usedIndex = 6;
+                for (int step = 1; step <= 6; step++)
                 {
-                    T1Return.TP77642Table[J_64] = MathUtil.CFindMin(TP77642NCSum, T1Return.TP77642Table[J_64 - 1]);
-                    TP77642NCSum = TP77642NCSum - T1Return.TP77642Table[J_64];
-                    T1Return.TP77642Table[J_64 + 1] = T1Return.TP77642Table[J_64 - 1] - T1Return.TP77642Table[J_64];
-                    J_64 = J_64 + 3;
+                    T1Return.TP77642Table[usedIndex] = MathUtil.CFindMin(TP77642NCSum, T1Return.TP77642Table[usedIndex - 1]);
+                    TP77642NCSum = TP77642NCSum - T1Return.TP77642Table[usedIndex];
+                    T1Return.TP77642Table[usedIndex + 1] = T1Return.TP77642Table[usedIndex - 1] - T1Return.TP77642Table[usedIndex];
+                    usedIndex = usedIndex + 3;
                 }
                 // When line 144 is not positive, these lines are cleared. Lines 55 and 56 then
                 // work from zeros.
