@@ -21,7 +21,6 @@ namespace Intuit.Tax.Canada.T12011.Client
             decimal singleColumnMax)
         {
             {
-                var withBlock = ProvPolitical;
                 decimal result;
                 // When singleColumnMax is 0, the credit is computed over three brackets. The
                 // contribution fills exactly one row: row 0 if it is at or below Prov1stLimit, row
@@ -30,93 +29,93 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // single bracket's credit.
                 if (singleColumnMax == 0m)
                 {
-                    withBlock.CheckGroup(3);
+                    ProvPolitical.CheckGroup(3);
 					if (ProvPoliticalContribution <= Prov1stLimit)
 					{
-						((TSingleGroup)withBlock[0]).R[0] = ProvPoliticalContribution;
+						((TSingleGroup)ProvPolitical[0]).R[0] = ProvPoliticalContribution;
 					}
 					else
 					{
-						((TSingleGroup)withBlock[0]).R[0] = 0;
+						((TSingleGroup)ProvPolitical[0]).R[0] = 0;
 					}
-					((TSingleGroup)withBlock[0]).R[1] = AProvincialPoliticRates.Base1;
-                    ((TSingleGroup)withBlock[0]).R[2] = MathUtil.CFindPos(((TSingleGroup)withBlock[0]).R[0] - ((TSingleGroup)withBlock[0]).R[1]);
-                    ((TSingleGroup)withBlock[0]).R[3] = AProvincialPoliticRates.Rate1 * 100;
-                    ((TSingleGroup)withBlock[0]).R[4] = ((TSingleGroup)withBlock[0]).R[2] * AProvincialPoliticRates.Rate1;
-                    ((TSingleGroup)withBlock[0]).R[5] = AProvincialPoliticRates.Credit1;
+					((TSingleGroup)ProvPolitical[0]).R[1] = AProvincialPoliticRates.Base1;
+                    ((TSingleGroup)ProvPolitical[0]).R[2] = MathUtil.CFindPos(((TSingleGroup)ProvPolitical[0]).R[0] - ((TSingleGroup)ProvPolitical[0]).R[1]);
+                    ((TSingleGroup)ProvPolitical[0]).R[3] = AProvincialPoliticRates.Rate1 * 100;
+                    ((TSingleGroup)ProvPolitical[0]).R[4] = ((TSingleGroup)ProvPolitical[0]).R[2] * AProvincialPoliticRates.Rate1;
+                    ((TSingleGroup)ProvPolitical[0]).R[5] = AProvincialPoliticRates.Credit1;
                     // Column 6 stays 0 unless there is an excess over the bracket base. Without
                     // this test, a contribution in another bracket would still pick up the fixed
                     // Credit1 amount.
-                    if (((TSingleGroup)withBlock[0]).R[4] != 0)
+                    if (((TSingleGroup)ProvPolitical[0]).R[4] != 0)
                     {
-                        ((TSingleGroup)withBlock[0]).R[6] = MathUtil.CDollar(((TSingleGroup)withBlock[0]).NCSum(new int[]{4, 5}));
+                        ((TSingleGroup)ProvPolitical[0]).R[6] = MathUtil.CDollar(((TSingleGroup)ProvPolitical[0]).NCSum(new int[]{4, 5}));
                     } else
                     {
-                        ((TSingleGroup)withBlock[0]).R[6] = 0;
+                        ((TSingleGroup)ProvPolitical[0]).R[6] = 0;
                     }
                     if (ProvPoliticalContribution > Prov1stLimit && ProvPoliticalContribution <= Prov2ndLimit)
                     {
-						((TSingleGroup)withBlock[1]).R[0] = ProvPoliticalContribution;
+						((TSingleGroup)ProvPolitical[1]).R[0] = ProvPoliticalContribution;
 					} else
                     {
-						((TSingleGroup)withBlock[1]).R[0] = 0;
+						((TSingleGroup)ProvPolitical[1]).R[0] = 0;
 					}
-					((TSingleGroup)withBlock[1]).R[1] = AProvincialPoliticRates.Base2;
-                    ((TSingleGroup)withBlock[1]).R[2] = MathUtil.CFindPos(((TSingleGroup)withBlock[1]).R[0] - ((TSingleGroup)withBlock[1]).R[1]);
-                    ((TSingleGroup)withBlock[1]).R[3] = AProvincialPoliticRates.Rate2 * 100;
-                    ((TSingleGroup)withBlock[1]).R[4] = ((TSingleGroup)withBlock[1]).R[2] * AProvincialPoliticRates.Rate2;
-                    ((TSingleGroup)withBlock[1]).R[5] = AProvincialPoliticRates.Credit2;
-                    if (((TSingleGroup)withBlock[1]).R[4] != 0)
+					((TSingleGroup)ProvPolitical[1]).R[1] = AProvincialPoliticRates.Base2;
+                    ((TSingleGroup)ProvPolitical[1]).R[2] = MathUtil.CFindPos(((TSingleGroup)ProvPolitical[1]).R[0] - ((TSingleGroup)ProvPolitical[1]).R[1]);
+                    ((TSingleGroup)ProvPolitical[1]).R[3] = AProvincialPoliticRates.Rate2 * 100;
+                    ((TSingleGroup)ProvPolitical[1]).R[4] = ((TSingleGroup)ProvPolitical[1]).R[2] * AProvincialPoliticRates.Rate2;
+                    ((TSingleGroup)ProvPolitical[1]).R[5] = AProvincialPoliticRates.Credit2;
+                    if (((TSingleGroup)ProvPolitical[1]).R[4] != 0)
                     {
-                        ((TSingleGroup)withBlock[1]).R[6] = MathUtil.CDollar(((TSingleGroup)withBlock[1]).NCSum(new int[]{4, 5}));
+                        ((TSingleGroup)ProvPolitical[1]).R[6] = MathUtil.CDollar(((TSingleGroup)ProvPolitical[1]).NCSum(new int[]{4, 5}));
 
                     } else
                     {
-                        ((TSingleGroup)withBlock[1]).R[6] = 0;
+                        ((TSingleGroup)ProvPolitical[1]).R[6] = 0;
                     }
                     if (ProvPoliticalContribution > Prov2ndLimit)
                     {
-						((TSingleGroup)withBlock[2]).R[0] = ProvPoliticalContribution;
+						((TSingleGroup)ProvPolitical[2]).R[0] = ProvPoliticalContribution;
 					} else
                     {
-						((TSingleGroup)withBlock[2]).R[0] = 0m;
+						((TSingleGroup)ProvPolitical[2]).R[0] = 0m;
 					}
-					((TSingleGroup)withBlock[2]).R[1] = AProvincialPoliticRates.Base3;
-                    ((TSingleGroup)withBlock[2]).R[2] = MathUtil.CFindPos(((TSingleGroup)withBlock[2]).R[0] - ((TSingleGroup)withBlock[2]).R[1]);
-                    ((TSingleGroup)withBlock[2]).R[3] = AProvincialPoliticRates.Rate3 * 100;
-                    ((TSingleGroup)withBlock[2]).R[4] = ((TSingleGroup)withBlock[2]).R[2] * 0.3333333333333333333333333333m;
-                    ((TSingleGroup)withBlock[2]).R[5] = AProvincialPoliticRates.Credit3;
-                    if (((TSingleGroup)withBlock[2]).R[4] != 0)
+					((TSingleGroup)ProvPolitical[2]).R[1] = AProvincialPoliticRates.Base3;
+                    ((TSingleGroup)ProvPolitical[2]).R[2] = MathUtil.CFindPos(((TSingleGroup)ProvPolitical[2]).R[0] - ((TSingleGroup)ProvPolitical[2]).R[1]);
+                    ((TSingleGroup)ProvPolitical[2]).R[3] = AProvincialPoliticRates.Rate3 * 100;
+                    ((TSingleGroup)ProvPolitical[2]).R[4] = ((TSingleGroup)ProvPolitical[2]).R[2] * 0.3333333333333333333333333333m;
+                    ((TSingleGroup)ProvPolitical[2]).R[5] = AProvincialPoliticRates.Credit3;
+                    if (((TSingleGroup)ProvPolitical[2]).R[4] != 0)
                     {
-                        ((TSingleGroup)withBlock[2]).R[6] = MathUtil.CFindMin(MathUtil.CDollar(((TSingleGroup)withBlock[2]).NCSum(new int[]{4, 5})), maximum);
+                        ((TSingleGroup)ProvPolitical[2]).R[6] = MathUtil.CFindMin(MathUtil.CDollar(((TSingleGroup)ProvPolitical[2]).NCSum(new int[]{4, 5})), maximum);
 
                     } else
                     {
-                        ((TSingleGroup)withBlock[2]).R[6] = 0;
+                        ((TSingleGroup)ProvPolitical[2]).R[6] = 0;
                     }
-                    result = withBlock.SumSlips(6);
+                    result = ProvPolitical.SumSlips(6);
                     return result;
                 }
                 else
                 {
-                    withBlock.CheckGroup(0);
+                    ProvPolitical.CheckGroup(0);
                     // A contribution at or below singleColumnMax is returned whole as the credit,
                     // and the working columns are cleared so no stale values are summed later.
                     if (ProvPoliticalContribution <= singleColumnMax)
                     {
                         result = ProvPoliticalContribution;
-                        ((TSingleGroup)withBlock[0]).ClearReals(new int[]{0, 1, 2, 3, 4, 5, 6});
+                        ((TSingleGroup)ProvPolitical[0]).ClearReals(new int[]{0, 1, 2, 3, 4, 5, 6});
                         return result;
                     } else
                     {
-                        ((TSingleGroup)withBlock[0]).R[0] = ProvPoliticalContribution;
-                        ((TSingleGroup)withBlock[0]).R[1] = AProvincialPoliticRates.Base1;
-                        ((TSingleGroup)withBlock[0]).R[2] = MathUtil.CFindPos(((TSingleGroup)withBlock[0]).R[0] - ((TSingleGroup)withBlock[0]).R[1]);
-                        ((TSingleGroup)withBlock[0]).R[3] = AProvincialPoliticRates.Rate1 * 100;
-                        ((TSingleGroup)withBlock[0]).R[4] = MathUtil.CDollar(((TSingleGroup)withBlock[0]).R[2] * AProvincialPoliticRates.Rate1);
-                        ((TSingleGroup)withBlock[0]).R[5] = AProvincialPoliticRates.Credit1;
-                        ((TSingleGroup)withBlock[0]).R[6] = MathUtil.CFindMin(((TSingleGroup)withBlock[0]).NCSum(new int[]{4, 5}), maximum);
-                        result = withBlock.SumSlips(6);
+                        ((TSingleGroup)ProvPolitical[0]).R[0] = ProvPoliticalContribution;
+                        ((TSingleGroup)ProvPolitical[0]).R[1] = AProvincialPoliticRates.Base1;
+                        ((TSingleGroup)ProvPolitical[0]).R[2] = MathUtil.CFindPos(((TSingleGroup)ProvPolitical[0]).R[0] - ((TSingleGroup)ProvPolitical[0]).R[1]);
+                        ((TSingleGroup)ProvPolitical[0]).R[3] = AProvincialPoliticRates.Rate1 * 100;
+                        ((TSingleGroup)ProvPolitical[0]).R[4] = MathUtil.CDollar(((TSingleGroup)ProvPolitical[0]).R[2] * AProvincialPoliticRates.Rate1);
+                        ((TSingleGroup)ProvPolitical[0]).R[5] = AProvincialPoliticRates.Credit1;
+                        ((TSingleGroup)ProvPolitical[0]).R[6] = MathUtil.CFindMin(((TSingleGroup)ProvPolitical[0]).NCSum(new int[]{4, 5}), maximum);
+                        result = ProvPolitical.SumSlips(6);
                         return result;
                     }
                 }
@@ -143,44 +142,43 @@ namespace Intuit.Tax.Canada.T12011.Client
             decimal result;
             // Since 2011 TaxYear specific
             {
-                var withBlock = T1Client;
-                withBlock.T1231[16] = TaxConstants.TaxYear;
+                T1Client.T1231[16] = TaxConstants.TaxYear;
 
-                withBlock.T1231[0] = MathUtil.CFindPos(withBlock.T101Summary[11] +
+                T1Client.T1231[0] = MathUtil.CFindPos(T1Client.T101Summary[11] +
                                                 SumT5013Table(T1Client, 41));
-                withBlock.T1231[1] = TaxConstants.BCFlowThroughMiningTaxCreditRate;
+                T1Client.T1231[1] = TaxConstants.BCFlowThroughMiningTaxCreditRate;
                 // Lines 2 and 3 both receive the rounded credit: line 0 times a rate expressed as
                 // a percent, divided by 100.
-                StructUtil.Assign2Values(withBlock.T1231, 2, withBlock.T1231, 3,
-                                                MathUtil.CDollar(MathUtil.CMulDiv(withBlock.T1231[0],
-                                                                 withBlock.T1231[1],
+                StructUtil.Assign2Values(T1Client.T1231, 2, T1Client.T1231, 3,
+                                                MathUtil.CDollar(MathUtil.CMulDiv(T1Client.T1231[0],
+                                                                 T1Client.T1231[1],
                                                                  100)));
-                withBlock.T1231[17] = withBlock.T1231.NCSum(new int[]{3, 15});
+                T1Client.T1231[17] = T1Client.T1231.NCSum(new int[]{3, 15});
 
                 // For multiple-jurisdiction returns the limit comes from BC428MJ[44] instead of
                 // the tax payable the caller passed in.
                 if (MultipleJurisdiction)
                 {
-                    withBlock.T1231[4] = withBlock.BC428MJ[44];
+                    T1Client.T1231[4] = T1Client.BC428MJ[44];
                 }
                 else
                 {
-                    withBlock.T1231[4] = BCTaxPayable;
+                    T1Client.T1231[4] = BCTaxPayable;
                 }
 
-                withBlock.T1231[5] = withBlock.T1231.NCFindMin(new int[]{4, 17});
-                withBlock.T1231[6] = withBlock.T1231[5];
+                T1Client.T1231[5] = T1Client.T1231.NCFindMin(new int[]{4, 17});
+                T1Client.T1231[6] = T1Client.T1231[5];
 
-                result = withBlock.T1231[6];
+                result = T1Client.T1231[6];
 
                 // Lines 7 to 14 carry the unused credit forward: available minus claimed, then
                 // minus lines 10 to 12, floored at zero.
-                withBlock.T1231[7] = withBlock.T1231[17];
-                withBlock.T1231[8] = withBlock.T1231[6];
-                withBlock.T1231[9] = MathUtil.CFindPos(withBlock.T1231[7] - withBlock.T1231[8]);
-                withBlock.T1231[13] = withBlock.T1231.Sum(10, 12);
-                withBlock.T1231[14] = MathUtil.CFindPos(withBlock.T1231[9] - withBlock.T1231[13]);
-                withBlock.T1231[19] = withBlock.T1Info[7];
+                T1Client.T1231[7] = T1Client.T1231[17];
+                T1Client.T1231[8] = T1Client.T1231[6];
+                T1Client.T1231[9] = MathUtil.CFindPos(T1Client.T1231[7] - T1Client.T1231[8]);
+                T1Client.T1231[13] = T1Client.T1231.Sum(10, 12);
+                T1Client.T1231[14] = MathUtil.CFindPos(T1Client.T1231[9] - T1Client.T1231[13]);
+                T1Client.T1231[19] = T1Client.T1Info[7];
             }
 
             return result;
@@ -195,32 +193,32 @@ namespace Intuit.Tax.Canada.T12011.Client
             decimal result;
             if (T1Client.T1Info.B[11] == (int)AProvince)
             {
-                var withBlock = T1Client.T1206;
+                var t1206 = T1Client.T1206;
 
-                withBlock[18] = withBlock[59];
-                withBlock[19] = DTCRate;
+                t1206[18] = t1206[59];
+                t1206[19] = DTCRate;
 
                 // DTCRate is a percent, so it is divided by 100. For example, 1000 at 10 gives
                 // 100.
-                withBlock[20] = MathUtil.CDollar(withBlock[18] * withBlock[19] / 100);
-                withBlock[61] = withBlock[57];
-                withBlock[62] = ((TSingleGroup)T1Client.T1206RateTable[(int)T1Client.T1Info.B[11]]).R[2];
-                withBlock[63] = MathUtil.CMulDiv(withBlock[61], withBlock[62], 100);
-                withBlock[64] = withBlock.NCSum(new int[]{20, 63});
-                withBlock[21] = MathUtil.CFindPos(withBlock[17] - withBlock[64]);
-                withBlock[22] = withBlock[6];
-                withBlock[25] = withBlock[9];
-                withBlock[23] = ProvincialFTC;
+                t1206[20] = MathUtil.CDollar(t1206[18] * t1206[19] / 100);
+                t1206[61] = t1206[57];
+                t1206[62] = ((TSingleGroup)T1Client.T1206RateTable[(int)T1Client.T1Info.B[11]]).R[2];
+                t1206[63] = MathUtil.CMulDiv(t1206[61], t1206[62], 100);
+                t1206[64] = t1206.NCSum(new int[]{20, 63});
+                t1206[21] = MathUtil.CFindPos(t1206[17] - t1206[64]);
+                t1206[22] = t1206[6];
+                t1206[25] = t1206[9];
+                t1206[23] = ProvincialFTC;
                 // Provincial foreign tax credit is prorated by the ratio of line 6 to line 9.
-                withBlock[24] = MathUtil.CDollar(MathUtil.CMulDiv(withBlock[22], withBlock[23], withBlock[25]));
-                withBlock[26] = MathUtil.CDollar(MathUtil.CMulDiv(MathUtil.CFindPos(withBlock[21] - withBlock[24]), Allocation, 100));
+                t1206[24] = MathUtil.CDollar(MathUtil.CMulDiv(t1206[22], t1206[23], t1206[25]));
+                t1206[26] = MathUtil.CDollar(MathUtil.CMulDiv(MathUtil.CFindPos(t1206[21] - t1206[24]), Allocation, 100));
 
-                withBlock[27] = ProvincialTax;
+                t1206[27] = ProvincialTax;
                 // For Ontario, ON428[3] is added on top of the larger of the provincial tax and
                 // the split-income tax.
-                withBlock[28] = MathUtil.CFindMax(withBlock[27], withBlock[26]) + ((AProvince == T1Province.ON) ? T1Client.ON428[3] : 0); // Adding ON S5 tax, if required.
+                t1206[28] = MathUtil.CFindMax(t1206[27], t1206[26]) + ((AProvince == T1Province.ON) ? T1Client.ON428[3] : 0); // Adding ON S5 tax, if required.
 
-                result = withBlock[28];
+                result = t1206[28];
             }
             else
             {
@@ -310,19 +308,19 @@ namespace Intuit.Tax.Canada.T12011.Client
         public static void CalcABTax1(T12011Client T1Client)
         {
             {
-                var withBlock = T1Client.AB428;
-                withBlock[1] = T1Client.T1[133];
+                var ab428 = T1Client.AB428;
+                ab428[1] = T1Client.T1[133];
                 // The rate goes into the slot indexed by TPF1YStringLengthMax and is used as a
                 // percent, for example 50000 at 10 gives 5000.
-                withBlock[TPF1YStringLengthMax] = TaxConstants.ABTaxRates[0];
-                withBlock[2] = MathUtil.CDollar(MathUtil.CMulDiv(withBlock[1], withBlock[TPF1YStringLengthMax], 100));
+                ab428[TPF1YStringLengthMax] = TaxConstants.ABTaxRates[0];
+                ab428[2] = MathUtil.CDollar(MathUtil.CMulDiv(ab428[1], ab428[TPF1YStringLengthMax], 100));
                 // Split-income tax is added only when T1.B[6] is 2 and T1Info.B[28] is 0.
                 // Otherwise it is zero.
                 if (T1Client.T1.B[6] == 2 && T1Client.T1Info.B[28] == 0)
-                    withBlock[31] = ProvincialSplitIncomeTax(T1Client, T1Province.AB, ((TSingleGroup)T1Client.T1206RateTable[2]).R[0]);
+                    ab428[31] = ProvincialSplitIncomeTax(T1Client, T1Province.AB, ((TSingleGroup)T1Client.T1206RateTable[2]).R[0]);
                 else
-                    withBlock[31] = 0m;
-                withBlock[32] = withBlock[2] + withBlock[31];
+                    ab428[31] = 0m;
+                ab428[32] = ab428[2] + ab428[31];
             }
         }
 
