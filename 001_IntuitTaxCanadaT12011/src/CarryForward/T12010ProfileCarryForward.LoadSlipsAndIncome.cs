@@ -42,7 +42,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
             ISingleGroup common7;
             ISingleGroup common8;
             ISingleGroup common10;
-            decimal num2;
+            decimal flaggedSharesTotal;
             IExpandingGroup expandingGroup = (IExpandingGroup)LastYear.GetGroup("T2202ATable");
             IExpandingGroup expandingGroup2 = (IExpandingGroup)LastYear.GetGroup("T4Table");
             IExpandingGroup expandingGroup3 = (IExpandingGroup)LastYear.GetGroup("T4APTable");
@@ -221,15 +221,15 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                     case 5:
                         // Case 5 sums R[3] over the shares rows flagged B[1] == 1 and scales the
                         // total by ONLSIF to give one of the candidates for the field 30 minimum.
-                        num2 = decimal.Zero;
+                        flaggedSharesTotal = decimal.Zero;
                         for (ICounter = 0; ICounter < expandingGroup16.GroupCount; ICounter++)
                         {
                             if (expandingGroup16.Group(ICounter).B[1] == 1)
                             {
-                                num2 += expandingGroup16.Group(ICounter).R[3];
+                                flaggedSharesTotal += expandingGroup16.Group(ICounter).R[3];
                             }
                         }
-                        num2 *= T12011Client.TaxConstants.ONLSIF;
+                        flaggedSharesTotal *= T12011Client.TaxConstants.ONLSIF;
                         // ON428[78] / 0.1 scales that amount by ten; for example 77 = 500 and
                         // 78 = 20 give 500 − 200 = 300. The result is floored at zero, capped by
                         // the sum of T5006 22 and 24, then multiplied by ONROIF. CSafeDivide
@@ -237,7 +237,7 @@ namespace Intuit.Tax.Canada.T12011.CarryForward
                         T1Client.T5006[28] = MathUtil.CFindMin(MathUtil.CFindPos(ON428[77] - MathUtil.CSafeDivide(ON428[78], 0.1M)), singleGroup4.NCSum(new[] { 22, 24 })) * T12011Client.TaxConstants.ONROIF;
                         // Field 30 takes the smallest of three amounts: the ON428 112 × ONLSIF −
                         // 113 figure floored at zero, the flagged-shares total, and T5006 R[3].
-                        T1Client.T5006[30] = MathUtil.CFindMinList(new[] { MathUtil.CFindPos((ON428.R[112] * T12011Client.TaxConstants.ONLSIF) - ON428.R[113]), num2, singleGroup4.R[3] });
+                        T1Client.T5006[30] = MathUtil.CFindMinList(new[] { MathUtil.CFindPos((ON428.R[112] * T12011Client.TaxConstants.ONLSIF) - ON428.R[113]), flaggedSharesTotal, singleGroup4.R[3] });
                         break;
 
                     case 1:

@@ -101,7 +101,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 }
             }
             // The limit is floored at zero before it is passed by reference to part 2.
-            decimal num = MathUtil.CFindPos( aMaxDepreciation );
+            decimal maxDepreciation = MathUtil.CFindPos( aMaxDepreciation );
             if ( UnChanged == null )
             {
                 // Groups not linked to the auto CCA lists are removed before part 2. With a
@@ -113,7 +113,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 T1TaxUtil.RemoveUnlinkedGroupsAndForms( new TExpandingGroup[] { ChangedCCAClass }, new TMultiExpanding[] { Changed.AutoBusinessCCA, UnChanged.AutoBusinessCCA }, ChangedCCATable );
                 T1TaxUtil.RemoveUnlinkedGroupsAndForms( new TExpandingGroup[] { UnChangedCCAClass }, new TMultiExpanding[] { Changed.AutoBusinessCCA, UnChanged.AutoBusinessCCA }, UnChangedCCATable );
             }
-            decimal x = CalcBusiness_CCAPart2( T1Client, T1Spouse, ChangedBusiness, ChangedCCASummary, ChangedCCAClass, ChangedCCATable, UnChangedBusiness, UnChangedCCASummary, UnChangedCCAClass, UnChangedCCATable, CCAIndex, StartOfYear, EndOfYear, ref num, ProRate, Recurse );
+            decimal x = CalcBusiness_CCAPart2( T1Client, T1Spouse, ChangedBusiness, ChangedCCASummary, ChangedCCAClass, ChangedCCATable, UnChangedBusiness, UnChangedCCASummary, UnChangedCCAClass, UnChangedCCATable, CCAIndex, StartOfYear, EndOfYear, ref maxDepreciation, ProRate, Recurse );
             FinishAssetList( Changed, ChangedCCAAsset, ChangedCCAAssetList, ChangedCCAClass, 17 );
             if ( UnChanged != null )
             {
@@ -468,10 +468,10 @@ namespace Intuit.Tax.Canada.T12011.Client
         /// </summary>
         public static decimal CalcBusiness_NoTaxCCAAmount( decimal Value, decimal DateAcquired )
         {
-            decimal num = 0M;
+            decimal amount = 0M;
             if( DateAcquired < (decimal)DateConst.Jan01of1991 )
-                num = Value;
-            return num;
+                amount = Value;
+            return amount;
         }
 
         /// <summary>

@@ -20,8 +20,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 		{
 			var clientTP1 = (T12011Client)AGPClient;
 			FLineList = new Engine.Misc.TLineList();
-			var num1 = 0;
-			var num2 = 0;
+			var class10Count = 0;
+			var class101Count = 0;
 			TExpandingGroup expandingGroup;
 			if (AFieldCode.GroupID == clientTP1.T2125PartnerCCAAuto.GroupID)
 				expandingGroup = clientTP1.T2125PartnerCCAAuto[AFieldCode.CopyNo];
@@ -42,12 +42,12 @@ namespace Intuit.Tax.Canada.T12011.Client
 					// Class 10 is offered only when no other slip already uses it. Class 10.1 is
 					// offered while fewer than three other slips use it.
 					if (expandingGroup[index].R[0] == 10.0M && index != AFieldCode.SlipNo)
-						++num1;
+						++class10Count;
 					else if (expandingGroup[index].R[0] == 10.1M && index != AFieldCode.SlipNo)
-						++num2;
+						++class101Count;
 				}
 			}
-			FLineList = CommonAttachments.BuildT12011CCAList(new decimal[0], ALanguageID, true, num1 == 0, num2 < 3);
+			FLineList = CommonAttachments.BuildT12011CCAList(new decimal[0], ALanguageID, true, class10Count == 0, class101Count < 3);
 			return FLineList;
 		}
 

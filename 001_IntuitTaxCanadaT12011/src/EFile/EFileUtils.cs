@@ -264,10 +264,10 @@ namespace Intuit.Tax.Canada.T12011.EFile
             // holds one char per input char.
             byte[] bytes = Encoding.ASCII.GetBytes(s.ToCharArray());
             char[] chArray2 = new char[bytes.Length];
-            int num = 0;
-            foreach (byte num2 in bytes)
+            int index = 0;
+            foreach (byte asciiByte in bytes)
             {
-                chArray2[num++] = (char)num2;
+                chArray2[index++] = (char)asciiByte;
             }
             return chArray2;
         }
