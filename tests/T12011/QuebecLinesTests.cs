@@ -10,7 +10,7 @@ using static Tests.T12011.Returns;
 
 namespace Tests.T12011
 {
-    // TP1 entries that reach their lines (issue 18), through the module's own calculation as the host runs it, then
+    // TP1 entries that reach their lines, through the module's own calculation as the host runs it, then
     // from behind the licence check in Quebec mode as QuebecStepsTests does. Figures from 2011's Quebec rates: 16% of
     // taxable income up to 39,060, 20% above; the basic amount 10,640 gives a 2,128 credit (20%). Each return is a
     // Quebec resident all year, single unless said.

@@ -28,7 +28,7 @@ namespace Tests.T12012
         [Fact]
         public void EIPremiumsGiveTheCreditUpToTheMaximumAndTheOverpaymentBack()
         {
-            // The Alberta return: two T4s, 30,000 and 25,000; CPP 1,000 and 900; EI 500 and 400; tax 4,000 and 3,500.
+            // An Alberta return: two T4s, 30,000 and 25,000; CPP 1,000 and 900; EI 500 and 400; tax 4,000 and 3,500.
             var file = NewReturn(2, 30000m, 4000m);
             var c = (T12012Client)file.GPClient;
             Enter(c.T1Info, 4, "Martin");                                                          // last name

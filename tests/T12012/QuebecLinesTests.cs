@@ -10,7 +10,7 @@ using static Tests.T12012.Returns;
 
 namespace Tests.T12012
 {
-    // TP1 entries that reach their lines (issue 18), through the module's own calculation as the host runs it, then
+    // TP1 entries that reach their lines, through the module's own calculation as the host runs it, then
     // from behind the licence check in Quebec mode as QuebecStepsTests does. Figures from 2012's Quebec rates: 16% of
     // taxable income up to 40,100, 20% above; the basic amount 10,925 gives a 2,185 credit (20%); the deduction for
     // workers is 6% of employment income, at most 1,075. Each return is a Quebec resident all year, single unless said.
