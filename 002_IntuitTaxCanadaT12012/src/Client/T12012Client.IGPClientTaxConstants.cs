@@ -645,7 +645,6 @@ namespace Intuit.Tax.Canada.T12012.Client
 							T1FederalClientTP1SelfEmployTP80_i.S[L1.FieldIndices.iCSource] = String.Format(T1Client.ResourceStrings[T12012Main.mstTP80], T1FederalClient_i + 1);
 						}
 
-						// Ticket#367537
 						if (T1FederalClientTP_80_i.B[TP80.FieldIndices.iCTaxAction] == 0)
 							T1FederalClientTP1SelfEmployTP80_i[L1.FieldIndices.iC150] = T1FederalClientTP_80_i[TP80.FieldIndices.iC170];
 						else

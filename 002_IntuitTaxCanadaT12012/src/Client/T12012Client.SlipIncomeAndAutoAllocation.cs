@@ -247,7 +247,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     {
                         mLink = mGroup[LoopIter1];
 
-                        // Spec#5782 check to make sure outside bounds of the copycount
+                        // Check to make sure outside bounds of the copycount
                         if (LoopIter1 < T1Client.T777Auto.CopyCount)
                         {
                             mAuto = T1Client.T777Auto[LoopIter1];
@@ -608,7 +608,6 @@ namespace Intuit.Tax.Canada.T12012.Client
 
                     decimal LNormalAdditions, LExemptAdditions;
 
-                    // Spec#6007.3
                     if (AssetTransfers.T1Class == 10.1M && (T1[8] > 0 || T1[28] > 0))
                     {
                         // In these province codes the cap is the minimum value grossed up by the
@@ -692,12 +691,10 @@ namespace Intuit.Tax.Canada.T12012.Client
                         }
                     }
 
-                    // <spec#4674>
                     if (T1[5] == 10.1M && T1[17] == 0 && T1[6] > 0)
                     {
                         T1.Client.AddAudit2(T12012Main.adIncompleteClass101DateofAcquisition, T1, default(ProFileTL.OFDType), 17);
                     }
-                    // </spec#4674>
                 }
             }
             return Result;

@@ -249,10 +249,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T1Client.TP1RPP[40] = Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos(T1Client.TP1RPP[29]);
                 T1Client.TP1RPP[45] = T1Client.TP1RPP.NCSum(new int[] { 46, 47, 48, 40 });
 
-                // TP - 12R10 - March 2010 - Bug 217895
                 T1Client.TP1.AssignR(51, T1Client.T1, 103, Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar(T1Client.TP1RPP[45] + T1Client.RC267[2] + T1Client.RC268[6] + T1Client.RC269[17]));
 
-                // TP - 12R10 - March 2010 - Bug 217902
                 T1Client.TP1RPP[19] = Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos(T1Client.TP1RPP[11] - T1Client.TP1RPP[47]);
                 // Each leftover is the amount that did not fit its limit: [19] from [11], [39]
                 // from [31], [41] from [22]. Each is floored at zero.
