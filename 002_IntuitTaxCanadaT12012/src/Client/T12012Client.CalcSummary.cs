@@ -17,25 +17,25 @@ namespace Intuit.Tax.Canada.T12012.Client
             // is set before any of indexes 0 to 4 is read.
             client.T1TaxSummary.GroupCount = 5;
             TSingleGroup group = client.T1TaxSummary[0];
-            group[1] = MathUtil.CRound((client.T1[20] + client.T1[0x16]));
-            group[2] = MathUtil.CRound(client.T1[0x17]);
-            group[3] = MathUtil.CRound(client.T1[0x18]);
-            group[4] = MathUtil.CRound(client.T1[0x1a]);
-            group[150] = MathUtil.CRound(client.T1[0x34]);
-            group[140] = MathUtil.CRound(client.T1[0x13]);
-            group[5] = MathUtil.CRound(client.T1[0x1b]);
-            group[6] = MathUtil.CRound(client.T1[0x1c]);
-            group[7] = MathUtil.CRound(client.T1[0x1d]);
+            group[1] = MathUtil.CRound((client.T1[20] + client.T1[22]));
+            group[2] = MathUtil.CRound(client.T1[23]);
+            group[3] = MathUtil.CRound(client.T1[24]);
+            group[4] = MathUtil.CRound(client.T1[26]);
+            group[150] = MathUtil.CRound(client.T1[52]);
+            group[140] = MathUtil.CRound(client.T1[19]);
+            group[5] = MathUtil.CRound(client.T1[27]);
+            group[6] = MathUtil.CRound(client.T1[28]);
+            group[7] = MathUtil.CRound(client.T1[29]);
             group[8] = MathUtil.CRound(client.T1[30]);
-            group[160] = MathUtil.CRound(client.T1[0x16b]);
-            group[9] = MathUtil.CRound(client.T1[0x20]);
-            group[10] = MathUtil.CRound(client.T1[0x21]);
-            group[11] = MathUtil.CRound(client.T1[0x22]);
-            group[12] = MathUtil.CRound(client.T1[0x23]);
-            group[13] = MathUtil.CRound(client.T1[0x24]);
-            group[14] = MathUtil.CRound(client.T1.NCSum(new[] { 0x26, 40, 0x2a, 0x2c, 0x2e }));
+            group[160] = MathUtil.CRound(client.T1[363]);
+            group[9] = MathUtil.CRound(client.T1[32]);
+            group[10] = MathUtil.CRound(client.T1[33]);
+            group[11] = MathUtil.CRound(client.T1[34]);
+            group[12] = MathUtil.CRound(client.T1[35]);
+            group[13] = MathUtil.CRound(client.T1[36]);
+            group[14] = MathUtil.CRound(client.T1.NCSum(new[] { 38, 40, 42, 44, 46 }));
             group[15] = MathUtil.CRound(client.T1[50]);
-            group[0x10] = MathUtil.CRound(client.T1[0x33]);
+            group[16] = MathUtil.CRound(client.T1[51]);
             // Column 0 copies each total straight from the return, but columns 1 to 4 rebuild it
             // from their own lines. A line added to column 0 must also be added to the sum in the
             // matching loop, or the earlier-year totals will leave it out.
@@ -44,92 +44,92 @@ namespace Intuit.Tax.Canada.T12012.Client
                 TSingleGroup group2 = client.T1TaxSummary[i];
                 // Fields 140, 150 and 160 lie outside the range 1 to 15, so they are added on
                 // their own.
-                group2.R[0x10] = MathUtil.CRound(group2.Sum(1, 15)) + MathUtil.CRound(group2.NCSum(new[] { 140, 150, 160 }));
+                group2.R[16] = MathUtil.CRound(group2.Sum(1, 15)) + MathUtil.CRound(group2.NCSum(new[] { 140, 150, 160 }));
             }
-            group[0x14] = MathUtil.CRound(client.T1[0x67]);
-            group[0x15] = MathUtil.CRound(client.T1[0x68]);
-            group[0x97] = MathUtil.CRound(client.T1[0x89]);
-            group[0x16] = MathUtil.CRound(client.T1[0x6a]);
-            group[0x99] = MathUtil.CRound(client.T1[0x87]);
-            group[0x17] = MathUtil.CRound(client.T1[0x6b]);
-            group[0x11] = MathUtil.CRound(client.T1[0x6c]);
-            group[0x18] = MathUtil.CRound(client.T1[110]);
-            group[0x19] = MathUtil.CRound(client.T1[0x6f]);
-            group[0x1a] = MathUtil.CRound(client.T1[0x70]);
-            group[0x1b] = MathUtil.CRound(client.T1[0x71]);
-            group[0x9c] = MathUtil.CRound((client.T1[0x79] + client.T1[0x86]));
-            group[0x12] = MathUtil.CRound(client.T1[0x72]);
-            group[0x1c] = MathUtil.CRound(client.T1[0x73]);
-            group[0x1d] = MathUtil.CRound(client.T1[0x77]);
-            group[30] = MathUtil.CRound((client.T1[0x74] + client.T1[0x88]));
-            group[0x1f] = MathUtil.CRound(client.T1[120]);
-            // This must run after the loop at 43 because it reads R[0x10]. For example, 50000
+            group[20] = MathUtil.CRound(client.T1[103]);
+            group[21] = MathUtil.CRound(client.T1[104]);
+            group[151] = MathUtil.CRound(client.T1[137]);
+            group[22] = MathUtil.CRound(client.T1[106]);
+            group[153] = MathUtil.CRound(client.T1[135]);
+            group[23] = MathUtil.CRound(client.T1[107]);
+            group[17] = MathUtil.CRound(client.T1[108]);
+            group[24] = MathUtil.CRound(client.T1[110]);
+            group[25] = MathUtil.CRound(client.T1[111]);
+            group[26] = MathUtil.CRound(client.T1[112]);
+            group[27] = MathUtil.CRound(client.T1[113]);
+            group[156] = MathUtil.CRound((client.T1[121] + client.T1[134]));
+            group[18] = MathUtil.CRound(client.T1[114]);
+            group[28] = MathUtil.CRound(client.T1[115]);
+            group[29] = MathUtil.CRound(client.T1[119]);
+            group[30] = MathUtil.CRound((client.T1[116] + client.T1[136]));
+            group[31] = MathUtil.CRound(client.T1[120]);
+            // This must run after the loop at 43 because it reads R[16]. For example, 50000
             // minus 8000 in fields 20 to 30 and 2000 in the extra list gives 40000 before
             // CFindPos.
             for (int j = 1; j <= 4; j++)
             {
                 TSingleGroup group3 = client.T1TaxSummary[j];
-                group3.R[0x1f] = MathUtil.CRound(MathUtil.CFindPos(((group3.R[0x10] - group3.Sum(20, 30)) - group3.NCSum(new[] { 0x11, 0x9c, 0x12, 0x97, 0x99 }))));
+                group3.R[31] = MathUtil.CRound(MathUtil.CFindPos(((group3.R[16] - group3.Sum(20, 30)) - group3.NCSum(new[] { 17, 156, 18, 151, 153 }))));
             }
-            group[0x26] = MathUtil.CRound(client.T1[0x7a]);
-            group[0x13] = MathUtil.CRound(client.T1[0x7b]);
-            group[0x29] = MathUtil.CRound(client.T1[0x7c]);
-            group[0x2a] = MathUtil.CRound(client.T1[0x7d]);
-            group[0x2b] = MathUtil.CRound(client.T1.NCSum(new[] { 0x7e, 0x7f, 0x80 }));
-            group[0x2c] = MathUtil.CRound(client.T1[0x81]);
-            group[0x2d] = MathUtil.CRound(client.T1[130]);
-            group[0x2e] = MathUtil.CRound(client.T1[0x83]);
-            group[0x2f] = MathUtil.CFindPos(MathUtil.CRound(client.T1[0x85]));
-            // This reads R[0x1f], so it must follow the loop at 65.
+            group[38] = MathUtil.CRound(client.T1[122]);
+            group[19] = MathUtil.CRound(client.T1[123]);
+            group[41] = MathUtil.CRound(client.T1[124]);
+            group[42] = MathUtil.CRound(client.T1[125]);
+            group[43] = MathUtil.CRound(client.T1.NCSum(new[] { 126, 127, 128 }));
+            group[44] = MathUtil.CRound(client.T1[129]);
+            group[45] = MathUtil.CRound(client.T1[130]);
+            group[46] = MathUtil.CRound(client.T1[131]);
+            group[47] = MathUtil.CFindPos(MathUtil.CRound(client.T1[133]));
+            // This reads R[31], so it must follow the loop at 65.
             for (int k = 1; k <= 4; k++)
             {
                 TSingleGroup group4 = client.T1TaxSummary[k];
-                group4.R[0x2f] = MathUtil.CFindPos(MathUtil.CRound(MathUtil.CFindPos((group4.R[0x1f] - group4.NCSum(new[] { 0x13, 0x29, 0x2a, 0x2b, 0x2c, 0x2d, 0x2e, 0x26 })))));
+                group4.R[47] = MathUtil.CFindPos(MathUtil.CRound(MathUtil.CFindPos((group4.R[31] - group4.NCSum(new[] { 19, 41, 42, 43, 44, 45, 46, 38 })))));
             }
-            group[60] = MathUtil.CRound(client.Schedule1[0x5e]);
-            group[0x3d] = MathUtil.CRound(client.Schedule1[0x5f]);
-            group[0x3e] = MathUtil.CRound(client.Schedule1.Sum(0x62, 0x63));
-            group[0x9a] = MathUtil.CRound(client.Schedule1[0x88]);
-            group[0x9b] = MathUtil.CRound((client.Schedule1[100] + client.Schedule1[0x69]));
-            group[0x9d] = MathUtil.CRound((client.Schedule1.NCSum(new[] { 0x19, 0x65, 0x66, 0x85, 0x86, 0x87 }) + client.Schedule1[0x67]));
-            group[0x8d] = MathUtil.CRound(client.Schedule1[0x94]);
-            group[0x8e] = MathUtil.CRound(client.Schedule1[0x83]);
-            group[0x8f] = MathUtil.CRound(client.Schedule1[0x84]);
-            group[0x9e] = MathUtil.CRound(client.Schedule1[0x89]);
-            group[0x94] = MathUtil.CRound(client.Schedule1[0x95]);
-            group[0xa2] = MathUtil.CRound(client.Schedule1[0x92]);
-            group[0x4b] = MathUtil.CRound(client.Schedule1[130]);
-            group[0x42] = MathUtil.CRound(client.Schedule1[0x68]);
-            group[0x43] = MathUtil.CRound(client.Schedule1[0x6a]);
-            group[0x44] = MathUtil.CRound(client.Schedule1[0x6d]);
-            group[0x22] = MathUtil.CRound(client.Schedule1[0x6c]);
-            group[0x45] = MathUtil.CRound(client.Schedule1.NCSum(new[] { 0x6b, 110, 0x6f }));
-            group[70] = MathUtil.CRound(client.Schedule1[0x74]);
-            group[0x47] = MathUtil.CRound(client.Schedule1[0x75]);
+            group[60] = MathUtil.CRound(client.Schedule1[94]);
+            group[61] = MathUtil.CRound(client.Schedule1[95]);
+            group[62] = MathUtil.CRound(client.Schedule1.Sum(98, 99));
+            group[154] = MathUtil.CRound(client.Schedule1[136]);
+            group[155] = MathUtil.CRound((client.Schedule1[100] + client.Schedule1[105]));
+            group[157] = MathUtil.CRound((client.Schedule1.NCSum(new[] { 25, 101, 102, 133, 134, 135 }) + client.Schedule1[103]));
+            group[141] = MathUtil.CRound(client.Schedule1[148]);
+            group[142] = MathUtil.CRound(client.Schedule1[131]);
+            group[143] = MathUtil.CRound(client.Schedule1[132]);
+            group[158] = MathUtil.CRound(client.Schedule1[137]);
+            group[148] = MathUtil.CRound(client.Schedule1[149]);
+            group[162] = MathUtil.CRound(client.Schedule1[146]);
+            group[75] = MathUtil.CRound(client.Schedule1[130]);
+            group[66] = MathUtil.CRound(client.Schedule1[104]);
+            group[67] = MathUtil.CRound(client.Schedule1[106]);
+            group[68] = MathUtil.CRound(client.Schedule1[109]);
+            group[34] = MathUtil.CRound(client.Schedule1[108]);
+            group[69] = MathUtil.CRound(client.Schedule1.NCSum(new[] { 107, 110, 111 }));
+            group[70] = MathUtil.CRound(client.Schedule1[116]);
+            group[71] = MathUtil.CRound(client.Schedule1[117]);
             for (int m = 1; m <= 4; m++)
             {
                 TSingleGroup group5 = client.T1TaxSummary[m];
-                // The field list shrinks by column. Column 1 adds 0x8d and 0x94. Column 2 drops
-                // both. Columns 3 and 4 also drop 0xa2. A field added to one list is not picked up
+                // The field list shrinks by column. Column 1 adds 141 and 148. Column 2 drops
+                // both. Columns 3 and 4 also drop 162. A field added to one list is not picked up
                 // by the others.
                 switch (m)
                 {
                     case 1:
-                        group5.R[0x47] = MathUtil.CRound(group5.NCSum(new[] { 0x22, 60, 0x3d, 0x3e, 0x4b, 0x9b, 0x9d, 0x8d, 0x8e, 0x8f, 0x9a, 0x9e, 0x94, 0xa2 }) + group5.Sum(0x42, 70));
+                        group5.R[71] = MathUtil.CRound(group5.NCSum(new[] { 34, 60, 61, 62, 75, 155, 157, 141, 142, 143, 154, 158, 148, 162 }) + group5.Sum(66, 70));
                         break;
 
                     case 2:
-                        group5.R[0x47] = MathUtil.CRound(group5.NCSum(new[] { 0x22, 60, 0x3d, 0x3e, 0x4b, 0x9b, 0x9d, 0x8e, 0x8f, 0x9a, 0x9e, 0xa2 }) + group5.Sum(0x42, 70));
+                        group5.R[71] = MathUtil.CRound(group5.NCSum(new[] { 34, 60, 61, 62, 75, 155, 157, 142, 143, 154, 158, 162 }) + group5.Sum(66, 70));
                         break;
 
                     case 3:
                     case 4:
-                        group5.R[0x47] = MathUtil.CRound(group5.NCSum(new[] { 0x22, 60, 0x3d, 0x3e, 0x4b, 0x9b, 0x9d, 0x8e, 0x8f, 0x9a, 0x9e }) + group5.Sum(0x42, 70));
+                        group5.R[71] = MathUtil.CRound(group5.NCSum(new[] { 34, 60, 61, 62, 75, 155, 157, 142, 143, 154, 158 }) + group5.Sum(66, 70));
                         break;
                 }
             }
-            group[0x48] = MathUtil.CRound(client.Schedule1[0x76]);
-            // This needs R[0x47] from the loop at 104. The product is passed through CDollar and
+            group[72] = MathUtil.CRound(client.Schedule1[118]);
+            // This needs R[71] from the loop at 104. The product is passed through CDollar and
             // then CRound.
             for (int n = 1; n <= 4; n++)
             {
@@ -139,107 +139,107 @@ namespace Intuit.Tax.Canada.T12012.Client
                     case 1:
                     case 2:
                     case 3:
-                        group6.R[0x48] = MathUtil.CRound(MathUtil.CDollar((group6.R[0x47] * TaxConstants.TaxCreditRate)));
+                        group6.R[72] = MathUtil.CRound(MathUtil.CDollar((group6.R[71] * TaxConstants.TaxCreditRate)));
                         break;
 
                     // Column 4 uses the separate TaxCreditRate2007 constant. Columns 1 to 3 share
                     // TaxCreditRate.
                     case 4:
-                        group6.R[0x48] = MathUtil.CRound(MathUtil.CDollar((group6.R[0x47] * TaxConstants.TaxCreditRate2007)));
+                        group6.R[72] = MathUtil.CRound(MathUtil.CDollar((group6.R[71] * TaxConstants.TaxCreditRate2007)));
                         break;
                 }
             }
-            group[0x49] = MathUtil.CRound(client.Schedule1[0x77]);
-            group[0x4a] = MathUtil.CRound(client.Schedule1[120]);
-            // This needs R[0x48] from the loop at 124.
+            group[73] = MathUtil.CRound(client.Schedule1[119]);
+            group[74] = MathUtil.CRound(client.Schedule1[120]);
+            // This needs R[72] from the loop at 124.
             for (int num7 = 1; num7 <= 4; num7++)
             {
                 TSingleGroup group7 = client.T1TaxSummary[num7];
-                group7.R[0x4a] = MathUtil.CRound(group7.Sum(0x48, 0x49));
+                group7.R[74] = MathUtil.CRound(group7.Sum(72, 73));
             }
             group[90] = MathUtil.CRound(client.Schedule1[9]);
-            group[0x5b] = MathUtil.CRound(client.Schedule1[10]);
-            group[0x5c] = MathUtil.CRound(client.Schedule1[11]);
-            group[0x5d] = MathUtil.CRound((client.Schedule1[12] + client.Schedule1[13]));
-            group[0x5e] = MathUtil.CRound(client.Schedule1[15]);
-            // This loop fills R[0x5e], which the loop at 160 reads. That loop in turn feeds
-            // R[0x58] to 173, so the three loops keep this order.
+            group[91] = MathUtil.CRound(client.Schedule1[10]);
+            group[92] = MathUtil.CRound(client.Schedule1[11]);
+            group[93] = MathUtil.CRound((client.Schedule1[12] + client.Schedule1[13]));
+            group[94] = MathUtil.CRound(client.Schedule1[15]);
+            // This loop fills R[94], which the loop at 160 reads. That loop in turn feeds
+            // R[88] to 173, so the three loops keep this order.
             for (int num8 = 1; num8 <= 4; num8++)
             {
                 TSingleGroup group8 = client.T1TaxSummary[num8];
-                group8.R[0x5e] = MathUtil.CRound(MathUtil.CFindPos((group8.R[90] - group8.Sum(0x5b, 0x5d))));
+                group8.R[94] = MathUtil.CRound(MathUtil.CFindPos((group8.R[90] - group8.Sum(91, 93))));
             }
-            group[0x5f] = MathUtil.CRound(client.Schedule1[0x10]);
-            group[0x60] = MathUtil.CRound((client.Schedule1[0x1e] + client.Schedule1[0x1f]));
-            group[0x58] = MathUtil.CRound(client.Schedule1[0x20]);
+            group[95] = MathUtil.CRound(client.Schedule1[16]);
+            group[96] = MathUtil.CRound((client.Schedule1[30] + client.Schedule1[31]));
+            group[88] = MathUtil.CRound(client.Schedule1[32]);
             for (int num9 = 1; num9 <= 4; num9++)
             {
                 TSingleGroup group9 = client.T1TaxSummary[num9];
-                group9.R[0x58] = MathUtil.CRound(MathUtil.CFindPos((group9.NCSum(new[] { 0x5e, 0x5f }) - group9.R[0x60])));
+                group9.R[88] = MathUtil.CRound(MathUtil.CFindPos((group9.NCSum(new[] { 94, 95 }) - group9.R[96])));
             }
-            group[0x61] = MathUtil.CRound((client.Schedule1.Sum(0x7a, 0x7b) + client.Schedule1[0x1b]));
-            group[0x62] = MathUtil.CRound(client.Schedule1[0x7d]);
-            group[0x59] = MathUtil.CRound(MathUtil.CFindPos(client.T691[0x7a]));
-            group[0xa1] = MathUtil.CRound(client.Schedule1[0x8d]);
-            group[0x23] = MathUtil.CFindPos(MathUtil.CRound(client.Schedule1[0x81]));
+            group[97] = MathUtil.CRound((client.Schedule1.Sum(122, 123) + client.Schedule1[27]));
+            group[98] = MathUtil.CRound(client.Schedule1[125]);
+            group[89] = MathUtil.CRound(MathUtil.CFindPos(client.T691[122]));
+            group[161] = MathUtil.CRound(client.Schedule1[141]);
+            group[35] = MathUtil.CFindPos(MathUtil.CRound(client.Schedule1[129]));
             for (int num10 = 1; num10 <= 4; num10++)
             {
                 TSingleGroup group10 = client.T1TaxSummary[num10];
-                // For example, 0x58 = 9000, minus 0x61 = 1000 and 0x62 = 500, plus 300 from 0x59,
-                // 0x25 and 0xa1, gives 7800 before CFindPos.
-                group10.R[0x23] = MathUtil.CFindPos(MathUtil.CRound((group10.R[0x58] - group10.R[0x61] - group10.R[0x62] + group10.NCSum(new[] { 0x59, 0x25, 0xa1 }))));
+                // For example, 88 = 9000, minus 97 = 1000 and 98 = 500, plus 300 from 89,
+                // 37 and 161, gives 7800 before CFindPos.
+                group10.R[35] = MathUtil.CFindPos(MathUtil.CRound((group10.R[88] - group10.R[97] - group10.R[98] + group10.NCSum(new[] { 89, 37, 161 }))));
             }
-            group[0x25] = MathUtil.CRound(client.Schedule1[0x80]);
-            group[100] = MathUtil.CRound(client.T1[0x137]);
+            group[37] = MathUtil.CRound(client.Schedule1[128]);
+            group[100] = MathUtil.CRound(client.T1[311]);
             group.R[50] = MathUtil.CRound(client.T1.R[8]);
-            group[0x65] = MathUtil.CRound(client.T1[0x138]);
-            group[0x66] = MathUtil.CRound((client.T1[0x139] + client.T1[0x14b]));
-            group[0x67] = MathUtil.CRound(client.T1[0x13a]);
-            // This depends on R[0x23] from the loop at 170.
+            group[101] = MathUtil.CRound(client.T1[312]);
+            group[102] = MathUtil.CRound((client.T1[313] + client.T1[331]));
+            group[103] = MathUtil.CRound(client.T1[314]);
+            // This depends on R[35] from the loop at 170.
             for (int num11 = 1; num11 <= 4; num11++)
             {
                 TSingleGroup group11 = client.T1TaxSummary[num11];
-                group11.R[0x67] = MathUtil.CRound(MathUtil.CFindPos(group11.NCSum(new[] { 0x23, 100, 50, 0x65, 0x66 })));
+                group11.R[103] = MathUtil.CRound(MathUtil.CFindPos(group11.NCSum(new[] { 35, 100, 50, 101, 102 })));
             }
-            group[110] = MathUtil.CRound(client.T1[0x13d]);
+            group[110] = MathUtil.CRound(client.T1[317]);
             // Here 0 is a field index within column 0, not a column index.
-            group[0] = MathUtil.CRound((client.T1[0x13e] + client.T1[0x14f]));
-            group[0x9f] = MathUtil.CRound((client.T1[0x13f] + client.T1[0x149]));
-            group[0x24] = MathUtil.CRound(client.T1[0x14a]);
-            group[0x98] = MathUtil.CRound(client.T1[0x150]);
-            group[0x71] = MathUtil.CRound(client.T1[0x143]);
-            group[0x72] = MathUtil.CRound(client.T1[0x144]);
-            group[0x73] = client.T1[0x146];
-            group[0x74] = MathUtil.CRound(client.T1.NCSum(new[] { 0x141, 0x142 }));
-            group[0x75] = MathUtil.CRound(client.T1[0x147]);
+            group[0] = MathUtil.CRound((client.T1[318] + client.T1[335]));
+            group[159] = MathUtil.CRound((client.T1[319] + client.T1[329]));
+            group[36] = MathUtil.CRound(client.T1[330]);
+            group[152] = MathUtil.CRound(client.T1[336]);
+            group[113] = MathUtil.CRound(client.T1[323]);
+            group[114] = MathUtil.CRound(client.T1[324]);
+            group[115] = client.T1[326];
+            group[116] = MathUtil.CRound(client.T1.NCSum(new[] { 321, 322 }));
+            group[117] = MathUtil.CRound(client.T1[327]);
             for (int num12 = 1; num12 <= 4; num12++)
             {
                 TSingleGroup group12 = client.T1TaxSummary[num12];
-                group12.R[0x75] = MathUtil.CRound(group12.NCSum(new[] { 110, 0, 0x9f, 0x24, 0x98, 0x71, 0x72, 0x73, 0x74 }));
+                group12.R[117] = MathUtil.CRound(group12.NCSum(new[] { 110, 0, 159, 36, 152, 113, 114, 115, 116 }));
             }
             // Amounts under 2 either way show as zero in the current column. For example, 1.40 or
             // -1.99 become 0, while 2.00 is kept. Columns 1 to 4 get no such threshold at 212.
-            if (Math.Abs(client.T1[0x148]) >= 2)
+            if (Math.Abs(client.T1[328]) >= 2)
             {
-                group[0x76] = MathUtil.CRound(client.T1[0x148]);
+                group[118] = MathUtil.CRound(client.T1[328]);
             }
             else
             {
-                group[0x76] = 0;
+                group[118] = 0;
             }
-            // This needs R[0x67] and R[0x75] from the two loops above. For example, 5000 - 6200
+            // This needs R[103] and R[117] from the two loops above. For example, 5000 - 6200
             // gives -1200, and the sign is kept.
             for (int num13 = 1; num13 <= 4; num13++)
             {
                 TSingleGroup group13 = client.T1TaxSummary[num13];
-                group13.R[0x76] = MathUtil.CRound((group13.R[0x67] - group13.R[0x75]));
+                group13.R[118] = MathUtil.CRound((group13.R[103] - group13.R[117]));
             }
-            group[130] = MathUtil.CRound(client.GST[0x15]);
-            group[0x85] = MathUtil.CRound(client.GST[0x16]);
-            group[0x83] = MathUtil.CRound(client.T1ChildTaxBenefit[0x27]);
-            group[0x86] = MathUtil.CRound(client.T1ChildTaxBenefit[11]);
-            group[0x84] = MathUtil.CRound(client.T1RRSPLimit[0x19]);
-            group[0x87] = MathUtil.CRound(client.T1RRSPLimit[0x18]);
+            group[130] = MathUtil.CRound(client.GST[21]);
+            group[133] = MathUtil.CRound(client.GST[22]);
+            group[131] = MathUtil.CRound(client.T1ChildTaxBenefit[39]);
+            group[134] = MathUtil.CRound(client.T1ChildTaxBenefit[11]);
+            group[132] = MathUtil.CRound(client.T1RRSPLimit[25]);
+            group[135] = MathUtil.CRound(client.T1RRSPLimit[24]);
         }
 
         /// <summary>

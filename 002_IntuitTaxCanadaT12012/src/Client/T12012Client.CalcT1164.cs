@@ -108,7 +108,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 
       // A linked T1164 is looked up only when byte field 1 equals 3. The linked copy's number, not
       // ACopyNo, then picks the CCA class and asset groups passed on as the linked ones.
-      if (T1164.B[0x01]==3)
+      if (T1164.B[1]==3)
       {
         T1164Link = T1164.FindLinkSingle(T1ClientT1164.T1164);
   
@@ -145,7 +145,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         T1CAISPurchaseDeferredIncomeReceivablesSpouse = T1SpouseT1164.T1CAISPurchaseDeferredIncomeReceivables[ACopyNo];
         T1CAISAccountsPayableSpouse = T1SpouseT1164.T1CAISAccountsPayable[ACopyNo];
   
-        if (T1164Spouse.B[0x01] == 3)
+        if (T1164Spouse.B[1] == 3)
         {
           T1164LinkSpouse = T1164Spouse.FindLinkSingle(T1SpouseT1164.T1164);
 
@@ -187,16 +187,16 @@ namespace Intuit.Tax.Canada.T12012.Client
       // and the dates are derived from this copy alone.
       if (T1164Link is null)
       {
-        T1164.RF[0x01] = (T1164.RF[0x01]) & ~(FieldFlags.ffLinked | FieldFlags.ffLinkableT1164);
+        T1164.RF[1] = (T1164.RF[1]) & ~(FieldFlags.ffLinked | FieldFlags.ffLinkableT1164);
 
         if (T1164Spouse != null)
         {
-          T1164Spouse.RF[0x01] = (T1164Spouse.RF[0x01]) & ~(FieldFlags.ffLinked | FieldFlags.ffLinkableT1164);
+          T1164Spouse.RF[1] = (T1164Spouse.RF[1]) & ~(FieldFlags.ffLinked | FieldFlags.ffLinkableT1164);
         }
 
         // A zero start date is treated as unset and defaults to the start of the tax year, on both
         // spouses' copies when a spouse is present.
-        if (T1164.PeekR(0x01) == 0.0m)
+        if (T1164.PeekR(1) == 0.0m)
         {
           if (T1164Spouse != null)
           {
@@ -204,7 +204,7 @@ namespace Intuit.Tax.Canada.T12012.Client
           }
           else
           {
-            T1164[0x01] = TaxConstants.StartOfTaxYear;
+            T1164[1] = TaxConstants.StartOfTaxYear;
           }
         }
         else
@@ -213,22 +213,22 @@ namespace Intuit.Tax.Canada.T12012.Client
         }
         // The end date is the earlier of the tax year end and the year end of the year the start
         // date falls in. So the period never runs past either.
-        StructUtil.Spouse2Values(T1164, T1164Spouse, 2, MathUtil.CFindMin(TaxConstants.EndOfTaxYear, DateUtil.YearEnd(System.Convert.ToInt32(T1164[0x01]))));
+        StructUtil.Spouse2Values(T1164, T1164Spouse, 2, MathUtil.CFindMin(TaxConstants.EndOfTaxYear, DateUtil.YearEnd(System.Convert.ToInt32(T1164[1]))));
       }
       else
       {
-        T1164.RF[0x01] = (T1164.RF[0x01]) | FieldFlags.ffLinkableT1164;
+        T1164.RF[1] = (T1164.RF[1]) | FieldFlags.ffLinkableT1164;
 
         if (T1164Spouse is not null)
         {
-          T1164Spouse.RF[0x01] = (T1164Spouse.RF[0x01]) | FieldFlags.ffLinkableT1164;
+          T1164Spouse.RF[1] = (T1164Spouse.RF[1]) | FieldFlags.ffLinkableT1164;
         }
 
         // When linked, this period starts the day after the linked copy's end date, but never
         // later than the end of the tax year, and always ends at the end of the tax year. If the
         // linked copy ends on day N, this copy starts on day N+1.
-        StructUtil.Spouse2Values(T1164, T1164Spouse, 0x01, MathUtil.CFindMin(T1164Link[0x02] + 1.0m, TaxConstants.EndOfTaxYear));
-        StructUtil.Spouse2Values(T1164, T1164Spouse, 0x02, TaxConstants.EndOfTaxYear);
+        StructUtil.Spouse2Values(T1164, T1164Spouse, 1, MathUtil.CFindMin(T1164Link[2] + 1.0m, TaxConstants.EndOfTaxYear));
+        StructUtil.Spouse2Values(T1164, T1164Spouse, 2, TaxConstants.EndOfTaxYear);
       }
 
       // *********************************
@@ -250,8 +250,8 @@ namespace Intuit.Tax.Canada.T12012.Client
       {
         // Row 0 of each side's owners group holds that side's share. The spouse's group is present
         // here because T1SpouseT1164 is not null.
-        pShareTotal = ((TSingleGroup)T1164Owners[0x00]).R[0x00];
-        pSpouseShareTotal = ((TSingleGroup)T1164OwnersSpouse![0x00]).R[0x00];
+        pShareTotal = ((TSingleGroup)T1164Owners[0]).R[0];
+        pSpouseShareTotal = ((TSingleGroup)T1164OwnersSpouse![0]).R[0];
   
         CalcBusiness_NISACodes(T1Client, T1Spouse, T1ClientT1164.T1164QualifyingIncome[ACopyNo], T1SpouseT1164.T1164QualifyingIncome[ACopyNo], pShareTotal, pSpouseShareTotal, TNISATableType.nttQualifying, Recurse);
         CalcBusiness_NISACodes(T1Client, T1Spouse, T1ClientT1164.T1164QualifyingExpenses[ACopyNo], T1SpouseT1164.T1164QualifyingExpenses[ACopyNo], pShareTotal, pSpouseShareTotal, TNISATableType.nttQualifying, Recurse);
@@ -264,7 +264,7 @@ namespace Intuit.Tax.Canada.T12012.Client
       }
   
       // Field 7 is the total of the qualifying income slips for this copy.
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x07, T1ClientT1164.T1164QualifyingIncome[ACopyNo].SumSlips(0x01));
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 7, T1ClientT1164.T1164QualifyingIncome[ACopyNo].SumSlips(1));
   
   
       if (T1SpouseT1164 == null)
@@ -288,7 +288,7 @@ namespace Intuit.Tax.Canada.T12012.Client
       // Fraction of a year covered by the fiscal period, clamped to 0..1. For example, a 183-day
       // period gives 183/365, about 0.501, and a 366-day period clamps to 1.0. A reversed period
       // clamps to 0.
-      pCCAProratedDays = MathUtil.EFindMinMax(System.Convert.ToDouble((T1164[0x02] - T1164[0x01] + 1.0m) / 365.0m), 0.0, 1.0);
+      pCCAProratedDays = MathUtil.EFindMinMax(System.Convert.ToDouble((T1164[2] - T1164[1] + 1.0m) / 365.0m), 0.0, 1.0);
   
       if (T1SpouseT1164 == null)
       {
@@ -300,8 +300,8 @@ namespace Intuit.Tax.Canada.T12012.Client
           T1ClientT1164.T1164EquipmentDispositions[ACopyNo], T1ClientT1164.T1164BuildingAdditions[ACopyNo], T1ClientT1164.T1164BuildingDispositions[ACopyNo],
           T1ClientT1164.T1164CCABefore[ACopyNo], null, null, null, null, null, null, null,
           null, null, null, null, null, null, null, T1164CCAClass, T1164CCAAsset, pCCAProratedDays,
-          T1164[0x01], T1164[0x02], ((TSingleGroup)T1164Owners[0x00]).R[0x00], ((TSingleGroup)T1164Owners[0x01]).R[0x00],
-          ref pCCA, ref pCCASpouse, T1164.S[0x01], Recurse);
+          T1164[1], T1164[2], ((TSingleGroup)T1164Owners[0]).R[0], ((TSingleGroup)T1164Owners[1]).R[0],
+          ref pCCA, ref pCCASpouse, T1164.S[1], Recurse);
       }
       else
       {
@@ -314,30 +314,30 @@ namespace Intuit.Tax.Canada.T12012.Client
           T1SpouseT1164.T1164CCATable[ACopyNo], T1SpouseT1164.T1164EquipmentAdditions[ACopyNo], T1SpouseT1164.T1164EquipmentDispositions[ACopyNo],
           T1SpouseT1164.T1164BuildingAdditions[ACopyNo], T1SpouseT1164.T1164BuildingDispositions[ACopyNo], T1SpouseT1164.T1164CCABefore[ACopyNo],
           T1164CCAClass, pCCAProratedDays,
-          T1164[0x01], T1164[0x02], ((TSingleGroup)T1164Owners[0x00]).R[0x00], ((TSingleGroup)T1164Owners[0x01]).R[0x00], ref pCCA, ref pCCASpouse, T1164.S[0x01], Recurse);
+          T1164[1], T1164[2], ((TSingleGroup)T1164Owners[0]).R[0], ((TSingleGroup)T1164Owners[1]).R[0], ref pCCA, ref pCCASpouse, T1164.S[1], Recurse);
       }
   
   
       // True when the taxpayer's share is above 0 and at most 100. A zero, negative or over-100
       // share takes the else branch, which sums only the spouse's side.
-      if ((((TSingleGroup)T1164Owners[0x00]).R[0x00] < 100.0m && ((TSingleGroup)T1164Owners[0x00]).R[0x00] > 0.0m) || ((TSingleGroup)T1164Owners[0x00]).R[0x00] == 100.0m)
+      if ((((TSingleGroup)T1164Owners[0]).R[0] < 100.0m && ((TSingleGroup)T1164Owners[0]).R[0] > 0.0m) || ((TSingleGroup)T1164Owners[0]).R[0] == 100.0m)
       {
         pInventoryValue = 0.0m;
         // When the spouse holds the whole share, the spouse's CAIS links supply the livestock and
         // inventory values.
-        if (T1164OwnersSpouse != null && ((TSingleGroup)T1164OwnersSpouse[0x00]).R[0x00] == 100.0m)
+        if (T1164OwnersSpouse != null && ((TSingleGroup)T1164OwnersSpouse[0]).R[0] == 100.0m)
         {
-          pLivestockValue = CalcBusiness_SumCAISLinks(T1164Spouse, ((TSingleGroup)T1164OwnersSpouse[0x00]).R[0x00], T1SpouseT1164!.AutoBusiness, T1SpouseT1164.AutoAllocationBusiness, ref pInventoryValue);
+          pLivestockValue = CalcBusiness_SumCAISLinks(T1164Spouse, ((TSingleGroup)T1164OwnersSpouse[0]).R[0], T1SpouseT1164!.AutoBusiness, T1SpouseT1164.AutoAllocationBusiness, ref pInventoryValue);
         }
         else
         {
-          pLivestockValue = CalcBusiness_SumCAISLinks(T1164, ((TSingleGroup)T1164Owners[0x00]).R[0x00], T1ClientT1164.AutoBusiness, T1ClientT1164.AutoAllocationBusiness, ref pInventoryValue);
+          pLivestockValue = CalcBusiness_SumCAISLinks(T1164, ((TSingleGroup)T1164Owners[0]).R[0], T1ClientT1164.AutoBusiness, T1ClientT1164.AutoAllocationBusiness, ref pInventoryValue);
         }
   
-        // The inventory value is floored at zero and rounded. Field 0x3B gets livestock less
+        // The inventory value is floored at zero and rounded. Field 59 gets livestock less
         // inventory, also floored: livestock 5,000 against inventory 7,000 gives 0, not -2,000.
-        StructUtil.Spouse2Values(T1164, T1164Spouse, 0x50, MathUtil.CRound(MathUtil.CFindPos(pInventoryValue)));
-        StructUtil.Spouse2Values(T1164, T1164Spouse, 0x3B, MathUtil.CFindPos((pLivestockValue - pInventoryValue)));
+        StructUtil.Spouse2Values(T1164, T1164Spouse, 80, MathUtil.CRound(MathUtil.CFindPos(pInventoryValue)));
+        StructUtil.Spouse2Values(T1164, T1164Spouse, 59, MathUtil.CFindPos((pLivestockValue - pInventoryValue)));
       }
       else
       {
@@ -347,68 +347,68 @@ namespace Intuit.Tax.Canada.T12012.Client
         {
           // This branch assumes the spouse's owners group and client exist whenever the spouse's
           // T1164 does.
-          pLivestockValue = CalcBusiness_SumCAISLinks(T1164Spouse, ((TSingleGroup)T1164OwnersSpouse![0x00]).R[0x00], T1SpouseT1164!.AutoBusiness, T1SpouseT1164.AutoAllocationBusiness, ref pInventoryValue);
+          pLivestockValue = CalcBusiness_SumCAISLinks(T1164Spouse, ((TSingleGroup)T1164OwnersSpouse![0]).R[0], T1SpouseT1164!.AutoBusiness, T1SpouseT1164.AutoAllocationBusiness, ref pInventoryValue);
         }
         else
         {
           // With no usable taxpayer share and no spouse, both fields below are set to zero.
           pLivestockValue = 0.0m;
         }
-        StructUtil.Spouse2Values(T1164, T1164Spouse, 0x50, MathUtil.CRound(MathUtil.CFindPos(pInventoryValue)));
-        StructUtil.Spouse2Values(T1164, T1164Spouse, 0x3B, MathUtil.CFindPos((pLivestockValue - pInventoryValue)));
+        StructUtil.Spouse2Values(T1164, T1164Spouse, 80, MathUtil.CRound(MathUtil.CFindPos(pInventoryValue)));
+        StructUtil.Spouse2Values(T1164, T1164Spouse, 59, MathUtil.CFindPos((pLivestockValue - pInventoryValue)));
       }
   
       if (T1SpouseT1164 == null)
       {
-        // LCEC is filled by reference here and is later added into field 0x1D with the CCA. The
+        // LCEC is filled by reference here and is later added into field 29 with the CCA. The
         // flag passed is true only when byte field 5 equals 1.
-        pCEC = CalcBusiness_CalcCEC(T1ClientT1164.T1164CEC[ACopyNo], T1ClientT1164.T1164CECClient[ACopyNo], null, null, T1164[0x02], ((TSingleGroup)T1164Owners[0x00]).R[0x00], 0.0m, ref LCEC, T1164.B[0x05] == 1, pCCAProratedDays, true);
+        pCEC = CalcBusiness_CalcCEC(T1ClientT1164.T1164CEC[ACopyNo], T1ClientT1164.T1164CECClient[ACopyNo], null, null, T1164[2], ((TSingleGroup)T1164Owners[0]).R[0], 0.0m, ref LCEC, T1164.B[5] == 1, pCCAProratedDays, true);
       }
       else
       {
-        pCEC = CalcBusiness_CalcCEC(T1ClientT1164.T1164CEC[ACopyNo], T1ClientT1164.T1164CECClient[ACopyNo], T1SpouseT1164.T1164CEC[ACopyNo], T1SpouseT1164.T1164CECClient[ACopyNo], T1164[0x02], ((TSingleGroup)T1164Owners[0x00]).R[0x00], ((TSingleGroup)T1164Owners[0x01]).R[0x00], ref LCEC, T1164.B[0x05] == 1, pCCAProratedDays, true);
+        pCEC = CalcBusiness_CalcCEC(T1ClientT1164.T1164CEC[ACopyNo], T1ClientT1164.T1164CECClient[ACopyNo], T1SpouseT1164.T1164CEC[ACopyNo], T1SpouseT1164.T1164CECClient[ACopyNo], T1164[2], ((TSingleGroup)T1164Owners[0]).R[0], ((TSingleGroup)T1164Owners[1]).R[0], ref LCEC, T1164.B[5] == 1, pCCAProratedDays, true);
       }
   
       // These run after the CCA and CEC calls because those calls fill the ref totals used here.
       // Truncate drops cents toward zero, so 1,234.99 becomes 1,234.
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x51, System.Math.Truncate(pCEC));
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x1D, System.Math.Truncate(pCCA + LCEC + pAutoCCASpouse));
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x23, System.Math.Truncate(pCCASpouse + pAutoCCA));
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 81, System.Math.Truncate(pCEC));
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 29, System.Math.Truncate(pCCA + LCEC + pAutoCCASpouse));
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 35, System.Math.Truncate(pCCASpouse + pAutoCCA));
   
       // A blank line is added before sharing, so the spouse's copy receives it too.
-      T1ClientT1164.T1164OtherIncome[ACopyNo].AddBlankLine(new int[] { 0x01 }, new int[] { 0x00 }, Array.Empty<int>());
+      T1ClientT1164.T1164OtherIncome[ACopyNo].AddBlankLine(new int[] { 1 }, new int[] { 0 }, Array.Empty<int>());
   
       if (T1SpouseT1164 != null)
       {
         StructUtil.Share2ExpandingGroupsAndFlags(T1ClientT1164.T1164OtherIncome[ACopyNo], T1SpouseT1164.T1164OtherIncome[ACopyNo]);
       }
-      // This total reads field 0x1D written just above, so it must follow the CCA step. The totals
+      // This total reads field 29 written just above, so it must follow the CCA step. The totals
       // from here to the net figure form a chain where each line reads fields set by earlier
       // lines, and must stay in this order.
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x15, T1164.NCSum(new int[] {0x7D, 0x79, 0x0B, 0x0C, 0x1D, 0x0D, 0x0E, 0x0F, 0x10, 0x11, 0x12, 0x13, 0x7A, 0x14 }) + T1ClientT1164.T1164OtherIncome[ACopyNo].SumSlips(0x01));
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x16, T1164[0x07]);
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x17, T1164[0x15]);
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x19, T1164.NCSum(new int[] { 0x16, 0x17}));
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x1F, T1ClientT1164.T1164QualifyingExpenses[ACopyNo].SumSlips(0x01) + T1164[0x97]);
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x44, T1164.Sum(0x28, 0x2D) + T1164.NCSum(new int[] {0x2F, 0x33, 0x34, 0x35, 0x3A, 0x3E, 0x05, 0x06 }));
-      // This sum includes 0x3B, 0x50, 0x51 and 0x23, all set above, plus the non-eligible expense
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 21, T1164.NCSum(new int[] {125, 121, 11, 12, 29, 13, 14, 15, 16, 17, 18, 19, 122, 20 }) + T1ClientT1164.T1164OtherIncome[ACopyNo].SumSlips(1));
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 22, T1164[7]);
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 23, T1164[21]);
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 25, T1164.NCSum(new int[] { 22, 23}));
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 31, T1ClientT1164.T1164QualifyingExpenses[ACopyNo].SumSlips(1) + T1164[151]);
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 68, T1164.Sum(40, 45) + T1164.NCSum(new int[] {47, 51, 52, 53, 58, 62, 5, 6 }));
+      // This sum includes 59, 80, 81 and 35, all set above, plus the non-eligible expense
       // slips. The result is rounded.
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x56, MathUtil.CRound(T1164.NCSum(new int[] { 0x2E, 0x46, 0x30, 0x31, 0x47, 0x32, 0x36, 0x48, 0x37, 0x38, 0x39, 0x49, 0x4A, 0x7B, 0x3B, 0x3C, 0x3D, 0x3F, 0x40, 0x4C, 0x4D, 0x4E, 0x50, 0x51, 0x52, 0x53, 0x54, 0x23, 0x55, 0x5C }) + T1ClientT1164.T1164NonEligibleExpenses[ACopyNo].SumSlips(0x01)));
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x57, T1164[0x1F]);
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x59, T1164[0x44]);
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x5A, T1164[0x56]);
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x5B, T1164.NCSum(new int[] { 0x57, 0x59, 0x5A }));
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x5F, T1164[0x19]);
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x60, T1164[0x5B]);
-      // Net result is total income less total expenses. For example, 0x5F of 40,000 and 0x60 of
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 86, MathUtil.CRound(T1164.NCSum(new int[] { 46, 70, 48, 49, 71, 50, 54, 72, 55, 56, 57, 73, 74, 123, 59, 60, 61, 63, 64, 76, 77, 78, 80, 81, 82, 83, 84, 35, 85, 92 }) + T1ClientT1164.T1164NonEligibleExpenses[ACopyNo].SumSlips(1)));
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 87, T1164[31]);
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 89, T1164[68]);
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 90, T1164[86]);
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 91, T1164.NCSum(new int[] { 87, 89, 90 }));
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 95, T1164[25]);
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 96, T1164[91]);
+      // Net result is total income less total expenses. For example, 95 of 40,000 and 96 of
       // 25,000 give 15,000.
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x61, T1164[0x5F] - T1164[0x60]);
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 97, T1164[95] - T1164[96]);
   
       // Home expense details are shared only when owner row 1 holds a positive share.
-      if (((TSingleGroup)T1164Owners[0x01]).R[0x00] > 0.0m)
+      if (((TSingleGroup)T1164Owners[1]).R[0] > 0.0m)
       {
         T1TaxUtil.SpouseShare2Bytes(T1164Client, 1, T1164ClientSpouse, 1);
-        if (T1164Client.B[1]==1 && ((TSingleGroup)T1164Owners[0x01]).R[0x00] > 0.0m && T1SpouseT1164 != null)
+        if (T1164Client.B[1]==1 && ((TSingleGroup)T1164Owners[1]).R[0] > 0.0m && T1SpouseT1164 != null)
         {
           StructUtil.ShareValueList(T1164Client, T1164ClientSpouse, new short[]{26,27,28,29,30,31,32 });
           StructUtil.Share2ExpandingGroups(T1ClientT1164.T1164OtherHomeExpenses[ACopyNo], T1SpouseT1164.T1164OtherHomeExpenses[ACopyNo],new int[1],new int[1], Array.Empty<int>());
@@ -416,7 +416,7 @@ namespace Intuit.Tax.Canada.T12012.Client
       }
   
   
-      StructUtil.Spouse2Values(T1164, T1164Spouse, 0x63, T1164[0x61]);
+      StructUtil.Spouse2Values(T1164, T1164Spouse, 99, T1164[97]);
   
       T1ClientT1164.T1164OtherDeductions[ACopyNo].AddBlankLine(new int[1], new int[1], Array.Empty<int>());
       if (T1SpouseT1164 != null)
@@ -429,28 +429,28 @@ namespace Intuit.Tax.Canada.T12012.Client
       // The cap is 100 less 30 times the period's share of a year, with days capped at 365. For
       // example, a full 365-day period gives 100 - 30 = 70, and a 73-day period gives 100 - 6 =
       // 94.
-      pT1164CreditMax =  100 - MathUtil.CDollar( 30 * MathUtil.CFindMin(T1164[0x02] - T1164[0x01] + 1, 365) / 365);
+      pT1164CreditMax =  100 - MathUtil.CDollar( 30 * MathUtil.CFindMin(T1164[2] - T1164[1] + 1, 365) / 365);
   
       // The last two arguments tell whether each side has a positive start date. The spouse's is
       // false when there is no spouse side.
-      MandatoryInventoryAdjustment(T1164INV, T1164INVSpouse, T1164, T1164Spouse, pT1164CreditMax, T1164.PeekR(0x01) > 0.0m, T1164Spouse is not null && T1164Spouse.PeekR(0x01) > 0.0m);
+      MandatoryInventoryAdjustment(T1164INV, T1164INVSpouse, T1164, T1164Spouse, pT1164CreditMax, T1164.PeekR(1) > 0.0m, T1164Spouse is not null && T1164Spouse.PeekR(1) > 0.0m);
   
       if (T1163Spouse is not null)
       {
         // Each side computes its own first-farm flag, with the two clients passed in swapped order
         // for the spouse.
-        T1163.B[0x1F] =  System.Convert.ToByte(CalcBusiness_CalcT1164_IsThisTheFirstFarm(T1ClientT1164, T1SpouseT1164, T1163.CopyNo));
+        T1163.B[31] =  System.Convert.ToByte(CalcBusiness_CalcT1164_IsThisTheFirstFarm(T1ClientT1164, T1SpouseT1164, T1163.CopyNo));
       }
       else
       {
-        T1163.B[0x1F] = System.Convert.ToByte(CalcBusiness_CalcT1164_IsThisTheFirstFarm(T1ClientT1164, null, T1163.CopyNo));
+        T1163.B[31] = System.Convert.ToByte(CalcBusiness_CalcT1164_IsThisTheFirstFarm(T1ClientT1164, null, T1163.CopyNo));
       }
       if (T1163Spouse is not null)
       {
         // ANDing with all bits set keeps every existing flag, so this call only adds the linkable
-        // flag to the spouse's field 0x1F.
-        T1163Spouse.AndOrBF(0x1F, ~default(FieldFlags),FieldFlags.ffLinkableT1164);
-        T1163Spouse.B[0x1F] = System.Convert.ToByte(CalcBusiness_CalcT1164_IsThisTheFirstFarm(T1SpouseT1164, T1ClientT1164, T1163Spouse.CopyNo));
+        // flag to the spouse's field 31.
+        T1163Spouse.AndOrBF(31, ~default(FieldFlags),FieldFlags.ffLinkableT1164);
+        T1163Spouse.B[31] = System.Convert.ToByte(CalcBusiness_CalcT1164_IsThisTheFirstFarm(T1SpouseT1164, T1ClientT1164, T1163Spouse.CopyNo));
       }
       CalcBusiness_CalcT1164_SetFarmType(T1ClientT1164, T1SpouseT1164, Recurse);
       // T1163 values are shared before either side's T1163 is calculated. The spouse's calculation
@@ -499,14 +499,14 @@ namespace Intuit.Tax.Canada.T12012.Client
   
       for (LCopy = 0; LCopy < T1Client.T1164.CopyCount; LCopy++)
       {
-        if (((TSingleGroup)T1Client.T1164Owners[LCopy][0x00]).R[0x00] > 0.0m)
+        if (((TSingleGroup)T1Client.T1164Owners[LCopy][0]).R[0] > 0.0m)
         {
           LOperationCount++;
         }
       }
       for (LCopy = 0; LCopy < T1Client.T1CAIS.CopyCount; LCopy++)
       {
-        T1Client.T1CAIS[LCopy].R[0x01] = LOperationCount;
+        T1Client.T1CAIS[LCopy].R[1] = LOperationCount;
       }
     }
 
@@ -521,9 +521,9 @@ namespace Intuit.Tax.Canada.T12012.Client
       int LCount = 1;
       for (LCopy = 0; LCopy < T1Client.T1164.CopyCount; LCopy++)
       {
-        if (((TSingleGroup)T1Client.T1164Owners[LCopy][0x00]).R[0x00] > 0.0m)
+        if (((TSingleGroup)T1Client.T1164Owners[LCopy][0]).R[0] > 0.0m)
         {
-          T1Client.T1CAIS[LCopy].R[0x00] = LCount;
+          T1Client.T1CAIS[LCopy].R[0] = LCount;
           LCount++;
         }
       }

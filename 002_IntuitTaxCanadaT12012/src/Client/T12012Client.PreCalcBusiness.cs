@@ -110,7 +110,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             // This is an inclusive day count over 365, clamped to 0..1. Example: fields 1 and 2
             // holding 10 and 191 give (191 - 10 + 1) / 365 = 182/365, about 0.499. A span of 366
             // gives more than 1 and is clamped to 1.0.
-            yearFraction = MathUtil.EFindMinMax(Convert.ToDouble((decimal)(((form.PeekR(2) - form.PeekR(1)) + decimal.One) / new decimal(0x16d))), 0.0, 1.0);
+            yearFraction = MathUtil.EFindMinMax(Convert.ToDouble((decimal)(((form.PeekR(2) - form.PeekR(1)) + decimal.One) / new decimal(365))), 0.0, 1.0);
             PreCalcBusiness_PreCCA(T1Client, changedClient, ownerPercent, ccaAsset, assetList, ccaClass, linkedCCAClass, changedClient.T2038STable, ccaTable, otherClient, otherPercent, otherCCAAsset, otherAssetList, otherCCAClass, otherLinkedCCAClass, otherT2038STable, otherCCATable, form.S[3], Convert.ToDouble(form.PeekR(1)), Convert.ToDouble(form.PeekR(2)), yearFraction, T12012Client.TRentalType.rtNotRental, Recurse);
         }
 
@@ -204,7 +204,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 ownerPercent = new decimal(100);
                 spousePercent = decimal.Zero;
             }
-            yearFraction = MathUtil.EFindMinMax(Convert.ToDouble((decimal)(((form.PeekR(2) - form.PeekR(1)) + decimal.One) / new decimal(0x16d))), 0.0, 1.0);
+            yearFraction = MathUtil.EFindMinMax(Convert.ToDouble((decimal)(((form.PeekR(2) - form.PeekR(1)) + decimal.One) / new decimal(365))), 0.0, 1.0);
             // The description joins the first income row's three strings with single spaces and
             // trims only the third. With no income rows it is empty. It is then copied to field 0
             // of the spouse form.
@@ -345,7 +345,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     t5013Row = ((TSingleGroup)changedForm).FindLinkSingle(Changed.T5013Table);
                     if (t5013Row != null)
                     {
-                        GetT5013Values(t5013Row[0x1b], t5013Row.R[0x48], t5013Row.R[0x47], ref num, ref num2);
+                        GetT5013Values(t5013Row[27], t5013Row.R[72], t5013Row.R[71], ref num, ref num2);
                     }
                     else
                     {
@@ -355,11 +355,11 @@ namespace Intuit.Tax.Canada.T12012.Client
                         }
                         if (t5013Row != null)
                         {
-                            // The slip was found on the other spouse's T5013 table, so fields 0x47
-                            // and 0x48 are passed in the opposite order from the call above. That
+                            // The slip was found on the other spouse's T5013 table, so fields 71
+                            // and 72 are passed in the opposite order from the call above. That
                             // way num always goes to the changed client's row 0 and num2 to row 1,
                             // whichever table holds the slip.
-                            GetT5013Values(t5013Row[0x1b], t5013Row.R[0x47], t5013Row.R[0x48], ref num, ref num2);
+                            GetT5013Values(t5013Row[27], t5013Row.R[71], t5013Row.R[72], ref num, ref num2);
                         }
                     }
                     // When neither table has a linked slip, the owner rows keep whatever they
@@ -537,8 +537,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         }
 
         /// <summary>
-        /// Fills each T2091 copy's computed fields from its entered ones. Among the hex indices,
-        /// the decimal 30, 40 and 50 are 0x1e, 0x28 and 0x32.
+        /// Fills each T2091 copy's computed fields from its entered ones.
         /// </summary>
         public static void CalcT2091(T12012Client T1Client)
         {
@@ -571,77 +570,77 @@ namespace Intuit.Tax.Canada.T12012.Client
                 group[23] = MathUtil.CFindPos(group[17] - group[22]);
 
                 // This block runs only when B[1] is 1 and [3] differs from [6]. Otherwise fields
-                // 0x18 to 0x20 are cleared, so values from an earlier calculation do not remain.
+                // 24 to 32 are cleared, so values from an earlier calculation do not remain.
                 if ((group.B[1] == 1) && (group[3] != group[6]))
                 {
                     group[24] = group[11];
                     group[25] = group[10];
-                    // Example: [11] = 8,000, [10] = 2,000, [1] = 1 and [4] = 4 give [0x1a] =
-                    // 6,000, [0x1d] = 12,000, [0x1f] = 3,000 and [0x20] = 3,000.
-                    group[0x1a] = MathUtil.CFindPos(group[24] - group[25]);
-                    group[0x1b] = group[0x1a];
-                    group[0x1c] = group[1] + decimal.One;
-                    group[0x1d] = MathUtil.CDollar(group[0x1b] * group[0x1c]);
+                    // Example: [11] = 8,000, [10] = 2,000, [1] = 1 and [4] = 4 give [26] =
+                    // 6,000, [29] = 12,000, [31] = 3,000 and [32] = 3,000.
+                    group[26] = MathUtil.CFindPos(group[24] - group[25]);
+                    group[27] = group[26];
+                    group[28] = group[1] + decimal.One;
+                    group[29] = MathUtil.CDollar(group[27] * group[28]);
                     group[30] = group[4];
-                    group[0x1f] = MathUtil.CRound(MathUtil.CSafeDivide(group[0x1d], group[30]));
-                    group[0x20] = MathUtil.CRound(MathUtil.CFindPos(group[0x1a] - group[0x1f]));
+                    group[31] = MathUtil.CRound(MathUtil.CSafeDivide(group[29], group[30]));
+                    group[32] = MathUtil.CRound(MathUtil.CFindPos(group[26] - group[31]));
                 }
                 else
                 {
-                    group.ClearReals(new int[] { 0x18, 0x19, 0x1a, 0x1b, 0x1c, 0x1d, 30, 0x1f, 0x20 });
+                    group.ClearReals(new int[] { 24, 25, 26, 27, 28, 29, 30, 31, 32 });
                 }
                 // This block runs only when B[1] is 1 and [2] differs from [4]. Otherwise fields
-                // 0x21 to 0x2c are cleared.
+                // 33 to 44 are cleared.
                 if ((group.B[1] == 1) && (group[2] != group[4]))
                 {
-                    group[0x21] = group[7];
-                    // [0x22] takes [11] only when [7] is at least [11]; otherwise it is zero.
-                    if (group[0x21] < group[11])
+                    group[33] = group[7];
+                    // [34] takes [11] only when [7] is at least [11]; otherwise it is zero.
+                    if (group[33] < group[11])
                     {
-                        group[0x22] = decimal.Zero;
+                        group[34] = decimal.Zero;
                     }
                     else
                     {
-                        group[0x22] = group[11];
+                        group[34] = group[11];
                     }
-                    group[0x23] = group[12];
-                    group[0x24] = group[8];
-                    // The sum over 0x22 to 0x24 covers [0x22], [12] (copied to 0x23) and [8]
-                    // (copied to 0x24).
-                    group[0x25] = group.Sum(0x22, 0x24);
-                    group[0x26] = group[0x21] - group[0x25];
-                    group[0x27] = group[0x26];
+                    group[35] = group[12];
+                    group[36] = group[8];
+                    // The sum over 34 to 36 covers [34], [12] (copied to 35) and [8]
+                    // (copied to 36).
+                    group[37] = group.Sum(34, 36);
+                    group[38] = group[33] - group[37];
+                    group[39] = group[38];
                     group[40] = group[2];
-                    group[0x29] = MathUtil.CDollar(group[0x27] * group[40]);
-                    group[0x2a] = group[5];
-                    group[0x2b] = MathUtil.CSafeDivide(group[0x29], group[0x2a]);
-                    group[0x2c] = MathUtil.CFindPos(group[0x26] - group[0x2b]);
+                    group[41] = MathUtil.CDollar(group[39] * group[40]);
+                    group[42] = group[5];
+                    group[43] = MathUtil.CSafeDivide(group[41], group[42]);
+                    group[44] = MathUtil.CFindPos(group[38] - group[43]);
                 }
                 else
                 {
-                    group.ClearReals(new int[] { 0x21, 0x22, 0x23, 0x24, 0x25, 0x26, 0x27, 40, 0x29, 0x2a, 0x2b, 0x2c });
+                    group.ClearReals(new int[] { 33, 34, 35, 36, 37, 38, 39, 40, 41, 42, 43, 44 });
                 }
-                group[0x2d] = group[11];
-                group[0x2e] = group[7];
-                group[0x2f] = MathUtil.CFindPos(group[0x2d] - group[0x2e]);
-                group[0x30] = group[0x20];
-                group[0x31] = group[0x2c];
-                group[50] = group[0x30] + group[0x31];
-                group[0x33] = group[0x2f];
-                // [0x34] is the two partial results, 0x20 and 0x2c, less the floor-at-zero excess
+                group[45] = group[11];
+                group[46] = group[7];
+                group[47] = MathUtil.CFindPos(group[45] - group[46]);
+                group[48] = group[32];
+                group[49] = group[44];
+                group[50] = group[48] + group[49];
+                group[51] = group[47];
+                // [52] is the two partial results, 32 and 44, less the floor-at-zero excess
                 // of [11] over [7], and is never below zero.
-                group[0x34] = MathUtil.CRound(MathUtil.CFindPos(group[50] - group[0x33]));
-                // With B[1] = 1, [0x17] is capped at [0x34]; otherwise it passes through
-                // unchanged. Example: [0x17] = 5,000 and [0x34] = 3,200 give 3,200.
+                group[52] = MathUtil.CRound(MathUtil.CFindPos(group[50] - group[51]));
+                // With B[1] = 1, [23] is capped at [52]; otherwise it passes through
+                // unchanged. Example: [23] = 5,000 and [52] = 3,200 give 3,200.
                 if (group.B[1] == 1)
                 {
-                    group[0x35] = MathUtil.CRound(MathUtil.CFindMin(group[0x17], group[0x34]));
+                    group[53] = MathUtil.CRound(MathUtil.CFindMin(group[23], group[52]));
                 }
                 else
                 {
-                    group[0x35] = group[0x17];
+                    group[53] = group[23];
                 }
-                group[0x36] = group[0x35];
+                group[54] = group[53];
             }
         }
     }

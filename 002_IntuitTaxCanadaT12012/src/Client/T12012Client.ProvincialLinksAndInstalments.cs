@@ -88,39 +88,39 @@ namespace Intuit.Tax.Canada.T12012.Client
         public static void CalcInstall(T12012Client client)
         {
             client.T1Instalments[10] = client.T1Instalments.NCSum(new[] {1, 4, 7});
-            client.T1Instalments[34] = client.T1Instalments.NCSum(new[] {13, 0x10, 0x13, 0x16, 0x19, 0x1f});
+            client.T1Instalments[34] = client.T1Instalments.NCSum(new[] {13, 16, 19, 22, 25, 31});
             StructUtil.Assign2Values(client.T1Instalments, 37, client.T1Instalments, 40,
                                      MathUtil.CFindPos(client.T1Instalments[10] - client.T1Instalments[34]));
-            client.T1Instalments[46] = client.T1Instalments.NCSum(new[] {40, 0x2b});
+            client.T1Instalments[46] = client.T1Instalments.NCSum(new[] {40, 43});
             client.T1Instalments[2] = client.T1[310];
-            client.T1Instalments[5] = client.T1SocialBenefitsRepayment[0x20];
-            client.T1Instalments[8] = client.T1.NCSum(new[] {0x139, 0x14b});
+            client.T1Instalments[5] = client.T1SocialBenefitsRepayment[32];
+            client.T1Instalments[8] = client.T1.NCSum(new[] {313, 331});
             client.T1Instalments[11] = client.T1Instalments.NCSum(new[] {2, 5, 8});
-            client.T1Instalments[14] = client.T1[0x13d];
-            client.T1Instalments[0x11] = client.T1.NCSum(new[] {0x13e, 0x14f});
+            client.T1Instalments[14] = client.T1[317];
+            client.T1Instalments[17] = client.T1.NCSum(new[] {318, 335});
             client.T1Instalments[20] = client.T1[330];
-            client.T1Instalments[0x17] = client.T1[0x141];
-            client.T1Instalments[0x1a] = client.T1[0x142];
-            client.T1Instalments[0x20] = client.T1[0x146];
-            client.T1Instalments[0x23] = client.T1Instalments.NCSum(new[] {0x0e, 0x11, 20, 0x17, 0x1a, 0x20});
-            StructUtil.Assign2Values(client.T1Instalments, 0x26, client.T1Instalments, 0x29,
-                                     MathUtil.CFindPos(client.T1Instalments[11] - client.T1Instalments[0x23]));
+            client.T1Instalments[23] = client.T1[321];
+            client.T1Instalments[26] = client.T1[322];
+            client.T1Instalments[32] = client.T1[326];
+            client.T1Instalments[35] = client.T1Instalments.NCSum(new[] {14, 17, 20, 23, 26, 32});
+            StructUtil.Assign2Values(client.T1Instalments, 38, client.T1Instalments, 41,
+                                     MathUtil.CFindPos(client.T1Instalments[11] - client.T1Instalments[35]));
             // When T1Calc[0] is 70 or more, or T4APSummary fields 6 and 1 add up to more than
-            // zero, [0x2c] is zero, so [0x2f] falls back to [0x29] alone.
+            // zero, [44] is zero, so [47] falls back to [41] alone.
             if ((client.T1Calc[0] >= 70M) || (client.T4APSummary.NCSum(new[] {6, 1}) > 0M))
             {
-                client.T1Instalments[0x2c] = 0M;
+                client.T1Instalments[44] = 0M;
             }
             else
             {
-                client.T1Instalments[0x2c] = client.T1[0x137];
+                client.T1Instalments[44] = client.T1[311];
             }
-            client.T1Instalments[0x2f] = client.T1Instalments.NCSum(new[] {0x29, 0x2c});
+            client.T1Instalments[47] = client.T1Instalments.NCSum(new[] {41, 44});
             client.T1Instalments[12] = client.T1Instalments.NCSum(new[] {3, 6, 9});
-            client.T1Instalments[0x24] = client.T1Instalments.NCSum(new[] {15, 0x12, 0x15, 0x18, 0x1b, 0x21});
-            StructUtil.Assign2Values(client.T1Instalments, 0x27, client.T1Instalments, 0x2a,
-                                     MathUtil.CFindPos(client.T1Instalments[12] - client.T1Instalments[0x24]));
-            client.T1Instalments[0x30] = client.T1Instalments.NCSum(new[] {0x2a, 0x2d});
+            client.T1Instalments[36] = client.T1Instalments.NCSum(new[] {15, 18, 21, 24, 27, 33});
+            StructUtil.Assign2Values(client.T1Instalments, 39, client.T1Instalments, 42,
+                                     MathUtil.CFindPos(client.T1Instalments[12] - client.T1Instalments[36]));
+            client.T1Instalments[48] = client.T1Instalments.NCSum(new[] {42, 45});
             decimal num;
             // When T1.B[6] is 6 the Quebec threshold is used instead of the federal one, and every
             // later test compares against this same value.
@@ -138,23 +138,23 @@ namespace Intuit.Tax.Canada.T12012.Client
             // at 0, which clears every instalment amount below.
             if ((client.T1Info[4] == 0M) && (client.T1Instalments.B[1] != 1))
             {
-                // Code 1 needs [37] above the threshold together with [0x26] or [0x27]. The
+                // Code 1 needs [37] above the threshold together with [38] or [39]. The
                 // else-if is tried only when this fails, so code 1 takes precedence over codes 2
                 // and 3.
                 if ((client.T1Instalments[37] > num) &&
-                    ((client.T1Instalments[0x26] > num) || (client.T1Instalments[0x27] > num)))
+                    ((client.T1Instalments[38] > num) || (client.T1Instalments[39] > num)))
                 {
                     num2 = 1;
                 }
                 else if (client.T1Instalments[10] == 0M)
                 {
-                    if (((client.T1Instalments[0x26] > num) || (client.T1Instalments[0x27] > num)) &&
-                        (client.T1Instalments[0x2f] > 0M))
+                    if (((client.T1Instalments[38] > num) || (client.T1Instalments[39] > num)) &&
+                        (client.T1Instalments[47] > 0M))
                     {
-                        // This branch is reached only with [10] at zero. When [0x30] is at least
-                        // [0x2f], code 2 splits [0x2f] evenly; otherwise code 3 spreads [0x30]
-                        // over the first two instalments and the rest of [0x2f] over the last two.
-                        if (client.T1Instalments[0x30] >= client.T1Instalments[0x2f])
+                        // This branch is reached only with [10] at zero. When [48] is at least
+                        // [47], code 2 splits [47] evenly; otherwise code 3 spreads [48]
+                        // over the first two instalments and the rest of [47] over the last two.
+                        if (client.T1Instalments[48] >= client.T1Instalments[47])
                         {
                             num2 = 2;
                         }
@@ -167,14 +167,14 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
             if ((client.T1Info[4] == 0M) && (client.T1Instalments.B[1] == 1))
             {
-                // Code 4 needs both [0x26] and [0x27] above the threshold, and [37] as well when
+                // Code 4 needs both [38] and [39] above the threshold, and [37] as well when
                 // [10] is positive. A [10] below zero matches neither branch.
-                if (((client.T1Instalments[10] == 0M) && (client.T1Instalments[0x26] > num)) &&
-                    (client.T1Instalments[0x27] > num))
+                if (((client.T1Instalments[10] == 0M) && (client.T1Instalments[38] > num)) &&
+                    (client.T1Instalments[39] > num))
                 {
                     num2 = 4;
                 }
-                else if ((client.T1Instalments[10] > 0M) && ((client.T1Instalments[37] > num) && (client.T1Instalments[0x26] > num)) && (client.T1Instalments[0x27] > num))
+                else if ((client.T1Instalments[10] > 0M) && ((client.T1Instalments[37] > num) && (client.T1Instalments[38] > num)) && (client.T1Instalments[39] > num))
                 {
                     num2 = 4;
                 }
@@ -185,66 +185,66 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 case 1:
                 {
-                    client.T1Instalments[50] = client.T1Instalments[0x33] = MathUtil.CDollar((client.T1Instalments[0x2e] / 4));
-                    client.T1Instalments[0x34] = client.T1Instalments[0x33];
-                    client.T1Instalments[0x35] = client.T1Instalments[0x33];
-                    client.T1Instalments[0x37] = 0M;
+                    client.T1Instalments[50] = client.T1Instalments[51] = MathUtil.CDollar((client.T1Instalments[46] / 4));
+                    client.T1Instalments[52] = client.T1Instalments[51];
+                    client.T1Instalments[53] = client.T1Instalments[51];
+                    client.T1Instalments[55] = 0M;
                     break;
                 }
                 case 2:
                 {
-                    client.T1Instalments[50] = client.T1Instalments[0x33] = MathUtil.CDollar((client.T1Instalments[0x2f] / 4));
-                    client.T1Instalments[0x34] = client.T1Instalments[0x33];
-                    client.T1Instalments[0x35] = client.T1Instalments[0x33];
-                    client.T1Instalments[0x37] = 0M;
+                    client.T1Instalments[50] = client.T1Instalments[51] = MathUtil.CDollar((client.T1Instalments[47] / 4));
+                    client.T1Instalments[52] = client.T1Instalments[51];
+                    client.T1Instalments[53] = client.T1Instalments[51];
+                    client.T1Instalments[55] = 0M;
                     break;
                 }
                 case 3:
                 {
-                    client.T1Instalments[50] = client.T1Instalments[0x33] = MathUtil.CDollar((client.T1Instalments[0x30] / 4));
-                    // The last two instalments split whatever of [0x2f] the first two leave, so
-                    // all four add up to [0x2f] apart from rounding; e.g. [0x30] = 2000 and [0x2f]
+                    client.T1Instalments[50] = client.T1Instalments[51] = MathUtil.CDollar((client.T1Instalments[48] / 4));
+                    // The last two instalments split whatever of [47] the first two leave, so
+                    // all four add up to [47] apart from rounding; e.g. [48] = 2000 and [47]
                     // = 3000 give 500 and 500, then (3000 − 1000) / 2 = 1000 and 1000.
-                    client.T1Instalments[0x35] =
-                        client.T1Instalments[0x34] =
-                        MathUtil.CDollar((MathUtil.CFindPos(client.T1Instalments[0x2f] - client.T1Instalments.Sum(50, 0x33)) / 2M));
-                    client.T1Instalments[0x37] = 0M;
+                    client.T1Instalments[53] =
+                        client.T1Instalments[52] =
+                        MathUtil.CDollar((MathUtil.CFindPos(client.T1Instalments[47] - client.T1Instalments.Sum(50, 51)) / 2M));
+                    client.T1Instalments[55] = 0M;
                     break;
                 }
                 case 4:
                 {
-                    client.T1Instalments.ClearReals(new[] {50, 0x33, 0x34, 0x35});
+                    client.T1Instalments.ClearReals(new[] {50, 51, 52, 53});
                     if (client.T1Instalments[10] > 0M)
                     {
-                        // Two thirds of the smaller of [0x2e] and [0x2f]; e.g. 4500 and 3000 give
-                        // 2000. With [10] at zero only [0x2f] is used.
-                        client.T1Instalments[0x37] =
-                            MathUtil.CDollar((((MathUtil.CFindMin(client.T1Instalments[0x2e], client.T1Instalments[0x2f]) * 2M) / 3M)));
+                        // Two thirds of the smaller of [46] and [47]; e.g. 4500 and 3000 give
+                        // 2000. With [10] at zero only [47] is used.
+                        client.T1Instalments[55] =
+                            MathUtil.CDollar((((MathUtil.CFindMin(client.T1Instalments[46], client.T1Instalments[47]) * 2M) / 3M)));
                     }
                     else
                     {
-                        client.T1Instalments[0x37] = MathUtil.CDollar((((client.T1Instalments[0x2f] * 2)) / 3));
+                        client.T1Instalments[55] = MathUtil.CDollar((((client.T1Instalments[47] * 2)) / 3));
                     }
                     break;
                 }
                 default:
                 {
-                    client.T1Instalments.ClearReals(new[] {50, 0x33, 0x34, 0x35, 0x37});
+                    client.T1Instalments.ClearReals(new[] {50, 51, 52, 53, 55});
                     break;
                 }
             }
-            // [0x36] totals the four amounts at 50 to 53, and [0x38] is a quarter of that. Both
+            // [54] totals the four amounts at 50 to 53, and [56] is a quarter of that. Both
             // follow whichever code was chosen, so they are zero for code 0 and code 4.
-            client.T1Instalments[0x36] = client.T1Instalments.Sum(50, 0x35);
-            client.T1Instalments[0x38] = MathUtil.CDollar((client.T1Instalments[0x36] / 4));
+            client.T1Instalments[54] = client.T1Instalments.Sum(50, 53);
+            client.T1Instalments[56] = MathUtil.CDollar((client.T1Instalments[54] / 4));
             // This check runs whatever code was chosen above. The audit fires when B[1] is exactly
-            // 0, T1 fields 0x2b and 0x2d add up above zero, T1Info[4] is zero, and any of [37],
-            // [0x26] or [0x27] exceeds the threshold.
-            if (((client.T1Instalments.B[1] == 0) && (client.T1.NCSum(new[] {0x2b, 0x2d}) > 0M)) &&
+            // 0, T1 fields 43 and 45 add up above zero, T1Info[4] is zero, and any of [37],
+            // [38] or [39] exceeds the threshold.
+            if (((client.T1Instalments.B[1] == 0) && (client.T1.NCSum(new[] {43, 45}) > 0M)) &&
                 (client.T1Info[4] == 0M))
             {
-                if (((client.T1Instalments[37] > num) || (client.T1Instalments[0x26] > num)) ||
-                    (client.T1Instalments[0x27] > num))
+                if (((client.T1Instalments[37] > num) || (client.T1Instalments[38] > num)) ||
+                    (client.T1Instalments[39] > num))
                 {
                     client.AddAudit(T12012Main.adInstalmentQuestion);
                 }
@@ -265,15 +265,15 @@ namespace Intuit.Tax.Canada.T12012.Client
             while (index >= 0)
             {
                 group = (TSingleGroup) client.T3Table[index];
-                // Field 0x15 is taken in hundredths of a percent, and an unset value counts as a
-                // factor of 1. For example, 5000 gives 0.5, and with field 0x13 at 50 a box of
+                // Field 21 is taken in hundredths of a percent, and an unset value counts as a
+                // factor of 1. For example, 5000 gives 0.5, and with field 19 at 50 a box of
                 // 1000 adds 250.
-                num2 = group[0x15]/10000.00M;
+                num2 = group[21]/10000.00M;
                 if (num2 == 0M)
                 {
                     num2 = 1M;
                 }
-                num += MathUtil.CDollar((group[box]*num2)*(group[0x13]/100M));
+                num += MathUtil.CDollar((group[box]*num2)*(group[19]/100M));
                 index--;
             }
             // A spouse of another type makes this cast throw; a missing spouse only skips the
@@ -285,12 +285,12 @@ namespace Intuit.Tax.Canada.T12012.Client
                 while (index >= 0)
                 {
                     group = spouse.T3Table[index];
-                    num2 = group[0x15]/10000.00M;
+                    num2 = group[21]/10000.00M;
                     if (num2 == 0M)
                     {
                         num2 = 1M;
                     }
-                    // For the spouse's rows the percentage comes from field 0, not from field 0x13
+                    // For the spouse's rows the percentage comes from field 0, not from field 19
                     // as for the client's own rows.
                     num += MathUtil.CDollar((group[box]*num2)*(group[0]/100M));
                     index--;
@@ -301,7 +301,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 
         /// <summary>
         /// Writes the total of field 2, from the rows linked to this dependant in the client's
-        /// tuition table and, if there is one, the spouse's, into field 0x12 of the dependant's
+        /// tuition table and, if there is one, the spouse's, into field 18 of the dependant's
         /// provincial schedule. A missing link counts as zero, so with neither link the field is
         /// set to 0.
         /// </summary>
@@ -338,7 +338,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
             try
             {
-                ADependantS11[0x12] = num;
+                ADependantS11[18] = num;
             }
             finally
             {
@@ -722,14 +722,14 @@ namespace Intuit.Tax.Canada.T12012.Client
         }
 
         /// <summary>
-        /// Field 15 is the sum of fields 0x11 and 0x12, where 0x12 is the field
-        /// ProvincialLinkToDependants writes. Field 0x10 is what remains of field 9, floored by
-        /// CFindPos; e.g. 9 = 5000, 0x11 = 1000 and 0x12 = 1500 give 2500 and 2500.
+        /// Field 15 is the sum of fields 17 and 18, where 18 is the field
+        /// ProvincialLinkToDependants writes. Field 16 is what remains of field 9, floored by
+        /// CFindPos; e.g. 9 = 5000, 17 = 1000 and 18 = 1500 give 2500 and 2500.
         /// </summary>
         private static void ProvincialFinishS11_OneProvince(TSingleGroup ProvS11)
         {
-            ProvS11[15] = ProvS11.Sum(0x11, 0x12);
-            ProvS11[0x10] = MathUtil.CFindPos(ProvS11[9] - ProvS11[15]);
+            ProvS11[15] = ProvS11.Sum(17, 18);
+            ProvS11[16] = MathUtil.CFindPos(ProvS11[9] - ProvS11[15]);
         }
 
         /// <summary>

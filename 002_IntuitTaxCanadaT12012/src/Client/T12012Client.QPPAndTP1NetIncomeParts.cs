@@ -34,39 +34,39 @@ namespace Intuit.Tax.Canada.T12012.Client
             T1Client.TP752006[12] = MathUtil.CDollar(MathUtil.CSafeDivide(T1Client.TP752006[10], T1Client.TP752006[11]));
             T1Client.TP752006[13] = TaxConstants.TP1AdjustmentPerc;
             T1Client.TP752006[14] = MathUtil.CDollar((decimal) ((T1Client.TP752006[12] * T1Client.TP752006[13]) / new decimal(100)));
-            T1Client.TP752006[0x10] = TaxConstants.DaysInYear;
-            T1Client.TP752006[0x11] = MathUtil.CDollar(MathUtil.CSafeDivide(T1Client.TP752006[15], T1Client.TP752006[0x10]));
-            T1Client.TP752006[0x13] = MathUtil.CDollar((decimal) ((T1Client.TP752006[0x11] * T1Client.TP752006[0x12]) / new decimal(100)));
+            T1Client.TP752006[16] = TaxConstants.DaysInYear;
+            T1Client.TP752006[17] = MathUtil.CDollar(MathUtil.CSafeDivide(T1Client.TP752006[15], T1Client.TP752006[16]));
+            T1Client.TP752006[19] = MathUtil.CDollar((decimal) ((T1Client.TP752006[17] * T1Client.TP752006[18]) / new decimal(100)));
             T1Client.TP752006[20] = TaxConstants.TP1AdjustmentPerc;
-            T1Client.TP752006[0x15] = MathUtil.CDollar((decimal) ((T1Client.TP752006[0x13] * T1Client.TP752006[20]) / new decimal(100)));
-            T1Client.TP752006[0x16] = T1Client.TP752006[6];
+            T1Client.TP752006[21] = MathUtil.CDollar((decimal) ((T1Client.TP752006[19] * T1Client.TP752006[20]) / new decimal(100)));
+            T1Client.TP752006[22] = T1Client.TP752006[6];
             // The difference is floored at zero, so when line 22 is larger than line 21 the steps
             // after it get 0.
-            T1Client.TP752006[0x17] = MathUtil.CFindPos((decimal) (T1Client.TP752006[0x15] - T1Client.TP752006[0x16]));
+            T1Client.TP752006[23] = MathUtil.CFindPos((decimal) (T1Client.TP752006[21] - T1Client.TP752006[22]));
             // Line 24 is the share left after line 5; for example 100 minus 30 gives 70.
-            T1Client.TP752006[0x18] = MathUtil.CDollar((decimal) (new decimal(100) - T1Client.TP752006[5]));
-            T1Client.TP752006[0x19] = MathUtil.CDollar((decimal) ((T1Client.TP752006[0x17] * T1Client.TP752006[0x18]) / new decimal(100)));
-            T1Client.TP752006[0x1a] = T1Client.TP752006[14];
-            T1Client.TP752006[0x1b] = MathUtil.CFindPos((decimal) (T1Client.TP752006[0x19] - T1Client.TP752006[0x1a]));
+            T1Client.TP752006[24] = MathUtil.CDollar((decimal) (new decimal(100) - T1Client.TP752006[5]));
+            T1Client.TP752006[25] = MathUtil.CDollar((decimal) ((T1Client.TP752006[23] * T1Client.TP752006[24]) / new decimal(100)));
+            T1Client.TP752006[26] = T1Client.TP752006[14];
+            T1Client.TP752006[27] = MathUtil.CFindPos((decimal) (T1Client.TP752006[25] - T1Client.TP752006[26]));
             // Line 29 multiplies by line 28 with no division by 100, so line 28 holds a count and
             // not a percentage.
-            T1Client.TP752006[0x1d] = MathUtil.CDollar((decimal) (T1Client.TP752006[0x1b] * T1Client.TP752006[0x1c]));
+            T1Client.TP752006[29] = MathUtil.CDollar((decimal) (T1Client.TP752006[27] * T1Client.TP752006[28]));
             T1Client.TP752006[30] = TaxConstants.TP1AdjustmentRate;
-            T1Client.TP752006[0x1f] = T1Client.TP752006[0x12];
-            T1Client.TP752006[0x20] = MathUtil.CDollar((decimal) ((T1Client.TP752006[30] * T1Client.TP752006[0x1f]) / new decimal(100)));
+            T1Client.TP752006[31] = T1Client.TP752006[18];
+            T1Client.TP752006[32] = MathUtil.CDollar((decimal) ((T1Client.TP752006[30] * T1Client.TP752006[31]) / new decimal(100)));
             // The smaller of lines 6 and 9 is taken off line 32 before the remaining percentage is
             // applied.
-            T1Client.TP752006[0x21] = MathUtil.CFindMin((decimal) T1Client.TP752006[6], (decimal) T1Client.TP752006[9]);
-            T1Client.TP752006[0x22] = MathUtil.CFindPos((decimal) (T1Client.TP752006[0x20] - T1Client.TP752006[0x21]));
-            T1Client.TP752006[0x23] = T1Client.TP752006[0x18];
-            T1Client.TP752006[0x24] = MathUtil.CDollar((decimal) ((T1Client.TP752006[0x22] * T1Client.TP752006[0x23]) / new decimal(100)));
-            T1Client.TP752006[0x25] = T1Client.TP752006[14];
-            T1Client.TP752006[0x26] = MathUtil.CFindPos((decimal) (T1Client.TP752006[0x24] - T1Client.TP752006[0x25]));
-            T1Client.TP752006[0x27] = T1Client.TP752006[0x1c];
-            T1Client.TP752006[40] = MathUtil.CDollar((decimal) (T1Client.TP752006[0x26] * T1Client.TP752006[0x27]));
+            T1Client.TP752006[33] = MathUtil.CFindMin((decimal) T1Client.TP752006[6], (decimal) T1Client.TP752006[9]);
+            T1Client.TP752006[34] = MathUtil.CFindPos((decimal) (T1Client.TP752006[32] - T1Client.TP752006[33]));
+            T1Client.TP752006[35] = T1Client.TP752006[24];
+            T1Client.TP752006[36] = MathUtil.CDollar((decimal) ((T1Client.TP752006[34] * T1Client.TP752006[35]) / new decimal(100)));
+            T1Client.TP752006[37] = T1Client.TP752006[14];
+            T1Client.TP752006[38] = MathUtil.CFindPos((decimal) (T1Client.TP752006[36] - T1Client.TP752006[37]));
+            T1Client.TP752006[39] = T1Client.TP752006[28];
+            T1Client.TP752006[40] = MathUtil.CDollar((decimal) (T1Client.TP752006[38] * T1Client.TP752006[39]));
             // The result is the smaller of the two amounts worked out by the two methods, and it
             // is never below zero.
-            T1Client.TP752006[0x29] = MathUtil.CFindPos(MathUtil.CFindMin((decimal) T1Client.TP752006[0x1d], (decimal) T1Client.TP752006[40]));
+            T1Client.TP752006[41] = MathUtil.CFindPos(MathUtil.CFindMin((decimal) T1Client.TP752006[29], (decimal) T1Client.TP752006[40]));
         }
 
         public static void CalcQPPPart1(T12012Client T1Client)
@@ -74,22 +74,22 @@ namespace Intuit.Tax.Canada.T12012.Client
             if (T1Client.TP1Calc.B[2] > 0)
             {
                 decimal eligibleMonths;
-                decimal age = MathUtil.FindAge(TaxConstants.EndOfTaxYear, T1Client.T1[5], 0x12);
+                decimal age = MathUtil.FindAge(TaxConstants.EndOfTaxYear, T1Client.T1[5], 18);
                 eligibleMonths = TP1FindEligibleMonths(T1Client, true);
                 // Only residents or deemed residents older than 17 get a value on line 0; all
                 // others get 0.
-                if (new ArrayList(new TResidencyStatus[] { TResidencyStatus.Resident, TResidencyStatus.DeemedResident }).Contains((TResidencyStatus) T1Client.T1Info.B[0x1c]) && (age > 17))
+                if (new ArrayList(new TResidencyStatus[] { TResidencyStatus.Resident, TResidencyStatus.DeemedResident }).Contains((TResidencyStatus) T1Client.T1Info.B[28]) && (age > 17))
                 {
                     // In the year the person turns 18, or when T4APSummary[1] is above zero, the
                     // amount is prorated by eligible months; for example 12 000 over 6 months
                     // gives 6 000.
-                    if ((age == new decimal(0x12)) || (T1Client.T4APSummary[1] > new decimal(0)))
+                    if ((age == new decimal(18)) || (T1Client.T4APSummary[1] > new decimal(0)))
                     {
-                        T1Client.TP1QPPContributions.R[0] = MathUtil.CFindPos(MathUtil.CDollar((decimal) (((T1Client.TP1ScheduleL.R[9] + T1Client.Bankrupt.R[0x24]) * eligibleMonths) / new decimal(12))));
+                        T1Client.TP1QPPContributions.R[0] = MathUtil.CFindPos(MathUtil.CDollar((decimal) (((T1Client.TP1ScheduleL.R[9] + T1Client.Bankrupt.R[36]) * eligibleMonths) / new decimal(12))));
                     }
                     else
                     {
-                        T1Client.TP1QPPContributions.R[0] = MathUtil.CFindPos((decimal) (T1Client.TP1ScheduleL.R[9] + T1Client.Bankrupt.R[0x24]));
+                        T1Client.TP1QPPContributions.R[0] = MathUtil.CFindPos((decimal) (T1Client.TP1ScheduleL.R[9] + T1Client.Bankrupt.R[36]));
                     }
                 }
                 else
@@ -98,7 +98,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 if (T1Client.TP1QPPContributions.B[1] == 1)
                 {
-                    T1Client.TP1QPPContributions.R[1] = (T1Client.TP1[0x12] + T1Client.TP1[230]) + T1Client.RL1Summary[0x3a];
+                    T1Client.TP1QPPContributions.R[1] = (T1Client.TP1[18] + T1Client.TP1[230]) + T1Client.RL1Summary[58];
                 }
                 else
                 {
@@ -106,19 +106,19 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 if (new ArrayList(new BankruptStatus[] { BankruptStatus.PostBankrupt }).Contains((BankruptStatus) T1Client.Bankrupt.B[1]))
                 {
-                    T1Client.TP1QPPContributions.R[0x2d] = T1Client.TP1[11] + T1Client.Bankrupt[0x22];
+                    T1Client.TP1QPPContributions.R[45] = T1Client.TP1[11] + T1Client.Bankrupt[34];
                 }
                 else
                 {
-                    T1Client.TP1QPPContributions.R[0x2d] = T1Client.TP1[11];
+                    T1Client.TP1QPPContributions.R[45] = T1Client.TP1[11];
                 }
-                T1Client.TP1QPPContributions.R[0x2e] = T1Client.TP1[0xe8];
-                T1Client.TP1QPPContributions[2] = T1Client.TP1QPPContributions[0x2d] + T1Client.TP1QPPContributions[0x2e];
+                T1Client.TP1QPPContributions.R[46] = T1Client.TP1[232];
+                T1Client.TP1QPPContributions[2] = T1Client.TP1QPPContributions[45] + T1Client.TP1QPPContributions[46];
                 T1Client.TP1QPPContributions[3] = TaxConstants.TP1QPPExemption;
                 T1Client.TP1QPPContributions[4] = MathUtil.CDollar((decimal) (T1Client.TP1QPPContributions[2] * T1Client.TP1QPPContributions[3]));
                 // This condition must stay the same as the one at line 142, so the exemption and
                 // the limit on line 9 are prorated the same way.
-                if ((((T1Client.T4APSummary.R[1] > new decimal(0)) || (T1Client.T1[6] > new decimal(0))) || (age == new decimal(0x12))) || ((age == new decimal(70)) && ((T1Client.TP1QPPContributions.R[0] == new decimal(0)) && HasWorkedOutsideQuebec(T1Client))))
+                if ((((T1Client.T4APSummary.R[1] > new decimal(0)) || (T1Client.T1[6] > new decimal(0))) || (age == new decimal(18))) || ((age == new decimal(70)) && ((T1Client.TP1QPPContributions.R[0] == new decimal(0)) && HasWorkedOutsideQuebec(T1Client))))
                 {
                     T1Client.TP1QPPContributions.R[5] = MathUtil.CDollar((decimal) (TaxConstants.TP1QPPExemptionbaseAmount * (eligibleMonths / new decimal(12))));
                     T1Client.TP1QPPContributions.R[10] = MathUtil.CDollar((decimal) (TaxConstants.TP1QPPExemptionbaseAmount * (eligibleMonths / new decimal(12))));
@@ -131,7 +131,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     T1Client.TP1QPPContributions[6] = MathUtil.CFindMin((decimal) T1Client.TP1QPPContributions.Sum(4, 5), TaxConstants.TP1QPPExemptionLimit);
                 }
                 // Under 18, line 7 is set to 0 and the RL-1 amounts are not taken off it.
-                if (age < 0x12)
+                if (age < 18)
                 {
                     T1Client.TP1QPPContributions.R[7] = new decimal(0);
                 }
@@ -139,7 +139,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 {
                     if (T1Client.Bankrupt.B[1] == 2)
                     {
-                        T1Client.TP1QPPContributions.R[7] = T1Client.TP1[10] + T1Client.Bankrupt[0x23];
+                        T1Client.TP1QPPContributions.R[7] = T1Client.TP1[10] + T1Client.Bankrupt[35];
                     }
                     else
                     {
@@ -148,24 +148,24 @@ namespace Intuit.Tax.Canada.T12012.Client
                     decimal rl1Adjustment = T1Client.RL1Summary[15];
                     // The RL-1 net amount is floored at zero before it is taken off line 7, so a
                     // negative difference cannot add to line 7.
-                    decimal rl1NetIncome = MathUtil.CFindPos((T1Client.RL1Summary[1] - T1Client.RL1Summary[8]) - T1Client.RL1Summary[0x38]);
+                    decimal rl1NetIncome = MathUtil.CFindPos((T1Client.RL1Summary[1] - T1Client.RL1Summary[8]) - T1Client.RL1Summary[56]);
                     T1Client.TP1QPPContributions.R[7] -= rl1Adjustment + rl1NetIncome;
                 }
-                T1Client.TP1QPPContributions[0x26] = T1Client.T1212[4];
-                T1Client.TP1QPPContributions.R[0x29] = T1Client.TP1.R[230];
-                T1Client.TP1QPPContributions.R[0x2a] = T1Client.TP1QPPContributions.NCSum(new int[] { 0x26, 0x29 });
+                T1Client.TP1QPPContributions[38] = T1Client.T1212[4];
+                T1Client.TP1QPPContributions.R[41] = T1Client.TP1.R[230];
+                T1Client.TP1QPPContributions.R[42] = T1Client.TP1QPPContributions.NCSum(new int[] { 38, 41 });
                 // Line 39 is floored at zero, so contributions above line 7 leave it at 0 rather
                 // than making it negative.
-                T1Client.TP1QPPContributions.R[0x27] = MathUtil.CFindPos((decimal) (T1Client.TP1QPPContributions.R[7] - T1Client.TP1QPPContributions.R[0x2a]));
-                T1Client.TP1QPPContributions[8] = MathUtil.CFindMin((decimal) T1Client.TP1QPPContributions[6], (decimal) T1Client.TP1QPPContributions[0x27]);
-                T1Client.TP1QPPContributions[0x2c] = T1Client.TP1ScheduleL[0x1b];
-                if ((((T1Client.T4APSummary.R[1] > new decimal(0)) || (T1Client.T1[6] > new decimal(0))) || (age == new decimal(0x12))) || ((age == new decimal(70)) && ((T1Client.TP1QPPContributions.R[0] == new decimal(0)) && HasWorkedOutsideQuebec(T1Client))))
+                T1Client.TP1QPPContributions.R[39] = MathUtil.CFindPos((decimal) (T1Client.TP1QPPContributions.R[7] - T1Client.TP1QPPContributions.R[42]));
+                T1Client.TP1QPPContributions[8] = MathUtil.CFindMin((decimal) T1Client.TP1QPPContributions[6], (decimal) T1Client.TP1QPPContributions[39]);
+                T1Client.TP1QPPContributions[44] = T1Client.TP1ScheduleL[27];
+                if ((((T1Client.T4APSummary.R[1] > new decimal(0)) || (T1Client.T1[6] > new decimal(0))) || (age == new decimal(18))) || ((age == new decimal(70)) && ((T1Client.TP1QPPContributions.R[0] == new decimal(0)) && HasWorkedOutsideQuebec(T1Client))))
                 {
-                    T1Client.TP1QPPContributions.R[9] = MathUtil.CFindMin((decimal) MathUtil.CDollar((decimal) (TaxConstants.TP1QPPExemptionLimit * (eligibleMonths / new decimal(12)))), (decimal) MathUtil.CDollar((decimal) T1Client.TP1QPPContributions.NCSum(new int[] { 0, 1, 8, 0x2c })));
+                    T1Client.TP1QPPContributions.R[9] = MathUtil.CFindMin((decimal) MathUtil.CDollar((decimal) (TaxConstants.TP1QPPExemptionLimit * (eligibleMonths / new decimal(12)))), (decimal) MathUtil.CDollar((decimal) T1Client.TP1QPPContributions.NCSum(new int[] { 0, 1, 8, 44 })));
                 }
                 else
                 {
-                    T1Client.TP1QPPContributions.R[9] = MathUtil.CFindMin(TaxConstants.TP1QPPExemptionLimit, (decimal) T1Client.TP1QPPContributions.NCSum(new int[] { 0, 1, 8, 0x2c }));
+                    T1Client.TP1QPPContributions.R[9] = MathUtil.CFindMin(TaxConstants.TP1QPPExemptionLimit, (decimal) T1Client.TP1QPPContributions.NCSum(new int[] { 0, 1, 8, 44 }));
                 }
                 T1Client.TP1QPPContributions[11] = MathUtil.CFindPos((decimal) (T1Client.TP1QPPContributions[9] - T1Client.TP1QPPContributions[10]));
                 T1Client.TP1QPPContributions[12] = TaxConstants.TP1QPPRate2;
@@ -176,40 +176,40 @@ namespace Intuit.Tax.Canada.T12012.Client
                 // Line 16 is kept at 0 while the return is in the pre-bankruptcy period.
                 if (!new ArrayList(new BankruptStatus[] { BankruptStatus.PreBankrupt }).Contains((BankruptStatus) T1Client.Bankrupt.B[1]))
                 {
-                    T1Client.TP1QPPContributions[0x10] = MathUtil.CFindPos((decimal) (T1Client.TP1QPPContributions[13] - T1Client.TP1QPPContributions[15]));
+                    T1Client.TP1QPPContributions[16] = MathUtil.CFindPos((decimal) (T1Client.TP1QPPContributions[13] - T1Client.TP1QPPContributions[15]));
                 }
                 else
                 {
-                    T1Client.TP1QPPContributions[0x10] = new decimal(0);
+                    T1Client.TP1QPPContributions[16] = new decimal(0);
                 }
                 // CalcQPP runs here because line 32 below reads line 31, which is expected to be
                 // set only after line 16 is known.
                 CalcQPP(T1Client);
                 // The second eligible-month count here uses false, unlike line 70, and a zero
                 // result sets line 32 to 0.
-                if ((age > 0x11) && (TP1FindEligibleMonths(T1Client, false) != new decimal(0)))
+                if ((age > 17) && (TP1FindEligibleMonths(T1Client, false) != new decimal(0)))
                 {
-                    T1Client.TP1QPPContributions[0x20] = MathUtil.CFindMin((decimal) T1Client.TP1QPPContributions[0x10], (decimal) T1Client.TP1QPPContributions[0x1f]);
+                    T1Client.TP1QPPContributions[32] = MathUtil.CFindMin((decimal) T1Client.TP1QPPContributions[16], (decimal) T1Client.TP1QPPContributions[31]);
                 }
                 else
                 {
-                    T1Client.TP1QPPContributions[0x20] = new decimal(0);
+                    T1Client.TP1QPPContributions[32] = new decimal(0);
                 }
                 T1Client.TP1QPPContributions[40] = TaxConstants.TP1QPPContributionsRate;
-                T1Client.TP1QPPContributions[0x22] = MathUtil.CDollar((decimal) ((T1Client.TP1QPPContributions[0x20] * T1Client.TP1QPPContributions[40]) / new decimal(100)));
-                T1Client.TP1QPPContributions[0x11] = T1Client.TP1QPPContributions[15];
-                T1Client.TP1QPPContributions[0x12] = T1Client.TP1QPPContributions[13];
-                T1Client.TP1QPPContributions[0x13] = MathUtil.CFindPos((decimal) (T1Client.TP1QPPContributions[0x11] - T1Client.TP1QPPContributions[0x12]));
+                T1Client.TP1QPPContributions[34] = MathUtil.CDollar((decimal) ((T1Client.TP1QPPContributions[32] * T1Client.TP1QPPContributions[40]) / new decimal(100)));
+                T1Client.TP1QPPContributions[17] = T1Client.TP1QPPContributions[15];
+                T1Client.TP1QPPContributions[18] = T1Client.TP1QPPContributions[13];
+                T1Client.TP1QPPContributions[19] = MathUtil.CFindPos((decimal) (T1Client.TP1QPPContributions[17] - T1Client.TP1QPPContributions[18]));
                 T1Client.TP1QPPContributions[20] = TaxConstants.TP1QPPContributionsRate;
                 if (!new ArrayList(new BankruptStatus[] { BankruptStatus.PreBankrupt }).Contains((BankruptStatus) T1Client.Bankrupt.B[1]) && (T1Client.T1Info[6] == new decimal(0)))
                 {
                     // Taking 0.001 off before rounding pulls an exact half cent down; this line is
                     // set only when not pre-bankrupt and T1Info[6] is zero.
-                    T1Client.TP1QPPContributions[0x15] = MathUtil.CDollar((decimal) ((T1Client.TP1QPPContributions[0x13] * (T1Client.TP1QPPContributions[20] / new decimal(100))) - 0.001m));
+                    T1Client.TP1QPPContributions[21] = MathUtil.CDollar((decimal) ((T1Client.TP1QPPContributions[19] * (T1Client.TP1QPPContributions[20] / new decimal(100))) - 0.001m));
                 }
                 else
                 {
-                    T1Client.TP1QPPContributions[0x15] = new decimal(0);
+                    T1Client.TP1QPPContributions[21] = new decimal(0);
                 }
             }
         }
@@ -222,12 +222,12 @@ namespace Intuit.Tax.Canada.T12012.Client
             T1Client.TP35801.S[1] = T1Client.T1Info.S[1];
             T1Client.TP35801.S[2] = T1Client.TP1Calc.S[2];
             T1Client.TP35801.S[3] = T1Client.T1Info.S[10];
-            T1Client.TP35801[1] = T1Client.TP1.NCSum(new int[] { 10, 0x12 }) + MathUtil.CFindPos((decimal) T1Client.TP1[0x10]);
+            T1Client.TP35801[1] = T1Client.TP1.NCSum(new int[] { 10, 18 }) + MathUtil.CFindPos((decimal) T1Client.TP1[16]);
             T1Client.TP35801[2] = (((MathUtil.CFindPos(T1TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80, 1)) + MathUtil.CFindPos(T1TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80C, 1))) + MathUtil.CFindPos(T1TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80P, 1))) + MathUtil.CFindPos(T1TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployFarm, 1))) + MathUtil.CFindPos(T1TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployFish, 1));
-            T1Client.TP35801[3] = T1Client.TP1OtherIncome.NCSum(new int[] { 0x23, 0x10 });
-            T1Client.TP35801[4] = T1Client.TP1OtherIncome[0x5b];
-            T1Client.TP35801[5] = T1Client.TP1OtherIncome[0x4e];
-            T1Client.TP35801[6] = T1Client.T4E[9] + T1Client.TP1OtherIncome[0x51];
+            T1Client.TP35801[3] = T1Client.TP1OtherIncome.NCSum(new int[] { 35, 16 });
+            T1Client.TP35801[4] = T1Client.TP1OtherIncome[91];
+            T1Client.TP35801[5] = T1Client.TP1OtherIncome[78];
+            T1Client.TP35801[6] = T1Client.T4E[9] + T1Client.TP1OtherIncome[81];
             T1Client.TP35801[7] = T1Client.TP35801.NCSum(new int[] { 1, 2, 3, 4, 5, 6 });
             T1Client.TP35801[8] = T1Client.T929[1];
             T1Client.TP35801[9] = T1Client.T929[2];
@@ -246,24 +246,24 @@ namespace Intuit.Tax.Canada.T12012.Client
             T1Client.TP35801[13] = MathUtil.CFindMin((decimal) T1Client.TP35801[11], (decimal) T1Client.TP35801[12]);
             if (T1Client.T929[12] > new decimal(0))
             {
-                // The sum starts from PeekR(0x21) less many deduction lines, with PeekR(0x2b)
+                // The sum starts from PeekR(33) less many deduction lines, with PeekR(43)
                 // added back, and is floored at zero.
-                T1Client.TP35801[14] = MathUtil.CFindPos((decimal) ((((((((((((((T1Client.TP1.PeekR(0x21) - T1Client.TP1.PeekR(0xcc)) - T1Client.TP1[0x33]) - T1Client.TP1[14]) - T1Client.TP1[0x35]) - T1Client.TP1.PeekR(0x3a)) - T1Client.TP1.PeekR(0x3b)) - T1Client.TP1.PeekR(60)) - T1Client.TP1.PeekR(0x3e)) - T1Client.TP1.PeekR(80)) - T1Client.TP1.PeekR(0x40)) - T1Client.TP1[0xcd]) - T1Client.TP1.PeekR(50)) - T1Client.TP1OtherDed.NCSum(new int[] { 
-                    20, 0x15, 0x44, 0x59, 0x45, 7, 0x5d, 0x16, 50, 0x33, 0x34, 0x35, 0x17, 0x19, 0x18, 0x1c, 0x1d, 11, 0x51, 0x5b, 
-                    0x75, 0x49, 0x43, 30, 0x30, 0x1f, 0x20, 0x21
-                })) - T1Client.TP1OtherDedOther.SumSlips(0)) + T1Client.TP1.PeekR(0x2b));
+                T1Client.TP35801[14] = MathUtil.CFindPos((decimal) ((((((((((((((T1Client.TP1.PeekR(33) - T1Client.TP1.PeekR(204)) - T1Client.TP1[51]) - T1Client.TP1[14]) - T1Client.TP1[53]) - T1Client.TP1.PeekR(58)) - T1Client.TP1.PeekR(59)) - T1Client.TP1.PeekR(60)) - T1Client.TP1.PeekR(62)) - T1Client.TP1.PeekR(80)) - T1Client.TP1.PeekR(64)) - T1Client.TP1[205]) - T1Client.TP1.PeekR(50)) - T1Client.TP1OtherDed.NCSum(new int[] { 
+                    20, 21, 68, 89, 69, 7, 93, 22, 50, 51, 52, 53, 23, 25, 24, 28, 29, 11, 81, 91, 
+                    117, 73, 67, 30, 48, 31, 32, 33
+                })) - T1Client.TP1OtherDedOther.SumSlips(0)) + T1Client.TP1.PeekR(43));
                 T1Client.TP35801[15] = T1Client.TP35801[7];
             }
             else
             {
                 T1Client.TP35801.ClearReals(new int[] { 14, 15 });
             }
-            T1Client.TP35801[0x10] = MathUtil.CFindPos((decimal) (T1Client.TP35801[14] - T1Client.TP35801[15]));
-            T1Client.TP35801[0x11] = T1Client.T929[12];
+            T1Client.TP35801[16] = MathUtil.CFindPos((decimal) (T1Client.TP35801[14] - T1Client.TP35801[15]));
+            T1Client.TP35801[17] = T1Client.T929[12];
             // Line 18 is line 17 times 375; for example 2 gives 750.
-            T1Client.TP35801[0x12] = T1Client.TP35801[0x11] * 0x177;
+            T1Client.TP35801[18] = T1Client.TP35801[17] * 375;
             // Line 19 is the smallest of line 16, line 18 and 15 000.
-            T1Client.TP35801[0x13] = MathUtil.CFindMinList(new decimal[] { T1Client.TP35801[0x10], T1Client.TP35801[0x12], new decimal(0x3a98) });
+            T1Client.TP35801[19] = MathUtil.CFindMinList(new decimal[] { T1Client.TP35801[16], T1Client.TP35801[18], new decimal(15000) });
             if (T1Client.T929[12] > new decimal(0))
             {
                 T1Client.TP35801[20] = T1Client.TP35801[7];
@@ -272,9 +272,9 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 T1Client.TP35801[20] = new decimal(0);
             }
-            T1Client.TP35801[0x15] = T1Client.TP35801.NCSum(new int[] { 0x13, 20 });
+            T1Client.TP35801[21] = T1Client.TP35801.NCSum(new int[] { 19, 20 });
             // The final amount never goes above line 10.
-            T1Client.TP35801[0x16] = MathUtil.CFindMin((decimal) T1Client.TP35801[10], (decimal) T1Client.TP35801[0x15]);
+            T1Client.TP35801[22] = MathUtil.CFindMin((decimal) T1Client.TP35801[10], (decimal) T1Client.TP35801[21]);
         }
 
         public static void CalcTP1Copyright(T12012Client T1Client)
@@ -289,9 +289,9 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T1Client.TP1Copyright[4] = T1Client.TP1Copyright[3] * TaxConstants.TP1CopyRightRate;
                 // The reduced basic amount is floored at zero, so high income leaves no deduction.
                 T1Client.TP1Copyright[5] = MathUtil.CFindPos((decimal) T1Client.TP1Copyright[0] - T1Client.TP1Copyright[4]);
-                // The deduction is written to both TP1Copyright line 6 and TP1OtherDed line 0x2b,
+                // The deduction is written to both TP1Copyright line 6 and TP1OtherDed line 43,
                 // so the two always agree; it can never be more than the income on line 1.
-                StructUtil.Assign2Values(T1Client.TP1Copyright, 6, T1Client.TP1OtherDed, 0x2b, MathUtil.CFindMin((decimal) T1Client.TP1Copyright[1], T1Client.TP1Copyright[5]));
+                StructUtil.Assign2Values(T1Client.TP1Copyright, 6, T1Client.TP1OtherDed, 43, MathUtil.CFindMin((decimal) T1Client.TP1Copyright[1], T1Client.TP1Copyright[5]));
                 T1Client.TP1Copyright[8] = TaxConstants.TP1ArtisticActivitieAmount;
                 T1Client.TP1Copyright[9] = T1Client.TP1Copyright[6];
                 T1Client.TP1Copyright[10] = T1Client.TP1Copyright.NCSum(new int[] { 8, 9 });
@@ -325,32 +325,32 @@ namespace Intuit.Tax.Canada.T12012.Client
                 tp347Copy.S[13] = movingCopy.S[24];
                 tp347Copy.S[14] = movingCopy.S[30];
                 tp347Copy.B[1] = movingCopy.B[0];
-                tp347Copy.S[0x10] = ((((movingCopy.S[0x1f] + " ") + movingCopy.S[0x20]) + " ") + movingCopy.S[0x21]) + " " + movingCopy.S[0x22];
-                tp347Copy.S[0x12] = movingCopy.S[0x23];
+                tp347Copy.S[16] = ((((movingCopy.S[31] + " ") + movingCopy.S[32]) + " ") + movingCopy.S[33]) + " " + movingCopy.S[34];
+                tp347Copy.S[18] = movingCopy.S[35];
                 tp347Copy[1] = movingCopy[2];
                 tp347Copy[2] = movingCopy[13];
-                tp347Copy[3] = movingCopy[0x2c];
-                tp347Copy[4] = movingCopy[0x2d];
+                tp347Copy[3] = movingCopy[44];
+                tp347Copy[4] = movingCopy[45];
                 tp347Copy[5] = MathUtil.CFindPos((decimal) (tp347Copy[3] - tp347Copy[4]));
                 tp347Copy[9] = T1Client.T1Info[7];
                 tp347Copy[0] = TaxConstants.TaxYear;
                 tp347Copy[10] = movingCopy[20];
-                tp347Copy.S[0x17] = movingCopy.S[40];
+                tp347Copy.S[23] = movingCopy.S[40];
                 tp347Copy[11] = movingCopy[4];
-                tp347Copy.S[0x15] = movingCopy.S[0x2a];
+                tp347Copy.S[21] = movingCopy.S[42];
                 tp347Copy[13] = movingCopy[5];
-                tp347Copy[0x2e] = movingCopy[0];
+                tp347Copy[46] = movingCopy[0];
                 tp347Copy[50] = movingCopy[8];
-                tp347Copy[0x30] = movingCopy[12];
-                tp347Copy[0x33] = movingCopy[1];
-                tp347Copy[0x31] = movingCopy[3];
+                tp347Copy[48] = movingCopy[12];
+                tp347Copy[51] = movingCopy[1];
+                tp347Copy[49] = movingCopy[3];
                 // Only when B[3] is 1 are lines 14, 18 and 22 worked out from the rate tables; any
                 // other value copies the entered amounts straight across.
                 if (tp347Copy.B[3] != 1)
                 {
-                    tp347Copy[14] = tp347Copy[0x2e];
-                    tp347Copy[0x12] = tp347Copy[0x33];
-                    tp347Copy[0x16] = tp347Copy[0x31];
+                    tp347Copy[14] = tp347Copy[46];
+                    tp347Copy[18] = tp347Copy[51];
+                    tp347Copy[22] = tp347Copy[49];
                 }
                 else
                 {
@@ -371,11 +371,11 @@ namespace Intuit.Tax.Canada.T12012.Client
                     }
                     // The second province field is tried only when the first gave no match, so the
                     // first field wins when both name a province.
-                    if ((provinceIndex == 0) && !string.IsNullOrEmpty(movingCopy.S[0x16]))
+                    if ((provinceIndex == 0) && !string.IsNullOrEmpty(movingCopy.S[22]))
                     {
                         for (int province = 1; province <= lastProvince; province++)
                         {
-                            if ((((string.Compare(movingCopy.S[0x16], BilingualProvListArray[province].FullName, true) == 0) || (string.Compare(movingCopy.S[0x16], BilingualProvListArray[province].FrenchName, true) == 0)) || (string.Compare(movingCopy.S[0x16], BilingualProvListArray[province].Abbrev, true) == 0)))
+                            if ((((string.Compare(movingCopy.S[22], BilingualProvListArray[province].FullName, true) == 0) || (string.Compare(movingCopy.S[22], BilingualProvListArray[province].FrenchName, true) == 0)) || (string.Compare(movingCopy.S[22], BilingualProvListArray[province].Abbrev, true) == 0)))
                             {
                                 provinceIndex = province;
                                 break;
@@ -386,47 +386,47 @@ namespace Intuit.Tax.Canada.T12012.Client
                     // into line 14 unchanged; for example 250 with rate 100 gives 250.
                     decimal provincialRate = (provinceIndex != 0) ? TaxConstants.ProvincialRate[provinceIndex] : new decimal(100);
                     tp347Copy[14] = MathUtil.CDollar((decimal) ((tp347Copy[13] * provincialRate) / new decimal(100)));
-                    tp347Copy[0x12] = tp347Copy[50] * TaxConstants.TP347SimplifiedMealsRate;
-                    tp347Copy[0x16] = tp347Copy[0x30] * TaxConstants.TP347SimplifiedMealsRate;
+                    tp347Copy[18] = tp347Copy[50] * TaxConstants.TP347SimplifiedMealsRate;
+                    tp347Copy[22] = tp347Copy[48] * TaxConstants.TP347SimplifiedMealsRate;
                 }
-                tp347Copy[0x10] = movingCopy[0x16];
+                tp347Copy[16] = movingCopy[22];
                 tp347Copy[15] = movingCopy[6];
-                tp347Copy[0x11] = movingCopy[7];
-                tp347Copy[20] = movingCopy[0x18];
-                tp347Copy[0x13] = movingCopy[9];
-                tp347Copy[0x15] = movingCopy[10];
-                tp347Copy[0x17] = movingCopy[0x1b];
-                tp347Copy[0x18] = movingCopy[0x2a];
-                tp347Copy[0x19] = movingCopy[15];
-                tp347Copy[0x1b] = movingCopy[0x1c];
-                tp347Copy[0x1c] = movingCopy[0x1d];
-                tp347Copy[0x1d] = movingCopy[30];
-                tp347Copy[0x1f] = movingCopy[0x1f];
-                tp347Copy.S[0x18] = movingCopy.S[0x33];
-                tp347Copy[0x20] = movingCopy[0x10];
-                tp347Copy[0x21] = movingCopy[0x20];
-                tp347Copy[0x22] = movingCopy[0x21];
-                tp347Copy[0x24] = movingCopy[0x29];
-                tp347Copy[0x25] = tp347Copy.NCSum(new int[] { 10, 14, 0x10, 0x12, 20, 0x16, 0x17, 0x18, 0x1b, 0x1c, 0x1d, 30, 0x1f, 0x21, 0x22, 0x23, 0x24, 12 });
+                tp347Copy[17] = movingCopy[7];
+                tp347Copy[20] = movingCopy[24];
+                tp347Copy[19] = movingCopy[9];
+                tp347Copy[21] = movingCopy[10];
+                tp347Copy[23] = movingCopy[27];
+                tp347Copy[24] = movingCopy[42];
+                tp347Copy[25] = movingCopy[15];
+                tp347Copy[27] = movingCopy[28];
+                tp347Copy[28] = movingCopy[29];
+                tp347Copy[29] = movingCopy[30];
+                tp347Copy[31] = movingCopy[31];
+                tp347Copy.S[24] = movingCopy.S[51];
+                tp347Copy[32] = movingCopy[16];
+                tp347Copy[33] = movingCopy[32];
+                tp347Copy[34] = movingCopy[33];
+                tp347Copy[36] = movingCopy[41];
+                tp347Copy[37] = tp347Copy.NCSum(new int[] { 10, 14, 16, 18, 20, 22, 23, 24, 27, 28, 29, 30, 31, 33, 34, 35, 36, 12 });
                 // Line 38 never goes below zero, so a value on line 8 larger than lines 6 and 7
                 // together leaves it at 0.
-                tp347Copy[0x26] = MathUtil.CFindPos((decimal) (tp347Copy.Sum(6, 7) - tp347Copy[8]));
-                tp347Copy[40] = tp347Copy.Sum(0x26, 0x27);
-                tp347Copy[0x2a] = MathUtil.CFindPos((decimal) (tp347Copy[0x25] - tp347Copy[40]));
-                tp347Copy[0x2b] = movingCopy[0x26];
+                tp347Copy[38] = MathUtil.CFindPos((decimal) (tp347Copy.Sum(6, 7) - tp347Copy[8]));
+                tp347Copy[40] = tp347Copy.Sum(38, 39);
+                tp347Copy[42] = MathUtil.CFindPos((decimal) (tp347Copy[37] - tp347Copy[40]));
+                tp347Copy[43] = movingCopy[38];
                 // The deduction on line 44 is allowed only when the distance on line 5 is above
                 // 39; a distance of exactly 39 gives 0.
-                if (tp347Copy[5] > new decimal(0x27))
+                if (tp347Copy[5] > new decimal(39))
                 {
-                    tp347Copy[0x2c] = MathUtil.CFindMin((decimal) tp347Copy[0x2a], (decimal) tp347Copy[0x2b]);
+                    tp347Copy[44] = MathUtil.CFindMin((decimal) tp347Copy[42], (decimal) tp347Copy[43]);
                 }
                 else
                 {
-                    tp347Copy[0x2c] = new decimal(0);
+                    tp347Copy[44] = new decimal(0);
                 }
                 // Line 45 carries forward whatever line 42 holds above the amount allowed on line
                 // 44; for example 5 000 eligible and 3 000 income leaves 2 000.
-                tp347Copy[0x2d] = MathUtil.CFindPos((decimal) (tp347Copy[0x2a] - tp347Copy[0x2c]));
+                tp347Copy[45] = MathUtil.CFindPos((decimal) (tp347Copy[42] - tp347Copy[44]));
             }
         }
     }

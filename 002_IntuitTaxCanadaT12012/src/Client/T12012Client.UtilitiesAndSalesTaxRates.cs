@@ -572,7 +572,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                                 TDependantType.dtNiece, TDependantType.dtSonInLaw,
                                 TDependantType.dtDaughterInLaw });
             
-            return childTypes.Contains((TDependantType)aDependant.B[0x0001]);
+            return childTypes.Contains((TDependantType)aDependant.B[1]);
         }
 
         
@@ -598,14 +598,14 @@ namespace Intuit.Tax.Canada.T12012.Client
                     // Assistance Statement.
                     if (
                             //Born in the taxation year (less than or equal to December 1)
-                            ((CurrentDependant[0x0001] < TaxConstants.DecemberFirstThisTaxYear) &&
+                            ((CurrentDependant[1] < TaxConstants.DecemberFirstThisTaxYear) &&
                              //And, dependant is greater than or equal to 18 years old on December 31.
-                             (CurrentDependant[0x0001] >= TaxConstants.Age18BirthDate))
+                             (CurrentDependant[1] >= TaxConstants.Age18BirthDate))
                             ||
                             //And, dependant is under 18 years old on December 31
-                            ((CurrentDependant[0x0001] < TaxConstants.Age18BirthDate) &&
+                            ((CurrentDependant[1] < TaxConstants.Age18BirthDate) &&
                              //And, throw back. Credit is claimed on the TP1A or the Child Assistance Statement
-                             (CurrentDependant[0x0019] > 0) && ((CurrentDependant[0x0031] > 0) || (CurrentDependant[0x0034] > 0))))
+                             (CurrentDependant[25] > 0) && ((CurrentDependant[49] > 0) || (CurrentDependant[52] > 0))))
                     {
                         Count++;
                     }
