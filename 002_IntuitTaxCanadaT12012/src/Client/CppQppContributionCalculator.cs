@@ -252,19 +252,19 @@ namespace Intuit.Tax.Canada.T12012.Client
 
             else if (client.Schedule8[S8.ElecNumbMonthBenf_372] == decimal.Zero && client.Schedule8.B[S8.RemuMode_311] == 1 && client.Schedule8[S8.MthPaidLumpSumPmt_265] > decimal.Zero)
             {
-                si_m1 = new decimal(12) - client.Schedule8[S8.MthPaidLumpSumPmt_265] - deceasedMonths;
+                si_m1 = 12m - client.Schedule8[S8.MthPaidLumpSumPmt_265] - deceasedMonths;
             }
 
             else if (client.Schedule8[S8.ElecNumbMonthBenf_372] > decimal.Zero && client.Schedule8.B[S8.RemuMode_311] == 1 && client.Schedule8[S8.MthPaidLumpSumPmt_265] > decimal.Zero)
             {
                 // The larger of the two offsets is kept. Line 372 uses 13 because the election
                 // month counts itself.
-                si_m1 = MathUtil.FindMax(new decimal(13) - client.Schedule8[S8.ElecNumbMonthBenf_372] - deceasedMonths, new decimal(12) - client.Schedule8[S8.MthPaidLumpSumPmt_265] - deceasedMonths);
+                si_m1 = MathUtil.FindMax(13m - client.Schedule8[S8.ElecNumbMonthBenf_372] - deceasedMonths, 12m - client.Schedule8[S8.MthPaidLumpSumPmt_265] - deceasedMonths);
             }
 
             else if (client.Schedule8[S8.ElecNumbMonthBenf_372] > decimal.Zero)
             {
-                si_m1 = new decimal(13) - client.Schedule8[S8.ElecNumbMonthBenf_372] - deceasedMonths;
+                si_m1 = 13m - client.Schedule8[S8.ElecNumbMonthBenf_372] - deceasedMonths;
             }
 
             int age70_m2 = 0;

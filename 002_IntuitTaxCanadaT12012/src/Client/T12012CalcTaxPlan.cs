@@ -116,7 +116,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             switch ((T1Province)cTaxPlan.B[1])
             {
                 case T1Province.AB:
-                    TaxPlanConstants.ProvBasicTaxRate = (decimal)49.5;
+                    TaxPlanConstants.ProvBasicTaxRate = 49.5m;
                     TaxPlanConstants.FVProvSurtaxThreshold1 = 5300;
                     TaxPlanConstants.FVProvSurtaxThreshold2 = 8660;
                     TaxPlanConstants.ProvSurtaxRate1 = 30;
@@ -124,7 +124,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     break;
                 case T1Province.NB:
                     TaxPlanConstants.ProvBasicTaxRate = 44;
-                    TaxPlanConstants.ProvFlatTaxRate = (decimal)0.5;
+                    TaxPlanConstants.ProvFlatTaxRate = 0.5m;
                     break;
                 case T1Province.NT:
                     TaxPlanConstants.ProvBasicTaxRate = 48;
@@ -132,31 +132,31 @@ namespace Intuit.Tax.Canada.T12012.Client
                     TaxPlanConstants.FVProvSurtaxThreshold2 = 4000;
                     TaxPlanConstants.ProvSurtaxRate1 = 0;
                     TaxPlanConstants.ProvSurtaxRate2 = 15;
-                    TaxPlanConstants.ProvFlatTaxRate = (decimal)1.5;
+                    TaxPlanConstants.ProvFlatTaxRate = 1.5m;
                     break;
                 case T1Province.NS:
                     TaxPlanConstants.ProvBasicTaxRate = 47;
                     TaxPlanConstants.ProvFlatTaxRate = 2;
                     break;
                 case T1Province.NU:
-                    TaxPlanConstants.ProvBasicTaxRate = (decimal)38.5;
+                    TaxPlanConstants.ProvBasicTaxRate = 38.5m;
                     TaxPlanConstants.FVProvSurtaxThreshold1 = 3561;
                     TaxPlanConstants.FVProvSurtaxThreshold2 = 4468;
                     TaxPlanConstants.ProvSurtaxRate1 = 20;
                     TaxPlanConstants.ProvSurtaxRate2 = 36;
                     break;
                 case T1Province.PE:
-                    TaxPlanConstants.ProvBasicTaxRate = (decimal)57.5;
+                    TaxPlanConstants.ProvBasicTaxRate = 57.5m;
                     TaxPlanConstants.FVProvSurtaxThreshold1 = 5200;
                     TaxPlanConstants.ProvSurtaxRate1 = 10;
                     break;
                 case T1Province.QC:
-                    TaxPlanConstants.ProvBasicTaxRate = (decimal)58.5;
+                    TaxPlanConstants.ProvBasicTaxRate = 58.5m;
                     TaxPlanConstants.FVProvSurtaxThreshold1 = 13500;
                     TaxPlanConstants.ProvSurtaxRate1 = 8;
                     break;
                 case T1Province.SK:
-                    TaxPlanConstants.ProvBasicTaxRate = (decimal)57.5;
+                    TaxPlanConstants.ProvBasicTaxRate = 57.5m;
                     TaxPlanConstants.FVProvSurtaxThreshold1 = 10000;
                     TaxPlanConstants.ProvSurtaxRate1 = 10;
                     break;
@@ -490,7 +490,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             TP1Plan[114] = PlanConstants.TP1ScheduleBFamilyIncomeBasicReduction;
             TP1Plan[115] = MathUtil.CFindPos(TP1Plan[113] - TP1Plan[114]);
             // The family-income reduction is 15% of the income above the basic reduction.
-            TP1Plan[116] = MathUtil.CDollar(TP1Plan[115] * (decimal)0.15);
+            TP1Plan[116] = MathUtil.CDollar(TP1Plan[115] * 0.15m);
             // Only the taxpayer's pass keeps this amount. The spouse's pass writes 0, so it is not
             // claimed twice.
             if (TaxPayer)
@@ -508,7 +508,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             TP1Plan[156] = PlanConstants.TP1NonRefundableCreditRate;
             // Donations up to 200 earn 20%, and the amount above earns 24%. For example, 500 gives
             // 40 + 72 = 112.
-            TP1Plan[160] = MathUtil.CDollar(MathUtil.CFindMin(TP1Plan[158], 200) * (decimal)0.2) + MathUtil.CDollar(MathUtil.CFindPos(TP1Plan[158] - 200) * (decimal)0.24);
+            TP1Plan[160] = MathUtil.CDollar(MathUtil.CFindMin(TP1Plan[158], 200) * 0.2m) + MathUtil.CDollar(MathUtil.CFindPos(TP1Plan[158] - 200) * 0.24m);
             TP1Plan[154] = TP1Plan.NCSum(new int[] { 411, 118, 126, 134, 136, 140, 144, 146, 148, 69 });
             TP1Plan[71] = MathUtil.CMulDiv(TP1Plan[154], TP1Plan[156], 100);
             StructUtil.AssignValues(StructUtil.ValueRef(TP1Plan, 162), StructUtil.ValueRef(TP1Plan, 200), TP1Plan.NCSum(new int[] { 71, 73, 160 }));
@@ -526,7 +526,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             TP1Plan[256] = MathUtil.CFindPos(-Plan[9]);
             TP1Plan[257] = Plan[362];
             TP1Plan[258] = Plan.NCSum(new int[] { 361, 363 });
-            TP1Plan[260] = MathUtil.CFindPos(MathUtil.CDollar(TP1Plan[42] * (decimal)0.5));
+            TP1Plan[260] = MathUtil.CFindPos(MathUtil.CDollar(TP1Plan[42] * 0.5m));
             TP1Plan[262] = TP1Plan.Sum(256, 261);
             TP1Plan[263] = TP1Plan.NCSum(new int[] { 255, 262 });
             TP1Plan[264] = TP1Plan[36];

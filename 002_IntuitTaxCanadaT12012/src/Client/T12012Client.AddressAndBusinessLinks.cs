@@ -267,7 +267,7 @@ public partial class T12012Client : T1Client, IGPClient, IGPClientTaxConstants, 
 		{
 			a5013Slip = T1Client.T5013Table[SlipIndex];
 			// R[72] is what remains of 100 after R[71]. For example, R[71]=60 gives 40.
-			a5013Slip[72] = MathUtil.CFindPos(new decimal(100) - a5013Slip[71]);
+			a5013Slip[72] = MathUtil.CFindPos(100m - a5013Slip[71]);
 			// Only codes 135, 137, 139, 141 and 143 can link to a statement. Any other code clears
 			// the label, resets B[3] to 0 and locks it, and removes links from both spouses'
 			// statements.

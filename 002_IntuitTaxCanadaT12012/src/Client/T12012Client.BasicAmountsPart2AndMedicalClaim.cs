@@ -88,7 +88,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
             T1Client.T936[3] = System.Math.Abs(MathUtil.CFindNeg(T1Client.T1[30]));
             // decimal(5, 0, 0, false, 1) is 0.5, so T1[114] = 1235 gives 617.50 before CDollar
             // rounds it.
-            T1Client.T936[5] = MathUtil.CDollar((T1Client.T1[114] * new decimal(5, 0, 0, false, 1)));
+            T1Client.T936[5] = MathUtil.CDollar((T1Client.T1[114] * 0.5m));
             T1Client.T936[7] = T1Client.T1OtherDed[32];
             T1Client.T936[8] = MathUtil.CFindPos(-T1Client.T1SelfEmploy[22]);
             T1Client.T936[13] = MathUtil.CFindPos(-T1Client.T1SelfEmploy[12]);
@@ -103,7 +103,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
             // [25], [27] and the field at TPF1YStringLengthMax are not set in this method and
             // enter as they stand.
             T1Client.T936[28] = MathUtil.CDollar(T1Client.T936.NCSum(new int[] {0, 23, 14, 24, 25, TPF1YStringLengthMax, 27, 80}));
-            T1Client.T936[29] = MathUtil.CDollar((new decimal(5, 0, 0, false, 1) * T1Client.T1OtherIncome[61]));
+            T1Client.T936[29] = MathUtil.CDollar((0.5m * T1Client.T1OtherIncome[61]));
             T1Client.T936[30] = T1Client.T936[76];
             T1Client.T936[31] = T1Client.T936.NCSum(new int[] {20, 21, 22, 28, 29, 30});
             CalcBasicAmountsPart2_CalcT657Part1(T1Client);
@@ -140,11 +140,11 @@ namespace Intuit.Tax.Canada.T12012.Client {
             if (wYear == TaxConstants.TaxYear) {
                 T1Client.T1Donations[46] = T1Client.T1Donations[44];
             } else {
-                T1Client.T1Donations[46] = MathUtil.CDollar((T1Client.T1Donations[44] * new decimal(75, 0, 0, false, 2)));
+                T1Client.T1Donations[46] = MathUtil.CDollar((T1Client.T1Donations[44] * 0.75m));
             }
             T1Client.T1Donations[49] = T1Client.T1Donations.Sum(47, 48);
             // 25% of [47] + [48], rounded: 2000 gives 500.
-            T1Client.T1Donations[50] = MathUtil.CDollar((T1Client.T1Donations[49] * new decimal(25, 0, 0, false, 2)));
+            T1Client.T1Donations[50] = MathUtil.CDollar((T1Client.T1Donations[49] * 0.25m));
             StructUtil.Assign2Values(T1Client.T1Donations, ((int)(51)), T1Client.T1Donations, ((int)(54)), T1Client.T1Donations.NCSum(new int[] {46, 50}));
             // Schedule 9 is built from the same parts as [6]. [20] holds [2] + [62] + [3], and
             // [21] to [23] copy [65] to [67], which make up [64], so Schedule 9 [1] matches [6].
@@ -159,7 +159,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
             // The supplement applies only under age 18 with B[0] = 1. It is cut by the excess of
             // [51] over the base, never below zero, so an excess of 300 leaves the supplement less
             // 300.
-            if ((T1Client.T1Calc[0] < new decimal(18)) && (T1Client.T1Info.B[0] == 1)) {
+            if ((T1Client.T1Calc[0] < 18m) && (T1Client.T1Info.B[0] == 1)) {
                 T1Client.T1OtherCredits[50] = TaxConstants.DisabilitySupplement;
             } else {
                 T1Client.T1OtherCredits[50] = decimal.Zero;
@@ -178,7 +178,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
             // Scans T4E rows from the last down for R[3] = 30, leaving i at -1 when none matches.
             // Only whether a match exists matters, since [1] then reads T4E[4].
             for (i = (T1Client.T4ETable.GroupCount - 1); i >= 0; i--) {
-                if (T1Client.T4ETable[i].R[3] == new decimal(30)) {
+                if (T1Client.T4ETable[i].R[3] == 30m) {
                     break;
                 }
             }
@@ -201,7 +201,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
                 g[69] = g.NCSum(new int[] {49, 54});
                 // [25] is [65] less 15% of [15] rounded, floored at zero: [65] = 500 and [15] =
                 // 2000 give 500 − 300 = 200. [30] and [31] are reset on every copy.
-                g[25] = MathUtil.CFindPos((g[65] - MathUtil.CDollar((g[15] * new decimal(15, 0, 0, false, 2)))));
+                g[25] = MathUtil.CFindPos((g[65] - MathUtil.CDollar((g[15] * 0.15m))));
                 g[30] = decimal.Zero;
                 g[31] = decimal.Zero;
             }
@@ -272,7 +272,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
             if ((client.T2038STable.GroupCount > 0)) {
                 bDep = true;
                 for (i = (client.T2038STable.GroupCount - 1); ((i >= 0) & bDep); i--) {
-                    bDep = (client.T2038STable[i].R[0] == new decimal(91));
+                    bDep = (client.T2038STable[i].R[0] == 91m);
                 }
             }
             if (!string.IsNullOrEmpty(dAmt) && !bDep) {
@@ -365,7 +365,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
         /// once indexCount reaches maxIndex, which caps how many rows get a slot.
         /// </summary>
         private static decimal CalcMedicalExpensesPart1_MedicalClaimOntario(T12012Client T1Client, T12012Client T1Spouse, TSingleGroup T1MedicalExpenses, TSingleGroup MedicalDependant, int[] calcArray, int[] visibleArray, int indexCount, decimal FedAmount, decimal ONAmount, int claimIndex, int maxIndex, bool doubleClaim) {
-            decimal Answer = new decimal(0, 0, 0, false, 1);
+            decimal Answer = 0.0m;
             if (indexCount == maxIndex) {
                 return Answer;
             }
@@ -487,7 +487,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
                                 MedicalDependant[2] = MathUtil.CFindMin(MedicalDependant[1], 2 * TaxConstants.AttendantCareFederalAmount);
                             else
                                 MedicalDependant[2] = MathUtil.CFindMin(MedicalDependant[1], TaxConstants.AttendantCareFederalAmount);
-                            if (CalcMedicalExpensesPart1_MedicalClaimOntario(T1Client, T1Spouse, T1MedicalExpenses, MedicalDependant, AttendantCareCalcIndex, AttendantCareCalcIndexV, AttendantCount, TaxConstants.AttendantCareFederalAmount, TaxConstants.AttendantCareONAmount, otherMedicalIndex, maxMedical, true) > new decimal(0, 0, 0, false, 1)) {
+                            if (CalcMedicalExpensesPart1_MedicalClaimOntario(T1Client, T1Spouse, T1MedicalExpenses, MedicalDependant, AttendantCareCalcIndex, AttendantCareCalcIndexV, AttendantCount, TaxConstants.AttendantCareFederalAmount, TaxConstants.AttendantCareONAmount, otherMedicalIndex, maxMedical, true) > 0.0m) {
                                 T1Client.T1MedicalExpenses.B[nextPayAmount] = 1;
                                 // Each counter advances only on a positive result, so slots fill
                                 // in order and a zero result leaves the same slot for the next
@@ -497,14 +497,14 @@ namespace Intuit.Tax.Canada.T12012.Client {
                             break;
                         case 3:
                             MedicalDependant[2] = MathUtil.CFindMin(MedicalDependant[1], TaxConstants.AttendantCareVanFederalAmount);
-                            if (CalcMedicalExpensesPart1_MedicalClaimOntario(T1Client, T1Spouse, T1MedicalExpenses, MedicalDependant, AttendantCareVanCalcIndex, AttendantCareVanCalcIndexV, AttendantVanCount, TaxConstants.AttendantCareVanFederalAmount, TaxConstants.AttendantCareVanONAmount, otherMedicalIndex, maxAttendant, false) > new decimal(0, 0, 0, false, 1)) {
+                            if (CalcMedicalExpensesPart1_MedicalClaimOntario(T1Client, T1Spouse, T1MedicalExpenses, MedicalDependant, AttendantCareVanCalcIndex, AttendantCareVanCalcIndexV, AttendantVanCount, TaxConstants.AttendantCareVanFederalAmount, TaxConstants.AttendantCareVanONAmount, otherMedicalIndex, maxAttendant, false) > 0.0m) {
                                 T1Client.T1MedicalExpenses.B[nextPayAmount] = 1;
                                 AttendantVanCount++;
                             }
                             break;
                         case 4:
                             MedicalDependant[2] = MathUtil.CFindMin(MedicalDependant[1], TaxConstants.AttendantCareMovingFederalAmount);
-                            if (CalcMedicalExpensesPart1_MedicalClaimOntario(T1Client, T1Spouse, T1MedicalExpenses, MedicalDependant, AttendantCareMovingCalcIndex, AttendantCareMovingCalcIndexV, AttendantMovingCount, TaxConstants.AttendantCareMovingFederalAmount, TaxConstants.AttendantCareMovingONAmount, otherMedicalIndex, maxAttendantMoving, false) > new decimal(0, 0, 0, false, 1)) {
+                            if (CalcMedicalExpensesPart1_MedicalClaimOntario(T1Client, T1Spouse, T1MedicalExpenses, MedicalDependant, AttendantCareMovingCalcIndex, AttendantCareMovingCalcIndexV, AttendantMovingCount, TaxConstants.AttendantCareMovingFederalAmount, TaxConstants.AttendantCareMovingONAmount, otherMedicalIndex, maxAttendantMoving, false) > 0.0m) {
                                 T1Client.T1MedicalExpenses.B[nextPayAmount] = 1;
                                 AttendantMovingCount++;
                             }
@@ -520,10 +520,10 @@ namespace Intuit.Tax.Canada.T12012.Client {
             // t is a percentage: 100 when B[0] is 0, 0 when it is 1, and otherwise the entered
             // [22].
             if (T1Client.T1MedicalExpenses.B[0] == 0)
-                t = new decimal(1000, 0, 0, false, 1);
+                t = 100.0m;
             else {
                 if (T1Client.T1MedicalExpenses.B[0] == 1)
-                    t = new decimal(0, 0, 0, false, 1);
+                    t = 0.0m;
                 else
                     t = T1Client.T1MedicalExpenses[22];
             }
@@ -546,7 +546,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
                         break;
                     default:
                         T1Client.T1MedicalExpenses[46] = T1Client.T1MedicalExpenses.Sum(37, 45);
-                        T1Client.T1MedicalExpenses[47] = T1Client.T1MedicalExpenses[46] * MathUtil.CSafeDivide(t, new decimal(100));
+                        T1Client.T1MedicalExpenses[47] = T1Client.T1MedicalExpenses[46] * MathUtil.CSafeDivide(t, 100m);
                         break;
                 }
             }

@@ -130,10 +130,10 @@ namespace Intuit.Tax.Canada.T12012.Client
       TExpandingGroup T2042CCASpouseClass;
       TExpandingGroup T2042CCASpouseAsset;
       int I;
-      decimal TPA = default(decimal);
-      decimal NetCapitalDeduction = default(decimal);
-      decimal LoggingBalance = default(decimal);
-      decimal SUCCAProceeds = default(decimal);
+      decimal TPA = 0m;
+      decimal NetCapitalDeduction = 0m;
+      decimal LoggingBalance = 0m;
+      decimal SUCCAProceeds = 0m;
 
       if (T1Spouse != null)
       {
@@ -330,8 +330,8 @@ namespace Intuit.Tax.Canada.T12012.Client
         // This is the fraction of a 365-day year covered by the period, clamped to the range 0 to
         // 1. For example, a 73-day period gives 0.2 and a 366-day period gives 1.
         double aFiscalYearRatio = Convert.ToDouble(MathUtil.EFindMinMax(Convert.ToDouble((T2042Data[2] - T2042Data[1] + 1) / 365m), 0d, 1d));
-        decimal tOldTPA = default(decimal);
-        decimal tOldTPASpouse = default(decimal);
+        decimal tOldTPA = 0m;
+        decimal tOldTPASpouse = 0m;
         if (T1Spouse == null)
           CalcBusiness_LinkBusinessAutoCCA(T2042Data, null, T1Data.T2042CCATable[ACopyNo], T1Data.AutoBusiness, T1Data.AutoAllocationBusiness, T1Data.AutoBusinessCCA, null, null, ref tOldTPA, ref tOldTPASpouse);
         else
@@ -508,7 +508,7 @@ namespace Intuit.Tax.Canada.T12012.Client
       }
       // The rate drops by up to 30 points for a full period. A 365-day or longer period gives 70
       // and a 73-day period gives 94.
-      decimal DesignatedRate = 100 - MathUtil.CDollar(new decimal(30) * MathUtil.CFindMin(T2042Data[2] - T2042Data[1] + 1, new decimal(365)) / new decimal(365));
+      decimal DesignatedRate = 100 - MathUtil.CDollar(30m * MathUtil.CFindMin(T2042Data[2] - T2042Data[1] + 1, 365m) / 365m);
       MandatoryInventoryAdjustment(T2042INV, T2042SpouseINV, T2042Data, T2042SpouseData, DesignatedRate, (T2042Owners[0].PeekR(0) > 0), (T2042SpouseData != null && T2042SpouseOwners[0].PeekR(0) > 0));
       // This must follow the inventory call, because that call writes field 78 and shares field
       // 77.
@@ -534,8 +534,8 @@ namespace Intuit.Tax.Canada.T12012.Client
         }
         if (T5013 != null)
         {
-          decimal AFarmingCap = default(decimal);
-          decimal AFishingCap = default(decimal);
+          decimal AFarmingCap = 0m;
+          decimal AFishingCap = 0m;
           GetT5013Values(T5013[0], T5013.R[tFarmingCap], T5013.R[tFishingCap], ref AFarmingCap, ref AFishingCap);
           T2042Owners[1].R[1] = AFishingCap;
         }

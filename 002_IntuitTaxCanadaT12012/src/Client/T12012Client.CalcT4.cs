@@ -943,7 +943,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             T1Client.T1OtherDed[37] = T1Client.T4Summary[19];
 
             // Line 232
-            decimal calcVal77 = MathUtil.CDollar(T1Client.T1212[4]*new decimal(50)/new decimal(100));
+            decimal calcVal77 = MathUtil.CDollar(T1Client.T1212[4]*50m/100m);
             T1Client.T1OtherDed[38] = calcVal77;
 
             // Line 236

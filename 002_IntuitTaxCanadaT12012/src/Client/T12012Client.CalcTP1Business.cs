@@ -28,8 +28,8 @@ namespace Intuit.Tax.Canada.T12012.Client
 				// Both totals start as a decimal zero with one decimal place (0.0). They build up
 				// over this first pass and are then passed by reference into the second pass
 				// below.
-				decimal clientRentalTotal = new decimal(0, 0, 0, false, 1);
-				decimal spouseRentalTotal = new decimal(0, 0, 0, false, 1);
+				decimal clientRentalTotal = 0.0m;
+				decimal spouseRentalTotal = 0.0m;
 				int copyCount = T1Client.TP128.CopyCount;
 				for (int i = 0; i < copyCount; i++)
 				{
@@ -41,8 +41,8 @@ namespace Intuit.Tax.Canada.T12012.Client
 						// Forms whose B[2] is 0 still run CalcRentalPart2, but with throwaway
 						// totals. Only the resulting field 23 of each owner's TP128Client copy is
 						// added to the running totals.
-						decimal ignoredClientTotal = new decimal(0, 0, 0, false, 1);
-						decimal ignoredSpouseTotal = new decimal(0, 0, 0, false, 1);
+						decimal ignoredClientTotal = 0.0m;
+						decimal ignoredSpouseTotal = 0.0m;
 						// This call has to come before field 23 is read, because field 23 is read
 						// from the results of this call.
 						CalcTP1Business_CalcRentalPart2(T1Client, ref ignoredClientTotal, T1Spouse, ref ignoredSpouseTotal, i);
@@ -164,7 +164,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 						// these holds: the spouse's ownership share is 100, bit 64 of
 						// CombinationChanges is set, or the copy links to a spouse T5013 slip. The
 						// continue skips the default call, in which the client is primary.
-						if (((Tax.Engine.Group.TSingleGroup)T1Spouse.T2125Owners[l][0]).R[0] == new decimal(100) || (T1Spouse.T2125.CombinationChanges(l) & 64) != 0 || ((Tax.Engine.Group.TPrimativeGroup)T1Spouse.T2125[l]).FindLinkSingle(T1Spouse.T5013Table) != null)
+						if (((Tax.Engine.Group.TSingleGroup)T1Spouse.T2125Owners[l][0]).R[0] == 100m || (T1Spouse.T2125.CombinationChanges(l) & 64) != 0 || ((Tax.Engine.Group.TPrimativeGroup)T1Spouse.T2125[l]).FindLinkSingle(T1Spouse.T5013Table) != null)
 						{
 							CalcTP1Business_CalcTP_80(T1Client, T1Spouse, T1Spouse, T1Client, l);
 							continue;
@@ -184,7 +184,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 					{
 						// Uses the same ownership test as the business loop above, applied here to
 						// the fishing copies.
-						if (((Tax.Engine.Group.TSingleGroup)T1Spouse.T2121Owners[m][0]).R[0] == new decimal(100) || (T1Spouse.T2121.CombinationChanges(m) & 64) != 0 || ((Tax.Engine.Group.TPrimativeGroup)T1Spouse.T2121[m]).FindLinkSingle(T1Spouse.T5013Table) != null)
+						if (((Tax.Engine.Group.TSingleGroup)T1Spouse.T2121Owners[m][0]).R[0] == 100m || (T1Spouse.T2121.CombinationChanges(m) & 64) != 0 || ((Tax.Engine.Group.TPrimativeGroup)T1Spouse.T2121[m]).FindLinkSingle(T1Spouse.T5013Table) != null)
 						{
 							CalcTP1Business_CalcTP1Fishing(T1Client, T1Spouse, T1Spouse, T1Client, m);
 							continue;
@@ -203,7 +203,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 					if (T1Spouse != null)
 					{
 						// Uses the same ownership test again, applied here to the farming copies.
-						if (((Tax.Engine.Group.TSingleGroup)T1Spouse.T2042Owners[n][0]).R[0] == new decimal(100) || (T1Spouse.T2042.CombinationChanges(n) & 64) != 0 || ((Tax.Engine.Group.TPrimativeGroup)T1Spouse.T2042[n]).FindLinkSingle(T1Spouse.T5013Table) != null)
+						if (((Tax.Engine.Group.TSingleGroup)T1Spouse.T2042Owners[n][0]).R[0] == 100m || (T1Spouse.T2042.CombinationChanges(n) & 64) != 0 || ((Tax.Engine.Group.TPrimativeGroup)T1Spouse.T2042[n]).FindLinkSingle(T1Spouse.T5013Table) != null)
 						{
 							CalcTP1Business_CalcTP1Farming(T1Client, T1Spouse, T1Spouse, T1Client, n);
 							continue;
@@ -218,7 +218,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				}
 				// Field 33 of every CEC copy is added up before any rounding. The sum is rounded
 				// to dollars only once, in the Schedule G total.
-				decimal cecTotal = new decimal(0, 0, 0, false, 1);
+				decimal cecTotal = 0.0m;
 				for (int cecIndex = T1Client.T1164CEC.CopyCount - 1; cecIndex >= 0; cecIndex--)
 				{
 					cecTotal += T1Client.T1164CEC[cecIndex].R[33];
@@ -231,7 +231,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				{
 					cecTotal += T1Client.TP1FishingCEC[fishingIndex].R[33];
 				}
-				decimal rl16Total = new decimal(0, 0, 0, false, 1);
+				decimal rl16Total = 0.0m;
 				for (int slipIndex = 0; slipIndex < T1Client.RL16Table.GroupCount; slipIndex++)
 				{
 					Tax.Engine.Group.TSingleGroup rl16Slip = T1Client.RL16Table[slipIndex];
@@ -240,11 +240,11 @@ namespace Intuit.Tax.Canada.T12012.Client
 						// Field 17 is divided by 10000.00. For example, field 41 = 1000, field 6 =
 						// 50 and field 17 = 5000 give 1000 × 0.50 × 0.50 = 250. When field 17 is
 						// not positive, that factor is dropped.
-						rl16Total += Tax.ProfileSupport.Util.MathUtil.CDollar((rl16Slip[40] + rl16Slip[41]) * (rl16Slip[6] / new decimal(100)) * (rl16Slip[17] / new decimal(1000000, 0, 0, false, 2)));
+						rl16Total += Tax.ProfileSupport.Util.MathUtil.CDollar((rl16Slip[40] + rl16Slip[41]) * (rl16Slip[6] / 100m) * (rl16Slip[17] / 10000.00m));
 					}
 					else
 					{
-						rl16Total += Tax.ProfileSupport.Util.MathUtil.CDollar((rl16Slip[40] + rl16Slip[41]) * (rl16Slip[6] / new decimal(100)));
+						rl16Total += Tax.ProfileSupport.Util.MathUtil.CDollar((rl16Slip[40] + rl16Slip[41]) * (rl16Slip[6] / 100m));
 					}
 				}
 				// Schedule G line 49 adds three amounts: the rounded CEC total, column 62 of the
@@ -254,7 +254,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				{
 					// The total is reset to zero so that the client's CEC amounts do not carry
 					// into the spouse's total.
-					cecTotal = default(decimal);
+					cecTotal = 0m;
 					for (int cecIndex = T1Spouse.T1164CEC.CopyCount - 1; cecIndex >= 0; cecIndex--)
 					{
 						cecTotal += T1Spouse.T1164CEC[cecIndex].R[33];
@@ -267,7 +267,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 					{
 						cecTotal += T1Spouse.TP1FishingCEC[fishingIndex].R[33];
 					}
-					decimal spouseRl16Total = new decimal(0, 0, 0, false, 1);
+					decimal spouseRl16Total = 0.0m;
 					for (int slipIndex = 0; slipIndex < T1Spouse.RL16Table.GroupCount; slipIndex++)
 					{
 						Tax.Engine.Group.TSingleGroup rl16Slip = T1Spouse.RL16Table[slipIndex];
@@ -275,11 +275,11 @@ namespace Intuit.Tax.Canada.T12012.Client
 						{
 							// For the spouse, fields 40 and 41 are both used as the base before
 							// the two factors are applied.
-							spouseRl16Total += Tax.ProfileSupport.Util.MathUtil.CDollar((rl16Slip[40] + rl16Slip[41]) * (rl16Slip[6] / new decimal(100)) * (rl16Slip[17] / new decimal(1000000, 0, 0, false, 2)));
+							spouseRl16Total += Tax.ProfileSupport.Util.MathUtil.CDollar((rl16Slip[40] + rl16Slip[41]) * (rl16Slip[6] / 100m) * (rl16Slip[17] / 10000.00m));
 						}
 						else
 						{
-							spouseRl16Total += Tax.ProfileSupport.Util.MathUtil.CDollar((rl16Slip[40] + rl16Slip[41]) * (rl16Slip[6] / new decimal(100)));
+							spouseRl16Total += Tax.ProfileSupport.Util.MathUtil.CDollar((rl16Slip[40] + rl16Slip[41]) * (rl16Slip[6] / 100m));
 						}
 					}
 					T1Spouse.TP1ScheduleG[49] = Tax.ProfileSupport.Util.MathUtil.CDollar(cecTotal) + SumT5013Table(T1Spouse, 62) + spouseRl16Total;
@@ -397,7 +397,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 						66,
 						67
 					});
-					((Tax.Engine.Group.TSingleGroup)comparative[j]).R[70] = MathUtil.CSafeDivide(((Tax.Engine.Group.TSingleGroup)comparative[j]).R[68] * ((Tax.Engine.Group.TSingleGroup)comparative[j]).R[69], new decimal(100));
+					((Tax.Engine.Group.TSingleGroup)comparative[j]).R[70] = MathUtil.CSafeDivide(((Tax.Engine.Group.TSingleGroup)comparative[j]).R[68] * ((Tax.Engine.Group.TSingleGroup)comparative[j]).R[69], 100m);
 					// Field 73 is added into field 74 only for columns 3 and 4.
 					if (j > 2)
 					{
@@ -444,7 +444,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			Client.TP1LM53.S[5] = Client.T1Info.S[11];
 			Client.TP1LM53[3] = Client.RL29Summary[0];
 			// Field 1 = field 3 × field 2 / 100. For example, 8000 × 25 / 100 = 2000.
-			Client.TP1LM53[1] = MathUtil.CMulDiv(Client.TP1LM53[3], Client.TP1LM53[2], new decimal(100));
+			Client.TP1LM53[1] = MathUtil.CMulDiv(Client.TP1LM53[3], Client.TP1LM53[2], 100m);
 			Client.TP1LM53[7] = Client.TP1LM53.NCSum(new int[]
 			{
 				4,
@@ -454,8 +454,8 @@ namespace Intuit.Tax.Canada.T12012.Client
 			// Following that example, with field 7 = 3000, field 8 is taken from 8000 − 3000 =
 			// 5000, field 9 from 100 − 25 = 75, and field 10 = 5000 × 75 / 100 = 3750.
 			Client.TP1LM53[8] = MathUtil.CFindPos(Client.TP1LM53[3] - Client.TP1LM53[7]);
-			Client.TP1LM53[9] = MathUtil.CFindPos(new decimal(100) - Client.TP1LM53[2]);
-			Client.TP1LM53[10] = MathUtil.CMulDiv(Client.TP1LM53[8], Client.TP1LM53[9], new decimal(100));
+			Client.TP1LM53[9] = MathUtil.CFindPos(100m - Client.TP1LM53[2]);
+			Client.TP1LM53[10] = MathUtil.CMulDiv(Client.TP1LM53[8], Client.TP1LM53[9], 100m);
 		}
 	}
 }

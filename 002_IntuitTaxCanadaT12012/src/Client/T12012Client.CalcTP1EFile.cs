@@ -119,8 +119,8 @@ namespace Intuit.Tax.Canada.T12012.Client
 
             T1Client.TP1EFILE.S[7] = rl15Text;
             T1Client.TP1EFILE.S[8] = t5013Text;
-            decimal otherTripTotal = default(decimal);
-            decimal flaggedTripTotal = default(decimal);
+            decimal otherTripTotal = 0m;
+            decimal flaggedTripTotal = 0m;
             // Trip amounts R[2] are split by B[0]: exactly 1 goes to the flagged total, any other
             // value to the other total. Order does not matter since both are plain sums.
             for (int index = T1Client.TP72621Trip.GroupCount - 1; index >= 0; index--)

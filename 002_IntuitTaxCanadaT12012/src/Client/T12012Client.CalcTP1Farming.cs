@@ -33,7 +33,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             TExpandingGroup ownersSpouse;
             TExpandingGroup recipientsSpouse;
             int index;
-            decimal terminalLoss = default(decimal);
+            decimal terminalLoss = 0m;
             // With no spouse return, every spouse group stays null, so later spouse reads must sit
             // behind an UnChanged check.
             if (UnChanged != null)
@@ -88,8 +88,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                 // Inclusive day count over 365, held between 0 and 1. For example, 200 and 18 give
                 // (200 - 18 + 1) / 365 ≈ 0.501. An end before the start gives 0.
                 double yearFraction = MathUtil.EFindMinMax((double)((t2042[2] - t2042[1] + decimal.One) / 365m), 0.0, 1.0);
-                decimal autoTerminalLoss = default(decimal);
-                decimal autoRecapture = default(decimal);
+                decimal autoTerminalLoss = 0m;
+                decimal autoRecapture = 0m;
                 if (UnChanged != null)
                 {
                     // Called once from each owner's side. Both calls add into the same two totals,
@@ -101,7 +101,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 {
                     CalcTP1Business_LinkTP1BusinessAutoCCA(Changed, null, t2042, Changed.TP1FarmingCCATable[ACopyNo], null, ref autoTerminalLoss, ref autoRecapture);
                 }
-                decimal cecAmount = default(decimal);
+                decimal cecAmount = 0m;
                 CalcTP1Business_CalcCEC(
                     Changed.TP1FarmingCEC[ACopyNo], 
                     Changed.TP1FarmingCECClient[ACopyNo], 
@@ -137,7 +137,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
             else
             {
-                StructUtil.Spouse2Values(farming, farmingSpouse, 43, default(decimal));
+                StructUtil.Spouse2Values(farming, farmingSpouse, 43, 0m);
             }
             if (farming.B[6] == 0)
             {
@@ -160,7 +160,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 {
                     CalcTP1Business_CalcBusinessAuto(UnChanged, UnChanged.T2042[ACopyNo], UnChanged.TP1FarmingAuto[ACopyNo], true);
                 }
-                decimal autoExpense = default(decimal);
+                decimal autoExpense = 0m;
                 // Only rows flagged 1 are counted. The spouse's rows are added to the same total,
                 // so 53 holds both owners' vehicle expense.
                 for (index = 0; index < autoTable.GroupCount; index++)

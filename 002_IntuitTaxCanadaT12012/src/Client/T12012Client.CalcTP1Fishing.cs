@@ -24,13 +24,13 @@ namespace Intuit.Tax.Canada.T12012.Client
 			TExpandingGroup TPF1Owners, TPF1OwnersU, TF1AutoTable, T10861RecipientTable, T1086CRecipientTableU;
 			double ProRate;
 			decimal CECFish;
-			CECFish = default(decimal);
+			CECFish = 0m;
 			decimal W3000, W3050;
 			TSingleGroup RL15Link;
 			int FederalField, ProvincialField;
 			decimal Tp, Ack;
-			Tp = default(decimal);
-			Ack = default(decimal);
+			Tp = 0m;
+			Ack = 0m;
 			TPF1C = Changed.TP1Fishing[ACopyNo];
 			TPF1CCASumm = Changed.TP1FishingCCASummary[ACopyNo];
 			TPF1CLC = Changed.TP1FishingClient[ACopyNo];
@@ -89,8 +89,8 @@ namespace Intuit.Tax.Canada.T12012.Client
 				// ProRate is the fiscal period's days over 365, clamped to 0..1. Example: a
 				// 182-day period gives about 0.4986, and a 366-day period clamps to 1.
 				ProRate = MathUtil.EFindMinMax((Convert.ToDouble((T2121C[2] - T2121C[1] + Decimal.One) / 365)), 0, 1);
-				W3000 = default(decimal);
-				W3050 = default(decimal);
+				W3000 = 0m;
+				W3050 = 0m;
 				if (UnChanged != null)
 				{
 					// Called twice with the roles swapped, so both spouses' vehicle amounts add
@@ -159,7 +159,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				{
 					CalcTP1Business_CalcBusinessAuto(UnChanged, UnChanged.T2121[ACopyNo], UnChanged.TP1FishingAuto[ACopyNo], true);
 				}
-				decimal SumAuto = default(decimal);
+				decimal SumAuto = 0m;
 				for (int i = 0; i < TF1AutoTable.GroupCount; i++)
 				{
 					if (((TSingleGroup)TF1AutoTable[i]).B[0] == 1)

@@ -41,7 +41,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			decimal num;
 			decimal num1;
 			decimal num2;
-            decimal num3 = new decimal(); ;
+            decimal num3 = 0m; ;
 			decimal num4;
 			decimal num5;
 			int num6;
@@ -99,7 +99,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			{
 				// If the first owner row shows 0 or 100, byte 5 is set to 1. Otherwise it is set
 				// to 2 when any later owner row has a positive share, and to 3 when none does.
-				if (tExpandingGroup[0].R[0] == decimal.Zero || tExpandingGroup[0].R[0] == new decimal(100))
+				if (tExpandingGroup[0].R[0] == decimal.Zero || tExpandingGroup[0].R[0] == 100m)
 				{
 					StructUtil.Spouse2Bytes(tSingleGroup, tSingleGroup2, 5, 1);
 				}
@@ -340,7 +340,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				}
 				// Field 7 is forced to zero and marked with flag 4 unless one spouse's first owner
 				// row is 100. When it is 100, flag 4 is removed so the field keeps its value.
-				if (tExpandingGroup[0].R[0] != new decimal(100) && (Unchanged == null || tExpandingGroup1[0].R[0] != new decimal(100)))
+				if (tExpandingGroup[0].R[0] != 100m && (Unchanged == null || tExpandingGroup1[0].R[0] != 100m))
 				{
 					tSingleGroup.AndOrRF(7, ~(FieldFlags)0, (FieldFlags)4);
 					tSingleGroup[7] = decimal.Zero;

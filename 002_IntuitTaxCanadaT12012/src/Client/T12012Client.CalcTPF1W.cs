@@ -335,16 +335,16 @@ namespace Intuit.Tax.Canada.T12012.Client
                     {
                         if (T1Client.TPF1X.B[2] > 0)
                         {
-                            T1Client.TPF1W[151] = new decimal(3);
+                            T1Client.TPF1W[151] = 3m;
                         }
                         else
                         {
-                            T1Client.TPF1W[151] = new decimal(1);
+                            T1Client.TPF1W[151] = 1m;
                         }
                     }
                     else if (T1Client.TPF1X.B[2] > 0)
                     {
-                        T1Client.TPF1W[151] = new decimal(2);
+                        T1Client.TPF1W[151] = 2m;
                     }
                     else
                     {

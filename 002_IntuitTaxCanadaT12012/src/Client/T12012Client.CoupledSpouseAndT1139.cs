@@ -716,7 +716,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
 
                 T1Client.ONNorthernEnergyCredit[3] = MathUtil.CFindPos(T1Client.ONNorthernEnergyCredit[1] - T1Client.ONNorthernEnergyCredit[2]);
-                T1Client.ONNorthernEnergyCredit[4] = T1Client.ONNorthernEnergyCredit[3] * (decimal)0.01;
+                T1Client.ONNorthernEnergyCredit[4] = T1Client.ONNorthernEnergyCredit[3] * 0.01m;
                 T1Client.ONNorthernEnergyCredit[5] = MathUtil.CFindPos(T1Client.ONNorthernEnergyCredit[0] - T1Client.ONNorthernEnergyCredit[4]);
             }
             else

@@ -267,7 +267,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 		public static bool IsSubjectTo90PercentRule(T12012Client T1Client)
 		{
 			return (SetUtil.IsIn(((TResidencyStatus) T1Client.T1Info.B[28]), (TResidencyStatus.ResidentSubjectToOASClawback), (TResidencyStatus.OptionalResidency))
-				&& (MathUtil.CSafeDivide(T1Client.T1.PeekR(120), T1Client.WorldIncome.PeekR(18)) < (decimal) 0.9));
+				&& (MathUtil.CSafeDivide(T1Client.T1.PeekR(120), T1Client.WorldIncome.PeekR(18)) < 0.9m));
 		}
 
 		public static void DoT4Other(TSingleGroup T4Slip)

@@ -100,7 +100,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         26
             });
             // Line 129
-            T1Client.NF428MJ[28] = MathUtil.CDollar(new decimal(100) - T1Client.NF428MJ[20]);
+            T1Client.NF428MJ[28] = MathUtil.CDollar(100m - T1Client.NF428MJ[20]);
             // Line 130
             T1Client.NF428MJ[29] = MathUtil.CDollar(T1Client.NF428MJ[27] * MathUtil.CSafeDivide(T1Client.NF428MJ[28], 100M));
             // Line 131
@@ -300,7 +300,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         26
             });
             // Line 529
-            T1Client.PE428MJ[28] = MathUtil.CDollar(new decimal(100) - T1Client.PE428MJ[20]);
+            T1Client.PE428MJ[28] = MathUtil.CDollar(100m - T1Client.PE428MJ[20]);
             // Line 530
             T1Client.PE428MJ[29] = MathUtil.CDollar(T1Client.PE428MJ[27] * MathUtil.CSafeDivide(T1Client.PE428MJ[28], 100M));
             // Line 531
@@ -341,7 +341,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             // Line 558
             T1Client.PE428MJ[44] = T1Client.PE428[19];
             // Line 559
-            T1Client.PE428MJ[45] = (T1Client.PE428MJ[44] * new decimal(200));
+            T1Client.PE428MJ[45] = (T1Client.PE428MJ[44] * 200m);
             // Line 560
             T1Client.PE428MJ[46] = T1Client.PE428MJ.NCSum(new Int32[]
             {
@@ -491,7 +491,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         26
             });
             // Line 330
-            T1Client.NS428MJ[28] = MathUtil.CDollar(new decimal(100) - T1Client.NS428MJ[20]);
+            T1Client.NS428MJ[28] = MathUtil.CDollar(100m - T1Client.NS428MJ[20]);
             // Line 331
             T1Client.NS428MJ[29] = MathUtil.CDollar(T1Client.NS428MJ[27] * MathUtil.CSafeDivide(T1Client.NS428MJ[28], 100M));
             // Line 332
@@ -520,7 +520,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             // Line 343
             T1Client.NS428MJ[45] = T1Client.NS428[62];
             // Line 344
-            T1Client.NS428MJ[46] = (T1Client.NS428MJ[45] * new decimal(165));
+            T1Client.NS428MJ[46] = (T1Client.NS428MJ[45] * 165m);
             // Line 345
             T1Client.NS428MJ[47] = T1Client.NS428MJ.NCSum(new int[]
             {
@@ -556,7 +556,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         22,
         23,
         24
-            }) + MathUtil.CSafeDivide(T1Client.T5006[28], new decimal(20, 0, 0, false, 2));
+            }) + MathUtil.CSafeDivide(T1Client.T5006[28], 0.20m);
             // Line 368
             T1Client.NS428MJ[67] = T1Client.NS428[123];
             // Line 369

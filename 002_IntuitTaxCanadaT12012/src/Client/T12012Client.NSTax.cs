@@ -101,7 +101,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
 						// A month counts when its first day is after StartDate, the child is
 						// already born on that day and the child is under 6. For example, a child
 						// born 15 March of the tax year counts April to December, 9 months.
-						if (((decimal)Date > StartDate) && B[0] <= Date && Age < new Decimal(6)) {
+						if (((decimal)Date > StartDate) && B[0] <= Date && Age < 6m) {
 							TotalMonths = TotalMonths + 1;
 						}
 					}
@@ -179,7 +179,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
 					StructUtil.Share2Values(ClientDependantInfo, 39, SpouseDependantInfo, 39);
 					// The other spouse gets the rest of 100 in column 40, floored at 0. For
 					// example, 70 gives 30 and 120 gives 0.
-					SpouseDependantInfo[40] = MathUtil.CFindMax(new decimal(100) - ClientDependantInfo[40], 0);
+					SpouseDependantInfo[40] = MathUtil.CFindMax(100m - ClientDependantInfo[40], 0);
 				}
 			}
 		}
@@ -198,7 +198,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
 
 			ProvTaxRates = TaxConstants.NSTaxRates;
 			ProvAmounts = TaxConstants.NSAmounts;
-			ProAdjustment = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.NS428[35], new decimal(100), ProvTaxRates[0]));      // 328=NS428(35) - Balance
+			ProAdjustment = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.NS428[35], 100m, ProvTaxRates[0]));      // 328=NS428(35) - Balance
 
 			if (T1Spouse == null) {
 
@@ -222,7 +222,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
 				FinishProvincialNRTC(T1Client, T1Client.NS428NRTC, T1Client.NSS11);
 
 			} else {
-				ProAdjustment2 = MathUtil.CDollar(MathUtil.CMulDiv(T1Spouse.NS428[35], new decimal(100), ProvTaxRates[0]));  // skycheck 304=NS428(35)
+				ProAdjustment2 = MathUtil.CDollar(MathUtil.CMulDiv(T1Spouse.NS428[35], 100m, ProvTaxRates[0]));  // skycheck 304=NS428(35)
 
 				// Part1 runs for both spouses before either Part2, because each Part2 call reads
 				// the other spouse's credit tables.

@@ -152,7 +152,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T1Client.VD358[116] = MathUtil.CFindPos(T1Client.VD358[114] - T1Client.VD358[115]);
                 T1Client.VD358[119] = MathUtil.CFindPos(T1Client.VD358[117] - T1Client.VD358[118]);
                 // Other - Not in T777
-                tmpSum = default(decimal);
+                tmpSum = 0m;
                 if (T1Client.T777.B[1] == 1)
                 {
                     tmpSum = T1Client.TP59n[12];
@@ -177,7 +177,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 T1Client.VD358[101] = MathUtil.CFindPos(T1Client.VD358[99] - T1Client.VD358[100]);
                 // GST/HST Amount paid - Not in T777
-                tmpSum = default(decimal);
+                tmpSum = 0m;
                 if (T1Client.T777.B[1] == 1)
                 {
                     tmpSum = T1Client.T777Details[233];
@@ -201,8 +201,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 T1Client.VD358[104] = MathUtil.CFindPos(T1Client.VD358[102] - T1Client.VD358[103]);
                 //The calculations are complex for amounts entered for a T2042, T2121 and T1164
-                tmpSum = default(decimal);
-                NonEligibleExpenseSum = default(decimal);
+                tmpSum = 0m;
+                NonEligibleExpenseSum = 0m;
                 T1Client.VD358.S[11] = T1Client.TP59n.S[4];
                 // Salaries, commissions, bonuses expenses" else ""
                 if (T1Client.TP59n.B[10] == 1)
@@ -251,8 +251,8 @@ namespace Intuit.Tax.Canada.T12012.Client
 
                 AutoReimbursementValues = CalcAutoReimbursement(T1Client.T777Auto);
                 // Auto reimbursement
-                tmpSum = default(decimal);
-                NonEligibleExpenseSum = default(decimal);
+                tmpSum = 0m;
+                NonEligibleExpenseSum = 0m;
                 for (int i = T1Client.TP59Auto.CopyCount - 1; i >= 0; i--)
                 {
                     // Copies with B[1] equal to 0 count only when TP59n.B[10] is 1, and copies
@@ -280,8 +280,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                 // reimbursement fuel part is added.
                 T1Client.VD358[121] = MathUtil.CDollar(NonEligibleExpenseSum) + AutoReimbursementValues.Fuel;
                 // Auto maintenance
-                tmpSum = default(decimal);
-                NonEligibleExpenseSum = default(decimal);
+                tmpSum = 0m;
+                NonEligibleExpenseSum = 0m;
                 for (int i = T1Client.TP59Auto.CopyCount - 1; i >= 0; i--)
                 {
                     if (T1Client.TP59Auto[i].B[1] == 0)
@@ -301,8 +301,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T1Client.VD358[123] = tmpSum;
                 T1Client.VD358[124] = MathUtil.CDollar(NonEligibleExpenseSum) + AutoReimbursementValues.Maintenance;
                 // Leasing costs
-                tmpSum = default(decimal);
-                NonEligibleExpenseSum = default(decimal);
+                tmpSum = 0m;
+                NonEligibleExpenseSum = 0m;
                 for (int i = T1Client.TP59Auto.CopyCount - 1; i >= 0; i--)
                 {
                     if (T1Client.TP59Auto[i].B[1] == 0)
@@ -333,8 +333,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                     // indexing an empty collection.
                     T1Client.VD358.S[12] = T1Client.TP59Auto[0].S[1];
                 }
-                tmpSum = default(decimal);
-                NonEligibleExpenseSum = default(decimal);
+                tmpSum = 0m;
+                NonEligibleExpenseSum = 0m;
                 for (int i = T1Client.TP59Auto.CopyCount - 1; i >= 0; i--)
                 {
                     if (T1Client.TP59Auto[i].B[1] == 0)
@@ -418,8 +418,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T1Client.VD358[140] = MathUtil.CFindPos(T1Client.VD358[138] - T1Client.VD358[139]);
                 T1Client.VD358[149] = MathUtil.CFindPos(T1Client.VD358[147] - T1Client.VD358[148]);
                 T1Client.VD358[150] = T1Client.VD358.NCSum(new int[] { 92, 95, 98, 101, 104, 107, 110, 113, 116, 119, 122, 125, 131, 134, 137, 140, 149});
-                tmpSum = default(decimal);
-                NonEligibleExpenseSum = default(decimal);
+                tmpSum = 0m;
+                NonEligibleExpenseSum = 0m;
                 for (int i = T1Client.TP59Auto.CopyCount - 1; i >= 0; i--)
                 {
                     if (T1Client.TP59Auto[i].B[1] == 0)

@@ -122,7 +122,7 @@ namespace Intuit.Tax.Canada.T12012.Client
          // percentage. For example, tax 505 with rate 5.05 gives 505 * 100 / 5.05 = 10,000. This
          // figure is passed by ref through every later step, so each step sees what the steps
          // before it left.
-         decimal ProvincialIncomex = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.ON428[35], new decimal(100), divisorx));
+         decimal ProvincialIncomex = MathUtil.CDollar(MathUtil.CMulDiv(T1Client.ON428[35], 100m, divisorx));
          // With no spouse, every credit step runs for the client only, with null spouse tables,
          // and the method returns before the spouse logic.
          if (T1Spouse == null)
@@ -141,7 +141,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             return;
          }
          // The same grossing up for the spouse, using the spouse's own ON428[35].
-         decimal ProvincialIncomey = MathUtil.CDollar(MathUtil.CMulDiv(T1Spouse.ON428[35], (decimal)100, constants.ONTaxRates[0]));
+         decimal ProvincialIncomey = MathUtil.CDollar(MathUtil.CMulDiv(T1Spouse.ON428[35], 100m, constants.ONTaxRates[0]));
          CalcProvincialNRTCPart1(T1Client, T1Spouse, T1Client.ON428NRTC, T1Client.ONCredits, constants.ONAmounts);
          CalcProvincialNRTCPart1(T1Spouse, T1Client, T1Spouse.ON428NRTC, T1Spouse.ONCredits, constants.ONAmounts);
          CalcProvincialNRTCPart2(T1Client, T1Spouse, T1Client.ON428NRTC, T1Client.ONCredits, null, T1Client.ONCreditsTable, T1Client.ONCreditsTable2, T1Client.ONCreditsAllowableAmount, T1Spouse.ON428NRTC, T1Spouse.ONCredits, T1Spouse.ONCreditsTable, T1Spouse.ONCreditsTable2, CMultipleJurisdiction, SMultipleJurisdiction, ref ProvincialIncomex, constants.ONAmounts, constants.ONTaxRates, false, T1Province.ON, T1Client.T1Info.B[11] == 5);

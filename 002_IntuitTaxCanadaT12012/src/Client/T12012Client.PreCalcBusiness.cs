@@ -104,13 +104,13 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
             else
             {
-                ownerPercent = new decimal(100);
+                ownerPercent = 100m;
                 otherPercent = decimal.Zero;
             }
             // This is an inclusive day count over 365, clamped to 0..1. Example: fields 1 and 2
             // holding 10 and 191 give (191 - 10 + 1) / 365 = 182/365, about 0.499. A span of 366
             // gives more than 1 and is clamped to 1.0.
-            yearFraction = MathUtil.EFindMinMax(Convert.ToDouble((decimal)(((form.PeekR(2) - form.PeekR(1)) + decimal.One) / new decimal(365))), 0.0, 1.0);
+            yearFraction = MathUtil.EFindMinMax(Convert.ToDouble((decimal)(((form.PeekR(2) - form.PeekR(1)) + decimal.One) / 365m)), 0.0, 1.0);
             PreCalcBusiness_PreCCA(T1Client, changedClient, ownerPercent, ccaAsset, assetList, ccaClass, linkedCCAClass, changedClient.T2038STable, ccaTable, otherClient, otherPercent, otherCCAAsset, otherAssetList, otherCCAClass, otherLinkedCCAClass, otherT2038STable, otherCCATable, form.S[3], Convert.ToDouble(form.PeekR(1)), Convert.ToDouble(form.PeekR(2)), yearFraction, T12012Client.TRentalType.rtNotRental, Recurse);
         }
 
@@ -201,10 +201,10 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
             else
             {
-                ownerPercent = new decimal(100);
+                ownerPercent = 100m;
                 spousePercent = decimal.Zero;
             }
-            yearFraction = MathUtil.EFindMinMax(Convert.ToDouble((decimal)(((form.PeekR(2) - form.PeekR(1)) + decimal.One) / new decimal(365))), 0.0, 1.0);
+            yearFraction = MathUtil.EFindMinMax(Convert.ToDouble((decimal)(((form.PeekR(2) - form.PeekR(1)) + decimal.One) / 365m)), 0.0, 1.0);
             // The description joins the first income row's three strings with single spaces and
             // trims only the third. With no income rows it is empty. It is then copied to field 0
             // of the spouse form.
@@ -528,11 +528,11 @@ namespace Intuit.Tax.Canada.T12012.Client
             // Resource activities are wholly owned by each person: 100 percent, no other party,
             // the whole tax year and a year fraction of 1.0. The spouse's resource activities are
             // run separately below.
-            PreCalcBusiness_PreCCA(T1Client, T1Client, new decimal(100), T1Client.T1ResourceCCAAsset, T1Client.T1ResourceAssetList, T1Client.T1ResourceCCAClass, null, null, T1Client.T1ResourceCCATable, null, decimal.Zero, null, null, null, null, null, null, T1Client.ResourceStrings[T12012Main.mstResourceActivities], (double)TaxConstants.StartOfTaxYear, (double)TaxConstants.EndOfTaxYear, 1.0, T12012Client.TRentalType.rtNotRental, Recurse);
+            PreCalcBusiness_PreCCA(T1Client, T1Client, 100m, T1Client.T1ResourceCCAAsset, T1Client.T1ResourceAssetList, T1Client.T1ResourceCCAClass, null, null, T1Client.T1ResourceCCATable, null, decimal.Zero, null, null, null, null, null, null, T1Client.ResourceStrings[T12012Main.mstResourceActivities], (double)TaxConstants.StartOfTaxYear, (double)TaxConstants.EndOfTaxYear, 1.0, T12012Client.TRentalType.rtNotRental, Recurse);
 
             if (T1Spouse != null)
             {
-                PreCalcBusiness_PreCCA(T1Client, T1Spouse, new decimal(100), T1Spouse.T1ResourceCCAAsset, T1Spouse.T1ResourceAssetList, T1Spouse.T1ResourceCCAClass, null, null, T1Spouse.T1ResourceCCATable, null, decimal.Zero, null, null, null, null, null, null, T1Spouse.ResourceStrings[T12012Main.mstResourceActivities], (double)TaxConstants.StartOfTaxYear, (double)TaxConstants.EndOfTaxYear, 1.0, T12012Client.TRentalType.rtNotRental, Recurse);
+                PreCalcBusiness_PreCCA(T1Client, T1Spouse, 100m, T1Spouse.T1ResourceCCAAsset, T1Spouse.T1ResourceAssetList, T1Spouse.T1ResourceCCAClass, null, null, T1Spouse.T1ResourceCCATable, null, decimal.Zero, null, null, null, null, null, null, T1Spouse.ResourceStrings[T12012Main.mstResourceActivities], (double)TaxConstants.StartOfTaxYear, (double)TaxConstants.EndOfTaxYear, 1.0, T12012Client.TRentalType.rtNotRental, Recurse);
             }
         }
 

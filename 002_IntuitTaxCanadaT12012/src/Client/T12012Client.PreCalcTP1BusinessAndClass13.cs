@@ -338,7 +338,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     // Example: a base of 8000 with a limit of 10000 gives min(2000, 2000) = 2000.
                     // With a limit of 9000 it gives min(2000, 1000) = 1000.
                     if (Class.B[(int)IndT2CCAClass.CCRPrescribedRateOfDepreciation125PctUCCBaseElection] == 1)
-                        Class[(int)IndT2CCAClass.CCRPrescribedRateOfDepreciation125PctUCCBase] = MathUtil.CFindMin(MathUtil.CDollar(Class[(int)IndT2CCAClass.CCRRegularRateOfDepreciation100PctUCCBase] * (decimal)0.25), MathUtil.CFindPos(MaximumCCA - Class[(int)IndT2CCAClass.CCRRegularRateOfDepreciation100PctUCCBase]));
+                        Class[(int)IndT2CCAClass.CCRPrescribedRateOfDepreciation125PctUCCBase] = MathUtil.CFindMin(MathUtil.CDollar(Class[(int)IndT2CCAClass.CCRRegularRateOfDepreciation100PctUCCBase] * 0.25m), MathUtil.CFindPos(MaximumCCA - Class[(int)IndT2CCAClass.CCRRegularRateOfDepreciation100PctUCCBase]));
                     else
                         Class[(int)IndT2CCAClass.CCRPrescribedRateOfDepreciation125PctUCCBase] = 0;
 

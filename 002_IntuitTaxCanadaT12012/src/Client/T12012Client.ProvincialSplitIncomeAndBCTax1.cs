@@ -88,7 +88,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 ProvNRTC[30] = T1Client.T1MedicalExpenses[48];
             }
 
-            decimal LowestAmount = default(decimal);
+            decimal LowestAmount = 0m;
             // With a spouse, and also in the final else branch, the floor uses net income plus
             // Bankrupt fields 10 and 20. When Bankrupt field 18 or 28 is positive, the floor is
             // scaled back by T1[120] over that combined income. Example at 3%: 40000 plus 10000
@@ -318,7 +318,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 OneProvTuitionEducationRow = ProvTuitionEducationTable[I];
 
-                NetTuitionAmount = default(decimal);
+                NetTuitionAmount = 0m;
                 //find match in dependant table to calculate net tuition based
                 OneT11Row = OneProvTuitionEducationRow.FindLinkSingle(T1Client.T1DependantTable);
                 if (T1Spouse != null && OneT11Row != null) //Determine if the tuittion was tranferred to a dependant for net claimed tuition by the same dependant by the spouse. CalcTuitionTransfer must have already been called for the spouse.

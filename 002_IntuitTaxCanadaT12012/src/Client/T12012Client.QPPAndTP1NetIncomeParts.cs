@@ -25,27 +25,27 @@ namespace Intuit.Tax.Canada.T12012.Client
             T1Client.TP752006[2] = MathUtil.CDollar(MathUtil.CSafeDivide(T1Client.TP752006[0], T1Client.TP752006[1]));
             T1Client.TP752006[3] = TaxConstants.TP1AdjustmentPerc;
             // Lines 4, 14 and 21 all apply the same adjustment percentage to their daily amounts.
-            T1Client.TP752006[4] = MathUtil.CDollar((decimal) ((T1Client.TP752006[2] * T1Client.TP752006[3]) / new decimal(100)));
-            T1Client.TP752006[6] = MathUtil.CDollar((decimal) ((T1Client.TP752006[4] * T1Client.TP752006[5]) / new decimal(100)));
+            T1Client.TP752006[4] = MathUtil.CDollar((decimal) ((T1Client.TP752006[2] * T1Client.TP752006[3]) / 100m));
+            T1Client.TP752006[6] = MathUtil.CDollar((decimal) ((T1Client.TP752006[4] * T1Client.TP752006[5]) / 100m));
             T1Client.TP752006[7] = TaxConstants.TP1AdjustmentRate;
             T1Client.TP752006[8] = T1Client.TP752006[5];
-            T1Client.TP752006[9] = MathUtil.CDollar((decimal) ((T1Client.TP752006[7] * T1Client.TP752006[8]) / new decimal(100)));
+            T1Client.TP752006[9] = MathUtil.CDollar((decimal) ((T1Client.TP752006[7] * T1Client.TP752006[8]) / 100m));
             T1Client.TP752006[11] = TaxConstants.DaysInYear;
             T1Client.TP752006[12] = MathUtil.CDollar(MathUtil.CSafeDivide(T1Client.TP752006[10], T1Client.TP752006[11]));
             T1Client.TP752006[13] = TaxConstants.TP1AdjustmentPerc;
-            T1Client.TP752006[14] = MathUtil.CDollar((decimal) ((T1Client.TP752006[12] * T1Client.TP752006[13]) / new decimal(100)));
+            T1Client.TP752006[14] = MathUtil.CDollar((decimal) ((T1Client.TP752006[12] * T1Client.TP752006[13]) / 100m));
             T1Client.TP752006[16] = TaxConstants.DaysInYear;
             T1Client.TP752006[17] = MathUtil.CDollar(MathUtil.CSafeDivide(T1Client.TP752006[15], T1Client.TP752006[16]));
-            T1Client.TP752006[19] = MathUtil.CDollar((decimal) ((T1Client.TP752006[17] * T1Client.TP752006[18]) / new decimal(100)));
+            T1Client.TP752006[19] = MathUtil.CDollar((decimal) ((T1Client.TP752006[17] * T1Client.TP752006[18]) / 100m));
             T1Client.TP752006[20] = TaxConstants.TP1AdjustmentPerc;
-            T1Client.TP752006[21] = MathUtil.CDollar((decimal) ((T1Client.TP752006[19] * T1Client.TP752006[20]) / new decimal(100)));
+            T1Client.TP752006[21] = MathUtil.CDollar((decimal) ((T1Client.TP752006[19] * T1Client.TP752006[20]) / 100m));
             T1Client.TP752006[22] = T1Client.TP752006[6];
             // The difference is floored at zero, so when line 22 is larger than line 21 the steps
             // after it get 0.
             T1Client.TP752006[23] = MathUtil.CFindPos((decimal) (T1Client.TP752006[21] - T1Client.TP752006[22]));
             // Line 24 is the share left after line 5; for example 100 minus 30 gives 70.
-            T1Client.TP752006[24] = MathUtil.CDollar((decimal) (new decimal(100) - T1Client.TP752006[5]));
-            T1Client.TP752006[25] = MathUtil.CDollar((decimal) ((T1Client.TP752006[23] * T1Client.TP752006[24]) / new decimal(100)));
+            T1Client.TP752006[24] = MathUtil.CDollar((decimal) (100m - T1Client.TP752006[5]));
+            T1Client.TP752006[25] = MathUtil.CDollar((decimal) ((T1Client.TP752006[23] * T1Client.TP752006[24]) / 100m));
             T1Client.TP752006[26] = T1Client.TP752006[14];
             T1Client.TP752006[27] = MathUtil.CFindPos((decimal) (T1Client.TP752006[25] - T1Client.TP752006[26]));
             // Line 29 multiplies by line 28 with no division by 100, so line 28 holds a count and
@@ -53,13 +53,13 @@ namespace Intuit.Tax.Canada.T12012.Client
             T1Client.TP752006[29] = MathUtil.CDollar((decimal) (T1Client.TP752006[27] * T1Client.TP752006[28]));
             T1Client.TP752006[30] = TaxConstants.TP1AdjustmentRate;
             T1Client.TP752006[31] = T1Client.TP752006[18];
-            T1Client.TP752006[32] = MathUtil.CDollar((decimal) ((T1Client.TP752006[30] * T1Client.TP752006[31]) / new decimal(100)));
+            T1Client.TP752006[32] = MathUtil.CDollar((decimal) ((T1Client.TP752006[30] * T1Client.TP752006[31]) / 100m));
             // The smaller of lines 6 and 9 is taken off line 32 before the remaining percentage is
             // applied.
             T1Client.TP752006[33] = MathUtil.CFindMin((decimal) T1Client.TP752006[6], (decimal) T1Client.TP752006[9]);
             T1Client.TP752006[34] = MathUtil.CFindPos((decimal) (T1Client.TP752006[32] - T1Client.TP752006[33]));
             T1Client.TP752006[35] = T1Client.TP752006[24];
-            T1Client.TP752006[36] = MathUtil.CDollar((decimal) ((T1Client.TP752006[34] * T1Client.TP752006[35]) / new decimal(100)));
+            T1Client.TP752006[36] = MathUtil.CDollar((decimal) ((T1Client.TP752006[34] * T1Client.TP752006[35]) / 100m));
             T1Client.TP752006[37] = T1Client.TP752006[14];
             T1Client.TP752006[38] = MathUtil.CFindPos((decimal) (T1Client.TP752006[36] - T1Client.TP752006[37]));
             T1Client.TP752006[39] = T1Client.TP752006[28];
@@ -83,9 +83,9 @@ namespace Intuit.Tax.Canada.T12012.Client
                     // In the year the person turns 18, or when T4APSummary[1] is above zero, the
                     // amount is prorated by eligible months; for example 12 000 over 6 months
                     // gives 6 000.
-                    if ((age == new decimal(18)) || (T1Client.T4APSummary[1] > new decimal(0)))
+                    if ((age == 18m) || (T1Client.T4APSummary[1] > 0m))
                     {
-                        T1Client.TP1QPPContributions.R[0] = MathUtil.CFindPos(MathUtil.CDollar((decimal) (((T1Client.TP1ScheduleL.R[9] + T1Client.Bankrupt.R[36]) * eligibleMonths) / new decimal(12))));
+                        T1Client.TP1QPPContributions.R[0] = MathUtil.CFindPos(MathUtil.CDollar((decimal) (((T1Client.TP1ScheduleL.R[9] + T1Client.Bankrupt.R[36]) * eligibleMonths) / 12m)));
                     }
                     else
                     {
@@ -94,7 +94,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 else
                 {
-                    T1Client.TP1QPPContributions[0] = new decimal(0);
+                    T1Client.TP1QPPContributions[0] = 0m;
                 }
                 if (T1Client.TP1QPPContributions.B[1] == 1)
                 {
@@ -102,7 +102,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 else
                 {
-                    T1Client.TP1QPPContributions.R[1] = new decimal(0);
+                    T1Client.TP1QPPContributions.R[1] = 0m;
                 }
                 if (new ArrayList(new BankruptStatus[] { BankruptStatus.PostBankrupt }).Contains((BankruptStatus) T1Client.Bankrupt.B[1]))
                 {
@@ -118,11 +118,11 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T1Client.TP1QPPContributions[4] = MathUtil.CDollar((decimal) (T1Client.TP1QPPContributions[2] * T1Client.TP1QPPContributions[3]));
                 // This condition must stay the same as the one at line 142, so the exemption and
                 // the limit on line 9 are prorated the same way.
-                if ((((T1Client.T4APSummary.R[1] > new decimal(0)) || (T1Client.T1[6] > new decimal(0))) || (age == new decimal(18))) || ((age == new decimal(70)) && ((T1Client.TP1QPPContributions.R[0] == new decimal(0)) && HasWorkedOutsideQuebec(T1Client))))
+                if ((((T1Client.T4APSummary.R[1] > 0m) || (T1Client.T1[6] > 0m)) || (age == 18m)) || ((age == 70m) && ((T1Client.TP1QPPContributions.R[0] == 0m) && HasWorkedOutsideQuebec(T1Client))))
                 {
-                    T1Client.TP1QPPContributions.R[5] = MathUtil.CDollar((decimal) (TaxConstants.TP1QPPExemptionbaseAmount * (eligibleMonths / new decimal(12))));
-                    T1Client.TP1QPPContributions.R[10] = MathUtil.CDollar((decimal) (TaxConstants.TP1QPPExemptionbaseAmount * (eligibleMonths / new decimal(12))));
-                    T1Client.TP1QPPContributions[6] = MathUtil.CFindMin((decimal) T1Client.TP1QPPContributions.Sum(4, 5), MathUtil.CDollar((decimal) ((TaxConstants.TP1QPPExemptionLimit * eligibleMonths) / new decimal(12))));
+                    T1Client.TP1QPPContributions.R[5] = MathUtil.CDollar((decimal) (TaxConstants.TP1QPPExemptionbaseAmount * (eligibleMonths / 12m)));
+                    T1Client.TP1QPPContributions.R[10] = MathUtil.CDollar((decimal) (TaxConstants.TP1QPPExemptionbaseAmount * (eligibleMonths / 12m)));
+                    T1Client.TP1QPPContributions[6] = MathUtil.CFindMin((decimal) T1Client.TP1QPPContributions.Sum(4, 5), MathUtil.CDollar((decimal) ((TaxConstants.TP1QPPExemptionLimit * eligibleMonths) / 12m)));
                 }
                 else
                 {
@@ -133,7 +133,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 // Under 18, line 7 is set to 0 and the RL-1 amounts are not taken off it.
                 if (age < 18)
                 {
-                    T1Client.TP1QPPContributions.R[7] = new decimal(0);
+                    T1Client.TP1QPPContributions.R[7] = 0m;
                 }
                 else
                 {
@@ -159,9 +159,9 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T1Client.TP1QPPContributions.R[39] = MathUtil.CFindPos((decimal) (T1Client.TP1QPPContributions.R[7] - T1Client.TP1QPPContributions.R[42]));
                 T1Client.TP1QPPContributions[8] = MathUtil.CFindMin((decimal) T1Client.TP1QPPContributions[6], (decimal) T1Client.TP1QPPContributions[39]);
                 T1Client.TP1QPPContributions[44] = T1Client.TP1ScheduleL[27];
-                if ((((T1Client.T4APSummary.R[1] > new decimal(0)) || (T1Client.T1[6] > new decimal(0))) || (age == new decimal(18))) || ((age == new decimal(70)) && ((T1Client.TP1QPPContributions.R[0] == new decimal(0)) && HasWorkedOutsideQuebec(T1Client))))
+                if ((((T1Client.T4APSummary.R[1] > 0m) || (T1Client.T1[6] > 0m)) || (age == 18m)) || ((age == 70m) && ((T1Client.TP1QPPContributions.R[0] == 0m) && HasWorkedOutsideQuebec(T1Client))))
                 {
-                    T1Client.TP1QPPContributions.R[9] = MathUtil.CFindMin((decimal) MathUtil.CDollar((decimal) (TaxConstants.TP1QPPExemptionLimit * (eligibleMonths / new decimal(12)))), (decimal) MathUtil.CDollar((decimal) T1Client.TP1QPPContributions.NCSum(new int[] { 0, 1, 8, 44 })));
+                    T1Client.TP1QPPContributions.R[9] = MathUtil.CFindMin((decimal) MathUtil.CDollar((decimal) (TaxConstants.TP1QPPExemptionLimit * (eligibleMonths / 12m))), (decimal) MathUtil.CDollar((decimal) T1Client.TP1QPPContributions.NCSum(new int[] { 0, 1, 8, 44 })));
                 }
                 else
                 {
@@ -169,7 +169,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 T1Client.TP1QPPContributions[11] = MathUtil.CFindPos((decimal) (T1Client.TP1QPPContributions[9] - T1Client.TP1QPPContributions[10]));
                 T1Client.TP1QPPContributions[12] = TaxConstants.TP1QPPRate2;
-                T1Client.TP1QPPContributions[13] = MathUtil.CDollar((decimal) (T1Client.TP1QPPContributions[11] * (T1Client.TP1QPPContributions[12] / new decimal(100))));
+                T1Client.TP1QPPContributions[13] = MathUtil.CDollar((decimal) (T1Client.TP1QPPContributions[11] * (T1Client.TP1QPPContributions[12] / 100m)));
                 T1Client.TP1QPPContributions.R[14] = T1Client.TP1QPPContributions.R[2];
                 // Line 15 is twice line 14; for example 300 on line 14 gives 600.
                 T1Client.TP1QPPContributions[15] = T1Client.TP1QPPContributions.R[14] * 2;
@@ -180,36 +180,36 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 else
                 {
-                    T1Client.TP1QPPContributions[16] = new decimal(0);
+                    T1Client.TP1QPPContributions[16] = 0m;
                 }
                 // CalcQPP runs here because line 32 below reads line 31, which is expected to be
                 // set only after line 16 is known.
                 CalcQPP(T1Client);
                 // The second eligible-month count here uses false, unlike line 70, and a zero
                 // result sets line 32 to 0.
-                if ((age > 17) && (TP1FindEligibleMonths(T1Client, false) != new decimal(0)))
+                if ((age > 17) && (TP1FindEligibleMonths(T1Client, false) != 0m))
                 {
                     T1Client.TP1QPPContributions[32] = MathUtil.CFindMin((decimal) T1Client.TP1QPPContributions[16], (decimal) T1Client.TP1QPPContributions[31]);
                 }
                 else
                 {
-                    T1Client.TP1QPPContributions[32] = new decimal(0);
+                    T1Client.TP1QPPContributions[32] = 0m;
                 }
                 T1Client.TP1QPPContributions[40] = TaxConstants.TP1QPPContributionsRate;
-                T1Client.TP1QPPContributions[34] = MathUtil.CDollar((decimal) ((T1Client.TP1QPPContributions[32] * T1Client.TP1QPPContributions[40]) / new decimal(100)));
+                T1Client.TP1QPPContributions[34] = MathUtil.CDollar((decimal) ((T1Client.TP1QPPContributions[32] * T1Client.TP1QPPContributions[40]) / 100m));
                 T1Client.TP1QPPContributions[17] = T1Client.TP1QPPContributions[15];
                 T1Client.TP1QPPContributions[18] = T1Client.TP1QPPContributions[13];
                 T1Client.TP1QPPContributions[19] = MathUtil.CFindPos((decimal) (T1Client.TP1QPPContributions[17] - T1Client.TP1QPPContributions[18]));
                 T1Client.TP1QPPContributions[20] = TaxConstants.TP1QPPContributionsRate;
-                if (!new ArrayList(new BankruptStatus[] { BankruptStatus.PreBankrupt }).Contains((BankruptStatus) T1Client.Bankrupt.B[1]) && (T1Client.T1Info[6] == new decimal(0)))
+                if (!new ArrayList(new BankruptStatus[] { BankruptStatus.PreBankrupt }).Contains((BankruptStatus) T1Client.Bankrupt.B[1]) && (T1Client.T1Info[6] == 0m))
                 {
                     // Taking 0.001 off before rounding pulls an exact half cent down; this line is
                     // set only when not pre-bankrupt and T1Info[6] is zero.
-                    T1Client.TP1QPPContributions[21] = MathUtil.CDollar((decimal) ((T1Client.TP1QPPContributions[19] * (T1Client.TP1QPPContributions[20] / new decimal(100))) - 0.001m));
+                    T1Client.TP1QPPContributions[21] = MathUtil.CDollar((decimal) ((T1Client.TP1QPPContributions[19] * (T1Client.TP1QPPContributions[20] / 100m)) - 0.001m));
                 }
                 else
                 {
-                    T1Client.TP1QPPContributions[21] = new decimal(0);
+                    T1Client.TP1QPPContributions[21] = 0m;
                 }
             }
         }
@@ -234,7 +234,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             T1Client.TP35801[10] = MathUtil.CFindPos((decimal) (T1Client.TP35801[8] - T1Client.TP35801[9]));
             // Lines 11 and 12 are filled only when T929[12] is zero; otherwise they are cleared,
             // and lines 14 and 15 are used instead.
-            if (T1Client.T929[12] == new decimal(0))
+            if (T1Client.T929[12] == 0m)
             {
                 T1Client.TP35801[11] = T1Client.TP35801[7];
                 T1Client.TP35801[12] = T1Client.TP35801[10];
@@ -244,7 +244,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T1Client.TP35801.ClearReals(new int[] { 11, 12 });
             }
             T1Client.TP35801[13] = MathUtil.CFindMin((decimal) T1Client.TP35801[11], (decimal) T1Client.TP35801[12]);
-            if (T1Client.T929[12] > new decimal(0))
+            if (T1Client.T929[12] > 0m)
             {
                 // The sum starts from PeekR(33) less many deduction lines, with PeekR(43)
                 // added back, and is floored at zero.
@@ -263,14 +263,14 @@ namespace Intuit.Tax.Canada.T12012.Client
             // Line 18 is line 17 times 375; for example 2 gives 750.
             T1Client.TP35801[18] = T1Client.TP35801[17] * 375;
             // Line 19 is the smallest of line 16, line 18 and 15 000.
-            T1Client.TP35801[19] = MathUtil.CFindMinList(new decimal[] { T1Client.TP35801[16], T1Client.TP35801[18], new decimal(15000) });
-            if (T1Client.T929[12] > new decimal(0))
+            T1Client.TP35801[19] = MathUtil.CFindMinList(new decimal[] { T1Client.TP35801[16], T1Client.TP35801[18], 15000m });
+            if (T1Client.T929[12] > 0m)
             {
                 T1Client.TP35801[20] = T1Client.TP35801[7];
             }
             else
             {
-                T1Client.TP35801[20] = new decimal(0);
+                T1Client.TP35801[20] = 0m;
             }
             T1Client.TP35801[21] = T1Client.TP35801.NCSum(new int[] { 19, 20 });
             // The final amount never goes above line 10.
@@ -384,8 +384,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                     }
                     // With no province matched the rate falls back to 100, which copies line 13
                     // into line 14 unchanged; for example 250 with rate 100 gives 250.
-                    decimal provincialRate = (provinceIndex != 0) ? TaxConstants.ProvincialRate[provinceIndex] : new decimal(100);
-                    tp347Copy[14] = MathUtil.CDollar((decimal) ((tp347Copy[13] * provincialRate) / new decimal(100)));
+                    decimal provincialRate = (provinceIndex != 0) ? TaxConstants.ProvincialRate[provinceIndex] : 100m;
+                    tp347Copy[14] = MathUtil.CDollar((decimal) ((tp347Copy[13] * provincialRate) / 100m));
                     tp347Copy[18] = tp347Copy[50] * TaxConstants.TP347SimplifiedMealsRate;
                     tp347Copy[22] = tp347Copy[48] * TaxConstants.TP347SimplifiedMealsRate;
                 }
@@ -416,13 +416,13 @@ namespace Intuit.Tax.Canada.T12012.Client
                 tp347Copy[43] = movingCopy[38];
                 // The deduction on line 44 is allowed only when the distance on line 5 is above
                 // 39; a distance of exactly 39 gives 0.
-                if (tp347Copy[5] > new decimal(39))
+                if (tp347Copy[5] > 39m)
                 {
                     tp347Copy[44] = MathUtil.CFindMin((decimal) tp347Copy[42], (decimal) tp347Copy[43]);
                 }
                 else
                 {
-                    tp347Copy[44] = new decimal(0);
+                    tp347Copy[44] = 0m;
                 }
                 // Line 45 carries forward whatever line 42 holds above the amount allowed on line
                 // 44; for example 5 000 eligible and 3 000 income leaves 2 000.

@@ -317,7 +317,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         public static decimal CalculateFitnessCredit(T12012Client client, bool doSpouse)
         {
             int i;
-            decimal fitnessCredit = default(decimal);
+            decimal fitnessCredit = 0m;
 
             for (i = 0; i < client.T1DependantTable.GroupCount; i++)
             {
@@ -351,7 +351,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         public static decimal CalculateArtCredit(T12012Client client, bool doSpouse)
         {
             int i;
-            decimal artCredit = default(decimal);
+            decimal artCredit = 0m;
 
             for (i = 0; i < client.T1DependantTable.GroupCount; i++)
             {

@@ -532,8 +532,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                 TMultiSingle AutoGroup, TMultiExpanding AllocationGroup,
                 ref decimal AutoLease)
         {
-            decimal summation = default(decimal);
-            AutoLease = default(decimal);
+            decimal summation = 0m;
+            AutoLease = 0m;
 
             for (int i = 0; i < AutoGroup.CopyCount; ++i)
             {

@@ -147,7 +147,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 
                     ((TSingleGroup)GroupLink2125Levels[current]).R[39] = ((TSingleGroup)GroupLink2125Levels[current]).R[15] - ((TSingleGroup)GroupLink2125Levels[current]).R[38];
 
-                    ((TSingleGroup)GroupLink2125Levels[current]).R[41] = MathUtil.CRound(MathUtil.CSafeDivide(((TSingleGroup)GroupLink2125Levels[current]).R[39] * ((TSingleGroup)GroupLink2125Levels[current]).R[40], new decimal(100)));
+                    ((TSingleGroup)GroupLink2125Levels[current]).R[41] = MathUtil.CRound(MathUtil.CSafeDivide(((TSingleGroup)GroupLink2125Levels[current]).R[39] * ((TSingleGroup)GroupLink2125Levels[current]).R[40], 100m));
 
                     ((TSingleGroup)GroupLink2125Levels[current]).R[44] =
                         ((TSingleGroup)GroupLink2125Levels[current]).R[41] +

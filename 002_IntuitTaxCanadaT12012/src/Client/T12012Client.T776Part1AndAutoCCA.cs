@@ -144,7 +144,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                      i++)
                 {
                     StructUtil.Spouse2Values(ClientT776, SpouseT776, 34 + i * 2,
-                        MathUtil.CDollar(ClientT776[33 + i * 2] * ClientT776[32] / new decimal(100)));
+                        MathUtil.CDollar(ClientT776[33 + i * 2] * ClientT776[32] / 100m));
                 }
 
                 TExpandingGroup ClientT776OtherExpenses1 = ClientT1
@@ -157,7 +157,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     {
                         // The same percentage is applied to column 0 of each other-expense line.
                         ClientT776OtherExpenses1[i].R[1] =
-                            MathUtil.CDollar(ClientT776OtherExpenses1[i].R[0] * ClientT776[32] / new decimal(100));
+                            MathUtil.CDollar(ClientT776OtherExpenses1[i].R[0] * ClientT776[32] / 100m);
                     }
                 }
                 else
@@ -172,7 +172,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                             StructUtil.Spouse2Values(ClientT776OtherExpenses1[i],
                                 SpouseT776Expenses, i, 1,
                                 MathUtil.CDollar(ClientT776OtherExpenses1[i].R[0] * ClientT776[32] /
-                                                 new decimal(100)));
+                                                 100m));
                         }
                     }
                 }
@@ -231,25 +231,25 @@ namespace Intuit.Tax.Canada.T12012.Client
                                 SpouseT776Owners, i, 1,
                                 MathUtil.CDollar(ClientT776[60] *
                                                  ClientT776Owners[i].R[0] /
-                                                 new decimal(100)));
+                                                 100m));
                         }
                         else
                         {
                             ClientT776Owners[i].R[1] =
                                 MathUtil.CDollar(ClientT776[60] *
                                                  ClientT776Owners[i].R[0] /
-                                                 new decimal(100));
+                                                 100m);
                         }
                     }
 
                     ClientT776Owners[1].R[1] =
-                        MathUtil.CDollar(ClientT776[60] * ClientT776Owners[1].R[0] / new decimal(100));
+                        MathUtil.CDollar(ClientT776[60] * ClientT776Owners[1].R[0] / 100m);
                     if (UsePTax is true)
                     {
                         ClientT776Owners[0].R[1] =
                             MathUtil.CDollar(ClientT776[60] *
                                              ClientT776Owners[0].R[0] /
-                                             new decimal(100));
+                                             100m);
                     }
                     else
                     {
@@ -277,7 +277,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                         {
                             SpouseT776Owners[0].R[1] = MathUtil.CDollar(SpouseT776[60] *
                                                                         SpouseT776Owners[0].R[0] /
-                                                                        new decimal(100));
+                                                                        100m);
                         }
                         else
                         {
@@ -437,8 +437,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                      i++)
                 {
                     TSingleGroup tCCATable = CCATable[i];
-                    if (tCCATable.PeekR(0) == new decimal(10) ||
-                        tCCATable.PeekR(0) == new decimal(10.1))
+                    if (tCCATable.PeekR(0) == 10m ||
+                        tCCATable.PeekR(0) == 10.1m)
                     {
                         // Rows already linked to a class row are skipped, so they are not claimed
                         // twice.
@@ -456,11 +456,11 @@ namespace Intuit.Tax.Canada.T12012.Client
                                 ucCCATableCopy = null;
                             }
 
-                            bool AutoFlag = tCCATable[0] == new decimal(10.1) || tCCATable.B[0] == 0;
+                            bool AutoFlag = tCCATable[0] == 10.1m || tCCATable.B[0] == 0;
                             // A class 10.1 row always claims up to the cap. A class 10 row claims
                             // only when B[0] is 0 and field 1 is positive; any other row is set to
                             // zero.
-                            if (tCCATable[0] == new decimal(10.1) ||
+                            if (tCCATable[0] == 10.1m ||
                                 tCCATable.B[0] == 0 && tCCATable[1] > decimal.Zero)
                             {
                                 StructUtil.Spouse2Values(tCCATable, ucCCATableCopy, 9,
@@ -476,7 +476,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                             // A class 10.1 row is always added to the total, even when its claim
                             // is zero or negative.
                             if (tCCATable[9] > decimal.Zero && AutoFlag ||
-                                tCCATable[0] == new decimal(10.1))
+                                tCCATable[0] == 10.1m)
                             {
                                 AutoCCA = AutoCCA + tCCATable[9];
                             }
@@ -518,7 +518,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                  i >= 0;
                  i--)
             {
-                if (ChangedCCAClass[i].R[0] == new decimal(13))
+                if (ChangedCCAClass[i].R[0] == 13m)
                 {
                     LossClass13 = LossClass13 + ChangedCCAClass[i].R[9] -
                                   ChangedCCAClass[i].R[42];
@@ -536,7 +536,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                  i <= loopTo;
                  i++)
             {
-                if (ChangedCCAClass[i].R[0] == new decimal(13))
+                if (ChangedCCAClass[i].R[0] == 13m)
                 {
                     if (ChangedCCAClass[i].B[1] == 0)
                     {
@@ -622,7 +622,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                         ChangedCCAClass[i].R[16] = decimal.Zero;
                     }
                 }
-                else if (ChangedCCAClass[i].R[0] == new decimal(14))
+                else if (ChangedCCAClass[i].R[0] == 14m)
                 {
                     // Class 14 rows claim nothing when R9 is negative or B[1] is 1.
                     if (ChangedCCAClass[i].R[9] < decimal.Zero ||
@@ -685,7 +685,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                  i <= loopTo1;
                  i++)
             {
-                if (ChangedCCAClass[i].R[0] == new decimal(13))
+                if (ChangedCCAClass[i].R[0] == 13m)
                 {
                     if (CCACLZeroCount > 1)
                     {
@@ -719,7 +719,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                  i <= loopTo2;
                  i++)
             {
-                if (ChangedCCAClass[i].R[0] == new decimal(13))
+                if (ChangedCCAClass[i].R[0] == 13m)
                 {
                     if (CCACLZeroCount == 1)
                     {

@@ -119,7 +119,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                                         AdjProProceeds = MathUtil.CDollar(ChangedCCASummaryClass[31] * (ChangedCCASummaryClass[32] / 100.0M) * Convert.ToDecimal(ProRate)) * (1 - Convert.ToDecimal(PropRate));
                                     }
 
-                                    decimal AdjProLows = default(decimal);
+                                    decimal AdjProLows = 0m;
                                     if ((ChangedCCASummaryClass.RF[33] & RState.Property) == RState.Property)
                                     {
                                         // This branch stores the value read from 33 in

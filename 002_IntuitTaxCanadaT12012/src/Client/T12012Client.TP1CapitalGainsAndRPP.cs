@@ -190,9 +190,9 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T1Client.TP1RPP[11] = T1Client.TP1RPP.NCSum(new int[] { 10, 18 });
                 // The 5500 figure is also written into [14], [23] and [32]. All four must change
                 // together, or the cascade of limits falls out of step.
-                T1Client.TP1RPP[12] = new decimal(5500);
+                T1Client.TP1RPP[12] = 5500m;
                 T1Client.TP1RPP[13] = T1Client.T1RPP[13];
-                T1Client.TP1RPP[14] = T1Client.TP1RPP[13] * new decimal(5500);
+                T1Client.TP1RPP[14] = T1Client.TP1RPP[13] * 5500m;
                 // [16] is [13] times 5500, less [15], floored at zero. For example, [13] = 2 and
                 // [15] = 3000 give 11000 - 3000 = 8000.
                 T1Client.TP1RPP[16] = Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos(T1Client.TP1RPP[14] - T1Client.TP1RPP[15]);
@@ -206,7 +206,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 
                 T1Client.TP1RPP[36] = T1Client.TP1RPP[4];
                 T1Client.TP1RPP[31] = T1Client.TP1RPP.NCSum(new int[] { 30, 36 });
-                T1Client.TP1RPP[32] = new decimal(5500);
+                T1Client.TP1RPP[32] = 5500m;
                 T1Client.TP1RPP[37] = T1Client.TP1RPP[5];
                 T1Client.TP1RPP[38] = T1Client.TP1RPP[17];
                 T1Client.TP1RPP[33] = T1Client.TP1RPP.Sum(37, 38);
@@ -224,7 +224,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 // same 5500. It needs all three computed above, so this block must stay after the
                 // [17] and [35] steps.
                 T1Client.TP1RPP[22] = T1Client.TP1RPP[20] - T1Client.TP1RPP[21];
-                T1Client.TP1RPP[23] = new decimal(5500);
+                T1Client.TP1RPP[23] = 5500m;
                 T1Client.TP1RPP[24] = T1Client.TP1RPP[5];
                 T1Client.TP1RPP[25] = T1Client.TP1RPP[17];
                 T1Client.TP1RPP[26] = T1Client.TP1RPP[35];
@@ -295,14 +295,14 @@ namespace Intuit.Tax.Canada.T12012.Client
                         // For example, [2] = 10000, [3] = 4000 and [4] = 1000 give [5] = 13000,
                         // [6] = 1500 and [7] = 11500. At a rate [8] of 4, [9] = 460 and [10] =
                         // 12540.
-                        TP784CC[6] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar(Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos(TP784CC[3] - TP784CC[4]) * new decimal(0.50f));
+                        TP784CC[6] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar(Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos(TP784CC[3] - TP784CC[4]) * 0.5m);
                         TP784CC[7] = TP784CC[5] - TP784CC[6];
                         // A negative [5] is carried into [9] as is, with no rate applied, so [10]
                         // comes out as zero.
                         if (TP784CC[5] < decimal.Zero)
                             TP784CC[9] = TP784CC[5];
                         else
-                            TP784CC[9] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar(TP784CC[7] * TP784CC[8] / new decimal(100));
+                            TP784CC[9] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar(TP784CC[7] * TP784CC[8] / 100m);
                         TP784CC[10] = TP784CC[5] - TP784CC[9];
                     }
                 }

@@ -106,7 +106,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 								// Rows store the exchange rate scaled by 10000, so 13250 gives
 								// 1.325 and an amount of 200 becomes 265.00. A rate of zero is
 								// treated as 1, so the amount is taken as entered.
-								double dr = (double) ((gr[1])/(decimal) 10000.0);
+								double dr = (double) ((gr[1])/10000m);
 								if (dr == 0)
 									dr = 1;
 								if (gr[7] > 0 && gr[2] > 0 && gr[5] == 0 && gr[6] == 0 && gr[8] == 0)
@@ -126,7 +126,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 							TSingleGroup gr = T1Client.TP1ForeignTable[i];
 							if (gr.S[2].ToLower().CompareTo(op.S[0].ToLower()) == 0)
 							{
-								double dr = (double) ((gr[1])/(decimal) 10000.0);
+								double dr = (double) ((gr[1])/10000m);
 								if (dr == 0)
 									dr = 1;
 								if (gr[2] == 0 && gr[6] == 0 &&

@@ -193,7 +193,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 T1Client.TP1ForestProd.CheckGroup(0);
                 int t1Index = 0;
-                decimal line125 = default(decimal);
+                decimal line125 = 0m;
                 for (; t1Index < T1Client.TP1ForestProd.GroupCount; ++t1Index)
                 {
                     TSingleGroup t1forestRow = T1Client.TP1ForestProd[t1Index];

@@ -29,16 +29,16 @@ namespace Intuit.Tax.Canada.T12012.Client
 				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.ExcessAlbertaEnergySolutionAmount ] = T1Client.TP1.NCSum(49, 101, 107, 111); 
 				// This is 20% of the summed TP1 fields, rounded by CDollar. Example: 1,000 gives
 				// 200.
-				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.PreResEnergyDividentAdj ] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar(T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.ExcessAlbertaEnergySolutionAmount ] * new decimal(0.2)); 
+				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.PreResEnergyDividentAdj ] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar(T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.ExcessAlbertaEnergySolutionAmount ] * 0.2m); 
 				// The remaining credit is floored at 0. Example: 500 food amount minus 200 gives
 				// 300, and 100 minus 200 gives 0.
 				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.RemainingCreditAmount ] = Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos(T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.ExcessFederalFoodAmount ] - T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.PreResEnergyDividentAdj ]); 
 		
-				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.Percentage1 ] = new decimal(40.0); 
+				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.Percentage1 ] = 40m; 
 				// 40% of the schedule threshold amount. Example: 5,000 gives 2,000.
-				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.CalculatedIncomeThresholdAmount ] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar(T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.SchedIncomeThresholdAmt ] * T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.Percentage1 ] /   new decimal(100)); 
+				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.CalculatedIncomeThresholdAmount ] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar(T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.SchedIncomeThresholdAmt ] * T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.Percentage1 ] /   100m); 
 				
-				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.PreRESIncomeThresholdAmt ] = new decimal(8000.0); 
+				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.PreRESIncomeThresholdAmt ] = 8000m; 
 				// 8,000 minus the federal income amount, floored at 0. Example: income 6,000 gives
 				// 2,000, and income 9,000 gives 0.
 				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.ResidencyIncomeThresholdAmount ] = Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos(T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.PreRESIncomeThresholdAmt ] - T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.CFederalIncomeAmount ]); 
@@ -60,10 +60,10 @@ namespace Intuit.Tax.Canada.T12012.Client
 					T1Client.AddAudit2( T12012Main.adTP7761ndCumulativeAmoutEntitled, T1Client.TP10298ND, default(OFDType), (int) T12012Client.TP10298NDFields.ProvIncome );
 				} 
 				
-				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.Percentage2 ] = new decimal(40.0); 
-				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.CalculatedIncome ] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar(T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.ProvIncome ] * T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.Percentage2 ] / new decimal(100)); 
+				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.Percentage2 ] = 40m; 
+				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.CalculatedIncome ] = Intuit.Tax.ProfileSupport.Util.MathUtil.CDollar(T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.ProvIncome ] * T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.Percentage2 ] / 100m); 
 		
-				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.Line52SchedIncomeThresholdAmt ] = new decimal(10000.0); 
+				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.Line52SchedIncomeThresholdAmt ] = 10000m; 
 				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.CProvIncome ] = T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.AbalebleCreditPreRes ]; 
 
 				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.ResidencyIncome ] = T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.PreResNetIncome ] + T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.CProvIncome ]; 
@@ -72,7 +72,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.Less ] = Intuit.Tax.ProfileSupport.Util.MathUtil.CFindPos(T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.Line52SchedIncomeThresholdAmt ] - T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.ResidencyIncome ]); 
 				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.LesserAmount ] = Intuit.Tax.ProfileSupport.Util.MathUtil.CFindMinList(T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.CalculatedIncome ], T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.Less ]); 
 				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.CalculatedIncomeThresholdAmount2 ] = T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.AbalebleCreditPreRes ] + T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.LesserAmount ]; 
-				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.MaxCeiling ] = new decimal(3000.0); 
+				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.MaxCeiling ] = 3000m; 
 				// The credit is the least of the remaining credit, the computed amount and the
 				// 3,000 ceiling. Example: 2,500, 1,800 and 3,000 give 1,800.
 				T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.LowerAmount ] = Intuit.Tax.ProfileSupport.Util.MathUtil.CFindMinList(T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.RemainingCreditAmount ], T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.CalculatedIncomeThresholdAmount2 ], T1Client.TP10298ND[ (int) T12012Client.TP10298NDFields.MaxCeiling ]); 

@@ -300,7 +300,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                         }
                         else
                         {
-                            T1Client.TP1ScheduleB[1] = (decimal)0;
+                            T1Client.TP1ScheduleB[1] = 0m;
                         }
                         // When either person has T1Info 5 or 6, family income uses NCSum and adds
                         // T1Info 9 to 11. Otherwise it is a plain sum of 0 and 1.

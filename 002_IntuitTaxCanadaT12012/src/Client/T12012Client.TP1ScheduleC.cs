@@ -363,7 +363,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     T1Client.AddAudit2(T12012Main.adTP1DepInvalidSIN, CCE_Cdep, OFDType.oftLink, 3);
                 }
             }
-            decimal GetAmountPaid = default(decimal);
+            decimal GetAmountPaid = 0m;
             TSingleGroup Dep = null;
             bool childIsHandicapped = false;
             int Modified = 0;

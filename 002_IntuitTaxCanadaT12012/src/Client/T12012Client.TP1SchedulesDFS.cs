@@ -250,7 +250,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				T1Client.TP1ScheduleF[54] = T1Client.TP1[62];
 				T1Client.TP1ScheduleF[55] = MathUtil.CFindPos( T1Client.TP1OtherDed[110] - T1Client.TP1OtherDed[105] );
 				// A zero in TP1[10] selects farming, which also deducts items 18, 41 and 45.
-				if( T1Client.TP1[10] == (decimal)0 ) // if Farming
+				if( T1Client.TP1[10] == 0m ) // if Farming
 				{
 					T1Client.TP1ScheduleF[56] = T1Client.TP1OtherDed.NCSum( new int[] { 18, 19, 36, 37, 39, 41, 45, 63 } );
 				}

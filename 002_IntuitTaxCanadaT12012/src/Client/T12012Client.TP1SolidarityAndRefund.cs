@@ -352,7 +352,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 
 				// The accelerated refund also needs a refund of at most 3,000, nothing transferred
 				// to the spouse and a positive net refund. Any failed test leaves 194 at 0.
-				if (T1Client.TP1.B[9] == 0 && T1Client.Bankrupt.B[1] == 0 && T1Client.T1Info[4] == 0 && T1Client.TP1[191] <= (decimal)3000 && T1Client.TP1[192] == 0 && T1Client.TP1[193] > 0 && T1Client.T1Info.B[3] != 1 && T1Client.T1Info.B[18] != 1)
+				if (T1Client.TP1.B[9] == 0 && T1Client.Bankrupt.B[1] == 0 && T1Client.T1Info[4] == 0 && T1Client.TP1[191] <= 3000m && T1Client.TP1[192] == 0 && T1Client.TP1[193] > 0 && T1Client.T1Info.B[3] != 1 && T1Client.T1Info.B[18] != 1)
 				{
 					// && binds tighter than ||, so the self-employed date applies only when the
 					// client or spouse has TP1[32] above 0. Otherwise only the general

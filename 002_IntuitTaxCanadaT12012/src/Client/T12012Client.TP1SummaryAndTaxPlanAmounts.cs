@@ -239,7 +239,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 {
                     TSingleGroup INSTANCE2 = T1Client.TP1TaxSummary[I];
                     INSTANCE2.R[71] = MathUtil.CRound(INSTANCE2.NCSum(new int[] { 60, 61, 54, 56, 64, 66, 35, 76, 36, 153 }) - INSTANCE2.R[59]);
-                    INSTANCE2.R[152] = MathUtil.CRound(MathUtil.CDollar(INSTANCE2.R[71] * (decimal)0.20));
+                    INSTANCE2.R[152] = MathUtil.CRound(MathUtil.CDollar(INSTANCE2.R[71] * 0.2m));
                     // line 72(col2) = Line152(col2) + Line159(col2) + Line129(col2) + Line69(col2) + Line161(col2)
                     INSTANCE2.R[72] = MathUtil.CRound(INSTANCE2.NCSum(new int[] { 152, 159, 129, 69, 161 }));
                 }

@@ -685,7 +685,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 for (iSlip = 0; iSlip < CCAClassTable.GroupCount; iSlip++)
                 {
                     CCAClass = CCAClassTable[iSlip];
-                    if (CCAClass[(int)Canada.TP1.CCAClass.ClassNo] != new decimal(90))
+                    if (CCAClass[(int)Canada.TP1.CCAClass.ClassNo] != 90m)
                         Canada.T1.Util.T1TaxUtil.CreateLink(CCAClass, CCASummaryTable);
                     else
                     {

@@ -135,7 +135,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
               TSingleGroup slip;
               // For any class other than 10 or 10.1, slip stays null and no class slip is written.
-              if (ccaRow[0] == new Decimal(10))
+              if (ccaRow[0] == 10m)
               {
                 TSingleGroup singleLink = ccaRow.FindLinkSingle((IPrimativeGroup) T1Client.TP78CCAClass101);
                 if (singleLink != null)

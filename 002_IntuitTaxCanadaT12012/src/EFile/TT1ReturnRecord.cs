@@ -231,7 +231,7 @@ namespace Intuit.Tax.Canada.T12012.EFile
     public bool AddFreeFormDollar(int lineNum, decimal amount)
     {
       //change to cents
-      string value = FreeFormDecimalToString(amount * (decimal)100);
+      string value = FreeFormDecimalToString(amount * 100m);
 
       TFreeFormCollectionItem ff = new TFreeFormCollectionItem();
       ff.linenum = lineNum.ToString();
