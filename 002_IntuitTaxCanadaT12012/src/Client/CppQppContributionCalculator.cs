@@ -121,7 +121,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 // In the year of turning 65, months up to the birth month always count even if the
                 // election is earlier. For example, election 3 and birth month 8 give 8.
-                return MathUtil.FindMax((decimal)electionMax, (decimal)monthOfBirth) - disabilityMonths;
+                return MathUtil.FindMax(electionMax, monthOfBirth) - disabilityMonths;
             }
 
             if (age > 65 && age < 70)
@@ -133,7 +133,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 // In the year of turning 70, months count only up to the earlier of the election
                 // and the birth month.
-                return MathUtil.FindMin((decimal)electionMax, (decimal)monthOfBirth) - disabilityMonths;
+                return MathUtil.FindMin(electionMax, monthOfBirth) - disabilityMonths;
             }
 
             // Not reachable for an int age. The range checks above cover every value.
@@ -185,18 +185,18 @@ namespace Intuit.Tax.Canada.T12012.Client
                 // A CPT30 month of 0 means no election, so 12 is used. The death month still caps
                 // the result.
                 return MathUtil.FindMin(
-                    (decimal)(monthOfDeath == 0 ? 12 : monthOfDeath),
-                    MathUtil.FindMax((decimal)(electionCPT30 == 0 ? 12 : electionCPT30), (decimal)monthOfBirth)) - disabilityMonths;
+                    (monthOfDeath == 0 ? 12 : monthOfDeath),
+                    MathUtil.FindMax(electionCPT30 == 0 ? 12 : electionCPT30, monthOfBirth)) - disabilityMonths;
             }
 
             if (age > 65 && age < 70)
             {
-                return MathUtil.FindMin((decimal)(monthOfDeath == 0 ? 12 : monthOfDeath), (decimal)(electionCPT30 == 0 ? 12 : electionCPT30)) - disabilityMonths;
+                return MathUtil.FindMin(monthOfDeath == 0 ? 12 : monthOfDeath, electionCPT30 == 0 ? 12 : electionCPT30) - disabilityMonths;
             }
 
             if (age == 70)
             {
-                return MathUtil.CFindMinList((decimal)(monthOfDeath == 0 ? 12 : monthOfDeath), (decimal)(electionCPT30 == 0 ? 12 : electionCPT30), (decimal)monthOfBirth) - disabilityMonths;
+                return MathUtil.CFindMinList(monthOfDeath == 0 ? 12 : monthOfDeath, electionCPT30 == 0 ? 12 : electionCPT30, monthOfBirth) - disabilityMonths;
             }
 
             return decimal.Zero;
@@ -273,7 +273,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 age70_m2 = 12 - monthOfBirth;
             }
-            decimal max3 = MathUtil.FindMax((decimal)age70_m2, deceasedMonths);
+            decimal max3 = MathUtil.FindMax(age70_m2, deceasedMonths);
 
             // Benefit months minus the largest offset, floored at 0.
             return MathUtil.FindPos(retirementMonths - MathUtil.FindMax(si_m1, max3));

@@ -82,9 +82,9 @@ namespace Intuit.Tax.Canada.T12012.Client
         {
             TTaxPlanConstantsRecord TaxPlanConstants = new TTaxPlanConstantsRecord();
 
-            TaxPlanConstants.FVBracket1 = (decimal)PlanConstants.FederalTaxIncomeThreshold[1];
-            TaxPlanConstants.FVBracket2 = (decimal)PlanConstants.FederalTaxIncomeThreshold[2];
-            TaxPlanConstants.FVBracket3 = (decimal)PlanConstants.FederalTaxIncomeThreshold[3];
+            TaxPlanConstants.FVBracket1 = PlanConstants.FederalTaxIncomeThreshold[1];
+            TaxPlanConstants.FVBracket2 = PlanConstants.FederalTaxIncomeThreshold[2];
+            TaxPlanConstants.FVBracket3 = PlanConstants.FederalTaxIncomeThreshold[3];
             TaxPlanConstants.FVBasicDeduction = PlanConstants.BasicPersonalAmount;
             TaxPlanConstants.FVSpousalAmount = PlanConstants.SpousalAmountBase;
             TaxPlanConstants.FVMaximumSpousalAmount = PlanConstants.SpousalAmountMaximum;

@@ -141,7 +141,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         {
           // A row counts when its birth date is before the age-65 cutoff, or when B[0] is 1. A
           // zero birth date never meets the date test.
-          if ((T1Client.T1Info[3] != 0.0M && T1Client.T1Info[3] < (decimal)TaxConstants.Age65BirthDate) || rifRow.B[0] == 1)
+          if ((T1Client.T1Info[3] != 0.0M && T1Client.T1Info[3] < TaxConstants.Age65BirthDate) || rifRow.B[0] == 1)
           {
             rifExcessTotal += rifRow[8];
             rifMinimumTotal += rifRow[7];

@@ -155,7 +155,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
             T1Client.Schedule9.R[22] = T1Client.T1Donations.R[66];
             T1Client.Schedule9.R[23] = T1Client.T1Donations.R[67];
             T1Client.Schedule9.R[1] = T1Client.Schedule9.Sum(20, 23);
-            CalcT1Schedule5EligibleDependants(T1Client, T1Client.T1DependantTable, (decimal)TaxConstants.EndOfTaxYear);
+            CalcT1Schedule5EligibleDependants(T1Client, T1Client.T1DependantTable, TaxConstants.EndOfTaxYear);
             // The supplement applies only under age 18 with B[0] = 1. It is cut by the excess of
             // [51] over the base, never below zero, so an excess of 300 leaves the supplement less
             // 300.

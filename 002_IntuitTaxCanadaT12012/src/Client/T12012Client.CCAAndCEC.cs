@@ -298,7 +298,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 		{
 			decimal Result;
 			Result = 0;
-			if (DateAcquired < (decimal)Intuit.Tax.Engine.Misc.DateConst.Jan01of1991)
+			if (DateAcquired < Intuit.Tax.Engine.Misc.DateConst.Jan01of1991)
 			{
 				Result = Value;
 			}

@@ -177,7 +177,7 @@ public partial class T12012Client : T1Client, IGPClient, IGPClientTaxConstants, 
                     var Spf = k.FindLinkSingle(AssetTable);
                     // This test uses the tax-year constants, not the StartOfYear and EndOfYear
                     // parameters.
-                    if ((k[18] >= (decimal)TaxConstants.StartOfTaxYear) && (k[18] <= (decimal)TaxConstants.EndOfTaxYear) && (Spf != null) &&
+                    if ((k[18] >= TaxConstants.StartOfTaxYear) && (k[18] <= TaxConstants.EndOfTaxYear) && (Spf != null) &&
                         (Spf.B[1] != 1)) {
                         // The Quebec amount divides by the federal year count in field 41.
                         StructUtil.Spouse2Values(k, e, 62, (k[60].CSafeDivide(k[41]) / 2).CDollar());

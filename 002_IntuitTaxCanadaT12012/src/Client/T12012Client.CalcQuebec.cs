@@ -312,10 +312,10 @@ namespace Intuit.Tax.Canada.T12012.Client
         T1Client.TP1.ClearReals(new int[] { 49, 100, 101, 113, 116 });
         return;
       }
-      T1Client.TP1[100] = MathUtil.CDollar((TaxConstants.TP1NonRefundableCreditBasicAmount + TaxConstants.TP1NonRefundableCreditQPPEIRQAPFSSBasicAmount) * T1Client.T1Calc[3] / (decimal) TaxConstants.DaysInYear);
+      T1Client.TP1[100] = MathUtil.CDollar((TaxConstants.TP1NonRefundableCreditBasicAmount + TaxConstants.TP1NonRefundableCreditQPPEIRQAPFSSBasicAmount) * T1Client.T1Calc[3] / TaxConstants.DaysInYear);
       T1Client.TP1[49] = MathUtil.CFindPos(T1Client.TP1[100] - T1Client.TP1[48]);
       T1Client.TP1[101] = T1Client.TP1ScheduleB[15];
-      T1Client.TP1[113] = T1Client.T1Info.B[0] == 1 ? MathUtil.CDollar(TaxConstants.TP1DisabilityAmount * T1Client.T1Calc[3] / (decimal) TaxConstants.DaysInYear) : 0M;
+      T1Client.TP1[113] = T1Client.T1Info.B[0] == 1 ? MathUtil.CDollar(TaxConstants.TP1DisabilityAmount * T1Client.T1Calc[3] / TaxConstants.DaysInYear) : 0M;
       decimal familyIncome = T1Client.TP1[68] + (T1Client.TP1.B[4] == 2 ? T1Client.T1Info[8] : 0M);
       T1Client.TP1[116] = MathUtil.CFindPos(T1Client.TP1Medical[20] - MathUtil.CDollar(familyIncome * TaxConstants.TP1ScheduleBMedicalPercentageofFamilyIncome));
     }

@@ -869,7 +869,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
 
             // Line 29
-            T1Client.T1212[0] = (decimal)TaxConstants.TaxYear;
+            T1Client.T1212[0] = TaxConstants.TaxYear;
             T1Client.T1212[2] = T1Client.T4Summary[18];
             T1Client.T1212[3] = T1Client.T1212[1] + T1Client.T1212[2];
             T1Client.T1212[5] = MathUtil.CFindPos(T1Client.T1212[3] - T1Client.T1212[4]);
@@ -905,7 +905,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 // After the option path sets the maximum this cannot fire, so it flags only
                 // amounts that were entered.
-                T1Client.AddAudit(T12012Main.adMaximumOAS, new decimal[]{(decimal)TaxConstants.TaxYear,TaxConstants.OASMaximum}, 0, 0);
+                T1Client.AddAudit(T12012Main.adMaximumOAS, new decimal[]{TaxConstants.TaxYear,TaxConstants.OASMaximum}, 0, 0);
             }
 
             // EI benefits less field 0, floored at zero.

@@ -49,7 +49,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				row[6] = MathUtil.CFindPos(row[4] + row[5] - row[3]);
 				decimal num = row[2];
 				// A date of zero or less counts as not entered and is not audited.
-				if (!(num <= 0m) && (num < (decimal)TaxConstants.StartOfTaxYear || num > (decimal)TaxConstants.EndOfTaxYear))
+				if (!(num <= 0m) && (num < TaxConstants.StartOfTaxYear || num > TaxConstants.EndOfTaxYear))
 				{
 					T1Client.AddAudit2(T12012Main.adABILInvalidDate, row, default(OFDType), 2);
 				}
@@ -192,7 +192,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 
 		public static void CalcTaxableCapitalGains(T12012Client GPClient)
 		{
-			decimal num = ((!(GPClient.T1Info[4] >= (decimal)TaxConstants.StartOfTaxYear) || !(GPClient.T1Info[4] <= (decimal)TaxConstants.EndOfTaxYear)) ? 0m : MathUtil.CFindPos(GPClient.T1A[105] - GPClient.T1NetCapitalLosses.PeekR(75)));
+			decimal num = ((!(GPClient.T1Info[4] >= TaxConstants.StartOfTaxYear) || !(GPClient.T1Info[4] <= TaxConstants.EndOfTaxYear)) ? 0m : MathUtil.CFindPos(GPClient.T1A[105] - GPClient.T1NetCapitalLosses.PeekR(75)));
 			if (num > 0m)
 			{
 				GPClient.T1[33] = -num;

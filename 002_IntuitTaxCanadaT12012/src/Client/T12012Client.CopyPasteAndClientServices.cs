@@ -712,7 +712,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                                                     TSingleGroup SingleGroup = (TSingleGroup)T1AdjTable[T1AdjTable.AddGroup()];
                                                     SingleGroup[0] = i;
                                                     SingleGroup.S[0] = item.Description;
-                                                    SingleGroup[1] = (decimal)snapshotitem.R;
+                                                    SingleGroup[1] = snapshotitem.R;
                                                     SingleGroup[3] = oldValue;
                                                 }
                                         }

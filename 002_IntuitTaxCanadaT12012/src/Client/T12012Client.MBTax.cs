@@ -26,10 +26,10 @@ namespace Intuit.Tax.Canada.T12012.Client
             Client.SK428[47] = TaxConstants.SKOverseasEmploymentTaxCreditRate;
             // The base times a percent rate is rounded to the dollar. For example, 2,000 at a rate
             // of 5 gives 100.
-            Client.SK428[48] = MathUtil.CDollar((decimal)(Client.SK428[46] * (Client.SK428[47] / 100m)));
+            Client.SK428[48] = MathUtil.CDollar(Client.SK428[46] * (Client.SK428[47] / 100m));
             Client.SK428[49] = Client.Schedule1[12];
             Client.SK428[50] = TaxConstants.SKMinimumTaxCarryOverRate;
-            Client.SK428[51] = MathUtil.CDollar((decimal)(Client.SK428[49] * (Client.SK428[50] / 100m)));
+            Client.SK428[51] = MathUtil.CDollar(Client.SK428[49] * (Client.SK428[50] / 100m));
             Client.SK428[53] = Client.SK428.NCSum(new int[4]
             {
                 41, 45, 48, 51
@@ -193,7 +193,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 decimal num = CalcProvincialSpouseTransferAmounts(Client, Client.MB428NRTC, Client.MBS2, Client.MBS2A, Client.MBCredits, null, null, mBTaxCons.MBAmounts, ref nRTCLimit, T1Province.MB);
                 // The transfer is prorated by T1Calc[3] over DaysInYear and written to both
                 // MB428NRTC and MBS2[8]. For example, 1,000 × 183 / 365 = 501.37.
-                StructUtil.Assign2Values(Client.MB428NRTC, TPF1YStringLengthMax, Client.MBS2, 8, num * Client.T1Calc[3] / (decimal)TaxConstants.DaysInYear);
+                StructUtil.Assign2Values(Client.MB428NRTC, TPF1YStringLengthMax, Client.MBS2, 8, num * Client.T1Calc[3] / TaxConstants.DaysInYear);
                 CalcMBFamilyTaxBenefit(Client, T1Spouse);
                 FinishProvincialNRTC(Client, Client.MB428NRTC, Client.MBS11);
             }
@@ -255,8 +255,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 // The proration uses each partner's own T1Calc[3], after the losing partner's
                 // amount was zeroed above.
-                StructUtil.Assign2Values(Client.MB428NRTC, TPF1YStringLengthMax, Client.MBS2, 8, num2 * Client.T1Calc[3] / (decimal)TaxConstants.DaysInYear);
-                StructUtil.Assign2Values(T1Spouse.MB428NRTC, TPF1YStringLengthMax, T1Spouse.MBS2, 8, num3 * T1Spouse.T1Calc[3] / (decimal)TaxConstants.DaysInYear);
+                StructUtil.Assign2Values(Client.MB428NRTC, TPF1YStringLengthMax, Client.MBS2, 8, num2 * Client.T1Calc[3] / TaxConstants.DaysInYear);
+                StructUtil.Assign2Values(T1Spouse.MB428NRTC, TPF1YStringLengthMax, T1Spouse.MBS2, 8, num3 * T1Spouse.T1Calc[3] / TaxConstants.DaysInYear);
                 CalcMBFamilyTaxBenefit(Client, T1Spouse);
                 CalcMBFamilyTaxBenefit(T1Spouse, Client);
                 FinishProvincialNRTC(Client, Client.MB428NRTC, Client.MBS11);
@@ -435,9 +435,9 @@ namespace Intuit.Tax.Canada.T12012.Client
             Client.T1005[1] = TaxConstants.MBT1005TuitionRate1;
             Client.T1005[TPF1YStringLengthMax] = TaxConstants.MBT1005TuitionRate2;
             Client.T1005[20] = Client.T1005[14] + Client.T1005[11];
-            Client.T1005[5] = MathUtil.CFindMin(MathUtil.CMulDiv((decimal)Client.T1005[20], (decimal)Client.T1005[TPF1YStringLengthMax], 100m), 2500.0m);
+            Client.T1005[5] = MathUtil.CFindMin(MathUtil.CMulDiv(Client.T1005[20], Client.T1005[TPF1YStringLengthMax], 100m), 2500.0m);
             Client.T1005[8] = Client.T1005[20];
-            Client.T1005[2] = MathUtil.CFindMin((decimal)MathUtil.CMulDiv(Client.T1005[8], Client.T1005[1], 100m), 25000.0m);
+            Client.T1005[2] = MathUtil.CFindMin(MathUtil.CMulDiv(Client.T1005[8], Client.T1005[1], 100m), 25000.0m);
             Client.T1005[25] = Client.T1005[27] + Client.T1005[10];
             StructUtil.Assign2Values(Client.T1005, 23, Client.T1005, 16, MathUtil.CFindPos(Client.T1005[2] - Client.T1005[25]));
             if (MultiJurisdiction)

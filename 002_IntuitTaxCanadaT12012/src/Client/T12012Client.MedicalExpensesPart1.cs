@@ -84,7 +84,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 					// A dependant who passes ValidDependantForLine330Medical (under 18) is not
 					// allowed in this table. The row gets 0 and an error. Any other linked
 					// dependant copies field 2 into field 1.
-					if (!T12012Client.ValidDependantForLine330Medical(MedicalDependant, (decimal)TaxConstants.EndOfTaxYear))
+					if (!T12012Client.ValidDependantForLine330Medical(MedicalDependant, TaxConstants.EndOfTaxYear))
 						OtherDependant[1] = MedicalDependant[2];
 					else
 					{

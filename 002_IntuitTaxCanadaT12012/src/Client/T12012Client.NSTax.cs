@@ -39,7 +39,7 @@ namespace Intuit.Tax.Canada.T12012.Client {
 
 				// The cutoff is the start of the tax year moved back six years, and only
 				// dependants born after it are linked as young children.
-				TDateTime.DecodeDate((decimal)TaxConstants.StartOfTaxYear, ref Year, ref Month, ref Day);
+				TDateTime.DecodeDate(TaxConstants.StartOfTaxYear, ref Year, ref Month, ref Day);
 				Year -= 6;
 
 				DateUtil.TryEncodeDate(Year, Month, Day, ref StartDate);

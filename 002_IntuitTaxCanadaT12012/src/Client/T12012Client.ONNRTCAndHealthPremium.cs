@@ -136,7 +136,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             clientTransfer = CalcProvincialSpouseTransferAmounts(T1Client, T1Client.ON428NRTC, T1Client.ONS2, T1Client.ONS2A, T1Client.ONCredits, null, null, constants.ONAmounts, ref ProvincialIncomex, T1Province.ON);
             // The same day-based proration as the two-spouse path, applied to the client's
             // transfer alone.
-            StructUtil.Assign2Values(T1Client.ON428NRTC, 26, T1Client.ONS2, 8, ((((clientTransfer) * T1Client.T1Calc[3])) / ((decimal)TaxConstants.DaysInYear)));
+            StructUtil.Assign2Values(T1Client.ON428NRTC, 26, T1Client.ONS2, 8, ((((clientTransfer) * T1Client.T1Calc[3])) / (TaxConstants.DaysInYear)));
             FinishProvincialNRTC(T1Client, T1Client.ON428NRTC, T1Client.ONS11);
             return;
          }
@@ -196,9 +196,9 @@ namespace Intuit.Tax.Canada.T12012.Client
          }
          // Prorates the kept transfer by T1Calc[3] days over DaysInYear, with no rounding here.
          // For example, 1,000 * 183 / 365 = 501.369..., and the transfer that was zeroed yields 0.
-         decimal clientAmount = ((((clientTransfer) * T1Client.T1Calc[3])) / ((decimal)TaxConstants.DaysInYear));
+         decimal clientAmount = ((((clientTransfer) * T1Client.T1Calc[3])) / (TaxConstants.DaysInYear));
          StructUtil.Assign2Values(T1Client.ON428NRTC, 26, T1Client.ONS2, 8, clientAmount);
-         decimal spouseAmount = ((((spouseTransfer) * T1Spouse.T1Calc[3])) / ((decimal)TaxConstants.DaysInYear));
+         decimal spouseAmount = ((((spouseTransfer) * T1Spouse.T1Calc[3])) / (TaxConstants.DaysInYear));
          StructUtil.Assign2Values(T1Spouse.ON428NRTC, 26, T1Spouse.ONS2, 8, spouseAmount);
          FinishProvincialNRTC(T1Client, T1Client.ON428NRTC, T1Client.ONS11);
          FinishProvincialNRTC(T1Spouse, T1Spouse.ON428NRTC, T1Spouse.ONS11);

@@ -119,7 +119,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 
             //Line 68 ON428 = Number of caregivers
             if (T1Client.T691[122] == 0 && T1Client.T1Info.B[28] == 0 && T1Client.Bankrupt.B[1] != (long)BankruptStatus.Yes) //MAY 2013 CHANGE - To make SESSION XXXX and DESKTOP behave in the same way
-                T1Client.ON428[68] = (decimal)ONCaregiverCount;
+                T1Client.ON428[68] = ONCaregiverCount;
             else
                 T1Client.ON428[68] = 0.0M;
 

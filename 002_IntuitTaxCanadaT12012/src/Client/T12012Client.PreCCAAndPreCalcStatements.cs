@@ -261,8 +261,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                             ReSale[1] = 0;
                         // Percent is a whole-number percentage. Example: 10000 at 60 gives 10000 *
                         // 60 / 100 = 6000 before MathUtil.CDollar.
-                        ReSale[2] = MathUtil.CDollar(Asset[5] * (decimal)Percent / 100);
-                        ReSale[3] = MathUtil.CDollar(Asset[6] * (decimal)Percent / 100);
+                        ReSale[2] = MathUtil.CDollar(Asset[5] * Percent / 100);
+                        ReSale[3] = MathUtil.CDollar(Asset[6] * Percent / 100);
 
                         ReSale.AndOrRF(4, unchecked((FieldFlags)~3), FieldFlags.None);
                     }

@@ -408,7 +408,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 {
                     if (Asset[17] > 0)
                     {
-                        if (Asset[17] < (decimal)DateConst.Mar19of2007)
+                        if (Asset[17] < DateConst.Mar19of2007)
                         {
                             Asset.Client.AddAudit2(T12012Main.adCCAClassDoesNotApply, Asset, AssetAuditType, 17);
                             if (ucAsset != null)

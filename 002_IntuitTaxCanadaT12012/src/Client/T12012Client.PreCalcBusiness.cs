@@ -110,7 +110,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             // This is an inclusive day count over 365, clamped to 0..1. Example: fields 1 and 2
             // holding 10 and 191 give (191 - 10 + 1) / 365 = 182/365, about 0.499. A span of 366
             // gives more than 1 and is clamped to 1.0.
-            yearFraction = MathUtil.EFindMinMax(Convert.ToDouble((decimal)(((form.PeekR(2) - form.PeekR(1)) + decimal.One) / 365m)), 0.0, 1.0);
+            yearFraction = MathUtil.EFindMinMax(Convert.ToDouble(((form.PeekR(2) - form.PeekR(1)) + decimal.One) / 365m), 0.0, 1.0);
             PreCalcBusiness_PreCCA(T1Client, changedClient, ownerPercent, ccaAsset, assetList, ccaClass, linkedCCAClass, changedClient.T2038STable, ccaTable, otherClient, otherPercent, otherCCAAsset, otherAssetList, otherCCAClass, otherLinkedCCAClass, otherT2038STable, otherCCATable, form.S[3], Convert.ToDouble(form.PeekR(1)), Convert.ToDouble(form.PeekR(2)), yearFraction, T12012Client.TRentalType.rtNotRental, Recurse);
         }
 
@@ -204,7 +204,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 ownerPercent = 100m;
                 spousePercent = decimal.Zero;
             }
-            yearFraction = MathUtil.EFindMinMax(Convert.ToDouble((decimal)(((form.PeekR(2) - form.PeekR(1)) + decimal.One) / 365m)), 0.0, 1.0);
+            yearFraction = MathUtil.EFindMinMax(Convert.ToDouble(((form.PeekR(2) - form.PeekR(1)) + decimal.One) / 365m), 0.0, 1.0);
             // The description joins the first income row's three strings with single spaces and
             // trims only the third. With no income rows it is empty. It is then copied to field 0
             // of the spouse form.

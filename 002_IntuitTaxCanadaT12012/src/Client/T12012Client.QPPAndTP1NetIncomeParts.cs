@@ -25,48 +25,48 @@ namespace Intuit.Tax.Canada.T12012.Client
             T1Client.TP752006[2] = MathUtil.CDollar(MathUtil.CSafeDivide(T1Client.TP752006[0], T1Client.TP752006[1]));
             T1Client.TP752006[3] = TaxConstants.TP1AdjustmentPerc;
             // Lines 4, 14 and 21 all apply the same adjustment percentage to their daily amounts.
-            T1Client.TP752006[4] = MathUtil.CDollar((decimal) ((T1Client.TP752006[2] * T1Client.TP752006[3]) / 100m));
-            T1Client.TP752006[6] = MathUtil.CDollar((decimal) ((T1Client.TP752006[4] * T1Client.TP752006[5]) / 100m));
+            T1Client.TP752006[4] = MathUtil.CDollar((T1Client.TP752006[2] * T1Client.TP752006[3]) / 100m);
+            T1Client.TP752006[6] = MathUtil.CDollar((T1Client.TP752006[4] * T1Client.TP752006[5]) / 100m);
             T1Client.TP752006[7] = TaxConstants.TP1AdjustmentRate;
             T1Client.TP752006[8] = T1Client.TP752006[5];
-            T1Client.TP752006[9] = MathUtil.CDollar((decimal) ((T1Client.TP752006[7] * T1Client.TP752006[8]) / 100m));
+            T1Client.TP752006[9] = MathUtil.CDollar((T1Client.TP752006[7] * T1Client.TP752006[8]) / 100m);
             T1Client.TP752006[11] = TaxConstants.DaysInYear;
             T1Client.TP752006[12] = MathUtil.CDollar(MathUtil.CSafeDivide(T1Client.TP752006[10], T1Client.TP752006[11]));
             T1Client.TP752006[13] = TaxConstants.TP1AdjustmentPerc;
-            T1Client.TP752006[14] = MathUtil.CDollar((decimal) ((T1Client.TP752006[12] * T1Client.TP752006[13]) / 100m));
+            T1Client.TP752006[14] = MathUtil.CDollar((T1Client.TP752006[12] * T1Client.TP752006[13]) / 100m);
             T1Client.TP752006[16] = TaxConstants.DaysInYear;
             T1Client.TP752006[17] = MathUtil.CDollar(MathUtil.CSafeDivide(T1Client.TP752006[15], T1Client.TP752006[16]));
-            T1Client.TP752006[19] = MathUtil.CDollar((decimal) ((T1Client.TP752006[17] * T1Client.TP752006[18]) / 100m));
+            T1Client.TP752006[19] = MathUtil.CDollar((T1Client.TP752006[17] * T1Client.TP752006[18]) / 100m);
             T1Client.TP752006[20] = TaxConstants.TP1AdjustmentPerc;
-            T1Client.TP752006[21] = MathUtil.CDollar((decimal) ((T1Client.TP752006[19] * T1Client.TP752006[20]) / 100m));
+            T1Client.TP752006[21] = MathUtil.CDollar((T1Client.TP752006[19] * T1Client.TP752006[20]) / 100m);
             T1Client.TP752006[22] = T1Client.TP752006[6];
             // The difference is floored at zero, so when line 22 is larger than line 21 the steps
             // after it get 0.
-            T1Client.TP752006[23] = MathUtil.CFindPos((decimal) (T1Client.TP752006[21] - T1Client.TP752006[22]));
+            T1Client.TP752006[23] = MathUtil.CFindPos(T1Client.TP752006[21] - T1Client.TP752006[22]);
             // Line 24 is the share left after line 5; for example 100 minus 30 gives 70.
-            T1Client.TP752006[24] = MathUtil.CDollar((decimal) (100m - T1Client.TP752006[5]));
-            T1Client.TP752006[25] = MathUtil.CDollar((decimal) ((T1Client.TP752006[23] * T1Client.TP752006[24]) / 100m));
+            T1Client.TP752006[24] = MathUtil.CDollar(100m - T1Client.TP752006[5]);
+            T1Client.TP752006[25] = MathUtil.CDollar((T1Client.TP752006[23] * T1Client.TP752006[24]) / 100m);
             T1Client.TP752006[26] = T1Client.TP752006[14];
-            T1Client.TP752006[27] = MathUtil.CFindPos((decimal) (T1Client.TP752006[25] - T1Client.TP752006[26]));
+            T1Client.TP752006[27] = MathUtil.CFindPos(T1Client.TP752006[25] - T1Client.TP752006[26]);
             // Line 29 multiplies by line 28 with no division by 100, so line 28 holds a count and
             // not a percentage.
-            T1Client.TP752006[29] = MathUtil.CDollar((decimal) (T1Client.TP752006[27] * T1Client.TP752006[28]));
+            T1Client.TP752006[29] = MathUtil.CDollar(T1Client.TP752006[27] * T1Client.TP752006[28]);
             T1Client.TP752006[30] = TaxConstants.TP1AdjustmentRate;
             T1Client.TP752006[31] = T1Client.TP752006[18];
-            T1Client.TP752006[32] = MathUtil.CDollar((decimal) ((T1Client.TP752006[30] * T1Client.TP752006[31]) / 100m));
+            T1Client.TP752006[32] = MathUtil.CDollar((T1Client.TP752006[30] * T1Client.TP752006[31]) / 100m);
             // The smaller of lines 6 and 9 is taken off line 32 before the remaining percentage is
             // applied.
-            T1Client.TP752006[33] = MathUtil.CFindMin((decimal) T1Client.TP752006[6], (decimal) T1Client.TP752006[9]);
-            T1Client.TP752006[34] = MathUtil.CFindPos((decimal) (T1Client.TP752006[32] - T1Client.TP752006[33]));
+            T1Client.TP752006[33] = MathUtil.CFindMin(T1Client.TP752006[6], T1Client.TP752006[9]);
+            T1Client.TP752006[34] = MathUtil.CFindPos(T1Client.TP752006[32] - T1Client.TP752006[33]);
             T1Client.TP752006[35] = T1Client.TP752006[24];
-            T1Client.TP752006[36] = MathUtil.CDollar((decimal) ((T1Client.TP752006[34] * T1Client.TP752006[35]) / 100m));
+            T1Client.TP752006[36] = MathUtil.CDollar((T1Client.TP752006[34] * T1Client.TP752006[35]) / 100m);
             T1Client.TP752006[37] = T1Client.TP752006[14];
-            T1Client.TP752006[38] = MathUtil.CFindPos((decimal) (T1Client.TP752006[36] - T1Client.TP752006[37]));
+            T1Client.TP752006[38] = MathUtil.CFindPos(T1Client.TP752006[36] - T1Client.TP752006[37]);
             T1Client.TP752006[39] = T1Client.TP752006[28];
-            T1Client.TP752006[40] = MathUtil.CDollar((decimal) (T1Client.TP752006[38] * T1Client.TP752006[39]));
+            T1Client.TP752006[40] = MathUtil.CDollar(T1Client.TP752006[38] * T1Client.TP752006[39]);
             // The result is the smaller of the two amounts worked out by the two methods, and it
             // is never below zero.
-            T1Client.TP752006[41] = MathUtil.CFindPos(MathUtil.CFindMin((decimal) T1Client.TP752006[29], (decimal) T1Client.TP752006[40]));
+            T1Client.TP752006[41] = MathUtil.CFindPos(MathUtil.CFindMin(T1Client.TP752006[29], T1Client.TP752006[40]));
         }
 
         public static void CalcQPPPart1(T12012Client T1Client)
@@ -85,11 +85,11 @@ namespace Intuit.Tax.Canada.T12012.Client
                     // gives 6 000.
                     if ((age == 18m) || (T1Client.T4APSummary[1] > 0m))
                     {
-                        T1Client.TP1QPPContributions.R[0] = MathUtil.CFindPos(MathUtil.CDollar((decimal) (((T1Client.TP1ScheduleL.R[9] + T1Client.Bankrupt.R[36]) * eligibleMonths) / 12m)));
+                        T1Client.TP1QPPContributions.R[0] = MathUtil.CFindPos(MathUtil.CDollar(((T1Client.TP1ScheduleL.R[9] + T1Client.Bankrupt.R[36]) * eligibleMonths) / 12m));
                     }
                     else
                     {
-                        T1Client.TP1QPPContributions.R[0] = MathUtil.CFindPos((decimal) (T1Client.TP1ScheduleL.R[9] + T1Client.Bankrupt.R[36]));
+                        T1Client.TP1QPPContributions.R[0] = MathUtil.CFindPos(T1Client.TP1ScheduleL.R[9] + T1Client.Bankrupt.R[36]);
                     }
                 }
                 else
@@ -115,20 +115,20 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T1Client.TP1QPPContributions.R[46] = T1Client.TP1[232];
                 T1Client.TP1QPPContributions[2] = T1Client.TP1QPPContributions[45] + T1Client.TP1QPPContributions[46];
                 T1Client.TP1QPPContributions[3] = TaxConstants.TP1QPPExemption;
-                T1Client.TP1QPPContributions[4] = MathUtil.CDollar((decimal) (T1Client.TP1QPPContributions[2] * T1Client.TP1QPPContributions[3]));
+                T1Client.TP1QPPContributions[4] = MathUtil.CDollar(T1Client.TP1QPPContributions[2] * T1Client.TP1QPPContributions[3]);
                 // This condition must stay the same as the one at line 142, so the exemption and
                 // the limit on line 9 are prorated the same way.
                 if ((((T1Client.T4APSummary.R[1] > 0m) || (T1Client.T1[6] > 0m)) || (age == 18m)) || ((age == 70m) && ((T1Client.TP1QPPContributions.R[0] == 0m) && HasWorkedOutsideQuebec(T1Client))))
                 {
-                    T1Client.TP1QPPContributions.R[5] = MathUtil.CDollar((decimal) (TaxConstants.TP1QPPExemptionbaseAmount * (eligibleMonths / 12m)));
-                    T1Client.TP1QPPContributions.R[10] = MathUtil.CDollar((decimal) (TaxConstants.TP1QPPExemptionbaseAmount * (eligibleMonths / 12m)));
-                    T1Client.TP1QPPContributions[6] = MathUtil.CFindMin((decimal) T1Client.TP1QPPContributions.Sum(4, 5), MathUtil.CDollar((decimal) ((TaxConstants.TP1QPPExemptionLimit * eligibleMonths) / 12m)));
+                    T1Client.TP1QPPContributions.R[5] = MathUtil.CDollar(TaxConstants.TP1QPPExemptionbaseAmount * (eligibleMonths / 12m));
+                    T1Client.TP1QPPContributions.R[10] = MathUtil.CDollar(TaxConstants.TP1QPPExemptionbaseAmount * (eligibleMonths / 12m));
+                    T1Client.TP1QPPContributions[6] = MathUtil.CFindMin(T1Client.TP1QPPContributions.Sum(4, 5), MathUtil.CDollar((TaxConstants.TP1QPPExemptionLimit * eligibleMonths) / 12m));
                 }
                 else
                 {
                     T1Client.TP1QPPContributions.R[5] = TaxConstants.TP1QPPExemptionbaseAmount;
                     T1Client.TP1QPPContributions.R[10] = TaxConstants.TP1QPPExemptionbaseAmount;
-                    T1Client.TP1QPPContributions[6] = MathUtil.CFindMin((decimal) T1Client.TP1QPPContributions.Sum(4, 5), TaxConstants.TP1QPPExemptionLimit);
+                    T1Client.TP1QPPContributions[6] = MathUtil.CFindMin(T1Client.TP1QPPContributions.Sum(4, 5), TaxConstants.TP1QPPExemptionLimit);
                 }
                 // Under 18, line 7 is set to 0 and the RL-1 amounts are not taken off it.
                 if (age < 18)
@@ -156,27 +156,27 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T1Client.TP1QPPContributions.R[42] = T1Client.TP1QPPContributions.NCSum(new int[] { 38, 41 });
                 // Line 39 is floored at zero, so contributions above line 7 leave it at 0 rather
                 // than making it negative.
-                T1Client.TP1QPPContributions.R[39] = MathUtil.CFindPos((decimal) (T1Client.TP1QPPContributions.R[7] - T1Client.TP1QPPContributions.R[42]));
-                T1Client.TP1QPPContributions[8] = MathUtil.CFindMin((decimal) T1Client.TP1QPPContributions[6], (decimal) T1Client.TP1QPPContributions[39]);
+                T1Client.TP1QPPContributions.R[39] = MathUtil.CFindPos(T1Client.TP1QPPContributions.R[7] - T1Client.TP1QPPContributions.R[42]);
+                T1Client.TP1QPPContributions[8] = MathUtil.CFindMin(T1Client.TP1QPPContributions[6], T1Client.TP1QPPContributions[39]);
                 T1Client.TP1QPPContributions[44] = T1Client.TP1ScheduleL[27];
                 if ((((T1Client.T4APSummary.R[1] > 0m) || (T1Client.T1[6] > 0m)) || (age == 18m)) || ((age == 70m) && ((T1Client.TP1QPPContributions.R[0] == 0m) && HasWorkedOutsideQuebec(T1Client))))
                 {
-                    T1Client.TP1QPPContributions.R[9] = MathUtil.CFindMin((decimal) MathUtil.CDollar((decimal) (TaxConstants.TP1QPPExemptionLimit * (eligibleMonths / 12m))), (decimal) MathUtil.CDollar((decimal) T1Client.TP1QPPContributions.NCSum(new int[] { 0, 1, 8, 44 })));
+                    T1Client.TP1QPPContributions.R[9] = MathUtil.CFindMin(MathUtil.CDollar(TaxConstants.TP1QPPExemptionLimit * (eligibleMonths / 12m)), MathUtil.CDollar(T1Client.TP1QPPContributions.NCSum(new int[] { 0, 1, 8, 44 })));
                 }
                 else
                 {
-                    T1Client.TP1QPPContributions.R[9] = MathUtil.CFindMin(TaxConstants.TP1QPPExemptionLimit, (decimal) T1Client.TP1QPPContributions.NCSum(new int[] { 0, 1, 8, 44 }));
+                    T1Client.TP1QPPContributions.R[9] = MathUtil.CFindMin(TaxConstants.TP1QPPExemptionLimit, T1Client.TP1QPPContributions.NCSum(new int[] { 0, 1, 8, 44 }));
                 }
-                T1Client.TP1QPPContributions[11] = MathUtil.CFindPos((decimal) (T1Client.TP1QPPContributions[9] - T1Client.TP1QPPContributions[10]));
+                T1Client.TP1QPPContributions[11] = MathUtil.CFindPos(T1Client.TP1QPPContributions[9] - T1Client.TP1QPPContributions[10]);
                 T1Client.TP1QPPContributions[12] = TaxConstants.TP1QPPRate2;
-                T1Client.TP1QPPContributions[13] = MathUtil.CDollar((decimal) (T1Client.TP1QPPContributions[11] * (T1Client.TP1QPPContributions[12] / 100m)));
+                T1Client.TP1QPPContributions[13] = MathUtil.CDollar(T1Client.TP1QPPContributions[11] * (T1Client.TP1QPPContributions[12] / 100m));
                 T1Client.TP1QPPContributions.R[14] = T1Client.TP1QPPContributions.R[2];
                 // Line 15 is twice line 14; for example 300 on line 14 gives 600.
                 T1Client.TP1QPPContributions[15] = T1Client.TP1QPPContributions.R[14] * 2;
                 // Line 16 is kept at 0 while the return is in the pre-bankruptcy period.
                 if (!new ArrayList(new BankruptStatus[] { BankruptStatus.PreBankrupt }).Contains((BankruptStatus) T1Client.Bankrupt.B[1]))
                 {
-                    T1Client.TP1QPPContributions[16] = MathUtil.CFindPos((decimal) (T1Client.TP1QPPContributions[13] - T1Client.TP1QPPContributions[15]));
+                    T1Client.TP1QPPContributions[16] = MathUtil.CFindPos(T1Client.TP1QPPContributions[13] - T1Client.TP1QPPContributions[15]);
                 }
                 else
                 {
@@ -189,23 +189,23 @@ namespace Intuit.Tax.Canada.T12012.Client
                 // result sets line 32 to 0.
                 if ((age > 17) && (TP1FindEligibleMonths(T1Client, false) != 0m))
                 {
-                    T1Client.TP1QPPContributions[32] = MathUtil.CFindMin((decimal) T1Client.TP1QPPContributions[16], (decimal) T1Client.TP1QPPContributions[31]);
+                    T1Client.TP1QPPContributions[32] = MathUtil.CFindMin(T1Client.TP1QPPContributions[16], T1Client.TP1QPPContributions[31]);
                 }
                 else
                 {
                     T1Client.TP1QPPContributions[32] = 0m;
                 }
                 T1Client.TP1QPPContributions[40] = TaxConstants.TP1QPPContributionsRate;
-                T1Client.TP1QPPContributions[34] = MathUtil.CDollar((decimal) ((T1Client.TP1QPPContributions[32] * T1Client.TP1QPPContributions[40]) / 100m));
+                T1Client.TP1QPPContributions[34] = MathUtil.CDollar((T1Client.TP1QPPContributions[32] * T1Client.TP1QPPContributions[40]) / 100m);
                 T1Client.TP1QPPContributions[17] = T1Client.TP1QPPContributions[15];
                 T1Client.TP1QPPContributions[18] = T1Client.TP1QPPContributions[13];
-                T1Client.TP1QPPContributions[19] = MathUtil.CFindPos((decimal) (T1Client.TP1QPPContributions[17] - T1Client.TP1QPPContributions[18]));
+                T1Client.TP1QPPContributions[19] = MathUtil.CFindPos(T1Client.TP1QPPContributions[17] - T1Client.TP1QPPContributions[18]);
                 T1Client.TP1QPPContributions[20] = TaxConstants.TP1QPPContributionsRate;
                 if (!new ArrayList(new BankruptStatus[] { BankruptStatus.PreBankrupt }).Contains((BankruptStatus) T1Client.Bankrupt.B[1]) && (T1Client.T1Info[6] == 0m))
                 {
                     // Taking 0.001 off before rounding pulls an exact half cent down; this line is
                     // set only when not pre-bankrupt and T1Info[6] is zero.
-                    T1Client.TP1QPPContributions[21] = MathUtil.CDollar((decimal) ((T1Client.TP1QPPContributions[19] * (T1Client.TP1QPPContributions[20] / 100m)) - 0.001m));
+                    T1Client.TP1QPPContributions[21] = MathUtil.CDollar((T1Client.TP1QPPContributions[19] * (T1Client.TP1QPPContributions[20] / 100m)) - 0.001m);
                 }
                 else
                 {
@@ -222,7 +222,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             T1Client.TP35801.S[1] = T1Client.T1Info.S[1];
             T1Client.TP35801.S[2] = T1Client.TP1Calc.S[2];
             T1Client.TP35801.S[3] = T1Client.T1Info.S[10];
-            T1Client.TP35801[1] = T1Client.TP1.NCSum(new int[] { 10, 18 }) + MathUtil.CFindPos((decimal) T1Client.TP1[16]);
+            T1Client.TP35801[1] = T1Client.TP1.NCSum(new int[] { 10, 18 }) + MathUtil.CFindPos(T1Client.TP1[16]);
             T1Client.TP35801[2] = (((MathUtil.CFindPos(T1TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80, 1)) + MathUtil.CFindPos(T1TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80C, 1))) + MathUtil.CFindPos(T1TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80P, 1))) + MathUtil.CFindPos(T1TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployFarm, 1))) + MathUtil.CFindPos(T1TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployFish, 1));
             T1Client.TP35801[3] = T1Client.TP1OtherIncome.NCSum(new int[] { 35, 16 });
             T1Client.TP35801[4] = T1Client.TP1OtherIncome[91];
@@ -231,7 +231,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             T1Client.TP35801[7] = T1Client.TP35801.NCSum(new int[] { 1, 2, 3, 4, 5, 6 });
             T1Client.TP35801[8] = T1Client.T929[1];
             T1Client.TP35801[9] = T1Client.T929[2];
-            T1Client.TP35801[10] = MathUtil.CFindPos((decimal) (T1Client.TP35801[8] - T1Client.TP35801[9]));
+            T1Client.TP35801[10] = MathUtil.CFindPos(T1Client.TP35801[8] - T1Client.TP35801[9]);
             // Lines 11 and 12 are filled only when T929[12] is zero; otherwise they are cleared,
             // and lines 14 and 15 are used instead.
             if (T1Client.T929[12] == 0m)
@@ -243,7 +243,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 T1Client.TP35801.ClearReals(new int[] { 11, 12 });
             }
-            T1Client.TP35801[13] = MathUtil.CFindMin((decimal) T1Client.TP35801[11], (decimal) T1Client.TP35801[12]);
+            T1Client.TP35801[13] = MathUtil.CFindMin(T1Client.TP35801[11], T1Client.TP35801[12]);
             if (T1Client.T929[12] > 0m)
             {
                 // The sum starts from PeekR(33) less many deduction lines, with PeekR(43)
@@ -258,7 +258,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 T1Client.TP35801.ClearReals(new int[] { 14, 15 });
             }
-            T1Client.TP35801[16] = MathUtil.CFindPos((decimal) (T1Client.TP35801[14] - T1Client.TP35801[15]));
+            T1Client.TP35801[16] = MathUtil.CFindPos(T1Client.TP35801[14] - T1Client.TP35801[15]);
             T1Client.TP35801[17] = T1Client.T929[12];
             // Line 18 is line 17 times 375; for example 2 gives 750.
             T1Client.TP35801[18] = T1Client.TP35801[17] * 375;
@@ -274,7 +274,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             }
             T1Client.TP35801[21] = T1Client.TP35801.NCSum(new int[] { 19, 20 });
             // The final amount never goes above line 10.
-            T1Client.TP35801[22] = MathUtil.CFindMin((decimal) T1Client.TP35801[10], (decimal) T1Client.TP35801[21]);
+            T1Client.TP35801[22] = MathUtil.CFindMin(T1Client.TP35801[10], T1Client.TP35801[21]);
         }
 
         public static void CalcTP1Copyright(T12012Client T1Client)
@@ -285,20 +285,20 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T1Client.TP1Copyright[2] = TaxConstants.TP1CopyRightSecondBasicAmount;
                 // The part of income on line 1 above the second basic amount is the amount that
                 // reduces the basic amount.
-                T1Client.TP1Copyright[3] = MathUtil.CFindPos((decimal) T1Client.TP1Copyright[1] - T1Client.TP1Copyright[2]);
+                T1Client.TP1Copyright[3] = MathUtil.CFindPos(T1Client.TP1Copyright[1] - T1Client.TP1Copyright[2]);
                 T1Client.TP1Copyright[4] = T1Client.TP1Copyright[3] * TaxConstants.TP1CopyRightRate;
                 // The reduced basic amount is floored at zero, so high income leaves no deduction.
-                T1Client.TP1Copyright[5] = MathUtil.CFindPos((decimal) T1Client.TP1Copyright[0] - T1Client.TP1Copyright[4]);
+                T1Client.TP1Copyright[5] = MathUtil.CFindPos(T1Client.TP1Copyright[0] - T1Client.TP1Copyright[4]);
                 // The deduction is written to both TP1Copyright line 6 and TP1OtherDed line 43,
                 // so the two always agree; it can never be more than the income on line 1.
-                StructUtil.Assign2Values(T1Client.TP1Copyright, 6, T1Client.TP1OtherDed, 43, MathUtil.CFindMin((decimal) T1Client.TP1Copyright[1], T1Client.TP1Copyright[5]));
+                StructUtil.Assign2Values(T1Client.TP1Copyright, 6, T1Client.TP1OtherDed, 43, MathUtil.CFindMin(T1Client.TP1Copyright[1], T1Client.TP1Copyright[5]));
                 T1Client.TP1Copyright[8] = TaxConstants.TP1ArtisticActivitieAmount;
                 T1Client.TP1Copyright[9] = T1Client.TP1Copyright[6];
                 T1Client.TP1Copyright[10] = T1Client.TP1Copyright.NCSum(new int[] { 8, 9 });
                 // Line 11 is floored at zero, so the amount already allowed on line 10 cannot make
                 // it negative.
-                T1Client.TP1Copyright[11] = MathUtil.CFindPos((decimal) T1Client.TP1Copyright[7] - T1Client.TP1Copyright[10]);
-                T1Client.TP1Copyright[13] = MathUtil.CFindMin((decimal) T1Client.TP1Copyright[11], (decimal) T1Client.TP1Copyright[12]);
+                T1Client.TP1Copyright[11] = MathUtil.CFindPos(T1Client.TP1Copyright[7] - T1Client.TP1Copyright[10]);
+                T1Client.TP1Copyright[13] = MathUtil.CFindMin(T1Client.TP1Copyright[11], T1Client.TP1Copyright[12]);
             }
         }
 
@@ -331,7 +331,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 tp347Copy[2] = movingCopy[13];
                 tp347Copy[3] = movingCopy[44];
                 tp347Copy[4] = movingCopy[45];
-                tp347Copy[5] = MathUtil.CFindPos((decimal) (tp347Copy[3] - tp347Copy[4]));
+                tp347Copy[5] = MathUtil.CFindPos(tp347Copy[3] - tp347Copy[4]);
                 tp347Copy[9] = T1Client.T1Info[7];
                 tp347Copy[0] = TaxConstants.TaxYear;
                 tp347Copy[10] = movingCopy[20];
@@ -385,7 +385,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     // With no province matched the rate falls back to 100, which copies line 13
                     // into line 14 unchanged; for example 250 with rate 100 gives 250.
                     decimal provincialRate = (provinceIndex != 0) ? TaxConstants.ProvincialRate[provinceIndex] : 100m;
-                    tp347Copy[14] = MathUtil.CDollar((decimal) ((tp347Copy[13] * provincialRate) / 100m));
+                    tp347Copy[14] = MathUtil.CDollar((tp347Copy[13] * provincialRate) / 100m);
                     tp347Copy[18] = tp347Copy[50] * TaxConstants.TP347SimplifiedMealsRate;
                     tp347Copy[22] = tp347Copy[48] * TaxConstants.TP347SimplifiedMealsRate;
                 }
@@ -410,15 +410,15 @@ namespace Intuit.Tax.Canada.T12012.Client
                 tp347Copy[37] = tp347Copy.NCSum(new int[] { 10, 14, 16, 18, 20, 22, 23, 24, 27, 28, 29, 30, 31, 33, 34, 35, 36, 12 });
                 // Line 38 never goes below zero, so a value on line 8 larger than lines 6 and 7
                 // together leaves it at 0.
-                tp347Copy[38] = MathUtil.CFindPos((decimal) (tp347Copy.Sum(6, 7) - tp347Copy[8]));
+                tp347Copy[38] = MathUtil.CFindPos(tp347Copy.Sum(6, 7) - tp347Copy[8]);
                 tp347Copy[40] = tp347Copy.Sum(38, 39);
-                tp347Copy[42] = MathUtil.CFindPos((decimal) (tp347Copy[37] - tp347Copy[40]));
+                tp347Copy[42] = MathUtil.CFindPos(tp347Copy[37] - tp347Copy[40]);
                 tp347Copy[43] = movingCopy[38];
                 // The deduction on line 44 is allowed only when the distance on line 5 is above
                 // 39; a distance of exactly 39 gives 0.
                 if (tp347Copy[5] > 39m)
                 {
-                    tp347Copy[44] = MathUtil.CFindMin((decimal) tp347Copy[42], (decimal) tp347Copy[43]);
+                    tp347Copy[44] = MathUtil.CFindMin(tp347Copy[42], tp347Copy[43]);
                 }
                 else
                 {
@@ -426,7 +426,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 // Line 45 carries forward whatever line 42 holds above the amount allowed on line
                 // 44; for example 5 000 eligible and 3 000 income leaves 2 000.
-                tp347Copy[45] = MathUtil.CFindPos((decimal) (tp347Copy[42] - tp347Copy[44]));
+                tp347Copy[45] = MathUtil.CFindPos(tp347Copy[42] - tp347Copy[44]);
             }
         }
     }

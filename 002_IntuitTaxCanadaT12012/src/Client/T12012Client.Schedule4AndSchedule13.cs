@@ -297,7 +297,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 {
                     if (MathUtil.FindYear(T1Client.T1[6]) == TaxConstants.TaxYear)
                     {
-                        months = (decimal)MathUtil.FindMonth(T1Client.T1[6]);
+                        months = MathUtil.FindMonth(T1Client.T1[6]);
                     }
                     else
                     {
@@ -316,14 +316,14 @@ namespace Intuit.Tax.Canada.T12012.Client
                             // Turned 18 this year with no T1[6] month in the tax year: only the
                             // months after the birth month count. Example: birth month 4 gives 8
                             // months.
-                            eligibleMonths = 12.00m - (decimal)MathUtil.FindMonth(T1Client.T1[5]);
+                            eligibleMonths = 12.00m - MathUtil.FindMonth(T1Client.T1[5]);
                         }
                         else
                         {
                             // Born in the tax year at age 18: months after the birth month, minus
                             // the months not covered by the T1[6] month (12 - months), floored at
                             // zero. Example: birth month 4 and months 9 give 12 - 4 - 3 = 5.
-                            eligibleMonths = MathUtil.CFindPos(12.00m - (decimal)MathUtil.FindMonth(T1Client.T1[5]) -
+                            eligibleMonths = MathUtil.CFindPos(12.00m - MathUtil.FindMonth(T1Client.T1[5]) -
                                                                Math.Abs(months - 12.00m));
                         }
                     }
@@ -334,14 +334,14 @@ namespace Intuit.Tax.Canada.T12012.Client
                     {
                         if (months == 0)
                         {
-                            eligibleMonths = MathUtil.CFindPos((decimal)MathUtil.FindMonth(T1Client.T1[5]));
+                            eligibleMonths = MathUtil.CFindPos(MathUtil.FindMonth(T1Client.T1[5]));
                         }
                         else
                         {
                             // Both limits apply at 70: the lower of the T1[6] month and the birth
                             // month wins.
                             eligibleMonths = MathUtil.CFindMin(months,
-                                MathUtil.CFindPos((decimal)MathUtil.FindMonth(T1Client.T1[5])));
+                                MathUtil.CFindPos(MathUtil.FindMonth(T1Client.T1[5])));
                         }
                     }
 

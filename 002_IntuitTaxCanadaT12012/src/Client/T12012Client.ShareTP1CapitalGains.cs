@@ -38,7 +38,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     {
                         // Convert.ToInt32 on a decimal rounds to the nearest integer, with halves
                         // going to the even number, rather than truncating.
-                        tsingleGroup[2] = (decimal)new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
+                        tsingleGroup[2] = new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
                     }
                     else
                     {
@@ -56,7 +56,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     tsingleGroup.S[1] = CapGain.S[0];
                     if (CapGain[4] > decimal.Zero && CapGain[33] > decimal.Zero)
                     {
-                        tsingleGroup[1] = (decimal)new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
+                        tsingleGroup[1] = new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
                     }
                     else
                     {
@@ -72,7 +72,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     tsingleGroup.S[1] = CapGain.S[0];
                     if (CapGain[4] > decimal.Zero && CapGain[33] > decimal.Zero)
                     {
-                        tsingleGroup[2] = (decimal)new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
+                        tsingleGroup[2] = new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
                     }
                     else
                     {
@@ -88,7 +88,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     tsingleGroup.S[1] = CapGain.S[0];
                     if (CapGain[4] > decimal.Zero && CapGain[33] > decimal.Zero)
                     {
-                        tsingleGroup[2] = (decimal)new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
+                        tsingleGroup[2] = new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
                     }
                     else
                     {
@@ -106,7 +106,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     tsingleGroup.S[1] = CapGain.S[0];
                     if (CapGain[4] > decimal.Zero && CapGain[33] > decimal.Zero)
                     {
-                        tsingleGroup[1] = (decimal)new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
+                        tsingleGroup[1] = new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
                     }
                     else
                     {
@@ -124,7 +124,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     tsingleGroup.S[1] = CapGain.S[0];
                     if (CapGain[4] > decimal.Zero && CapGain[33] > decimal.Zero)
                     {
-                        tsingleGroup[1] = (decimal)new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
+                        tsingleGroup[1] = new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
                     }
                     else
                     {
@@ -144,7 +144,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     tsingleGroup.S[1] = CapGain.S[0];
                     if (CapGain[4] > decimal.Zero && CapGain[33] > decimal.Zero)
                     {
-                        tsingleGroup[3] = (decimal)new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
+                        tsingleGroup[3] = new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
                     }
                     else
                     {
@@ -159,7 +159,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     tsingleGroup.S[1] = CapGain.S[0];
                     if (CapGain[4] > decimal.Zero && CapGain[33] > decimal.Zero)
                     {
-                        tsingleGroup[1] = (decimal)new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
+                        tsingleGroup[1] = new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
                     }
                     else
                     {
@@ -174,7 +174,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     tsingleGroup.S[1] = CapGain.S[0];
                     if (CapGain[4] > decimal.Zero && CapGain[33] > decimal.Zero)
                     {
-                        tsingleGroup[1] = (decimal)new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
+                        tsingleGroup[1] = new TDateTime(Convert.ToInt32(CapGain[4]), Convert.ToInt32(CapGain[33]), 1);
                     }
                     else
                     {

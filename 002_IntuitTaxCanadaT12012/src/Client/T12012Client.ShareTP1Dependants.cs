@@ -199,18 +199,18 @@ namespace Intuit.Tax.Canada.T12012.Client
 					// is tested first. A row with one date in 2009–2010 uses the pre-2011 table
 					// even if its other date is later. Dates outside every range leave the credit
 					// at 0.
-					if ((theVehicleRow[0] >= (decimal)DateConst.Jan01of2009
-						&& theVehicleRow[0] <= (decimal)DateConst.Dec31of2010)
-						|| (theVehicleRow[1] >= (decimal)DateConst.Jan01of2009
-						&& theVehicleRow[1] <= (decimal)DateConst.Dec31of2010))
+					if ((theVehicleRow[0] >= DateConst.Jan01of2009
+						&& theVehicleRow[0] <= DateConst.Dec31of2010)
+						|| (theVehicleRow[1] >= DateConst.Jan01of2009
+						&& theVehicleRow[1] <= DateConst.Dec31of2010))
 					{
 						theCredit = TaxConstants.TP1029836TaxCreditPre2011;
 					}
 					else
 					{
-						if ((theVehicleRow[0] >= (decimal)DateConst.Jan01of2011
+						if ((theVehicleRow[0] >= DateConst.Jan01of2011
 							&& theVehicleRow[0] < new TDateTime(2011, 3, 18))
-							|| (theVehicleRow[1] >= (decimal)DateConst.Jan01of2011
+							|| (theVehicleRow[1] >= DateConst.Jan01of2011
 							&& theVehicleRow[1] < new TDateTime(2011, 3, 18)))
 						{
 							theCredit = TaxConstants.TP1029836TaxCreditTY2011_A;
@@ -218,9 +218,9 @@ namespace Intuit.Tax.Canada.T12012.Client
 						else
 						{
 							if ((theVehicleRow[0] > new TDateTime(2011, 3, 17)
-								&& theVehicleRow[0] <= (decimal)TaxConstants.EndOfTaxYear)
+								&& theVehicleRow[0] <= TaxConstants.EndOfTaxYear)
 								|| (theVehicleRow[1] > new TDateTime(2011, 3, 17)
-								&& theVehicleRow[1] <= (decimal)TaxConstants.EndOfTaxYear))
+								&& theVehicleRow[1] <= TaxConstants.EndOfTaxYear))
 							{
 								theCredit = TaxConstants.TP1029836TaxCredit;
 							}
@@ -250,7 +250,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				// rate covers any smaller amount.
 				for (j = TaxConstants.TP1029836VehicleThreshold.Length - 1; j > 0; j--)
 				{
-					if (theVehicleRow[2] >= (decimal)TaxConstants.TP1029836VehicleThreshold[j])
+					if (theVehicleRow[2] >= TaxConstants.TP1029836VehicleThreshold[j])
 					{
 						break;
 					}
@@ -258,8 +258,8 @@ namespace Intuit.Tax.Canada.T12012.Client
 				// The rate depends on B[0] of the credit row being 2 and on the column 1 date
 				// falling inside the tax year; otherwise it is 0.
 				if (theTaxCreditRow.B[0] == 2 &&
-					(theVehicleRow[1] >= (decimal)TaxConstants.StartOfTaxYear) &&
-					theVehicleRow[1] <= (decimal)TaxConstants.EndOfTaxYear &&
+					(theVehicleRow[1] >= TaxConstants.StartOfTaxYear) &&
+					theVehicleRow[1] <= TaxConstants.EndOfTaxYear &&
 					j >= 0 && j < TaxConstants.TP1029836VehicleThreshold.Length)
 				{
 					theTaxCreditRow[3] = TaxConstants.TP1029836VehicleRates[j];
@@ -273,16 +273,16 @@ namespace Intuit.Tax.Canada.T12012.Client
 				// B[0] is 1 and the column 0 date is in the tax year. It takes the rate-reduced
 				// column 4 when B[0] is 2 and column 1 is in the tax year, and 0 otherwise.
 				if (theTaxCreditRow.B[0] == 1 &&
-					(theVehicleRow[0] >= (decimal)TaxConstants.StartOfTaxYear) &&
-					theVehicleRow[0] <= (decimal)TaxConstants.EndOfTaxYear)
+					(theVehicleRow[0] >= TaxConstants.StartOfTaxYear) &&
+					theVehicleRow[0] <= TaxConstants.EndOfTaxYear)
 				{
 					theTaxCreditRow[5] = theTaxCreditRow[2];
 				}
 				else
 				{
 					if (theTaxCreditRow.B[0] == 2 &&
-						(theVehicleRow[1] >= (decimal)TaxConstants.StartOfTaxYear) &&
-						theVehicleRow[1] <= (decimal)TaxConstants.EndOfTaxYear)
+						(theVehicleRow[1] >= TaxConstants.StartOfTaxYear) &&
+						theVehicleRow[1] <= TaxConstants.EndOfTaxYear)
 					{
 						theTaxCreditRow[5] = theTaxCreditRow[4];
 					}

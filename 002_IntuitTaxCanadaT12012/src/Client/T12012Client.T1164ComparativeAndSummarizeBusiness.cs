@@ -114,16 +114,16 @@ namespace Intuit.Tax.Canada.T12012.Client
           //  description file, we also duplicate the code here.
           TSingleGroup T1164_5Year_x = T1164_5Year[x];
           if (x > 1)
-            Intuit.Tax.Engine.Util.StructUtil.Assign2Values(T1164_5Year_x, 17, T1164_5Year_x, 71, (decimal)(T1164_5Year_x.Sum(3, 16) + T1164_5Year_x[22]));
+            Intuit.Tax.Engine.Util.StructUtil.Assign2Values(T1164_5Year_x, 17, T1164_5Year_x, 71, T1164_5Year_x.Sum(3, 16) + T1164_5Year_x[22]);
           else
-            Intuit.Tax.Engine.Util.StructUtil.Assign2Values(T1164_5Year_x, 17, T1164_5Year_x, 71, (decimal)(T1164_5Year_x.Sum(3, 16)));
+            Intuit.Tax.Engine.Util.StructUtil.Assign2Values(T1164_5Year_x, 17, T1164_5Year_x, 71, T1164_5Year_x.Sum(3, 16));
 
           if (x == 1)
-            Intuit.Tax.Engine.Util.StructUtil.Assign2Values(T1164_5Year_x, 53, T1164_5Year_x, 76, (decimal)(T1164_5Year_x.Sum(23, 28) + T1164_5Year_x[30] + T1164_5Year_x.Sum(34, 36) + T1164_5Year_x.NCSum( new int[] { 41, 46 } ) + T1164_5Year_x.NCSum( new int[] { 72 } ) + T1164_5Year_x[90]));
+            Intuit.Tax.Engine.Util.StructUtil.Assign2Values(T1164_5Year_x, 53, T1164_5Year_x, 76, T1164_5Year_x.Sum(23, 28) + T1164_5Year_x[30] + T1164_5Year_x.Sum(34, 36) + T1164_5Year_x.NCSum( new int[] { 41, 46 } ) + T1164_5Year_x.NCSum( new int[] { 72 } ) + T1164_5Year_x[90]);
           else
-            Intuit.Tax.Engine.Util.StructUtil.Assign2Values(T1164_5Year_x, 53, T1164_5Year_x, 76, (decimal)(T1164_5Year_x.Sum(23, 28) + T1164_5Year_x[30] + T1164_5Year_x.Sum(34, 36) + T1164_5Year_x.NCSum( new int[] { 41, 46 } ) + T1164_5Year_x.NCSum( new int[] { 50, 51, 72 } ) + T1164_5Year_x[90]));
+            Intuit.Tax.Engine.Util.StructUtil.Assign2Values(T1164_5Year_x, 53, T1164_5Year_x, 76, T1164_5Year_x.Sum(23, 28) + T1164_5Year_x[30] + T1164_5Year_x.Sum(34, 36) + T1164_5Year_x.NCSum( new int[] { 41, 46 } ) + T1164_5Year_x.NCSum( new int[] { 50, 51, 72 } ) + T1164_5Year_x[90]);
 
-          Intuit.Tax.Engine.Util.StructUtil.Assign2Values(T1164_5Year_x, 69, T1164_5Year_x, 77, (decimal)(T1164_5Year_x.NCSum(new int[] { 29, 54, 31, 32, 55, 33, 37, 56, 38, 39, 40, 47, 48, 57, 58, 59 }) + T1164_5Year_x.Sum(42, 45) + T1164_5Year_x.Sum(60, 68)));
+          Intuit.Tax.Engine.Util.StructUtil.Assign2Values(T1164_5Year_x, 69, T1164_5Year_x, 77, T1164_5Year_x.NCSum(new int[] { 29, 54, 31, 32, 55, 33, 37, 56, 38, 39, 40, 47, 48, 57, 58, 59 }) + T1164_5Year_x.Sum(42, 45) + T1164_5Year_x.Sum(60, 68));
           T1164_5Year_x[73] = T1164_5Year_x.NCSum(new int[] { 70, 71 });
           T1164_5Year_x[78] = T1164_5Year_x.NCSum(new int[] { 74, 76, 77 });
           T1164_5Year_x[79] = T1164_5Year_x[73] - T1164_5Year_x[78];

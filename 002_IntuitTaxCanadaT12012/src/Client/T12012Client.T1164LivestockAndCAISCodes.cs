@@ -357,7 +357,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                         CalcDebug.SetDebug(T1Client, null, false);
                         // Convert.ToInt32 accepts any numeric object stored in the list.
                         int num = Convert.ToInt32(CAISInventoryDescriptionList.Objects(Index));
-                        Line[0] = (decimal)num;
+                        Line[0] = num;
                         if (Recurse)
                             CalcDebug.SetDebug(T1Client, null, true);
                     }
@@ -444,7 +444,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     if (SameLanguage)
                     {
                         //We found the other language, Add a Number to the Descripion
-                        Line[0] = (decimal)(int)CAISDescriptionList.Objects(Index);
+                        Line[0] = (int)CAISDescriptionList.Objects(Index);
                     }
                 }
 

@@ -783,8 +783,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                         // it, the date follows the federal medical start.
                         if (((int)mClient.TP1Medical.RF[0] & 0x2000) != 0x2000)
                             // Needed in case No tax was created by T4, and the DOB changed after being entered.
-                            mClient.TP1Medical[0] = (decimal)mClient.T1MedicalExpenses[20];
-                        mClient.TP1Medical[1] = (decimal)DateUtil.YearEnd(Convert.ToInt32(mClient.TP1Medical[0]));
+                            mClient.TP1Medical[0] = mClient.T1MedicalExpenses[20];
+                        mClient.TP1Medical[1] = DateUtil.YearEnd(Convert.ToInt32(mClient.TP1Medical[0]));
 
                         TransferMedicalTable(mClient, null);
 
@@ -983,8 +983,8 @@ namespace Intuit.Tax.Canada.T12012.Client
 					{
 						if (((int)mClient.TP1Medical.RF[0] & 0x2000) != 0x2000)
 							// Needed in case No tax was created by T4, and the DOB changed after being entered.
-							mClient.TP1Medical[0] = (decimal)mClient.T1MedicalExpenses[20];
-						mClient.TP1Medical[1] = (decimal)DateUtil.YearEnd(Convert.ToInt32(mClient.TP1Medical[0]));
+							mClient.TP1Medical[0] = mClient.T1MedicalExpenses[20];
+						mClient.TP1Medical[1] = DateUtil.YearEnd(Convert.ToInt32(mClient.TP1Medical[0]));
 					}
 					else
 					{
@@ -999,7 +999,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 						}
 						else
 						{
-							StructUtil.Assign2Values(mClient.TP1Medical, 0, mSpouseClient.TP1Medical, 0, (decimal)mClient.T1MedicalExpenses[20]);
+							StructUtil.Assign2Values(mClient.TP1Medical, 0, mSpouseClient.TP1Medical, 0, mClient.T1MedicalExpenses[20]);
 						}
 						StructUtil.Assign2Values(mClient.TP1Medical, 1, mSpouseClient.TP1Medical, 1, DateUtil.YearEnd(Convert.ToInt32(mClient.TP1Medical[0])));
 

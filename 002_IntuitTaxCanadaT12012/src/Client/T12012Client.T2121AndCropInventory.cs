@@ -139,21 +139,21 @@ namespace Intuit.Tax.Canada.T12012.Client
                     if (otherBusiness != null)
                         StructUtil.Assign2Values(business, 1, otherBusiness, 1, TaxConstants.StartOfTaxYear);
                     else
-                        business[1] = (decimal)TaxConstants.StartOfTaxYear;
+                        business[1] = TaxConstants.StartOfTaxYear;
                 }
                 else
                 {
                     T1TaxUtil.SpouseShare2Values(business, 1, otherBusiness, 1);
                 }
-                StructUtil.Spouse2Values(business, otherBusiness, 2, MathUtil.CFindMin((decimal)TaxConstants.EndOfTaxYear, (decimal)DateUtil.YearEnd(Convert.ToInt32(business[1]))));
+                StructUtil.Spouse2Values(business, otherBusiness, 2, MathUtil.CFindMin(TaxConstants.EndOfTaxYear, DateUtil.YearEnd(Convert.ToInt32(business[1]))));
             }
             else
             {
                 business.AndOrRF(1, ~FieldFlags.None, FieldFlags.Calculated);
                 if (otherBusiness != null)
                     otherBusiness.AndOrRF(1, ~FieldFlags.None, FieldFlags.Calculated);
-                StructUtil.Spouse2Values(business, otherBusiness, 1, MathUtil.CFindMin(linkedBusiness[2] + 1, (decimal)TaxConstants.EndOfTaxYear));
-                StructUtil.Spouse2Values(business, otherBusiness, 2, (decimal)TaxConstants.EndOfTaxYear);
+                StructUtil.Spouse2Values(business, otherBusiness, 1, MathUtil.CFindMin(linkedBusiness[2] + 1, TaxConstants.EndOfTaxYear));
+                StructUtil.Spouse2Values(business, otherBusiness, 2, TaxConstants.EndOfTaxYear);
             }
 
             if (business.B[3] == 0)

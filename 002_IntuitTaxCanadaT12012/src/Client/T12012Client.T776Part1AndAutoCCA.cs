@@ -119,7 +119,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 // tax year end.
                 StructUtil.Spouse2Values(ClientT776, SpouseT776, 2,
                     MathUtil.CFindMin(TaxConstants.EndOfTaxYear,
-                        (decimal) DateUtil.YearEnd(Convert.ToInt32(ClientT776[1]))));
+                        DateUtil.YearEnd(Convert.ToInt32(ClientT776[1]))));
                 StructUtil.Spouse2Values(ClientT776, SpouseT776, 4,
                     ClientT776IncomeTable.SumSlips(1));
                 StructUtil.Spouse2Values(ClientT776, SpouseT776, 31,

@@ -68,7 +68,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				else
 				{
 
-					decimal Operation1 = (decimal)(MathUtil.CFindPos(T776PartA2[17]));
+					decimal Operation1 = (MathUtil.CFindPos(T776PartA2[17]));
 					if (T12012ClientSpouse != null)
 					{
 						CalcBusiness_CCAPart2(T1Client, T1Spouse, T776PartA2, T12012Client.T776CCASummary[ACopyNo], T12012Client.T776CCAClass[ACopyNo], T12012Client.T776CCATable[ACopyNo], T776PartA2Spouse, T12012ClientSpouse.T776CCASummary[ACopyNo], T12012ClientSpouse.T776CCAClass[ACopyNo], T12012ClientSpouse.T776CCATable[ACopyNo], 18, TaxConstants.StartOfTaxYear, TaxConstants.EndOfTaxYear, ref Operation1, 1.0, Recurse);
@@ -80,7 +80,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 						CalcBusiness_CCAPart2(T1Client, T1Spouse, T776PartA2, T12012Client.T776CCASummary[ACopyNo], T12012Client.T776CCAClass[ACopyNo], T12012Client.T776CCATable[ACopyNo], null, null, null, null, 18, TaxConstants.StartOfTaxYear, TaxConstants.EndOfTaxYear, ref Operation1, 1.0, Recurse);
 						FinishAssetList(T1Client, T1Client.T776CCAAsset[ACopyNo], T1Client.T776AssetList[ACopyNo], T1Client.T776CCAClass[ACopyNo], 17);
 					}
-					Operation1 = (decimal)(MathUtil.CFindPos(Operation1 - T776PartA2[17]));
+					Operation1 = (MathUtil.CFindPos(Operation1 - T776PartA2[17]));
 
 					// Field 19 is field 17 less field 18, written to both the filer's and the
 					// spouse's copy.

@@ -756,11 +756,11 @@ namespace Intuit.Tax.Canada.T12012.Client
 
             // A YearEnd equal to the later constant takes the later rate. One equal to the earlier
             // constant falls to the oldest rate.
-            if (YearEnd >= (decimal)Engine.Misc.DateConst.Oct18of2000)
+            if (YearEnd >= Engine.Misc.DateConst.Oct18of2000)
             {
                 CECClient[9] = TaxConstants.TP1CECRateAfterOct18of2000;
             }
-            else if (YearEnd > (decimal)Engine.Misc.DateConst.Feb27of2000)
+            else if (YearEnd > Engine.Misc.DateConst.Feb27of2000)
             {
                 CECClient[9] = TaxConstants.TP1CECRateBetweenFeb27of2000AndAfterOct18of2000;
             }

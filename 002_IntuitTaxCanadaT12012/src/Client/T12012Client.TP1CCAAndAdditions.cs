@@ -327,7 +327,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             decimal temp;
             for (i = ChangedCCALease.GroupCount - 1; i >= 0; i += -1)
             {
-                ((TSingleGroup)ChangedCCALease[i]).R[4] = MathUtil.CFindPos((decimal)Convert.ToInt64((((TSingleGroup)ChangedCCALease[i]).R[2] - ((TSingleGroup)ChangedCCALease[i]).R[1] + 1.74M) / 365.25M));
+                ((TSingleGroup)ChangedCCALease[i]).R[4] = MathUtil.CFindPos(Convert.ToInt64((((TSingleGroup)ChangedCCALease[i]).R[2] - ((TSingleGroup)ChangedCCALease[i]).R[1] + 1.74M) / 365.25M));
 
                 // In the year the lease starts, the full cost goes to 7 and half of it to 9.
                 if (((TSingleGroup)ChangedCCALease[i]).R[1] >= StartOfYear && ((TSingleGroup)ChangedCCALease[i]).R[1] <= EndOfYear)

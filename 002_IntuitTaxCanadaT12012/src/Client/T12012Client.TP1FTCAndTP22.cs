@@ -320,11 +320,11 @@ namespace Intuit.Tax.Canada.T12012.Client
 				}
 				T1Client.TP25[4] = (
 				      	(T1Client.TP1ScheduleL[16] + partnershipIncome +
-				      	 MathUtil.CFindPos((decimal) TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80, 1)) +
-				      	 MathUtil.CFindPos((decimal) TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80C, 1)) +
-				      	 MathUtil.CFindPos((decimal) TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80P, 1)) +
-				      	 MathUtil.CFindPos((decimal) TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployFarm, 1)) +
-				      	 MathUtil.CFindPos((decimal) TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployFish, 1)) +
+				      	 MathUtil.CFindPos(TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80, 1)) +
+				      	 MathUtil.CFindPos(TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80C, 1)) +
+				      	 MathUtil.CFindPos(TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80P, 1)) +
+				      	 MathUtil.CFindPos(TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployFarm, 1)) +
+				      	 MathUtil.CFindPos(TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployFish, 1)) +
 				      	 MathUtil.CFindPos(T1Client.TP1InvestIncome[12]) +
 				      	 MathUtil.CFindPos(T1Client.TP1InvestIncome[13]) +
 				      	 MathUtil.CFindPos(T1Client.TP1InvestIncome[14]) +
@@ -402,11 +402,11 @@ namespace Intuit.Tax.Canada.T12012.Client
 			}
 			T1Client.TP22[4] = (
 			      	(T1Client.TP1ScheduleL[16] + partnershipIncome +
-			      	 MathUtil.CFindPos((decimal) TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80, 1)) +
-			      	 MathUtil.CFindPos((decimal) TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80C, 1)) +
-			      	 MathUtil.CFindPos((decimal) TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80P, 1)) +
-			      	 MathUtil.CFindPos((decimal) TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployFarm, 1)) +
-			      	 MathUtil.CFindPos((decimal) TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployFish, 1)) +
+			      	 MathUtil.CFindPos(TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80, 1)) +
+			      	 MathUtil.CFindPos(TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80C, 1)) +
+			      	 MathUtil.CFindPos(TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployTP80P, 1)) +
+			      	 MathUtil.CFindPos(TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployFarm, 1)) +
+			      	 MathUtil.CFindPos(TaxUtil.GetSelfEmployIncome(T1Client.TP1SelfEmployFish, 1)) +
 			      	 MathUtil.CFindPos(SumRL16Box(T1Client, new int[] {4})) +
 			      	 MathUtil.CFindPos(T1Client.TP1InvestIncome[12]) +
 			      	 MathUtil.CFindPos(T1Client.TP1InvestIncome[13]) +

@@ -73,10 +73,10 @@ namespace Intuit.Tax.Canada.T12012.Client
 					{
 						T1Client.MR69.ClearStrings(new int[] { 39, 41 });
 					}
-					T1Client.MR69[0] = (decimal)(T12012Client.TaxConstants.EndOfTaxYear + 1096);
+					T1Client.MR69[0] = (T12012Client.TaxConstants.EndOfTaxYear + 1096);
 					// Stamped with the current date on every calculation while option 1 or 2 is
 					// selected.
-					T1Client.MR69[2] = (decimal)Intuit.Tax.ProfileSupport.Misc.TDateTime.Now;				
+					T1Client.MR69[2] = Intuit.Tax.ProfileSupport.Misc.TDateTime.Now;				
 				}
 				else
 				{

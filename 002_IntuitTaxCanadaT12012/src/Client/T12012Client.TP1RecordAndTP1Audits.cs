@@ -65,7 +65,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             if (!StrUtil.IsTrimmedNullOrEmpty(fdItem.Description) && lineNumber < 1000)
             {
                 Intuit.Tax.Engine.Group.TSingleGroup localTSingleGroup = (Intuit.Tax.Engine.Group.TSingleGroup) atp1RTable[atp1RTable.AddGroup()];
-                localTSingleGroup.R[0] = (decimal) lineNumber;
+                localTSingleGroup.R[0] = lineNumber;
                 localTSingleGroup.S[0] = fdItem.Description;
                 localTSingleGroup.R[1] = previous;
                 localTSingleGroup.R[3] = current;

@@ -379,7 +379,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             for (; eiW < T1Client.T1DependantTable.GroupCount; eiW++)
             {
                 Dep = T1Client.T1DependantTable[eiW];
-                decimal DependantAge = (decimal)MathUtil.FindAge(TaxConstants.EndOfTaxYear, Dep[1], 21);
+                decimal DependantAge = MathUtil.FindAge(TaxConstants.EndOfTaxYear, Dep[1], 21);
                 if (CalcTP1ScheduleC_CalcScheduleC_GetAmountPaid(T1Client, Dep) > 0)
                 {
                     switch ((TDependantType)Dep.B[1])

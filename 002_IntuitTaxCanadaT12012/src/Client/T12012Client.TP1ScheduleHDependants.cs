@@ -95,7 +95,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			// A period that ends on the last day of the previous year and continues from the first
 			// day of this year (or runs from year end into next year) counts as continuous when
 			// the two spans together exceed 364 days.
-			if ((T1Client.TP1ScheduleH[53] + T1Client.TP1ScheduleH[50] > 364m && T1Client.TP1ScheduleH[49] == (decimal)TaxConstants.EndOfPreviousTaxYear && T1Client.TP1ScheduleH[51] == (decimal)TaxConstants.StartOfTaxYear) || (T1Client.TP1ScheduleH[53] + T1Client.TP1ScheduleH[56] > 364m && T1Client.TP1ScheduleH[52] == (decimal)TaxConstants.EndOfTaxYear && T1Client.TP1ScheduleH[54] == (decimal)TaxConstants.StartofNextTaxYear))
+			if ((T1Client.TP1ScheduleH[53] + T1Client.TP1ScheduleH[50] > 364m && T1Client.TP1ScheduleH[49] == TaxConstants.EndOfPreviousTaxYear && T1Client.TP1ScheduleH[51] == TaxConstants.StartOfTaxYear) || (T1Client.TP1ScheduleH[53] + T1Client.TP1ScheduleH[56] > 364m && T1Client.TP1ScheduleH[52] == TaxConstants.EndOfTaxYear && T1Client.TP1ScheduleH[54] == TaxConstants.StartofNextTaxYear))
 			{
 				T1Client.TP1ScheduleH.B[12] = 1;
 			}
@@ -107,7 +107,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			// birth date before the age-70 threshold, the eligibility flag, spouse income or a
 			// spouse return present, a full year or more than half a year with continuity, and one
 			// of the two confirmation flags.
-			if (T1Client.T1.B[6].isProvince(T1Province.QC) && T1Client.TP1.B[4] == 2 && T1Client.TP1[6] < (decimal)TaxConstants.Age70BirthDate && T1Client.TP1ScheduleH.B[19] == 1 && (T1Client.Schedule2[32] > decimal.Zero || (T1Spouse != null && T1Spouse.T1Info.B[0] == 1)) && (T1Client.TP1ScheduleH.B[11] == 1 || (T1Client.TP1ScheduleH.B[10] == 1 && (T1Client.TP1ScheduleH.B[12] == 1 || T1Client.TP1ScheduleH.B[13] == 1))) && (T1Client.TP1ScheduleH.B[14] == 1 || T1Client.TP1ScheduleH.B[15] == 1))
+			if (T1Client.T1.B[6].isProvince(T1Province.QC) && T1Client.TP1.B[4] == 2 && T1Client.TP1[6] < TaxConstants.Age70BirthDate && T1Client.TP1ScheduleH.B[19] == 1 && (T1Client.Schedule2[32] > decimal.Zero || (T1Spouse != null && T1Spouse.T1Info.B[0] == 1)) && (T1Client.TP1ScheduleH.B[11] == 1 || (T1Client.TP1ScheduleH.B[10] == 1 && (T1Client.TP1ScheduleH.B[12] == 1 || T1Client.TP1ScheduleH.B[13] == 1))) && (T1Client.TP1ScheduleH.B[14] == 1 || T1Client.TP1ScheduleH.B[15] == 1))
 			{
 				T1Client.TP1ScheduleH[57] = TaxConstants.TP1HCreditCaringforSpouse;
 			}
@@ -138,7 +138,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 					TDependantType.dtAunt,
 					TDependantType.dtGreatuncle,
 					TDependantType.dtGreataunt
-				}).Contains((TDependantType)((TSingleGroup)T1Client.T1DependantTable[i]).B[1]) && ((TSingleGroup)T1Client.T1DependantTable[i]).R[1] != decimal.Zero && ((TSingleGroup)T1Client.T1DependantTable[i]).R[1] < (decimal)TaxConstants.Age70BirthDate) || (!new ArrayList(new TDependantType[]
+				}).Contains((TDependantType)((TSingleGroup)T1Client.T1DependantTable[i]).B[1]) && ((TSingleGroup)T1Client.T1DependantTable[i]).R[1] != decimal.Zero && ((TSingleGroup)T1Client.T1DependantTable[i]).R[1] < TaxConstants.Age70BirthDate) || (!new ArrayList(new TDependantType[]
 				{
 					TDependantType.dtSonInLaw,
 					TDependantType.dtDaughterInLaw
@@ -317,7 +317,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			{
 				T1Client.TP1ScheduleH.B[7] = 0;
 			}
-			if ((T1Client.TP1ScheduleH[8] + T1Client.TP1ScheduleH[5] > 364m && T1Client.TP1ScheduleH[4] == (decimal)TaxConstants.EndOfPreviousTaxYear && T1Client.TP1ScheduleH[6] == (decimal)TaxConstants.StartOfTaxYear) || (T1Client.TP1ScheduleH[8] + T1Client.TP1ScheduleH[12] > 364m && T1Client.TP1ScheduleH[7] == (decimal)TaxConstants.EndOfTaxYear && T1Client.TP1ScheduleH[10] == (decimal)TaxConstants.StartofNextTaxYear))
+			if ((T1Client.TP1ScheduleH[8] + T1Client.TP1ScheduleH[5] > 364m && T1Client.TP1ScheduleH[4] == TaxConstants.EndOfPreviousTaxYear && T1Client.TP1ScheduleH[6] == TaxConstants.StartOfTaxYear) || (T1Client.TP1ScheduleH[8] + T1Client.TP1ScheduleH[12] > 364m && T1Client.TP1ScheduleH[7] == TaxConstants.EndOfTaxYear && T1Client.TP1ScheduleH[10] == TaxConstants.StartofNextTaxYear))
 			{
 				T1Client.TP1ScheduleH.B[4] = 1;
 			}
@@ -325,7 +325,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			{
 				T1Client.TP1ScheduleH.B[4] = 0;
 			}
-			if ((T1Client.TP1ScheduleH[18] + T1Client.TP1ScheduleH[13] > 364m && T1Client.TP1ScheduleH[9] == (decimal)TaxConstants.EndOfPreviousTaxYear && T1Client.TP1ScheduleH[14] == (decimal)TaxConstants.StartOfTaxYear) || (T1Client.TP1ScheduleH[18] + T1Client.TP1ScheduleH[24] > 364m && T1Client.TP1ScheduleH[17] == (decimal)TaxConstants.EndOfTaxYear && T1Client.TP1ScheduleH[19] == (decimal)TaxConstants.StartofNextTaxYear))
+			if ((T1Client.TP1ScheduleH[18] + T1Client.TP1ScheduleH[13] > 364m && T1Client.TP1ScheduleH[9] == TaxConstants.EndOfPreviousTaxYear && T1Client.TP1ScheduleH[14] == TaxConstants.StartOfTaxYear) || (T1Client.TP1ScheduleH[18] + T1Client.TP1ScheduleH[24] > 364m && T1Client.TP1ScheduleH[17] == TaxConstants.EndOfTaxYear && T1Client.TP1ScheduleH[19] == TaxConstants.StartofNextTaxYear))
 			{
 				T1Client.TP1ScheduleH.B[8] = 1;
 			}
@@ -359,7 +359,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			{
 				if (MathUtil.FindMonth(T1Client.TP1ScheduleH[1]) < 12)
 				{
-					T1Client.TP1ScheduleH[33] = MathUtil.CDollar(T1Client.TP1ScheduleH[32] / 12m * (decimal)MathUtil.FindMonth(T1Client.TP1ScheduleH[1]));
+					T1Client.TP1ScheduleH[33] = MathUtil.CDollar(T1Client.TP1ScheduleH[32] / 12m * MathUtil.FindMonth(T1Client.TP1ScheduleH[1]));
 				}
 				else
 				{
@@ -407,7 +407,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			{
 				if (MathUtil.FindMonth(T1Client.TP1ScheduleH[2]) < 12)
 				{
-					T1Client.TP1ScheduleH[45] = MathUtil.CDollar(T1Client.TP1ScheduleH[44] / 12m * (decimal)MathUtil.FindMonth(T1Client.TP1ScheduleH[2]));
+					T1Client.TP1ScheduleH[45] = MathUtil.CDollar(T1Client.TP1ScheduleH[44] / 12m * MathUtil.FindMonth(T1Client.TP1ScheduleH[2]));
 				}
 				else
 				{

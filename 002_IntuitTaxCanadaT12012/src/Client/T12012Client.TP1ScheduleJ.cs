@@ -27,7 +27,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             // Eligibility gate. CalcTP1ScheduleJPart2 repeats it word for word, and the two must
             // be changed together. If they differ, Part2 could cap months whose items this method
             // never filled or cleared.
-            if (T1Client.T1Info[3] < (decimal)TaxConstants.Age70BirthDate && T1Client.T1Info[3] > 0 &&
+            if (T1Client.T1Info[3] < TaxConstants.Age70BirthDate && T1Client.T1Info[3] > 0 &&
                 !new ArrayList { BankruptStatus.AssigneeAppointed }.Contains((BankruptStatus)T1Client.Bankrupt.B[1]) &&
                 T1Client.T1Info.B[11] == 6 &&
                 new ArrayList { default(TResidencyStatus), TResidencyStatus.Full }.Contains((TResidencyStatus)T1Client.T1Info.B[28]) &&
@@ -358,7 +358,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             decimal num;
             decimal num2;
             bool[] seniorIsDisabled = new bool[13];
-            if (T1Client.T1Info[3] < (decimal)TaxConstants.Age70BirthDate && T1Client.T1Info[3] > 0 &&
+            if (T1Client.T1Info[3] < TaxConstants.Age70BirthDate && T1Client.T1Info[3] > 0 &&
                 !new ArrayList { BankruptStatus.AssigneeAppointed }.Contains((BankruptStatus)T1Client.Bankrupt.B[1]) &&
                 T1Client.T1Info.B[11] == 6 &&
                 new ArrayList { default(TResidencyStatus), TResidencyStatus.Full }.Contains((TResidencyStatus)T1Client.T1Info.B[28]) &&

@@ -23,13 +23,13 @@ namespace Intuit.Tax.Canada.T12012.Client
 		#region MainLine
 		public static void CalcTP1ScheduleJPart3( T12012Client T1Client, T12012Client T1Spouse )
 		{
-			T1Client.TP1ScheduleJ[124]=(decimal) TaxConstants.TP1JHousingCreditRate;
+			T1Client.TP1ScheduleJ[124]=TaxConstants.TP1JHousingCreditRate;
 
 			T1Client.TP1ScheduleJ[151]=TaxConstants.TP1JFamilyRevenueThreshold;
 
-			T1Client.TP1ScheduleJ[156]=(decimal) TaxConstants.TP1JEligibleCostofServicesRate;
+			T1Client.TP1ScheduleJ[156]=TaxConstants.TP1JEligibleCostofServicesRate;
 
-			T1Client.TP1ScheduleJ[159]=(decimal) TaxConstants.TP1JHomeSupportCreditRate;
+			T1Client.TP1ScheduleJ[159]=TaxConstants.TP1JHomeSupportCreditRate;
 
 			// The credit applies only to a person born before the age-70 cutoff with a known birth
 			// date, not in the bankruptcy status shown here, with province 6, the listed residency
@@ -63,7 +63,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     // Rent-based amounts are capped at a full year of the credit rate applied to
                     // the maximum rent, i.e. the maximum rent times the rate divided by 100, times
                     // 12 months.
-                    T1Client.TP1ScheduleJ[131]=MathUtil.CFindMin(T1Client.TP1ScheduleJ.Sum(129, 130), CDollar(CMulDiv(TaxConstants.TP1JApartmentBuildingMaxRent, (decimal) TaxConstants.TP1JHousingCreditRate, 100M)*TaxConstants.MonthsInAYear));
+                    T1Client.TP1ScheduleJ[131]=MathUtil.CFindMin(T1Client.TP1ScheduleJ.Sum(129, 130), CDollar(CMulDiv(TaxConstants.TP1JApartmentBuildingMaxRent, TaxConstants.TP1JHousingCreditRate, 100M)*TaxConstants.MonthsInAYear));
 
 					T1Client.TP1ScheduleJ[133]=T1Client.TP1029MD5.SumForms(12);
 

@@ -31,7 +31,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     // Exactly one of fields 6 and 15 is left editable and shared with
                     // RetirementIncomeTransfer. The other is locked and zeroed, so the NCSum of
                     // both further down picks up only the live one.
-                    if (T1Client.T1Info[3] < (decimal)TaxConstants.Age65BirthDate)
+                    if (T1Client.T1Info[3] < TaxConstants.Age65BirthDate)
                     {
                         T1Client.TP1ScheduleQ.AndOrRF(6, unchecked((FieldFlags)~FieldFlags.Locked), 0);
                         StructUtil.Share2Values(T1Client.TP1ScheduleQ, 6, T1Client.RetirementIncomeTransfer, 2);
@@ -51,7 +51,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 // Fields 0 to 3 are filled only under the same birth-date branch that made field 6
                 // live, and fields 7 to 12 only under the other branch. The idle part is cleared
                 // so its totals come out zero.
-                if ((T1Client.TP1ScheduleQ.B[0] == 1) && (T1Client.T1Info[3] < (decimal)TaxConstants.Age65BirthDate))
+                if ((T1Client.TP1ScheduleQ.B[0] == 1) && (T1Client.T1Info[3] < TaxConstants.Age65BirthDate))
                 {
                     T1Client.TP1ScheduleQ[0] = T1Client.TP1OtherIncome[9] + T1Client.Bankrupt[32];
                     // A Protected value on Schedule B takes precedence; otherwise the amount is
@@ -80,7 +80,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 T1Client.TP1ScheduleQ[4] = T1Client.TP1ScheduleQ.Sum(1, 3);
                 T1Client.TP1ScheduleQ[5] = MathUtil.CFindPos(T1Client.TP1ScheduleQ[0] - T1Client.TP1ScheduleQ[4]);
-                if ((T1Client.TP1ScheduleQ.B[0] == 1) && (T1Client.T1Info[3] >= (decimal)TaxConstants.Age65BirthDate))
+                if ((T1Client.TP1ScheduleQ.B[0] == 1) && (T1Client.T1Info[3] >= TaxConstants.Age65BirthDate))
                 {
                     T1Client.TP1ScheduleQ.R[7] = T1Client.TP1OtherIncome.R[1] + T1Client.TP1OtherIncome.R[2] + T1Client.TP1OtherIncome[93] + T1Client.TP1OtherIncome[64] + T1Client.TP1OtherIncome[3] + T1Client.TP1OtherIncome[7] + T1Client.TP1OtherIncPensions.SumSlips(0);
 

@@ -54,7 +54,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         public static void CalcTP1TotalIncome_CalcTP752(T12012Client T1Client)
         {
 
-            T1Client.TP752[0] = (decimal) TaxConstants.TaxYear;
+            T1Client.TP752[0] = TaxConstants.TaxYear;
             T1Client.TP752.S[0] = T1Client.T1Info.S[4];
             T1Client.TP752.S[1] = T1Client.T1Info.S[3];
             T1Client.TP752.S[2] = T1Client.T1Info.S[1];
@@ -220,7 +220,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             if (T1Client.TP59n.PeekR(0) == 0)
             {
                 StructUtil.InitializeValues(
-                    (decimal) TaxConstants.StartOfTaxYear, 
+                    TaxConstants.StartOfTaxYear, 
                     StructUtil.ValueRef(T1Client.TP59n, 0)
                     );
             }
@@ -228,7 +228,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             if (T1Client.TP59n.PeekR(1) == 0)
             {
                 StructUtil.InitializeValues(
-                    (decimal) TaxConstants.EndOfTaxYear, 
+                    TaxConstants.EndOfTaxYear, 
                     StructUtil.ValueRef(T1Client.TP59n, 1)
                     );
             }

@@ -308,7 +308,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                 T1Client.TP72621.S[0] = T1Client.T1Info.S[4];
                 T1Client.TP72621.S[1] = T1Client.T1Info.S[3];
                 T1Client.TP72621.S[2] = T1Client.T1Info.S[1];
-                T1Client.TP72621[23] = (decimal)TaxConstants.TaxYear;
+                T1Client.TP72621[23] = TaxConstants.TaxYear;
 
                 TSingleGroup _TP72621RemoteAreaTable = null;
                 for (int I = 0; I < T1Client.T2222NewResidenceTable.GroupCount; I++)

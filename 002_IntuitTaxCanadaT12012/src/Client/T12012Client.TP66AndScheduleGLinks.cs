@@ -47,14 +47,14 @@ namespace Intuit.Tax.Canada.T12012.Client
                 int intDay = 0;
                 TDateTime.DecodeDate(SrcG_TL2[2], ref intYear, ref intMonth, ref intDay);
                 // The start date is moved to the first day of its month.
-                DestG_TP66[25] = (decimal)new TDateTime(intYear, intMonth, 1);
+                DestG_TP66[25] = new TDateTime(intYear, intMonth, 1);
                 // The end date is set only when TL2 has one, and it is moved to the last day of
                 // its month.
                 if (SrcG_TL2[3] > 0)
                 {
                     TDateTime.DecodeDate(SrcG_TL2[3], ref intYear, ref intMonth, ref intDay);
                     intDay = StrUtil.DaysInMonth(intYear, intMonth);
-                    DestG_TP66[26] = (decimal)new TDateTime(intYear, intMonth, intDay);
+                    DestG_TP66[26] = new TDateTime(intYear, intMonth, intDay);
                 }
                 DestG_TP66.S[1] = T1Client.TP1.S[1];
                 DestG_TP66.S[2] = T1Client.TP1.S[2];

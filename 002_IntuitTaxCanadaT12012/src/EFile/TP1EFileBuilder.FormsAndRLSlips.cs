@@ -18,9 +18,9 @@ namespace Intuit.Tax.Canada.T12012.EFile
             {
                 // Section 1
                 if (
-                    !((decimal)t1Client.TP752[6] <= 0) ||
-                    !((decimal)t1Client.TP752[19] <= 0) ||
-                    !((decimal)t1Client.TP752[25] <= 0)
+                    !(t1Client.TP752[6] <= 0) ||
+                    !(t1Client.TP752[19] <= 0) ||
+                    !(t1Client.TP752[25] <= 0)
                     )
                 {
                     // Each group hangs on its own total: b1 on R[6], b2 on R[18], b3 on R[25]. QA6

@@ -622,7 +622,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                     }
                     TDateTime leaseCommenceDate = (TDateTime)_adapter.GetGeneralTurboTaxItem(retType, i == 0 ? "T777" : "T777x2", "T777_COM", out _);
                     // A lease start date that is not positive is stored as zero.
-                    singleGroup.SetR(1, (decimal)(leaseCommenceDate > 0 ? leaseCommenceDate : (TDateTime)0));
+                    singleGroup.SetR(1, leaseCommenceDate > 0 ? leaseCommenceDate : (TDateTime)0);
                     temp = i == 0 ?  _adapter.GetGeneralTurboTaxItem(retType, "T777", "T777_LE4", out _) : _adapter.GetGeneralTurboTaxItem(retType, "T777x2", "T777x2_LE4", out _);
                     singleGroup.SetR(6, temp);
                     // The stored amount is the lease figure plus the carried ELC amount of the

@@ -62,7 +62,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                 if (tt1Date > 0)
                 {
                     int y = 0, m = 0, d = 0;
-                    TDateTime.DecodeDate((decimal)tt1Date, ref y, ref m, ref d);
+                    TDateTime.DecodeDate(tt1Date, ref y, ref m, ref d);
                     if (m == 12 && d == 31)
                     {
                         b = true;
