@@ -41,7 +41,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			decimal num;
 			decimal num1;
 			decimal num2;
-            decimal num3 = 0m; ;
+            decimal num3 = 0m;
 			decimal num4;
 			decimal num5;
 			int num6;
