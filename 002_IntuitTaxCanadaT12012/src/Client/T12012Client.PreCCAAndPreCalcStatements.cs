@@ -89,7 +89,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                             // Inserting at the total row's position pushes the total down one, so
                             // the new detail row lands directly above it. MathUtil.IFindMax keeps
                             // the index from going below 0.
-                            Index = MathUtil.IFindMax((int)0, (int)AssetList2.SlipNo);
+                            Index = MathUtil.IFindMax(0, AssetList2.SlipNo);
 
                             AssetListTable.InsertGroup(Index);
                             AssetList3 = AssetListTable[Index];

@@ -28,7 +28,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             short[] T2121StringArrayNoT5013 = { 11, 12, 13, 14, 15, 20, 21, 22, 23, 24, 25, TPF1YStringLengthMax, 27, 29, 31, 32, 33, 34, 35, 37, 80, 81, 82, 102, 104, 105, 106, 108, 109, 110 };
 
             //spouse is selected person
-            if (T1Spouse != null && (((T1Spouse.T2121.CombinationChanges(ACopyNo) & FieldFlags.FieldFlagChanged) != 0) || ((TSingleGroup)T1Spouse.T2121[ACopyNo]).FindLinkSingle(T1Spouse.T5013Table)!=null))
+            if (T1Spouse != null && (((T1Spouse.T2121.CombinationChanges(ACopyNo) & FieldFlags.FieldFlagChanged) != 0) || T1Spouse.T2121[ACopyNo].FindLinkSingle(T1Spouse.T5013Table)!=null))
             {
                 PrimaryTaxReturn = T1Spouse;
                 SecondaryTaxReturn = T1Client;

@@ -363,7 +363,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				for (; CopyNr < T1Client.TP1086.CopyCount; CopyNr++)
 				{
 					bool Arrayfilled = false;
-					Item = (TSingleGroup)T1Client.TP1086[CopyNr];
+					Item = T1Client.TP1086[CopyNr];
 					Table = (TExpandingGroup)T1Client.TP1086RecipientTable[CopyNr];
 
 					for (int rec = 0; rec < Table.GroupCount; rec++)
@@ -395,7 +395,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				CopyNr = 0;
 				for (; CopyNr < T1Client.TP_80Auto.CopyCount; CopyNr++)
 				{
-					Item = (TSingleGroup)T1Client.TP_80[CopyNr];
+					Item = T1Client.TP_80[CopyNr];
 					Table = (TExpandingGroup)T1Client.TP_80Auto[CopyNr];
 					// The TP_80Auto copy count drives the loop, but TP_80 is indexed too, so the
 					// two must have at least as many copies as each other for this to work. The
@@ -406,7 +406,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				CopyNr = 0;//IT378, TP-80 1086
 				for (; CopyNr < T1Client.TP_801086.CopyCount; CopyNr++)
 				{
-					Item = (TSingleGroup)T1Client.TP_801086[CopyNr];
+					Item = T1Client.TP_801086[CopyNr];
 					Table = (TExpandingGroup)T1Client.TP_801086RecipientTable[CopyNr];
 					Item.B[1] = System.Convert.ToByte((Table.SumSlips(0) > 0));
 				}
@@ -414,7 +414,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				CopyNr = 0;
 				for (; CopyNr < T1Client.TP1FishingAuto.CopyCount; CopyNr++)
 				{
-					Item = (TSingleGroup)T1Client.TP1Fishing[CopyNr];
+					Item = T1Client.TP1Fishing[CopyNr];
 					Table = (TExpandingGroup)T1Client.TP1FishingAuto[CopyNr];
 					Item.Bytes[2] = System.Convert.ToByte((Table.SumSlips(21) > 0));
 				}
@@ -422,7 +422,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				CopyNr = 0;
 				for (; CopyNr < T1Client.TP1Fish1086.CopyCount; CopyNr++)
 				{
-					Item = (TSingleGroup)T1Client.TP1Fish1086[CopyNr];
+					Item = T1Client.TP1Fish1086[CopyNr];
 					Table = (TExpandingGroup)T1Client.TP1Fish1086RecipientTable[CopyNr];
 					Item.B[1] = System.Convert.ToByte((Table.SumSlips(0) > 0));
 				}
@@ -430,7 +430,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				CopyNr = 0;
 				for (; CopyNr < T1Client.TP1FarmingAuto.CopyCount; CopyNr++)
 				{
-					Item = (TSingleGroup)T1Client.TP1Farming[CopyNr];
+					Item = T1Client.TP1Farming[CopyNr];
 					Table = (TExpandingGroup)T1Client.TP1FarmingAuto[CopyNr];
 					Item.Bytes[3] = System.Convert.ToByte((Table.SumSlips(21) > 0));
 				}
@@ -438,7 +438,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				CopyNr = 0;
 				for (; CopyNr < T1Client.TP1Farm1086.CopyCount; CopyNr++)
 				{
-					Item = (TSingleGroup)T1Client.TP1Farm1086[CopyNr];
+					Item = T1Client.TP1Farm1086[CopyNr];
 					Table = (TExpandingGroup)T1Client.TP1Farm1086RecipientTable[CopyNr];
 					Item.B[1] = System.Convert.ToByte((Table.SumSlips(0) > 0));
 				}
@@ -460,7 +460,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 				CopyNr = 0; //IT378, TP1SCCR
 				for (; CopyNr < T1Client.TP1R.CopyCount; CopyNr++)
 				{
-					TSingleGroup Farm = (TSingleGroup)T1Client.TP1R[CopyNr];
+					TSingleGroup Farm = T1Client.TP1R[CopyNr];
 					TExpandingGroup Auto = (TExpandingGroup)T1Client.TP1RTable[CopyNr];
 					Farm.B[1] = System.Convert.ToByte(Auto.SumSlips(1) != 0);
 				}

@@ -475,7 +475,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                 temp = Convert.ToDecimal(_adapter.GetFieldValue(retType, i == 0 ? "T1M" : "T1Mx2", "T1M_CWFD"));
                 if (temp > 0)
                 {
-                    singleGroup = (TSingleGroup)curRet.T1M[curRet.T1M.AddCombination(FieldFlags.IsGenerated)];
+                    singleGroup = curRet.T1M[curRet.T1M.AddCombination(FieldFlags.IsGenerated)];
                     singleGroup.SetR(35, temp);
                 }
             }
@@ -494,7 +494,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                         temp = MathUtil.CFindPos(Convert.ToDecimal(_adapter.GetFieldValue(retType, "TP348x" + Convert.ToString(i + 1), "TP348_22") - _adapter.GetFieldValue(retType, "TP348x" + Convert.ToString(i + 1), "TP348_24")));
                     if (temp > 0 && curRet.TP347.Count() > i)
                     {
-                        singleGroup = (TSingleGroup)curRet.TP347[i];
+                        singleGroup = curRet.TP347[i];
                         singleGroup.SetR(12, temp);
                     }
                 }
@@ -503,7 +503,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                 temp = MathUtil.CFindPos(Convert.ToDecimal(_adapter.GetFieldValue(retType, "TP347x3", "TP347_25")) - Convert.ToDecimal(_adapter.GetFieldValue(retType, "TP347x3", "TP347_27")));
                 if (temp > 0)
                 {
-                    singleGroup = (TSingleGroup)curRet.TP347[curRet.TP347.AddCombination(FieldFlags.IsGenerated)];
+                    singleGroup = curRet.TP347[curRet.TP347.AddCombination(FieldFlags.IsGenerated)];
                     singleGroup.SetR(12, temp);
                 }
             }
@@ -698,7 +698,7 @@ namespace Intuit.Tax.Canada.T12012.Module
                 temp = Convert.ToDecimal(_adapter.GetFieldValue(retType, "FTC", "FTC_CF_C" + Convert.ToString(i)));
                 if (temp > 0)
                 {
-                    singleGroup = (TSingleGroup)curRet.T1FTC[curRet.T1FTC.AddCombination(FieldFlags.IsGenerated)];
+                    singleGroup = curRet.T1FTC[curRet.T1FTC.AddCombination(FieldFlags.IsGenerated)];
                     singleGroup.SetS(0, _adapter.GetFieldText(retType, "FTC", "FTC_COUNT1_C" + Convert.ToString(i)));
                     singleGroup.SetR(64, temp);
                 }
