@@ -65,7 +65,7 @@ namespace ProfileModuleManager
                 info = Path.GetFileNameWithoutExtension(file);
                 var moduleCheckBox = new CheckBox();
                 moduleCheckBox.Name = Path.GetFileName(file);
-                moduleCheckBox.CheckedChanged += new EventHandler(CheckedChanged);
+                moduleCheckBox.CheckedChanged += CheckedChanged;
                 moduleCheckBox.Text = info;
                 TabPage.Controls.Add(moduleCheckBox);
             }
@@ -133,7 +133,7 @@ namespace ProfileModuleManager
                 string moduleName = Path.GetFileName(file);
                 // A search of all child controls, so the box is found whichever group box holds
                 // it.
-                CheckBox checkBox = (this.Controls.Find(moduleName, true).FirstOrDefault()) as CheckBox;
+                CheckBox checkBox = this.Controls.Find(moduleName, true).FirstOrDefault() as CheckBox;
                 if (checkBox != null)
                 {
                     checkBox.Checked = true;
@@ -230,13 +230,10 @@ namespace ProfileModuleManager
 
                     File.Delete(TempDir);
                 }
-
-                return;
             }
             catch (Exception ee)
             {
                 MessageBox.Show(ee.Message);
-                return;
             }
             finally
             {
