@@ -30,7 +30,7 @@ namespace ProfileModuleManager
         {
             string info = "";
             string ModuleFilter = "";
-            FlowLayoutPanel TabPage = new FlowLayoutPanel
+            FlowLayoutPanel modulePanel = new FlowLayoutPanel
             {
                 FlowDirection = FlowDirection.TopDown,
                 Dock = DockStyle.Fill
@@ -39,19 +39,19 @@ namespace ProfileModuleManager
             {
                 case ModuleNamelist.T1:
                     ModuleFilter = "T1*.dll";
-                    groupBoxT1.Controls.Add(TabPage);
+                    groupBoxT1.Controls.Add(modulePanel);
                     break;
                 case ModuleNamelist.T2:
                     ModuleFilter = "T2*.dll";
-                    groupBoxT2.Controls.Add(TabPage);
+                    groupBoxT2.Controls.Add(modulePanel);
                     break;
                 case ModuleNamelist.T3:
                     ModuleFilter = "T3*.dll";
-                    groupBoxT3.Controls.Add(TabPage);
+                    groupBoxT3.Controls.Add(modulePanel);
                     break;
                 case ModuleNamelist.FX:
                     ModuleFilter = "FX*.dll";
-                    groupBoxFx.Controls.Add(TabPage);
+                    groupBoxFx.Controls.Add(modulePanel);
                     break;
             }
             // Each checkbox is named after the full file name, with its extension.
@@ -67,7 +67,7 @@ namespace ProfileModuleManager
                 moduleCheckBox.Name = Path.GetFileName(file);
                 moduleCheckBox.CheckedChanged += CheckedChanged;
                 moduleCheckBox.Text = info;
-                TabPage.Controls.Add(moduleCheckBox);
+                modulePanel.Controls.Add(moduleCheckBox);
             }
         }
 
@@ -178,29 +178,29 @@ namespace ProfileModuleManager
 
                 // The utility comes from the extracted bundle, so installing depends on ExtractZip
                 // having succeeded at startup.
-                var registry = _tempPath + @"\ProRegCmd.exe";
+                var registrationTool = _tempPath + @"\ProRegCmd.exe";
 
                 // With nothing newly ticked, no files are copied and the registration utility is
                 // not run.
                 if (listModuleToInstall.Count > 0)
                 {
-                    string TempDir = "";
+                    string destinationPath = "";
                     foreach (var module in listModuleToInstall)
                     {
                         // Copy dlls
                         string fileFilter = Path.GetFileNameWithoutExtension(module) + "*.dll";
                         foreach (var file in Directory.GetFiles(_tempPath, fileFilter))
                         {
-                            TempDir = txtLocation.Text + @"\" + Path.GetFileName(file);
-                            File.Copy(file, TempDir, true);
+                            destinationPath = txtLocation.Text + @"\" + Path.GetFileName(file);
+                            File.Copy(file, destinationPath, true);
                         }
 
                         // Copy frc
                         fileFilter = Path.GetFileNameWithoutExtension(module) + "*.frc";
                         foreach (var file in Directory.GetFiles(_tempPath, fileFilter))
                         {
-                            TempDir = txtLocation.Text + @"\" + Path.GetFileName(file);
-                            File.Copy(file, TempDir, true);
+                            destinationPath = txtLocation.Text + @"\" + Path.GetFileName(file);
+                            File.Copy(file, destinationPath, true);
                         }
 
                         // Copy manifests
@@ -209,18 +209,18 @@ namespace ProfileModuleManager
                         {
                             // Manifests go into the Manifests subfolder, which must already exist
                             // in the install folder or File.Copy throws.
-                            TempDir = txtLocation.Text + @"\Manifests\" + Path.GetFileName(file);
-                            File.Copy(file, TempDir, true);
+                            destinationPath = txtLocation.Text + @"\Manifests\" + Path.GetFileName(file);
+                            File.Copy(file, destinationPath, true);
                         }
                     }
 
                     // Register the dll
-                    TempDir = txtLocation.Text + @"\ProRegCmd.exe";
-                    File.Copy(registry, TempDir, true);
+                    destinationPath = txtLocation.Text + @"\ProRegCmd.exe";
+                    File.Copy(registrationTool, destinationPath, true);
 
                     Process process = new Process();
                     ProcessStartInfo startInfo = new ProcessStartInfo();
-                    startInfo.FileName = TempDir;
+                    startInfo.FileName = destinationPath;
                     startInfo.Arguments = "-r";
                     process.StartInfo = startInfo;
                     process.Start();
@@ -228,12 +228,12 @@ namespace ProfileModuleManager
                     // locked while the process is running.
                     process.WaitForExit();
 
-                    File.Delete(TempDir);
+                    File.Delete(destinationPath);
                 }
             }
-            catch (Exception ee)
+            catch (Exception ex)
             {
-                MessageBox.Show(ee.Message);
+                MessageBox.Show(ex.Message);
             }
             finally
             {
