@@ -20,68 +20,68 @@ namespace Intuit.Tax.Canada.T12012.Client
         /// </summary>
         public static void CalcEFILEForms_CompleteT115X(T12012Client client, TSingleGroup tempT115X)
         {
-            int num;
+            int fieldIndex;
             if (tempT115X.B[2] == 1)
             {
-                num = 1;
+                fieldIndex = 1;
                 do
                 {
                     // AND with -1 keeps every existing flag bit, so this only adds Manual.
-                    tempT115X.AndOrSF(num,
+                    tempT115X.AndOrSF(fieldIndex,
                                       unchecked ((ProFileTL.Field.FieldFlags) (-1)),
                                       ProFileTL.Field.FieldFlags.Manual);
-                    num++;
-                } while (num <= 3);
+                    fieldIndex++;
+                } while (fieldIndex <= 3);
                 tempT115X.S[1] = client.T1Calc.S[0];
                 tempT115X.S[2] = client.T1Info.S[11];
                 tempT115X.S[3] = client.T1Info.S[1];
             }
             else if (((int) tempT115X.SF[1] & 2) != 0)
             {
-                num = 1;
+                fieldIndex = 1;
                 do
                 {
                     // A field carrying flag bit value 1 keeps its text; the others lose theirs.
-                    if (((int) tempT115X.SF[num] & 1) == 0)
+                    if (((int) tempT115X.SF[fieldIndex] & 1) == 0)
                     {
-                        tempT115X.S[num] = "";
+                        tempT115X.S[fieldIndex] = "";
                     }
                     // AND with -4 clears flag bit values 1 and 2 and keeps the rest, so the test
                     // above fails on the next pass until the flag is set again.
-                    tempT115X.AndOrSF(num,
+                    tempT115X.AndOrSF(fieldIndex,
                                       unchecked ((ProFileTL.Field.FieldFlags) (-4)),
                                       (ProFileTL.Field.FieldFlags) 0);
-                    num++;
-                } while (num <= 3);
+                    fieldIndex++;
+                } while (fieldIndex <= 3);
             }
             if (tempT115X.B[2] == 2)
             {
-                num = 4;
+                fieldIndex = 4;
                 do
                 {
-                    tempT115X.AndOrSF(num,
+                    tempT115X.AndOrSF(fieldIndex,
                                       unchecked ((ProFileTL.Field.FieldFlags) (-1)),
                                       ProFileTL.Field.FieldFlags.Manual);
-                    num++;
-                } while (num <= 6);
+                    fieldIndex++;
+                } while (fieldIndex <= 6);
                 tempT115X.S[4] = client.T1Calc.S[0];
                 tempT115X.S[5] = client.T1Info.S[11];
                 tempT115X.S[6] = client.T1Info.S[1];
             }
             else if (((int) tempT115X.SF[4] & 2) != 0)
             {
-                num = 4;
+                fieldIndex = 4;
                 do
                 {
-                    if (((int) tempT115X.SF[num] & 1) == 0)
+                    if (((int) tempT115X.SF[fieldIndex] & 1) == 0)
                     {
-                        tempT115X.S[num] = "";
+                        tempT115X.S[fieldIndex] = "";
                     }
-                    tempT115X.AndOrSF(num,
+                    tempT115X.AndOrSF(fieldIndex,
                                       unchecked ((ProFileTL.Field.FieldFlags) (-4)),
                                       (ProFileTL.Field.FieldFlags) 0);
-                    num++;
-                } while (num <= 6);
+                    fieldIndex++;
+                } while (fieldIndex <= 6);
             }
         }
         
@@ -121,34 +121,34 @@ namespace Intuit.Tax.Canada.T12012.Client
             StructUtil.Assign2Values(client.T1Instalments, 39, client.T1Instalments, 42,
                                      MathUtil.CFindPos(client.T1Instalments[12] - client.T1Instalments[36]));
             client.T1Instalments[48] = client.T1Instalments.NCSum(new[] {42, 45});
-            decimal num;
+            decimal instalmentThreshold;
             // When T1.B[6] is 6 the Quebec threshold is used instead of the federal one, and every
             // later test compares against this same value.
             if (client.T1.B[6] == 6)
             {
-                num = TaxConstants.QuebecInstalmentThreeshold;
+                instalmentThreshold = TaxConstants.QuebecInstalmentThreeshold;
             }
             else
             {
-                num = TaxConstants.FederalInstalmentThreeshold;
+                instalmentThreshold = TaxConstants.FederalInstalmentThreeshold;
             }
-            int num2 = 0;
+            int instalmentCode = 0;
             // Codes 1 to 3 are tried only while T1Instalments.B[1] is not 1, and code 4 only when
-            // it is 1. None of them applies unless T1Info[4] is zero; any other case leaves num2
+            // it is 1. None of them applies unless T1Info[4] is zero; any other case leaves instalmentCode
             // at 0, which clears every instalment amount below.
             if ((client.T1Info[4] == 0M) && (client.T1Instalments.B[1] != 1))
             {
                 // Code 1 needs [37] above the threshold together with [38] or [39]. The
                 // else-if is tried only when this fails, so code 1 takes precedence over codes 2
                 // and 3.
-                if ((client.T1Instalments[37] > num) &&
-                    ((client.T1Instalments[38] > num) || (client.T1Instalments[39] > num)))
+                if ((client.T1Instalments[37] > instalmentThreshold) &&
+                    ((client.T1Instalments[38] > instalmentThreshold) || (client.T1Instalments[39] > instalmentThreshold)))
                 {
-                    num2 = 1;
+                    instalmentCode = 1;
                 }
                 else if (client.T1Instalments[10] == 0M)
                 {
-                    if (((client.T1Instalments[38] > num) || (client.T1Instalments[39] > num)) &&
+                    if (((client.T1Instalments[38] > instalmentThreshold) || (client.T1Instalments[39] > instalmentThreshold)) &&
                         (client.T1Instalments[47] > 0M))
                     {
                         // This branch is reached only with [10] at zero. When [48] is at least
@@ -156,11 +156,11 @@ namespace Intuit.Tax.Canada.T12012.Client
                         // over the first two instalments and the rest of [47] over the last two.
                         if (client.T1Instalments[48] >= client.T1Instalments[47])
                         {
-                            num2 = 2;
+                            instalmentCode = 2;
                         }
                         else
                         {
-                            num2 = 3;
+                            instalmentCode = 3;
                         }
                     }
                 }
@@ -169,18 +169,18 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 // Code 4 needs both [38] and [39] above the threshold, and [37] as well when
                 // [10] is positive. A [10] below zero matches neither branch.
-                if (((client.T1Instalments[10] == 0M) && (client.T1Instalments[38] > num)) &&
-                    (client.T1Instalments[39] > num))
+                if (((client.T1Instalments[10] == 0M) && (client.T1Instalments[38] > instalmentThreshold)) &&
+                    (client.T1Instalments[39] > instalmentThreshold))
                 {
-                    num2 = 4;
+                    instalmentCode = 4;
                 }
-                else if ((client.T1Instalments[10] > 0M) && ((client.T1Instalments[37] > num) && (client.T1Instalments[38] > num)) && (client.T1Instalments[39] > num))
+                else if ((client.T1Instalments[10] > 0M) && ((client.T1Instalments[37] > instalmentThreshold) && (client.T1Instalments[38] > instalmentThreshold)) && (client.T1Instalments[39] > instalmentThreshold))
                 {
-                    num2 = 4;
+                    instalmentCode = 4;
                 }
             }
-            // num2 is always between 0 and 4 here, so the byte conversion cannot overflow.
-            client.T1Instalments.B[0] = Convert.ToByte(num2);
+            // instalmentCode is always between 0 and 4 here, so the byte conversion cannot overflow.
+            client.T1Instalments.B[0] = Convert.ToByte(instalmentCode);
             switch (client.T1Instalments.B[0])
             {
                 case 1:
@@ -243,8 +243,8 @@ namespace Intuit.Tax.Canada.T12012.Client
             if (((client.T1Instalments.B[1] == 0) && (client.T1.NCSum(new[] {43, 45}) > 0M)) &&
                 (client.T1Info[4] == 0M))
             {
-                if (((client.T1Instalments[37] > num) || (client.T1Instalments[38] > num)) ||
-                    (client.T1Instalments[39] > num))
+                if (((client.T1Instalments[37] > instalmentThreshold) || (client.T1Instalments[38] > instalmentThreshold)) ||
+                    (client.T1Instalments[39] > instalmentThreshold))
                 {
                     client.AddAudit(T12012Main.adInstalmentQuestion);
                 }
@@ -259,8 +259,8 @@ namespace Intuit.Tax.Canada.T12012.Client
         private static decimal SumT3Box(T12012Client client, int box)
         {
             TSingleGroup group;
-            decimal num2;
-            decimal num = 0M;
+            decimal rowFactor;
+            decimal total = 0M;
             int index = client.T3Table.GroupCount - 1;
             while (index >= 0)
             {
@@ -268,12 +268,12 @@ namespace Intuit.Tax.Canada.T12012.Client
                 // Field 21 is taken in hundredths of a percent, and an unset value counts as a
                 // factor of 1. For example, 5000 gives 0.5, and with field 19 at 50 a box of
                 // 1000 adds 250.
-                num2 = group[21]/10000.00M;
-                if (num2 == 0M)
+                rowFactor = group[21]/10000.00M;
+                if (rowFactor == 0M)
                 {
-                    num2 = 1M;
+                    rowFactor = 1M;
                 }
-                num += MathUtil.CDollar((group[box]*num2)*(group[19]/100M));
+                total += MathUtil.CDollar((group[box]*rowFactor)*(group[19]/100M));
                 index--;
             }
             // A spouse of another type makes this cast throw; a missing spouse only skips the
@@ -285,18 +285,18 @@ namespace Intuit.Tax.Canada.T12012.Client
                 while (index >= 0)
                 {
                     group = spouse.T3Table[index];
-                    num2 = group[21]/10000.00M;
-                    if (num2 == 0M)
+                    rowFactor = group[21]/10000.00M;
+                    if (rowFactor == 0M)
                     {
-                        num2 = 1M;
+                        rowFactor = 1M;
                     }
                     // For the spouse's rows the percentage comes from field 0, not from field 19
                     // as for the client's own rows.
-                    num += MathUtil.CDollar((group[box]*num2)*(group[0]/100M));
+                    total += MathUtil.CDollar((group[box]*rowFactor)*(group[0]/100M));
                     index--;
                 }
             }
-            return num;
+            return total;
         }
 
         /// <summary>
