@@ -35,354 +35,354 @@ namespace Intuit.Tax.Canada.T12012.Client
 				T1Client.TP1TaxSummary.GroupCount = 5;
 
                 // line 1
-                TSingleGroup INSTANCE1 = T1Client.TP1TaxSummary[0];
-                INSTANCE1[1] = MathUtil.CRound(T1Client.TP1[10]);
+                TSingleGroup summary0 = T1Client.TP1TaxSummary[0];
+                summary0[1] = MathUtil.CRound(T1Client.TP1[10]);
 
                 // line 2
-                INSTANCE1[2] = MathUtil.CRound(T1Client.TP1[14]);
+                summary0[2] = MathUtil.CRound(T1Client.TP1[14]);
 
                 // line 4
-                INSTANCE1[4] = MathUtil.CRound(T1Client.TP1[16]);
+                summary0[4] = MathUtil.CRound(T1Client.TP1[16]);
 
                 // line 5
-                INSTANCE1[5] = MathUtil.CRound(T1Client.TP1[18]);
+                summary0[5] = MathUtil.CRound(T1Client.TP1[18]);
 
                 // line 150
-                INSTANCE1[150] = MathUtil.CRound(T1Client.TP1[219]);
+                summary0[150] = MathUtil.CRound(T1Client.TP1[219]);
 
                 // line 6
-                INSTANCE1[6] = MathUtil.CRound(T1Client.TP1[19]);
+                summary0[6] = MathUtil.CRound(T1Client.TP1[19]);
 
                 // line 7
-                INSTANCE1[7] = MathUtil.CRound(T1Client.TP1[0]);
+                summary0[7] = MathUtil.CRound(T1Client.TP1[0]);
 
                 // line 8
-                INSTANCE1[8] = MathUtil.CRound(T1Client.TP1[20]);
+                summary0[8] = MathUtil.CRound(T1Client.TP1[20]);
 
                 // line 9
-                INSTANCE1[9] = MathUtil.CRound(T1Client.TP1[21]);
+                summary0[9] = MathUtil.CRound(T1Client.TP1[21]);
 
                 // line 151
-                INSTANCE1[151] = MathUtil.CRound(T1Client.TP1[216]);
+                summary0[151] = MathUtil.CRound(T1Client.TP1[216]);
 
                 // line 10
-                INSTANCE1[10] = MathUtil.CRound(T1Client.TP1[22]);
+                summary0[10] = MathUtil.CRound(T1Client.TP1[22]);
 
                 // line 11
-                INSTANCE1[11] = MathUtil.CRound(T1Client.TP1[23]);
+                summary0[11] = MathUtil.CRound(T1Client.TP1[23]);
 
                 // line 12
-                INSTANCE1[12] = MathUtil.CRound(T1Client.TP1[25]);
+                summary0[12] = MathUtil.CRound(T1Client.TP1[25]);
 
                 // line 13
-                INSTANCE1[13] = MathUtil.CRound(T1Client.TP1[26]);
+                summary0[13] = MathUtil.CRound(T1Client.TP1[26]);
 
                 // line 14
-                INSTANCE1[14] = MathUtil.CRound(T1Client.TP1[27]);
+                summary0[14] = MathUtil.CRound(T1Client.TP1[27]);
 
                 // line 19
-                INSTANCE1[19] = MathUtil.CRound(T1Client.TP1[28]);
+                summary0[19] = MathUtil.CRound(T1Client.TP1[28]);
 
                 // line 15
-                INSTANCE1[15] = MathUtil.CRound(T1Client.TP1[29]);
+                summary0[15] = MathUtil.CRound(T1Client.TP1[29]);
 
                 // line 16
-                INSTANCE1[16] = MathUtil.CRound(T1Client.TP1[31]);
+                summary0[16] = MathUtil.CRound(T1Client.TP1[31]);
 
                 // line 17
-                INSTANCE1[17] = MathUtil.CRound(T1Client.TP1[32]);
+                summary0[17] = MathUtil.CRound(T1Client.TP1[32]);
 
                 // line 18
-                INSTANCE1[18] = MathUtil.CRound(T1Client.TP1[33]);
+                summary0[18] = MathUtil.CRound(T1Client.TP1[33]);
 
                 // line 18(col2) = Line1+Line19+Line150+Line151+Line4_17(col 2)
                 for (int I = 1; I <= 4; I++)
                 {
-                    TSingleGroup INSTANCE2 = T1Client.TP1TaxSummary[I];
-                    INSTANCE2.R[18] = MathUtil.CRound(INSTANCE2.NCSum(new int[] { 1, 19, 150, 151 }) + INSTANCE2.Sum(4, 17));
+                    TSingleGroup summaryCopy = T1Client.TP1TaxSummary[I];
+                    summaryCopy.R[18] = MathUtil.CRound(summaryCopy.NCSum(new int[] { 1, 19, 150, 151 }) + summaryCopy.Sum(4, 17));
                 }
 
                 // line 124
-                INSTANCE1[124] = MathUtil.CRound(T1Client.TP1[204]);
+                summary0[124] = MathUtil.CRound(T1Client.TP1[204]);
 
                 // line 20
-                INSTANCE1[20] = MathUtil.CRound(T1Client.TP1[51]);
+                summary0[20] = MathUtil.CRound(T1Client.TP1[51]);
 
                 // line 21
-                INSTANCE1[21] = MathUtil.CRound(T1Client.TP1[53]);
+                summary0[21] = MathUtil.CRound(T1Client.TP1[53]);
 
                 // line 24
-                INSTANCE1[24] = MathUtil.CRound(T1Client.TP1[58]);
+                summary0[24] = MathUtil.CRound(T1Client.TP1[58]);
 
                 // line 25
-                INSTANCE1[25] = MathUtil.CRound(T1Client.TP1[59]);
+                summary0[25] = MathUtil.CRound(T1Client.TP1[59]);
 
                 // line 26
-                INSTANCE1[26] = MathUtil.CRound(T1Client.TP1[60]);
+                summary0[26] = MathUtil.CRound(T1Client.TP1[60]);
 
                 // line 27
-                INSTANCE1[27] = MathUtil.CRound(T1Client.TP1[62]);
+                summary0[27] = MathUtil.CRound(T1Client.TP1[62]);
 
                 // line 29
-                INSTANCE1[29] = MathUtil.CRound(T1Client.TP1[64]);
+                summary0[29] = MathUtil.CRound(T1Client.TP1[64]);
 
                 // line 125
-                INSTANCE1[125] = MathUtil.CRound(T1Client.TP1[205]);
+                summary0[125] = MathUtil.CRound(T1Client.TP1[205]);
 
                 // line 30
-                INSTANCE1[30] = MathUtil.CRound(T1Client.TP1[66]);
+                summary0[30] = MathUtil.CRound(T1Client.TP1[66]);
 
                 // line 77
-                INSTANCE1[77] = MathUtil.CRound(T1Client.TP1[50]);
+                summary0[77] = MathUtil.CRound(T1Client.TP1[50]);
 
                 // line 23
-                INSTANCE1[23] = MathUtil.CRound(T1Client.TP1[43]);
+                summary0[23] = MathUtil.CRound(T1Client.TP1[43]);
 
                 // line 31
-                INSTANCE1[31] = MathUtil.CRound(T1Client.TP1[68]);
+                summary0[31] = MathUtil.CRound(T1Client.TP1[68]);
 
                 // line 32
-                INSTANCE1[32] = MathUtil.CRound(T1Client.TP1[69]);
+                summary0[32] = MathUtil.CRound(T1Client.TP1[69]);
 
                 // line 126
-                INSTANCE1[126] = MathUtil.CRound(T1Client.TP1[206]);
+                summary0[126] = MathUtil.CRound(T1Client.TP1[206]);
 
                 // line 52
-                INSTANCE1[52] = MathUtil.CRound(T1Client.TP1[80]);
+                summary0[52] = MathUtil.CRound(T1Client.TP1[80]);
 
                 // line 53
-                INSTANCE1[53] = MathUtil.CRound(T1Client.TP1[83]);
+                summary0[53] = MathUtil.CRound(T1Client.TP1[83]);
 
                 // line 41
-                INSTANCE1[41] = MathUtil.CRound(T1Client.TP1[76]);
+                summary0[41] = MathUtil.CRound(T1Client.TP1[76]);
 
                 // line 42
-                INSTANCE1[42] = MathUtil.CRound(T1Client.TP1[77]);
+                summary0[42] = MathUtil.CRound(T1Client.TP1[77]);
 
                 // line 51
-                INSTANCE1[51] = MathUtil.CRound(T1Client.TP1[78]);
+                summary0[51] = MathUtil.CRound(T1Client.TP1[78]);
 
                 // line 43
-                INSTANCE1[43] = MathUtil.CRound(T1Client.TP1[79]);
+                summary0[43] = MathUtil.CRound(T1Client.TP1[79]);
 
                 // line 44
-                INSTANCE1[44] = MathUtil.CRound(T1Client.TP1[81]);
+                summary0[44] = MathUtil.CRound(T1Client.TP1[81]);
 
                 // line 47
-                INSTANCE1[47] = MathUtil.CRound(T1Client.TP1[85]);             
+                summary0[47] = MathUtil.CRound(T1Client.TP1[85]);             
                 
 
                 // line 31(col2) = If(18(col2) + Line23(col2) - (Line124(col2) + Line20(col2) + Line2(col2) + Line21(col2) + Line24(col2) + Line25(col2) + Line26(col2) + Line27(col2) + Line52(col2) + Line29(col2) + Line125(col2) + Line30(col2) + Line77(col2)) < 0, 0, 18(col2) + Line23(col2) - (Line124(col2) + Line20(col2) + Line2(col2) + Line21(col2) + Line24(col2) + Line25(col2) + Line26(col2) + Line27(col2) + Line52(col2) + Line29(col2) + Line125(col2) + Line30(col2) + Line77(col2)))
                 for (int I = 1; I <= 4; I++)
                 {
-                    TSingleGroup INSTANCE2 = T1Client.TP1TaxSummary[I];
+                    TSingleGroup summaryCopy = T1Client.TP1TaxSummary[I];
                     if (I == 1)
                     {
-                        INSTANCE2.R[31] = MathUtil.CFindPos(MathUtil.CRound(INSTANCE2.NCSum(new int[] { 18, 23 }) - (INSTANCE2.NCSum(new int[] { 124, 20, 2, 21, 24, 25, 26, 27, 52, 29, 125, 30, 77 }))));
+                        summaryCopy.R[31] = MathUtil.CFindPos(MathUtil.CRound(summaryCopy.NCSum(new int[] { 18, 23 }) - (summaryCopy.NCSum(new int[] { 124, 20, 2, 21, 24, 25, 26, 27, 52, 29, 125, 30, 77 }))));
                     }
                     else
                     {
                         // line 31(col3) = If(18(col3) + Line23(col3) - (Line20(col3) +  Line2(col3) + Line21(col3) + Line24(col3) + Line25(col3) + Line26(col3) + Line27(col3) + Line52(col3) + Line29(col3) + Line30(col3) + Line77(col3) + Line124(col3) + Line125(col3)) < 0, 0, 18(col3) + Line23(col3) - (Line20(col3) +  Line2(col3) + Line21(col3) + Line24(col3) + Line25(col3) + Line26(col3) + Line27(col3) + Line52(col3) + Line29(col3) + Line30(col3) + Line77(col3) + Line124(col3) + Line125(col3)))
-                        INSTANCE2.R[31] = MathUtil.CFindPos(MathUtil.CRound(INSTANCE2.NCSum(new int[] { 18, 23 }) - (INSTANCE2.NCSum(new int[] { 20, 2, 21, 24, 25, 26, 27, 52, 29, 30, 77, 124, 125 }))));
+                        summaryCopy.R[31] = MathUtil.CFindPos(MathUtil.CRound(summaryCopy.NCSum(new int[] { 18, 23 }) - (summaryCopy.NCSum(new int[] { 20, 2, 21, 24, 25, 26, 27, 52, 29, 30, 77, 124, 125 }))));
                     }
                 }
 
                 // line 47(col2) = If(Line31(col2) + Line32(col2) + Line126(col2) - (Line33(col2) + Line41(col2) + Line42(col2) + Line51(col2) + Line43(col2) + Line44(col2) + Line53(col2)) < 0, 0, Line31(col2) + Line32(col2) + Line126(col2) - (Line33(col2) + Line41(col2) + Line42(col2) + Line51(col2) + Line43(col2) + Line44(col2) + Line53(col2)))
                 for (int I = 1; I <= 4; I++)
                 {
-                    TSingleGroup INSTANCE2 = T1Client.TP1TaxSummary[I];
-                    INSTANCE2.R[47] = MathUtil.CFindPos(MathUtil.CRound(INSTANCE2.NCSum(new int[] { 31, 32, 126 }) - (INSTANCE2.NCSum(new int[] { 33, 41, 42, 51, 43, 44, 53 }))));
+                    TSingleGroup summaryCopy = T1Client.TP1TaxSummary[I];
+                    summaryCopy.R[47] = MathUtil.CFindPos(MathUtil.CRound(summaryCopy.NCSum(new int[] { 31, 32, 126 }) - (summaryCopy.NCSum(new int[] { 33, 41, 42, 51, 43, 44, 53 }))));
                 }
 
                 // line 33
-                INSTANCE1[33] = MathUtil.CRound(T1Client.TP1[75]);
+                summary0[33] = MathUtil.CRound(T1Client.TP1[75]);
 
                 // line 60
-                INSTANCE1[60] = MathUtil.CRound(T1Client.TP1[100]);
+                summary0[60] = MathUtil.CRound(T1Client.TP1[100]);
 
                 // line 61
-                INSTANCE1[61] = MathUtil.CRound(T1Client.TP1[101]);
+                summary0[61] = MathUtil.CRound(T1Client.TP1[101]);
 
                 // line 54
-                INSTANCE1[54] = MathUtil.CRound(T1Client.TP1[107]);
+                summary0[54] = MathUtil.CRound(T1Client.TP1[107]);
 
                 // line 64
-                INSTANCE1[64] = MathUtil.CRound(T1Client.TP1[113]);
+                summary0[64] = MathUtil.CRound(T1Client.TP1[113]);
 
                 // line 159
-                INSTANCE1[159] = MathUtil.CRound(T1Client.TP1[63]);
+                summary0[159] = MathUtil.CRound(T1Client.TP1[63]);
 
                 // line 129
-                INSTANCE1[129] = MathUtil.CRound(T1Client.TP1[208]);
+                summary0[129] = MathUtil.CRound(T1Client.TP1[208]);
 
                 // line 69
-                INSTANCE1[69] = MathUtil.CRound(T1Client.TP1[211] + T1Client.TP1[213]);
+                summary0[69] = MathUtil.CRound(T1Client.TP1[211] + T1Client.TP1[213]);
 
                 // line 153
-                INSTANCE1[153] = MathUtil.CRound(T1Client.TP1[222]);
+                summary0[153] = MathUtil.CRound(T1Client.TP1[222]);
 
                 // line 71
-                INSTANCE1[71] = MathUtil.CRound(T1Client.TP1[122]);
+                summary0[71] = MathUtil.CRound(T1Client.TP1[122]);
 
                 // line 152
-                INSTANCE1[152] = MathUtil.CRound(T1Client.TP1[207]);
+                summary0[152] = MathUtil.CRound(T1Client.TP1[207]);
 
                 // line 72
-                INSTANCE1[72] = MathUtil.CRound(T1Client.TP1[124]);
+                summary0[72] = MathUtil.CRound(T1Client.TP1[124]);
 
                 // line 161
-                INSTANCE1[161] = MathUtil.CRound(T1Client.TP1[231]);
+                summary0[161] = MathUtil.CRound(T1Client.TP1[231]);
 
                 // line 71(col2) = Line60(col2) + Line61(col2) + Line54(col2) + Line56(col2) + Line64(col2) + Line66(col2) + Line35(col2) + Line76(col2) + Line36(col2) + Line153(col2) - Line59(col2)
                 // line 152(col2) = RoundNickel((canada employment amount * Line71(col2)))
                 for (int I = 1; I <= 4; I++)
                 {
-                    TSingleGroup INSTANCE2 = T1Client.TP1TaxSummary[I];
-                    INSTANCE2.R[71] = MathUtil.CRound(INSTANCE2.NCSum(new int[] { 60, 61, 54, 56, 64, 66, 35, 76, 36, 153 }) - INSTANCE2.R[59]);
-                    INSTANCE2.R[152] = MathUtil.CRound(MathUtil.CDollar(INSTANCE2.R[71] * 0.2m));
+                    TSingleGroup summaryCopy = T1Client.TP1TaxSummary[I];
+                    summaryCopy.R[71] = MathUtil.CRound(summaryCopy.NCSum(new int[] { 60, 61, 54, 56, 64, 66, 35, 76, 36, 153 }) - summaryCopy.R[59]);
+                    summaryCopy.R[152] = MathUtil.CRound(MathUtil.CDollar(summaryCopy.R[71] * 0.2m));
                     // line 72(col2) = Line152(col2) + Line159(col2) + Line129(col2) + Line69(col2) + Line161(col2)
-                    INSTANCE2.R[72] = MathUtil.CRound(INSTANCE2.NCSum(new int[] { 152, 159, 129, 69, 161 }));
+                    summaryCopy.R[72] = MathUtil.CRound(summaryCopy.NCSum(new int[] { 152, 159, 129, 69, 161 }));
                 }
 
                 // line 66
-                INSTANCE1[66] = MathUtil.CRound(T1Client.TP1[115]);
+                summary0[66] = MathUtil.CRound(T1Client.TP1[115]);
 
                 // line 35
-                INSTANCE1[35] = MathUtil.CRound(T1Client.TP1[116]);
+                summary0[35] = MathUtil.CRound(T1Client.TP1[116]);
 
                 // line 59
-                INSTANCE1[59] = T1Client.TP1[48];
+                summary0[59] = T1Client.TP1[48];
 
                 // line 56
-                INSTANCE1[56] = MathUtil.CRound(T1Client.TP1[111]);
+                summary0[56] = MathUtil.CRound(T1Client.TP1[111]);
 
                 // line 76
-                INSTANCE1[76] = MathUtil.CRound(T1Client.TP1[117]);
+                summary0[76] = MathUtil.CRound(T1Client.TP1[117]);
 
                 // line 36
-                INSTANCE1[36] = MathUtil.CRound(T1Client.TP1[118]);
+                summary0[36] = MathUtil.CRound(T1Client.TP1[118]);
 
                 // line 91
-                INSTANCE1[91] = MathUtil.CRound(T1Client.TP1[151]);
+                summary0[91] = MathUtil.CRound(T1Client.TP1[151]);
 
                 // line 118
-                INSTANCE1[118] = T1Client.TP1ScheduleE.NCSum(new int[] { 5, 17 });
+                summary0[118] = T1Client.TP1ScheduleE.NCSum(new int[] { 5, 17 });
 
                 // line 92
-                INSTANCE1[92] = MathUtil.CRound(T1Client.TP1[153]);
+                summary0[92] = MathUtil.CRound(T1Client.TP1[153]);
 
                 // line 139
-                INSTANCE1[139] = MathUtil.CRound(T1Client.TP1[162]);
+                summary0[139] = MathUtil.CRound(T1Client.TP1[162]);
 
                 // line 96
-                INSTANCE1[96] = MathUtil.CRound(T1Client.TP1[159]);
+                summary0[96] = MathUtil.CRound(T1Client.TP1[159]);
 
                 // line 39
-                INSTANCE1[39] = MathUtil.CFindPos(MathUtil.CRound(T1Client.TP1[160]));
+                summary0[39] = MathUtil.CFindPos(MathUtil.CRound(T1Client.TP1[160]));
 
                 // line 39(col2) = If(Line90(col2) + Line97(col2) - (Line91(col2) + Line118(col2) + Line92(col2) + Line93(col2) + Line139(col2) + Line96(col2) + Line38(col2) + Line98(col2) + Line119(col2)) < 0, 0, Line90(col2) + Line97(col2) - (Line91(col2) + Line118(col2) + Line92(col2) + Line93(col2) + Line139(col2) + Line96(col2) + Line38(col2) + Line98(col2) + Line119(col2))
                 for (int I = 1; I <= 4; I++)
                 {
-                    TSingleGroup INSTANCE2 = T1Client.TP1TaxSummary[I];
-                    INSTANCE2.R[39] = MathUtil.CFindPos(MathUtil.CRound(INSTANCE2.NCSum(new int[] { 90, 97 }) - (INSTANCE2.NCSum(new int[] { 91, 118, 92, 93, 139, 96, 38, 98, 119 }))));
+                    TSingleGroup summaryCopy = T1Client.TP1TaxSummary[I];
+                    summaryCopy.R[39] = MathUtil.CFindPos(MathUtil.CRound(summaryCopy.NCSum(new int[] { 90, 97 }) - (summaryCopy.NCSum(new int[] { 91, 118, 92, 93, 139, 96, 38, 98, 119 }))));
                 }
 
                 // line 78
-                INSTANCE1[78] = MathUtil.CRound(T1Client.TP1[54]);
+                summary0[78] = MathUtil.CRound(T1Client.TP1[54]);
 
                 // line 127
-                INSTANCE1[127] = MathUtil.CRound(T1Client.TP1[214]);
+                summary0[127] = MathUtil.CRound(T1Client.TP1[214]);
 
                 // line 99 = (161 + 55)
-                INSTANCE1[99] = MathUtil.CRound(T1Client.TP1.NCSum(new int[] { 161, 55 }));
+                summary0[99] = MathUtil.CRound(T1Client.TP1.NCSum(new int[] { 161, 55 }));
 
                 // line 100
-                INSTANCE1[100] = MathUtil.CRound(T1Client.TP1[164]);
+                summary0[100] = MathUtil.CRound(T1Client.TP1[164]);
 
                 // line 88 = (165+73)
-                INSTANCE1[88] = MathUtil.CRound(T1Client.TP1.NCSum(new int[] { 165, 73 }));
+                summary0[88] = MathUtil.CRound(T1Client.TP1.NCSum(new int[] { 165, 73 }));
 
                 // line 101
-                INSTANCE1[101] = MathUtil.CRound(T1Client.TP1[167]);
+                summary0[101] = MathUtil.CRound(T1Client.TP1[167]);
 
                 // line 102 = IF((39+78+127+99+100+88+101)<0, 0, (39+78+127+99+100+88+101))
-                INSTANCE1[102] = MathUtil.CFindPos(MathUtil.CRound(T1Client.TP1[168]));
+                summary0[102] = MathUtil.CFindPos(MathUtil.CRound(T1Client.TP1[168]));
                 for (int I = 1; I <= 4; I++)
                 {
-                    TSingleGroup INSTANCE2 = T1Client.TP1TaxSummary[I];
-                    INSTANCE2.R[102] = MathUtil.CFindPos(MathUtil.CRound(INSTANCE2.NCSum(new int[] { 39, 78, 127, 99, 100, 88, 101 })));
+                    TSingleGroup summaryCopy = T1Client.TP1TaxSummary[I];
+                    summaryCopy.R[102] = MathUtil.CFindPos(MathUtil.CRound(summaryCopy.NCSum(new int[] { 39, 78, 127, 99, 100, 88, 101 })));
                 }
 
                 // line 90 = Schedule E (prov) line 2a
-                INSTANCE1[90] = MathUtil.CRound(T1Client.TP1ScheduleE[2]);
+                summary0[90] = MathUtil.CRound(T1Client.TP1ScheduleE[2]);
 
                 // line 93 = line 155
-                INSTANCE1[93] = MathUtil.CRound(T1Client.TP1[154]);
+                summary0[93] = MathUtil.CRound(T1Client.TP1[154]);
 
                 // line 97 = IF(((Schedule E (prov) line 23 - line 22)<0),0,(Schedule E (prov) line 23 - line 22))
                 if (T1Client.TP1ScheduleE[23] > T1Client.TP1ScheduleE[22])
                 {
-                    INSTANCE1[97] = MathUtil.CRound(T1Client.TP1ScheduleE[23] - T1Client.TP1ScheduleE[22]);
+                    summary0[97] = MathUtil.CRound(T1Client.TP1ScheduleE[23] - T1Client.TP1ScheduleE[22]);
                 }
                 else
                 {
-                    INSTANCE1[97] = 0;
+                    summary0[97] = 0;
                 }
 
                 // line 98 = Schedule E (prov) line 21
-                INSTANCE1[98] = MathUtil.CRound(T1Client.TP1ScheduleE[21]);
+                summary0[98] = MathUtil.CRound(T1Client.TP1ScheduleE[21]);
 
                 // line 119 = Schedule E (prov) line 25
-                INSTANCE1[119] = MathUtil.CRound(T1Client.TP1ScheduleE[25]);
+                summary0[119] = MathUtil.CRound(T1Client.TP1ScheduleE[25]);
 
                 // line 38
-                INSTANCE1[38] = MathUtil.CRound(T1Client.TP1[41]);
+                summary0[38] = MathUtil.CRound(T1Client.TP1[41]);
 
                 // line 103 = 224+225
-                INSTANCE1[103] = MathUtil.CRound(T1Client.TP1[224] + T1Client.TP1[225]);
+                summary0[103] = MathUtil.CRound(T1Client.TP1[224] + T1Client.TP1[225]);
 
                 // line 104 = line 181
-                INSTANCE1[104] = MathUtil.CRound(T1Client.TP1[181]);
+                summary0[104] = MathUtil.CRound(T1Client.TP1[181]);
 
                 // line 111 = line 182
-                INSTANCE1[111] = MathUtil.CRound(T1Client.TP1[182]);
+                summary0[111] = MathUtil.CRound(T1Client.TP1[182]);
 
                 // line 112 = line 183
-                INSTANCE1[112] = MathUtil.CRound(T1Client.TP1[183]);
+                summary0[112] = MathUtil.CRound(T1Client.TP1[183]);
 
                 // line 121 = line 184
-                INSTANCE1[121] = MathUtil.CRound(T1Client.TP1[184]);
+                summary0[121] = MathUtil.CRound(T1Client.TP1[184]);
 
                 // line 80
-                INSTANCE1[80] = MathUtil.CRound(T1Client.TP1[56]);
+                summary0[80] = MathUtil.CRound(T1Client.TP1[56]);
 
                 // line 128 = line 215
-                INSTANCE1[128] = MathUtil.CRound(T1Client.TP1[215]);
+                summary0[128] = MathUtil.CRound(T1Client.TP1[215]);
 
                 // line 154 = line 226
-                INSTANCE1[154] = MathUtil.CRound(T1Client.TP1[226]);
+                summary0[154] = MathUtil.CRound(T1Client.TP1[226]);
 
                 // line 113 = line 185
-                INSTANCE1[113] = MathUtil.CRound(T1Client.TP1[185]);
+                summary0[113] = MathUtil.CRound(T1Client.TP1[185]);
 
                 // line 115 = line 188
-                INSTANCE1[115] = MathUtil.CRound(T1Client.TP1[188]);
+                summary0[115] = MathUtil.CRound(T1Client.TP1[188]);
 
                 // line 116 = line 227
-                INSTANCE1[116] = MathUtil.CRound(T1Client.TP1[227]);
+                summary0[116] = MathUtil.CRound(T1Client.TP1[227]);
 
                 // line 117 = line 228
-                INSTANCE1[117] = MathUtil.CRound(T1Client.TP1[228]);
+                summary0[117] = MathUtil.CRound(T1Client.TP1[228]);
 
                 // line 117(col2) = 103+104+111+112+121+80+128+113+114+115+154+116(col 2)
                 for (int I = 1; I <= 4; I++)
                 {
-                    TSingleGroup INSTANCE2 = T1Client.TP1TaxSummary[I];
-                    INSTANCE2.R[117] = MathUtil.CRound(INSTANCE2.NCSum(new int[] { 103, 104, 111, 112, 121, 80, 128, 113, 114, 115, 154, 116 }));
+                    TSingleGroup summaryCopy = T1Client.TP1TaxSummary[I];
+                    summaryCopy.R[117] = MathUtil.CRound(summaryCopy.NCSum(new int[] { 103, 104, 111, 112, 121, 80, 128, 113, 114, 115, 154, 116 }));
                 }
                 // line 105 
                 // tagid  T_LINE105
-                INSTANCE1[105] = MathUtil.CRound(INSTANCE1[102] - INSTANCE1[117]);
+                summary0[105] = MathUtil.CRound(summary0[102] - summary0[117]);
 
                 for (int I = 1; I <= 4; I++)
                 {
@@ -390,10 +390,10 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
 
                 // line 123
-                INSTANCE1[123] = MathUtil.CRound(T1Client.TP1ChildAssist[20]);
+                summary0[123] = MathUtil.CRound(T1Client.TP1ChildAssist[20]);
 
                 // line 122
-                INSTANCE1[122] = T1Client.TP1ScheduleD[7];
+                summary0[122] = T1Client.TP1ScheduleD[7];
             }
         }
         /// <summary>
