@@ -24,36 +24,36 @@ namespace Intuit.Tax.Canada.T12012.Client
 			decimal result = 0m;
 			for (int i = T1Client.RL3Table.GroupCount - 1; i >= 0; i--)
 			{
-				TSingleGroup tSingleGroup = T1Client.RL3Table[i];
-				if (!(Country != "") || tSingleGroup.S[1].ToLower().CompareTo(Country.ToLower()) == 0)
+				TSingleGroup slip = T1Client.RL3Table[i];
+				if (!(Country != "") || slip.S[1].ToLower().CompareTo(Country.ToLower()) == 0)
 				{
 					// Field 2 holds the rate times 10000. A zero rate means no conversion is
 					// needed, so a factor of 1 is used. Example: 13000 gives 1.3, so a 100.00 box
 					// owned 50% adds 65.00.
-					decimal num = tSingleGroup[2] / 10000.00m;
-					if (num == 0m)
+					decimal slipRate = slip[2] / 10000.00m;
+					if (slipRate == 0m)
 					{
-						num = 1m;
+						slipRate = 1m;
 					}
-					result += MathUtil.CDollar(tSingleGroup[Box] * num * (tSingleGroup[0] / 100m));
+					result += MathUtil.CDollar(slip[Box] * slipRate * (slip[0] / 100m));
 				}
 			}
-			T12012Client t12012Client = (T12012Client)T1Client.Spouse;
-			if (t12012Client != null)
+			T12012Client spouse = (T12012Client)T1Client.Spouse;
+			if (spouse != null)
 			{
-				for (int i = t12012Client.RL3Table.GroupCount - 1; i >= 0; i--)
+				for (int i = spouse.RL3Table.GroupCount - 1; i >= 0; i--)
 				{
-					TSingleGroup tSingleGroup = t12012Client.RL3Table[i];
-					if (Country == "" || tSingleGroup.S[1].ToLower().CompareTo(Country.ToLower()) == 0)
+					TSingleGroup slip = spouse.RL3Table[i];
+					if (Country == "" || slip.S[1].ToLower().CompareTo(Country.ToLower()) == 0)
 					{
-						decimal num = tSingleGroup[2] / 10000.00m;
-						if (num == 0m)
+						decimal slipRate = slip[2] / 10000.00m;
+						if (slipRate == 0m)
 						{
-							num = 1m;
+							slipRate = 1m;
 						}
 						// The spouse's slips use the spouse's share in field 1. The taxpayer's
 						// slips use field 0, so each joint slip is split between the two returns.
-						result += MathUtil.CDollar(tSingleGroup[Box] * num * (tSingleGroup[1] / 100m));
+						result += MathUtil.CDollar(slip[Box] * slipRate * (slip[1] / 100m));
 					}
 				}
 			}
@@ -67,17 +67,17 @@ namespace Intuit.Tax.Canada.T12012.Client
 
 		public static decimal SumRL1Box(T12012Client T1Client, int Box)
 		{
-			decimal num = 0m;
+			decimal total = 0m;
 			for (int i = 0; i < T1Client.RL1Table.GroupCount; i++)
 			{
-				TSingleGroup tSingleGroup = T1Client.RL1Table[i];
+				TSingleGroup slip = T1Client.RL1Table[i];
 				// Only slips with byte 0 equal to 0 are counted.
-				if (tSingleGroup.B[0] == 0)
+				if (slip.B[0] == 0)
 				{
-					num += tSingleGroup[Box];
+					total += slip[Box];
 				}
 			}
-			return num;
+			return total;
 		}
 
 		public static decimal SumRL1BenefitsIncomeToExclude(T12012Client T1Client)
@@ -85,15 +85,15 @@ namespace Intuit.Tax.Canada.T12012.Client
 			decimal result = 0m;
 			for (int i = 0; i < T1Client.RL1Table.GroupCount; i++)
 			{
-				TSingleGroup tSingleGroup = T1Client.RL1Table[i];
-				if (tSingleGroup != null)
+				TSingleGroup slip = T1Client.RL1Table[i];
+				if (slip != null)
 				{
-					decimal num = tSingleGroup[21] + tSingleGroup[43];
+					decimal benefitsTotal = slip[21] + slip[43];
 					// A slip is excluded only when field 1 equals fields 21 and 43 together, to
 					// the cent. A partial match adds nothing.
-					if (tSingleGroup[1] == num)
+					if (slip[1] == benefitsTotal)
 					{
-						result += num;
+						result += benefitsTotal;
 					}
 				}
 			}
@@ -105,33 +105,33 @@ namespace Intuit.Tax.Canada.T12012.Client
 			decimal result = 0m;
 			for (int i = 0; i < T1Client.RL18Table.GroupCount; i++)
 			{
-				TSingleGroup tSingleGroup = T1Client.RL18Table[i];
+				TSingleGroup slip = T1Client.RL18Table[i];
 				// Only slips flagged with byte 1 = 1 are counted. The taxpayer's share is in field
 				// 8 and the spouse's share is in field 1.
-				if (tSingleGroup.B[1] == 1)
+				if (slip.B[1] == 1)
 				{
-					decimal num = tSingleGroup[2] / 10000.00m;
-					if (num == 0m)
+					decimal slipRate = slip[2] / 10000.00m;
+					if (slipRate == 0m)
 					{
-						num = 1m;
+						slipRate = 1m;
 					}
-					result += MathUtil.CDollar(tSingleGroup[Box] * num * (tSingleGroup[8] / 100m));
+					result += MathUtil.CDollar(slip[Box] * slipRate * (slip[8] / 100m));
 				}
 			}
-			T12012Client t12012Client = (T12012Client)T1Client.Spouse;
-			if (t12012Client != null)
+			T12012Client spouse = (T12012Client)T1Client.Spouse;
+			if (spouse != null)
 			{
-				for (int i = 0; i < t12012Client.RL18Table.GroupCount; i++)
+				for (int i = 0; i < spouse.RL18Table.GroupCount; i++)
 				{
-					TSingleGroup tSingleGroup = t12012Client.RL18Table[i];
-					if (tSingleGroup.B[1] == 1)
+					TSingleGroup slip = spouse.RL18Table[i];
+					if (slip.B[1] == 1)
 					{
-						decimal num = tSingleGroup[2] / 10000.00m;
-						if (num == 0m)
+						decimal slipRate = slip[2] / 10000.00m;
+						if (slipRate == 0m)
 						{
-							num = 1m;
+							slipRate = 1m;
 						}
-						result += MathUtil.CDollar(tSingleGroup[Box] * num * (tSingleGroup[1] / 100m));
+						result += MathUtil.CDollar(slip[Box] * slipRate * (slip[1] / 100m));
 					}
 				}
 			}
@@ -149,41 +149,41 @@ namespace Intuit.Tax.Canada.T12012.Client
 			decimal result = 0m;
 			for (int i = 0; i < T1Client.RL16Table.GroupCount; i++)
 			{
-				TSingleGroup tSingleGroup = T1Client.RL16Table[i];
-				if (!(Country != "") || tSingleGroup.S[1].ToLower().CompareTo(Country.ToLower()) == 0)
+				TSingleGroup slip = T1Client.RL16Table[i];
+				if (!(Country != "") || slip.S[1].ToLower().CompareTo(Country.ToLower()) == 0)
 				{
-					decimal num = tSingleGroup[17] / 10000.00m;
-					if (num == 0m)
+					decimal slipRate = slip[17] / 10000.00m;
+					if (slipRate == 0m)
 					{
-						num = 1m;
+						slipRate = 1m;
 					}
-					decimal num2 = 0m;
+					decimal boxTotal = 0m;
 					for (int j = 0; j <= Box.GetUpperBound(0); j++)
 					{
-						num2 += tSingleGroup[Box[j]];
+						boxTotal += slip[Box[j]];
 					}
-					result += MathUtil.CDollar(num2 * num * (tSingleGroup[6] / 100m)) * Rate;
+					result += MathUtil.CDollar(boxTotal * slipRate * (slip[6] / 100m)) * Rate;
 				}
 			}
-			T12012Client t12012Client = (T12012Client)T1Client.Spouse;
-			if (t12012Client != null)
+			T12012Client spouse = (T12012Client)T1Client.Spouse;
+			if (spouse != null)
 			{
-				for (int i = 0; i < t12012Client.RL16Table.GroupCount; i++)
+				for (int i = 0; i < spouse.RL16Table.GroupCount; i++)
 				{
-					TSingleGroup tSingleGroup = t12012Client.RL16Table[i];
-					if (Country == "" || tSingleGroup.S[1].ToLower().CompareTo(Country.ToLower()) == 0)
+					TSingleGroup slip = spouse.RL16Table[i];
+					if (Country == "" || slip.S[1].ToLower().CompareTo(Country.ToLower()) == 0)
 					{
-						decimal num = tSingleGroup[17] / 10000.00m;
-						if (num == 0m)
+						decimal slipRate = slip[17] / 10000.00m;
+						if (slipRate == 0m)
 						{
-							num = 1m;
+							slipRate = 1m;
 						}
-						decimal num2 = 0m;
+						decimal boxTotal = 0m;
 						for (int j = 0; j <= Box.GetUpperBound(0); j++)
 						{
-							num2 += tSingleGroup[Box[j]];
+							boxTotal += slip[Box[j]];
 						}
-						result += MathUtil.CDollar(num2 * num * (tSingleGroup[0] / 100m)) * Rate;
+						result += MathUtil.CDollar(boxTotal * slipRate * (slip[0] / 100m)) * Rate;
 					}
 				}
 			}
@@ -207,20 +207,20 @@ namespace Intuit.Tax.Canada.T12012.Client
 		public static decimal SumRL15Box(T12012Client T1Client, int Box, int Question, bool QFlag)
 		{
 			decimal result = 0m;
-			foreach (TExpandingGroupRow item in T1Client.RL15Table)
+			foreach (TExpandingGroupRow row in T1Client.RL15Table)
 			{
-				if (((TSingleGroup)item).B[Question] == 1 == QFlag)
+				if (((TSingleGroup)row).B[Question] == 1 == QFlag)
 				{
-					result += MathUtil.CDollar(((TSingleGroup)item)[Box] * (((TSingleGroup)item)[47] / 100m));
+					result += MathUtil.CDollar(((TSingleGroup)row)[Box] * (((TSingleGroup)row)[47] / 100m));
 				}
 			}
 			if (T1Client.Spouse != null)
 			{
-				foreach (TExpandingGroupRow item2 in ((T12012Client)T1Client.Spouse).RL15Table)
+				foreach (TExpandingGroupRow spouseRow in ((T12012Client)T1Client.Spouse).RL15Table)
 				{
-					if (((TSingleGroup)item2).B[Question] == 1 == QFlag)
+					if (((TSingleGroup)spouseRow).B[Question] == 1 == QFlag)
 					{
-						result += MathUtil.CDollar(((TSingleGroup)item2)[Box] * (((TSingleGroup)item2)[46] / 100m));
+						result += MathUtil.CDollar(((TSingleGroup)spouseRow)[Box] * (((TSingleGroup)spouseRow)[46] / 100m));
 					}
 				}
 			}
@@ -230,15 +230,15 @@ namespace Intuit.Tax.Canada.T12012.Client
 		public static decimal SumRL15Table(T12012Client T1Client, int Box)
 		{
 			decimal result = 0m;
-			foreach (TExpandingGroupRow item in T1Client.RL15Table)
+			foreach (TExpandingGroupRow row in T1Client.RL15Table)
 			{
-				result += MathUtil.CDollar(((TSingleGroup)item)[Box] * (((TSingleGroup)item)[47] / 100m));
+				result += MathUtil.CDollar(((TSingleGroup)row)[Box] * (((TSingleGroup)row)[47] / 100m));
 			}
 			if (T1Client.Spouse != null)
 			{
-				foreach (TExpandingGroupRow item2 in ((T12012Client)T1Client.Spouse).RL15Table)
+				foreach (TExpandingGroupRow spouseRow in ((T12012Client)T1Client.Spouse).RL15Table)
 				{
-					result += MathUtil.CDollar(((TSingleGroup)item2)[Box] * (((TSingleGroup)item2)[46] / 100m));
+					result += MathUtil.CDollar(((TSingleGroup)spouseRow)[Box] * (((TSingleGroup)spouseRow)[46] / 100m));
 				}
 			}
 			return result;
@@ -247,22 +247,22 @@ namespace Intuit.Tax.Canada.T12012.Client
 		public static decimal SumRL15Table(T12012Client T1Client, int[] Box)
 		{
 			decimal result = 0m;
-			foreach (TExpandingGroupRow item in T1Client.RL15Table)
+			foreach (TExpandingGroupRow row in T1Client.RL15Table)
 			{
 				// Each listed box is rounded separately, so the total can differ by cents from
 				// rounding the sum once.
 				for (int i = Box.GetLowerBound(0); i <= Box.GetUpperBound(0); i++)
 				{
-					result += MathUtil.CDollar(((TSingleGroup)item)[Box[i]] * (((TSingleGroup)item)[47] / 100m));
+					result += MathUtil.CDollar(((TSingleGroup)row)[Box[i]] * (((TSingleGroup)row)[47] / 100m));
 				}
 			}
 			if (T1Client.Spouse != null)
 			{
-				foreach (TExpandingGroupRow item2 in ((T12012Client)T1Client.Spouse).RL15Table)
+				foreach (TExpandingGroupRow spouseRow in ((T12012Client)T1Client.Spouse).RL15Table)
 				{
 					for (int i = Box.GetLowerBound(0); i <= Box.GetUpperBound(0); i++)
 					{
-						result += MathUtil.CDollar(((TSingleGroup)item2)[Box[i]] * (((TSingleGroup)item2)[46] / 100m));
+						result += MathUtil.CDollar(((TSingleGroup)spouseRow)[Box[i]] * (((TSingleGroup)spouseRow)[46] / 100m));
 					}
 				}
 			}
@@ -272,22 +272,22 @@ namespace Intuit.Tax.Canada.T12012.Client
 		public static decimal SumFTCRL15Box(T12012Client T1Client, int Box, string Country)
 		{
 			decimal result = 0m;
-			foreach (TExpandingGroupRow item in T1Client.RL15Table)
+			foreach (TExpandingGroupRow row in T1Client.RL15Table)
 			{
 				// The country match here is case-sensitive, unlike the spouse loop in the overload
 				// below.
-				if (string.Compare(((TSingleGroup)item).S[3], Country) == 0)
+				if (string.Compare(((TSingleGroup)row).S[3], Country) == 0)
 				{
-					result += MathUtil.CDollar(((TSingleGroup)item)[Box] * (((TSingleGroup)item)[47] / 100m));
+					result += MathUtil.CDollar(((TSingleGroup)row)[Box] * (((TSingleGroup)row)[47] / 100m));
 				}
 			}
 			if (T1Client.Spouse != null)
 			{
-				foreach (TExpandingGroupRow item2 in ((T12012Client)T1Client.Spouse).RL15Table)
+				foreach (TExpandingGroupRow spouseRow in ((T12012Client)T1Client.Spouse).RL15Table)
 				{
-					if (string.Compare(((TSingleGroup)item2).S[3], Country) == 0)
+					if (string.Compare(((TSingleGroup)spouseRow).S[3], Country) == 0)
 					{
-						result += MathUtil.CDollar(((TSingleGroup)item2)[Box] * (((TSingleGroup)item2)[46] / 100m));
+						result += MathUtil.CDollar(((TSingleGroup)spouseRow)[Box] * (((TSingleGroup)spouseRow)[46] / 100m));
 					}
 				}
 			}
@@ -297,20 +297,20 @@ namespace Intuit.Tax.Canada.T12012.Client
 		public static decimal SumFTCRL15Box(T12012Client T1Client, int Box, TRL15BusinessCode[] ConditionArray, string Country)
 		{
 			decimal result = 0m;
-			foreach (TExpandingGroupRow item in T1Client.RL15Table)
+			foreach (TExpandingGroupRow row in T1Client.RL15Table)
 			{
-				if (string.Compare(((TSingleGroup)item).S[3], Country) == 0 && SetUtil.IsIn((TRL15BusinessCode)((TSingleGroup)item).B[1], ConditionArray))
+				if (string.Compare(((TSingleGroup)row).S[3], Country) == 0 && SetUtil.IsIn((TRL15BusinessCode)((TSingleGroup)row).B[1], ConditionArray))
 				{
-					result += MathUtil.CDollar(((TSingleGroup)item)[Box] * (((TSingleGroup)item)[47] / 100m));
+					result += MathUtil.CDollar(((TSingleGroup)row)[Box] * (((TSingleGroup)row)[47] / 100m));
 				}
 			}
 			if (T1Client.Spouse != null)
 			{
-				foreach (TExpandingGroupRow item2 in ((T12012Client)T1Client.Spouse).RL15Table)
+				foreach (TExpandingGroupRow spouseRow in ((T12012Client)T1Client.Spouse).RL15Table)
 				{
-					if (string.Compare(((TSingleGroup)item2).S[3].ToLower(), Country.ToLower()) == 0 && SetUtil.IsIn((TRL15BusinessCode)((TSingleGroup)item2).B[1], ConditionArray))
+					if (string.Compare(((TSingleGroup)spouseRow).S[3].ToLower(), Country.ToLower()) == 0 && SetUtil.IsIn((TRL15BusinessCode)((TSingleGroup)spouseRow).B[1], ConditionArray))
 					{
-						result += MathUtil.CDollar(((TSingleGroup)item2)[Box] * (((TSingleGroup)item2)[46] / 100m));
+						result += MathUtil.CDollar(((TSingleGroup)spouseRow)[Box] * (((TSingleGroup)spouseRow)[46] / 100m));
 					}
 				}
 			}
@@ -325,10 +325,10 @@ namespace Intuit.Tax.Canada.T12012.Client
 			decimal result = 0m;
 			for (int i = 0; i < Sourcegroup.GroupCount; i++)
 			{
-				TSingleGroup tSingleGroup = Sourcegroup[i];
-				if (tSingleGroup.B[Question] == 1 == QFlag)
+				TSingleGroup slip = Sourcegroup[i];
+				if (slip.B[Question] == 1 == QFlag)
 				{
-					result += tSingleGroup[Box];
+					result += slip[Box];
 				}
 			}
 			return result;
@@ -339,12 +339,12 @@ namespace Intuit.Tax.Canada.T12012.Client
 			decimal result = 0m;
 			for (int i = 0; i < T1Client.RL25Table.GroupCount; i++)
 			{
-				TSingleGroup tSingleGroup = T1Client.RL25Table[i];
+				TSingleGroup slip = T1Client.RL25Table[i];
 				// Rate is applied to each slip before rounding. An empty Country matches all
 				// slips.
-				if (tSingleGroup.S[1].ToLower().CompareTo(Country.ToLower()) == 0 || Country == "")
+				if (slip.S[1].ToLower().CompareTo(Country.ToLower()) == 0 || Country == "")
 				{
-					result += MathUtil.CDollar(tSingleGroup[Box] * Rate);
+					result += MathUtil.CDollar(slip[Box] * Rate);
 				}
 			}
 			return result;
@@ -355,14 +355,14 @@ namespace Intuit.Tax.Canada.T12012.Client
 			decimal result = 0m;
 			for (int i = 0; i < T1Client.TP1ForeignTable.GroupCount; i++)
 			{
-				TSingleGroup tSingleGroup = T1Client.TP1ForeignTable[i];
+				TSingleGroup slip = T1Client.TP1ForeignTable[i];
 				// Field 1 holds the rate times 10000. A zero rate means a factor of 1.
-				decimal num = tSingleGroup[1] / 10000.00m;
-				if (num == 0m)
+				decimal slipRate = slip[1] / 10000.00m;
+				if (slipRate == 0m)
 				{
-					num = 1m;
+					slipRate = 1m;
 				}
-				result += MathUtil.CDollar(tSingleGroup[Box] * num);
+				result += MathUtil.CDollar(slip[Box] * slipRate);
 			}
 			return result;
 		}
@@ -372,15 +372,15 @@ namespace Intuit.Tax.Canada.T12012.Client
 			decimal result = 0m;
 			for (int i = 0; i < T1Client.TP1ForeignTable.GroupCount; i++)
 			{
-				TSingleGroup tSingleGroup = T1Client.TP1ForeignTable[i];
-				if (tSingleGroup.S[2].ToLower().CompareTo(Country.ToLower()) == 0)
+				TSingleGroup slip = T1Client.TP1ForeignTable[i];
+				if (slip.S[2].ToLower().CompareTo(Country.ToLower()) == 0)
 				{
-					decimal num = tSingleGroup[1] / 10000.00m;
-					if (num == 0m)
+					decimal slipRate = slip[1] / 10000.00m;
+					if (slipRate == 0m)
 					{
-						num = 1m;
+						slipRate = 1m;
 					}
-					result += MathUtil.CDollar(tSingleGroup[Box] * num);
+					result += MathUtil.CDollar(slip[Box] * slipRate);
 				}
 			}
 			return result;
@@ -391,28 +391,28 @@ namespace Intuit.Tax.Canada.T12012.Client
 			decimal result = 0m;
 			for (int i = 0; i < T1Client.TP1ForeignTable.GroupCount; i++)
 			{
-				TSingleGroup tSingleGroup = T1Client.TP1ForeignTable[i];
-				if (tSingleGroup.S[2].ToLower().CompareTo(Country.ToLower()) == 0)
+				TSingleGroup slip = T1Client.TP1ForeignTable[i];
+				if (slip.S[2].ToLower().CompareTo(Country.ToLower()) == 0)
 				{
-					decimal num = tSingleGroup[1] / 10000.00m;
-					if (num == 0m)
+					decimal slipRate = slip[1] / 10000.00m;
+					if (slipRate == 0m)
 					{
-						num = 1m;
+						slipRate = 1m;
 					}
 					// A slip counts when any one of the condition fields is positive. Zero or
 					// negative values in all of them leave the slip out.
-					bool flag = false;
-					int num2 = default(int);
-					for (num2 = 0; num2 <= ConditionArray.GetUpperBound(0); num2++)
+					bool anyConditionPositive = false;
+					int condition = default(int);
+					for (condition = 0; condition <= ConditionArray.GetUpperBound(0); condition++)
 					{
-						if (tSingleGroup[ConditionArray[num2]] > 0m)
+						if (slip[ConditionArray[condition]] > 0m)
 						{
-							flag = true;
+							anyConditionPositive = true;
 						}
 					}
-					if (flag)
+					if (anyConditionPositive)
 					{
-						result += MathUtil.CDollar(tSingleGroup[Box] * num);
+						result += MathUtil.CDollar(slip[Box] * slipRate);
 					}
 				}
 			}
@@ -427,28 +427,28 @@ namespace Intuit.Tax.Canada.T12012.Client
 				// Only the registered-plan types, written in English or French, are counted.
 				if (((TSingleGroup)Table[i]).S[1] == "RRSP" || ((TSingleGroup)Table[i]).S[1] == "REER" || ((TSingleGroup)Table[i]).S[1] == "RRIF" || ((TSingleGroup)Table[i]).S[1] == "FERR" || ((TSingleGroup)Table[i]).S[1] == "RPP/DPSP" || ((TSingleGroup)Table[i]).S[1] == "RPA/RPDB")
 				{
-					TSingleGroup tSingleGroup = ((TPrimativeGroup)Table[i]).FindLinkSingle(T1Client.T4RSPTable);
-					if (tSingleGroup == null)
+					TSingleGroup linkedSlip = ((TPrimativeGroup)Table[i]).FindLinkSingle(T1Client.T4RSPTable);
+					if (linkedSlip == null)
 					{
-						tSingleGroup = ((TPrimativeGroup)Table[i]).FindLinkSingle(T1Client.T4ATable);
+						linkedSlip = ((TPrimativeGroup)Table[i]).FindLinkSingle(T1Client.T4ATable);
 					}
-					if (tSingleGroup != null)
+					if (linkedSlip != null)
 					{
-						if (tSingleGroup.B[0] == 1)
+						if (linkedSlip.B[0] == 1)
 						{
 							result += ((TSingleGroup)Table[i]).R[1];
 						}
 					}
 					else
 					{
-						tSingleGroup = ((TPrimativeGroup)Table[i]).FindLinkSingle(T1Client.T4RIFTable);
-						if (tSingleGroup != null && tSingleGroup.B[0] == 1)
+						linkedSlip = ((TPrimativeGroup)Table[i]).FindLinkSingle(T1Client.T4RIFTable);
+						if (linkedSlip != null && linkedSlip.B[0] == 1)
 						{
 							result += ((TSingleGroup)Table[i]).R[1];
 						}
 						// R[7] is added only when T1Calc[0] is under 65 and the linked RIF slip
 						// has byte 0 set and a positive R[3].
-						if (tSingleGroup != null && T1Client.T1Calc[0] < 65m && tSingleGroup.B[0] == 1 && tSingleGroup.R[3] > 0m)
+						if (linkedSlip != null && T1Client.T1Calc[0] < 65m && linkedSlip.B[0] == 1 && linkedSlip.R[3] > 0m)
 						{
 							result += ((TSingleGroup)Table[i]).R[7];
 						}
@@ -533,22 +533,22 @@ namespace Intuit.Tax.Canada.T12012.Client
 			TExpandingGroup t2202ATable = T1Client.T2202ATable;
 			for (int i = 0; i < t2202ATable.GroupCount; i++)
 			{
-				TSingleGroup tSingleGroup = ((TPrimativeGroup)t2202ATable[i]).FindLinkSingle(rL8Table);
+				TSingleGroup rl8Row = ((TPrimativeGroup)t2202ATable[i]).FindLinkSingle(rL8Table);
 				// A T2202A slip with entries in reals 0 or 3 gets a linked RL8 row created or
 				// refreshed. An empty slip drops its link.
 				if (!t2202ATable[i].IsEmptyIncludes(new int[2] { 0, 3 }, new int[0], new int[0]))
 				{
-					if (tSingleGroup == null)
+					if (rl8Row == null)
 					{
-						tSingleGroup = rL8Table.GetBlank();
-						((TPrimativeGroup)tSingleGroup).AddLink((TPrimativeGroup)t2202ATable[i]);
+						rl8Row = rL8Table.GetBlank();
+						((TPrimativeGroup)rl8Row).AddLink((TPrimativeGroup)t2202ATable[i]);
 					}
-					tSingleGroup[2] = t2202ATable[i].R[0];
-					tSingleGroup[3] = t2202ATable[i].R[3];
+					rl8Row[2] = t2202ATable[i].R[0];
+					rl8Row[3] = t2202ATable[i].R[3];
 				}
-				else if (tSingleGroup != null)
+				else if (rl8Row != null)
 				{
-					((TPrimativeGroup)tSingleGroup).RemoveLink((TPrimativeGroup)t2202ATable[i]);
+					((TPrimativeGroup)rl8Row).RemoveLink((TPrimativeGroup)t2202ATable[i]);
 				}
 			}
 			// Iterates backward because DeleteGroup shifts later rows. Unlinked rows are kept when
@@ -572,42 +572,42 @@ namespace Intuit.Tax.Canada.T12012.Client
 
 		public static void CalcTP1Slips_LinkBusiness(TSingleGroup RL15Slip, TMultiSingle Business, TMultiSingle SpouseBusiness, TSingleGroup fBusiness, string FormName)
 		{
-			TSingleGroup tSingleGroup = ((TPrimativeGroup)RL15Slip).FindLinkSingle(Business);
-			if (tSingleGroup == null && fBusiness != null)
+			TSingleGroup linkedBusiness = ((TPrimativeGroup)RL15Slip).FindLinkSingle(Business);
+			if (linkedBusiness == null && fBusiness != null)
 			{
 				// Without an existing link, the slip is linked to the business copy matching
 				// fBusiness.
-				tSingleGroup = Business[(int)((TPrimativeGroup)fBusiness).CopyNo];
-				((TPrimativeGroup)tSingleGroup).AddLink((TPrimativeGroup)RL15Slip);
+				linkedBusiness = Business[(int)((TPrimativeGroup)fBusiness).CopyNo];
+				((TPrimativeGroup)linkedBusiness).AddLink((TPrimativeGroup)RL15Slip);
 			}
 			TSingleGroup spouseInfo;
-			if (SpouseBusiness != null && tSingleGroup != null)
+			if (SpouseBusiness != null && linkedBusiness != null)
 			{
 				// The spouse's business copy shares the same CopyNo, so both copies point to the
 				// slip.
-				spouseInfo = SpouseBusiness[(int)((TPrimativeGroup)tSingleGroup).CopyNo];
+				spouseInfo = SpouseBusiness[(int)((TPrimativeGroup)linkedBusiness).CopyNo];
 				((TPrimativeGroup)spouseInfo).AddLink((TPrimativeGroup)RL15Slip);
 			}
 			else
 			{
 				spouseInfo = null;
 			}
-			if (tSingleGroup != null)
+			if (linkedBusiness != null)
 			{
-				StructUtil.Spouse2Bytes(tSingleGroup, spouseInfo, 6, 1);
+				StructUtil.Spouse2Bytes(linkedBusiness, spouseInfo, 6, 1);
 				// The displayed copy number is one-based. CopyNo 0 gives "#1".
-				RL15Slip.S[4] = string.Format(FormName + "#{0}", ((TPrimativeGroup)tSingleGroup).CopyNo + 1);
+				RL15Slip.S[4] = string.Format(FormName + "#{0}", ((TPrimativeGroup)linkedBusiness).CopyNo + 1);
 			}
 		}
 
 		public static void CalcTP1Slips_FindAndRemoveBusinessLink(TSingleGroup RL15Slip, TMultiSingle Business)
 		{
-			TSingleGroup tSingleGroup = ((TPrimativeGroup)RL15Slip).FindLinkSingle(Business);
-			if (tSingleGroup != null)
+			TSingleGroup linkedBusiness = ((TPrimativeGroup)RL15Slip).FindLinkSingle(Business);
+			if (linkedBusiness != null)
 			{
-				((TPrimativeGroup)tSingleGroup).RemoveLink((TPrimativeGroup)RL15Slip);
+				((TPrimativeGroup)linkedBusiness).RemoveLink((TPrimativeGroup)RL15Slip);
 				// Byte 6 is set to 2 on unlinking.
-				tSingleGroup.B[6] = 2;
+				linkedBusiness.B[6] = 2;
 			}
 		}
 	}
