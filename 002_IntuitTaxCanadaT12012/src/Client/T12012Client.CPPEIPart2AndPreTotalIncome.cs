@@ -131,42 +131,42 @@ namespace Intuit.Tax.Canada.T12012.Client
 
         public static decimal SumForeignBox(T12012Client T1Client, int Box)
         {
-            decimal num = 0.0m;
+            decimal total = 0.0m;
             for (int index = 0; index < T1Client.ForeignTable.GroupCount; ++index)
             {
-                TSingleGroup tSingleGroup = T1Client.ForeignTable[index];
+                TSingleGroup slip = T1Client.ForeignTable[index];
                 // Field 1 holds the rate scaled by 100 twice, so 12345 gives 1.2345; an empty or
                 // zero rate falls back to 1 so the box is taken as already in dollars.
-                decimal num2 = tSingleGroup[1] / 100.0m / 100.0m;
-                if (num2 == 0.0m)
+                decimal slipRate = slip[1] / 100.0m / 100.0m;
+                if (slipRate == 0.0m)
                 {
-                    num2 = 1.0m;
+                    slipRate = 1.0m;
                 }
 
                 // Each slip is rounded to dollars before adding, so the total can differ from
                 // rounding the unrounded sum.
-                num += MathUtil.CDollar((tSingleGroup[Box] * num2));
+                total += MathUtil.CDollar((slip[Box] * slipRate));
             }
-            return num;
+            return total;
         }
 
         public static decimal SumT3OtherIncome(T12012Client T1Client)
         {
-            decimal num1 = 0.0m;
+            decimal total = 0.0m;
             for (int GroupIndex = 0; GroupIndex < T1Client.T3Table.GroupCount; ++GroupIndex)
             {
                 TSingleGroup singleGroup = T1Client.T3Table[GroupIndex];
                 // A zero exchange rate means no conversion and is replaced by 1, as in
                 // SumForeignBox.
-                double num2 = Convert.ToDouble(singleGroup[21] / 100.0m / 100.0m);
-                if (num2 == 0.0)
+                double rowRate = Convert.ToDouble(singleGroup[21] / 100.0m / 100.0m);
+                if (rowRate == 0.0)
                 {
-                    num2 = 1.0;
+                    rowRate = 1.0;
                 }
 
                 // Income boxes 6 to 20 less boxes 9, 13, 14 and 15 are floored at zero, converted,
                 // then scaled by the taxpayer's share in field 19 as a percentage.
-                num1 += MathUtil.CDollar(MathUtil.CFindPos(singleGroup.NCSum(6, 20) - singleGroup.NCSum(9, 13, 14, 15)) * Convert.ToDecimal(num2) * (singleGroup[19] / 100.0m));
+                total += MathUtil.CDollar(MathUtil.CFindPos(singleGroup.NCSum(6, 20) - singleGroup.NCSum(9, 13, 14, 15)) * Convert.ToDecimal(rowRate) * (singleGroup[19] / 100.0m));
             }
             // The spouse is optional; with none, only the taxpayer's own slips are summed.
             T12012Client spouse = (T12012Client)T1Client.Spouse;
@@ -175,40 +175,40 @@ namespace Intuit.Tax.Canada.T12012.Client
                 for (int GroupIndex = 0; GroupIndex < spouse.T3Table.GroupCount; ++GroupIndex)
                 {
                     TSingleGroup singleGroup = spouse.T3Table[GroupIndex];
-                    double num2 = Convert.ToDouble(singleGroup[21] / 100.0m / 100.0m);
-                    if (num2 == 0.0)
+                    double rowRate = Convert.ToDouble(singleGroup[21] / 100.0m / 100.0m);
+                    if (rowRate == 0.0)
                     {
-                        num2 = 1.0;
+                        rowRate = 1.0;
                     }
 
                     // The spouse's slips use field 0 as the share instead of field 19, so jointly
                     // held trust units add the part not claimed on the spouse's own side.
-                    num1 += MathUtil.CDollar(MathUtil.CFindPos(singleGroup.NCSum(6, 20) - singleGroup.NCSum(9, 13, 14, 15)) * Convert.ToDecimal(num2) * (singleGroup[0] / 100.0m));
+                    total += MathUtil.CDollar(MathUtil.CFindPos(singleGroup.NCSum(6, 20) - singleGroup.NCSum(9, 13, 14, 15)) * Convert.ToDecimal(rowRate) * (singleGroup[0] / 100.0m));
                 }
             }
-            return num1;
+            return total;
         }
 
         public static decimal GetGSTRebateForPartners(T12012Client T1Client)
         {
-            decimal num = 0.0m;
+            decimal rebate = 0.0m;
             for (int CopyIndex = 0; CopyIndex < T1Client.T2125Client.CopyCount; ++CopyIndex)
             {
-                num += T1Client.T2125Client[CopyIndex].R[10];
+                rebate += T1Client.T2125Client[CopyIndex].R[10];
             }
             for (int CopyIndex = 0; CopyIndex < T1Client.T2042Client.CopyCount; ++CopyIndex)
             {
-                num += T1Client.T2042Client[CopyIndex].R[10];
+                rebate += T1Client.T2042Client[CopyIndex].R[10];
             }
             for (int CopyIndex = 0; CopyIndex < T1Client.T2121Client.CopyCount; ++CopyIndex)
             {
-                num += T1Client.T2121Client[CopyIndex].R[92];
+                rebate += T1Client.T2121Client[CopyIndex].R[92];
             }
             for (int CopyIndex = 0; CopyIndex < T1Client.T776Client.CopyCount; ++CopyIndex)
             {
-                num += T1Client.T776Client[CopyIndex].R[50];
+                rebate += T1Client.T776Client[CopyIndex].R[50];
             }
-            return num;
+            return rebate;
         }
 
         public static void CalcPensionAdjustment(T12012Client GPClient)
@@ -374,32 +374,32 @@ namespace Intuit.Tax.Canada.T12012.Client
             }, new int[0]);
             for (int CopyIndex = 0; CopyIndex < T1Client.T1223.CopyCount; ++CopyIndex)
             {
-                TSingleGroup tSingleGroup1 = T1Client.T1223[CopyIndex];
-                tSingleGroup1.S[0] = T1Client.T1Info.S[4];
-                tSingleGroup1.S[1] = T1Client.T1Info.S[3];
-                tSingleGroup1[14] = TaxConstants.TaxYear;
-                tSingleGroup1.S[2] = T1Client.T1Info.S[1];
-                tSingleGroup1.S[3] = T1Client.T1Calc.S[4];
-                tSingleGroup1[13] = T1Client.T1Info[7];
-                decimal num = 0.0m;
+                TSingleGroup t1223 = T1Client.T1223[CopyIndex];
+                t1223.S[0] = T1Client.T1Info.S[4];
+                t1223.S[1] = T1Client.T1Info.S[3];
+                t1223[14] = TaxConstants.TaxYear;
+                t1223.S[2] = T1Client.T1Info.S[1];
+                t1223.S[3] = T1Client.T1Calc.S[4];
+                t1223[13] = T1Client.T1Info[7];
+                decimal linkedT4Total = 0.0m;
                 for (int GroupIndex = 0; GroupIndex < T1Client.T4Table.GroupCount; ++GroupIndex)
                 {
-                    if (T1Client.T4Table[GroupIndex].FindLinkSingle(tSingleGroup1) != null)
+                    if (T1Client.T4Table[GroupIndex].FindLinkSingle(t1223) != null)
                     {
-                        num += T1Client.T4Table[GroupIndex].R[20];
+                        linkedT4Total += T1Client.T4Table[GroupIndex].R[20];
                     }
                 }
-                tSingleGroup1[12] = num;
+                t1223[12] = linkedT4Total;
                 // The allowance is the larger of a third of line 1 and the monthly amount times
                 // the months on line 3; for example 900 and 4 months at 150 give max(300, 600) =
                 // 600.
-                tSingleGroup1[2] = MathUtil.CDollar(tSingleGroup1[1] / 3.0m);
-                tSingleGroup1[4] = tSingleGroup1[3] * TaxConstants.T1223MonthlyAllowanceAmount;
-                tSingleGroup1[5] = MathUtil.CFindMax(tSingleGroup1[2], tSingleGroup1[4]);
-                tSingleGroup1[8] = MathUtil.CFindPos(tSingleGroup1[6] - tSingleGroup1[7]);
-                tSingleGroup1[9] = MathUtil.CFindMin(tSingleGroup1[5], tSingleGroup1[8]);
-                tSingleGroup1[10] = MathUtil.CFindMin(tSingleGroup1[6], tSingleGroup1[9]);
-                tSingleGroup1[11] = MathUtil.CFindMin(tSingleGroup1[1], tSingleGroup1[10]);
+                t1223[2] = MathUtil.CDollar(t1223[1] / 3.0m);
+                t1223[4] = t1223[3] * TaxConstants.T1223MonthlyAllowanceAmount;
+                t1223[5] = MathUtil.CFindMax(t1223[2], t1223[4]);
+                t1223[8] = MathUtil.CFindPos(t1223[6] - t1223[7]);
+                t1223[9] = MathUtil.CFindMin(t1223[5], t1223[8]);
+                t1223[10] = MathUtil.CFindMin(t1223[6], t1223[9]);
+                t1223[11] = MathUtil.CFindMin(t1223[1], t1223[10]);
             }
             // With a positive allowance, the deduction is capped by the total on line 1; otherwise
             // only line 12 carries over.

@@ -190,10 +190,10 @@ namespace Intuit.Tax.Canada.T12012.Client
                 CalcDependantDisabilityTransfer((T12012Client)Client, null, Client.MB428NRTC, Client.MBCreditsDisabilityTransferTable, Client.MBCreditsTuitionEducationTable, null, mBTaxCons.MBAmounts, ref nRTCLimit, AReverse: true, T1Province.MB);
                 CalcDependantTuitionTransfer((T12012Client)Client, null, Client.MB428NRTC, Client.MBCreditsTuitionEducationTable, null, mBTaxCons.MBAmounts, ref nRTCLimit, true);
                 CalcProvincialTuitionEducation(Client, Client.MB428NRTC, Client.MBS11, ref nRTCLimit, mBTaxCons.MBAmounts, T1Province.MB);
-                decimal num = CalcProvincialSpouseTransferAmounts(Client, Client.MB428NRTC, Client.MBS2, Client.MBS2A, Client.MBCredits, null, null, mBTaxCons.MBAmounts, ref nRTCLimit, T1Province.MB);
+                decimal clientTransfer = CalcProvincialSpouseTransferAmounts(Client, Client.MB428NRTC, Client.MBS2, Client.MBS2A, Client.MBCredits, null, null, mBTaxCons.MBAmounts, ref nRTCLimit, T1Province.MB);
                 // The transfer is prorated by T1Calc[3] over DaysInYear and written to both
                 // MB428NRTC and MBS2[8]. For example, 1,000 × 183 / 365 = 501.37.
-                StructUtil.Assign2Values(Client.MB428NRTC, TPF1YStringLengthMax, Client.MBS2, 8, num * Client.T1Calc[3] / TaxConstants.DaysInYear);
+                StructUtil.Assign2Values(Client.MB428NRTC, TPF1YStringLengthMax, Client.MBS2, 8, clientTransfer * Client.T1Calc[3] / TaxConstants.DaysInYear);
                 CalcMBFamilyTaxBenefit(Client, T1Spouse);
                 FinishProvincialNRTC(Client, Client.MB428NRTC, Client.MBS11);
             }
@@ -223,40 +223,40 @@ namespace Intuit.Tax.Canada.T12012.Client
                 }
                 CalcProvincialTuitionEducation(Client, Client.MB428NRTC, Client.MBS11, ref nRTCLimit, mBTaxCons.MBAmounts, T1Province.MB);
                 CalcProvincialTuitionEducation(T1Spouse, T1Spouse.MB428NRTC, T1Spouse.MBS11, ref nRTCLimit2, mBTaxCons.MBAmounts, T1Province.MB);
-                decimal num2 = CalcProvincialSpouseTransferAmounts(Client, Client.MB428NRTC, Client.MBS2, Client.MBS2A, Client.MBCredits, T1Spouse.MB428NRTC, T1Spouse.MBS11, mBTaxCons.MBAmounts, ref nRTCLimit, T1Province.MB);
-                decimal num3 = CalcProvincialSpouseTransferAmounts(T1Spouse, T1Spouse.MB428NRTC, T1Spouse.MBS2, T1Spouse.MBS2A, T1Spouse.MBCredits, Client.MB428NRTC, Client.MBS11, mBTaxCons.MBAmounts, ref nRTCLimit2, T1Province.MB);
+                decimal clientTransfer = CalcProvincialSpouseTransferAmounts(Client, Client.MB428NRTC, Client.MBS2, Client.MBS2A, Client.MBCredits, T1Spouse.MB428NRTC, T1Spouse.MBS11, mBTaxCons.MBAmounts, ref nRTCLimit, T1Province.MB);
+                decimal spouseTransfer = CalcProvincialSpouseTransferAmounts(T1Spouse, T1Spouse.MB428NRTC, T1Spouse.MBS2, T1Spouse.MBS2A, T1Spouse.MBCredits, Client.MB428NRTC, Client.MBS11, mBTaxCons.MBAmounts, ref nRTCLimit2, T1Province.MB);
                 // Only one partner keeps the spouse transfer amount. The larger amount wins. On
                 // equal amounts, the partner with the smaller Schedule2[13] keeps it. If that also
                 // ties, the partner with ClientNumber 0 keeps it. The other partner's amount is
                 // set to zero.
-                if (num2 > num3)
+                if (clientTransfer > spouseTransfer)
                 {
-                    num3 = 0m;
+                    spouseTransfer = 0m;
                 }
-                else if (num2 < num3)
+                else if (clientTransfer < spouseTransfer)
                 {
-                    num2 = 0m;
+                    clientTransfer = 0m;
                 }
                 else if (Client.Schedule2[13] < T1Spouse.Schedule2[13])
                 {
-                    num3 = 0m;
+                    spouseTransfer = 0m;
                 }
                 else if (Client.Schedule2[13] > T1Spouse.Schedule2[13])
                 {
-                    num2 = 0m;
+                    clientTransfer = 0m;
                 }
                 else if (Client.ClientNumber == 0)
                 {
-                    num3 = 0m;
+                    spouseTransfer = 0m;
                 }
                 else
                 {
-                    num2 = 0m;
+                    clientTransfer = 0m;
                 }
                 // The proration uses each partner's own T1Calc[3], after the losing partner's
                 // amount was zeroed above.
-                StructUtil.Assign2Values(Client.MB428NRTC, TPF1YStringLengthMax, Client.MBS2, 8, num2 * Client.T1Calc[3] / TaxConstants.DaysInYear);
-                StructUtil.Assign2Values(T1Spouse.MB428NRTC, TPF1YStringLengthMax, T1Spouse.MBS2, 8, num3 * T1Spouse.T1Calc[3] / TaxConstants.DaysInYear);
+                StructUtil.Assign2Values(Client.MB428NRTC, TPF1YStringLengthMax, Client.MBS2, 8, clientTransfer * Client.T1Calc[3] / TaxConstants.DaysInYear);
+                StructUtil.Assign2Values(T1Spouse.MB428NRTC, TPF1YStringLengthMax, T1Spouse.MBS2, 8, spouseTransfer * T1Spouse.T1Calc[3] / TaxConstants.DaysInYear);
                 CalcMBFamilyTaxBenefit(Client, T1Spouse);
                 CalcMBFamilyTaxBenefit(T1Spouse, Client);
                 FinishProvincialNRTC(Client, Client.MB428NRTC, Client.MBS11);

@@ -333,8 +333,8 @@ namespace Intuit.Tax.Canada.T12012.Client
             // A Transfer flag on row 0 of either spouse counts. The same result is passed to
             // OwnershipPercentage for both sides.
             bool fTransferred = ((((TSingleGroup)changedOwners[0]).RF[0] & FieldFlags.Transfer) != FieldFlags.None) || ((unChangedOwners != null) && ((((TSingleGroup)unChangedOwners[0]).RF[0] & FieldFlags.Transfer) != FieldFlags.None));
-            decimal num = decimal.Zero;
-            decimal num2 = decimal.Zero;
+            decimal clientValue = decimal.Zero;
+            decimal spouseValue = decimal.Zero;
             if (linkedForm == null)
             {
                 // Only T2125, T2121 and T2042 forms with field 3 above zero take their shares from
@@ -345,7 +345,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     t5013Row = ((TSingleGroup)changedForm).FindLinkSingle(Changed.T5013Table);
                     if (t5013Row != null)
                     {
-                        GetT5013Values(t5013Row[27], t5013Row.R[72], t5013Row.R[71], ref num, ref num2);
+                        GetT5013Values(t5013Row[27], t5013Row.R[72], t5013Row.R[71], ref clientValue, ref spouseValue);
                     }
                     else
                     {
@@ -357,17 +357,17 @@ namespace Intuit.Tax.Canada.T12012.Client
                         {
                             // The slip was found on the other spouse's T5013 table, so fields 71
                             // and 72 are passed in the opposite order from the call above. That
-                            // way num always goes to the changed client's row 0 and num2 to row 1,
+                            // way clientValue always goes to the changed client's row 0 and spouseValue to row 1,
                             // whichever table holds the slip.
-                            GetT5013Values(t5013Row[27], t5013Row.R[71], t5013Row.R[72], ref num, ref num2);
+                            GetT5013Values(t5013Row[27], t5013Row.R[71], t5013Row.R[72], ref clientValue, ref spouseValue);
                         }
                     }
                     // When neither table has a linked slip, the owner rows keep whatever they
                     // already hold.
                     if (t5013Row != null)
                     {
-                        ((TSingleGroup)changedOwners[0]).R[0] = num;
-                        ((TSingleGroup)changedOwners[1]).R[0] = num2;
+                        ((TSingleGroup)changedOwners[0]).R[0] = clientValue;
+                        ((TSingleGroup)changedOwners[1]).R[0] = spouseValue;
                         ((TSingleGroup)changedOwners[1]).AndOrRF(0, ~FieldFlags.None, FieldFlags.Calculated);
                     }
                 }
@@ -390,12 +390,12 @@ namespace Intuit.Tax.Canada.T12012.Client
             {
                 CalcDebug.SetDebug(Changed, UnChanged, false);
                 // For slip-driven forms the unchanged side is the mirror image: its row 1 takes
-                // the changed client's row 0, and its own row 0 takes num2.
+                // the changed client's row 0, and its own row 0 takes spouseValue.
                 if (new ArrayList(new T12012Client.TBusinessFormType[] { T12012Client.TBusinessFormType.btT2125, T12012Client.TBusinessFormType.btT2121, T12012Client.TBusinessFormType.btT2042 }).Contains(BusinessType) && (changedForm.PeekB(3) > 0))
                 {
                     ((TSingleGroup)unChangedOwners[1]).R[0] = ((TSingleGroup)changedOwners[0]).R[0];
                     ((TSingleGroup)unChangedOwners[1]).AndOrRF(0, ~FieldFlags.None, FieldFlags.Calculated);
-                    ((TSingleGroup)unChangedOwners[0]).R[0] = num2;
+                    ((TSingleGroup)unChangedOwners[0]).R[0] = spouseValue;
                 }
                 else
                 {

@@ -91,46 +91,46 @@ namespace Intuit.Tax.Canada.T12012.Client
 
                 for (int j = 0; j < T1Client.TP1ScheduleJSeniorsTable.GroupCount; j++)
                 {
-                    TSingleGroup tSingleGroup;
+                    TSingleGroup seniorsRow;
 
-                    tSingleGroup = (TSingleGroup)T1Client.TP1ScheduleJSeniorsTable[j];
+                    seniorsRow = (TSingleGroup)T1Client.TP1ScheduleJSeniorsTable[j];
 
                     // Column 4 of a seniors row is used only for household type 3. For every other
                     // type it is locked with g_lCantEdit and forced to 0, so a value left over
                     // from an earlier type choice cannot leak into the calculation.
-                    if (tSingleGroup.B[2] != 3)
+                    if (seniorsRow.B[2] != 3)
                     {
-                        tSingleGroup.AndOrBF(4, unchecked((FieldFlags)(-1)), FieldFlags.g_lCantEdit);
-                        tSingleGroup.B[4] = (byte)0;
+                        seniorsRow.AndOrBF(4, unchecked((FieldFlags)(-1)), FieldFlags.g_lCantEdit);
+                        seniorsRow.B[4] = (byte)0;
                     }
                     else
                     {
                         // -8 is ...11111000 in two's complement, so this masks off the three
                         // lowest flag bits of column 4 and sets none.
-                        tSingleGroup.AndOrBF(4, unchecked((FieldFlags)(-8)), 0);
+                        seniorsRow.AndOrBF(4, unchecked((FieldFlags)(-8)), 0);
                     }
 
                     // A row counts only if its start and end months are both positive and end >=
                     // start. For example, start 3 and end 5 fill months 3, 4 and 5. If rows
                     // overlap, each is applied to the shared month in row order.
-                    if (Convert.ToInt64(tSingleGroup[1]) > 0 &&
-                        Convert.ToInt64(tSingleGroup[2]) > 0 &&
-                        Convert.ToInt64(tSingleGroup[2]) >= Convert.ToInt64(tSingleGroup[1]))
+                    if (Convert.ToInt64(seniorsRow[1]) > 0 &&
+                        Convert.ToInt64(seniorsRow[2]) > 0 &&
+                        Convert.ToInt64(seniorsRow[2]) >= Convert.ToInt64(seniorsRow[1]))
                     {
-                        for (int currentMonthNumber = Convert.ToInt32(tSingleGroup[1]); currentMonthNumber <= Convert.ToInt32(tSingleGroup[2]); currentMonthNumber++)
+                        for (int currentMonthNumber = Convert.ToInt32(seniorsRow[1]); currentMonthNumber <= Convert.ToInt32(seniorsRow[2]); currentMonthNumber++)
                         {
                             monthCovered[currentMonthNumber] = true;
 
-                            if (tSingleGroup.B[2] == 1)
+                            if (seniorsRow.B[2] == 1)
                             {
                                 decimal houseHoldValue;
 
                                 // houseHoldValue carries the row's column 0 only in the middle
                                 // bracket. Low and high brackets get 1.
-                                if (tSingleGroup[0] > TaxConstants.TP1JSeniorsTableIndividualBracket1 &&
-                                tSingleGroup[0] <= TaxConstants.TP1JSeniorsTableIndividualBracket2)
+                                if (seniorsRow[0] > TaxConstants.TP1JSeniorsTableIndividualBracket1 &&
+                                seniorsRow[0] <= TaxConstants.TP1JSeniorsTableIndividualBracket2)
                                 {
-                                    houseHoldValue = tSingleGroup[0];
+                                    houseHoldValue = seniorsRow[0];
                                 }
                                 else
                                 {
@@ -140,82 +140,82 @@ namespace Intuit.Tax.Canada.T12012.Client
                                 // If column 0 is 0 or negative, no rate branch runs. The month is
                                 // still marked covered, so its expense group keeps whatever it
                                 // held and is not cleared below.
-                                if (tSingleGroup[0] > 0 && tSingleGroup[0] <= TaxConstants.TP1JSeniorsTableIndividualBracket1)
+                                if (seniorsRow[0] > 0 && seniorsRow[0] <= TaxConstants.TP1JSeniorsTableIndividualBracket1)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsIndividualLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsIndividualLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                     // Every personal-care call gets TwoBracket1 as an extra
                                     // argument, whatever the household type. The high-bracket
                                     // variant takes none.
-                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCare(TaxConstants.TP1JSeniorsIndividualLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1, houseHoldValue);
-                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsIndividualLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
-                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsIndividualLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCare(TaxConstants.TP1JSeniorsIndividualLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsIndividualLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsIndividualLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                 }
-                                else if (tSingleGroup[0] > TaxConstants.TP1JSeniorsTableIndividualBracket1 &&
-                                tSingleGroup[0] <= TaxConstants.TP1JSeniorsTableIndividualBracket2)
+                                else if (seniorsRow[0] > TaxConstants.TP1JSeniorsTableIndividualBracket1 &&
+                                seniorsRow[0] <= TaxConstants.TP1JSeniorsTableIndividualBracket2)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsIndividualMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
-                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCare(TaxConstants.TP1JSeniorsIndividualMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1, houseHoldValue);
-                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsIndividualMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
-                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsIndividualMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsIndividualMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCare(TaxConstants.TP1JSeniorsIndividualMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsIndividualMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsIndividualMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                 }
-                                else if (tSingleGroup[0] > TaxConstants.TP1JSeniorsTableIndividualBracket2)
+                                else if (seniorsRow[0] > TaxConstants.TP1JSeniorsTableIndividualBracket2)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsIndividualHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
-                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCareHighBracket(TaxConstants.TP1JSeniorsIndividualHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
-                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsIndividualHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
-                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsIndividualHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsIndividualHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCareHighBracket(TaxConstants.TP1JSeniorsIndividualHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsIndividualHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsIndividualHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                 }
                             }
-                            else if (tSingleGroup.B[2] == 2)
+                            else if (seniorsRow.B[2] == 2)
                             {
                                 decimal houseHoldValue;
 
-                                if (tSingleGroup[0] > TaxConstants.TP1JSeniorsTableHouseHoldOneBracket1 &&
-                                tSingleGroup[0] <= TaxConstants.TP1JSeniorsTableHouseHoldOneBracket2)
+                                if (seniorsRow[0] > TaxConstants.TP1JSeniorsTableHouseHoldOneBracket1 &&
+                                seniorsRow[0] <= TaxConstants.TP1JSeniorsTableHouseHoldOneBracket2)
                                 {
-                                    houseHoldValue = tSingleGroup[0];
+                                    houseHoldValue = seniorsRow[0];
                                 }
                                 else
                                 {
                                     houseHoldValue = 1;
                                 }
 
-                                if (tSingleGroup[0] > 0 && tSingleGroup[0] <= TaxConstants.TP1JSeniorsTableHouseHoldOneBracket1)
+                                if (seniorsRow[0] > 0 && seniorsRow[0] <= TaxConstants.TP1JSeniorsTableHouseHoldOneBracket1)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsHouseHoldOneLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
-                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCare(TaxConstants.TP1JSeniorsHouseHoldOneLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsHouseHoldOneLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCare(TaxConstants.TP1JSeniorsHouseHoldOneLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1, houseHoldValue);
                                     // Only here is laundry called without houseHoldValue.
-                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsHouseHoldOneLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup);
-                                    if (tSingleGroup.B[3] != 3)
+                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsHouseHoldOneLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow);
+                                    if (seniorsRow.B[3] != 3)
                                     {
-                                        CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldOneLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                        CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldOneLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                     }
                                 }
-                                if (tSingleGroup[0] > 0 && tSingleGroup[0] <= TaxConstants.TP1JSeniorsTableHouseHoldBracket1 &&
-                                   tSingleGroup.B[3] == 3)
+                                if (seniorsRow[0] > 0 && seniorsRow[0] <= TaxConstants.TP1JSeniorsTableHouseHoldBracket1 &&
+                                   seniorsRow.B[3] == 3)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldOneLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldOneLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                 }
-                                if (tSingleGroup[0] > TaxConstants.TP1JSeniorsTableHouseHoldOneBracket1 &&
-                                tSingleGroup[0] <= TaxConstants.TP1JSeniorsTableHouseHoldOneBracket2)
+                                if (seniorsRow[0] > TaxConstants.TP1JSeniorsTableHouseHoldOneBracket1 &&
+                                seniorsRow[0] <= TaxConstants.TP1JSeniorsTableHouseHoldOneBracket2)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsHouseHoldOneMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
-                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCare(TaxConstants.TP1JSeniorsHouseHoldOneMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1, houseHoldValue);
-                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsHouseHoldOneMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
-                                    if (tSingleGroup.B[3] != 3)
+                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsHouseHoldOneMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCare(TaxConstants.TP1JSeniorsHouseHoldOneMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsHouseHoldOneMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
+                                    if (seniorsRow.B[3] != 3)
                                     {
                                         // This applies only in the middle bracket, when the value
                                         // is also at or below
                                         // TaxConstants.TP1JSeniorsTableHouseHoldBracket1. Food
                                         // then comes from the one-senior middle-bracket routine,
                                         // which takes only the expense group.
-                                        if (tSingleGroup[0] <= TaxConstants.TP1JSeniorsTableHouseHoldBracket1)
+                                        if (seniorsRow[0] <= TaxConstants.TP1JSeniorsTableHouseHoldBracket1)
                                         {
                                             CalcTP1ScheduleJ_CalcMonthlyFoodOneSeniorMiddleBracket((TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber]);
                                         }
                                         else
                                         {
-                                            CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldOneMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                            CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldOneMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                         }
                                     }
 
@@ -224,78 +224,78 @@ namespace Intuit.Tax.Canada.T12012.Client
                                 // one can fire in the same month. When B[3] is 3, food is chosen
                                 // by the HouseHoldBracket1/2 thresholds, while the other items use
                                 // the HouseHoldOne thresholds.
-                                if (tSingleGroup[0] > TaxConstants.TP1JSeniorsTableHouseHoldBracket1 &&
-                                 tSingleGroup[0] <= TaxConstants.TP1JSeniorsTableHouseHoldBracket2 &&
-                                  tSingleGroup.B[3] == 3)
+                                if (seniorsRow[0] > TaxConstants.TP1JSeniorsTableHouseHoldBracket1 &&
+                                 seniorsRow[0] <= TaxConstants.TP1JSeniorsTableHouseHoldBracket2 &&
+                                  seniorsRow.B[3] == 3)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldOneMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldOneMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                 }
-                                if (tSingleGroup[0] > TaxConstants.TP1JSeniorsTableHouseHoldOneBracket2)
+                                if (seniorsRow[0] > TaxConstants.TP1JSeniorsTableHouseHoldOneBracket2)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsHouseHoldOneHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
-                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCareHighBracket(TaxConstants.TP1JSeniorsHouseHoldOneHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
-                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsHouseHoldOneHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
-                                    if (tSingleGroup.B[3] != 3)
+                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsHouseHoldOneHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCareHighBracket(TaxConstants.TP1JSeniorsHouseHoldOneHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsHouseHoldOneHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
+                                    if (seniorsRow.B[3] != 3)
                                     {
-                                        CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldOneHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                        CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldOneHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                     }
                                 }
-                                if (tSingleGroup[0] > TaxConstants.TP1JSeniorsTableHouseHoldBracket2 &&
-                                    tSingleGroup.B[3] == 3)
+                                if (seniorsRow[0] > TaxConstants.TP1JSeniorsTableHouseHoldBracket2 &&
+                                    seniorsRow.B[3] == 3)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldOneHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldOneHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                 }
                             }
-                            else if (tSingleGroup.B[2] == 3)
+                            else if (seniorsRow.B[2] == 3)
                             {
                                 decimal houseHoldValue;
 
-                                if (tSingleGroup[0] > TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1 &&
-                                tSingleGroup[0] <= TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket2)
+                                if (seniorsRow[0] > TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1 &&
+                                seniorsRow[0] <= TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket2)
                                 {
-                                    houseHoldValue = tSingleGroup[0];
+                                    houseHoldValue = seniorsRow[0];
                                 }
                                 else
                                 {
                                     houseHoldValue = 1;
                                 }
 
-                                if (tSingleGroup[0] > 0 && tSingleGroup[0] <= TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1)
+                                if (seniorsRow[0] > 0 && seniorsRow[0] <= TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsHouseHoldBothLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsHouseHoldBothLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
 
-                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCare(TaxConstants.TP1JSeniorsHouseHoldBothLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCare(TaxConstants.TP1JSeniorsHouseHoldBothLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1, houseHoldValue);
 
-                                    if (tSingleGroup.B[3] != 3)
+                                    if (seniorsRow.B[3] != 3)
                                     {
-                                        CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldBothLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                        CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldBothLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                     }
 
                                 }
-                                if (tSingleGroup[0] > 0 && tSingleGroup[0] <= TaxConstants.TP1JSeniorsTableHouseHoldBracket1 &&
-                                   tSingleGroup.B[3] == 3)
+                                if (seniorsRow[0] > 0 && seniorsRow[0] <= TaxConstants.TP1JSeniorsTableHouseHoldBracket1 &&
+                                   seniorsRow.B[3] == 3)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldBothLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldBothLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                 }
-                                if (tSingleGroup[0] > 0 && tSingleGroup[0] <= TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket3)
+                                if (seniorsRow[0] > 0 && seniorsRow[0] <= TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket3)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsHouseHoldBothLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, 1);
+                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsHouseHoldBothLow, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, 1);
                                 }
-                                if (tSingleGroup[0] > TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1 &&
-                                tSingleGroup[0] <= TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket2)
+                                if (seniorsRow[0] > TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1 &&
+                                seniorsRow[0] <= TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket2)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsHouseHoldBothMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
-                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCare(TaxConstants.TP1JSeniorsHouseHoldBothMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1, houseHoldValue);
-                                    if (tSingleGroup.B[3] != 3)
+                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsHouseHoldBothMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCare(TaxConstants.TP1JSeniorsHouseHoldBothMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket1, houseHoldValue);
+                                    if (seniorsRow.B[3] != 3)
                                     {
-                                        CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldBothMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                        CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldBothMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                     }
                                 }
-                                if (tSingleGroup[0] > TaxConstants.TP1JSeniorsTableHouseHoldBracket1 &&
-                                 tSingleGroup[0] <= TaxConstants.TP1JSeniorsTableHouseHoldBracket2 &&
-                                  tSingleGroup.B[3] == 3)
+                                if (seniorsRow[0] > TaxConstants.TP1JSeniorsTableHouseHoldBracket1 &&
+                                 seniorsRow[0] <= TaxConstants.TP1JSeniorsTableHouseHoldBracket2 &&
+                                  seniorsRow.B[3] == 3)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldBothMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldBothMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                 }
                                 // Laundry for household type 3 is banded by TwoBracket3/4,
                                 // independently of the TwoBracket1/2 bands used for the other
@@ -304,32 +304,32 @@ namespace Intuit.Tax.Canada.T12012.Client
                                 // gets mid laundry here with houseHoldValue 1, because
                                 // houseHoldValue holds the value only inside
                                 // TwoBracket1..TwoBracket2.
-                                if (tSingleGroup[0] > TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket3 &&
-                                 tSingleGroup[0] <= TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket4)
+                                if (seniorsRow[0] > TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket3 &&
+                                 seniorsRow[0] <= TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket4)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsHouseHoldBothMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsHouseHoldBothMid, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                 }
-                                if (tSingleGroup[0] > TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket2)
+                                if (seniorsRow[0] > TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket2)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsHouseHoldBothHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
-                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCareHighBracket(TaxConstants.TP1JSeniorsHouseHoldBothHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
-                                    if (tSingleGroup.B[3] != 3)
+                                    CalcTP1ScheduleJ_CalcMonthlyExpenses(TaxConstants.TP1JSeniorsHouseHoldBothHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyPersonalCareHighBracket(TaxConstants.TP1JSeniorsHouseHoldBothHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
+                                    if (seniorsRow.B[3] != 3)
                                     {
-                                        CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldBothHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                        CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldBothHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                     }
                                 }
-                                if (tSingleGroup[0] > TaxConstants.TP1JSeniorsTableHouseHoldBracket2 &&
-                                    tSingleGroup.B[3] == 3)
+                                if (seniorsRow[0] > TaxConstants.TP1JSeniorsTableHouseHoldBracket2 &&
+                                    seniorsRow.B[3] == 3)
                                 {
-                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldBothHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyFood(TaxConstants.TP1JSeniorsHouseHoldBothHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                 }
-                                if (tSingleGroup[0] > TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket4)
+                                if (seniorsRow[0] > TaxConstants.TP1JSeniorsTableHouseHoldTwoBracket4)
                                 {
                                     // This is set to 1 only after every other call for this month,
                                     // so the earlier items are not affected. It is redeclared on
                                     // each pass, so the next month starts fresh.
                                     houseHoldValue = 1;
-                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsHouseHoldBothHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], tSingleGroup, houseHoldValue);
+                                    CalcTP1ScheduleJ_CalcMonthlyLaundry(TaxConstants.TP1JSeniorsHouseHoldBothHigh, (TSingleGroup)T1Client.TP1ScheduleJExpensesTable[currentMonthNumber], seniorsRow, houseHoldValue);
                                 }
                             }
                         }
