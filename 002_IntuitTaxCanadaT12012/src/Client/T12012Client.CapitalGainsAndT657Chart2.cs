@@ -47,9 +47,9 @@ namespace Intuit.Tax.Canada.T12012.Client
 				TSingleGroup row = T1Client.T1ABILTable[i];
 				// Field 6 is 4 + 5 − 3, floored at zero.
 				row[6] = MathUtil.CFindPos(row[4] + row[5] - row[3]);
-				decimal num = row[2];
+				decimal date = row[2];
 				// A date of zero or less counts as not entered and is not audited.
-				if (!(num <= 0m) && (num < TaxConstants.StartOfTaxYear || num > TaxConstants.EndOfTaxYear))
+				if (!(date <= 0m) && (date < TaxConstants.StartOfTaxYear || date > TaxConstants.EndOfTaxYear))
 				{
 					T1Client.AddAudit2(T12012Main.adABILInvalidDate, row, default(OFDType), 2);
 				}
@@ -144,7 +144,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 
 		public static decimal SumT5008Box(T12012Client T1Client, int Box)
 		{
-			decimal num = 0m;
+			decimal total = 0m;
 			for (int i = 0; i < T1Client.T5008Table.GroupCount; i++)
 			{
 				TSingleGroup row = T1Client.T5008Table[i];
@@ -157,11 +157,11 @@ namespace Intuit.Tax.Canada.T12012.Client
 				{
 					exchange = 1.0;
 				}
-				num += MathUtil.CDollar(row[Box] * (decimal)exchange * (row[8] / 100m));
+				total += MathUtil.CDollar(row[Box] * (decimal)exchange * (row[8] / 100m));
 			}
 			if (!(T1Client.Spouse is T12012Client spouseClient))
 			{
-				return num;
+				return total;
 			}
 			for (int j = 0; j < spouseClient.T5008Table.GroupCount; j++)
 			{
@@ -175,9 +175,9 @@ namespace Intuit.Tax.Canada.T12012.Client
 				{
 					spouseExchange = 1.0;
 				}
-				num += MathUtil.CDollar(spouseRow[Box] * (decimal)spouseExchange * (spouseRow[1] / 100m));
+				total += MathUtil.CDollar(spouseRow[Box] * (decimal)spouseExchange * (spouseRow[1] / 100m));
 			}
-			return num;
+			return total;
 		}
 
 		public static void CalcT1ANetCapitalLossAvailableForCarryForward(TSingleGroup T1A, TSingleGroup Schedule3, TSingleGroup RC310, TSingleGroup NetCapitalLosses)
