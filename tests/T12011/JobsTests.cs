@@ -124,6 +124,22 @@ namespace Tests.T12011
         }
 
         [Fact]
+        public void InvoiceChargesATerritorysS11OnlyForItsS11()
+        {
+            var module = new T12011Module();
+            module.PricingSchedule[140] = 7m;
+            module.PricingSchedule[152] = 5m;
+            var client = WithSlips(module);
+            client.T1Info.B[11] = 12;   // the Northwest Territories
+            client.Invoice.B[1] = 1;
+            int at = 0;   // the return has the territory's Schedule 2 among its forms, and no S11
+            client.ExplorerSelectionList.Find(new TFileFormRecord { FieldRef = { FormID = (short)T12011Main.fm2011NTS2 } }, ref at);
+            client.GetFieldPlugIn("TT1BillingInvoiceGenerator").Execute(client, 0, null);
+            Assert.Equal(7m, client.Invoice[140]);
+            Assert.Equal(0m, client.Invoice[152]);
+        }
+
+        [Fact]
         public void TaxPlanFromTheReturnAndItsTaxGraph()
         {
             var module = new T12011Module();

@@ -642,10 +642,10 @@ namespace Intuit.Tax.Canada.T12011.Client
                         T1Client.Invoice[152] = pricingSchedule[152] * (decimal)T1Client.UsedFormCount(T12011Main.fm2011NFS11);
                         break;
                     case T1Province.NT:
-                        T1Client.Invoice[152] = pricingSchedule[152] * (decimal)T1Client.UsedFormCount(T12011Main.fm2011NTS2);
+                        T1Client.Invoice[152] = pricingSchedule[152] * (decimal)T1Client.UsedFormCount(T12011Main.fm2011NTS11);
                         break;
                     case T1Province.NU:
-                        T1Client.Invoice[152] = pricingSchedule[152] * (decimal)T1Client.UsedFormCount(T12011Main.fm2011NUS2);
+                        T1Client.Invoice[152] = pricingSchedule[152] * (decimal)T1Client.UsedFormCount(T12011Main.fm2011NUS11);
                         break;
                     case T1Province.PE:
                         T1Client.Invoice[152] = pricingSchedule[152] * (decimal)T1Client.UsedFormCount(T12011Main.fm2011PES11);

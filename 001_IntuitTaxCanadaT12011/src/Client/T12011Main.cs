@@ -38,9 +38,11 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int fm2011NSS2 = 30;
         public const int fm2011NT428 = 31;
         public const int fm2011NT479 = 32;
+        public const int fm2011NTS11 = 2231;
         public const int fm2011NTS2 = 33;
         public const int fm2011NU428 = 34;
         public const int fm2011NU479 = 35;
+        public const int fm2011NUS11 = 2232;
         public const int fm2011NUS2 = 36;
         public const int fm2011ON428 = 37;
         public const int fm2011ON479 = 38;

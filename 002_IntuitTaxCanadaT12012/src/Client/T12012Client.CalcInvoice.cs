@@ -636,9 +636,9 @@ namespace Intuit.Tax.Canada.T12012.Client
                     case T1Province.NewfoundlandAndLabrador:
                         T1Client.Invoice[152] = lPricingSchedule[152] * T1Client.UsedFormCount(T12012Main.fm2012NFS11); break;
                     case T1Province.NorthwestTerritories:
-                        T1Client.Invoice[152] = lPricingSchedule[152] * T1Client.UsedFormCount(T12012Main.fm2012NTS2); break;
+                        T1Client.Invoice[152] = lPricingSchedule[152] * T1Client.UsedFormCount(T12012Main.fm2012NTS11); break;
                     case T1Province.Nunavut:
-                        T1Client.Invoice[152] = lPricingSchedule[152] * T1Client.UsedFormCount(T12012Main.fm2012NUS2); break;
+                        T1Client.Invoice[152] = lPricingSchedule[152] * T1Client.UsedFormCount(T12012Main.fm2012NUS11); break;
                     case T1Province.PrinceEdwardIsland:
                         T1Client.Invoice[152] = lPricingSchedule[152] * T1Client.UsedFormCount(T12012Main.fm2012PES11); break;
                     case T1Province.NewBrunswick:

@@ -1374,9 +1374,11 @@ namespace Intuit.Tax.Canada.T12012.Client
         public const int fm2012NSS2 = 2031;
         public const int fm2012NT428 = 2032;
         public const int fm2012NT479 = 2033;
+        public const int fm2012NTS11 = 3122;
         public const int fm2012NTS2 = 2034;
         public const int fm2012NU428 = 2035;
         public const int fm2012NU479 = 2036;
+        public const int fm2012NUS11 = 3123;
         public const int fm2012NUS2 = 2037;
         public const int fm2012ON428 = 2038;
         public const int fm2012ON479 = 2039;
