@@ -16,7 +16,7 @@ namespace Intuit.Tax.Canada.T12012.Client
 			StartofNextTaxYear = DateConst.Jan01of2014;
 			EndOfTaxYear = DateConst.Dec31of2013;
 			EndOfPreviousTaxYear = DateConst.Dec31of2012;
-			EndOfNextTaxYear = DateConst.Dec31of2013;
+			EndOfNextTaxYear = DateConst.Dec31of2014;
 			Age61BirthDate = DateConst.Jan01of1952;
 			Age65BirthDate = DateConst.Jan01of1948;
 			Age66BirthDate = DateConst.Jan01of1947;
