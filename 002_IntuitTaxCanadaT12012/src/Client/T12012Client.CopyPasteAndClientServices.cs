@@ -549,7 +549,7 @@ namespace Intuit.Tax.Canada.T12012.Client
         }
         public override int YearStart
         {
-            get { return DateConst.Jan01of2010; }
+            get { return DateConst.Jan01of2011; }
         }
         #endregion
 
