@@ -90,5 +90,21 @@ namespace Tests.T12011
             Assert.True(client.ONS11[13] > 0);
             Assert.Empty(Raised(client, T12011Main.adSchedule11TaxableIncome));
         }
+
+        [Fact]
+        public void AT5013SlipsFifteenCharacterBusinessNumberGivesItsNineDigitsWithoutAnAudit()
+        {
+            // Quebec, with T1Info B27 set (under which a malformed number is audited): a T5013 slip of an agent (B1 = 3)
+            // whose business number (S6) has the usual form, 9 digits, 2 program letters and 4 digits.
+            var file = NewReturn(6, 45000m);
+            var client = (T12011Client)file.GPClient;
+            Enter(client.T1Info, 27, (byte)1);
+            TSingleGroup slip = client.T5013Table.GetBlank();
+            Enter(slip, 1, (byte)3);
+            Enter(slip, 6, "123456789RZ0001");
+            CalculateTP1(file);
+            Assert.Equal("123456789", client.TP1EFILE.S[10]);
+            Assert.Empty(Raised(client, T12011Main.adT5013PartnerShipNumberFormat));
+        }
     }
 }

@@ -579,8 +579,8 @@ namespace Intuit.Tax.Canada.T12011.Client
 
 
         /// <summary>
-        /// Returns the 9-digit business number taken from position 1 of the field, skipping its
-        /// first character. An empty field returns an empty string with no audit.
+        /// Returns the 9-digit business number taken from the start of the field. An empty field
+        /// returns an empty string with no audit.
         /// </summary>
         public static string GetBusinessNumber(T12011Client T1Client, TSingleGroup FieldGroup, int FieldCode)
         {
@@ -589,10 +589,10 @@ namespace Intuit.Tax.Canada.T12011.Client
             bool Valid = true;
             if (FieldGroup.S [FieldCode].Length > 0)
             {
-                // Example: a 15-character input gives characters 1-9. If the text is shorter than
-                // 10 characters, the result has fewer than 9 characters and fails the length
-                // check.
-                TempStr = StrUtil.DelphiSubstring(FieldGroup.S[FieldCode], 1, 9);
+                // Example: a 15-character input gives its first 9 characters. If the text is
+                // shorter than 9 characters, the result has fewer than 9 characters and fails the
+                // length check.
+                TempStr = StrUtil.DelphiSubstring(FieldGroup.S[FieldCode], 0, 9);
                 if (TempStr.Length == 9)
                 {
                     for (int II = 0; II < TempStr.Length; II++)
