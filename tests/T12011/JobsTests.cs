@@ -161,5 +161,22 @@ namespace Tests.T12011
             Assert.True(graph.UpdateData());
             Assert.Equal(new[] { 44100.08, 6410.96, 2488.96, 0 }, ((TGraphData)graph.Graph).Data.Select(d => d.Value[0]));
         }
+
+        [Fact]
+        public void DirectDepositInstitutionCodeThatIsNotANumberLeavesTheNameAndTheCalculationRuns()
+        {
+            // The T1162A's institution code (S11) marked as the side that names the institution (flag Plugged): code
+            // "003" names the Royal Bank; the text "RBC" names none, and the name entered (S9) stays.
+            foreach (var (code, name) in new[] { ("003", "Royal Bank of Canada"), ("RBC", "My bank") })
+            {
+                var file = Returns.NewReturn(5, 52000m);
+                var client = (T12011Client)file.GPClient;
+                Returns.Enter(client.T1162A, 9, "My bank");
+                Returns.Enter(client.T1162A, 11, code);
+                client.T1162A.SF[11] |= FieldFlags.Plugged;
+                file.Calculate();
+                Assert.Equal(name, client.T1162A.S[9]);
+            }
+        }
     }
 }

@@ -156,5 +156,22 @@ namespace Tests.T12012
             Assert.Equal(new[] { 44256.58, 6300.38, 2443.04, 0 }, System.Linq.Enumerable.Select(slices, d => d.Value[0]));
             Assert.Contains(6300.38m.ToString("N2"), slices[1].Key);
         }
+
+        [Fact]
+        public void DirectDepositInstitutionCodeThatIsNotANumberLeavesTheNameAndTheCalculationRuns()
+        {
+            // The T1162A's institution code (S11) marked as the side that names the institution (flag 64): code "003"
+            // names the Royal Bank; the text "RBC" names none, and the name entered (S9) stays.
+            foreach (var (code, name) in new[] { ("003", "Royal Bank of Canada"), ("RBC", "My bank") })
+            {
+                var file = Returns.NewReturn(5, 52000m);
+                var client = (T12012Client)file.GPClient;
+                Returns.Enter(client.T1162A, 9, "My bank");
+                Returns.Enter(client.T1162A, 11, code);
+                client.T1162A.SF[11] |= (FieldFlags)64;
+                file.Calculate();
+                Assert.Equal(name, client.T1162A.S[9]);
+            }
+        }
     }
 }

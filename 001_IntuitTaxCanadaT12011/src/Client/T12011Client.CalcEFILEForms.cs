@@ -405,8 +405,8 @@ namespace Intuit.Tax.Canada.T12011.Client
                         { client.T1162A.S[9] = string.Empty; }
                         else
                         {
-                            // int.Parse throws FormatException if S[11] holds non-numeric text.
-                            int instNum = int.Parse(client.T1162A.S[11]);
+                            // Non-numeric text in S[11] gives -1, which no institution has.
+                            int instNum = StrUtil.StrToIntDef(client.T1162A.S[11], -1);
                             var langSet = client.GPFormSet.GetLanguageSet(LanguageType.English);
                             var stringCollection = langSet.Strings;
                             // The first institution with a matching code wins. If none matches,

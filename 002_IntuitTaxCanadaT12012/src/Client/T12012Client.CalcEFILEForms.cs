@@ -360,9 +360,10 @@ namespace Intuit.Tax.Canada.T12012.Client
                     }
                     else
                     {
-                        // The code text is parsed as an integer. If no institution matches, the
-                        // name is left unchanged.
-                        int institutionCode = int.Parse(client.T1162A.S[11]);
+                        // The code text is parsed as an integer; text that is not a number gives -1,
+                        // which no institution has. If no institution matches, the name is left
+                        // unchanged.
+                        int institutionCode = StrUtil.StrToIntDef(client.T1162A.S[11], -1);
                         ISparseStrings languageStrings = client.GPFormSet.GetLanguageSet(0).Strings;
                         foreach (TInstitutionItem institution in T12012Attachments.T1DDInstitutionList)
                         {
