@@ -206,5 +206,18 @@ namespace Tests.T12011
             ((T12011Client)file.GPClient).BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
             Assert.Contains(error, errors);
         }
+
+        [Fact]
+        public void EFileRecordOfANextYearReturnIsRefusedWith1130()
+        {
+            var file = Family();
+            file.Calculate();
+            var client = (T12011Client)file.GPClient;
+            client.T1Info.B[33] = 1;                    // made with next year's version
+            int[] errors = new int[0];
+            string xml = string.Empty;
+            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            Assert.Equal(new[] { 1130 }, errors);
+        }
     }
 }

@@ -128,6 +128,19 @@ namespace Tests.T12012
         }
 
         [Fact]
+        public void EFileRecordOfANextYearReturnIsRefusedWith1130()
+        {
+            var file = Family();
+            file.Calculate();
+            var client = (T12012Client)file.GPClient;
+            client.T1Info.B[33] = 1;                    // made with next year's version
+            int[] errors = new int[0];
+            string xml = string.Empty;
+            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            Assert.Contains(1130, errors);
+        }
+
+        [Fact]
         public void TaxPlanFromTheReturn()
         {
             var client = (T12012Client)((TGPFile)Module.CreateGPFile(false, false)).GPClient;

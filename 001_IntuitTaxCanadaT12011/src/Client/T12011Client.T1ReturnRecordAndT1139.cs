@@ -29,8 +29,8 @@ namespace Intuit.Tax.Canada.T12011.Client
     {
         /// <summary>
         /// Builds the return record and collects eFILE error codes. New errors are added to a
-        /// working list and copied back to AEFILEErrors only at the end of the method, so the two
-        /// early returns leave the caller's array unchanged.
+        /// working list and copied back to AEFILEErrors at the end of the method and on the
+        /// next-year return; the barcode/SFD early return leaves the caller's array unchanged.
         /// </summary>
         public static Intuit.Tax.Canada.T12011.EFile.TT1ReturnRecord T1BuildRTU(T12011Client client,
                                                                    ref int[] AEFILEErrors, bool AssignDCN, string softwareCode,
@@ -62,11 +62,12 @@ namespace Intuit.Tax.Canada.T12011.Client
 
             {
 
-                // A next-year return stops here with only error 1130 added, and that error is not
-                // copied back to the caller. None of the checks or fields below are applied.
+                // A next-year return stops here with only error 1130 added, copied back to the
+                // caller. None of the checks or fields below are applied.
                 if (client.T1Info.B[(int)TTIInfo.iaNextYear] == 1)
                 {
                     AddError(1130, ErrItems); // must use the current version of eFILE software
+                    AEFILEErrors = ErrItems.ToArray();
                     return returnRecord;
                 }
 

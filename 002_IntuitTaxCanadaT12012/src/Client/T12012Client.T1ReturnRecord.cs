@@ -21,9 +21,9 @@ namespace Intuit.Tax.Canada.T12012.Client
     {
         /// <summary>
         /// Builds the filing record from the client's forms and returns it; AEFILEErrors is read as
-        /// the starting error list and replaced with the final list only when the method runs to
-        /// its end. The early returns for B[33] and for barcode/SFD leave the caller's array as it
-        /// was passed in, so errors added on those paths are not reported back.
+        /// the starting error list and replaced with the final list at the end and on the early
+        /// return for B[33]. The early return for barcode/SFD leaves the caller's array as it was
+        /// passed in, so errors added on that path are not reported back.
         /// </summary>
         public static TT1ReturnRecord T1BuildRTU(T12012Client client, ref int[] AEFILEErrors, bool AssignDCN,
                                                  string softwareCode, DateTime? releaseDate,
@@ -31,7 +31,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                                                  bool isBatch = false, bool isNetfile = false)
         {
             // Errors go into a copy so that AddError can append to it; the ref array is
-            // overwritten from this list just before the final return.
+            // overwritten from this list just before the final return and the B[33] one.
             var errors = new List<int>(AEFILEErrors);
             var rec = new TT1ReturnRecord();
             
@@ -62,6 +62,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             if (client.T1Info.B[33] == 1)
             {
                 AddError(1130, errors);
+                AEFILEErrors = errors.ToArray();
                 return rec;
             }
 
