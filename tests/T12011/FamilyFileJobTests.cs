@@ -219,5 +219,20 @@ namespace Tests.T12011
             client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
             Assert.Equal(new[] { 1130 }, errors);
         }
+
+        [Fact]
+        public void BarCodeOfAReturnWithAnExclusionReportsItsErrors()
+        {
+            // A return without its SIN has an exclusion, so no bar code; the record is built only to find the errors.
+            var file = Family();
+            var client = (T12011Client)file.GPClient;
+            client.T1Info.S[1] = "";
+            file.Calculate();
+            int[] errors = new int[0];
+            string barcode = string.Empty;
+            client.BuildRTURecord(ref errors, false, ref barcode, true, false, false, null, null);
+            Assert.Equal(string.Empty, barcode);
+            Assert.Contains(11, errors);                // no SIN
+        }
     }
 }

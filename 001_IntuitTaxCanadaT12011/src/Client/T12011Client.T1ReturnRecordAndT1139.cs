@@ -29,8 +29,8 @@ namespace Intuit.Tax.Canada.T12011.Client
     {
         /// <summary>
         /// Builds the return record and collects eFILE error codes. New errors are added to a
-        /// working list and copied back to AEFILEErrors at the end of the method and on the
-        /// next-year return; the barcode/SFD early return leaves the caller's array unchanged.
+        /// working list and copied back to AEFILEErrors before each return, the two early ones
+        /// included.
         /// </summary>
         public static Intuit.Tax.Canada.T12011.EFile.TT1ReturnRecord T1BuildRTU(T12011Client client,
                                                                    ref int[] AEFILEErrors, bool AssignDCN, string softwareCode,
@@ -374,6 +374,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // the following is only to check for errors
                 if ((isBarCode || isSFD) && client.T1Calc.B[9] == 1)
                 {
+                    AEFILEErrors = ErrItems.ToArray();
                     return returnRecord;
                 }
 
