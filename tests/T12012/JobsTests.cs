@@ -141,6 +141,21 @@ namespace Tests.T12012
         }
 
         [Fact]
+        public void BarCodeOfAReturnWithAnExclusionReportsItsErrors()
+        {
+            // A return without its SIN has an exclusion, so no bar code; the record is built only to find the errors.
+            var file = Family();
+            var client = (T12012Client)file.GPClient;
+            client.T1Info.S[1] = "";
+            file.Calculate();
+            int[] errors = new int[0];
+            string barcode = string.Empty;
+            client.BuildRTURecord(ref errors, false, ref barcode, true, false, false, null, null);
+            Assert.Equal(string.Empty, barcode);
+            Assert.Contains(11, errors);                // no SIN
+        }
+
+        [Fact]
         public void TaxPlanFromTheReturn()
         {
             var client = (T12012Client)((TGPFile)Module.CreateGPFile(false, false)).GPClient;

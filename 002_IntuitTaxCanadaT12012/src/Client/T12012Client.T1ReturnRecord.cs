@@ -21,9 +21,8 @@ namespace Intuit.Tax.Canada.T12012.Client
     {
         /// <summary>
         /// Builds the filing record from the client's forms and returns it; AEFILEErrors is read as
-        /// the starting error list and replaced with the final list at the end and on the early
-        /// return for B[33]. The early return for barcode/SFD leaves the caller's array as it was
-        /// passed in, so errors added on that path are not reported back.
+        /// the starting error list and replaced with the final list before each return, the early
+        /// returns for B[33] and for barcode/SFD included.
         /// </summary>
         public static TT1ReturnRecord T1BuildRTU(T12012Client client, ref int[] AEFILEErrors, bool AssignDCN,
                                                  string softwareCode, DateTime? releaseDate,
@@ -31,7 +30,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                                                  bool isBatch = false, bool isNetfile = false)
         {
             // Errors go into a copy so that AddError can append to it; the ref array is
-            // overwritten from this list just before the final return and the B[33] one.
+            // overwritten from this list just before each return.
             var errors = new List<int>(AEFILEErrors);
             var rec = new TT1ReturnRecord();
             
@@ -447,6 +446,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             // fields, and no amount fields are added.
             if ((isBarCode || isSFD) && client.T1Calc.B[9] == 1)
             {
+                AEFILEErrors = errors.ToArray();
                 return rec;
             }
 
