@@ -234,5 +234,16 @@ namespace Tests.T12011
             Assert.Equal(string.Empty, barcode);
             Assert.Contains(11, errors);                // no SIN
         }
+
+        [Fact]
+        public void EFileRecordWithoutTheReviewContactAnswersGetsError89()
+        {
+            var file = Family();
+            file.Calculate();
+            int[] errors = new int[0];
+            string xml = string.Empty;
+            ((T12011Client)file.GPClient).BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            Assert.Contains(89, errors);
+        }
     }
 }

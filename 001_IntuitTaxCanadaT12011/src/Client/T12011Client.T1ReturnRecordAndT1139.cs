@@ -360,8 +360,8 @@ namespace Intuit.Tax.Canada.T12011.Client
                     ? StrUtil.StrToIntDef(client.T1.S[(int)TTI1.s_RC150NunavutFRS], 0) 
                     : 0;
 
-                if ((client.T1Info.B[(int)TTIInfo.iaPreAssessmentContactPermission] < 1 && client.T1Info.B[(int)TTIInfo.iaPreAssessmentContactPermission] > 3)
-                    || (client.T1Info.B[(int)TTIInfo.iaPostAssessmentContactPermission] < 1 && client.T1Info.B[(int)TTIInfo.iaPostAssessmentContactPermission] > 3))
+                if ((client.T1Info.B[(int)TTIInfo.iaPreAssessmentContactPermission] < 1 || client.T1Info.B[(int)TTIInfo.iaPreAssessmentContactPermission] > 3)
+                    || (client.T1Info.B[(int)TTIInfo.iaPostAssessmentContactPermission] < 1 || client.T1Info.B[(int)TTIInfo.iaPostAssessmentContactPermission] > 3))
                     AddError(89, ErrItems);
 
                 // The contact codes are copied as stored, whatever the check above decided.
