@@ -88,5 +88,25 @@ namespace Tests.T12012
             // 2,000 applied out of 5,000 (15); 3,000 left to carry forward (25).
             Assert.Equal(new[] { 2000m, 3000m, 3000m }, new[] { c.T1NetCapitalLosses[15], c.T1NetCapitalLosses[17], c.T1NetCapitalLosses[25] });
         }
+
+        [Fact]
+        public void PrincipalResidenceWorksheetWithoutItsT2091IsLeftAlone()
+        {
+            // A principal residence worksheet (T2091WS) with proceeds of 150,000 (7) over an adjusted cost base of
+            // 100,000 (10), and no T2091 for it: the return is calculated all the same and no T2091 is made.
+            var file = NewReturn(2, 30000m);
+            var c = (T12012Client)file.GPClient;
+            Enter(c.T2091WS[0], 7, 150000m); Enter(c.T2091WS[0], 10, 100000m);
+            file.Calculate();
+            Assert.Equal(0, c.T2091.CopyCount);
+            // Its T2091 entered (3 years designated, 1; 10 years owned, 4) and a second worksheet with no T2091 of its
+            // own: the first is worked (the gain 100,000 less the 40,000 over 110% of it, 60,000, less 60,000 x 4 / 10:
+            // 36,000 (27)) and no second T2091 is made.
+            Enter(c.T2091[0], 1, 3m); Enter(c.T2091[0], 4, 10m);
+            Enter(c.T2091WS[1], 7, 1000m);
+            file.Calculate();
+            Assert.Equal(1, c.T2091.CopyCount);
+            Assert.Equal(36000m, c.T2091WS[0][27]);
+        }
     }
 }

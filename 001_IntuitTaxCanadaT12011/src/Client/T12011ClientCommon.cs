@@ -193,12 +193,14 @@ namespace Intuit.Tax.Canada.T12011.Client {
             // First we'll do the schedule
             for (I = T1Client.T2091WS.CopyCount - 1; I >= 0; I--) {
                 vT1s = null;
-                // vT1s stays null when there is no T2091 copy, and the next lines read it without
-                // a check. The caller must only run this when the copies exist in matching
-                // numbers.
-                if (T1Client.T2091.CopyCount > 0) {
+                // vT1s stays null when there is no T2091 copy at this index, and that worksheet
+                // copy is then left as it is.
+                if (I < T1Client.T2091.CopyCount) {
                     // This spouse has a 2091
                     vT1s = T1Client.T2091[I];
+                }
+                if (vT1s == null) {
+                    continue;
                 }
 
                 vWSTable = T1Client.T2091WS[I];

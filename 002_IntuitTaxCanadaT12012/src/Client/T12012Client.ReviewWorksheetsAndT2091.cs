@@ -111,14 +111,17 @@ namespace Intuit.Tax.Canada.T12012.Client
 			TSingleGroup tgT2091;
 			int i2;
 
-			// Worksheet copy i1 reads from T2091 copy i1, so both forms need a copy at each index.
+			// Worksheet copy i1 reads from T2091 copy i1; a worksheet copy with no T2091 copy at its
+			// index is left as it is.
 			i2 = ((TMultiForm)T1Client.T2091WS).CopyCount - 1;
 			int i3 = ((TMultiForm)T1Client.T2091).CopyCount - 1;
 			for(int i1 = i2; i1 >= 0; i1--)
 			{
 				t2091Table = null;
-				if(i3 >= 0)
+				if(i1 <= i3)
 					t2091Table = T1Client.T2091[i1];
+				if(t2091Table == null)
+					continue;
 				tgT2091 = T1Client.T2091WS[i1];
 				tgT2091[1] = t2091Table[1];
 				tgT2091[3] = tgT2091[1] + tgT2091[2];
