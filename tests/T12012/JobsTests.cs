@@ -186,6 +186,29 @@ namespace Tests.T12012
         }
 
         [Fact]
+        public void QuebecTaxPlanGivesTheAgeAmountToAClientWhoIs65In2013()
+        {
+            // The plan is for 2013 (next year's figures): a client born in June 1948 is 65 then and gets the Quebec age
+            // amount (2,410); one born in March 1949 is 64 and gets none. The Quebec plan sits behind the licence check
+            // (never valid here), so its first two steps are run from behind it, as the plan runs them.
+            foreach (var (born, ageAmount) in new[] { (new System.DateTime(1948, 6, 15), 2410m), (new System.DateTime(1949, 3, 1), 0m) })
+            {
+                var client = (T12012Client)((TGPFile)Module.CreateGPFile(false, false)).GPClient;
+                client.T1Info.B[11] = 6;
+                client.T1Info[3] = (decimal)born.ToOADate();
+                client.T4Table[client.T4Table.AddGroup()][1] = 40000m;
+                var plan = client.TaxPlan[0];
+                plan.B[1] = 6;
+                var tp1Plan = client.TP1TaxPlan[0];
+                client.Calculate();
+                var planConstants = TaxYearConstants.NextYearTaxConstants;
+                T12012CalcTaxPlan.CalcPlan_CalcTP1PlanPart1(client, planConstants, tp1Plan, plan, client.TaxPlanOtherIncome[0], client.TP1TaxPlanOtherIncome[0], false, 0);
+                T12012CalcTaxPlan.CalcPlan_CalcTP1PlanPart2(planConstants, tp1Plan, plan, null, 0, true, client, null);
+                Assert.Equal(ageAmount, tp1Plan[112]);
+            }
+        }
+
+        [Fact]
         public void DirectDepositInstitutionCodeThatIsNotANumberLeavesTheNameAndTheCalculationRuns()
         {
             // The T1162A's institution code (S11) marked as the side that names the institution (flag 64): code "003"
