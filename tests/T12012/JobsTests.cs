@@ -224,5 +224,20 @@ namespace Tests.T12012
                 Assert.Equal(name, client.T1162A.S[9]);
             }
         }
+
+        [Fact]
+        public void PreparerMailingAddressTakenFromTheOptionsIsGivenBackAsPreparerInfo()
+        {
+            // The preparer's mailing address (detail 5), office address (25) and home address (45) as the options hold
+            // them, transferred to the return as the host does when the options change.
+            var client = (T12012Client)Returns.NewReturn(5, 52000m).GPClient;
+            client.GPFormSet.GlobalOptions.SetPreparerInfo(5, "12 Main St");
+            client.GPFormSet.GlobalOptions.SetPreparerInfo(25, "4 Bay St");
+            client.GPFormSet.GlobalOptions.SetPreparerInfo(45, "9 Elm Rd");
+            client.TransferPreparerInfo();
+            Assert.Equal("12 Main St", client.GetPreparerInfo(5));
+            Assert.Equal("4 Bay St", client.GetPreparerInfo(25));
+            Assert.Equal("9 Elm Rd", client.GetPreparerInfo(45));
+        }
     }
 }
