@@ -341,7 +341,8 @@ namespace Intuit.Tax.Canada.T12012.Client
                 new TFormInvoice(257,T12012Main.fm2012TP1FishingActivities),
                 new TFormInvoice(269,T12012Main.fm2012TP66V),
                 new TFormInvoice(472,T12012Main.fm2012TP1ScheduleLM),
-                new TFormInvoice(473,T12012Main.fm2012TP1ScheduleLM)
+                new TFormInvoice(473,T12012Main.fm2012TP1ScheduleLM),
+                new TFormInvoice(530,T12012Main.fm2012RL23)
             };
             #endregion Locals
 
