@@ -129,5 +129,25 @@ namespace Tests.T12011
             c = CalculateTP1(file);
             Assert.Equal(new[] { 1, 0 }, new[] { c.TP1SOTableA.GroupCount, (int)c.TP1SOPrinting.B[0] });
         }
+
+        [Fact]
+        public void NextYearReturnCountsQPPOnThatYearsMaximumPensionableEarnings()
+        {
+            // A return made with next year's (2012) figures (T1Info byte 33) and 60,000 of employment income: the RL-1's
+            // pensionable salary (box G) is 2012's maximum, 50,100, and the QPP worksheet takes it (line 22), so the
+            // contribution required (line 26) is 4.95% of 50,100 - 3,500 = 2,306.70.
+            var file = NewReturn(6, 60000m);
+            Enter(((T12011Client)file.GPClient).T1Info, 33, (byte)1);
+            try
+            {
+                var c = CalculateTP1(file);
+                Assert.Equal(new[] { 50100m, 50100m, 2306.70m },
+                    new[] { ((TSingleGroup)c.RL1Table[0])[8], c.TP1QPPContributions[22], c.TP1QPPContributions[26] });
+            }
+            finally
+            {
+                T12011Client.TaxConstants = TaxYearConstants.CurrentYearTaxConstants;
+            }
+        }
     }
 }

@@ -2247,9 +2247,9 @@ namespace Intuit.Tax.Canada.T12011.Client
             TP1DividendTaxCreditRate2    = 8.0m;
             TP1DividendTaxCreditRate3    = 11.9m;
 
-            // Equals (48300 − 3500) × 9.9% = 4435.2, using TP1QPPExemptionLimit,
+            // Equals (50100 − 3500) × 9.9% = 4613.4, using TP1QPPExemptionLimit,
             // TP1QPPExemptionbaseAmount and TP1QPPRate2.
-            TP1QPPRequiredOnSelfEmployment = 4435.2m;
+            TP1QPPRequiredOnSelfEmployment = 4613.4m;
 
             QPPMaximum = 2163.15m;
 
@@ -2309,7 +2309,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             TP1QPPRate2                 = 9.9m;
             TP1QPPRate3                 = 4.95m;
             TP1QPPExemptionbaseAmount   = 3500.0m;
-            TP1QPPExemptionLimit        = 48300.0m;
+            TP1QPPExemptionLimit        = 50100.0m;
             TP1QPPContributionsRate     = 50.0m;
             TP1CapitalGainsRate         = 0.5m;           
             
@@ -2392,7 +2392,7 @@ namespace Intuit.Tax.Canada.T12011.Client
             RC269PensionPercentage = 18;
             RC269ForeignPurchaseLimitPercentage = 50;
             RC269ContributionRatePercentage = 4.95m;
-            RC269MaxEarnings = 48300.0m;
+            RC269MaxEarnings = 50100.0m;
             RC269PurchaseLimit = 23820.0m;
             RC269ForeignPurchaseLimit = 1100.0m;
             RC269BasicCPPExemption = 3500.0m;
