@@ -245,5 +245,17 @@ namespace Tests.T12011
             ((T12011Client)file.GPClient).BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
             Assert.Contains(89, errors);
         }
+
+        [Fact]
+        public void EFileRecordBuiltAfterTheEFileOpeningHasNoError10020()
+        {
+            // 10020 is for a record made before the e-file program opens (51 days after the year's end), long past.
+            var file = Family();
+            file.Calculate();
+            int[] errors = new int[0];
+            string xml = string.Empty;
+            ((T12011Client)file.GPClient).BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            Assert.DoesNotContain(10020, errors);
+        }
     }
 }

@@ -98,11 +98,9 @@ namespace Intuit.Tax.Canada.T12011.Client
 
                 if (client.T1Info.B[(int)TTIInfo.iaWhatIfFile] == 0)
                 {
-                    // This compares day-of-year numbers. If EndOfTaxYear is 365 and DaysOfEFILE is
-                    // 50, the limit is 415, which no day-of-year can pass, so every real-file
-                    // return gets 10020. When the limit is below 365, only days after it avoid the
-                    // error.
-                    if (DateTime.Now.DayOfYear <= TaxConstants.EndOfTaxYear + DaysOfEFILE)
+                    // Today's date is compared with the end of the tax year plus DaysOfEFILE, so
+                    // only a record made before that day gets 10020.
+                    if ((decimal)TDateTime.Today <= TaxConstants.EndOfTaxYear + DaysOfEFILE)
                         AddError(10020, ErrItems); // the e-file program has not opened yet
                 }
 
