@@ -136,5 +136,17 @@ namespace Tests.T12012
             Assert.Equal(817m, late.T1[320]);
             Assert.True(Raised(late, T12012Main.adNonRefundableEIOverpayment, late.T1, 320));
         }
+
+        [Fact]
+        public void EFileRecordBuiltAfterTheEFileOpeningHasNoError10020()
+        {
+            // 10020 is for a record made before the e-file program opens (49 days after the year's end), long past.
+            var file = NewReturn(5, 52000m, 9000m);
+            file.Calculate();
+            int[] errors = new int[0];
+            string xml = string.Empty;
+            ((T12012Client)file.GPClient).BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            Assert.DoesNotContain(10020, errors);
+        }
     }
 }

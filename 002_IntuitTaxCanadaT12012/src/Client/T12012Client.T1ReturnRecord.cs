@@ -92,10 +92,9 @@ namespace Intuit.Tax.Canada.T12012.Client
                 rec.PreparerPassword = client.GPFormSet.EFILEOptions.Option(OEFILEOptions.ePassword).AsString;
             }
 
-            // The day-of-year test compares today against the end of the tax year plus
-            // DaysOfEFILE; error 10020 is raised only when B[1] is 0 and that day has not yet
-            // passed.
-            if (client.T1Info.B[1] == 0 && DateTime.Now.DayOfYear <= TaxConstants.EndOfTaxYear + DaysOfEFILE)
+            // Today's date is compared with the end of the tax year plus DaysOfEFILE; error 10020
+            // is raised only when B[1] is 0 and that day has not yet passed.
+            if (client.T1Info.B[1] == 0 && (decimal)TDateTime.Today <= TaxConstants.EndOfTaxYear + DaysOfEFILE)
             {
                 AddError(10020, errors);
             }
