@@ -257,5 +257,20 @@ namespace Tests.T12011
             ((T12011Client)file.GPClient).BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
             Assert.DoesNotContain(10020, errors);
         }
+
+        [Fact]
+        public void EFileOfAManitobaPreBankruptcyReturnSendsItsAdjustedNetIncome()
+        {
+            var file = Family();
+            var client = (T12011Client)file.GPClient;
+            client.T1Info.B[11] = (byte)T1Province.Manitoba; client.T1Info.S[9] = "MB";
+            client.Bankrupt.B[1] = 1;                   // a pre-bankruptcy return
+            client.Bankrupt[20] = 30000m; client.Bankrupt[29] = 500m; client.Bankrupt[31] = 200m;
+            file.Calculate();
+            int[] errors = new int[0];
+            string xml = string.Empty;
+            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            Assert.Contains("PostBankruptcyAdjustedNetIncomeAmount>30300<", xml);
+        }
     }
 }

@@ -303,9 +303,9 @@ namespace Intuit.Tax.Canada.T12011.Client
                 // The Net Income that corresponds to a "pre-bankruptcy" return
                 returnRecord.PostBankruptNetIncome = client.Bankrupt[(int)TTI1Bankrupt.rBankruptNetIncome] < 1 && client.Bankrupt[(int)TTI1Bankrupt.rBankruptNetIncome] > -1 ? 1 : client.Bankrupt[(int)TTI1Bankrupt.rBankruptNetIncome];
 
-                if (client.T1.B[(int)TTI1.iProvince] == (byte)Province.Quebec)
+                if (client.T1.B[(int)TTI1.iProvince] == (byte)Province.Manitoba)
                 {
-                    // For Quebec the adjusted figure is net income plus item 29 minus item 31,
+                    // For Manitoba the adjusted figure is net income plus item 29 minus item 31,
                     // with a floor of 1. For example, 100 + 0 - 300 = -200 sends 1. Other
                     // provinces always send 0.
                     returnRecord.PostBankruptAdjustedNetIncome = client.Bankrupt.R[(int)TTI1Bankrupt.rBankruptNetIncome] + client.Bankrupt.R[(int)TTI1Bankrupt.iaIncome29] - client.Bankrupt.R[(int)TTI1Bankrupt.iaIncome31];
