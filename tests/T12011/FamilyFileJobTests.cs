@@ -272,5 +272,24 @@ namespace Tests.T12011
             client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
             Assert.Contains("PostBankruptcyAdjustedNetIncomeAmount>30300<", xml);
         }
+
+        [Theory]
+        [InlineData(T1Province.Yukon, "YT", 12)]          // Yukon's settlement land answer (T1 B12)
+        [InlineData(T1Province.Newfoundland, "NL", 11)]   // Newfoundland and Labrador's (T1 B11)
+        public void EFileSendsTheSettlementLandAnswerOfTheResidenceProvince(T1Province province, string code, int answer)
+        {
+            var file = Family();
+            var client = (T12011Client)file.GPClient;
+            client.T1Info.B[11] = (byte)province; client.T1Info.S[9] = code;
+            client.T1.B[answer] = 1;
+            client.YT432.B[1] = 1;                      // a Yukon First Nation (YT432), whose number 11002 the calculation puts in T1 S13
+            file.Calculate();
+            int[] errors = new int[0];
+            string xml = string.Empty;
+            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            Assert.Contains("AboriginalLandResidenceIndicator>1<", xml);
+            if (province == T1Province.Yukon)
+                Assert.Contains("YukonFirstNationsSettlementNumber>11002<", xml);
+        }
     }
 }

@@ -320,7 +320,7 @@ namespace Intuit.Tax.Canada.T12011.Client
 
                 // This is a fixed value that is always sent.
                 returnRecord.InspectionReportNumber = "ABCDEFGHIJKLMNO";
-                // 3 is the default for every province. Only the three territory blocks below can
+                // 3 is the default for every province. Only the NT, YT and NL blocks below can
                 // replace it, and only with a stored answer of 0, 1 or 2. Any other stored answer
                 // keeps 3.
                 returnRecord.FirstNationsClient = 3;
@@ -334,7 +334,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     else if (client.T1.B[(int)TTI1.iRegisteredNWT] == 2)
                         returnRecord.FirstNationsClient =2;
                 }
-                if (client.T1.B[(int)TTI1.iProvince] == (byte)Province.Nunavut)
+                if (client.T1.B[(int)TTI1.iProvince] == (byte)Province.Yukon)
                 {
                     if (client.T1.B[(int)TTI1.iRegisteredNU] == 0)
                         returnRecord.FirstNationsClient = 0;
@@ -343,7 +343,7 @@ namespace Intuit.Tax.Canada.T12011.Client
                     else if (client.T1.B[(int)TTI1.iRegisteredNU] == 2)
                         returnRecord.FirstNationsClient =2;
                 }
-                if (client.T1.B[(int)TTI1.iProvince] == (byte)Province.Yukon)
+                if (client.T1.B[(int)TTI1.iProvince] == (byte)Province.Newfoundland)
                 {
                     if (client.T1.B[(int)TTI1.iRegisteredYT] == 0)
                         returnRecord.FirstNationsClient = 0;
@@ -353,8 +353,8 @@ namespace Intuit.Tax.Canada.T12011.Client
                         returnRecord.FirstNationsClient = 2;
                 }
 
-                // The FRS text is read only for Nunavut. Text that is not numeric sends 0.
-                returnRecord.FirstNationsID = client.T1.B[(int)TTI1.iProvince] == (byte)Province.Nunavut 
+                // The First Nation's number is read only for Yukon. Text that is not numeric sends 0.
+                returnRecord.FirstNationsID = client.T1.B[(int)TTI1.iProvince] == (byte)Province.Yukon 
                     ? StrUtil.StrToIntDef(client.T1.S[(int)TTI1.s_RC150NunavutFRS], 0) 
                     : 0;
 
