@@ -291,5 +291,36 @@ namespace Tests.T12011
             if (province == T1Province.Yukon)
                 Assert.Contains("YukonFirstNationsSettlementNumber>11002<", xml);
         }
+
+        [Fact]
+        public void EFileOfASaskatchewanReturnSendsItsGraduateRetentionRebate()
+        {
+            var file = Family();
+            var client = (T12011Client)file.GPClient;
+            client.T1Info.B[11] = (byte)T1Province.Saskatchewan; client.T1Info.S[9] = "SK";
+            client.SK479.B[1] = 1; client.SK479[3] = 5000m;   // the first tier (up to 3,000 of tuition), 5,000 paid: a rebate of 300 (10 percent)
+            file.Calculate();
+            Assert.Equal(300m, client.SK479[21]);
+            int[] errors = new int[0];
+            string xml = string.Empty;
+            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            Assert.Matches(@"<comm:FieldCode>5972</comm:FieldCode>\s*<comm:FieldValue>3000</comm:FieldValue>", xml);
+            Assert.Matches(@"<comm:FieldCode>5979</comm:FieldCode>\s*<comm:FieldValue>30000</comm:FieldValue>", xml);   // in cents
+        }
+
+        [Fact]
+        public void EFileOfAWorkingIncomeTaxBenefitSendsTheAnswerOfField394()
+        {
+            var file = Family();
+            var client = (T12011Client)file.GPClient;
+            client.Schedule6[36] = 5000m;               // a Schedule 6 (working income tax benefit) claim
+            client.Schedule6.B[2] = 1;                  // yes to the question that asks for field 394
+            client.Schedule6.B[5] = 2;                  // no to field 394's own question
+            file.Calculate();
+            int[] errors = new int[0];
+            string xml = string.Empty;
+            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            Assert.Matches(@"<comm:FieldCode>394</comm:FieldCode>\s*<comm:FieldValue>2</comm:FieldValue>", xml);
+        }
     }
 }

@@ -1301,7 +1301,7 @@ namespace Intuit.Tax.Canada.T12011.Client
     {
         public const int iaNaturalizationCLIRExempt_2008_09 = 2;
         public const int iaNaturalizationCLIRExempt_2010_12 = 4;
-        public const int iaNaturalizationCLIR_FromCanada_Exempt = 2;
+        public const int iaNaturalizationCLIR_FromCanada_Exempt = 5;
         public const int iaNaturalizationCLSpouseExempt = 1;
         public const int iaNaturalizationCLSpouseExempt2013AndLater = 3;
         public const int r13a_ForeignSourceBusincEarnedInS2O = 6;
@@ -1374,7 +1374,7 @@ namespace Intuit.Tax.Canada.T12011.Client
         public const int r206newAddCap = 0;
         public const int r209prdEnergyEqpt = 5;
         public const int r211prdReinvestCoat = 4;
-        public const int r213NonTableAmt = 49;
+        public const int r213NonTableAmt = 21;
         public const int r213prdAddCap = 3;
         public const int r216BokkenDevilLake = 22;
     }
