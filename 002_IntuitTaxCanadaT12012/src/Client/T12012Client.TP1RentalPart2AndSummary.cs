@@ -80,7 +80,7 @@ namespace Intuit.Tax.Canada.T12012.Client
             // Personal Rental
             decimal LCCAIncomeAllocation;
             LCCAIncomeAllocation = MathUtil.CFindPos(LTP128Client[13]);
-            TExpandingGroup LT776CCAClass = T1Client.T776CCAClass[ACopyNo];
+            TExpandingGroup LT776CCAClass = LClient.T776CCAClass[ACopyNo];
             int lCount;
             for (lCount = 0; (lCount <= (LT776CCAClass.GroupCount - 1)); lCount++) {
                 TSingleGroup LGroup = LT776CCAClass[lCount];
