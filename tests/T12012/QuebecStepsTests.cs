@@ -137,5 +137,23 @@ namespace Tests.T12012
             c = CalculateTP1(file);
             Assert.Equal(new[] { 1, 0 }, new[] { c.TP1SOTableA.GroupCount, (int)c.TP1SOPrinting.B[0] });
         }
+
+        [Fact]
+        public void RentalWithoutAnAddressTakesTheRentalNameInTheRentalSummary()
+        {
+            // A rental statement (T776 copy 0; B3 1, which the TP-128 takes as its B2, so the summary lists it in
+            // TP1RentalAddress) with 12,000 of rents and no address: the TP-128's civic number (S3) and street (S4) are
+            // empty, and the rental summary gives it the form set's rental name (string 1028, "Rental", with the copy
+            // number where the text holds a place for it) instead of the blank between the two empty parts.
+            var file = NewReturn(6, 45000m);
+            var c = (T12012Client)file.GPClient;
+            c.T776.AddCombination(FieldFlags.None);
+            c.TP128.AddCombination(FieldFlags.None);
+            Enter(c.T776IncomeTable[0].GetBlank(), 1, 12000m);
+            Enter(c.T776[0], 3, (byte)1);
+            CalculateTP1(file);
+            Assert.Equal(1, c.TP1RentalAddress.GroupCount);
+            Assert.Equal(new object[] { "Rental", 12000m }, new object[] { c.TP1RentalAddress[0].S[0], c.TP1RentalAddress[0][1] });
+        }
     }
 }

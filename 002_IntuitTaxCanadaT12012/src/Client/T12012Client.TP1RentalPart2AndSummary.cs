@@ -287,7 +287,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     if ((LTP128.B[2] == 1)) {
                         LRental = T1TaxUtil.CreateLink(LTP128, T1Client.TP1RentalAddress);
                         String LName = (LTP128.S[3] + (" " + LTP128.S[4].Trim()));
-                        if ((LName == String.Empty)) {
+                        if ((LName.Trim() == String.Empty)) {
                             LRental.S[0] = String.Format(T1Client.ResourceStrings[T12012Main.mstRental], (lCount + 1));
                         }
                         else {
@@ -299,7 +299,7 @@ namespace Intuit.Tax.Canada.T12012.Client
                     else {
                         LRental = T1TaxUtil.CreateLink(LTP128, T1Client.TP1PartnerRentaladdress);
                         String LName = (LTP128.S[3] + (" " + LTP128.S[4].Trim()));
-                        if ((LName == String.Empty)) {
+                        if ((LName.Trim() == String.Empty)) {
                             LRental.S[0] = String.Format(T1Client.ResourceStrings[T12012Main.mstRental], (lCount + 1));
                         }
                         else {
