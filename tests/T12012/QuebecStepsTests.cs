@@ -155,5 +155,24 @@ namespace Tests.T12012
             Assert.Equal(1, c.TP1RentalAddress.GroupCount);
             Assert.Equal(new object[] { "Rental", 12000m }, new object[] { c.TP1RentalAddress[0].S[0], c.TP1RentalAddress[0][1] });
         }
+
+        [Fact]
+        public void PersonalRentalCCAClassGivesTheTP128CCASummary()
+        {
+            // A personal rental (T776 copy 0 with its TP-128, B2 0) with 12,000 of rents and one class 1 of 100,000 whose
+            // Quebec CCA (33) is entered as 4,000: the TP-128's CCA table takes the class with that CCA (column 9), and
+            // the TP-128 CCA summary (9) is its sum.
+            var file = NewReturn(6, 45000m);
+            var c = (T12012Client)file.GPClient;
+            c.T776.AddCombination(FieldFlags.None);
+            c.TP128.AddCombination(FieldFlags.None);
+            Enter(c.T776IncomeTable[0].GetBlank(), 1, 12000m);
+            TSingleGroup ccaClass = c.T776CCAClass[0].GetBlank();
+            Enter(ccaClass, 0, 1m);
+            Enter(ccaClass, 1, 100000m);
+            Enter(ccaClass, 33, 4000m);
+            CalculateTP1(file);
+            Assert.Equal(new[] { 1m, 4000m, 4000m }, new[] { c.TP128CCATable[0].GroupCount, c.TP128CCATable[0][0][9], c.TP128CCASummary[0][9] });
+        }
     }
 }

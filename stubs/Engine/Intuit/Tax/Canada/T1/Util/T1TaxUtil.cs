@@ -328,11 +328,11 @@ namespace Intuit.Tax.Canada.T1.Util
         }
 
         /// <summary>
-        /// CCA of a class table: the Quebec claim (column 33), or with personalPart the personal-use part
-        /// (column 17); onlyPositive leaves out negative rows.
+        /// CCA of a class table: the Quebec CCA table's CCA column (9, which CalcTP1Business_AddCCAToTable fills),
+        /// or with personalPart the personal-use part (column 17); onlyPositive leaves out negative rows.
         /// </summary>
         public static decimal SumTP80CCA(TExpandingGroup classTable, bool personalPart, bool onlyPositive = false) =>
-            classTable.Groups.Select(r => r.R[personalPart ? 17 : 33]).Where(v => !onlyPositive || v > 0m).Sum();
+            classTable.Groups.Select(r => r.R[personalPart ? 17 : 9]).Where(v => !onlyPositive || v > 0m).Sum();
 
         /// <summary>Land (class 90) additions (field 7) and dispositions (field 16) of the asset list, into summary fields 15 and 16.</summary>
         public static void SumLandAdditionsAndDispositions(TExpandingGroup assets, TSingleGroup summary, bool append)
