@@ -43,6 +43,16 @@ namespace Tests.T12011
             c.T2125[0].Changes |= FieldFlags.ChangeMade;
         }
 
+        // The return's e-file record built from behind the licence, as the host would past that check: its XML, and the
+        // e-file errors in errors.
+        static string EFileXml(T12011Client client, out int[] errors)
+        {
+            errors = new int[0];
+            string xml = string.Empty;
+            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            return xml;
+        }
+
         [Fact]
         public void CouplingSharesEachBusinessAndUncouplingKeepsTheClientsOwn()
         {
@@ -161,9 +171,7 @@ namespace Tests.T12011
             file.Calculate();
             var client = (T12011Client)file.GPClient;
             Assert.False(client.AllowAction(AllowClientAction.actionEFILE));
-            int[] errors = new int[0];
-            string xml = string.Empty;
-            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            string xml = EFileXml(client, out _);
             Assert.Contains("<tp:TaxpayerSocialInsuranceNumber>046454286</tp:TaxpayerSocialInsuranceNumber>", xml);
             Assert.Contains("<tp:TaxpayerYearEndResidenceProvinceCode>ON</tp:TaxpayerYearEndResidenceProvinceCode>", xml);
             Assert.Matches(@"<comm:FieldCode>150</comm:FieldCode>\s*<comm:FieldValue>52000</comm:FieldValue>", xml);
@@ -177,9 +185,7 @@ namespace Tests.T12011
             var client = (T12011Client)file.GPClient;
             client.T1.S[32] = "NL";                     // the province of residence, where it is not the mailing one
             file.Calculate();
-            int[] errors = new int[0];
-            string xml = string.Empty;
-            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            string xml = EFileXml(client, out _);
             Assert.Contains("<tp:TaxpayerCurrentResidenceProvinceCode>NL</tp:TaxpayerCurrentResidenceProvinceCode>", xml);
         }
 
@@ -201,9 +207,7 @@ namespace Tests.T12011
             var file = Family();
             ((T12011Client)file.GPClient).T1Info.S[1] = sin;
             file.Calculate();
-            int[] errors = new int[0];
-            string xml = string.Empty;
-            ((T12011Client)file.GPClient).BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            EFileXml((T12011Client)file.GPClient, out int[] errors);
             Assert.Contains(error, errors);
         }
 
@@ -214,9 +218,7 @@ namespace Tests.T12011
             file.Calculate();
             var client = (T12011Client)file.GPClient;
             client.T1Info.B[33] = 1;                    // made with next year's version
-            int[] errors = new int[0];
-            string xml = string.Empty;
-            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            EFileXml(client, out int[] errors);
             Assert.Equal(new[] { 1130 }, errors);
         }
 
@@ -240,9 +242,7 @@ namespace Tests.T12011
         {
             var file = Family();
             file.Calculate();
-            int[] errors = new int[0];
-            string xml = string.Empty;
-            ((T12011Client)file.GPClient).BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            EFileXml((T12011Client)file.GPClient, out int[] errors);
             Assert.Contains(89, errors);
         }
 
@@ -252,9 +252,7 @@ namespace Tests.T12011
             // 10020 is for a record made before the e-file program opens (51 days after the year's end), long past.
             var file = Family();
             file.Calculate();
-            int[] errors = new int[0];
-            string xml = string.Empty;
-            ((T12011Client)file.GPClient).BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            EFileXml((T12011Client)file.GPClient, out int[] errors);
             Assert.DoesNotContain(10020, errors);
         }
 
@@ -267,9 +265,7 @@ namespace Tests.T12011
             client.Bankrupt.B[1] = 1;                   // a pre-bankruptcy return
             client.Bankrupt[20] = 30000m; client.Bankrupt[29] = 500m; client.Bankrupt[31] = 200m;
             file.Calculate();
-            int[] errors = new int[0];
-            string xml = string.Empty;
-            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            string xml = EFileXml(client, out _);
             Assert.Contains("PostBankruptcyAdjustedNetIncomeAmount>30300<", xml);
         }
 
@@ -284,9 +280,7 @@ namespace Tests.T12011
             client.T1.B[answer] = 1;
             client.YT432.B[1] = 1;                      // a Yukon First Nation (YT432), whose number 11002 the calculation puts in T1 S13
             file.Calculate();
-            int[] errors = new int[0];
-            string xml = string.Empty;
-            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            string xml = EFileXml(client, out _);
             Assert.Contains("AboriginalLandResidenceIndicator>1<", xml);
             if (province == T1Province.Yukon)
                 Assert.Contains("YukonFirstNationsSettlementNumber>11002<", xml);
@@ -301,9 +295,7 @@ namespace Tests.T12011
             client.SK479.B[1] = 1; client.SK479[3] = 5000m;   // the first tier (up to 3,000 of tuition), 5,000 paid: a rebate of 300 (10 percent)
             file.Calculate();
             Assert.Equal(300m, client.SK479[21]);
-            int[] errors = new int[0];
-            string xml = string.Empty;
-            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            string xml = EFileXml(client, out _);
             Assert.Matches(@"<comm:FieldCode>5972</comm:FieldCode>\s*<comm:FieldValue>3000</comm:FieldValue>", xml);
             Assert.Matches(@"<comm:FieldCode>5979</comm:FieldCode>\s*<comm:FieldValue>30000</comm:FieldValue>", xml);   // in cents
         }
@@ -317,9 +309,7 @@ namespace Tests.T12011
             client.Schedule6.B[2] = 1;                  // yes to the question that asks for field 394
             client.Schedule6.B[5] = 2;                  // no to field 394's own question
             file.Calculate();
-            int[] errors = new int[0];
-            string xml = string.Empty;
-            client.BuildRTURecord(ref errors, false, ref xml, false, false, false, null, null);
+            string xml = EFileXml(client, out _);
             Assert.Matches(@"<comm:FieldCode>394</comm:FieldCode>\s*<comm:FieldValue>2</comm:FieldValue>", xml);
         }
     }
